@@ -1,0 +1,5 @@
+/// <summary>
+/// アセットバンドルのオペレーション.
+/// </summary>
+public abstract class AssetBundleLoadLevelOperation : AssetBundleLoadOperation {
+}

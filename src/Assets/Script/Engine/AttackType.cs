@@ -1,0 +1,10 @@
+namespace Assets.Script.Engine
+{
+    public enum AttackType
+    {
+        Normal,
+        Skill,
+        Counter,
+        TagStrikerSkill
+    }
+}

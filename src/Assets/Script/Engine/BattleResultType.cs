@@ -1,0 +1,9 @@
+namespace Assets.Script.Engine
+{
+    public enum BattleResultType
+    {
+        Win,
+        Fail,
+        Dead
+    }
+}

@@ -1,0 +1,11 @@
+namespace Assets.Script.Engine
+{
+	public enum BuffProbabilityCombination
+	{
+		OnlySame,
+		Max,
+		Min,
+		Sum,
+		Avg
+	}
+}

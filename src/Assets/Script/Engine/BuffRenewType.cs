@@ -1,0 +1,13 @@
+using System;
+
+namespace Assets.Script.Engine
+{
+	public enum BuffRenewType
+	{
+		Add,
+		GreaterEqual,
+		PlusOne,
+		MinusOne,
+		Half
+	}
+}

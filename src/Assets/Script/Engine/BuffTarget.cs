@@ -1,0 +1,10 @@
+namespace Assets.Script.Engine
+{
+	public enum BuffTarget
+	{
+		To,
+		From,
+		ThisSideFrom,
+		OtherSideFrom
+	}
+}

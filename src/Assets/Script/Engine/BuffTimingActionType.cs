@@ -1,0 +1,16 @@
+namespace Assets.Script.Engine
+{
+	public enum BuffTimingActionType
+	{
+		HpDecrease,
+		HpIncrease,
+		HpDecMaxHpPercent,
+		HpIncMaxHpPercent,
+		HpDecDamagePercent,
+		HpIncDamagePercent,
+		HpDecOriginOffencePercent,
+		HpIncOriginOffencePercent,
+		ElectricShock,
+		None
+	}
+}

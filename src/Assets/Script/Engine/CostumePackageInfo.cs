@@ -1,0 +1,9 @@
+namespace Assets.Script.Engine
+{
+	public struct CostumePackageInfo
+	{
+		public int MinItemInfo;
+
+		public int MaxItemInfo;
+	}
+}

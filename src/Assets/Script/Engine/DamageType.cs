@@ -1,0 +1,13 @@
+namespace Assets.Script.Engine
+{
+    public enum DamageType
+    {
+        EnemyDamage,
+        AllieDamage,
+        EnemyCriticalDamage,
+        AllieCriticalDamage,
+        Miss,
+        EarnedPoint,
+        Heal
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.Script.Engine
+{
+	public enum DateTimeFormatType
+	{
+		None,
+		Day,
+		MonthDay,
+		MonthDayHourMinute
+	}
+}

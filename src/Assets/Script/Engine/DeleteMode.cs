@@ -1,0 +1,9 @@
+namespace Assets.Script.Engine
+{
+	public enum DeleteMode
+	{
+		ImmidiateAndUnloadAll,
+		Immidiate,
+		Delay
+	}
+}

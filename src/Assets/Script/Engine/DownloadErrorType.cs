@@ -1,0 +1,13 @@
+namespace Assets.Script.Engine
+{
+	public enum DownloadErrorType
+	{
+		None,
+		NoFileInfo,
+		CRC,
+		FileSizeMismatch,
+		NoResponse,
+		Timeout,
+		Unhandled
+	}
+}

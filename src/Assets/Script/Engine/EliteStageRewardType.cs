@@ -1,0 +1,11 @@
+namespace Assets.Script.Engine
+{
+	public enum EliteStageRewardType
+	{
+		None,
+		AppendMaterial,
+		AppendItem,
+		AppendGold,
+		Stone
+	}
+}

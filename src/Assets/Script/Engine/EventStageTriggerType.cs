@@ -1,0 +1,8 @@
+namespace Assets.Script.Engine
+{
+    public enum EventStageTriggerType
+    {
+        ActivateCombat,
+        DeactivateCombat
+    }
+}

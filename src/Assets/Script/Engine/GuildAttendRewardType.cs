@@ -1,0 +1,11 @@
+namespace Assets.Script.Engine
+{
+	public enum GuildAttendRewardType
+	{
+		None,
+		Ticket,
+		Gold,
+		Gem,
+		PackageItem
+	}
+}

@@ -1,0 +1,7 @@
+namespace Assets.Script.Engine
+{
+	public enum GuildBattleTimeName
+	{
+		GuildBattle
+	}
+}

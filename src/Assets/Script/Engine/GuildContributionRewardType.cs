@@ -1,0 +1,11 @@
+namespace Assets.Script.Engine
+{
+	public enum GuildContributionRewardType
+	{
+		Ticket,
+		Gold,
+		Gem,
+		PackageItem,
+		LevelPackageItem
+	}
+}

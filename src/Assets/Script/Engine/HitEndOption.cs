@@ -1,0 +1,11 @@
+namespace Assets.Script.Engine
+{
+	public enum HitEndOption
+	{
+		None,
+		StopWhenNoHit,
+		StopWhenHit,
+		StopNextWhenNoHit,
+		StopNextWhenHit
+	}
+}

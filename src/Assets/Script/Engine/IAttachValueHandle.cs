@@ -1,0 +1,7 @@
+namespace Assets.Script.Engine
+{
+    public interface IAttachValueHandle
+    {
+        void Dispose();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Script.Engine
+{
+	internal interface IBoard
+	{
+		void SetText(string str);
+
+		string GetText();
+	}
+}

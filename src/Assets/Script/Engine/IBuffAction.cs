@@ -1,0 +1,9 @@
+namespace Assets.Script.Engine
+{
+    public interface IBuffAction
+    {
+        BuffActionType BuffActionType { get; }
+        int BuffType { get; }
+        
+    }
+}

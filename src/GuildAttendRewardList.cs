@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// One reward entry (type, amount, icon) as shown in the attendance reward list.
+/// </summary>
+public class GuildAttendRewardList
+{
+    public int rewardValue;
+    public GuildAttendRewardType rewardType;
+    public string iconName;
+}

@@ -1,0 +1,111 @@
+using UnityEngine;
+
+public enum LocalFormulaDataTitle
+{
+	/// <summary>
+	/// Values are positional, 0 to 89. Adding a title anywhere but just before None renumbers every
+	/// title after it.
+	/// </summary>
+	FlatRateShowMaxCount,
+	InfinityTowerRewardHonorPoint0,
+	InfinityTowerRewardHonorPoint1,
+	InfinityTowerRewardHonorPoint2,
+	InfinityTowerRewardHonorPoint3,
+	RaldFirstPlayerRewardPercent,
+	HpPotionUsePossibleCount,
+	SpecialPotionUsePossibleCount,
+	/// <summary>
+	/// Easy start and end indices alternate for categories 1 to 4; the Normal and Hard pairs come
+	/// later.
+	/// </summary>
+	NormalStageCategoryStartIndex1Easy,
+	NormalStageCategoryEndIndex1Easy,
+	NormalStageCategoryStartIndex2Easy,
+	NormalStageCategoryEndIndex2Easy,
+	NormalStageCategoryStartIndex3Easy,
+	NormalStageCategoryEndIndex3Easy,
+	NormalStageCategoryStartIndex4Easy,
+	NormalStageCategoryEndIndex4Easy,
+	InfinityTowerReward3OpenCheck,
+	NormalStageArea2Lock,
+	InfinityTowerJumpStage,
+	ItemTradeMaxCount,
+	/// <summary>
+	/// URL titles come as separate QA and live entries.
+	/// </summary>
+	AuctionPageUrl,
+	AuctionPageUrlQA,
+	CommonMenuAuctionEnable,
+	ItemMaxLevel,
+	PetMaxGrade,
+	NotiBoardUrlQA,
+	NotiBoardUrlLive,
+	EventNotiBoardUrlQA,
+	EventNotiBoardUrlLive,
+	NotiBoardCheckUrlQA,
+	NotiBoardCheckUrlLive,
+	TermsUrlQA,
+	TermsUrlLive,
+	CustomerCenterURL,
+	TotalClassCount,
+	NormalStageLevelLimit1,
+	NormalStageLevelLimit2,
+	NormalStageLevelLimit3,
+	NormalStageLevelLimit4,
+	EliteStageLevelLimit1,
+	NormalStageCategoryStartIndex1Normal,
+	NormalStageCategoryStartIndex1Hard,
+	NormalStageCategoryEndIndex1Normal,
+	NormalStageCategoryEndIndex1Hard,
+	NormalStageCategoryStartIndex2Normal,
+	NormalStageCategoryStartIndex2Hard,
+	NormalStageCategoryEndIndex2Normal,
+	NormalStageCategoryEndIndex2Hard,
+	NormalStageCategoryStartIndex3Normal,
+	NormalStageCategoryStartIndex3Hard,
+	NormalStageCategoryEndIndex3Normal,
+	NormalStageCategoryEndIndex3Hard,
+	NormalStageCategoryStartIndex4Normal,
+	NormalStageCategoryStartIndex4Hard,
+	NormalStageCategoryEndIndex4Normal,
+	NormalStageCategoryEndIndex4Hard,
+	UpdateGuideLimitDay,
+	NaverCafeIdLive,
+	NaverCafeIdQA,
+	NaverCafeClientKey,
+	NaverCafeSecretNo,
+	ProofTowerStartMapID,
+	ProofTowerMaxFloorCount,
+	UIControl_CharacterSelect_Button,
+	UIControl_Reincarnation,
+	UIControl_TreasureBoxButton,
+	UIControl_SealedBookButton,
+	UIControl_DispatchButton,
+	UIControl_Raid,
+	UIControl_AuctionButton,
+	UIControl_Skill_CharacteristicButton,
+	UIControl_Production_ImmortalityTab,
+	UIControl_Production_UltimateTab,
+	UIControl_Store_Category_SealStone,
+	UIControl_Inventory_Category_SealStone,
+	UIControl_Shop_ShopMove_ExplorationButton,
+	UIControl_Shop_ExplorationButton,
+	UIControl_Shop_Banner_Millege,
+	UIControl_Mail_AuctionTab,
+	UIControl_Subjugation_GradeButton,
+	UIControl_Subjugation_WorldMapButton,
+	UIControl_Challenge_ProofTowerButton,
+	UIControl_Challenge_ExplorationButton,
+	PC_Control_CharacterCamp,
+	GladiatorName,
+	MageName,
+	SwordMasterName,
+	LancerName,
+	TimeMageName,
+	AssassinName,
+	/// <summary>
+	/// None is int.MaxValue, 2147483647, far above the positional 0 to 89, so it stays fixed as
+	/// titles are added.
+	/// </summary>
+	None = 2147483647
+}

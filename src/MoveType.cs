@@ -1,0 +1,8 @@
+public enum MoveType
+{
+	/// <summary>
+	/// Walk is 0, so a default move type is Walk.
+	/// </summary>
+	Walk,
+	Run,
+}

@@ -1,0 +1,641 @@
+using System;
+using ServerLibrary;
+using ServerLibrary.Packets;
+using ServerLibrary.Packets.Guild;
+using ServerLibrary.Packets.GuildBattle;
+using ServerLibrary.Packets.InfinityTower;
+using ServerLibrary.Packets.Item;
+using ServerLibrary.Packets.KingdomStone;
+using ServerLibrary.Packets.LoginServer;
+using ServerLibrary.Packets.SharedStorage;
+
+
+static partial class PacketWriter
+{
+	/// <summary>
+	/// Serializes one packet into a byte array. Only the ID the packet reports decides which case
+	/// runs. The packet must be non-null, because reading ID from null throws
+	/// NullReferenceException. Its runtime class must also be the one cast for that ID, or the cast
+	/// throws InvalidCastException before any writer runs. An ID with no case throws
+	/// NotImplementedException from the default branch. In every failing case the method returns
+	/// nothing.
+	/// </summary>
+	public static byte[] GetBytes(IPacket packet)
+	{
+		// Each call writes into its own Writer instance rather than one reused across packets.
+		// What the chosen WriteStream puts in it is all this call returns.
+		var writer = new ServerLibrary.Packets.Writer();
+
+		// Dispatch is on the reported ID, not on the packet's runtime type. The cast in each case
+		// makes the compiler bind the WriteStream overload for that class. So the cast, not the
+		// object, decides which writer runs. C# rejects two case labels with the same constant
+		// value, so each PacketID value maps to exactly one writer. Because the labels are unique,
+		// the order of the cases has no effect on which one is taken, and cases can be regrouped
+		// freely.
+		switch (packet.ID)
+		{
+			// Request, Confirm and Notify packets all have cases, so any listed packet can be
+			// serialized here whichever side normally sends it.
+			case PacketID.AbusingAlarmConfirm: WriteStream(writer, (AbusingAlarmConfirmPacket)packet); break;
+			case PacketID.AbusingAlarmRequest: WriteStream(writer, (AbusingAlarmRequestPacket)packet); break;
+			// Here the ID name ends in PacketID while the class is DividedPacket. The pairing is
+			// fixed by the cast, not by the name, so a DividedPacket must report DividedPacketID.
+			case PacketID.DividedPacketID: WriteStream(writer, (DividedPacket)packet); break;
+			case PacketID.Activicon: WriteStream(writer, (ActiviconPacket)packet); break;
+			case PacketID.AddBuff: WriteStream(writer, (AddBuffPacket)packet); break;
+			case PacketID.Advance: WriteStream(writer, (AdvancePacket)packet); break;
+			case PacketID.AggroDataSync: WriteStream(writer, (AggroDataSyncPacket)packet); break;
+			case PacketID.AlarmSettingRequest: WriteStream(writer, (AlarmSettingRequestPacket)packet); break;
+			case PacketID.AlarmSettingConfirm: WriteStream(writer, (AlarmSettingConfirmPacket)packet); break;
+			case PacketID.AsyncBattleConfirm: WriteStream(writer, (AsyncBattleConfirmPacket)packet); break;
+			case PacketID.AsyncBattleEndConfirm: WriteStream(writer, (AsyncBattleEndConfirmPacket)packet); break;
+			case PacketID.AsyncBattleEndRequest: WriteStream(writer, (AsyncBattleEndRequestPacket)packet); break;
+			case PacketID.AsyncBattleRequest: WriteStream(writer, (AsyncBattleRequestPacket)packet); break;
+			case PacketID.AsyncBattleStartConfirm: WriteStream(writer, (AsyncBattleStartConfirmPacket)packet); break;
+			case PacketID.AsyncBattleStartRequest: WriteStream(writer, (AsyncBattleStartRequestPacket)packet); break;
+			case PacketID.AttackMiss: WriteStream(writer, (AttackMissPacket)packet); break;
+			case PacketID.AttackStart: WriteStream(writer, (AttackStartPacket)packet); break;
+			case PacketID.AttackSync: WriteStream(writer, (AttackSyncPacket)packet); break;
+			case PacketID.AttackerDealDamage: WriteStream(writer, (AttackerDealDamagePacket)packet); break;
+			// Auction enter/leave and the gem, inventory and stack-item notifies sit together.
+			// Their position in the switch carries no meaning.
+			case PacketID.EnterAuctionRequest: WriteStream(writer, (EnterAuctionRequestPacket)packet); break;
+			case PacketID.EnterAuctionConfirm: WriteStream(writer, (EnterAuctionConfirmPacket)packet); break;
+			case PacketID.GemInfoNotify: WriteStream(writer, (GemInfoNotifyPacket)packet); break;
+			case PacketID.InventoryInfoNotify: WriteStream(writer, (InventoryInfoNotifyPacket)packet); break;
+			case PacketID.LeaveAuctionRequest: WriteStream(writer, (LeaveAuctionRequestPacket)packet); break;
+			case PacketID.LeaveAuctionConfirm: WriteStream(writer, (LeaveAuctionConfirmPacket)packet); break;
+			case PacketID.StackItemInfoNotify: WriteStream(writer, (StackItemInfoNotifyPacket)packet); break;
+			case PacketID.AuthorizeConfirm: WriteStream(writer, (AuthorizeConfirmPacket)packet); break;
+			case PacketID.AuthorizeRequest: WriteStream(writer, (AuthorizeRequestPacket)packet); break;
+			case PacketID.BattleEndConfirm: WriteStream(writer, (BattleEndConfirmPacket)packet); break;
+			case PacketID.BattleEndRequest: WriteStream(writer, (BattleEndRequestPacket)packet); break;
+			case PacketID.BattleReviveConfirm: WriteStream(writer, (BattleReviveConfirmPacket)packet); break;
+			case PacketID.BattleReviveRequest: WriteStream(writer, (BattleReviveRequestPacket)packet); break;
+			case PacketID.BattleStartConfirm: WriteStream(writer, (BattleStartConfirmPacket)packet); break;
+			case PacketID.BattleStartRequest: WriteStream(writer, (BattleStartRequestPacket)packet); break;
+			case PacketID.Blocked: WriteStream(writer, (BlockedPacket)packet); break;
+			case PacketID.Blocking: WriteStream(writer, (BlockingPacket)packet); break;
+			// This ID already ends in Packet and shares the exact class name, so no suffix is
+			// added.
+			case PacketID.ChangeHpWithBuffPacket: WriteStream(writer, (ChangeHpWithBuffPacket)packet); break;
+			case PacketID.NameChangeConfirm: WriteStream(writer, (NameChangeConfirmPacket)packet); break;
+			case PacketID.NameChangeRequest: WriteStream(writer, (NameChangeRequestPacket)packet); break;
+			case PacketID.UserNameChangeConfirm: WriteStream(writer, (UserNameChangeConfirmPacket)packet); break;
+			case PacketID.UserNameChangeRequest: WriteStream(writer, (UserNameChangeRequestPacket)packet); break;
+			case PacketID.WhisperRequest: WriteStream(writer, (WhisperRequestPacket)packet); break;
+			case PacketID.WhisperConfirm: WriteStream(writer, (WhisperConfirmPacket)packet); break;
+			case PacketID.WhisperNotify: WriteStream(writer, (WhisperNotifyPacket)packet); break;
+			case PacketID.Chat: WriteStream(writer, (ChatPacket)packet); break;
+			// Like DividedPacketID, this ID ends in PacketID while its class, CipherPacket, does
+			// not.
+			case PacketID.CipherPacketID: WriteStream(writer, (CipherPacket)packet); break;
+			case PacketID.ClientUpdaterNotify: WriteStream(writer, (ClientUpdaterNotifyPacket)packet); break;
+			case PacketID.ConnectKeepRewardRequest: WriteStream(writer, (ConnectKeepRewardRequestPacket)packet); break;
+			case PacketID.ConnectKeepRewardConfirm: WriteStream(writer, (ConnectKeepRewardConfirmPacket)packet); break;
+			case PacketID.CoopBattleStartConfirm: WriteStream(writer, (CoopBattleStartConfirmPacket)packet); break;
+			case PacketID.CoopBattleStartRequest: WriteStream(writer, (CoopBattleStartRequestPacket)packet); break;
+			case PacketID.CoopChangeHost: WriteStream(writer, (CoopChangeHostPacket)packet); break;
+			case PacketID.CoopEliteBattleFriendScoreConfirm: WriteStream(writer, (CoopEliteBattleFriendScoreConfirmPacket)packet); break;
+			case PacketID.CoopEliteBattleFriendScoreRequest: WriteStream(writer, (CoopEliteBattleFriendScoreRequestPacket)packet); break;
+			case PacketID.CoopEliteBattleInfoConfirm: WriteStream(writer, (CoopEliteBattleInfoConfirmPacket)packet); break;
+			case PacketID.CoopEliteBattleInfoRequest: WriteStream(writer, (CoopEliteBattleInfoRequestPacket)packet); break;
+			case PacketID.CoopEliteBattleMapIDConfirm: WriteStream(writer, (CoopEliteBattleMapIDConfirmPacket)packet); break;
+			case PacketID.CoopEliteBattleMapIDRequest: WriteStream(writer, (CoopEliteBattleMapIDRequestPacket)packet); break;
+			case PacketID.CoopEliteBattleStartConfirm: WriteStream(writer, (CoopEliteBattleStartConfirmPacket)packet); break;
+			case PacketID.CoopEliteBattleStartRequest: WriteStream(writer, (CoopEliteBattleStartRequestPacket)packet); break;
+			case PacketID.CoopLevelClear: WriteStream(writer, (CoopLevelClearPacket)packet); break;
+			case PacketID.CoopSyncPlayersPos: WriteStream(writer, (CoopSyncPlayersPosPacket)packet); break;
+			case PacketID.CoopTimeoutNotify: WriteStream(writer, (CoopTimeoutNotifyPacket)packet); break;
+			case PacketID.DefenceStartWave: WriteStream(writer, (DefenceStartWavePacket)packet); break;
+			case PacketID.DefenceWaveMonsterSpawn: WriteStream(writer, (DefenceWaveMonsterSpawnPacket)packet); break;
+			case PacketID.MultiBattleCoopEnd: WriteStream(writer, (MultiBattleCoopEndPacket)packet); break;
+			case PacketID.MultiBattleCoopMemberInfo: WriteStream(writer, (MultiBattleCoopMemberInfoPacket)packet); break;
+			case PacketID.MultiBattleCoopStart: WriteStream(writer, (MultiBattleCoopStartPacket)packet); break;
+			case PacketID.MultiBattleEliteCoopEnd: WriteStream(writer, (MultiBattleEliteCoopEndPacket)packet); break;
+			case PacketID.MultiBattleEliteCoopMemberInfo: WriteStream(writer, (MultiBattleEliteCoopMemberInfoPacket)packet); break;
+			case PacketID.MultiBattleEliteCoopStart: WriteStream(writer, (MultiBattleEliteCoopStartPacket)packet); break;
+			case PacketID.MultiBattleNoOpponent: WriteStream(writer, (MultiBattleNoOpponentPacket)packet); break;
+			case PacketID.CouponRegisterConfirm: WriteStream(writer, (CouponRegisterConfirmPacket)packet); break;
+			case PacketID.CouponRegisterRequest: WriteStream(writer, (CouponRegisterRequestPacket)packet); break;
+			case PacketID.CreateCreatureRequest: WriteStream(writer, (CreateCreatureRequestPacket)packet); break;
+			case PacketID.CreateCreatureConfirm: WriteStream(writer, (CreateCreatureConfirmPacket)packet); break;
+			case PacketID.CreatureTransform: WriteStream(writer, (CreatureTransformPacket)packet); break;
+			case PacketID.Dead: WriteStream(writer, (DeadPacket)packet); break;
+			case PacketID.DealResult: WriteStream(writer, (DealResultPacket)packet); break;
+			case PacketID.DeepSleep: WriteStream(writer, (DeepSleepPacket)packet); break;
+			case PacketID.DefeatOnGroggy: WriteStream(writer, (DefeatOnGroggyPacket)packet); break;
+			case PacketID.DisassembleConfirm: WriteStream(writer, (DisassembleConfirmPacket)packet); break;
+			case PacketID.DisassembleRequest: WriteStream(writer, (DisassembleRequestPacket)packet); break;
+			case PacketID.DispatchInfoRequest: WriteStream(writer, (DispatchInfoRequestPacket)packet); break;
+			case PacketID.DispatchInfoConfirm: WriteStream(writer, (DispatchInfoConfirmPacket)packet); break;
+			case PacketID.DispatchStartRequest: WriteStream(writer, (DispatchStartRequestPacket)packet); break;
+			case PacketID.DispatchStartConfirm: WriteStream(writer, (DispatchStartConfirmPacket)packet); break;
+			case PacketID.DispatchEndRequest: WriteStream(writer, (DispatchEndRequestPacket)packet); break;
+			case PacketID.DispatchEndConfirm: WriteStream(writer, (DispatchEndConfirmPacket)packet); break;
+			case PacketID.RequestElectricShock: WriteStream(writer, (RequestElectricShockPacket)packet); break;
+			case PacketID.RequestElectricShockEnd: WriteStream(writer, (RequestElectricShockEndPacket)packet); break;
+			case PacketID.ElectricShock: WriteStream(writer, (ElectricShockPacket)packet); break;
+			case PacketID.EventNotify: WriteStream(writer, (EventNotifyPacket)packet); break;
+			// ZoneChangeHost maps to ExplorationChangeHostPacket, whose prefix differs from the
+			// ID. Code building this packet must use that class, or the cast fails.
+			case PacketID.ZoneChangeHost: WriteStream(writer, (ExplorationChangeHostPacket)packet); break;
+			case PacketID.ExplorationConditionUpdateNotify: WriteStream(writer, (ExplorationConditionUpdateNotifyPacket)packet); break;
+			case PacketID.ExplorationContributionConfirm: WriteStream(writer, (ExplorationContributionConfirmPacket)packet); break;
+			case PacketID.ExplorationContributionRequest: WriteStream(writer, (ExplorationContributionRequestPacket)packet); break;
+			case PacketID.ExplorationGachaNotify: WriteStream(writer, (ExplorationGachaNotifyPacket)packet); break;
+			case PacketID.ExplorationInfoConfirm: WriteStream(writer, (ExplorationInfoConfirmPacket)packet); break;
+			case PacketID.ExplorationInfoRequest: WriteStream(writer, (ExplorationInfoRequestPacket)packet); break;
+			case PacketID.ExplorationMonsterSpawnConfirm: WriteStream(writer, (ExplorationMonsterSpawnConfirmPacket)packet); break;
+			case PacketID.ExplorationMonsterSpawnRequest: WriteStream(writer, (ExplorationMonsterSpawnRequestPacket)packet); break;
+			case PacketID.ExplorationPickUpItemConfirm: WriteStream(writer, (ExplorationPickUpItemConfirmPacket)packet); break;
+			case PacketID.ExplorationPickUpItemRequest: WriteStream(writer, (ExplorationPickUpItemRequestPacket)packet); break;
+			case PacketID.ExplorationStartConfirm: WriteStream(writer, (ExplorationStartConfirmPacket)packet); break;
+			case PacketID.ExplorationStartRequest: WriteStream(writer, (ExplorationStartRequestPacket)packet); break;
+			case PacketID.MultiBattleExplorationMemberInfo: WriteStream(writer, (MultiBattleExplorationMemberInfoPacket)packet); break;
+			case PacketID.MultiBattleExplorationModeEnd: WriteStream(writer, (MultiBattleExplorationModeEndPacket)packet); break;
+			case PacketID.MultiBattleExplorationModeStart: WriteStream(writer, (MultiBattleExplorationModeStartPacket)packet); break;
+			case PacketID.ZoneEnterConfirm: WriteStream(writer, (ZoneEnterConfirmPacket)packet); break;
+			case PacketID.ZoneEnterRequest: WriteStream(writer, (ZoneEnterRequestPacket)packet); break;
+			case PacketID.ZoneLeaveConfirm: WriteStream(writer, (ZoneLeaveConfirmPacket)packet); break;
+			case PacketID.ZoneLeaveRequest: WriteStream(writer, (ZoneLeaveRequestPacket)packet); break;
+			case PacketID.ExtinctStageCheckConfirm: WriteStream(writer, (ExtinctStageCheckConfirmPacket)packet); break;
+			case PacketID.ExtinctStageCheckRequest: WriteStream(writer, (ExtinctStageCheckRequestPacket)packet); break;
+			case PacketID.ExtinctStageConfirm: WriteStream(writer, (ExtinctStageConfirmPacket)packet); break;
+			case PacketID.ExtinctStageRequest: WriteStream(writer, (ExtinctStageRequestPacket)packet); break;
+			case PacketID.ExtinctTicketAddConfirm: WriteStream(writer, (ExtinctTicketAddConfirmPacket)packet); break;
+			case PacketID.ExtinctTicketAddRequest: WriteStream(writer, (ExtinctTicketAddRequestPacket)packet); break;
+			case PacketID.Falling: WriteStream(writer, (FallingPacket)packet); break;
+			case PacketID.FlyingDefeatResult: WriteStream(writer, (FlyingDefeatResultPacket)packet); break;
+			case PacketID.ForceDisconnect: WriteStream(writer, (ForceDisconnectPacket)packet); break;
+			case PacketID.FreeForAllFriendScoreRequest: WriteStream(writer, (FreeForAllFriendScoreRequestPacket)packet); break;
+			case PacketID.FreeForAllFriendScoreConfirm: WriteStream(writer, (FreeForAllFriendScoreConfirmPacket)packet); break;
+			case PacketID.FreeForAllInfoRequest: WriteStream(writer, (FreeForAllInfoRequestPacket)packet); break;
+			case PacketID.FreeForallInfoConfirm: WriteStream(writer, (FreeForAllInfoConfirmPacket)packet); break;
+			case PacketID.FreeForAllStartConfirm: WriteStream(writer, (FreeForAllStartConfirmPacket)packet); break;
+			case PacketID.FreeForAllStartRequest: WriteStream(writer, (FreeForAllStartRequestPacket)packet); break;
+			case PacketID.MultiBattleAskBuffTake: WriteStream(writer, (MultiBattleAskBuffTakePacket)packet); break;
+			case PacketID.MultiBattleFreeForAllEnd: WriteStream(writer, (MultiBattleFreeForAllEndPacket)packet); break;
+			case PacketID.MultiBattleFreeForAllMemberInfo: WriteStream(writer, (MultiBattleFreeForAllMemberInfoPacket)packet); break;
+			case PacketID.MultiBattleFreeForAllScoreNotify: WriteStream(writer, (MultiBattleFreeForAllScoreNotifyPacket)packet); break;
+			case PacketID.MultiBattleFreeForAllSerialKillNotify: WriteStream(writer, (MultiBattleFreeForAllSerialKillNotifyPacket)packet); break;
+			case PacketID.MultiBattleFreeForAllStart: WriteStream(writer, (MultiBattleFreeForAllStartPacket)packet); break;
+			case PacketID.MultiBattleShowBuffNotify: WriteStream(writer, (MultiBattleShowBuffNotifyPacket)packet); break;
+			case PacketID.BattleFriendInviteCancel: WriteStream(writer, (BattleFriendInviteCancelPacket)packet); break;
+			case PacketID.BattleFriendInviteConfirm: WriteStream(writer, (BattleFriendInviteConfirmPacket)packet); break;
+			case PacketID.BattleFriendInviteNotify: WriteStream(writer, (BattleFriendInviteNotifyPacket)packet); break;
+			case PacketID.BattleFriendInviteRequest: WriteStream(writer, (BattleFriendInviteRequestPacket)packet); break;
+			case PacketID.FriendAcceptNotify: WriteStream(writer, (FriendAcceptNotifyPacket)packet); break;
+			case PacketID.FriendCancelInviteConfirm: WriteStream(writer, (FriendCancelInviteConfirmPacket)packet); break;
+			case PacketID.FriendCancelInviteRequest: WriteStream(writer, (FriendCancelInviteRequestPacket)packet); break;
+			case PacketID.FriendDeleteConfirm: WriteStream(writer, (FriendDeleteConfirmPacket)packet); break;
+			case PacketID.FriendDeleteRequest: WriteStream(writer, (FriendDeleteRequestPacket)packet); break;
+			case PacketID.FriendDeletedNotify: WriteStream(writer, (FriendDeletedNotifyPacket)packet); break;
+			case PacketID.FriendInviteCanceledNotify: WriteStream(writer, (FriendInviteCanceledNotifyPacket)packet); break;
+			case PacketID.FriendInviteConfirm: WriteStream(writer, (FriendInviteConfirmPacket)packet); break;
+			case PacketID.FriendInviteNotify: WriteStream(writer, (FriendInviteNotifyPacket)packet); break;
+			case PacketID.FriendInviteRequest: WriteStream(writer, (FriendInviteRequestPacket)packet); break;
+			case PacketID.FriendOnlineInfoConfirm: WriteStream(writer, (FriendOnlineInfoConfirmPacket)packet); break;
+			case PacketID.FriendOnlineInfoRequest: WriteStream(writer, (FriendOnlineInfoRequestPacket)packet); break;
+			case PacketID.FriendSendTicketConfirm: WriteStream(writer, (FriendSendTicketConfirmPacket)packet); break;
+			case PacketID.FriendSendTicketRequest: WriteStream(writer, (FriendSendTicketRequestPacket)packet); break;
+			case PacketID.MoveFriendVillageRequest: WriteStream(writer, (MoveFriendVillageRequestPacket)packet); break;
+			case PacketID.MoveFriendVillageConfirm: WriteStream(writer, (MoveFriendVillageConfirmPacket)packet); break;
+			case PacketID.RandomFriendConfirm: WriteStream(writer, (RandomFriendConfirmPacket)packet); break;
+			case PacketID.RandomFriendRequest: WriteStream(writer, (RandomFriendRequestPacket)packet); break;
+			case PacketID.RequestFriendAcceptConfirm: WriteStream(writer, (RequestFriendAcceptConfirmPacket)packet); break;
+			case PacketID.RequestFriendAcceptRequest: WriteStream(writer, (RequestFriendAcceptRequestPacket)packet); break;
+			case PacketID.RequestFriendCancelConfirm: WriteStream(writer, (RequestFriendCancelConfirmPacket)packet); break;
+			case PacketID.RequestFriendCancelRequest: WriteStream(writer, (RequestFriendCancelRequestPacket)packet); break;
+			case PacketID.SearchUserNameConfirm: WriteStream(writer, (SearchUserNameConfirmPacket)packet); break;
+			case PacketID.SearchUserNameRequest: WriteStream(writer, (SearchUserNameRequestPacket)packet); break;
+			case PacketID.UserCampMoveConfirm: WriteStream(writer, (UserCampMoveConfirmPacket)packet); break;
+			case PacketID.UserCampMoveRequest: WriteStream(writer, (UserCampMoveRequestPacket)packet); break;
+			case PacketID.UserCreatureInfoConfirm: WriteStream(writer, (UserCreatureInfoConfirmPacket)packet); break;
+			case PacketID.UserCreatureInfoRequest: WriteStream(writer, (UserCreatureInfoRequestPacket)packet); break;
+			case PacketID.GiveBirth: WriteStream(writer, (GiveBirthPacket)packet); break;
+			case PacketID.GroggyRaid: WriteStream(writer, (GroggyRaidPacket)packet); break;
+			case PacketID.GroggySkillFail: WriteStream(writer, (GroggySkillFailPacket)packet); break;
+			case PacketID.GuardCounter: WriteStream(writer, (GuardCounterPacket)packet); break;
+			case PacketID.GuardStart: WriteStream(writer, (GuardStartPacket)packet); break;
+			case PacketID.GuardianRebornRequest: WriteStream(writer, (GuardianRebornRequestPacket)packet); break;
+			case PacketID.GuardianRebornConfirm: WriteStream(writer, (GuardianRebornConfirmPacket)packet); break;
+			case PacketID.GuildAcceptCancelRequest: WriteStream(writer, (GuildAcceptCancelRequestPacket)packet); break;
+			case PacketID.GuildAcceptCancelConfirm: WriteStream(writer, (GuildAcceptCancelConfirmPacket)packet); break;
+			case PacketID.GuildAcceptNotify: WriteStream(writer, (GuildAcceptNotifyPacket)packet); break;
+			case PacketID.GuildAcceptRequest: WriteStream(writer, (GuildAcceptRequestPacket)packet); break;
+			case PacketID.GuildAcceptConfirm: WriteStream(writer, (GuildAcceptConfirmPacket)packet); break;
+			case PacketID.GuildAttendRequest: WriteStream(writer, (GuildAttendRequestPacket)packet); break;
+			case PacketID.GuildAttendConfirm: WriteStream(writer, (GuildAttendConfirmPacket)packet); break;
+			case PacketID.GuildAttendRewardRequest: WriteStream(writer, (GuildAttendRewardRequestPacket)packet); break;
+			case PacketID.GuildAttendRewardConfirm: WriteStream(writer, (GuildAttendRewardConfirmPacket)packet); break;
+			case PacketID.GuildChattingNotify: WriteStream(writer, (GuildChattingNotifyPacket)packet); break;
+			case PacketID.GuildContributionRewardRequest: WriteStream(writer, (GuildContributionRewardRequestPacket)packet); break;
+			case PacketID.GuildContributionRewardConfirm: WriteStream(writer, (GuildContributionRewardConfirmPacket)packet); break;
+			case PacketID.GuildCreateRequest: WriteStream(writer, (GuildCreateRequestPacket)packet); break;
+			case PacketID.GuildCreateConfirm: WriteStream(writer, (GuildCreateConfirmPacket)packet); break;
+			case PacketID.GuildEmblemChangeRequest: WriteStream(writer, (GuildEmblemChangeRequestPacket)packet); break;
+			case PacketID.GuildEmblemChangeConfirm: WriteStream(writer, (GuildEmblemChangeConfirmPacket)packet); break;
+			case PacketID.GuildForceLeaveRequest: WriteStream(writer, (GuildForceLeaveRequestPacket)packet); break;
+			case PacketID.GuildForceLeaveConfirm: WriteStream(writer, (GuildForceLeaveConfirmPacket)packet); break;
+			case PacketID.GuildForceLeaveNotify: WriteStream(writer, (GuildForceLeaveNotifyPacket)packet); break;
+			case PacketID.GuildGetOnlinePartyInviteMemberInfoRequest: WriteStream(writer, (GuildGetOnlinePartyInviteMemberInfoRequestPacket)packet); break;
+			case PacketID.GuildGetOnlinePartyInviteMemberInfoConfirm: WriteStream(writer, (GuildGetOnlinePartyInviteMemberInfoConfirmPacket)packet); break;
+			case PacketID.GuildGradeChangeRequest: WriteStream(writer, (GuildGradeChangeRequestPacket)packet); break;
+			case PacketID.GuildGradeChangeConfirm: WriteStream(writer, (GuildGradeChangeConfirmPacket)packet); break;
+			case PacketID.GuildInfoRequest: WriteStream(writer, (GuildInfoRequestPacket)packet); break;
+			case PacketID.GuildInfoConfirm: WriteStream(writer, (GuildInfoConfirmPacket)packet); break;
+			case PacketID.GuildInsertNoticeBoardRequest: WriteStream(writer, (GuildInsertNoticeBoardRequestPacket)packet); break;
+			case PacketID.GuildInsertNoticeBoardConfirm: WriteStream(writer, (GuildInsertNoticeBoardConfirmPacket)packet); break;
+			case PacketID.GuildJoinCancelRequest: WriteStream(writer, (GuildJoinCancelRequestPacket)packet); break;
+			case PacketID.GuildJoinCancelConfirm: WriteStream(writer, (GuildJoinCancelConfirmPacket)packet); break;
+			case PacketID.GuildJoinInfoRequest: WriteStream(writer, (GuildJoinInfoRequestPacket)packet); break;
+			case PacketID.GuildJoinInfoConfirm: WriteStream(writer, (GuildJoinInfoConfirmPacket)packet); break;
+			case PacketID.GuildJoinRequest: WriteStream(writer, (GuildJoinRequestPacket)packet); break;
+			case PacketID.GuildJoinConfirm: WriteStream(writer, (GuildJoinConfirmPacket)packet); break;
+			case PacketID.GuildLeaderChangeRequest: WriteStream(writer, (GuildLeaderChangeRequestPacket)packet); break;
+			case PacketID.GuildLeaderChangeConfirm: WriteStream(writer, (GuildLeaderChangeConfirmPacket)packet); break;
+			case PacketID.GuildLeaveRequest: WriteStream(writer, (GuildLeaveRequestPacket)packet); break;
+			case PacketID.GuildLeaveConfirm: WriteStream(writer, (GuildLeaveConfirmPacket)packet); break;
+			case PacketID.GuildNameChangeRequest: WriteStream(writer, (GuildNameChangeRequestPacket)packet); break;
+			case PacketID.GuildNameChangeConfirm: WriteStream(writer, (GuildNameChangeConfirmPacket)packet); break;
+			case PacketID.GuildNoticeBoardRequest: WriteStream(writer, (GuildNoticeBoardRequestPacket)packet); break;
+			case PacketID.GuildNoticeBoardConfirm: WriteStream(writer, (GuildNoticeBoardConfirmPacket)packet); break;
+			case PacketID.GuildNotifyChangeRequest: WriteStream(writer, (GuildNotifyChangeRequestPacket)packet); break;
+			case PacketID.GuildNotifyChangeConfirm: WriteStream(writer, (GuildNotifyChangeConfirmPacket)packet); break;
+			case PacketID.GuildNotifyUpdateGuildInfo: WriteStream(writer, (GuildNotifyUpdateGuildInfoPacket)packet); break;
+			case PacketID.GuildProveMethodChangeRequest: WriteStream(writer, (GuildProveMethodChangeRequestPacket)packet); break;
+			case PacketID.GuildProveMethodChangeConfirm: WriteStream(writer, (GuildProveMethodChangeConfirmPacket)packet); break;
+			case PacketID.GuildRandomRequest: WriteStream(writer, (GuildRandomRequestPacket)packet); break;
+			case PacketID.GuildRandomConfirm: WriteStream(writer, (GuildRandomConfirmPacket)packet); break;
+			case PacketID.GuildRecommendChangeRequest: WriteStream(writer, (GuildRecommendChangeRequestPacket)packet); break;
+			case PacketID.GuildRecommendChangeConfirm: WriteStream(writer, (GuildRecommendChangeConfirmPacket)packet); break;
+			case PacketID.GuildSearchRequest: WriteStream(writer, (GuildSearchRequestPacket)packet); break;
+			case PacketID.GuildSearchConfirm: WriteStream(writer, (GuildSearchConfirmPacket)packet); break;
+			case PacketID.GuildBattleBuffZoneEnter: WriteStream(writer, (GuildBattleBuffZoneEnterPacket)packet); break;
+			case PacketID.GuildBattleBuffZoneLeave: WriteStream(writer, (GuildBattleBuffZoneLeavePacket)packet); break;
+			case PacketID.GuildBattleBuffZoneActivate: WriteStream(writer, (GuildBattleBuffZoneActivatePacket)packet); break;
+			case PacketID.GuildBattleBuffZoneStart: WriteStream(writer, (GuildBattleBuffZoneStartPacket)packet); break;
+			case PacketID.GuildBattleBuffZoneComplete: WriteStream(writer, (GuildBattleBuffZoneCompletePacket)packet); break;
+			case PacketID.GuildBattleBuffZoneCancel: WriteStream(writer, (GuildBattleBuffZoneCancelPacket)packet); break;
+			case PacketID.GuildBattleJoinNotify: WriteStream(writer, (GuildBattleJoinNotifyPacket)packet); break;
+			case PacketID.GuildBattleMemberInfo: WriteStream(writer, (GuildBattleMemberInfoPacket)packet); break;
+			case PacketID.GuildBattleSearchResultNotify: WriteStream(writer, (GuildBattleSearchResultNotifyPacket)packet); break;
+			case PacketID.GuildBattleStartRequest: WriteStream(writer, (GuildBattleStartRequestPacket)packet); break;
+			case PacketID.GuildBattleStartConfirm: WriteStream(writer, (GuildBattleStartConfirmPacket)packet); break;
+			case PacketID.GuildBattleWeeklyRewardRequest: WriteStream(writer, (GuildBattleWeeklyRewardRequestPacket)packet); break;
+			case PacketID.GuildBattleWeeklyRewardConfirm: WriteStream(writer, (GuildBattleWeeklyRewardConfirmPacket)packet); break;
+			case PacketID.GuildRankingInfoRequest: WriteStream(writer, (GuildRankingInfoRequestPacket)packet); break;
+			case PacketID.GuildRankingInfoConfirm: WriteStream(writer, (GuildRankingInfoConfirmPacket)packet); break;
+			case PacketID.MultiGuildBattleStart: WriteStream(writer, (MultiGuildBattleStartPacket)packet); break;
+			case PacketID.MultiBattleGuildBattleScoreNotify: WriteStream(writer, (MultiBattleGuildBattleScoreNotifyPacket)packet); break;
+			case PacketID.MultiGuildBattleEnd: WriteStream(writer, (MultiGuildBattleEndPacket)packet); break;
+			case PacketID.HalidomAskActivateConfirm: WriteStream(writer, (HalidomAskActivateConfirmPacket)packet); break;
+			case PacketID.HalidomAskActivateRequest: WriteStream(writer, (HalidomAskActivateRequestPacket)packet); break;
+			case PacketID.HallOfFameActivateHalidomConfirm: WriteStream(writer, (HallOfFameActivateHalidomConfirmPacket)packet); break;
+			case PacketID.HallOfFameActivateHalidomRequest: WriteStream(writer, (HallOfFameActivateHalidomRequestPacket)packet); break;
+			case PacketID.HallOfFameCheerConfirm: WriteStream(writer, (HallOfFameCheerConfirmPacket)packet); break;
+			case PacketID.HallOfFameCheerRequest: WriteStream(writer, (HallOfFameCheerRequestPacket)packet); break;
+			case PacketID.HallOfFameSpeechBubbleConfirm: WriteStream(writer, (HallOfFameSpeechBubbleConfirmPacket)packet); break;
+			case PacketID.HallOfFameSpeechBubbleRequest: WriteStream(writer, (HallOfFameSpeechBubbleRequestPacket)packet); break;
+			case PacketID.HallOfFameTouchHalidomConfirm: WriteStream(writer, (HallOfFameTouchHalidomConfirmPacket)packet); break;
+			case PacketID.HallOfFameTouchHalidomRequest: WriteStream(writer, (HallOfFameTouchHalidomRequestPacket)packet); break;
+			case PacketID.LastWeekRankConfirm: WriteStream(writer, (LastWeekRankConfirmPacket)packet); break;
+			case PacketID.LastWeekRankRequest: WriteStream(writer, (LastWeekRankRequestPacket)packet); break;
+			case PacketID.HpSync: WriteStream(writer, (HpSyncPacket)packet); break;
+			case PacketID.IAPEndConfirm: WriteStream(writer, (IAPEndConfirmPacket)packet); break;
+			case PacketID.IAPEndRequest: WriteStream(writer, (IAPEndRequestPacket)packet); break;
+			// IAPEndConfirm2 and IAPEndRequest2 are separate IDs with their own classes beside
+			// IAPEndConfirm and IAPEndRequest. Putting a numbered ID on an unnumbered class, or
+			// the reverse, fails at the cast.
+			case PacketID.IAPEndConfirm2: WriteStream(writer, (IAPEndConfirm2Packet)packet); break;
+			case PacketID.IAPEndRequest2: WriteStream(writer, (IAPEndRequest2Packet)packet); break;
+			case PacketID.IAPStartConfirm: WriteStream(writer, (IAPStartConfirmPacket)packet); break;
+			case PacketID.IAPStartRequest: WriteStream(writer, (IAPStartRequestPacket)packet); break;
+			case PacketID.IamAlive: WriteStream(writer, (IamAlivePacket)packet); break;
+			case PacketID.InTheAir: WriteStream(writer, (InTheAirPacket)packet); break;
+			case PacketID.InfinityTowerEndConfirm: WriteStream(writer, (InfinityTowerEndConfirmPacket)packet); break;
+			case PacketID.InfinityTowerEndRequest: WriteStream(writer, (InfinityTowerEndRequestPacket)packet); break;
+			// The same rule holds for the InfinityTowerEnd_2_ pair, whose number sits between
+			// underscores in both the ID and the class name.
+			case PacketID.InfinityTowerEnd_2_Confirm: WriteStream(writer, (InfinityTowerEnd_2_ConfirmPacket)packet); break;
+			case PacketID.InfinityTowerEnd_2_Request: WriteStream(writer, (InfinityTowerEnd_2_RequestPacket)packet); break;
+			case PacketID.InfinityTowerFriendScoreConfirm: WriteStream(writer, (InfinityTowerFriendScoreConfirmPacket)packet); break;
+			case PacketID.InfinityTowerFriendScoreRequest: WriteStream(writer, (InfinityTowerFriendScoreRequestPacket)packet); break;
+			case PacketID.InfinityTowerInfoConfirm: WriteStream(writer, (InfinityTowerInfoConfirmPacket)packet); break;
+			case PacketID.InfinityTowerInfoRequest: WriteStream(writer, (InfinityTowerInfoRequestPacket)packet); break;
+			case PacketID.InfinityTowerStartConfirm: WriteStream(writer, (InfinityTowerStartConfirmPacket)packet); break;
+			case PacketID.InfinityTowerStartRequest: WriteStream(writer, (InfinityTowerStartRequestPacket)packet); break;
+			case PacketID.TopRankerCreatureInfoConfirm: WriteStream(writer, (TopRankerCreatureInfoConfirmPacket)packet); break;
+			case PacketID.TopRankerCreatureInfoRequest: WriteStream(writer, (TopRankerCreatureInfoRequestPacket)packet); break;
+			case PacketID.InventoryExpansionRequest: WriteStream(writer, (InventoryExpansionRequestPacket)packet); break;
+			case PacketID.InventoryExpansionConfirm: WriteStream(writer, (InventoryExpansionConfirmPacket)packet); break;
+			case PacketID.InventoryRequest: WriteStream(writer, (InventoryRequestPacket)packet); break;
+			case PacketID.InventoryConfirm: WriteStream(writer, (InventoryConfirmPacket)packet); break;
+			case PacketID.InviteMemberOnlineInfoConfirm: WriteStream(writer, (InviteMemberOnlineInfoConfirmPacket)packet); break;
+			case PacketID.InviteMemberOnlineInfoRequest: WriteStream(writer, (InviteMemberOnlineInfoRequestPacket)packet); break;
+			case PacketID.AccessoriesSelectRequest: WriteStream(writer, (AccessoriesSelectRequestPacket)packet); break;
+			case PacketID.AccessoriesSelectConfirm: WriteStream(writer, (AccessoriesSelectConfirmPacket)packet); break;
+			case PacketID.EquipmentSlotGroupChangeConfirm: WriteStream(writer, (EquipmentSlotGroupChangeConfirmPacket)packet); break;
+			case PacketID.EquipmentSlotGroupChangeRequest: WriteStream(writer, (EquipmentSlotGroupChangeRequestPacket)packet); break;
+			case PacketID.ItemComposeRequest: WriteStream(writer, (ItemComposeRequestPacket)packet); break;
+			case PacketID.ItemComposeConfirm: WriteStream(writer, (ItemComposeConfirmPacket)packet); break;
+			case PacketID.ItemLevelupConfirm: WriteStream(writer, (ItemLevelupConfirmPacket)packet); break;
+			case PacketID.ItemLevelupRequest: WriteStream(writer, (ItemLevelupRequestPacket)packet); break;
+			case PacketID.ItemLockConfirm: WriteStream(writer, (ItemLockConfirmPacket)packet); break;
+			case PacketID.ItemLockRequest: WriteStream(writer, (ItemLockRequestPacket)packet); break;
+			case PacketID.ItemOptionChangeConfirm: WriteStream(writer, (ItemOptionChangeConfirmPacket)packet); break;
+			case PacketID.ItemOptionChangeRequest: WriteStream(writer, (ItemOptionChangeRequestPacket)packet); break;
+			case PacketID.ItemProducedConfirm: WriteStream(writer, (ItemProducedConfirmPacket)packet); break;
+			case PacketID.ItemProducedRequest: WriteStream(writer, (ItemProducedRequestPacket)packet); break;
+			case PacketID.ItemSelectedRequest: WriteStream(writer, (ItemSelectedRequestPacket)packet); break;
+			case PacketID.ItemSelectedConfirm: WriteStream(writer, (ItemSelectedConfirmPacket)packet); break;
+			case PacketID.ItemSellConfirm: WriteStream(writer, (ItemSellConfirmPacket)packet); break;
+			case PacketID.ItemSellRequest: WriteStream(writer, (ItemSellRequestPacket)packet); break;
+			case PacketID.ItemUnEquipConfirm: WriteStream(writer, (ItemUnEquipConfirmPacket)packet); break;
+			case PacketID.ItemUnEquipRequest: WriteStream(writer, (ItemUnEquipRequestPacket)packet); break;
+			case PacketID.ItemUpgradeConfirm: WriteStream(writer, (ItemUpgradeConfirmPacket)packet); break;
+			case PacketID.ItemUpgradeRequest: WriteStream(writer, (ItemUpgradeRequestPacket)packet); break;
+			case PacketID.ItemValueChangeConfirm: WriteStream(writer, (ItemValueChangeConfirmPacket)packet); break;
+			case PacketID.ItemValueChangeRequest: WriteStream(writer, (ItemValueChangeRequestPacket)packet); break;
+			case PacketID.RuneChangeConfirm: WriteStream(writer, (RuneChangeConfirmPacket)packet); break;
+			case PacketID.RuneChangeRequest: WriteStream(writer, (RuneChangeRequestPacket)packet); break;
+			case PacketID.RuneUpgradeConfirm: WriteStream(writer, (RuneUpgradeConfirmPacket)packet); break;
+			case PacketID.RuneUpgradeRequest: WriteStream(writer, (RuneUpgradeRequestPacket)packet); break;
+			case PacketID.SocketItemAppendConfirm: WriteStream(writer, (SocketItemAppendConfirmPacket)packet); break;
+			case PacketID.SocketItemAppendRequest: WriteStream(writer, (SocketItemAppendRequestPacket)packet); break;
+			case PacketID.SocketItemRemoveConfirm: WriteStream(writer, (SocketItemRemoveConfirmPacket)packet); break;
+			case PacketID.SocketItemRemoveRequest: WriteStream(writer, (SocketItemRemoveRequestPacket)packet); break;
+			case PacketID.StackItemEquipConfirm: WriteStream(writer, (StackItemEquipConfirmPacket)packet); break;
+			case PacketID.StackItemEquipRequest: WriteStream(writer, (StackItemEquipRequestPacket)packet); break;
+			case PacketID.StackItemSellConfirm: WriteStream(writer, (StackItemSellConfirmPacket)packet); break;
+			case PacketID.StackItemSellRequest: WriteStream(writer, (StackItemSellRequestPacket)packet); break;
+			case PacketID.UseBuffItemConfirm: WriteStream(writer, (UseBuffItemConfirmPacket)packet); break;
+			case PacketID.UseBuffItemRequest: WriteStream(writer, (UseBuffItemRequestPacket)packet); break;
+			case PacketID.UserLevelChangePotionRequest: WriteStream(writer, (UserLevelChangePotionRequestPacket)packet); break;
+			case PacketID.UserLevelChangePotionConfirm: WriteStream(writer, (UserLevelChangePotionConfirmPacket)packet); break;
+			case PacketID.ItemEquipRequest: WriteStream(writer, (ItemEquipRequestPacket)packet); break;
+			case PacketID.ItemEquipConfirm: WriteStream(writer, (ItemEquipConfirmPacket)packet); break;
+			case PacketID.KingdomStoneConversionConfirm: WriteStream(writer, (KingdomStoneConversionConfirmPacket)packet); break;
+			case PacketID.KingdomStoneConversionRequest: WriteStream(writer, (KingdomStoneConversionRequestPacket)packet); break;
+			case PacketID.KingdomStoneInfoConfirm: WriteStream(writer, (KingdomStoneInfoConfirmPacket)packet); break;
+			case PacketID.KingdomStoneInfoRequest: WriteStream(writer, (KingdomStoneInfoRequestPacket)packet); break;
+			case PacketID.KingdomStoneLevelupConfirm: WriteStream(writer, (KingdomStoneLevelupConfirmPacket)packet); break;
+			// KingdomStoneLevelupRequest2 and KingdomStoneLevelupConfirm2 have their own classes.
+			// KingdomStoneLevelupRequest appears a few cases later, which is harmless because case
+			// order does not matter.
+			case PacketID.KingdomStoneLevelupRequest2: WriteStream(writer, (KingdomStoneLevelupRequest2Packet)packet); break;
+			case PacketID.KingdomStoneLevelupConfirm2: WriteStream(writer, (KingdomStoneLevelupConfirm2Packet)packet); break;
+			case PacketID.KingdomStoneNotify: WriteStream(writer, (KingdomStoneNotifyPacket)packet); break;
+			case PacketID.KingdomStoneLevelupRequest: WriteStream(writer, (KingdomStoneLevelupRequestPacket)packet); break;
+			case PacketID.LoadingCompleteRequest: WriteStream(writer, (LoadingCompleteRequestPacket)packet); break;
+			case PacketID.LoadingCompleteConfirm: WriteStream(writer, (LoadingCompleteConfirmPacket)packet); break;
+			case PacketID.LoginConfirm: WriteStream(writer, (LoginConfirmPacket)packet); break;
+			// LoginConfirm2 and LoginRequest2 follow the same rule as the other numbered IDs: each
+			// needs its own numbered class.
+			case PacketID.LoginConfirm2: WriteStream(writer, (LoginConfirm2Packet)packet); break;
+			case PacketID.LoginRequest2: WriteStream(writer, (LoginRequest2Packet)packet); break;
+			case PacketID.LoginRequest: WriteStream(writer, (LoginRequestPacket)packet); break;
+			case PacketID.NewUserNameCheckConfirm: WriteStream(writer, (NewUserNameCheckConfirmPacket)packet); break;
+			case PacketID.NewUserNameCheckRequest: WriteStream(writer, (NewUserNameCheckRequestPacket)packet); break;
+			case PacketID.Logout: WriteStream(writer, (LogoutPacket)packet); break;
+			// The mail ID names and their class names are spelled differently. For example,
+			// MailItemReciveAllRequest maps to MailItemReceiveRequestAllPacket, so a text search
+			// for one will not find the other. Trace these by the cast.
+			case PacketID.MailItemReciveAllRequest: WriteStream(writer, (MailItemReceiveRequestAllPacket)packet); break;
+			case PacketID.MailItemReciveAllConfirm: WriteStream(writer, (MailItemReceiveAllConfirmPacket)packet); break;
+			case PacketID.MailItemReciveConfirm: WriteStream(writer, (MailItemReceiveConfirmPacket)packet); break;
+			case PacketID.MailItemReciveRequest: WriteStream(writer, (MailItemReceiveRequestPacket)packet); break;
+			case PacketID.NewMailConfirm: WriteStream(writer, (NewMailConfirmPacket)packet); break;
+			case PacketID.NewMailRequest: WriteStream(writer, (NewMailRequestPacket)packet); break;
+			case PacketID.MileageRewardRequest: WriteStream(writer, (MileageRewardRequestPacket)packet); break;
+			case PacketID.MileageRewardConfirm: WriteStream(writer, (MileageRewardConfirmPacket)packet); break;
+			case PacketID.MissionAvailableRewardUpdate: WriteStream(writer, (MissionAvailableRewardUpdatePacket)packet); break;
+			case PacketID.MissionRewardConfirm: WriteStream(writer, (MissionRewardConfirmPacket)packet); break;
+			case PacketID.MissionRewardRequest: WriteStream(writer, (MissionRewardRequestPacket)packet); break;
+			case PacketID.MissionStatusUpdateConfirm: WriteStream(writer, (MissionStatusUpdateConfirmPacket)packet); break;
+			case PacketID.MissionStatusUpdateRequest: WriteStream(writer, (MissionStatusUpdateRequestPacket)packet); break;
+			case PacketID.MoveDirection: WriteStream(writer, (MoveDirectionPacket)packet); break;
+			case PacketID.ActiveForground: WriteStream(writer, (ActiveForgroundPacket)packet); break;
+			case PacketID.DefenceBattleStartConfirm: WriteStream(writer, (DefenceBattleStartConfirmPacket)packet); break;
+			case PacketID.DefenceBattleStartRequest: WriteStream(writer, (DefenceBattleStartRequestPacket)packet); break;
+			case PacketID.DefenceModeClear: WriteStream(writer, (DefenceModeClearPacket)packet); break;
+			case PacketID.MatchLobbyDestroyed: WriteStream(writer, (MatchLobbyDestroyedPacket)packet); break;
+			case PacketID.MatchMakePublicRequest: WriteStream(writer, (MatchMakePublicRequestPacket)packet); break;
+			case PacketID.MatchMakePublicConfirm: WriteStream(writer, (MatchMakePublicConfirmPacket)packet); break;
+			case PacketID.MatchMakePublicNotify: WriteStream(writer, (MatchMakePublicNotifyPacket)packet); break;
+			case PacketID.MultiBattleActivicon: WriteStream(writer, (MultiBattleActiviconPacket)packet); break;
+			case PacketID.MultiBattleCancelConfirm: WriteStream(writer, (MultiBattleCancelConfirmtPacket)packet); break;
+			case PacketID.MultiBattleCancelRequest: WriteStream(writer, (MultiBattleCancelRequestPacket)packet); break;
+			case PacketID.MultiBattleChat: WriteStream(writer, (MultiBattleChatPacket)packet); break;
+			case PacketID.MultiBattleDefenceEnd: WriteStream(writer, (MultiBattleDefenceEndPacket)packet); break;
+			case PacketID.MultiBattleDefenceModeMemberInfo: WriteStream(writer, (MultiBattleDefenceModeMemberInfoPacket)packet); break;
+			case PacketID.MultiBattleDefenceStart: WriteStream(writer, (MultiBattleDefenceStartPacket)packet); break;
+			case PacketID.MultiBattleGiveUp: WriteStream(writer, (MultiBattleGiveUpPacket)packet); break;
+			case PacketID.MultiBattleMemberJoin: WriteStream(writer, (MultiBattleMemberJoinPacket)packet); break;
+			case PacketID.MultiBattleMemberLeave: WriteStream(writer, (MultiBattleMemberLeavePacket)packet); break;
+			case PacketID.MultiBattlePing: WriteStream(writer, (MultiBattlePingPacket)packet); break;
+			case PacketID.MultiBattlePvpLeagueEnd: WriteStream(writer, (MultiBattlePvpLeagueEndPacket)packet); break;
+			case PacketID.PvpLeagueBattleTimeout: WriteStream(writer, (PvpLeagueBattleTimeoutPacket)packet); break;
+			case PacketID.RankingDefenceModeFriendScoreConfirm: WriteStream(writer, (RankingDefenceModeFriendScoreConfirmPacket)packet); break;
+			case PacketID.RankingDefenceModeFriendScoreRequest: WriteStream(writer, (RankingDefenceModeFriendScoreRequestPacket)packet); break;
+			case PacketID.RankingDefenceModeInfoConfirm: WriteStream(writer, (RankingDefenceModeInfoConfirmPacket)packet); break;
+			case PacketID.RankingDefenceModeInfoRequest: WriteStream(writer, (RankingDefenceModeInfoRequestPacket)packet); break;
+			case PacketID.RankingLeagueCancelNotify: WriteStream(writer, (RankingLeagueCancelNotifyPacket)packet); break;
+			case PacketID.RankingLeagueEndConfirm: WriteStream(writer, (RankingLeagueEndConfirmPacket)packet); break;
+			case PacketID.RankingLeagueEndRequest: WriteStream(writer, (RankingLeagueEndRequestPacket)packet); break;
+			case PacketID.RankingLeagueFriendScoreConfirm: WriteStream(writer, (RankingLeagueFriendScoreConfirmPacket)packet); break;
+			case PacketID.RankingLeagueFriendScoreRequest: WriteStream(writer, (RankingLeagueFriendScoreRequestPacket)packet); break;
+			case PacketID.RankingLeagueInfoConfirm: WriteStream(writer, (RankingLeagueInfoConfirmPacket)packet); break;
+			case PacketID.RankingLeagueInfoRequest: WriteStream(writer, (RankingLeagueInfoRequestPacket)packet); break;
+			case PacketID.RankingLeagueStartConfirm: WriteStream(writer, (RankingLeagueStartConfirmPacket)packet); break;
+			case PacketID.RankingLeagueStartRequest: WriteStream(writer, (RankingLeagueStartRequestPacket)packet); break;
+			case PacketID.ReadyToStartRequest: WriteStream(writer, (ReadyToStartRequestPacket)packet); break;
+			case PacketID.ReadyToStartConfirm: WriteStream(writer, (ReadyToStartConfirmPacket)packet); break;
+			case PacketID.StrategyRewardConfirm: WriteStream(writer, (StrategyRewardConfirmPacket)packet); break;
+			case PacketID.StrategyRewardRequest: WriteStream(writer, (StrategyRewardRequestPacket)packet); break;
+			case PacketID.MultiBattleJoinInfo: WriteStream(writer, (MultiBattleJoinInfoPacket)packet); break;
+			// The class cast here has the same name as its ID with no Packet suffix.
+			case PacketID.MultiBattleTotalOffenseConfirm: WriteStream(writer, (MultiBattleTotalOffenseConfirm)packet); break;
+			case PacketID.MultiBattleTotalOffenseRequest: WriteStream(writer, (MultiBattleTotalOffenseRequestPacket)packet); break;
+			case PacketID.NotifyGroggyAttackMore: WriteStream(writer, (NotifyGroggyAttackMorePacket)packet); break;
+			case PacketID.NotifyGroggyFail: WriteStream(writer, (NotifyGroggyFailPacket)packet); break;
+			case PacketID.NotifyGroggySuccess: WriteStream(writer, (NotifyGroggySuccessPacket)packet); break;
+			case PacketID.NotifyTargetChange: WriteStream(writer, (NotifyTargetChangePacket)packet); break;
+			case PacketID.OnDamaged: WriteStream(writer, (OnDamagedPacket)packet); break;
+			case PacketID.PartyBattleStartRequest: WriteStream(writer, (PartyBattleStartRequestPacket)packet); break;
+			case PacketID.PartyBattleStartConfirm: WriteStream(writer, (PartyBattleStartConfirmPacket)packet); break;
+			case PacketID.PartyBattleStartFromServerNotify: WriteStream(writer, (PartyBattleStartFromServerNotifyPacket)packet); break;
+			case PacketID.PartyBattleCancelFromServerNotify: WriteStream(writer, (PartyBattleCancelFromServerNotifyPacket)packet); break;
+			// PartyChatNotify maps to PartyChatPackets, not to a class named after the ID. A
+			// PartyChatPackets instance must report this ID to reach its writer.
+			case PacketID.PartyChatNotify: WriteStream(writer, (PartyChatPackets)packet); break;
+			case PacketID.PartyChatFromServerNotify: WriteStream(writer, (PartyChatFromServerNotifyPacket)packet); break;
+			case PacketID.PartyCreateRequest: WriteStream(writer, (PartyCreateRequestPacket)packet); break;
+			case PacketID.PartyCreateConfirm: WriteStream(writer, (PartyCreateConfirmPacket)packet); break;
+			case PacketID.PartyDelRequest: WriteStream(writer, (PartyDelRequestPacket)packet); break;
+			case PacketID.PartyDelConfirm: WriteStream(writer, (PartyDelConfirmPacket)packet); break;
+			case PacketID.PartyDelFromServerNotify: WriteStream(writer, (PartyDelFromServerNotifyPacket)packet); break;
+			case PacketID.PartyInviteRequest: WriteStream(writer, (PartyInviteRequestPacket)packet); break;
+			case PacketID.PartyInviteConfirm: WriteStream(writer, (PartyInviteConfirmPacket)packet); break;
+			case PacketID.PartyInviteFromServerNotify: WriteStream(writer, (PartyInviteFromServerNotifyPacket)packet); break;
+			case PacketID.PartyJoinRequest: WriteStream(writer, (PartyJoinRequestPacket)packet); break;
+			case PacketID.PartyJoinConfirm: WriteStream(writer, (PartyJoinConfirmPacket)packet); break;
+			case PacketID.PartyJoinFromServerNotify: WriteStream(writer, (PartyJoinFromServerNotifyPacket)packet); break;
+			case PacketID.PartyListRequest: WriteStream(writer, (PartyListRequestPacket)packet); break;
+			case PacketID.PartyListConfirm: WriteStream(writer, (PartyListConfirmPacket)packet); break;
+			case PacketID.PartyMemberAddFromServerNotify: WriteStream(writer, (PartyMemberAddFromServerNotifyPacket)packet); break;
+			case PacketID.PartyMemberDelFromServerNotify: WriteStream(writer, (PartyMemberDelFromServerNotifyPacket)packet); break;
+			case PacketID.PartyMemberUpdateFromServerNotify: WriteStream(writer, (PartyMemberUpdateFromServerNotifyPacket)packet); break;
+			case PacketID.PartyMemberBanishRequest: WriteStream(writer, (PartyMemberBanishRequestPacket)packet); break;
+			case PacketID.PartyMemberBanishConfirm: WriteStream(writer, (PartyMemberBanishConfirmPacket)packet); break;
+			case PacketID.PartyMemberLeaveRequest: WriteStream(writer, (PartyMemberLeaveRequestPacket)packet); break;
+			case PacketID.PartyMemberLeaveConfirm: WriteStream(writer, (PartyMemberLeaveConfirmPacket)packet); break;
+			case PacketID.PartyPublicJoinAcceptRequest: WriteStream(writer, (PartyPublicJoinAcceptRequestPacket)packet); break;
+			case PacketID.PartyPublicJoinAcceptConfirm: WriteStream(writer, (PartyPublicJoinAcceptConfirmPacket)packet); break;
+			case PacketID.PartyPublicJoinAcceptFromServerNotify: WriteStream(writer, (PartyPublicJoinAcceptFromServerNotifyPacket)packet); break;
+			case PacketID.PartyPublicJoinRequest: WriteStream(writer, (PartyPublicJoinRequestPacket)packet); break;
+			case PacketID.PartyPublicJoinConfirm: WriteStream(writer, (PartyPublicJoinConfirmPacket)packet); break;
+			case PacketID.PartyPublicJoinFromServerNotify: WriteStream(writer, (PartyPublicJoinFromServerNotifyPacket)packet); break;
+			case PacketID.PartyUpdateRequest: WriteStream(writer, (PartyUpdateRequestPacket)packet); break;
+			case PacketID.PartyUpdateConfirm: WriteStream(writer, (PartyUpdateConfirmPacket)packet); break;
+			case PacketID.PartyUpdateFromServerNotify: WriteStream(writer, (PartyUpdateFromServerNotifyPacket)packet); break;
+			case PacketID.PetEvolveRequest: WriteStream(writer, (PetEvolveRequestPacket)packet); break;
+			case PacketID.PetEvolveConfirm: WriteStream(writer, (PetEvolveConfirmPacket)packet); break;
+			case PacketID.Ping: WriteStream(writer, (PingPacket)packet); break;
+			case PacketID.AddLoginAccountConfirm: WriteStream(writer, (AddLoginAccountConfirmPacket)packet); break;
+			case PacketID.AddLoginAccountRequest: WriteStream(writer, (AddLoginAccountRequestPacket)packet); break;
+			case PacketID.ProofTowerEndRequest: WriteStream(writer, (ProofTowerEndRequestPacket)packet); break;
+			case PacketID.ProofTowerEndConfirm: WriteStream(writer, (ProofTowerEndConfirmPacket)packet); break;
+			case PacketID.ProofTowerInfoRequest: WriteStream(writer, (ProofTowerInfoRequestPacket)packet); break;
+			case PacketID.ProofTowerInfoConfirm: WriteStream(writer, (ProofTowerInfoConfirmPacket)packet); break;
+			case PacketID.ProofTowerStartRequest: WriteStream(writer, (ProofTowerStartRequestPacket)packet); break;
+			case PacketID.ProofTowerStartConfirm: WriteStream(writer, (ProofTowerStartConfirmPacket)packet); break;
+			// Both of these IDs already end in Packet and share the exact class name.
+			case PacketID.PurchasedGemAmountConfirmPacket: WriteStream(writer, (PurchasedGemAmountConfirmPacket)packet); break;
+			case PacketID.PurchasedGemAmountRequestPacket: WriteStream(writer, (PurchasedGemAmountRequestPacket)packet); break;
+			case PacketID.MultiBattlePvpLeagueMemberInfo: WriteStream(writer, (MultiBattlePvpLeagueMemberInfoPacket)packet); break;
+			case PacketID.MultiBattlePvpLeagueStart: WriteStream(writer, (MultiBattlePvpLeagueStartPacket)packet); break;
+			case PacketID.ReconnectAuthorizeConfirm: WriteStream(writer, (ReconnectAuthorizeConfirmPacket)packet); break;
+			case PacketID.ReconnectAuthorizeRequest: WriteStream(writer, (ReconnectAuthorizeRequestPacket)packet); break;
+			case PacketID.RemoveBuff: WriteStream(writer, (RemoveBuffPacket)packet); break;
+			case PacketID.RequestBuff: WriteStream(writer, (RequestBuffPacket)packet); break;
+			case PacketID.RequestDamage: WriteStream(writer, (RequestDamagePacket)packet); break;
+			case PacketID.RestRewardRequest: WriteStream(writer, (RestRewardRequestPacket)packet); break;
+			case PacketID.RestRewardConfirm: WriteStream(writer, (RestRewardConfirmPacket)packet); break;
+			case PacketID.RestRewardForMaxLevelRequest: WriteStream(writer, (RestRewardForMaxLevelRequestPacket)packet); break;
+			case PacketID.RestRewardForMaxLevelConfirm: WriteStream(writer, (RestRewardForMaxLevelConfirmPacket)packet); break;
+			case PacketID.Retreat: WriteStream(writer, (RetreatPacket)packet); break;
+			case PacketID.ReturnToCreatureSelectRequest: WriteStream(writer, (ReturnToCreatureSelectRequestPacket)packet); break;
+			case PacketID.ReturnToCreatureSelectConfirm: WriteStream(writer, (ReturnToCreatreSelectConfirmPacket)packet); break;
+			case PacketID.Revive: WriteStream(writer, (RevivePacket)packet); break;
+			case PacketID.RoyalRankSkillChangeConfirm: WriteStream(writer, (RoyalRankSkillChangeConfirmPacket)packet); break;
+			case PacketID.RoyalRankSkillChangeRequest: WriteStream(writer, (RoyalRankSkillChangeRequestPacket)packet); break;
+			case PacketID.RoyalRankUpConfirm: WriteStream(writer, (RoyalRankUpConfirmPacket)packet); break;
+			case PacketID.RoyalRankUpRequest: WriteStream(writer, (RoyalRankUpRequestPacket)packet); break;
+			case PacketID.SealedBookSocketChangeConfirm: WriteStream(writer, (SealedBookSocketChangeConfirmPacket)packet); break;
+			case PacketID.SealedBookSocketChangeRequest: WriteStream(writer, (SealedBookSocketChangeRequestPacket)packet); break;
+			case PacketID.SealedBookStoneAppendConfirm: WriteStream(writer, (SealedBookStoneAppendConfirmPacket)packet); break;
+			case PacketID.SealedBookStoneAppendRequest: WriteStream(writer, (SealedBookStoneAppendRequestPacket)packet); break;
+			case PacketID.SealedBookStoneRemoveConfirm: WriteStream(writer, (SealedBookStoneRemoveConfirmPacket)packet); break;
+			case PacketID.SealedBookStoneRemoveRequest: WriteStream(writer, (SealedBookStoneRemoveRequestPacket)packet); break;
+			case PacketID.SecessionConfirm: WriteStream(writer, (SecessionConfirmPacket)packet); break;
+			case PacketID.SecessionRequest: WriteStream(writer, (SecessionRequestPacket)packet); break;
+			case PacketID.SelectCreatureConfirm: WriteStream(writer, (SelectCreatureConfirmPacket)packet); break;
+			case PacketID.SelectCreatureRequest: WriteStream(writer, (SelectCreatureRequestPacket)packet); break;
+			case PacketID.SharedStorageInfoConfirm: WriteStream(writer, (SharedStorageInfoConfirmPacket)packet); break;
+			case PacketID.SharedStorageInfoRequest: WriteStream(writer, (SharedStorageInfoRequestPacket)packet); break;
+			case PacketID.SharedStorageItemConfirm: WriteStream(writer, (SharedStorageItemConfirmPacket)packet); break;
+			case PacketID.SharedStorageItemRequest: WriteStream(writer, (SharedStorageItemRequestPacket)packet); break;
+			case PacketID.SharedStorageStackItemConfirm: WriteStream(writer, (SharedStorageStackItemConfirmPacket)packet); break;
+			case PacketID.SharedStorageStackItemRequest: WriteStream(writer, (SharedStorageStackItemRequestPacket)packet); break;
+			case PacketID.ShieldBroken: WriteStream(writer, (ShieldBrokenPacket)packet); break;
+			case PacketID.SequentialShopProductPopupRequest: WriteStream(writer, (SequentialShopProductPopupRequestPacket)packet); break;
+			case PacketID.SequentialShopProductPopupConfirm: WriteStream(writer, (SequentialShopProductPopupConfirmPacket)packet); break;
+			case PacketID.ShopOpenRequest: WriteStream(writer, (ShopOpenRequestPacket)packet); break;
+			case PacketID.ShopOpenConfirm: WriteStream(writer, (ShopOpenConfirmPacket)packet); break;
+			case PacketID.ShopPurchaseConfirm: WriteStream(writer, (ShopPurchaseConfirmPacket)packet); break;
+			case PacketID.ShopPurchaseRequest: WriteStream(writer, (ShopPurchaseRequestPacket)packet); break;
+			case PacketID.ShopProductOpenNotify: WriteStream(writer, (ShopProductOpenNotifyPacket)packet); break;
+			case PacketID.ShowHideCoreTargetingEffect: WriteStream(writer, (ShowHideCoreTargetingEffectPacket)packet); break;
+			case PacketID.SkillInitConfirm: WriteStream(writer, (SkillInitConfirmPacket)packet); break;
+			case PacketID.SkillInitRequest: WriteStream(writer, (SkillInitRequestPacket)packet); break;
+			case PacketID.SkillLockRemoveConfirm: WriteStream(writer, (SkillLockRemoveConfirmPacket)packet); break;
+			case PacketID.SkillLockRemoveRequest: WriteStream(writer, (SkillLockRemoveRequestPacket)packet); break;
+			case PacketID.SkillMasteryInitRequest: WriteStream(writer, (SkillMasteryInitRequestPacket)packet); break;
+			case PacketID.SkillMasteryInitConfirm: WriteStream(writer, (SkillMasteryInitConfirmPacket)packet); break;
+			case PacketID.SkillMasteryOpenRequest: WriteStream(writer, (SkillMasteryOpenRequestPacket)packet); break;
+			case PacketID.SkillMasteryOpenConfirm: WriteStream(writer, (SkillMasteryOpenConfirmPacket)packet); break;
+			case PacketID.SkillMasteryRegistRequest: WriteStream(writer, (SkillMasteryRegistRequestPacket)packet); break;
+			case PacketID.SkillMasteryRegistConfirm: WriteStream(writer, (SkillMasteryRegistConfirmPacket)packet); break;
+			case PacketID.SkillMasteryTypeChangeRequest: WriteStream(writer, (SkillMasteryTypeChangeRequestPacket)packet); break;
+			case PacketID.SkillMasteryTypeChangeConfirm: WriteStream(writer, (SkillMasteryTypeChangeConfirmPacket)packet); break;
+			case PacketID.SkillPointPurchaseConfirm: WriteStream(writer, (SkillPointPurchaseConfirmPacket)packet); break;
+			case PacketID.SkillPointPurchaseRequest: WriteStream(writer, (SkillPointPurchaseRequestPacket)packet); break;
+			case PacketID.SkillGrownConfirm: WriteStream(writer, (SkillGrownConfirmPacket)packet); break;
+			case PacketID.SkillGrownRequest: WriteStream(writer, (SkillGrownRequestPacket)packet); break;
+			case PacketID.Spawn: WriteStream(writer, (SpawnPacket)packet); break;
+			case PacketID.Stand: WriteStream(writer, (StandPacket)packet); break;
+			case PacketID.Sticked: WriteStream(writer, (StickedPacket)packet); break;
+			case PacketID.Threaten: WriteStream(writer, (ThreatenPacket)packet); break;
+			case PacketID.TitleEquipConfirm: WriteStream(writer, (TitleEquipConfirmPacket)packet); break;
+			case PacketID.TitleEquipRequest: WriteStream(writer, (TitleEquipRequestPacket)packet); break;
+			case PacketID.TreasureBoxInfoRequest: WriteStream(writer, (TreasureBoxInfoRequestPacket)packet); break;
+			case PacketID.TreasureBoxInfoConfirm: WriteStream(writer, (TreasureBoxInfoConfirmPacket)packet); break;
+			case PacketID.TreasureBoxOpenEndRequest: WriteStream(writer, (TreasureBoxOpenEndRequestPacket)packet); break;
+			case PacketID.TreasureBoxOpenEndConfirm: WriteStream(writer, (TreasureBoxOpenEndConfirmPacket)packet); break;
+			case PacketID.TreasureBoxOpenSlotExpansionRequest: WriteStream(writer, (TreasureBoxOpenSlotExpansionRequestPacket)packet); break;
+			case PacketID.TreasureBoxOpenSlotExpansionConfirm: WriteStream(writer, (TreasureBoxOpenSlotExpansionConfirmPacket)packet); break;
+			case PacketID.TreasureBoxOpenStartRequest: WriteStream(writer, (TreasureBoxOpenStartRequestPacket)packet); break;
+			case PacketID.TreasureBoxOpenStartConfirm: WriteStream(writer, (TreasureBoxOpenStartConfirmPacket)packet); break;
+			case PacketID.TreasureBoxRewardNotify: WriteStream(writer, (TreasureBoxRewardNotifyPacket)packet); break;
+			case PacketID.TriggerInvoke: WriteStream(writer, (TriggerInvoketPacket)packet); break;
+			case PacketID.TriggerRequest: WriteStream(writer, (TriggerRequestPacket)packet); break;
+			case PacketID.Turn: WriteStream(writer, (TurnPacket)packet); break;
+			case PacketID.TutorialSequenceNotify: WriteStream(writer, (TutorialSequenceNotifyPacket)packet); break;
+			case PacketID.UseHpPotion: WriteStream(writer, (UseHpPotionPacket)packet); break;
+			case PacketID.UseMpPotion: WriteStream(writer, (UseMpPotionPacket)packet); break;
+			case PacketID.UseSpecialPotion: WriteStream(writer, (UseSpecialPotionPacket)packet); break;
+			case PacketID.AuthorizeVillageConfirm: WriteStream(writer, (AuthorizeVillageConfirmPacket)packet); break;
+			case PacketID.AuthorizeVillageRequest: WriteStream(writer, (AuthorizeVillageRequestPacket)packet); break;
+			case PacketID.VillageChangeOtherUserState: WriteStream(writer, (VillageChangeOtherUserStatePacket)packet); break;
+			case PacketID.VillageChangeUserState: WriteStream(writer, (VillageChangeUserStatePacket)packet); break;
+			case PacketID.VillageChatHistoryRequest: WriteStream(writer, (VillageChatHistoryRequestPacket)packet); break;
+			case PacketID.VillageChat: WriteStream(writer, (VillageChatPacket)packet); break;
+			case PacketID.VillageConfirm: WriteStream(writer, (VillageConfirmPacket)packet); break;
+			case PacketID.VillageGetUserListRequest: WriteStream(writer, (VillageGetUserListRequestPacket)packet); break;
+			case PacketID.VillageGetUserListConfirm: WriteStream(writer, (VillageGetUserListConfirmPacket)packet); break;
+			case PacketID.VillageMoveRequest: WriteStream(writer, (VillageMoveRequestPacket)packet); break;
+			case PacketID.VillageMoveConfirm: WriteStream(writer, (VillageMoveConfirmPacket)packet); break;
+			case PacketID.VillageRequest: WriteStream(writer, (VillageRequestPacket)packet); break;
+			case PacketID.VillageSendChat: WriteStream(writer, (VillageSendChatPacket)packet); break;
+			case PacketID.VillageUserEnter: WriteStream(writer, (VillageUserEnterPacket)packet); break;
+			case PacketID.VillageUserGuildNameChanged: WriteStream(writer, (VillageUserGuildNameChangedPacket)packet); break;
+			case PacketID.VillageUserItemChanged: WriteStream(writer, (VillageUserItemChangedPacket)packet); break;
+			case PacketID.VillageUserItemMessage: WriteStream(writer, (VillageUserItemMessagePacket)packet); break;
+			case PacketID.VillageUserKingdomStoneChanged: WriteStream(writer, (VillageUserKingdomStoneChangedPacket)packet); break;
+			case PacketID.VillageUserLeave: WriteStream(writer, (VillageUserLeavePacket)packet); break;
+			case PacketID.VillageUserLevelChanged: WriteStream(writer, (VillageUserLevelChangedPacket)packet); break;
+			case PacketID.VillageUserRoyalRankChanged: WriteStream(writer, (VillageUserRoyalRankChangedPacket)packet); break;
+			case PacketID.VillageUserTitleChanged: WriteStream(writer, (VillageUserTitleChangedPacket)packet); break;
+			case PacketID.VillageChatHistoryConfirm: WriteStream(writer, (VillageChatHistoryConfirmPacket)packet); break;
+			case PacketID.WeekRewardConfirm: WriteStream(writer, (WeekRewardConfirmPacket)packet); break;
+			case PacketID.WeekRewardRequest: WriteStream(writer, (WeekRewardRequestPacket)packet); break;
+			case PacketID.WeekdayDungeonEndConfirm: WriteStream(writer, (WeekdayDungeonEndConfirmPacket)packet); break;
+			case PacketID.WeekdayDungeonEndRequest: WriteStream(writer, (WeekdayDungeonEndRequestPacket)packet); break;
+			case PacketID.WeekdayDungeonInfoConfirm: WriteStream(writer, (WeekdayDungeonInfoConfirmPacket)packet); break;
+			case PacketID.WeekdayDungeonInfoRequest: WriteStream(writer, (WeekdayDungeonInfoRequestPacket)packet); break;
+			case PacketID.WeekdayDungeonStartConfirm: WriteStream(writer, (WeekdayDungeonStartConfirmPacket)packet); break;
+			case PacketID.WeekdayDungeonStartRequest: WriteStream(writer, (WeekdayDungeonStartRequestPacket)packet); break;
+			case PacketID.ZoneClear: WriteStream(writer, (ZoneClearPacket)packet); break;
+			// Reached by any PacketID value without a case above. This includes enum members that
+			// have no case here and integers cast to PacketID that name no member. The exception
+			// ends the call, so the caller gets no buffer at all rather than an empty one.
+			default: throw new NotImplementedException("not exist packet");
+		}
+
+		// The returned bytes are exactly what the selected WriteStream overload wrote. Content and
+		// length are set entirely by that overload.
+		return writer.GetBuffer();
+	}
+}

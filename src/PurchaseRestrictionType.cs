@@ -1,0 +1,9 @@
+public enum PurchaseRestrictionType
+{
+	/// <summary>
+	/// None is 0, the value of a default restriction.
+	/// </summary>
+	None,
+	User,
+	Creature
+}

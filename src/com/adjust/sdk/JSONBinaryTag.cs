@@ -1,0 +1,19 @@
+using System;
+
+namespace com.adjust.sdk
+{
+    /// <summary>
+    /// Tags begin at 1, so a zero byte has no tag.
+    /// </summary>
+    public enum JSONBinaryTag
+    {
+        Array = 1,
+        Class = 2,
+        Value = 3,
+        IntValue = 4,
+        DoubleValue = 5,
+        BoolValue = 6,
+        FloatValue = 7,
+    }
+
+}
