@@ -1,0 +1,29 @@
+// Stand-in for NGUI: TweenPosition, which tweens the local position of its object.
+using UnityEngine;
+
+public class TweenPosition : UITweener
+{
+	public Vector3 from;
+	public Vector3 to;
+
+	public Vector3 value
+	{
+		get { return transform.localPosition; }
+		set { transform.localPosition = value; }
+	}
+
+	protected override void OnUpdate(float factor, bool isFinished)
+	{
+		value = from * (1f - factor) + to * factor;
+	}
+
+	/// <summary>Tweens the local position from where it is to that one.</summary>
+	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+	{
+		TweenPosition comp = Begin<TweenPosition>(go, duration);
+		comp.from = comp.value;
+		comp.to = pos;
+		comp.EndAtOnceIfNoDuration();
+		return comp;
+	}
+}

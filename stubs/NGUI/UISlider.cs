@@ -1,0 +1,4 @@
+// Stand-in for NGUI: UISlider, a progress bar that a drag could move.
+public class UISlider : UIProgressBar
+{
+}

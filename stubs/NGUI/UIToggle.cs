@@ -1,0 +1,45 @@
+// Stand-in for NGUI: UIToggle, a checkbox; a change of value runs its onChange delegates.
+using System.Collections.Generic;
+
+public class UIToggle : UIWidgetContainer
+{
+	/// <summary>The toggle whose onChange delegates are running.</summary>
+	public static UIToggle current;
+
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	/// <summary>The value it takes when it starts.</summary>
+	public bool startsActive;
+
+	bool mIsActive;
+	bool mStarted;
+
+	public bool value
+	{
+		get { return mIsActive; }
+		set
+		{
+			if (!mStarted)
+				startsActive = value;
+			if (mIsActive == value)
+				return;
+			mIsActive = value;
+			UIToggle previous = current;
+			current = this;
+			EventDelegate.Execute(onChange);
+			current = previous;
+		}
+	}
+
+	public void Set(bool state)
+	{
+		value = state;
+	}
+
+	/// <summary>Takes the starting value, running onChange whatever the value was.</summary>
+	void Start()
+	{
+		mStarted = true;
+		mIsActive = !startsActive;
+		value = startsActive;
+	}
+}

@@ -1,0 +1,116 @@
+// Stand-in for the Unity engine: Mathf, float maths.
+using System;
+
+namespace UnityEngine
+{
+	public static class Mathf
+	{
+		public const float PI = (float)Math.PI;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 180f / PI;
+
+		public static float Abs(float f)
+		{
+			return Math.Abs(f);
+		}
+
+		public static int Abs(int value)
+		{
+			return Math.Abs(value);
+		}
+
+		public static float Max(float a, float b)
+		{
+			return a > b ? a : b;
+		}
+
+		public static int Max(int a, int b)
+		{
+			return a > b ? a : b;
+		}
+
+		public static float Min(float a, float b)
+		{
+			return a < b ? a : b;
+		}
+
+		public static int Min(int a, int b)
+		{
+			return a < b ? a : b;
+		}
+
+		public static float Clamp(float value, float min, float max)
+		{
+			return value < min ? min : value > max ? max : value;
+		}
+
+		public static int Clamp(int value, int min, int max)
+		{
+			return value < min ? min : value > max ? max : value;
+		}
+
+		public static float Clamp01(float value)
+		{
+			return Clamp(value, 0f, 1f);
+		}
+
+		public static float Lerp(float a, float b, float t)
+		{
+			return a + (b - a) * Clamp01(t);
+		}
+
+		/// <summary>Lerp that goes the short way round 360 degrees.</summary>
+		public static float LerpAngle(float a, float b, float t)
+		{
+			return a + DeltaAngle(a, b) * Clamp01(t);
+		}
+
+		/// <summary>The shortest difference from current to target in degrees (-180..180).</summary>
+		public static float DeltaAngle(float current, float target)
+		{
+			float delta = Repeat(target - current, 360f);
+			return delta > 180f ? delta - 360f : delta;
+		}
+
+		static float Repeat(float t, float length)
+		{
+			return Clamp(t - Floor(t / length) * length, 0f, length);
+		}
+
+		public static float Floor(float f)
+		{
+			return (float)Math.Floor(f);
+		}
+
+		public static int FloorToInt(float f)
+		{
+			return (int)Math.Floor(f);
+		}
+
+		public static float Ceil(float f)
+		{
+			return (float)Math.Ceiling(f);
+		}
+
+		public static int CeilToInt(float f)
+		{
+			return (int)Math.Ceiling(f);
+		}
+
+		/// <summary>Rounds half to even, as Unity does.</summary>
+		public static int RoundToInt(float f)
+		{
+			return (int)Math.Round(f);
+		}
+
+		public static float Pow(float f, float p)
+		{
+			return (float)Math.Pow(f, p);
+		}
+
+		public static float Asin(float f)
+		{
+			return (float)Math.Asin(f);
+		}
+	}
+}
