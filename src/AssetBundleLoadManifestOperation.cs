@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Assets.Script.Engine;
 
 public class AssetBundleLoadManifestOperation : AssetBundleLoadAssetOperationFull
 {

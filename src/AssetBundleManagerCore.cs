@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Assets.Script.Engine;
 
 /// <summary>
 /// Keeps loaded bundles keyed by name with a reference count, loads dependencies alongside, and

@@ -1,4 +1,5 @@
 using System;
+using Assets.Script.Engine;
 
 /// <summary>
 /// アセットバンドルパッチのオペレーション.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Script.Engine;
 
 /// <summary>
 /// Downloads a list of asset bundles through a fixed number of parallel RetryWebDownload slots,

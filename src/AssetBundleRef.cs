@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Script.Engine;
 
 /// <summary>
 /// Wraps one loaded or loading AssetBundle with a reference count that starts at 1 for its creator.

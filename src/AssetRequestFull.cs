@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Script.Engine;
 
 /// <summary>
 /// Adapts an async AssetBundleRequest to IAssetRequest.

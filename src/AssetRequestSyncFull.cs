@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Script.Engine;
 
 /// <summary>
 /// Wraps an asset already loaded synchronously, so it is always done with full progress.

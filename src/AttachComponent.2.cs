@@ -1,8 +1,6 @@
 using UnityEngine;
 using Garneto;
 using Assets.Script.Engine;
-using Assets.Script.Network;
-using Assets.Scripts.Table;
 
 
 
@@ -78,7 +76,7 @@ public partial class AttachComponent : MonoBehaviour
 		}
 	}
 
-	public void CreateGachaDialog(ServerLibrary.Packets.GachaResult[] gachaDatas, System.Action<ServerLibrary.Packets.GachaResult[]> onComplete, bool noRetry)
+	public void CreateGachaDialog(GachaResult[] gachaDatas, System.Action<GachaResult[]> onComplete, bool noRetry)
 	{
 		// While a gacha dialog is open, further calls are ignored and their results and callback
 		// are dropped.
@@ -286,13 +284,13 @@ public partial class AttachComponent : MonoBehaviour
 	/// </summary>
 	public void CreateShopDialog(int index = 8)
 	{
-		CreateShopDialog(ShopType.Pack, index, null);
+		CreateShopDialog(ShopType.Normal, index, null);
 	}
 
 	/// <summary>
 	/// The cache check uses only the gacha menu bundle.
 	/// </summary>
-	public void CreateGachaMenuDialog(ShopType shopType, int index, System.Action onCloseEvent)
+	public void CreateGachaMenuDialog(ShopType shopType, int index = 0, System.Action onCloseEvent = null)
 	{
 		ShopDialog dialog;
 		// Cached path: no server request is sent. The dialog exchanges modal depth with any open
@@ -328,7 +326,7 @@ public partial class AttachComponent : MonoBehaviour
 			}));
 		}
 	}
-	public void CreateShopDialog(ShopType shopType, int index, System.Action onCloseEvent)
+	public void CreateShopDialog(ShopType shopType, int index = 0, System.Action onCloseEvent = null)
 	{
 		ShopDialog dialog;
 		// Same as the gacha menu path, with the two shop bundle keys swapped. onCloseEvent is used
@@ -484,7 +482,7 @@ public partial class AttachComponent : MonoBehaviour
 		m_pvpWaitingDialog.fadeOutEffect (0);
 		m_pvpWaitingDialog = null;
 	}
-	public void CreateLooting( Garneto.ItemInfo item, System.Action endAction = null )
+	public void CreateLooting( ItemInfo item, System.Action endAction = null )
 	{
 		// One looting window is shared by both overloads; new data replaces what it showed.
 		if(m_LootingWindow == null)

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Assets.Script.Common;
-using ServerLibrary.Enums;
 using Assets.Script.Engine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using ServerLibrary.Packets;
-using Assets.Script.UI;
 using System.Collections.Generic;
 using ServerLibrary.Packets.Guild;
 using Assets.Script.Engine;
@@ -259,7 +258,7 @@ public partial class AttachComponent : MonoBehaviour
     }
     #endregion
     #region ItemMultiBuyResult
-    public void CreateItemMultiBuyResultDialog(InventoryItem[] data, Action<int> retryAction, PurchaseType type, int cost, int buyShopID)
+    public void CreateItemMultiBuyResultDialog(InventoryItem[] data, Action<int> retryAction, PurchaseType type, int cost = -1, int buyShopID = -1)
     {
         // Both overloads fill the same shared instance.
         if (m_itemMultiButResultDialog == null)
@@ -268,7 +267,7 @@ public partial class AttachComponent : MonoBehaviour
         }
         m_itemMultiButResultDialog.SetData(data, retryAction, type, cost, buyShopID);
     }
-    public void CreateItemMultiBuyResultDialog(StackInventoryItem[] data, Action<int> retryAction, PurchaseType type, int cost, int buyShopID)
+    public void CreateItemMultiBuyResultDialog(StackInventoryItem[] data, Action<int> retryAction, PurchaseType type, int cost = -1, int buyShopID = -1)
     {
         if (m_itemMultiButResultDialog == null)
         {
@@ -518,7 +517,7 @@ public partial class AttachComponent : MonoBehaviour
 
     #endregion
     #region HelpDialog
-    public void CreateHelpDialog(HelpType type, SubHelpType subType, Transform parent = null, bool isShopDialog = true)
+    public void CreateHelpDialog(HelpType type, SubHelpType subType = SubHelpType.None, Transform parent = null, bool isShopDialog = true)
     {
         if (m_helpDialog == null)
         {

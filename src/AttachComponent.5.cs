@@ -4,8 +4,6 @@ using ServerLibrary.Packets.Guild;
 using UnityEngine;
 using ServerLibrary.Packets;
 using System;
-using ServerLibrary.Packets.Guild.Enum;
-using Assets.Script.Engine.UI;
 
 public partial class AttachComponent : MonoBehaviour
 {
@@ -471,7 +469,7 @@ public partial class AttachComponent : MonoBehaviour
     }
 
     #region 패스권 전투 티켓 부족
-    public void CreatePassTicketNoticeDialog(Action onConfirm, bool type, bool isStorageMove = false)
+    public void CreatePassTicketNoticeDialog(Action onConfirm = null, bool type = false, bool isStorageMove = false)
     {
         if (m_passTicketNoticeDialog == null)
         {
@@ -666,7 +664,7 @@ public partial class AttachComponent : MonoBehaviour
         if (mapInfo != null)
         {
             // Defence maps use their own bundle, and every other combat type gets the raid notice.
-            UIBundleType bundleType = mapInfo.CombatType == CombatType.Defence ? UIBundleType.PartyDefenceEntranceNoticeDialog : UIBundleType.PartyRaidEntranceNoticeDialog;
+            UIBundleType bundleType = mapInfo.CombatType == CombatType.Defence ? UIBundleType.PartyNotice2Dialog : UIBundleType.PartyNoticeDialog;
             m_bundleLoader.OnLoadFromAssetBundle<PartyEntraceNoticeDialog>(bundleType, dialog =>
             {
                 // Data and callbacks are attached only after the loader delivers the dialog.

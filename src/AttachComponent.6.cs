@@ -2,27 +2,11 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using Assets.Script.Helper;
 using Assets.Script.Engine;
-using Assets.Script.Factory;
-using Assets.Script.GameSystem;
-using Assets.Script.GameUISystem;
-using Assets.Script.Equipment;
 using Assets.Script.Service;
 
 using ServerLibrary.Packets;
-using ServerLibrary.Components;
-using P31RestKit.Components.UnityUI;
-using P31RestKit.Managers;
-using GameMessageHandler.Handler;
 using ServerLibrary;
-using WellFired;
-using Assets.Script.Shared;
-using P31RestKit.Service;
-using P31RestKit.Asset;
-using ServerLibrary.Data;
-using Assets.Scripts.Assets._Scripts.Contents_Game.Contents.Type.Main;
-using Assets.Scripts.Assets._Scripts.Contents_Game.Contents.Type.RankingDungeon;
 
 //어태치 오브젝트, 비디오, 요정 후원, 웹메시지 박스, 확률표, 이벤트 팝업 출력
 //다이얼로그 열기, 다이얼로그 가져오기
@@ -601,7 +585,7 @@ public partial class AttachComponent
             });
     }
 
-    public void CreateAttenDialog(bool isFirst, Action onDispose = null)
+    public void CreateAttenDialog(bool isFirst = false, Action onDispose = null)
     {
         m_bundleLoader.OnLoadFromAssetBundle<AttendDialog>(UIBundleType.AttendDialog, (dialog) =>
             {

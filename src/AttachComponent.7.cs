@@ -1,8 +1,8 @@
 using UnityEngine;
 using ServerLibrary.Packets;
 using System.Collections.Generic;
-using Assets.Script.Controls;
 using System;
+using Assets.Script.Engine;
 
 public partial class AttachComponent : MonoBehaviour
 {
@@ -10,7 +10,7 @@ public partial class AttachComponent : MonoBehaviour
 	/// Holds one narrative line plus up to three speaker slots; the constructor fills only the
 	/// first slot, and AddNpcContents fills the rest.
 	/// </summary>
-	public class NarrativeContents
+	public partial class NarrativeContents
 	{
 		public string narratorImgUrl;
 		public string narratorImgUrl1;
@@ -229,7 +229,7 @@ public partial class AttachComponent : MonoBehaviour
         // prefab.
         var prefabType = type.MapDisplayType == WorldMapDisplayType.Object
             ? UIBundleType.MissionDialogs_QuestMapDialog
-            : UIBundleType.MissionDialogs_QuestMapDialog_TileType;
+            : UIBundleType.MissionDialogs_QuestMapDialog2;
 
         m_bundleLoader.OnLoadFromAssetBundle<QuestMapDialog>(prefabType, (dialog) => {
 
@@ -319,7 +319,7 @@ public partial class AttachComponent : MonoBehaviour
 			(dialog) => { dialog.setData(onVillage, mapID, endActionEvent, CreateShopDialog, onInventory, worldmapDialog, remainExtinctTicket, maxExtinctTicket,accumulatedExtinctGemIndex); });
 	}
 
-	public void CreateGameModeDialog(Action<int> goShop)
+	public void CreateGameModeDialog(Action<int> goShop = null)
 	{
 		m_bundleLoader.OnLoadFromAssetBundle<ChallengeDialog>(UIBundleType.ChallengeDialog,
 			(dialog) =>

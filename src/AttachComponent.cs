@@ -1,13 +1,4 @@
 using Assets.Script.Engine;
-using Assets.Scripts.Common;
-using Assets.Scripts.Facebook;
-using Assets.Scripts.MasterData;
-using Assets.Scripts.Utilities;
-using Assets.Script.Utopia;
-using Assets.Script.Utopia.MasterData;
-using Assets.Scripts.Worldmap;
-using LoKCommon;
-using P31RestKit;
 using ServerLibrary.Packets;
 using System;
 using System.Collections.Generic;
@@ -729,12 +720,11 @@ public partial class AttachComponent : MonoBehaviour
     /// One step in a narrative chain. onEnd is handed to the dialog for this entry, and Variables
     /// is passed through as given.
     /// </summary>
-    public class NarrativeContents
+    public partial class NarrativeContents
     {
         public NarrativeVoiceSource narrativeVoiceSource;
         public int tag;
         public List<string> contents;
-        public System.Action onEnd;
         public System.Action onContentChange;
 
         public Dictionary<object, object> Variables;

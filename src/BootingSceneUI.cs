@@ -1,5 +1,4 @@
 using Assets.Script;
-using GameStruct;
 using System;
 using UnityEngine;
 

@@ -1,3 +1,4 @@
+using Assets.Script.Engine;
 /// <summary>
 /// Buff Attribute 의 확장 메소드를 주입합니다.
 /// </summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ServerLibrary.Packets;
+using Assets.Script.Engine;
 using UnityEngine;
 
 public class BuffContainer : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Script.Input;
 
 /// <summary>
 /// Comic-page viewer shown while loading, with a download progress bar; pages cycle automatically

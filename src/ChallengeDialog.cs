@@ -1,6 +1,4 @@
 using Assets.Script.Engine;
-using Logger;
-using Script.Contents;
 using Script.UIScripts;
 using ServerLibrary.Packets;
 using System;

@@ -2,7 +2,6 @@ using UnityEngine;
 using Assets.Script.Engine;
 using Script.UIScripts;
 using ServerLibrary.Packets;
-using Logger;
 
 public class ChallengeModeRenderer : MonoBehaviour 
 {

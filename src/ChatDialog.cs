@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Assets.Script.Engine;
-using ConnectLib;
 using ServerLibrary.Packets;
 using UnityEngine;
-using ServerLibrary.Helper;
 
 /// <summary>
 /// Chat window: tabbed channels, slash commands, whispers and clickable links. The window slides
@@ -904,7 +902,7 @@ public class ChatDialog : DialogComponent
 	public void SortChat()
 	{
 		// Stable sort by date, then newest-first, so entries with equal dates keep their order.
-		scrollViewWrap.SortStable(x => x.regDate);
+		scrollViewWrap.SortStable((ChatRenderer x) => x.regDate);
 		scrollViewWrap.Sort((ChatRenderer x, ChatRenderer y) => 
         {
 			if (x.regDate > y.regDate)

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Linq;
+using Assets.Script.Engine;
 
 /// <summary>
 /// One chat row with a left layout for other players and a right layout for the local player's own

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Assets.Script;
-using Assets.Script.BattleLogicScript;
+using static Assets.Script.BattleLogicScript;
 using Assets.Script.Engine;
 using Assets.Script.Logic.Exploration;
-using Assets.Script.UIContainerScripts.MapMission;
 using ServerLibrary.Packets;
 using UnityEngine;
 
@@ -107,7 +106,7 @@ public class CombatHUDScene : HUDScene
 	public void DeactivateCombatTargetGameObjects()
 	{
 		m_combatTopBlock.DeactivateCombatTargetGameObjects();
-		if (Engine.Instance.CombatType == Assets.Script.CombatType.Exploration)
+		if (Engine.Instance.CombatType == CombatType.Exploration)
 		{
 			(GetValidCombatHudLeftBlock() as CombatHUDLeftBlockExploration).SetActiveMissionProgressBar(isActive: true, isGroggyBuffInArea: false);
 		}
@@ -117,12 +116,12 @@ public class CombatHUDScene : HUDScene
 	{
 		// The auto-play progress dialog is created only for repeat-level auto mode, and only in
 		// Normal or ProofTower battles.
-		bool flag = Engine.Instance.CombatType == Assets.Script.CombatType.Normal || Engine.Instance.CombatType == Assets.Script.CombatType.ProofTower;
-		if (Engine.Instance.AutoGameMode == Assets.Script.AutoGameMode.RepeatCurrentLevel && flag)
+		bool flag = Engine.Instance.CombatType == CombatType.Normal || Engine.Instance.CombatType == CombatType.ProofTower;
+		if (Engine.Instance.AutoGameMode == AutoGameMode.RepeatCurrentLevel && flag)
 		{
 			Engine.Instance.UIContainer.CreateAutoPlayProgressDialog();
 		}
-		if (Engine.Instance.CombatType == Assets.Script.CombatType.ProofTower)
+		if (Engine.Instance.CombatType == CombatType.ProofTower)
 		{
 			// ProofTower shifts the buff row 45 units right of its prefab position.
 			BuffContainer.transform.localPosition = new Vector3(BuffContainer.transform.localPosition.x + 45f, BuffContainer.transform.localPosition.y, BuffContainer.transform.localPosition.z);
@@ -298,7 +297,7 @@ public class CombatHUDScene : HUDScene
 		}
 		// In these modes the joystick is hidden by setRespawnGauge, so it is restored here when
 		// the prompt goes away.
-		if (Engine.Instance.CombatType == Assets.Script.CombatType.FreeForAll || Engine.Instance.CombatType == Assets.Script.CombatType.GuildBattle)
+		if (Engine.Instance.CombatType == CombatType.FreeForAll || Engine.Instance.CombatType == CombatType.GuildBattle)
 		{
 			m_joyStick.gameObject.SetActive(value: true);
 			SetButtonVisible(CombatButtonType.VirtualPad, visible: true);
@@ -381,7 +380,7 @@ public class CombatHUDScene : HUDScene
 	{
 		// PvP league and async battles show the timer in the top block, since they have no left
 		// block.
-		if (Engine.Instance.CombatType == Assets.Script.CombatType.PvPLeague || Engine.Instance.CombatType == Assets.Script.CombatType.AsyncBattle)
+		if (Engine.Instance.CombatType == CombatType.PvPLeague || Engine.Instance.CombatType == CombatType.AsyncBattle)
 		{
 			m_combatTopBlock.SetPvpTimer(_value);
 		}
@@ -398,8 +397,8 @@ public class CombatHUDScene : HUDScene
 		float num = (_state ? 1f : 0.005f);
 		switch (Engine.Instance.CombatType)
 		{
-		case Assets.Script.CombatType.Defence:
-		case Assets.Script.CombatType.EliteRaid:
+		case CombatType.Defence:
+		case CombatType.EliteRaid:
 		{
 			bool isDead = Engine.Instance.Player.IsDead;
 			// During a control halt that is not a HUD-wide hide, these modes drop the bottom, left
@@ -429,15 +428,15 @@ public class CombatHUDScene : HUDScene
 			}
 			break;
 		}
-		case Assets.Script.CombatType.FreeForAll:
-		case Assets.Script.CombatType.GuildBattle:
+		case CombatType.FreeForAll:
+		case CombatType.GuildBattle:
 			// These modes always keep the left and bottom blocks. Only the gauges follow _state,
 			// and the respawn prompt handles the joystick.
 			leftBlockContainer.gameObject.SetActive(value: true);
 			bottomBlockContainer.SetActive(value: true);
 			m_combatTopBlock.gaugesContainer.SetActive(_state);
 			break;
-		case Assets.Script.CombatType.Exploration:
+		case CombatType.Exploration:
 		{
 			m_combatTopBlock.gaugesContainer.SetActive(_state);
 			// Exploration fades the left block instead of deactivating it, so its mission state
@@ -451,7 +450,7 @@ public class CombatHUDScene : HUDScene
 			}
 			break;
 		}
-		case Assets.Script.CombatType.ProofTower:
+		case CombatType.ProofTower:
 			m_combatTopBlock.TagEffectState(_state);
 			leftBlockContainer.gameObject.SetActive(_state);
 			bottomBlockContainer.SetActive(_state);
@@ -486,7 +485,7 @@ public class CombatHUDScene : HUDScene
 	{
 		if (m_combatButtonScript.IsActivePotionButton)
 		{
-			if (Engine.Instance.CombatType == Assets.Script.CombatType.EliteRaid)
+			if (Engine.Instance.CombatType == CombatType.EliteRaid)
 			{
 				m_joyStick.gameObject.SetActive(value: false);
 			}
@@ -602,7 +601,7 @@ public class CombatHUDScene : HUDScene
 	public void OnAutoPlayButtonStatus()
 	{
 		m_combatButtonScript.OnAutoPlayButtonStatus();
-		if (Engine.Instance.IsAutoPlay && Engine.Instance.CombatType == Assets.Script.CombatType.Exploration)
+		if (Engine.Instance.IsAutoPlay && Engine.Instance.CombatType == CombatType.Exploration)
 		{
 			CombatHUDLeftBlockExploration combatHUDLeftBlockExploration = GetValidCombatHudLeftBlock() as CombatHUDLeftBlockExploration;
 			if (combatHUDLeftBlockExploration.gameObject.activeSelf)
@@ -640,7 +639,7 @@ public class CombatHUDScene : HUDScene
 		}
 		switch (Engine.Instance.CombatType)
 		{
-		case Assets.Script.CombatType.Normal:
+		case CombatType.Normal:
 			m_selectedLeftBlockType = LeftBlockType.MapMission;
 			if (mapInfo != null)
 			{
@@ -649,46 +648,46 @@ public class CombatHUDScene : HUDScene
 				text = text2 + mapInfo.DisplayName;
 			}
 			break;
-		case Assets.Script.CombatType.Coop:
-		case Assets.Script.CombatType.EliteRaid:
+		case CombatType.Coop:
+		case CombatType.EliteRaid:
 			m_selectedLeftBlockType = LeftBlockType.Raid;
 			if (mapInfo != null)
 			{
 				text = mapInfo.MapName;
 			}
 			break;
-		case Assets.Script.CombatType.Defence:
+		case CombatType.Defence:
 			m_selectedLeftBlockType = LeftBlockType.Raid;
 			break;
-		case Assets.Script.CombatType.FreeForAll:
+		case CombatType.FreeForAll:
 			m_selectedLeftBlockType = LeftBlockType.FreeForAll;
 			break;
-		case Assets.Script.CombatType.GuildBattle:
+		case CombatType.GuildBattle:
 			m_selectedLeftBlockType = LeftBlockType.GuildBattle;
 			break;
-		case Assets.Script.CombatType.WeekdayDungeon:
+		case CombatType.WeekdayDungeon:
 			m_selectedLeftBlockType = LeftBlockType.MapMission;
 			if (mapInfo != null)
 			{
 				text = mapInfo.DisplayName;
 			}
 			break;
-		case Assets.Script.CombatType.InfinityTower:
+		case CombatType.InfinityTower:
 			m_selectedLeftBlockType = LeftBlockType.MapMission;
 			break;
-		case Assets.Script.CombatType.ProofTower:
+		case CombatType.ProofTower:
 			m_selectedLeftBlockType = LeftBlockType.MapMission;
 			if (mapInfo != null)
 			{
 				text = mapInfo.MapName;
 			}
 			break;
-		case Assets.Script.CombatType.Exploration:
+		case CombatType.Exploration:
 			m_selectedLeftBlockType = LeftBlockType.Exploration;
 			break;
 		// Tutorial and PvP league leave the type at None and set no stage label.
-		case Assets.Script.CombatType.Tutorial:
-		case Assets.Script.CombatType.PvPLeague:
+		case CombatType.Tutorial:
+		case CombatType.PvPLeague:
 			return;
 		default:
 			m_selectedLeftBlockType = LeftBlockType.None;
@@ -897,7 +896,7 @@ public class CombatHUDScene : HUDScene
 		bool isMidBoss = m_currentMapInfo != null && m_currentMapInfo.MapType == MapType.MidBoss;
 		m_combatTopBlock.SetTargetData(netID, currentHp, creatureName, useGroggyValue, isStatue, isMidBoss, hpRate);
 		// In exploration, a target view replaces the mission progress bar.
-		if (Engine.Instance.CombatType == Assets.Script.CombatType.Exploration)
+		if (Engine.Instance.CombatType == CombatType.Exploration)
 		{
 			CombatHUDLeftBlockExploration combatHUDLeftBlockExploration = GetValidCombatHudLeftBlock() as CombatHUDLeftBlockExploration;
 			combatHUDLeftBlockExploration.SetActiveMissionProgressBar(isActive: false, useGroggyValue);
@@ -960,7 +959,7 @@ public class CombatHUDScene : HUDScene
 		m_combatTopBlock.ShowMultiKillEffect(killCount);
 	}
 
-	public void setRespawnGauge(Assets.Script.CombatType combatType, Action onConfirmRevival, Action onCancelRevival, string attackerinfo = null)
+	public void setRespawnGauge(CombatType combatType, Action onConfirmRevival, Action onCancelRevival, string attackerinfo = null)
 	{
 		// Once DisableRespawnGauge has run, no respawn prompt is shown again for this HUD
 		// instance.
@@ -973,7 +972,7 @@ public class CombatHUDScene : HUDScene
 				m_respawnDialog = Engine.Instance.UIContainer.CreateRespawnDialog(combatType, onConfirmRevival, onCancelRevival, attackerinfo);
 			}
 			m_respawnDialog.SetData(combatType, onConfirmRevival, onCancelRevival, attackerinfo);
-			if (combatType == Assets.Script.CombatType.FreeForAll || combatType == Assets.Script.CombatType.GuildBattle)
+			if (combatType == CombatType.FreeForAll || combatType == CombatType.GuildBattle)
 			{
 				leftBlockContainer.gameObject.SetActive(value: true);
 				m_joyStick.gameObject.SetActive(value: false);
@@ -1036,7 +1035,7 @@ public class CombatHUDScene : HUDScene
 		if (classID != ClassID.Invalid.RawValue && TagStrike != null)
 		{
 			// Tag combat mode is turned off in the top block before the strike callback runs.
-			m_combatTopBlock.SetIsTagCombat(enable: false);
+			m_combatTopBlock.SetIsTagCombat(isTag: false);
 			TagStrike();
 		}
 	}

@@ -2,16 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Script.Common;
 using Assets.Script.Engine;
-using Assets.Script.GameCore.Docent;
 using Assets.Script.Logic;
 using Assets.Script.Logic.Exploration;
-using Assets.Script.Logic.PVP;
-using Assets.Script.Logic.PVPGuildBattle;
-using Assets.ScriptAccess.PacketExtension;
-using ServerLibrary.Network;
-using ServerLibrary.NetworkData;
 using ServerLibrary.Packets;
-using ServerLibrary.Security;
 using UnityEngine;
 
 public class CombatHUDTopBlock : MonoBehaviour

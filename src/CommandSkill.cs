@@ -1,7 +1,5 @@
 using Assets.Script;
 using Assets.Script.Engine;
-using Assets.Script.Engine.Property;
-using Msg;
 using UnityEngine;
 
 public interface ICommandSkillManager

@@ -4,10 +4,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using P31RestKit;
 using ServerLibrary.Packets;
 using Assets.Script.SocialPlatform;
 using ServerLibrary.Packets.Guild;
+using PlatformID = ServerLibrary.Packets.PlatformID;
 
 /// <summary>
 /// Slide-out HUD menu; button index in commonButtonGridItems equals insertion order in
@@ -406,7 +406,7 @@ public class CommonMenuBar : MonoBehaviour {
             {
                 // On success the SANDBOX login is dropped and the server's account list replaces
                 // the local one.
-                SocialPlatform.Instance.LogOut( PlatformID.SANDBOX );
+                SocialPlatform.Instance.LogOut( PlatformID.GUEST );
                 Assets.Script.Engine.Engine.LoginedAccount = confirm.PlatformTypeList;
             }
         }, false, fail =>

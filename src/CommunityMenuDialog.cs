@@ -1,6 +1,6 @@
 using UnityEngine;
-using SupportDataTable;
 using ServerLibrary.Packets;
+using Assets.Script.Engine;
 
 /// <summary>
 /// Popup listing actions on another player; one button per menu entry, stacked downward, placed

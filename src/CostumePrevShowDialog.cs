@@ -1,6 +1,5 @@
 using Assets.Script.Engine;
 using ServerLibrary.Packets;
-using SupportDataTable;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.Script.Engine;
 
 /// <summary>
 /// Reward contents of one costume package shop entry, with its packages grouped by costume group

@@ -1,5 +1,4 @@
 using ServerLibrary.Packets;
-using SupportDataTable;
 
 /// <summary>
 /// Costume shop row that adds a preview button texture, a question button and a class button to the

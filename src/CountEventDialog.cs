@@ -1,6 +1,4 @@
 using UnityEngine;
-using Server.GameLogic;
-using ServerCommon;
 using ServerLibrary.Packets;
 using System;
 

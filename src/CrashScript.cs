@@ -149,7 +149,7 @@ public class CrashScript : AbstractTriggerEventReceiver, ITransform, ITarget, IE
 	private HitOrInvincibleIndicator CrateHitIndicator(GameObject go)
 	{
 		if(go == null) return null;
-		return new HitOrInvincibleIndicator(go, isInvincible : false);
+		return new HitOrInvincibleIndicator(go, false);
 	}
 	private void UpdateHitIndicator()
 	{
@@ -164,7 +164,7 @@ public class CrashScript : AbstractTriggerEventReceiver, ITransform, ITarget, IE
 		if(go == null) return;
 		if(!go.activeSelf) return;
 		if(hitIndicator == null) return;
-		hitIndicator.Update(forcePaused: false);
+		hitIndicator.Update(false);
 	}
 	private void StartHitIndicator()
 	{
@@ -179,7 +179,7 @@ public class CrashScript : AbstractTriggerEventReceiver, ITransform, ITarget, IE
 		if(go == null) return;
 		if(!go.activeSelf) return;
 		if(hitIndicator == null) return;
-		hitIndicator.PlayDamageMaterialEffect(isInvincible: false, forcePaused: false);
+		hitIndicator.PlayDamageMaterialEffect(false, false);
 	}
 	public bool Attackable(CreatureType attackerCreatureType, bool attackerCreatureIsMyTeam)
 	{

@@ -1,5 +1,6 @@
 using ServerLibrary.Packets;
 using UnityEngine;
+using Assets.Script.Engine;
 
 /// <summary>
 /// One selectable class slot showing level, frame style and lock overlays.

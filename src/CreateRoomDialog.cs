@@ -1,7 +1,6 @@
 using Assets.Script.Engine;
 using Assets.Script.Engine.Option;
 using ServerLibrary;
-using ServerLibrary.CreaturePropertyMask;
 using ServerLibrary.Packets;
 using System;
 using System.Collections.Generic;

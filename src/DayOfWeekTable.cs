@@ -4,6 +4,7 @@ using System.Linq;
 
 using ServerLibrary.Packets;
 using UnityEngine;
+using Assets.Script.Engine;
 
 /// <summary>
 /// One row of the weekday dungeon table, for one day and one difficulty level.

@@ -1,6 +1,7 @@
 using ServerLibrary.Packets;
 
 using UnityEngine;
+using Assets.Script.Engine;
 
 public static class DefeatTypeHelper
 {

@@ -9,6 +9,6 @@ public static class DefineHelper
 	/// </summary>
 	public static	PvpSide	OppositeSide(this PvpSide side)
 	{
-		return side == PvpSide.Left ? PvpSide.Right : PvpSide.Left;
+		return side == PvpSide.SideA ? PvpSide.SideB : PvpSide.SideA;
 	}
 }

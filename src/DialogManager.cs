@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Script.Engine;
 using System.Collections.Generic;
 
 /// <summary>

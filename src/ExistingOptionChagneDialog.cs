@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ServerLibrary.Packets;
-using ServerLibrary.Tables;
 using Assets.Script.Engine;
-using Assets.Script.Engine.UIHandle;
 
 /// <summary>
 /// Dialog that rerolls the dynamic options of one equipment item, paid with gems or with a stack
@@ -479,7 +477,7 @@ public class ExistingOptionChagneDialog : DialogComponent,ForgeLinker
         }
 
         //젬이 부족합니다. UI 생성
-        Engine.Instance.UIContainer.CreateNotEnoughGoodsDialog(0, PurchaseType.SoulStone, (isGroup) ? m_groupChangePrice : m_selectedChangePrice);
+        Engine.Instance.UIContainer.CreateNotEnoughGoodsDialog(0, PurchaseType.Gem, (isGroup) ? m_groupChangePrice : m_selectedChangePrice);
 
         return false;
     }
@@ -489,7 +487,7 @@ public class ExistingOptionChagneDialog : DialogComponent,ForgeLinker
         // Cleared first so a failed reply leaves nothing stored; on failure the screen is not
         // changed.
         m_savePacket = null;
-        if (packet.Result == ItemOptionChangeConfirmPacket.OptionChangeResult.Success)
+        if (packet.Result == ItemOptionChangeConfirmPacket.ResultType.Success)
         {
             m_savePacket = packet;
             AudioController.Play("UI_Effect_conversion");

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ServerLibrary.Packets;
+using Assets.Script.Engine;
 
 //  강화/합성 메뉴 UI
 public class ForgeMenuBar : MonoBehaviour {

@@ -7,6 +7,7 @@ using Assets.Script.Engine;
 using ServerLibrary;
 using ServerLibrary.Packets;
 using UnityEngine;
+using DayOfWeek = System.DayOfWeek;
 
 
 public class FreeForAllDialog : DialogComponent

@@ -12,6 +12,7 @@ public class GoodsRewardDialog : DialogComponent {
         TYPE_TREASURECHEST,              // 보물상자
         TYPE_COSTUME,                    // 직업 변신권
         TYPE_GUILDRANKINGPOINT,          // 길드 랭킹 포인트
+        TYPE_ITEM_COUPON,
     }
 
     public UILabel	m_TitleLabel;

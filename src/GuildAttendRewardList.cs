@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Script.Engine;
 
 /// <summary>
 /// One reward entry (type, amount, icon) as shown in the attendance reward list.

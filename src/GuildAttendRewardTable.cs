@@ -1,6 +1,7 @@
 using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
+using Assets.Script.Engine;
 
 public class GuildAttendRewardTable
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Assets.Script.Engine;
 
 /// <summary>
 /// One contribution box; Rewardinfos holds ValueCount entries read in column order.

@@ -2,6 +2,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
+using Assets.Script.Engine;
 
 public class GuildContributionRewardTable
 {

@@ -324,7 +324,7 @@ public class GuildInfoDialog : DialogComponent
     private void RequestGuildInfo()
     {
         // This request overwrites the stored own-guild info with the target guild's data.
-        Assets.Script.Engine.Engine.Instance.GuildManager.SendGuildInfoRequestPacket(targetGuildInfo.GuildID, overwriteMyGuildInfo: true, callback: OnReceiveGuildInfo);
+        Assets.Script.Engine.Engine.Instance.GuildManager.SendGuildInfoRequestPacket(targetGuildInfo.GuildID, false, OnReceiveGuildInfo);
     }
 
     private void OnReceiveGuildInfo(bool succeeded, GuildInfoRequestPacket sent, GuildInfoConfirmPacket received)
@@ -607,7 +607,7 @@ public class GuildInfoDialog : DialogComponent
 
         // With Allow, the player is already a member, and closing the alert reopens the info
         // dialog on their new guild. With Manual, the request only waits for approval.
-        if (received.GuildProveMethod == GuildProveMethod.Allow)
+        if (received.GuildProveMethod == GuildProveMethod.Auto)
         {
             Assets.Script.Engine.Engine.Instance.UIContainer.CreateDialog(DialogOption.OK, UIStringDatas.GetStringData(UIStringDatas.StringData.GuildListDialogTitle), UIStringDatas.GetStringData(UIStringDatas.StringData.Confirm),
                                                                           UIStringDatas.GetStringData(UIStringDatas.StringData.GuildSucceededJoiningGuildAlert, received.GuildInfo.GuildName),

@@ -268,7 +268,7 @@ public class GuildListDialog : DialogComponent
 
         // A join with no proof step is immediate. A Manual join is only a submitted request, so it
         // gets a different alert and the player is not moved.
-        if (received.GuildProveMethod == GuildProveMethod.None)
+        if (received.GuildProveMethod == GuildProveMethod.Auto)
         {
             SingletonMonoBehaviour<AnalyticsSingleton>.Instance.SendLogEventWithType(LogEventType.join_guild);
             // The success alert and the move to the village depend on the manager reporting the

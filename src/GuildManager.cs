@@ -7,7 +7,6 @@ using ServerLibrary.Packets.Guild;
 using ServerLibrary;
 using Assets.Script.Engine;
 using Assets.Script;
-using Assets.Script.UI;
 using ServerLibrary.Packets.GuildBattle;
 
 

@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using DayOfWeek = System.DayOfWeek;
 
 
 
@@ -825,7 +826,7 @@ public class GuildVersusDialog : DialogComponent
 			UIStringDatas.GetStringData(UIStringDatas.StringData.Confirm),
 			UIStringDatas.GetStringData(UIStringDatas.StringData.NotEnoughTicket), () =>
 			{
-				Engine.Instance.UIContainer.CreateShopDialog(ShopType.Stamina);
+				Engine.Instance.UIContainer.CreateShopDialog(ShopType.Normal);
 			});
 		}
 	}

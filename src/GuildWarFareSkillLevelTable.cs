@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using Assets.Script.Engine;
 
 public class GuildWarFareSkillLevelTable
 {
@@ -37,10 +38,10 @@ public class GuildWarFareSkillLevelTable
 			e.NextLevelExp = csvRow.GetInt( _NextLevelExp );
 			e.Values[(int)GuildWarFareSkillLevelConditionType.TankAttack] = csvRow.GetInt( _TankAttack_Value );
 			e.Values[(int)GuildWarFareSkillLevelConditionType.TankDefense] = csvRow.GetInt( _TankDefense_Value );
-			e.Values[(int)GuildWarFareSkillLevelConditionType.TankHp] = csvRow.GetInt( _TankHP_Value );
+			e.Values[(int)GuildWarFareSkillLevelConditionType.TankHP] = csvRow.GetInt( _TankHP_Value );
 			e.Values[(int)GuildWarFareSkillLevelConditionType.TankSpeed] = csvRow.GetInt( _TankSpeed_Value );
-			e.Values[(int)GuildWarFareSkillLevelConditionType.FortHp] = csvRow.GetInt( _GateHP_Value );
-			e.Values[(int)GuildWarFareSkillLevelConditionType.FortDefense] = csvRow.GetInt( _GateDefense_Value );
+			e.Values[(int)GuildWarFareSkillLevelConditionType.GateHP] = csvRow.GetInt( _GateHP_Value );
+			e.Values[(int)GuildWarFareSkillLevelConditionType.GateDefense] = csvRow.GetInt( _GateDefense_Value );
 			
 			m_elements.Add(e);
 		}

@@ -1,3 +1,5 @@
+using Assets.Script.Engine;
+
 public interface IItemEffectManager
 {
 	void EquipEffect(ItemInfo itemInfo, byte level, EquipIndex equipIndex);

@@ -1,9 +1,6 @@
-using Packets;
 using UnityEngine;
 using ServerLibrary.Packets;
 using Assets.Script.Engine;
-using Assets.Script.Engine.UIHandle;
-using ServerLibrary.Tables;
 
 /// <summary>
 /// Inventory dialog. While it is enabled the player is allowed many pixel lights; when it is

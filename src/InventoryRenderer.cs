@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ServerLibrary.Packets;
 using UnityEngine;
+using Assets.Script.Engine;
 
 public class InventoryRenderer : MonoBehaviour
 {
@@ -157,7 +158,7 @@ public class InventoryRenderer : MonoBehaviour
          m_setTagAllObject.SetActive(false);
    }
 
-   public void setData(InventoryItem item, System.Action<ItemID> clickEvent)
+   public void setData(InventoryItem item, System.Action<ItemID> clickEvent = null)
    {
       if (item == null)
          return;
@@ -306,8 +307,8 @@ public class InventoryRenderer : MonoBehaviour
 
       CheckMaxLevel(item);
       // 세트 태그 관련
-      if (item.EquipTargetIndex >= EquipIndex.CostumeWeapon &&
-          item.EquipTargetIndex < EquipIndex.PetTop)
+      if (item.EquipTargetIndex >= EquipIndex.StatCostumeWeapon &&
+          item.EquipTargetIndex < EquipIndex.Pet)
       {
          SetTagCostume(item.IsEquip);
       }
@@ -479,7 +480,7 @@ public class InventoryRenderer : MonoBehaviour
       }
    }
 
-   public void setData(StackInventoryItem item, System.Action<StackItemTableID> clickEvent, bool isEquipSocketMode = false)
+   public void setData(StackInventoryItem item, System.Action<StackItemTableID> clickEvent = null, bool isEquipSocketMode = false)
    {
       OffDealyEffect();
       m_selectedStackItem = item;
@@ -578,7 +579,7 @@ public class InventoryRenderer : MonoBehaviour
 
    protected void DataRefresh(GradeType value, bool isStackItem, bool isRune = false, byte level = 0, ItemCategory itemCategory = ItemCategory.Equip)
    {
-      if (value == GradeType.INVALID || isRune)
+      if (value == GradeType.None || isRune)
       {
          GradeLabel.text = string.Empty;
       }

@@ -884,7 +884,7 @@ public class ItemInformationDialog : DialogComponent
             if (m_selectedItem.IsEquip)
             {
                 // Slots from Event upward always offer unequip whatever the slot group.
-                if (m_selectedItem.EquipTargetIndex < EquipIndex.Event)
+                if (m_selectedItem.EquipTargetIndex < EquipIndex.StatCostumeWeapon)
                 {
                     equipButtonLabel.text = (Engine.Instance.CurrentEquipmentSlotGroup == m_selectedItem.EquipmentSlotGroup || m_selectedItem.EquipmentSlotGroup == EquipmentSlotGroups.FIRST) ? UIStringDatas.GetStringData(UIStringDatas.StringData.UnEquip) : UIStringDatas.GetStringData(UIStringDatas.StringData.NowEquip);
                 }
@@ -964,7 +964,7 @@ public class ItemInformationDialog : DialogComponent
         {
             if (!m_selectedItem.IsEquip)
                 OnClickEquipButton();
-            else if (Engine.Instance.CurrentEquipmentSlotGroup == m_selectedItem.EquipmentSlotGroup || m_selectedItem.EquipmentSlotGroup == EquipmentSlotGroups.FIRST || m_selectedItem.EquipTargetIndex >= EquipIndex.Event)
+            else if (Engine.Instance.CurrentEquipmentSlotGroup == m_selectedItem.EquipmentSlotGroup || m_selectedItem.EquipmentSlotGroup == EquipmentSlotGroups.FIRST || m_selectedItem.EquipTargetIndex >= EquipIndex.StatCostumeWeapon)
                 Engine.Instance.InventoryManager.ReqUnEquipItem(itemIDSaved);
             else
             {
@@ -996,7 +996,7 @@ public class ItemInformationDialog : DialogComponent
         else if (m_optionChangeButton != null && target == m_optionChangeButton.gameObject)
         {
             var action = Engine.Instance.ContentsLogicManager.Get<ForgeMenuAction>();
-            action.Execute(IsExistingItem() ? ForgeMenuDialogType.OptionChange : ForgeMenuDialogType.MagicOptionChange, itemIDSaved);
+            action.Execute(IsExistingItem() ? ForgeMenuDialogType.ExistingOptionChange : ForgeMenuDialogType.OptionChange, itemIDSaved);
         }
         else if (m_magicChagneButton != null && target == m_magicChagneButton.gameObject)
         {
@@ -1224,7 +1224,7 @@ public class ItemInformationDialog : DialogComponent
 
     private void OnItemLockConfirmReceived(ServerLibrary.Packets.ItemLockConfirmPacket packet)
     {
-        if (ResultCode.SUCCESS == packet.Result)
+        if (ItemLockConfirmPacket.ResultType.Success == packet.Result)
         {
             m_selectedItem.ItemLock = isItemLock;
             SetItemLockButton();

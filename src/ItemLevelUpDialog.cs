@@ -3,11 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Script;
 using Assets.Script.Engine;
-using Assets.Script.UI;
-using Assets.Script.UI.Dialog;
-using Holoville.HOTween.Core;
-using Holoville.HOTween.Plugins.Core;
-using Shared;
 using ServerLibrary.Packets;
 using UnityEngine;
 
@@ -402,7 +397,7 @@ public class ItemLevelUpDialog : DialogComponent, ForgeLinker
             }
             else if(0 < workCount)
             {
-                materialRenderer.SetOveray((0 < workCount) ? LevelupRendererOverlayType.Working : LevelupRendererOverlayType.None, string.Empty);
+                materialRenderer.SetOveray((0 < workCount) ? LevelupRendererOverlayType.Select : LevelupRendererOverlayType.None, string.Empty);
                 materialRenderer.SetButtonEnabled(true);
                 materialRenderer.SetBottomLabel("x" + item2.Count);
                     //투입중
@@ -1217,7 +1212,7 @@ public class ItemLevelUpDialog : DialogComponent, ForgeLinker
         // Reset before each request so a skip from an earlier attempt does not shorten this one's
         // delay.
         m_skip = false;
-        if(receivedPacket.Result == PacketHandleResult.SUCCESS)
+        if(receivedPacket.Result == ItemLevelupConfirmPacket.ResultType.Success)
         {
             // Inventory, gold and item level are updated before the result display is scheduled.
             // So the success dialog and any rebuild after a failure already see the values from

@@ -1,4 +1,5 @@
 using ServerLibrary.Packets;
+using Assets.Script.Engine;
 
 /// <summary>
 /// MaxItemLevel reads the global formula table on every call. The per-grade caps below are separate

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using ServerLibrary.Packets;
+using Assets.Script.Engine;
 
 /// <summary>
 /// Reward popup that shows a gacha result with an inventory slot, or a package or currency reward

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using ServerLibrary.Packets;
+using Assets.Script.Engine;
 
 /// <summary>
 /// Texture variant of the reward popup; its titles differ for Buy and Reward, it has no

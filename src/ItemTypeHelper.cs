@@ -1,6 +1,7 @@
 using System;
 
 using ServerLibrary.Packets;
+using Assets.Script.Engine;
 
 public static class ItemTypeHelper
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Script.Engine;
-using ClientCommon;
 using ServerLibrary.Packets;
 using UnityEngine;
 
@@ -681,7 +680,7 @@ public class ItemUpgradeDialog : MaterialScrollView, ForgeLinker {
         if (boomerang.Result != PacketBoomerangResult.Success) yield break;
 
         var confirmPacket = boomerang.receivedPacket;
-        if (confirmPacket.Result == S2C_ResultType.Success) {
+        if (confirmPacket.Result == ItemUpgradeConfirmPacket.ResultType.Success) {
             var inventory = Engine.Instance.InventoryManager;
             var uiContainer = Engine.Instance.UIRoot.GetComponentInChildren<UIContainer>();
 
@@ -748,7 +747,7 @@ public class ItemUpgradeDialog : MaterialScrollView, ForgeLinker {
             m_forgeMenuBar.transform.localScale = Vector3.one;
         }
 
-        ForgeMenuDialogType changedMenuDialogType = m_selectedItem.Info.Type == ItemType.Pet ? ForgeMenuDialogType.PetUpgrade : ForgeMenuDialogType.ItemUpgrade;
+        ForgeMenuDialogType changedMenuDialogType = m_selectedItem.Info.Type == ItemType.Pet ? ForgeMenuDialogType.PetUpgrade : ForgeMenuDialogType.Upgrade;
         m_forgeMenuBar.SetData(changedMenuDialogType, m_selectedItem, this);
     }
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using ServerLibrary.Packets;
 using Assets.Script.Engine;
 
-using Rio.Defines.Enums;
+using GameDefines;
 
 /// <summary>
 /// First step of an accessory ticket: shows one button per accessory type the ticket allows, then

@@ -4,7 +4,6 @@ using UnityEngine;
 using ServerLibrary.Packets;
 using Assets.Script.Engine;
 
-using Rio.Defines.Enums;
 
 /// <summary>
 /// One accessory type button. The index it is given is both the title choice and the type passed

@@ -3,8 +3,6 @@ using Assets.Script.Engine;
 using Assets.Script.Engine.Option;
 
 using UnityEngine;
-using ProtocolBuffer;
-using Msg;
 
 public static class Judge
 {

@@ -374,7 +374,7 @@ public class KingdomStoneCreateDialog : MonoBehaviour
         for (int i = 0; i < data.Length; i++)
         {
             // Legend 이상은 재료에서 제외
-            if(data[i].Info.Grade < GradeType.Legend)
+            if(data[i].Info.Grade < GradeType.X)
                 stackInventoryData.Add(new StackInventoryItem(data[i].StackItemTableID, data[i].Count));
         }
 
@@ -949,7 +949,7 @@ public class KingdomStoneCreateDialog : MonoBehaviour
     void GoShopMiniDialog()
     {
         // The shop reopens the material list through this callback after a purchase.
-        Engine.Instance.UIContainer.CreateShopMiniDialog(ServerLibrary.ShopDatas.LinkShopInfo.ShopLinkType.Kingdomstone,
+        Engine.Instance.UIContainer.CreateShopMiniDialog(LinkShopInfo.ShopLinkType.Kingdomstone,
             UIStringDatas.GetStringData(UIStringDatas.StringData.BuyAccessory), GetAccessoryAndCloakItems);
     }
 

@@ -1,7 +1,6 @@
 using System;
 using Assets.Script.Engine;
 using UnityEngine;
-using Rio.Defines.Enums;
 
 /// <summary>
 /// Guild creation input. The name is checked on the server after submit, and confirm is enabled

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Rio.Defines.Enums;
 using Assets.Script.Engine;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using UnityEngine;
-using Rio.Defines.Enums;
 using Assets.Script.Engine;
 
 /// <summary>

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Rio;
-using Rio.Defines.Enums;
 using Assets.Script.Common;
 using Assets.Script.Engine;
 using Assets.Script.SocialPlatform;

@@ -5,5 +5,6 @@ public enum LoadPolicy
 	/// </summary>
 	Block,
 	AsyncAsset,
-	AsyncAll
+	AsyncAll,
+	SyncAsset = Block
 }

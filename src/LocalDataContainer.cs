@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.IO;
+using Assets.Script.Engine;
 
 
 /// <summary>

@@ -268,7 +268,7 @@ public class MailBoxDialog : DialogComponent
 
         // MailNotReceived is the success result here; any other value is shown as an error from
         // ErrorTable.
-        if (packet.Result == MailResultEnums.MailNotReceived)
+        if (packet.Result == MailItemReceiveConfirmPacket.ResultType.Success)
         {
             var mailBoxCategory = (MailBoxCategory)tabContainer.selectedTabbuttonIndex;
 
@@ -367,11 +367,11 @@ public class MailBoxDialog : DialogComponent
 
                 if (packet.InventoryItem.Length == 1)
                 {
-                    ui.CreateItemBuyResultDialog(packet.InventoryItem[0], UIDefines.ItemRecieveType.Reward, null, -1, PurchaseType.MAILBOX, depth: depth);
+                    ui.CreateItemBuyResultDialog(packet.InventoryItem[0], UIDefines.ItemRecieveType.Reward, null, -1, PurchaseType.None, nDepth: depth);
                 }
                 else
                 {
-                    ((AttachComponent)ui).CreateItemMultiBuyResultDialog(packet.InventoryItem, null, PurchaseType.MAILBOX);
+                    ((AttachComponent)ui).CreateItemMultiBuyResultDialog(packet.InventoryItem, null, PurchaseType.None);
                 }
             }
 
@@ -396,7 +396,7 @@ public class MailBoxDialog : DialogComponent
                 }
                 else
                 {
-                    ((AttachComponent)ui).CreateItemMultiBuyResultDialog(stackItems.ToArray(), null, PurchaseType.MAILBOX);
+                    ((AttachComponent)ui).CreateItemMultiBuyResultDialog(stackItems.ToArray(), null, PurchaseType.None);
                 }
             }
 
@@ -551,7 +551,7 @@ public class MailBoxDialog : DialogComponent
 
     private void OnEquipmentItemSelect(int mileageStep)
     {
-        var dialog = Engine.Instance.UIContainer.CreateEquipItemTypeSelectDialog(mileageStep, GradeType.X, SendItemSelectedPacket);
+        Engine.Instance.UIContainer.CreateEquipItemTypeSelectDialog(mileageStep, GradeType.X, SendItemSelectedPacket);
     }
 
     void onSendMailItem()
@@ -908,7 +908,7 @@ public class MailBoxDialog : DialogComponent
             if (packet.InventoryItem != null)
             {
                 inven.AddOrAppendItem(packet.InventoryItem, false);
-                ui.CreateItemBuyResultDialog(packet.InventoryItem, UIDefines.ItemRecieveType.Reward, null, -1, PurchaseType.MAILBOX, depth: depth);
+                ui.CreateItemBuyResultDialog(packet.InventoryItem, UIDefines.ItemRecieveType.Reward, null, -1, PurchaseType.None, nDepth: depth);
             }
 
             // The list is updated only when the request succeeds. On failure the mail stays in

@@ -2,6 +2,7 @@ using Assets.Script.Engine;
 using ServerLibrary.Packets;
 using System;
 using UnityEngine;
+using GameDefines;
 
 /// <summary>
 /// One mailbox row: fills icon, title, reward text, count and expiry label from a MailBoxInfo,
@@ -60,7 +61,7 @@ public class MailBoxListRenderer : MonoBehaviour
     {
         // Only these types show reward text built from MailTypeValue as a table id; every other
         // type passes 0 as the package id and describes itself through MailTypeToString instead.
-        bool isRewardableType = (data.MailType == MailType.None ||
+        bool isRewardableType = (data.MailType == MailType.ItemPackage ||
                                 data.MailType == MailType.Level_ItemPackage ||
                                 data.MailType == MailType.StackItem ||
                                 data.MailType == MailType.NickNameChange ||

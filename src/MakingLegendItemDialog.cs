@@ -573,7 +573,7 @@ public class MakingLegendItemDialog : MonoBehaviour
     private void OnRecievedProducedPacket(ItemProducedConfirmPacket packet)
     {
         // Only a success result updates anything; on failure the dialog keeps its current state.
-        if (packet.Result == (byte) ErrorCode.Success)
+        if (packet.Result == ItemProducedConfirmPacket.ResultType.Success)
         {
             var inventoryManager = Engine.Instance.InventoryManager;
             inventoryManager.RefreshStackItem(packet.MaterialInfos);
@@ -605,7 +605,7 @@ public class MakingLegendItemDialog : MonoBehaviour
 
     private void CreateRewardItemDialog()
     {
-        Engine.Instance.UIContainer.CreateItemBuyResultDialog(_tmpInventoryItem, UIDefines.ItemRecieveType.Making);
+        Engine.Instance.UIContainer.CreateItemBuyResultDialog(_tmpInventoryItem, UIDefines.ItemRecieveType.Making, null);
         _tmpInventoryItem = null;
     }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using RestDataControl;
 using System.IO;
 using System.Xml.Serialization;
 

@@ -588,7 +588,7 @@ public class MissionDiaryDialog : DialogComponent
 
     private void RecieveRoyalRankSkillChange(RoyalRankSkillChangeConfirmPacket packet)
     {
-        if (packet.Result == ServerLibrary.Packets.Result.Success)
+        if (packet.Result == RoyalRankSkillChangeConfirmPacket.ResultType.Success)
         {
             Engine.Instance.RoyalRankSkillIndex = packet.RoyalRankSkillIndex;
             Engine.Instance.Player.SetRoyalRankIcon(packet.RoyalRankSkillIndex);
@@ -618,7 +618,7 @@ public class MissionDiaryDialog : DialogComponent
 
     void RoyalRankUpConfirmRecieved(RoyalRankUpConfirmPacket packet)
     {
-        if (packet.Result == ServerLibrary.Packets.Result.Success)
+        if (packet.Result == RoyalRankUpConfirmPacket.ResultType.Success)
         {
             // The reply is held until the scene's rank-up show calls RoyalRankUpConfirmProcess. If
             // neither a village nor a camp-fire logic is in the scene, the rank-up is never

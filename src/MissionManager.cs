@@ -572,7 +572,7 @@ public class MissionManager
             {
                 if (d.MissionStatus == MissionStatusType.MISSION_STATUS_TYPE_REPEAT_COMPLETE)
                 {
-                    if (MissionTable.GetDiaryInfo(d.CurrentID).Category == MissionDiaryCategory.Daily)
+                    if (MissionTable.GetDiaryInfo(d.CurrentID).Category == MissionDiaryCategory.Diary)
                         m_diaryClearInfos[0]++;
 
                     if (MissionTable.GetDiaryInfo(d.CurrentID).Category == MissionDiaryCategory.Title)

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Script.Engine;
 using ServerLibrary.Packets;
-using ServerLibrary.Packets.GameActionPacket;
 
 /// <summary>
 /// Dialog listing time-limited missions for one tab at a time. Rows are rebuilt from scratch on

@@ -1,5 +1,6 @@
 using ServerLibrary.Packets;
 using UnityEngine;
+using Assets.Script.Engine;
 
 public class MultiBattleRewardData {
 	public NetID NetID;
@@ -10,7 +11,7 @@ public class MultiBattleRewardData {
 	public bool IsAIPlayer;
 	public UserID UserId;
 	
-	public MultiBattleRewardData(NetID netId, GachaResult gachaResult, bool isMySelf, int damagePercent, int rank, bool isAIPlayer, UserID userID = default(UserID))
+	public MultiBattleRewardData(NetID netId, GachaResult gachaResult, bool isMySelf, int damagePercent, int rank, bool isAIPlayer = false, UserID userID = default(UserID))
 	{
 		NetID = netId;
 		GachaResult = gachaResult;

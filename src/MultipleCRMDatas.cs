@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using ServerLibrary.Packets;
 
 /// <summary>
 /// Buy buttons for a multi-offer dialog; button i corresponds to datas[i].

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using ServerLibrary.Packets;
 using UnityEngine;
 using Assets.Script.Engine;
-using Assets.Script.Engine.Cs_UI;
-using Assets.Script.Engine.Cs_UI.Datas;
 
 /// <summary>
 /// Lets the player pick one of their characters and rename it by spending a stack item; a confirmed

@@ -1,7 +1,6 @@
 using System;
 
 using UnityEngine;
-using Assets.Script.Engine.Cs_UI.Datas;
 using Assets.Script.Engine;
 
 /// <summary>

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Script.Common;
-using Assets.Script.Common.UI;
 using Assets.Script.Engine;
-using Assets.Script.Logic.Serialize;
 using UnityEngine;
 
 /// <summary>

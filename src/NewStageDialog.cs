@@ -1,7 +1,6 @@
 using System.Collections;
 using ServerLibrary.Packets;
 using Assets.Script.Engine;
-using Assets.Script.Engine.Cs_UI.Datas;
 using UnityEngine;
 
 /// <summary>

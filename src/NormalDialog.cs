@@ -1,6 +1,5 @@
 using System;
 using Assets.Script.Engine;
-using Assets.Script.Engine.Cs_UI.Datas;
 using UnityEngine;
 
 /// <summary>

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using Assets.Script.Common.UI;
 using Assets.Script.Engine;
-using Assets.Script.Logic.Serialize;
 using UnityEngine;
-using Assets.Script.Engine.AudioDataFilter;
 
 /// <summary>
 /// Shows one notice per "Create Notice" from m_dialogTableID at the current index; "Next Dialog"

@@ -18,7 +18,7 @@ public class NoticeShopBuyProcess
         if (Assets.Script.Engine.Engine.GuestLoginMode)
         {
             Assets.Script.Engine.Engine.Instance.UIContainer.CreateNoticeDialog(
-                        false,
+                        NoticeDialog.DefaultDialog,
                         UIStringDatas.GetStringData(UIStringDatas.StringData.Notice),
                         UIStringDatas.GetStringData(UIStringDatas.StringData.Confirm),
                         UIStringDatas.GetStringData(UIStringDatas.StringData.GuestCashBuyNoticeStr),

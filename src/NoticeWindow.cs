@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using ObscuredTypes;
 
 /// <summary>
 /// Shows queued notices one at a time; each fades in, then closes by timer, skip button or an
@@ -33,6 +32,7 @@ public class NoticeWindow : MonoBehaviour
 		Timer,
 		Button,
 		none,
+		Auto = Timer,
 	}
 
 	struct Schedule

@@ -1,7 +1,5 @@
 using Assets.Script.Common;
-using Assets.Script.Common.UI;
 using Assets.Script.Engine;
-using Assets.Script.Engine.Table;
 using UnityEngine;
 
 /// <summary>

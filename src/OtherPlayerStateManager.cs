@@ -1,3 +1,5 @@
+using Assets.Script.Engine;
+
 public class OtherPlayerStateManager : CreatureStateManager
 {
     private float m_elapsedFinishedTime;

@@ -1,6 +1,4 @@
-using SampleCommon;
 using System;
-using ServerLibrary.sObjects;
 using ServerLibrary.Packets;
 using ServerLibrary;
 

@@ -1,3 +1,4 @@
+using Assets.Script.Engine;
 internal static partial class PacketWriter {
     /// <summary>
     /// Each overload appends its value to the writer in call order, and nothing marks which field
@@ -657,7 +658,7 @@ internal static partial class PacketWriter {
     /// same name cannot be picked here. Ten fields: UsingPotionCount and UsingPotionCount2 are
     /// separate fields written back to back.
     /// </summary>
-    private static void WriteStream(ServerLibrary.Packets.Writer writer, global::BattleResult val) {
+    private static void WriteStream(ServerLibrary.Packets.Writer writer, global::Assets.Script.Engine.BattleResult val) {
         WriteStream(writer, val.UsingPotionCount);
         WriteStream(writer, val.UsingPotionCount2);
         WriteStream(writer, val.FallKillCount);

@@ -1,4 +1,5 @@
 using EquipmentScript;
+using Assets.Script.Engine;
 
 /// <summary>
 /// 装備モデルのアセットハンドルを保持し

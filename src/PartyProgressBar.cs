@@ -2,8 +2,7 @@ using UnityEngine;
 
 using System;
 
-using ObscuredTypes;
-using Newbie;
+using Assets.Script.Engine;
 
 /// <summary>
 /// One row of the party ranking list, showing rank, name, level, damage share and health.

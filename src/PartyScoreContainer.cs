@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using Assets.Script.Engine;
 
 /// <summary>
 /// Keeps eight pooled score rows and a map from NetID to member state. The rows are re-bound to the

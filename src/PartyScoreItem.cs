@@ -1,6 +1,6 @@
 using UnityEngine;
+using Assets.Script.Engine;
 
-using ObscuredTypes;
 
 /// <summary>
 /// One ranking row. Gradients and background mark the local player, and guild emblems are shown

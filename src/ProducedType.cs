@@ -11,5 +11,6 @@ public enum ProducedType
 	Guardian_Equip,
 	Equip,
 	Levelup_Stone,
-	Gradeup_Stone
+	Gradeup_Stone,
+	Legend = Legend_Equip
 }

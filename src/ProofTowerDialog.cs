@@ -1,5 +1,4 @@
 using Assets.Script.Engine;
-using Assets.Script.Engine.Buff;
 using Assets.Script.Engine.Option;
 using ServerLibrary.Packets;
 using System;

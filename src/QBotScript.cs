@@ -1,12 +1,9 @@
 using System;
 using Assets.Script;
 using Assets.Script.Engine;
-using Assets.Script.GameSystem;
 using Assets.Script.Logic.Stage;
 using UnityEngine;
 using Assets.Script.Engine.Option;
-using P31GameStateService.Packets;
-using UIStringDatas;
 
 public class QBotScript
 {

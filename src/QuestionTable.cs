@@ -1,6 +1,6 @@
-using HutongGames.PlayMaker.Actions;
 using System.Collections.Generic;
 using System.IO;
+using Assets.Script.Engine;
 
 /// <summary>
 /// Static help-text table keyed by HelpType; each list keeps CSV row order, which the lookups below

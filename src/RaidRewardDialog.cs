@@ -2,8 +2,8 @@ using UnityEngine;
 
 using System.Collections.Generic;
 using System.Collections;
+using Assets.Script.Engine;
 
-using ObscuredTypes;
 
 
 /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
+using Assets.Script.Engine;
 
 
-using ObscuredTypes;
 
 /// <summary>
 /// One player's result card: rank, class, level and name, participation percent, and either a

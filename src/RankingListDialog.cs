@@ -1,11 +1,9 @@
 using Assets.Script;
 using Assets.Script.Common;
 using Assets.Script.Engine;
-using ServerLibrary.Enums;
 using ServerLibrary.Packets;
 using UnityEngine;
 using System.Collections.Generic;
-using UsefullNetwork;
 
 /// <summary>
 /// Lists last week's top players per leaderboard tab, shows the player's own rank, and displays the
@@ -448,7 +446,7 @@ public class RankingListDialog : DialogComponent
     /// </summary>
     private void RankingRecieve(LastWeekRankConfirmPacket packet)
     {
-        if (packet.Result == LastWeekRankConfirmResultType.Success)
+        if (packet.Result == LastWeekRankConfirmPacket.ResultType.Success)
         {
             if (packet.MyRankInfo.UserID != UserID.Invalid)
             {
@@ -721,7 +719,7 @@ public class RankingListDialog : DialogComponent
 
     private void OnConfirmChangeSpeech(HallOfFameSpeechBubbleConfirmPacket packet)
     {
-        if (packet.Result != HallOfFameSpeechBubbleConfirmResultType.Success)
+        if (packet.Result != HallOfFameSpeechBubbleConfirmPacket.ResultType.Success)
             return;
 
         // Uses the rank from the reply, not the selection, to store the new text locally.
@@ -753,7 +751,7 @@ public class RankingListDialog : DialogComponent
 
     private void OnConfirmSendSupport(HallOfFameCheerConfirmPacket packet)
     {
-        if (packet.Result != HallOfFameCheerConfirmResultType.Success)
+        if (packet.Result != HallOfFameCheerConfirmPacket.ResultType.Success)
             return;
 
         m_selectedCharacterData.CheerCount = packet.CheerCount;

@@ -1,5 +1,4 @@
 using Assets.Script.Common;
-using Assets.Script.Common.UI;
 using Assets.Script.Engine;
 using UnityEngine;
 

@@ -298,7 +298,7 @@ public class RestPopUp : DialogComponent
 
 	void RestRewardForMaxLevelReceiveConfirm(RestRewardForMaxLevelConfirmPacket packet)
 	{
-		if (packet.Result != PacketResult.SUCCESS)
+		if (packet.Result != RestRewardForMaxLevelConfirmPacket.ResultType.Success)
 		{
 			return;
 		}
@@ -313,7 +313,7 @@ public class RestPopUp : DialogComponent
 
 	public void RestRewardRecieveConfirm(RestRewardConfirmPacket packet)
 	{
-		if (packet.Result != PacketResult.SUCCESS)
+		if (packet.Result != RestRewardConfirmPacket.ResultType.Success)
 		{
 			return;
 		}

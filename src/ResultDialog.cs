@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.Script.Common;
 using Assets.Script.Engine;
-using Assets.Script.Engine.ChatLogicNamespace;
 using ServerLibrary.Packets;
 using UnityEngine;
 
@@ -330,7 +329,7 @@ public class ResultDialog : MonoBehaviour
                                                 , UIStringDatas.GetStringData(UIStringDatas.StringData.Notice)
                                                 , UIStringDatas.GetStringData(UIStringDatas.StringData.Confirm)
                                                 , UIStringDatas.GetStringData(UIStringDatas.StringData.ContinuousBattleFinished)
-                                                , automatic: true);
+                                                , lifeTime: 3f);
         }
 
         if (m_isDeadResult)
@@ -439,7 +438,7 @@ public class ResultDialog : MonoBehaviour
         // it is.
         if (Engine.Instance.IsClearedMap(new MapID(4100)))
         {
-            Engine.ResearchLinkDialogState = isWin ? ResearchNoticeState.ShowWin : ResearchNoticeState.ShowLose;
+            Engine.ResearchLinkDialogState = isWin ? ResearchNoticeState.ShowAndWin : ResearchNoticeState.LoseAndDontShow;
         }
     }
 
@@ -638,7 +637,7 @@ public class ResultDialog : MonoBehaviour
         MissionStatusUpdateRequestPacket req = new MissionStatusUpdateRequestPacket();
         PacketBoomerangForGameServer<MissionStatusUpdateRequestPacket, MissionStatusUpdateConfirmPacket> boomerang
             = new PacketBoomerangForGameServer<MissionStatusUpdateRequestPacket, MissionStatusUpdateConfirmPacket>(req);
-        StartCoroutine(boomerang.Go(this, MissionUpdateRecieve, isGameServer: true));
+        StartCoroutine(boomerang.Go(this, MissionUpdateRecieve));
     }
     private void MissionUpdateRecieve(MissionStatusUpdateConfirmPacket packet)
     {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Linq;
+using Assets.Script.Engine;
 
 /// <summary>
 /// Wraps WWW with automatic retries. After TryCountLimitWithoutQuery attempts it asks the user

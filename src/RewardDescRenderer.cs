@@ -1,7 +1,6 @@
 using UnityEngine;
 using ServerLibrary.Packets;
 using ServerLibrary;
-using Assets.Script.Common.UI;
 
 /// <summary>
 /// Shows one reward row: a tier title, an optional own-tier marker, and up to five reward icons

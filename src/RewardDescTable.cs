@@ -1,6 +1,7 @@
 using ServerLibrary.Packets;
 using System.Collections.Generic;
 using System.IO;
+using Assets.Script.Engine;
 
 /// <summary>
 /// One reward bracket: Min and Max bound the rank or grade range it covers, read according to
@@ -78,6 +79,7 @@ public class RewardDescTable
     {
         Ranking = 0,
         RankingGrade,
+        PVPLeagueClass,
     }
 
     /// <summary>

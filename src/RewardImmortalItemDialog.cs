@@ -5,7 +5,6 @@ using ServerLibrary.Packets;
 using UnityEngine;
 using Assets.Script.Engine.Option;
 using Assets.Script.Engine;
-using Assets.Script.Common.UI;
 
 /// <summary>
 /// Reveals a newly won item step by step through animation events and can offer to buy the same

@@ -10,5 +10,6 @@ public enum SceneLogicType
 	VillageBattle,
 	Camp,
 	Credit,
-	PartyCamp
+	PartyCamp,
+	None
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Assets.Script.Engine;
-using AddData;
 
 /// <summary>
 /// Shows one sealing-stone socket; the owner passes callbacks that receive this socket's index, so

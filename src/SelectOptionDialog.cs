@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Assets.Script.Engine;
 
 /// <summary>
 /// Lets the player pick one magic option for re-enchanting an item; the choice is handed to the

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Assets.Script.Engine;
 
 /// <summary>
 /// One row of the option list, holding its prefix type and forwarding select and info clicks with

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Assets.Script.Engine;
 
 public class SelectionDialog : DialogComponent
 {

@@ -8,7 +8,6 @@ using Assets.Script;
 using Assets.Script.Engine;
 using Assets.Script.Service;
 using Assets.Script.SocialPlatform;
-using Assets.Script.Service.Localization;
 using PlatformID = ServerLibrary.Packets.PlatformID;
 using Version = ServerLibrary.Packets.Version;
 
@@ -98,7 +97,7 @@ public class ServerConnectorScript : MonoBehaviour
 			{
 				onResult(p.MessageIndex);
 			}
-		), true, null
+		, true, null)
 		);
 	}
 
@@ -170,7 +169,7 @@ public class ServerConnectorScript : MonoBehaviour
     {
         if (Engine.GuestLoginMode)
             return PlatformID.GUEST;
-        if (SocialPlatform.Instance.GetPlatformId() != PlatformID.UNKNOWN)
+        if (SocialPlatform.Instance.GetPlatformId() != PlatformID.INVALID_PLATFORM_ID)
             return SocialPlatform.Instance.GetPlatformId();
         return PlatformID.PC;
     }
@@ -277,12 +276,12 @@ public class ServerConnectorScript : MonoBehaviour
                 if (onLoginConfirm != null)
                     onLoginConfirm(m_loginConfirmPacket.Result);
             }
-        ), true, 
+        , true, 
         delegate(PacketBoomerangResult r, string errorMsg)
         {
             ConnectState = LoginServerConnectState.Fail;
             StartCoroutine(QueryAndGotoBootingScene(errorMsg));
-        });
+        }));
     }
 
     private IEnumerator ConnectToGameServer(Action onConnected)
@@ -339,13 +338,12 @@ public class ServerConnectorScript : MonoBehaviour
                 if (onConnected != null)
                     onConnected();
             }
-        )
         , true, 
         delegate(PacketBoomerangResult r, string errorMsg)
         {
             ConnectState = LoginServerConnectState.Fail;
             StartCoroutine(QueryAndGotoBootingScene(errorMsg));
-        });
+        }));
     }
 
     private string GetXignCodeCookie(string seed)
@@ -481,7 +479,7 @@ public class ServerConnectorScript : MonoBehaviour
                     {
                         // A duplicate login shows a message before returning to boot. Every other
                         // reason returns to boot without a notice.
-                        case ForceDisconnectPacket.DisconnectType.DUPLICATEUSER:
+                        case ForceDisconnectPacket.Reason.DUPLICATEUSER:
                             ForceDisconnectServerWithMessage(UIStringDatas.GetStringData(UIStringDatas.StringData.SameIDConnectedRestart));
                             break;
                         default:

@@ -1,10 +1,8 @@
 using System.Collections;
 using Assets.Script.Common;
 using Assets.Script.Engine;
-using Assets.Script.UI.Common;
 using ServerLibrary;
 using ServerLibrary.Packets;
-using ServerLibrary.Tables;
 using UnityEngine;
 
 internal class CheckCipherState : IReconnectState

@@ -301,7 +301,7 @@ public class ShopBanner : BannerController
 		}
 		else if (m_bannerItemInfoList[m_nIndex].m_category == "explore")
 		{
-			Engine.Instance.UIContainer.CreateShopDialog(ShopType.Exploration, int.Parse(m_bannerItemInfoList[m_nIndex].m_value));
+			Engine.Instance.UIContainer.CreateShopDialog(ShopType.BlackMarket, int.Parse(m_bannerItemInfoList[m_nIndex].m_value));
 		}
 		else if (m_bannerItemInfoList[m_nIndex].m_category == "guild")
 		{

@@ -1,19 +1,19 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ClientCommon;
 using Assets.Script.Engine;
-using Assets.Script.GameMain;
-using Assets.Scripts.Engine;
-using P31RestKit;
 using ServerLibrary.Packets;
+using ServerLibrary.Packets.Guild;
 using UnityEngine;
-using ServerLibrary.DataObject;
-using ShopTable = ClientCommon.ShopTable;
-using LocalFormulaTable = ClientCommon.LocalFormulaTable;
 
 public class ShopDialog : ShopBaseDialog
 {
+    /// <summary>Tab positions of the main shop.</summary>
+    public enum ShopTabType
+    {
+        Gem = 1,
+    }
+
     /// <summary>
     /// One entry per shop kind and tab. It lists ShopTableIDs to hide from that tab when connected
     /// to the iOS review server. Inside this class the name Exception means this struct, not
@@ -271,7 +271,7 @@ public class ShopDialog : ShopBaseDialog
         if (shopType == ShopType.Guild)
         {
             GuildInfo myGI = Engine.Instance.GuildManager.myGuildInfo;
-            Engine.Instance.GuildManager.SendGuildInfoRequestPacket(myGI.GuildID);
+            Engine.Instance.GuildManager.SendGuildInfoRequestPacket(myGI.GuildID, false);
         }
         SetTopGoodsBar();
         SetBanner(shopType);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using Assets.Script.Engine;
 
 public static class ShopInformationTable
 {

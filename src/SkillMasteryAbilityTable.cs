@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using Assets.Script.Engine;
 
 /// <summary>
 /// BuffType_ID is never filled by LoadTable and keeps its default of 0.

@@ -1,8 +1,5 @@
 using Assets.Script.Common;
-using Assets.Script.Common.Scene;
 using Assets.Script.Engine;
-using Assets.Script.Views;
-using Assets.Script.Views.InGame;
 using UnityEngine;
 
 /// <summary>

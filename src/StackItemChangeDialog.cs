@@ -1,10 +1,10 @@
 #pragma warning disable 1591
 
-using Assets.Script.Engine.Enums;
 using Assets.Script.Engine.Option;
 using ServerLibrary.Packets;
 using System.Collections.Generic;
 using UnityEngine;
+using Assets.Script.Engine;
 
 public class StackItemChangeDialog : MaterialScrollView, ForgeLinker
 {
@@ -289,7 +289,7 @@ public class StackItemChangeDialog : MaterialScrollView, ForgeLinker
                 break;
             
             default:
-                forgeType = m_isUpgrade ? ForgeMenuDialogType.StackItemUpgrade : ForgeMenuDialogType.StackItemCompose;
+                forgeType = m_isUpgrade ? ForgeMenuDialogType.RuneUpgrade : ForgeMenuDialogType.RuneCompose;
                 m_forgeMenuBar.SetData(forgeType, m_selectedItem, this);
                 break;
         }
@@ -787,7 +787,7 @@ public class StackItemChangeDialog : MaterialScrollView, ForgeLinker
     private void OnCreateHelpDialog()
     {
         HelpType helpType = m_selectedItem.Info.StackItemCategory == StackItemCategory.SealStone 
-            ? HelpType.Help_BlessedSpellCompletion : HelpType.Help_Equip;
+            ? HelpType.Help_SealedBook : HelpType.Help_Equip;
 
         SubHelpType subHelpType;
         switch (m_selectedItem.Info.StackItemType)

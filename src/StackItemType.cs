@@ -41,6 +41,9 @@ public enum StackItemType
 	Stone07,
 	WeaponUpgradeMaterial,
 	ArmorUpgradeMaterial,
+	Normal,
+	SealStone,
+	Simple_Material,
 	/// <summary>
 	/// Weapon stones start at 100 and armor stones at 200, with the bless stones at 150 and 250.
 	/// </summary>

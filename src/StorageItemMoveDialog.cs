@@ -1,5 +1,4 @@
 using Assets.Script.Engine;
-using Assets.Scripts.Common.Unit;
 using ServerLibrary.Packets;
 using System;
 using UnityEngine;
@@ -310,7 +309,7 @@ public class StorageItemMoveDialog : DialogComponent
 	/// Overload for stackable items; the two trailing ints are not read and only make the signature
 	/// distinct from the equipment overload.
 	/// </summary>
-	public void SetData(StackInventoryItem item, bool type, E_ALIGN align, int dummy, int dummy2)
+	public void SetData(StackInventoryItem item, bool type, E_ALIGN align, int dummy = 0, int dummy2 = 0)
 	{
 		m_itemExpProgressBar.gameObject.SetActive(false);
 		m_gradeSprite.gameObject.SetActive(false);

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Script.Engine;
 using ServerLibrary.Packets;
-using ServerLibrary.Packets.TrafficMonitoring;
 
 public class StorytellingDialog : DialogComponent
 {

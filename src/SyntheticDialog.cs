@@ -593,7 +593,7 @@ public class SyntheticDialog : DialogComponent, ForgeLinker
 			UIDefines.ItemRecieveType.Making, 
 			null, 
 			-1, 
-			PurchaseType.Synthetic);
+			PurchaseType.None);
 		// Cleared after it is handed to the dialog so a later result never shows a stale reward.
 		m_rewardInventoryItem = null;
 	}
@@ -631,12 +631,12 @@ public class SyntheticDialog : DialogComponent, ForgeLinker
 	{
 
 		var boo = new PacketBoomerangForGameServer<TSend, TReceive>
-			(packet: send
-			, inFailUiFormKey: "ConnectionFail"
-			, inNoResponseFormKey: "NoResponse"
-			, inResultFailFormKey: "Fail");
+			(send
+			, UIStringDatas.GetStringData(UIStringDatas.StringData.ServerConnectingFailed)
+			, UIStringDatas.GetStringData(UIStringDatas.StringData.ServerNotResponse)
+			, UIStringDatas.GetStringData(UIStringDatas.StringData.Failed));
 
-		yield return StartCoroutine(boo.Go(this, OnFailBoomerang: OnFailBoomerang));
+		yield return StartCoroutine(boo.Go(this, onFail: OnFailBoomerang));
 
 		// Cleared before the result is checked so a failed or unsuccessful reply still lets the
 		// player send again; OnFailBoomerang clears it as well.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Script.Utility;
 using Assets.Script.Engine;
 using ServerLibrary.Packets;
 

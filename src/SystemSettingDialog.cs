@@ -1251,7 +1251,7 @@ public class SystemSettingDialog : DialogComponent
                 {
                     SingletonMonoBehaviour<AnalyticsSingleton>.Instance.SendLogEventWithType(LogEventType.authenticate_sns);
 
-                    SocialPlatform.Instance.LogOut(PlatformID.Guest);
+                    SocialPlatform.Instance.LogOut(PlatformID.GUEST);
 
                     LocalDataContainer.GuestLoginTokenValue = string.Empty;
                     LocalDataContainer.SaveData();

@@ -72,7 +72,7 @@ public class TopGoodsBar : MonoBehaviour
 	TicketManager m_ticketManager;
     GuildManager m_guildManager;
 
-	ServerLibrary.Packets.TicketType m_ticketType = TicketType.RaidTicket;
+	ServerLibrary.Packets.TicketType m_ticketType = TicketType.PVE;
 
 	/// <summary>
 	/// -1 sentinels differ from any real count, so the first Update always writes the labels.
@@ -606,7 +606,7 @@ public class TopGoodsBar : MonoBehaviour
 		int typeMaxCount = TicketManager.TicketTypeMaxCount(m_ticketType);
 
 		//PVE들의 Ticket Type
-		if (m_ticketType == TicketType.RaidTicket)
+		if (m_ticketType == TicketType.PVE)
 		{
 			var pveTicketType = UserTicketType.PVE;
             typeMaxCount = TicketManager.UserTicketTypeMaxCount(pveTicketType);

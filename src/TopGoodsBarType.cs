@@ -12,5 +12,11 @@ public enum TopGoodsBarType
 	LeagueType,
 	FreeForAllType,
 	AbyssDungeonType,
-	DailyMissionType
+	DailyMissionType,
+	ExitOnly,
+	GuildUnionHousePopulation,
+	GuildBattle,
+	GuildBattle_ReceiveGold,
+	GuildGoldAndJewelsButton,
+	GuildTextButton,
 }

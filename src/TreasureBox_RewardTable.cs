@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using Utility.Bundle;
 
 public class TreasureBox_RewardInfo
 {

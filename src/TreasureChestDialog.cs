@@ -1,10 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Constants;
 using ServerLibrary;
 using ServerLibrary.Packets;
 using UnityEngine;
+using Assets.Script.Engine;
 using Engine = Assets.Script.Engine;
 
 /// <summary>
@@ -242,7 +242,7 @@ public class TreasureChestDialog : DialogComponent
         }
 
 		// CanBuy gates the request on the client side. If the gems fall short, no packet is sent.
-		bool buyResult = Engine.Engine.Instance.InventoryManager.CanBuy(openInfo.Box_Open_Cost_Gem, PurchaseType.PURCHASE_GEM, true, null);
+		bool buyResult = Engine.Engine.Instance.InventoryManager.CanBuy(openInfo.Box_Open_Cost_Gem, PurchaseType.Gem, true, null);
 		if(buyResult == false)
 		{
             return;
@@ -268,7 +268,7 @@ public class TreasureChestDialog : DialogComponent
         // balance. SUCCESS and zero-cost requests skip that check.
         if(type!= TreasureBoxOpenEndRequestPacket.OPCodeType.SUCCESS && cost > 0)
         {
-			bool buyResult = Engine.Engine.Instance.InventoryManager.CanBuy(cost, PurchaseType.PURCHASE_GEM, true, null);
+			bool buyResult = Engine.Engine.Instance.InventoryManager.CanBuy(cost, PurchaseType.Gem, true, null);
 			if(buyResult == false)
 			{
 				return;

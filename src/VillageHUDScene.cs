@@ -5,12 +5,7 @@ using System.Text;
 using UnityEngine;
 
 using Assets.Script.Common;
-using Assets.Script.Common.Dialogs;
-using Assets.Script.Common.Dialogs.SpecialEvent;
-using Assets.Script.Daemon;
 using Assets.Script.Engine;
-using Assets.Script.Engine.StateMachine;
-using Assets.Script.EventUIManager;
 using Assets.Script.Service;
 
 using Boomerang = PacketBoomerangForGameServer<ServerLibrary.Packets.EnterAuctionRequestPacket, ServerLibrary.Packets.EnterAuctionConfirmPacket>;
@@ -214,7 +209,7 @@ public class VillageHUDScene : HUDScene
     {
         get
         {
-            return Engine.Instance.UIContainer.IsLoaded(Assets.Script.Common.Dialogs.UIBundleType.InventoryDialog);
+            return Engine.Instance.UIContainer.IsLoaded(UIBundleType.InventoryDialog);
         }
     }
 
@@ -347,22 +342,22 @@ public class VillageHUDScene : HUDScene
         }
 
         // A local formula value of 0 turns each of these buttons off.
-        if (ServerLibrary.Packets.LocalFormulaTable.Get(ServerLibrary.Packets.LocalFormulaDataTitle.UIControl_TreasureBoxButton).Value == 0)
+        if (LocalFormulaTable.Get(LocalFormulaDataTitle.UIControl_TreasureBoxButton).Value == 0)
         {
             m_treasureChestButton.gameObject.SetActive(false);
         }
 
-        if (ServerLibrary.Packets.LocalFormulaTable.Get(ServerLibrary.Packets.LocalFormulaDataTitle.UIControl_SealedBookButton).Value == 0)
+        if (LocalFormulaTable.Get(LocalFormulaDataTitle.UIControl_SealedBookButton).Value == 0)
         {
             m_sealedBookButton.gameObject.SetActive(false);
         }
 
-        if (ServerLibrary.Packets.LocalFormulaTable.Get(ServerLibrary.Packets.LocalFormulaDataTitle.UIControl_DispatchButton).Value == 0)
+        if (LocalFormulaTable.Get(LocalFormulaDataTitle.UIControl_DispatchButton).Value == 0)
         {
             m_dispatchButton.gameObject.SetActive(false);
         }
 
-        if(ServerLibrary.Packets.LocalFormulaTable.Get(ServerLibrary.Packets.LocalFormulaDataTitle.UIControl_Raid).Value == 0)
+        if(LocalFormulaTable.Get(LocalFormulaDataTitle.UIControl_Raid).Value == 0)
         {
             m_randomRaidButton.gameObject.SetActive(false);
         }
@@ -615,7 +610,7 @@ public class VillageHUDScene : HUDScene
 
                 var noticeShopDialog = engine.UIContainer.CreateNoticeShopDialog(
                     list[i].ShopTableID,
-                    isContainsDoNotSeeToggle: true);
+                    forceReopen: true);
 
                 // This call runs before the null check below, so a null dialog would throw here
                 // first.
@@ -1070,7 +1065,7 @@ public class VillageHUDScene : HUDScene
     /// </summary>
     public void SetRebornButton(bool value = false)
     {        
-        if (ServerLibrary.Packets.LocalFormulaTable.Get(ServerLibrary.Packets.LocalFormulaDataTitle.UIControl_Reincarnation).Value == 0)
+        if (LocalFormulaTable.Get(LocalFormulaDataTitle.UIControl_Reincarnation).Value == 0)
         {
             m_rebornButton.gameObject.SetActive(false);
             return;
@@ -1360,7 +1355,7 @@ public class VillageHUDScene : HUDScene
         }
         if (target == m_blackMarketButton.gameObject)
         {
-            Engine.Instance.UIContainer.CreateShopDialog(ShopType.Shop_Black_Market);
+            Engine.Instance.UIContainer.CreateShopDialog(ShopType.BlackMarket);
         }
 
         if (target == m_rebornButton.gameObject)
@@ -1368,7 +1363,7 @@ public class VillageHUDScene : HUDScene
             // The max-level and reincarnation switch checks are repeated here, because the button
             // can still be visible after either condition changes.
             if (Engine.Instance.PlayerInfo.Level == new Level(FormulaTable.Get(FormulaDataTitle.Max_Class_Level).Value)
-                && ServerLibrary.Packets.LocalFormulaTable.Get(ServerLibrary.Packets.LocalFormulaDataTitle.UIControl_Reincarnation).Value != 0)
+                && LocalFormulaTable.Get(LocalFormulaDataTitle.UIControl_Reincarnation).Value != 0)
             {
                 CreateRebornConfirmDialog();
             }
@@ -1426,7 +1421,7 @@ public class VillageHUDScene : HUDScene
     /// </summary>
     private IEnumerator QueuingShowPurchaseAttendDialog(int nIndex)
     {
-        while (Engine.Instance.UIContainer.IsLoaded(Assets.Script.Common.Dialogs.UIBundleType.AttendPurchaseDialog))
+        while (Engine.Instance.UIContainer.IsLoaded(UIBundleType.AttendPurchaseDialog))
         {
             yield return null;
         }
@@ -1633,7 +1628,7 @@ public class VillageHUDScene : HUDScene
 
     private void OnCloseMissionDiaryDialog()
     {
-        var inventroyDialog = Engine.Instance.UIContainer.GetLoadedDialog<InventoryDialog>(Assets.Script.Common.Dialogs.UIBundleType.InventoryDialog);
+        var inventroyDialog = Engine.Instance.UIContainer.GetLoadedDialog<InventoryDialog>(UIBundleType.InventoryDialog);
         if (inventroyDialog != null)
         {
             inventroyDialog.Window.RefreshData();
@@ -2029,7 +2024,7 @@ public class VillageHUDScene : HUDScene
 
             Engine.Instance.UIContainer.CreateAuctionDialog(ack.AuthKey);
         },
-            (PacketBoomerangResult result) => {
+            onFail: (PacketBoomerangResult result) => {
                 Engine.Instance.UIContainer.LoadingWaitingDialogDestroy("Load Auction Failed!");
             }));
     }

@@ -1,8 +1,4 @@
 using Assets.Script.Engine;
-using GameLibrary;
-using MainServerLibrary;
-using ServerClientCommon;
-using ServerCommon;
 using ServerLibrary.Packets;
 using System;
 using System.Collections;

@@ -1,5 +1,4 @@
 using Assets.Script.Engine;
-using RestKit;
 using ServerLibrary.Packets;
 using System;
 using System.Collections.Generic;

@@ -20,4 +20,5 @@ public enum WorldMapDisplayType
 	/// None comes after COUNT, so it lies outside any 0..COUNT-1 range or loop that uses COUNT.
 	/// </summary>
 	None,
+	Object,
 }

@@ -1,6 +1,5 @@
 using Assets.Script.Engine;
 using Assets.Script.Engine.Option;
-using ServerLibrary.Common;
 using ServerLibrary.Packets;
 using UnityEngine;
 

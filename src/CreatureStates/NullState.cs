@@ -3,11 +3,6 @@ using Assets.Script;
 using Assets.Script.Engine;
 using Assets.Script.Engine.Option;
 using Assets.Script.Logic;
-using EChargeState = Assets.Script.Engine.Option.ChargeNormalAttackOptionGroup.EChargeState;
-using Assets.Script.Logic.Table;
-using Elements;
-using Msg;
-using P31RestKit;
 using ServerLibrary.Packets;
 using UnityEngine;
 

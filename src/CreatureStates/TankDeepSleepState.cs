@@ -1,6 +1,5 @@
 using Assets.Script.Common;
 using Assets.Script.Engine;
-using Assets.Script.Engine.Network;
 using UnityEngine;
 
 namespace CreatureStates

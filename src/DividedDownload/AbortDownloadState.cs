@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using AssetBundles;
 using Assets.Script.Engine;
 using System.Linq;
-using Syrero.SnsManager;
-using Syrero.SnsManager.Inner;
 using Assets.Script.Common;
 
 namespace DividedDownload

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using AssetBundles;
 using Assets.Script.Engine;
-using Syrero.SnsManager;
-using Syrero.SnsManager.Inner;
 using Assets.Script.Common;
 
 namespace DividedDownload

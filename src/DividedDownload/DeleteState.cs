@@ -1,9 +1,5 @@
 using System;
-using AssetBundles;
 using Assets.Script.Common;
-using Attribute;
-using Battlehub.UIControls;
-using Syrero.SnsManager;
 using Assets.Script.Engine;
 
 namespace DividedDownload

@@ -1,6 +1,4 @@
-using AssetBundles;
 using Assets.Script.Common;
-using Battlehub.UIControls;
 
 namespace DividedDownload
 {

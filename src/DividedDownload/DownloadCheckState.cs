@@ -1,8 +1,4 @@
-using AssetBundles;
 using Assets.Script.Common;
-using Attribute;
-using Battlehub.UIControls;
-using Syrero.SnsManager;
 using Assets.Script.Engine;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Net.Sockets;
 using ServerLibrary.Packets.Guild;
 using UnityEngine;
+using Assets.Script.Engine;
 using Assets.Script.Engine.Option;
 
 namespace ServerLibrary
@@ -63,6 +64,7 @@ namespace ServerLibrary.Packets
         /// the other id enums in this file.
         /// </summary>
         User_None = 99,
+        DEFAULT = User_Normal,
     }
 
     /// <summary>
@@ -1139,6 +1141,10 @@ namespace ServerLibrary.Packets.Guild {
         public int GuildContributionWeekKey;
         public int GuildAttendDay;
         public GuildEmblemInfo GuildEmblem;
+
+        public bool IsValidGuildInfo() { return GuildID != GuildID.Invalid; }
+
+        public bool IsAttendedMemberToday(UserID userID) { return GuildAttendUserInfos != null && Array.Exists(GuildAttendUserInfos, info => info.UserID == userID); }
     }
 
     public struct GuildJoinInfo

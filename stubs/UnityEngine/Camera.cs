@@ -7,6 +7,7 @@ namespace UnityEngine
 	{
 		public int cullingMask = -1;
 		public float fieldOfView = 60f;
+		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
 		/// <summary>The first enabled camera tagged "MainCamera" on an active object.</summary>
 		public static Camera main

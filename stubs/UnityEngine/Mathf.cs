@@ -112,5 +112,37 @@ namespace UnityEngine
 		{
 			return (float)Math.Asin(f);
 		}
+
+		public static float Atan2(float y, float x)
+		{
+			return (float)Math.Atan2(y, x);
+		}
+
+		public static float Sin(float f)
+		{
+			return (float)Math.Sin(f);
+		}
+
+		public static float Cos(float f)
+		{
+			return (float)Math.Cos(f);
+		}
+
+		public static float Tan(float f)
+		{
+			return (float)Math.Tan(f);
+		}
+
+		public static float Sqrt(float f)
+		{
+			return (float)Math.Sqrt(f);
+		}
+
+		/// <summary>Goes from 0 up to length and back down as t grows.</summary>
+		public static float PingPong(float t, float length)
+		{
+			t = Repeat(t, length * 2f);
+			return length - Math.Abs(t - length);
+		}
 	}
 }

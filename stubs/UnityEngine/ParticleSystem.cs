@@ -3,6 +3,8 @@ namespace UnityEngine
 {
 	public class ParticleSystem : Component
 	{
+		public float playbackSpeed = 1f;
+
 		public void Play()
 		{
 		}

@@ -148,6 +148,12 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
+		/// <summary>The object's blue (z) axis in the world.</summary>
+		public Vector3 forward
+		{
+			get { return rotation * Vector3.forward; }
+		}
+
 		public Vector3 lossyScale
 		{
 			get { return (object)m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }

@@ -23,6 +23,11 @@ namespace UnityEngine
 			get { return (float)Math.Sqrt(x * x + y * y); }
 		}
 
+		public float sqrMagnitude
+		{
+			get { return x * x + y * y; }
+		}
+
 		public void Normalize()
 		{
 			float m = magnitude;

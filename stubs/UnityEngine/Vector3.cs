@@ -30,6 +30,7 @@ namespace UnityEngine
 		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
+		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 
 		public float magnitude
 		{
@@ -44,6 +45,11 @@ namespace UnityEngine
 		public Vector3 normalized
 		{
 			get { return Normalize(this); }
+		}
+
+		public void Normalize()
+		{
+			this = Normalize(this);
 		}
 
 		public static Vector3 Normalize(Vector3 value)

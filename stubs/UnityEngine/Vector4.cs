@@ -28,6 +28,11 @@ namespace UnityEngine
 			return new Vector4(v.x, v.y, v.z, 0f);
 		}
 
+		public static implicit operator Vector4(Vector2 v)
+		{
+			return new Vector4(v.x, v.y, 0f, 0f);
+		}
+
 		public override string ToString()
 		{
 			return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);

@@ -2,10 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using ServerLibrary;
 using ServerLibrary.Packets;
-using ServerLibrary.Packets.Exploration;
 using ServerLibrary.Packets.Guild;
-using ServerLibrary.Packets.RaidMode;
-using StrategySystem;
+using Assets.Script.Engine;
 using UnityEngine;
 
 namespace Assets.Script
@@ -61,8 +59,8 @@ namespace Assets.Script
         {
             public string m_questName = null;
             public MissionType m_missionType = MissionType.MISSION_TYPE_QUEST_BOOK;
-            public MissionDiaryCategory m_missionDiaryCategory = MissionDiaryCategory.MISSION_DIARY_CATEGORY_ACHIEVEMENT;
-            public QuestClearInfo(string questName, MissionType missionType, MissionDiaryCategory missionDiaryCategory = MissionDiaryCategory.MISSION_DIARY_CATEGORY_ACHIEVEMENT)
+            public MissionDiaryCategory m_missionDiaryCategory = MissionDiaryCategory.Diary;
+            public QuestClearInfo(string questName, MissionType missionType, MissionDiaryCategory missionDiaryCategory = MissionDiaryCategory.Diary)
             {
                 this.m_questName = questName;
                 this.m_missionType = missionType;
@@ -83,7 +81,7 @@ namespace Assets.Script
         private void Awake()
         {
             LoadingSceneScript.ReleaseLoadingUI();
-            AssetBundleManager.UnloadSceneAssetBundles(AssetBundleManager.DeleteMode.Delay);
+            AssetBundleManager.UnloadSceneAssetBundles(DeleteMode.Delay);
 
             // 추가 AudioController 생성/환경 설정
             if (m_additionalAudioController != null)
@@ -870,7 +868,7 @@ namespace Assets.Script
             }
             else
             {
-                if (questClearInfo.m_missionDiaryCategory == MissionDiaryCategory.MISSION_DIARY_CATEGORY_ACHIEVEMENT)
+                if (questClearInfo.m_missionDiaryCategory == MissionDiaryCategory.Diary)
                 {
                     message = UIStringDatas.GetString(UIStringDatas.StringData.AchievementClear, questClearInfo.m_questName);
                 }
@@ -1276,7 +1274,7 @@ namespace Assets.Script
                     Engine.Engine.Instance.Network.Close();
                 }
 
-                Engine.Engine.Instance.UIContainer.LoadingWaitingDialogDestroy();
+                Engine.Engine.Instance.UIContainer.LoadingWaitingDialogDestroy(string.Empty);
                 Engine.Engine.Instance.UIContainer.CreateNoticeDialog(0, UIStringDatas.GetStringData(UIStringDatas.StringData.Notice, new object[0]),
                       UIStringDatas.GetStringData(UIStringDatas.StringData.Confirm, new object[0]), result.Msg, AssetBundleUtil.LoadBootingScene, -1f, string.Empty, false, true, true);
 

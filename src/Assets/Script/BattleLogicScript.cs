@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using Assets.Script.Engine;
-using Zalvevio.Library.Formulas;
 using ServerLibrary;
 using ServerLibrary.Packets;
 using Debug = UnityEngine.Debug;

@@ -1,5 +1,5 @@
 using System;
-using PMSharedLibrary.Unity;
+using Assets.Script.Engine;
 
 namespace Assets.Script
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Assets.Script.Cripto;
 using Assets.Script.Engine;
 using ServerLibrary.Packets;
-using UniRx;
 using UnityEngine;
 using Gold = ServerLibrary.Packets.Gold;
 

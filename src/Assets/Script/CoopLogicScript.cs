@@ -6,9 +6,6 @@ namespace Assets.Script {
     using UnityEngine;
     using Common;
     using Engine;
-    using UI;
-    using ProtocolNames = ServerLibrary.Packets.ProtocolNames;
-    using StackItemTableID = ServerLibrary.Packets.StackItemTableID;
 
     /// <summary>
     /// Coop battle scene logic: waits in a lobby, starts in sync with the game server, ends on a
@@ -319,7 +316,7 @@ namespace Assets.Script {
         {
             // An end packet before the match has started exits the scene and locks packet popping,
             // so no further packets are handled.
-            if (State == ProgressState.None)
+            if (State == ProgressState.Waiting)
             {
                 //PVP 도중에 상대편이 팅기면 종료 되는 것을 방지
                 OnExit();
@@ -375,7 +372,7 @@ namespace Assets.Script {
                     }
                     m_receivedRewardInventoryItems.Add(rewardItem.InventoryItem);
                 }
-                if (rewardItem.StackInventoryItem.StackItemTableID != ServerLibrary.Packets.StackItemTableID.Invalid)
+                if (rewardItem.StackInventoryItem.StackItemTableID != StackItemTableID.Invalid)
                 {
                     engine.InventoryManager.RefreshStackItem(rewardItem.StackInventoryItem.StackItemTableID, rewardItem.StackInventoryItem.Count);
                 }
@@ -443,8 +440,8 @@ namespace Assets.Script {
                 }
             }
 
-            var gachaResult = new ServerLibrary.Packets.GachaResult();
-            gachaResult.GachaType = ServerLibrary.Packets.GachaType.None;
+            var gachaResult = new GachaResult();
+            gachaResult.GachaType = GachaType.None;
             bool isGuest = !creature.IsMySelf && creature.UserID == ServerLibrary.Packets.UserID.Invalid;
 
             return new MultiBattleRewardData

@@ -3,7 +3,6 @@ using Assets.Script.Engine;
 using UnityEngine;
 using System.Linq;
 using System;
-using ProtocolNames = ServerLibrary.Packets.ProtocolNames;
 using NetID = ServerLibrary.Packets.NetID;
 
 namespace Assets.Script
@@ -61,38 +60,38 @@ namespace Assets.Script
             m_showWindowCameraInstance = GameObject.Instantiate(cameraPrefab) as GameObject;
             m_showWindowCameraInstance.transform.position += OFFSET;
             var camera = m_showWindowCameraInstance.GetComponent<Camera>();
-            Assets.Script.Engine.Util.SetShowWindowCameraClearFlag(camera);
+            Util.SetShowWindowCameraClearFlag(camera);
             var uiContainer = Engine.Engine.Instance.UIRoot.GetComponentInChildren<UIContainer>();
             uiContainer.ClearScene();
-            var showWindowScript = m_showWindowCameraInstance.GetComponent<Assets.Script.Engine.ShowWindowScript>();
+            var showWindowScript = m_showWindowCameraInstance.GetComponent<ShowWindowScript>();
             if (showWindowScript != null)
             {
-                if (Engine.Engine.Instance.CombatType == Common.CombatType.Defence)
+                if (Engine.Engine.Instance.CombatType == CombatType.Defence)
                 {
                     showWindowScript.SetBackgroundMaterial(bgMaterial);
                 }
 
-                if (Engine.Engine.Instance.CombatType == Common.CombatType.Coop)
+                if (Engine.Engine.Instance.CombatType == CombatType.Coop)
                 {
                     showWindowScript.SetBackgroundMaterial(bgMaterial);
                 }
 
-                if (Engine.Engine.Instance.CombatType == Common.CombatType.EliteRaid)
+                if (Engine.Engine.Instance.CombatType == CombatType.EliteRaid)
                 {
                     showWindowScript.SetBackgroundMaterial(bgMaterial);
                 }
 
-                if (Engine.Engine.Instance.CombatType == Common.CombatType.GuildBattle)
+                if (Engine.Engine.Instance.CombatType == CombatType.GuildBattle)
                 {
                     showWindowScript.SetBackgroundMaterial(bgMaterial);
                 }
 
-                if (Engine.Engine.Instance.CombatType == Common.CombatType.Exploration)
+                if (Engine.Engine.Instance.CombatType == CombatType.Exploration)
                 {
                     showWindowScript.SetBackgroundMaterial(bgMaterial);
                 }
 
-                if (Engine.Engine.Instance.CombatType == Common.CombatType.GuildWarFare)
+                if (Engine.Engine.Instance.CombatType == CombatType.GuildWarFare)
                 {
                     showWindowScript.SetBackgroundMaterial(bgMaterial);
                 }
@@ -171,13 +170,13 @@ namespace Assets.Script
         private void InitLobbyChat()
         {
             Assets.Script.Engine.ChatType[] chatType = null;
-            if (Engine.Engine.Instance.CombatType == Common.CombatType.Coop || Engine.Engine.Instance.CombatType == Common.CombatType.Defence ||
-                Engine.Engine.Instance.CombatType == Common.CombatType.EliteRaid || Engine.Engine.Instance.CombatType == Common.CombatType.GuildBattle ||
-                Engine.Engine.Instance.CombatType == Common.CombatType.GuildWarFare)
+            if (Engine.Engine.Instance.CombatType == CombatType.Coop || Engine.Engine.Instance.CombatType == CombatType.Defence ||
+                Engine.Engine.Instance.CombatType == CombatType.EliteRaid || Engine.Engine.Instance.CombatType == CombatType.GuildBattle ||
+                Engine.Engine.Instance.CombatType == CombatType.GuildWarFare)
             {
                 chatType = new Assets.Script.Engine.ChatType[] { Engine.ChatType.Village, Engine.ChatType.Combat, Engine.ChatType.Whisper };
             }
-            else if (Engine.Engine.Instance.CombatType == Common.CombatType.Exploration)
+            else if (Engine.Engine.Instance.CombatType == CombatType.Exploration)
             {
                 chatType = new Assets.Script.Engine.ChatType[] { Engine.ChatType.Village, Engine.ChatType.Adventure, Engine.ChatType.Whisper };
             }
@@ -208,7 +207,7 @@ namespace Assets.Script
         public void Dispose()
         {
             Assets.Script.Engine.ChatType[] chatType = null;
-            if (Engine.Engine.Instance.CombatType == Common.CombatType.Exploration)
+            if (Engine.Engine.Instance.CombatType == CombatType.Exploration)
             {
                 chatType = new Assets.Script.Engine.ChatType[] { Engine.ChatType.Village, Engine.ChatType.Adventure, Engine.ChatType.Whisper };
             }

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using IO = System.IO;
-using ProtocolNames = ServerLibrary.Packets.ProtocolNames;
 
 namespace Assets.Script
 {

@@ -208,7 +208,7 @@ namespace Assets.Script
 		{
 			// Accept blocks the screen for up to 2 seconds. The dimmer is turned off in the reply
 			// handler, or in OnFailPacketReceive if the request itself fails.
-			Engine.Engine.Instance.UIContainer.BlockScreen(isSemi:false, maxDuration:2f);
+			Engine.Engine.Instance.UIContainer.BlockScreen(dim:false, durationSec:2f);
 		
 			Util.EditorDebugModeLog("request Accept Request : " + id.m_info.UserID.RawValue);
 		
@@ -258,7 +258,7 @@ namespace Assets.Script
 		{
 			// This request gets a shorter block of 0.8 seconds and no failure callback, so it
 			// relies on the block timing out.
-			Engine.Engine.Instance.UIContainer.BlockScreen(isSemi:false, maxDuration:0.8f);
+			Engine.Engine.Instance.UIContainer.BlockScreen(dim:false, durationSec:0.8f);
 		
 			Util.EditorDebugModeLog("request cancel Request : " + id.m_info.UserID.RawValue);
 		
@@ -379,7 +379,7 @@ namespace Assets.Script
 		/// </summary>
 		void OnSendAllTicketRequestPacket()
 		{
-			Engine.Engine.Instance.UIContainer.BlockScreen(isSemi:false, maxDuration:2f);
+			Engine.Engine.Instance.UIContainer.BlockScreen(dim:false, durationSec:2f);
 			if(CheckFriendInfoSendStatus() == false)
 			{
 				// Reuses the single lock slot. The reply handler reads which friend the ticket

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Assets.Script.Engine.Effect;
+using Assets.Script.Engine;
 
 namespace Assets.Script
 {

@@ -15,6 +15,7 @@ namespace Assets.Script
     /// </summary>
     public class InfinityTowerLogicScript : BattleLogicScript
     {
+        private static class Engine { public static Assets.Script.Engine.Engine Instance { get { return Assets.Script.Engine.Engine.Instance; } } }
         public int m_startGroupIndex;
         public float m_jumpDelay;
         public float m_nextStageDelay;

@@ -9,6 +9,7 @@ namespace Assets.Script
 {
     public class PvpLogicScript : MultiBattleLogicScript
     {
+        private static class Engine { public static Assets.Script.Engine.Engine Instance { get { return Assets.Script.Engine.Engine.Instance; } } }
         public DummyTargetScript m_enemyPlayerStageClearTarget;
         public Material m_watingBgMaterial;
 

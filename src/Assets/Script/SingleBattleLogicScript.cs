@@ -132,17 +132,17 @@ namespace Assets.Script
                                                                        battleResult: Engine.Engine.Instance.CombatRecorder.BattleResult);
 
             var boun = new PacketBoomerangForGameServer<BattleEndRequestPacket,
-                                                        BattleEndConfirmPacket>(requestPacket: packet,
-                                                                                dialogConnectionFailKey: "ConnectionFail",
-                                                                                dialogNoResponse: "NoResponse",
-                                                                                dialogFailKey: "Fail");
+                                                        BattleEndConfirmPacket>(sendPacket: packet,
+                                                                                connectionFailMessage: "ConnectionFail",
+                                                                                noReponseMessage: "NoResponse",
+                                                                                failMessage: "Fail");
 
             // Retries on failure; OnBattleEndFail is called if all attempts fail.
             StartCoroutine(boun.Go(this,
                                    OnGiveUpConfirm,
-                                   doRetry: true,
-                                   callOnFail: OnBattleEndFail,
-                                   lastNoResponseDialog: false));
+                                   isDisplayModal: true,
+                                   onFail: OnBattleEndFail,
+                                   errorMessageShowDialog: false));
         }
 
         private void OnGiveUpConfirm(BattleEndConfirmPacket packet)
@@ -178,7 +178,7 @@ namespace Assets.Script
                     FinishState(true);
 
                     // A timer that ends as a victory forces the stage to count as cleared.
-                    if (m_combatTimer.GameResultWhenTimeOver == GameResult.Victory)
+                    if (m_combatTimer.GameResultWhenTimeOver == CombatTimer.GameResult.Victory)
                         Engine.Engine.Instance.StageClearScript.ForceStageClear(true);
                 }
             }
@@ -264,16 +264,16 @@ namespace Assets.Script
                                                            battleResult: Engine.Engine.Instance.CombatRecorder.BattleResult);
 
             var boumBoomerang = new PacketBoomerangForGameServer<BattleEndRequestPacket,
-                                                                 BattleEndConfirmPacket>(requestPacket: requestPacket,
-                                                                                         dialogConnectionFailKey: "ConnectionFail",
-                                                                                         dialogNoResponse: "NoResponse",
-                                                                                         dialogFailKey: "Fail");
+                                                                 BattleEndConfirmPacket>(sendPacket: requestPacket,
+                                                                                         connectionFailMessage: "ConnectionFail",
+                                                                                         noReponseMessage: "NoResponse",
+                                                                                         failMessage: "Fail");
 
             StartCoroutine(boumBoomerang.Go(this,
                                             OnBattleEnd,
-                                            doRetry: true,
-                                            callOnFail: OnBattleEndFail,
-                                            lastNoResponseDialog: false));
+                                            isDisplayModal: true,
+                                            onFail: OnBattleEndFail,
+                                            errorMessageShowDialog: false));
         }
 
 
@@ -343,7 +343,7 @@ namespace Assets.Script
                             next.Category >= WorldMapCategorySelector.NowShowType.MapInfoKey.Category)
                         {
                             // 새로운 스테이지가 열리면 팝업을 띄우기위한 조건
-                            var worldMapData = WorldMapCategorySelector.GetMapDisplayData(type: next.Category);
+                            var worldMapData = WorldMapCategorySelector.GetMapDisplayData(nowIndex: next.Category);
 
                             if (worldMapData.MapDisplayType == WorldMapCategorySelector.NowShowType.MapDisplayType)
                             {
@@ -355,9 +355,9 @@ namespace Assets.Script
                                 }
 
                                 WorldMapCategorySelector.SetMapDisplayData(type: next.GetMapDisplayType,
-                                                                           category: next.Category,
-                                                                           level: next.Key.MapLevel,
-                                                                           value: true);
+                                                                           currentMapCategory: next.Category,
+                                                                           currentLevel: next.Key.MapLevel,
+                                                                           isClearType: true);
                             }
                             else
                             {
@@ -373,9 +373,9 @@ namespace Assets.Script
                                     }
 
                                     WorldMapCategorySelector.SetMapDisplayData(type: next.GetMapDisplayType,
-                                                                               category: next.Category,
-                                                                               level: next.Key.MapLevel,
-                                                                               value: true);
+                                                                               currentMapCategory: next.Category,
+                                                                               currentLevel: next.Key.MapLevel,
+                                                                               isClearType: true);
                                 }
                             }
                             // With several unlocks, the last one that qualifies sets the region.
@@ -461,7 +461,7 @@ namespace Assets.Script
             pveTicket.RemainSec = packet.NormalTicketRemainSec;
 
             Engine.Engine.Instance.SetCreatureLevelExp(level: packet.Level, experience: packet.Exp);
-            Engine.Engine.Instance.TicketManager.Set(type: pveTicket.UserTicketType, info: pveTicket);
+            Engine.Engine.Instance.TicketManager.Set(userTicketType: pveTicket.UserTicketType, userTicketInfo: pveTicket);
 
             if (packet.IsSuccess == true)
             {

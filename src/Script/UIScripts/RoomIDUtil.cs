@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using ServerLibrary.Packets;
+using Assets.Script.Engine;
 
 
 namespace Script.UIScripts

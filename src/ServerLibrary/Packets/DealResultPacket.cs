@@ -1,3 +1,4 @@
+using Assets.Script.Engine;
 using UnityEngine;
 
 

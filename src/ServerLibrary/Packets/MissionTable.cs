@@ -871,7 +871,7 @@ namespace ServerLibrary.Packets
             // Ignores id and returns the first Final_Step entry of any map that isn't Exploration
             // or Explore_Weekly.
             return m_explorationInfos.Find(x => x.ExplorationCategoryType == Exploration_CategoryType.Final_Step
-                                            && x.ExplorationSubType != Exploration_SubType.Exploration 
+                                            && x.ExplorationSubType != Exploration_SubType.Explore_Daily 
                                             && x.ExplorationSubType != Exploration_SubType.Explore_Weekly);
         }
 

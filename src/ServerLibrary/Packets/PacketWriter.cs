@@ -1,10 +1,7 @@
-using P31TypeHelper;
 using ServerLibrary;
 using ServerLibrary.Packets;
 using UnityEngine;
 
-namespace ServerLibrary.Packets
-{
     internal static partial class PacketWriter
     {
         /// <summary>
@@ -492,4 +489,3 @@ namespace ServerLibrary.Packets
             writer.WriteHeader();
         }
     }
-}

@@ -1,3 +1,4 @@
+using Assets.Script.Engine;
 using UnityEngine;
 using ServerLibrary;
 using ServerLibrary.Packets;
@@ -21,7 +22,7 @@ namespace ServerLibrary.Packets
         /// </summary>
         public static bool CanDisplayProduct(this ShopProductStateInfo info)
         {
-            return info.OpenState == ShopProductOpenState.SHOP_PRODUCT_OPEN_STATE_OPEN_ALWAYS ||
+            return info.OpenState == ShopProductOpenState.SHOP_PRODUCT_OPEN_STATE_OPEN ||
                    info.OpenState == ShopProductOpenState.SHOP_PRODUCT_OPEN_STATE_OPEN_TEMPORARILY;
         }
 

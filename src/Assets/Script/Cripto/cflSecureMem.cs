@@ -1,5 +1,4 @@
 using System;
-using ServerLibrary.Static;
 
 namespace Assets.Script.Cripto
 {

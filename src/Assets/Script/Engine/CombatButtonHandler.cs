@@ -1,5 +1,4 @@
 using System;
-using Assets.Script.Table;
 using ServerLibrary.Packets;
 using UnityEngine;
 

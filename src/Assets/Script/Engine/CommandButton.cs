@@ -8,7 +8,7 @@ namespace Assets.Script.Engine
         {
             // The command button starts disabled; it is expected to be turned on by the command
             // skill state.
-            uiCombatScene.SetButtonStatus(CombatButtonType.Command, false, string.Empty, 1.0f, false);
+            uiCombatScene.SetButtonStatus(CombatButtonType.Command, false, string.Empty, 1.0f, false, 0);
         }
 
         public void Update()

@@ -3,37 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Script.Common;
 using Assets.Script.Engine.AI;
-using Assets.Script.Engine.AI.Tree;
-using Assets.Script.Engine.Camera;
 using Assets.Script.Engine.Option;
-using Assets.Script.Engine.Option.Table;
-using Assets.Script.Engine.PlayerPrivateShop;
-using Assets.Script.Engine.Radar;
-using Assets.Script.Engine.RideObject;
-using Assets.Script.Engine.VillageNPCLookup;
 using Assets.Script.Engine.WeaponTrail;
 using Assets.Script.Logic;
-using Assets.Script.Logic.AttackTable.Processor.EffectAttacher;
-using P31RestKit;
-using ServerLibrary.IDTableManage;
 using ServerLibrary.Packets;
 using ServerLibrary.Packets.Guild;
-using ServerLibrary.Packets.Quest;
 using UnityEngine;
-using Fenrilio;
 using Random = UnityEngine.Random;
-using Assets.Script.Engine.OrbItemEffect;
-using Assets.Script.Logic.Battle.Targets.Moving;
-using Assets.Script.Engine.BossbadEffect;
-using Assets.Script.Engine.Item;
-using Assets.Script.Engine.ScriptEvent;
-using Assets.Script.Engine.Script;
-using Assets.Script.Engine.Skill;
-using Assets.Script.Engine.Taunt;
-using Assets.Script.Engine.Upgrade;
-using Assets.Script.Engine.Upgrade.Metamorphosis;
-using Assets.Script.Logic.Battle.Targets;
-using Assets.Script.UI;
 
 namespace Assets.Script.Engine
 {
@@ -399,7 +375,7 @@ namespace Assets.Script.Engine
             // Only heroes get real option, item, skill, mask and command managers; every other
             // type gets the null versions, so calls on those managers are safe no-ops for monsters
             // and NPCs.
-            if (CreatureType == CreatureType.Hero)
+            if (CreatureType == CreatureType.Player)
             {
                 m_optionManager = new OptionManager(this);
 
@@ -818,7 +794,7 @@ namespace Assets.Script.Engine
                 {
                     switch (CreatureType)
                     {
-                        case CreatureType.Hero:
+                        case CreatureType.Player:
                             // In Exploration, the local hero limited to the battle zone walks only
                             // on 32, while every other hero walks on 97 regardless of the flag.
                             if (m_onlyExplorationBattleZoneWalkable)

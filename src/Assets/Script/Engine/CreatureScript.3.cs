@@ -1,19 +1,9 @@
-using Client.Engine;
 using ServerLibrary.Packets;
 using System;
 using System.Collections.Generic;
 using Assets.Script.Common;
-using Assets.Script.Engine.AccessoryItemBag;
 using Assets.Script.Engine.AI;
-using Assets.Script.Engine.Combat;
-using Assets.Script.Engine.Intrinsic;
-using Assets.Script.Engine.Item.WeaponSocket.Tower;
-using Assets.Script.Engine.Network;
 using Assets.Script.Engine.Option;
-using Assets.Script.Engine.Option.MageRune;
-using Assets.Script.Engine.TerrainCollider;
-using DevilDragon.Assets.Scripts.Common.Properties;
-using DevilDragon.Assets.Scripts.Engine.Misc;
 using UnityEngine;
 
 namespace Assets.Script.Engine

@@ -1,13 +1,10 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using SharedCombatLibrary.JobData;
 using ServerLibrary.Packets;
 using Assets.Script.Common;
-using ExitGames.Client.Photon;
 using Assets.Script.Engine.Option;
-using Assets.Script.Engine.Option.OptionBuff;
-using P31RestKit;
+using ApplyCondition = Assets.Script.Engine.Option.OptionBuff.ApplyCondition;
 
 namespace Assets.Script.Engine
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Script.Engine.Network;
 using Assets.Script.Common;
 using System;
 using ServerLibrary.Packets;

@@ -6,7 +6,6 @@ using Assets.Script.Engine.Deals;
 using Assets.Script.Engine.Effect;
 using Assets.Script.Engine.Option;
 using Assets.Script.Logic;
-using Assets.Script.Resource;
 using ServerLibrary.Packets;
 using UnityEngine;
 using Random = UnityEngine.Random;

@@ -11,6 +11,7 @@ namespace Assets.Script.Engine
 		GuardDefeat
 		,
 		DefeatOverridable,
+		Groggy,
 		/// <summary>
 		/// Set to 100, away from the real defeat kinds, which run from 0 to 7.
 		/// </summary>

@@ -8,6 +8,8 @@ namespace Assets.Script.Engine
 		FileSizeMismatch,
 		NoResponse,
 		Timeout,
-		Unhandled
+		Unhandled,
+		CRC_Error,
+		OtherRetryQueryNeeds
 	}
 }

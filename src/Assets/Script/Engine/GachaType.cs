@@ -12,6 +12,8 @@ namespace Assets.Script.Engine
 		Gem,
 		HonorPoint,
 		Stone,
-		Icon
+		Icon,
+		Fee,
+		ItemGroup
 	}
 }

@@ -328,7 +328,7 @@ namespace Assets.Script.Engine
                 switch (child.WhenParentDie)
                 {
                     case KillChildrenOption.Die:
-                        child.Die(DefeatType.None, null, informDead: true, isOnlyKilled:true, sendPacket:true);
+                        child.Die(DefeatType.None, null, true, true, true);
                         break;
                     case KillChildrenOption.DestroyImmediately:
                         child.DestroyNow(true);

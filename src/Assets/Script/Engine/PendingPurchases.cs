@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using SimpleJson;
-using UIStringDatas;
+using static UIStringDatas;
 using UnityEngine;
 using Newtonsoft.Json;
 

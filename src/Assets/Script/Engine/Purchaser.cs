@@ -1,12 +1,9 @@
 using UnityEngine;
-using UnityStandardAssets.SceneUtils;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UnityStandardAssets.Effects;
 
 using Object = UnityEngine.Object;
-using p31.schema;
 
 namespace Assets.Script.Engine
 {

@@ -1,10 +1,7 @@
 using Assets.Script.Engine;
-using Assets.Script.Native.API;
-using Assets.Script.Serializable;
 using ServerLibrary.Packets;
 using System;
 using UnityEngine;
-using UnityEngine.Events;
 
 namespace Assets.Script.SocialPlatform
 {
@@ -78,7 +75,7 @@ namespace Assets.Script.SocialPlatform
                 // With no alarm choice, None or Night_Reception, nothing is scheduled.
                 // DayTime_Reception allows only fire times from 08:00 to 21:59 local time. Any
                 // other value goes ahead.
-                switch (Options.PushAlarm)
+                switch ((AlarmInfo)Options.PushAlarm)
                 {
                     case default(AlarmInfo):
                     case AlarmInfo.None:
@@ -125,7 +122,7 @@ namespace Assets.Script.SocialPlatform
                 CancelLocalPush(_value);
             }
 
-            AddLocalPushTicket(UserTicketType.NONE);
+            AddLocalPushTicket(UserTicketType.PVE);
             AddLocalPushTicket(TicketType.PVE);
             AddLocalPushTicket(TicketType.COOP);
             AddLocalPushTicket(TicketType.DEFENCE);

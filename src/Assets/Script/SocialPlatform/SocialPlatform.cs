@@ -1,8 +1,6 @@
 using Assets.Script.Engine;
-using Assets.Script.Serializable;
 using ServerLibrary.Packets;
 using UnityEngine;
-using UnityEngine.Events;
 
 namespace Assets.Script.SocialPlatform
 {
@@ -448,7 +446,7 @@ namespace Assets.Script.SocialPlatform
                 return;
             }
 
-            if (result != MultiBattleResult.WIN)
+            if (result != MultiBattleResult.Win)
                 return;
 
             if (!IsLoggedIn(PlatformID.GOOGLE))

@@ -1,7 +1,5 @@
 using System;
-using AOT;
 using UnityEngine;
-using UnityEngine.iOS;
 namespace com.adjust.sdk
 {
     /// <summary>

@@ -1,0 +1,92 @@
+using System;
+using Assets.Script.Engine;
+using ServerLibrary.Packets;
+using UnityEngine;
+
+namespace Assets.Script
+{
+	/// <summary>
+	/// The combat screen of a battle scene: its HUD, the room name shown at the start, and the
+	/// result shown at the end (the player walks onto the clear mark, the result camera plays
+	/// and the result dialog opens).
+	/// </summary>
+	public class CombatUI
+	{
+		private readonly Action m_onEndGame;
+		private readonly BattleLogicScript m_logic;
+		private bool m_disabled;
+
+		public CombatUI(Action onEndGame, BattleLogicScript logic)
+		{
+			m_onEndGame = onEndGame;
+			m_logic = logic;
+		}
+
+		/// <summary>Raised when the player gives up the battle to go back to the village.</summary>
+		public event Action OnGiveUpAndReserveGotoVillage;
+
+		public CombatHUDScene CombatHUDScene
+		{
+			get
+			{
+				if (m_disabled || Engine.Engine.Instance.UIContainer == null)
+					return null;
+				return Engine.Engine.Instance.UIContainer.CombatHUDScene;
+			}
+		}
+
+		public bool IsResult { get; private set; }
+
+		public void GiveUpAndGotoVillage()
+		{
+			if (OnGiveUpAndReserveGotoVillage != null)
+				OnGiveUpAndReserveGotoVillage();
+		}
+
+		public void EndGame()
+		{
+			if (m_onEndGame != null)
+				m_onEndGame();
+		}
+
+		public void Update()
+		{
+		}
+
+		/// <summary>The HUD goes away (a result screen of its own takes over).</summary>
+		public void Disable()
+		{
+			m_disabled = true;
+		}
+
+		public void OnPlayerCreated()
+		{
+			if (CombatHUDScene != null && !Util.IsNull(Engine.Engine.Instance.Player))
+				CombatHUDScene.SetHPGauge(Engine.Engine.Instance.Player.HpRate);
+		}
+
+		/// <summary>The name of the room's map, shown for a moment at the start.</summary>
+		public static void CreateRoomNameDisplay()
+		{
+			Engine.Engine.Instance.UIContainer.CreateNotice(false, MapTable.Get(Engine.Engine.Instance.MapID) != null ? MapTable.Get(Engine.Engine.Instance.MapID).DisplayName : string.Empty,
+				null, string.Empty, NoticeWindow.CloseType.Timer, 1.5f);
+		}
+
+		public void ShowResult(ItemTableID[] rewardItems, StackInventoryItem[] rewardStackItems, BattleResultType battleResultType, string playTime,
+			Exp exp, int gold, bool showResetButton, DummyTargetScript stageClearTarget, bool disableNavMeshWhenClear, int resultStageNumber,
+			Action onRevival, Action onExit, Action onGiveUpTransactionUnLock, GachaResult gachaResults, bool enableResultCameraLight,
+			float resultCameraLightIntensity, bool applyCameraLightToBg, bool showNewNoticePopup)
+		{
+			IsResult = true;
+			Engine.Engine.Instance.GotoResultTarget(stageClearTarget, disableNavMeshWhenClear, Engine.Engine.Instance.Player);
+			Engine.Engine.Instance.PlayResultCameraAnimation(battleResultType, CameraAnimationCasting.All, enableResultCameraLight, resultCameraLightIntensity, applyCameraLightToBg);
+			string result = UIStringDatas.GetStringData(battleResultType == BattleResultType.Win ? UIStringDatas.StringData.ResultWin : UIStringDatas.StringData.ResultLose);
+			int deaths = Engine.Engine.Instance.CombatRecorder.MyTeamDeadCount;
+			int kills = Engine.Engine.Instance.CombatRecorder.CatchMonsterCount;
+			Engine.Engine.Instance.UIContainer.CreateResultDialog(result, resultStageNumber, playTime, deaths.ToString(), kills.ToString(), exp, gold,
+				showResetButton && battleResultType == BattleResultType.Dead, onRevival, onExit, Engine.Engine.Instance.CombatRecorder.GetItems, gachaResults, showNewNoticePopup);
+			if (onGiveUpTransactionUnLock != null)
+				onGiveUpTransactionUnLock();
+		}
+	}
+}

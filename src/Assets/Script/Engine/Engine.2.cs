@@ -1,0 +1,452 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using ServerLibrary;
+using ServerLibrary.Packets;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Assets.Script.Engine
+{
+	public partial class Engine
+	{
+		#region characters
+
+		public CreatureInfo GetPlayerInfo(int classID)
+		{
+			for (int i = 0; i < m_playerInfos.Length; ++i)
+			{
+				if (m_playerInfos[i] != null && m_playerInfos[i].ClassID == classID)
+				{
+					return m_playerInfos[i];
+				}
+			}
+			return null;
+		}
+
+		public CreatureInfo[] GetPlayerCreatures()
+		{
+			return m_playerInfos;
+		}
+
+		public void SetPlayerInfos(CreatureInfo[] creatureInfos)
+		{
+			m_playerInfos = creatureInfos ?? new CreatureInfo[0];
+		}
+
+		/// <summary>Replaces the info of the same class, or adds it (a new character).</summary>
+		public void SetPlayerInfo(CreatureInfo creatureInfo)
+		{
+			List<CreatureInfo> infos = new List<CreatureInfo>(m_playerInfos);
+			int index = infos.FindIndex(info => info.ClassID == creatureInfo.ClassID);
+			if (index >= 0)
+			{
+				infos[index] = creatureInfo;
+			}
+			else
+			{
+				infos.Add(creatureInfo);
+			}
+			m_playerInfos = infos.ToArray();
+		}
+
+		public CreatureInfo GetMaxLevelCharacter()
+		{
+			CreatureInfo best = null;
+			foreach (CreatureInfo info in m_playerInfos)
+			{
+				if (best == null || info.Level.RawValue > best.Level.RawValue)
+				{
+					best = info;
+				}
+			}
+			return best;
+		}
+
+		public Level GetCharacterMaxLevel()
+		{
+			return new Level(FormulaTable.Get(FormulaDataTitle.Max_Class_Level).Value);
+		}
+
+		public void SetCreatureLevelExp(Level level, Exp experience)
+		{
+			CreatureInfo info = PlayerInfo;
+			if (info != null)
+			{
+				info.Level = level;
+				info.Exp = experience;
+			}
+		}
+
+		/// <summary>Takes over the state of the character chosen on the game server.</summary>
+		public void OnSelectCreatureReceived(SelectCreatureConfirmPacket packet)
+		{
+			PCClassID = packet.classID.RawValue;
+			MapClearInfos = packet.MapClearInfos ?? new MapClearInfo[0];
+			RegionID = packet.RegionID;
+			RestManager.RestTime = packet.RestSeconds;
+			RoyalRankExp = packet.RoyalRankExp;
+			RoyalRankSkillIndex = packet.RoyalRankSkillIndex;
+			CurrentEquipmentSlotGroup = packet.ActivatedEquipmentSlotGroup;
+			if (packet.InfinityTowerAdvancedStartAvailableInfos != null)
+			{
+				for (int i = 0; i < packet.InfinityTowerAdvancedStartAvailableInfos.Length && i < InfinityTowerInfos.Length; ++i)
+				{
+					InfinityTowerInfos[i] = packet.InfinityTowerAdvancedStartAvailableInfos[i];
+				}
+			}
+			InventoryManager.SetItems(packet.InventoryItems, packet.StackInventoryItems, packet.ExpansionCount, packet.PetExpansionCount);
+			ShopDataManager.ProcessPacketShopProductStateInfos(packet.ShopProductOpenInfos);
+		}
+
+		#endregion
+
+		#region maps
+
+		public bool IsClearedMap(MapID mapID)
+		{
+			foreach (MapClearInfo info in MapClearInfos)
+			{
+				if (info.MapID == mapID)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>A map is open when it has no previous map or its previous map is cleared.</summary>
+		public bool IsOpenedMap(MapID mapID)
+		{
+			MapTable.MapInfo info = MapTable.Get(mapID);
+			if (info == null)
+			{
+				return false;
+			}
+			return info.PreviousMap <= 0 || IsClearedMap(new MapID(info.PreviousMap));
+		}
+
+		/// <summary>The stars (clear levels) earned on the given maps (those of a category).</summary>
+		public int GetMapClearLevelInCategory(MapID[] mapIDs)
+		{
+			int total = 0;
+			foreach (MapClearInfo info in MapClearInfos)
+			{
+				if (System.Array.IndexOf(mapIDs, info.MapID) >= 0)
+				{
+					total += info.Level.RawValue;
+				}
+			}
+			return total;
+		}
+
+		/// <summary>Adds a cleared map, or raises its clear level.</summary>
+		public void AppendMapClearInfo(MapClearInfo info)
+		{
+			MapClearInfo[] infos = MapClearInfos;
+			for (int i = 0; i < infos.Length; ++i)
+			{
+				if (infos[i].MapID == info.MapID)
+				{
+					if (info.Level.RawValue > infos[i].Level.RawValue)
+					{
+						infos[i] = info;
+					}
+					return;
+				}
+			}
+			List<MapClearInfo> list = new List<MapClearInfo>(infos);
+			list.Add(info);
+			MapClearInfos = list.ToArray();
+		}
+
+		#endregion
+
+		#region servers
+
+		/// <summary>True points the connector at the configured login server; false leaves it without one.</summary>
+		public void SetConnectServerType(bool configuredServer)
+		{
+			ServerConnector.Init(configuredServer ? Config.ServerURL : string.Empty, Config.ServerPort);
+		}
+
+		/// <summary>Logs in on the login server, then connects to the game server it names.</summary>
+		public void ConnectToGameServer(Action onConnected, Action<LoginConfirmPacket.ResultType> onLoginConfirm)
+		{
+			ServerConnector.Connect(onConnected, onLoginConfirm);
+		}
+
+		public IEnumerator KnightageNameCheck(string name, Action<int> onResult)
+		{
+			return ServerConnector.KnightageNameCheck(name, onResult);
+		}
+
+		public void ReconnectGameServer(Action<ProgressResult> resultCallback)
+		{
+			ServerConnector.ReconnectGameServer(resultCallback);
+		}
+
+		public void DisconnectGameServer()
+		{
+			if (NetworkIsAlive)
+			{
+				Network.Close();
+			}
+			Network = null;
+		}
+
+		public void SendCreaturePacket(IPacket packet)
+		{
+			if (NetworkIsAlive)
+			{
+				Network.Send(packet, false);
+			}
+		}
+
+		/// <summary>Tells the game server the player leaves and closes both connections.</summary>
+		public void ApplicationQuit()
+		{
+			if (NetworkIsAlive)
+			{
+				Network.Send(new LogoutPacket(), true);
+				Network.FlushSend();
+			}
+			Destroy();
+		}
+
+		public void Destroy()
+		{
+			DisconnectGameServer();
+			if (VillageNetworkIsAlive)
+			{
+				VillageNetwork.Close();
+			}
+			VillageNetwork = null;
+			DisposeStageBless();
+			Player = null;
+			CreatureRepository = null;
+			TriggerRepository = null;
+			CrashObjectRepository.Clear();
+		}
+
+		#endregion
+
+		#region levels
+
+		public void LoadPeaceLevel(string sceneName, bool showLoading)
+		{
+			MapID = MapID.Invalid;
+			CombatType = CombatType.Invalid;
+			LoadLevel(sceneName, showLoading);
+		}
+
+		public void LoadLevelAfterLoading(string sceneName)
+		{
+			LoadLevel(sceneName, true);
+		}
+
+		public void LoadCombatLevel(MapID mapID)
+		{
+			LoadCombatLevel(mapID, CombatTicketType.None, true);
+		}
+
+		public void LoadCombatLevel(MapID mapID, CombatTicketType ticketType, bool showLoading, int mapLevel = 0)
+		{
+			MapTable.MapInfo info = MapTable.Get(mapID);
+			if (info == null)
+			{
+				Debug.LogError("LoadCombatLevel: no map " + mapID.RawValue);
+				return;
+			}
+
+			MapID = mapID;
+			CombatTicketType = ticketType;
+			SeleteLevelChoice = mapID;
+			CombatType = info.CombatType;
+			CombatRecorder = new CombatRecorder(mapID);
+			GameFinish = false;
+			AddCombatTime = 0f;
+			FinishMusicPlayed = false;
+			LoadLevel(info.SceneName, showLoading);
+		}
+
+		/// <summary>Joins the room another player invited to.</summary>
+		public void LoadCombatLevel(MapID mapID, UserID hostUserID, int roomID, bool showLoading, CombatTicketType ticketType)
+		{
+			m_invitedHostUserID = hostUserID;
+			m_invitedRoomID = roomID;
+			LoadCombatLevel(mapID, ticketType, showLoading);
+		}
+
+		private UserID m_invitedHostUserID;
+		private int m_invitedRoomID;
+
+		/// <summary>
+		/// Loads the scene's asset bundle, then the scene; the loading screen shows meanwhile when
+		/// showLoading is set. Runs on the server connector, which outlives the scenes.
+		/// </summary>
+		private void LoadLevel(string sceneName, bool showLoading)
+		{
+			if (showLoading && UIContainer != null)
+			{
+				UIContainer.CreateLoadingWaitingDialog(string.Empty);
+			}
+			ServerConnector.StartCoroutine(LoadLevelCoroutine(sceneName));
+		}
+
+		private IEnumerator LoadLevelCoroutine(string sceneName)
+		{
+			AssetBundleLoadLevelOperation operation = AssetBundleUtil.LoadLevelAssetBundle(sceneName, null);
+			while (operation != null && !operation.IsDone())
+			{
+				yield return null;
+			}
+
+			DisposeStageBless();
+			Player = null;
+			IsPaused = false;
+			m_levelLoadUnscaledTime = Time.realtimeSinceStartup;
+			SceneManager.LoadScene(sceneName);
+			yield return null;
+
+			if (UIContainer != null)
+			{
+				UIContainer.LoadingWaitingDialogDestroy(string.Empty);
+			}
+			if (OnLoadLevelSuccessd != null)
+			{
+				OnLoadLevelSuccessd();
+			}
+		}
+
+		#endregion
+
+		#region frame
+
+		/// <summary>Advances the engine's clocks; the scene logic calls it first in its Update.</summary>
+		public void Update()
+		{
+			UnscaledDeltaTime = Time.unscaledDeltaTime;
+			float scale = 1f;
+			if (Time.realtimeSinceStartup < m_slowEndTime)
+			{
+				scale = m_slowScale;
+			}
+			DeltaTime = IsPaused ? 0f : Time.deltaTime * scale;
+			CurrentTime += DeltaTime;
+		}
+
+		/// <summary>
+		/// Slows the game to rate after delay seconds, for time seconds plus fadeOutTime (a hit stop
+		/// with rate 0).
+		/// </summary>
+		public void Slow(float delay, float rate, float time, float fadeOutTime)
+		{
+			m_slowScale = Mathf.Clamp01(rate);
+			m_slowEndTime = Time.realtimeSinceStartup + delay + time + fadeOutTime;
+		}
+
+		public float RandomRange(float min, float max)
+		{
+			return UnityEngine.Random.Range(min, max);
+		}
+
+		public void Vibrate()
+		{
+			if (Options.EnableVibrate)
+			{
+				Handheld.Vibrate();
+			}
+		}
+
+		#endregion
+
+		#region sound
+
+		public void PlayMusic(string audioID, float fadeInTime = -1f)
+		{
+			m_musicID = audioID;
+			if (!string.IsNullOrEmpty(audioID))
+			{
+				AudioController.PlayMusic(audioID, Options.BgmVolume, 0f, 0f);
+			}
+		}
+
+		public void StopMusic(float fadeOutTime = -1f)
+		{
+			m_musicID = null;
+			AudioController.StopMusic(fadeOutTime);
+		}
+
+		/// <summary>Plays the music of a finished stage once.</summary>
+		public void PlayFinishMusic(string audioID)
+		{
+			if (FinishMusicPlayed)
+			{
+				return;
+			}
+			FinishMusicPlayed = true;
+			PlayMusic(audioID);
+		}
+
+		#endregion
+
+		#region UI
+
+		public void CreateNotice(bool system, string message)
+		{
+			if (UIContainer != null)
+			{
+				UIContainer.CreateNotice(system, message);
+			}
+		}
+
+		/// <summary>The UI position (relative to the UI root) of a world position, through the main camera.</summary>
+		public Vector3 GetWorldToUIPosition(Vector3 worldPosition)
+		{
+			UnityEngine.Camera camera = UnityEngine.Camera.main;
+			return camera != null ? GetViewportToUIPosition(camera.WorldToViewportPoint(worldPosition)) : Vector3.zero;
+		}
+
+		/// <summary>(0,0)-(1,1) of the viewport to UI units around the centre of the UI root.</summary>
+		public Vector3 GetViewportToUIPosition(Vector3 viewportPosition)
+		{
+			float height = UIHeight;
+			float width = Screen.height > 0 ? height * Screen.width / Screen.height : height;
+			return new Vector3((viewportPosition.x - 0.5f) * width, (viewportPosition.y - 0.5f) * height, 0f);
+		}
+
+		public Vector3 GetScreenToUIPosition(float x, float y)
+		{
+			if (Screen.width <= 0 || Screen.height <= 0)
+			{
+				return Vector3.zero;
+			}
+			return GetViewportToUIPosition(new Vector3(x / Screen.width, y / Screen.height, 0f));
+		}
+
+		/// <summary>Turns the main camera's drawing of the world off (false) behind a full-screen dialog, and on again.</summary>
+		public static void CullingMask(bool on)
+		{
+			UnityEngine.Camera camera = UnityEngine.Camera.main;
+			if (camera == null)
+			{
+				return;
+			}
+			if (!on && s_savedCullingMask == null)
+			{
+				s_savedCullingMask = camera.cullingMask;
+				camera.cullingMask = 0;
+			}
+			else if (on && s_savedCullingMask != null)
+			{
+				camera.cullingMask = s_savedCullingMask.Value;
+				s_savedCullingMask = null;
+			}
+		}
+
+		private static int? s_savedCullingMask;
+
+		#endregion
+	}
+}

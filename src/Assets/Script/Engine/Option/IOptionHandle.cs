@@ -1,0 +1,8 @@
+namespace Assets.Script.Engine.Option
+{
+	/// <summary>An added option; Dispose takes it off again.</summary>
+	public interface IOptionHandle
+	{
+		void Dispose();
+	}
+}

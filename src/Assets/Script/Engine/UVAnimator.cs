@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace Assets.Script.Engine
+{
+	/// <summary>Scrolls the texture of a material while enabled.</summary>
+	public class UVAnimator : MonoBehaviour
+	{
+		public float m_speed = 1f;
+
+		public float Time { get; private set; }
+
+		private void Update()
+		{
+			Time += UnityEngine.Time.deltaTime * m_speed;
+		}
+	}
+}

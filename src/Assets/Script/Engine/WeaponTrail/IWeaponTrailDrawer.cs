@@ -1,0 +1,8 @@
+namespace Assets.Script.Engine.WeaponTrail
+{
+	/// <summary>Draws the trail of one weapon bone.</summary>
+	public interface IWeaponTrailDrawer
+	{
+		void Hide(bool hide);
+	}
+}

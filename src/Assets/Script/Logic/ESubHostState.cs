@@ -1,0 +1,8 @@
+namespace Assets.Script.Logic
+{
+	public enum ESubHostState
+	{
+		OFF,
+		ON
+	}
+}

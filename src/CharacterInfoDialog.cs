@@ -1,0 +1,77 @@
+using System;
+using Assets.Script;
+using Assets.Script.Engine;
+using ServerLibrary.Packets;
+using UnityEngine;
+
+/// <summary>
+/// Another player's character: name, level, class, guild and equipment, with a button to ask them
+/// as a friend (off when they already are one). showCharacterInfoEvent is told when it opens and
+/// closes; onClose runs on close.
+/// </summary>
+public class CharacterInfoDialog : DialogComponent
+{
+	public UILabel m_nameLabel;
+	public UILabel m_levelLabel;
+	public UILabel m_guildNameLabel;
+	public UITextureLoaderFromAssetBundle m_classIcon;
+	public InventoryRenderer[] m_equipRenderers;
+	public UIButton m_addFriendButton;
+
+	public Action<bool> showCharacterInfoEvent;
+
+	CreatureInfo m_info;
+	Action m_onClose;
+
+	public void SetData(CreatureInfo info, CreatureRankingInfo rankingInfo, string guildName, Action onClose)
+	{
+		m_info = info;
+		m_onClose = onClose;
+		m_nameLabel.text = info.CreatureName;
+		m_levelLabel.text = Util.MakeReadableLevel(info.Level);
+		m_guildNameLabel.text = guildName;
+		m_classIcon.SetTextureName(UIUnitConverter.GetPCJobTextureName(info.ClassID));
+		for (int i = 0; i < m_equipRenderers.Length; i++)
+		{
+			bool shown = info.EquipItems != null && i < info.EquipItems.Length;
+			m_equipRenderers[i].gameObject.SetActive(shown);
+			if (shown)
+			{
+				m_equipRenderers[i].setData(info.EquipItems[i], null);
+			}
+		}
+		UpdateFriendStatus();
+		if (showCharacterInfoEvent != null)
+		{
+			showCharacterInfoEvent(true);
+		}
+	}
+
+	/// <summary>
+	/// The friend button is off when the player is a friend or already asked.
+	/// </summary>
+	public void UpdateFriendStatus()
+	{
+		FriendsManager friends = Engine.Instance.FriendsManager;
+		m_addFriendButton.isEnabled = friends.IndexToFriendInfo(FriendListType.FriendList, m_info.UserID) == null
+			&& friends.IndexToFriendInfo(FriendListType.InvitedFriendList, m_info.UserID) == null;
+	}
+
+	public void OnButtonClick(GameObject target)
+	{
+		fadeOutEffect(0f);
+	}
+
+	protected override void DisposeImplement()
+	{
+		if (showCharacterInfoEvent != null)
+		{
+			showCharacterInfoEvent(false);
+		}
+		if (m_onClose != null)
+		{
+			m_onClose();
+		}
+		base.DisposeImplement();
+	}
+}

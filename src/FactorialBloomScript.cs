@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The bloom image effect of a camera; Options.EnableBloom switches it on and off.
+/// </summary>
+public class FactorialBloomScript : MonoBehaviour
+{
+}

@@ -1,0 +1,82 @@
+using Assets.Script.Engine;
+using ServerLibrary.Packets;
+
+/// <summary>Opens the forge dialog of a menu entry for an item or a stack item.</summary>
+public class ForgeMenuAction : IContentsLogic
+{
+	public override void Initialize()
+	{
+	}
+
+	public override void Release()
+	{
+	}
+
+	public void Execute(ForgeMenuDialogType type, ItemID itemID)
+	{
+		InventoryItem item = FindItem(itemID);
+		if (item == null)
+			return;
+		UIContainer ui = Engine.Instance.UIContainer;
+		switch (type)
+		{
+		case ForgeMenuDialogType.Upgrade:
+		case ForgeMenuDialogType.PetUpgrade:
+			ui.CreateItemUpgradeDialog(item);
+			break;
+		case ForgeMenuDialogType.LevelUp:
+			ui.CreateItemLevelupDialog(item);
+			break;
+		case ForgeMenuDialogType.MagicChange:
+			ui.CreateMagicChangeDialog(item);
+			break;
+		case ForgeMenuDialogType.OptionChange:
+			ui.CreateOptionChangeDialog(item);
+			break;
+		case ForgeMenuDialogType.ExistingOptionChange:
+			ui.CreateExistingOptionChangeDialog(item);
+			break;
+		case ForgeMenuDialogType.ValueChange:
+			ui.CreateValueChangeDialog(item);
+			break;
+		case ForgeMenuDialogType.ItemSocket:
+			ui.CreateItemSocketDialog(item);
+			break;
+		case ForgeMenuDialogType.Synthetic:
+			ui.CreateSyntheticDialog(item);
+			break;
+		case ForgeMenuDialogType.PetEvolution:
+			ui.CreatePetEvolveDialog(item);
+			break;
+		}
+	}
+
+	public void Execute(ForgeMenuDialogType type, StackInventoryItem item)
+	{
+		if (item == null)
+			return;
+		switch (type)
+		{
+		case ForgeMenuDialogType.RuneUpgrade:
+			Engine.Instance.UIContainer.CreateStackItemChangeDialog(true, item);
+			break;
+		case ForgeMenuDialogType.RuneCompose:
+			Engine.Instance.UIContainer.CreateStackItemChangeDialog(false, item);
+			break;
+		}
+	}
+
+	/// <summary>The item in the bag or in an equipment slot.</summary>
+	private static InventoryItem FindItem(ItemID itemID)
+	{
+		InventoryManager inventory = Engine.Instance.InventoryManager;
+		InventoryItem item = inventory.GetBagItem(itemID);
+		for (int i = 0; item == null && i < (int)EquipIndex.COUNT; i++)
+		{
+			InventoryItem equipped = inventory.GetEquippedItem((EquipIndex)i);
+			if (equipped != null && equipped.ID.Equals(itemID))
+				item = equipped;
+		}
+		return item;
+	}
+}

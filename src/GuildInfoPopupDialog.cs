@@ -1,0 +1,23 @@
+using ServerLibrary.Packets;
+using UnityEngine;
+
+/// <summary>
+/// Another guild's information, opened over the guild window; backGuildID is the guild to show again
+/// when it closes.
+/// </summary>
+public class GuildInfoPopupDialog : DialogComponent
+{
+	public GuildID TargetGuildID { get; private set; }
+	public GuildID BackGuildID { get; private set; }
+
+	public void SetTargetGuildId(GuildID guildID, GuildID backGuildID)
+	{
+		TargetGuildID = guildID;
+		BackGuildID = backGuildID;
+	}
+
+	public void OnButtonClick(GameObject target)
+	{
+		fadeOutEffect(0f);
+	}
+}

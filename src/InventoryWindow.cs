@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Assets.Script.Engine;
+using ServerLibrary.Packets;
+
+/// <summary>
+/// The body of the inventory dialog: a scroll view of the bag's items that fills itself once the
+/// dialog opens and refreshes whenever the inventory changes.
+/// </summary>
+public class InventoryWindow : MonoBehaviour
+{
+	public InventoryScrollView m_scrollView;
+
+	/// <summary>False until the first fill is done; the dialog refuses to close before that.</summary>
+	public bool LoadComplete { get; private set; }
+
+	void Start()
+	{
+		Engine.Instance.InventoryManager.OnRefreshInventory += RefreshData;
+		RefreshData();
+		LoadComplete = true;
+	}
+
+	void OnDestroy()
+	{
+		OnClose();
+	}
+
+	/// <summary>Fills the scroll view with the items in the bag, keeping the scroll position.</summary>
+	public void RefreshData()
+	{
+		if (m_scrollView == null)
+			return;
+		var items = new List<InventoryItem>(Engine.Instance.InventoryManager.ExtractItems(ItemCategory.Equip));
+		m_scrollView.setInventoryData(items, true);
+	}
+
+	/// <summary>Stops following inventory changes.</summary>
+	public void OnClose()
+	{
+		if (Engine.Instance != null && Engine.Instance.InventoryManager != null)
+			Engine.Instance.InventoryManager.OnRefreshInventory -= RefreshData;
+	}
+
+	/// <summary>Lets the rest of the UI (badges, bars) redraw from the inventory once the dialog is gone.</summary>
+	public void OnRefreshDialog()
+	{
+		Engine.Instance.InventoryManager.Refresh();
+	}
+}

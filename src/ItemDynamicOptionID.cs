@@ -1,0 +1,43 @@
+public struct ItemDynamicOptionID
+{
+	public static ItemDynamicOptionID Invalid = new ItemDynamicOptionID(-1);
+
+	public int m_value;
+
+	public ItemDynamicOptionID(int value)
+	{
+		m_value = value;
+	}
+
+	public int RawValue { get { return m_value; } }
+
+	public int CompareTo(ItemDynamicOptionID other)
+	{
+		return m_value.CompareTo(other.m_value);
+	}
+
+	public override int GetHashCode()
+	{
+		return m_value.GetHashCode();
+	}
+
+	public override bool Equals(object obj)
+	{
+		return obj is ItemDynamicOptionID && ((ItemDynamicOptionID)obj).m_value == m_value;
+	}
+
+	public override string ToString()
+	{
+		return m_value.ToString();
+	}
+
+	public static bool operator ==(ItemDynamicOptionID lhs, ItemDynamicOptionID rhs)
+	{
+		return lhs.m_value == rhs.m_value;
+	}
+
+	public static bool operator !=(ItemDynamicOptionID lhs, ItemDynamicOptionID rhs)
+	{
+		return lhs.m_value != rhs.m_value;
+	}
+}

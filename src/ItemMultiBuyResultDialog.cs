@@ -1,0 +1,62 @@
+using System;
+using ServerLibrary.Packets;
+using UnityEngine;
+
+/// <summary>
+/// Several items received at once, one renderer each, with a button to buy the same product again
+/// (retryAction gets the shop ID) at its cost.
+/// </summary>
+public class ItemMultiBuyResultDialog : DialogComponent
+{
+	public InventoryRenderer[] m_itemRenderers;
+	public UILabel m_costLabel;
+	public UIButton m_retryButton;
+
+	Action<int> m_retryAction;
+	int m_shopID;
+
+	public void SetData(InventoryItem[] items, Action<int> retryAction, PurchaseType type, int cost, int buyShopID)
+	{
+		for (int i = 0; i < m_itemRenderers.Length; i++)
+		{
+			bool shown = i < items.Length;
+			m_itemRenderers[i].gameObject.SetActive(shown);
+			if (shown)
+			{
+				m_itemRenderers[i].setData(items[i], null);
+			}
+		}
+		SetRetry(retryAction, cost, buyShopID);
+	}
+
+	public void SetData(StackInventoryItem[] items, Action<int> retryAction, PurchaseType type, int cost, int buyShopID)
+	{
+		for (int i = 0; i < m_itemRenderers.Length; i++)
+		{
+			bool shown = i < items.Length;
+			m_itemRenderers[i].gameObject.SetActive(shown);
+			if (shown)
+			{
+				m_itemRenderers[i].setData(items[i], null);
+			}
+		}
+		SetRetry(retryAction, cost, buyShopID);
+	}
+
+	void SetRetry(Action<int> retryAction, int cost, int buyShopID)
+	{
+		m_retryAction = retryAction;
+		m_shopID = buyShopID;
+		m_costLabel.text = cost.ToString();
+		m_retryButton.gameObject.SetActive(retryAction != null && buyShopID >= 0);
+	}
+
+	public void OnButtonClick(GameObject target)
+	{
+		if (target == m_retryButton.gameObject && m_retryAction != null)
+		{
+			m_retryAction(m_shopID);
+		}
+		fadeOutEffect(0f);
+	}
+}

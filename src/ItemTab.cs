@@ -1,0 +1,12 @@
+/// <summary>
+/// The inventory's tabs, in the order they are shown.
+/// </summary>
+public enum ItemTab
+{
+	Weapon,
+	Defence,
+	Accessory,
+	Stack,
+	Costume,
+	Pet,
+}

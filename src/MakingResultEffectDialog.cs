@@ -1,0 +1,27 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The crafting effect shown before the result; onFinished runs when it ends.
+/// </summary>
+public class MakingResultEffectDialog : DialogComponent
+{
+	public float m_effectTime = 1.5f;
+
+	Action m_onFinished;
+
+	public void SetData(Action onFinished)
+	{
+		m_onFinished = onFinished;
+		fadeOutEffect(m_effectTime);
+	}
+
+	protected override void DisposeImplement()
+	{
+		if (m_onFinished != null)
+		{
+			m_onFinished();
+		}
+		base.DisposeImplement();
+	}
+}

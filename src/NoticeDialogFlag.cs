@@ -1,0 +1,7 @@
+/// <summary>
+/// The kinds of notice dialogs.
+/// </summary>
+public enum NoticeDialogFlag
+{
+	NORMAL,
+}

@@ -1,0 +1,47 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Buys battle tickets: a count up to nowMaxCount, which the buy button hands on.
+/// </summary>
+public class PassTicketBuyDialog : DialogComponent
+{
+	public UILabel m_countLabel;
+	public UIButton m_plusButton;
+	public UIButton m_minusButton;
+	public UIButton m_buyButton;
+
+	int m_count;
+	int m_maxCount;
+	Action<int> m_onConfirm;
+
+	public void SetData(int nowMaxCount, Action<int> onConfirm)
+	{
+		m_maxCount = nowMaxCount;
+		m_count = Math.Min(1, nowMaxCount);
+		m_onConfirm = onConfirm;
+		m_countLabel.text = m_count.ToString();
+	}
+
+	public void OnButtonClick(GameObject target)
+	{
+		if (target == m_plusButton.gameObject)
+		{
+			m_count = Math.Min(m_maxCount, m_count + 1);
+		}
+		else if (target == m_minusButton.gameObject)
+		{
+			m_count = Math.Max(1, m_count - 1);
+		}
+		else
+		{
+			if (target == m_buyButton.gameObject && m_onConfirm != null && m_count > 0)
+			{
+				m_onConfirm(m_count);
+			}
+			fadeOutEffect(0f);
+			return;
+		}
+		m_countLabel.text = m_count.ToString();
+	}
+}

@@ -1,0 +1,4 @@
+public enum PurchaseFailureReason : int
+{
+	Unknown,
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class AbusingAlarmConfirmPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.AbusingAlarmConfirm; }
+		}
+	}
+}

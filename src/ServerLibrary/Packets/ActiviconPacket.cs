@@ -1,0 +1,15 @@
+using Assets.Script.Engine;
+
+namespace ServerLibrary.Packets
+{
+	public class ActiviconPacket : IPacket
+	{
+		public NetID NetID;
+		public ActiviconState State;
+
+		public PacketID ID
+		{
+			get { return PacketID.Activicon; }
+		}
+	}
+}

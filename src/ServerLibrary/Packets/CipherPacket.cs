@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class CipherPacket : IPacket
+	{
+		public byte[] Table;
+
+		public PacketID ID
+		{
+			get { return PacketID.CipherPacketID; }
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace ServerLibrary.Packets
+{
+	public struct ClientUpdaterGold
+	{
+		public Gold _UpdateGold;
+		public Gold _TotalGold;
+	}
+}

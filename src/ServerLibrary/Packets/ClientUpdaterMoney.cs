@@ -1,0 +1,9 @@
+namespace ServerLibrary.Packets
+{
+	public struct ClientUpdaterMoney
+	{
+		public MONEY_TYPE _MType;
+		public int _UpdateMoney;
+		public int _TotalMoney;
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class CoopChangeHostPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.CoopChangeHost; }
+		}
+	}
+}

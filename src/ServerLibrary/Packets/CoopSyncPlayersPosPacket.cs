@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class CoopSyncPlayersPosPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.CoopSyncPlayersPos; }
+		}
+	}
+}

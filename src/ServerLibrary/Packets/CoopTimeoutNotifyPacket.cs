@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class CoopTimeoutNotifyPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.CoopTimeoutNotify; }
+		}
+	}
+}

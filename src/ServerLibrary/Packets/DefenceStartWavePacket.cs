@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class DefenceStartWavePacket : IPacket
+	{
+		public int WaveIndex;
+
+		public PacketID ID
+		{
+			get { return PacketID.DefenceStartWave; }
+		}
+	}
+}

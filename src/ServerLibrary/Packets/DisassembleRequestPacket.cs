@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class DisassembleRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public ItemID ItemID;
+
+		public PacketID ID
+		{
+			get { return PacketID.DisassembleRequest; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class DispatchInfoConfirmPacket : IPacket
+	{
+		public DispatchMapInfo[] _DispatchMapInfos;
+
+		public PacketID ID
+		{
+			get { return PacketID.DispatchInfoConfirm; }
+		}
+	}
+}

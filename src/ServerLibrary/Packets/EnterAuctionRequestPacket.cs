@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class EnterAuctionRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.EnterAuctionRequest; }
+		}
+	}
+}

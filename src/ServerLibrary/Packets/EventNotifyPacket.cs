@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class EventNotifyPacket : IPacket
+	{
+		public EventInfo EventInfo;
+
+		public PacketID ID
+		{
+			get { return PacketID.EventNotify; }
+		}
+	}
+}

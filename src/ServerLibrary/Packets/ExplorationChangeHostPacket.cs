@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class ExplorationChangeHostPacket : IPacket
+	{
+		public int ZoneID;
+
+		public PacketID ID
+		{
+			get { return PacketID.ZoneChangeHost; }
+		}
+	}
+}

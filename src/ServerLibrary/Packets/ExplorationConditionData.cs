@@ -1,0 +1,9 @@
+namespace ServerLibrary.Packets
+{
+	public struct ExplorationConditionData
+	{
+		public int ConditionID;
+		public int ExplorationConditionValue;
+		public int ExplorationConditionState;
+	}
+}

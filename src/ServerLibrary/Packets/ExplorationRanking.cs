@@ -1,0 +1,9 @@
+namespace ServerLibrary.Packets
+{
+	public struct ExplorationRanking
+	{
+		public NetID NetID;
+		public long Score;
+		public int Contribution;
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class FriendCancelInviteRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public UserID InviteeUserID;
+
+		public PacketID ID
+		{
+			get { return PacketID.FriendCancelInviteRequest; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class FriendDeleteRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public UserID DeleteUserID;
+
+		public PacketID ID
+		{
+			get { return PacketID.FriendDeleteRequest; }
+		}
+	}
+}

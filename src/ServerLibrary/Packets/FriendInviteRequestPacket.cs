@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class FriendInviteRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public UserID InviteUserID;
+
+		public PacketID ID
+		{
+			get { return PacketID.FriendInviteRequest; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class GemInfoNotifyPacket : IPacket
+	{
+		public Gem Gem;
+
+		public PacketID ID
+		{
+			get { return PacketID.GemInfoNotify; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class GroggyRaidPacket : IPacket
+	{
+		public NetID NetID;
+
+		public PacketID ID
+		{
+			get { return PacketID.GroggyRaid; }
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace ServerLibrary.Packets
+{
+	public class GuardStartPacket : IPacket
+	{
+		public NetID NetID;
+		public Vector3 Position;
+		public float RotationY;
+
+		public PacketID ID
+		{
+			get { return PacketID.GuardStart; }
+		}
+	}
+}

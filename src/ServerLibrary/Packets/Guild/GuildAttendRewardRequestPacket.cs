@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets.Guild
+{
+	public class GuildAttendRewardRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.GuildAttendRewardRequest; }
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace ServerLibrary.Packets.Guild
+{
+	public class GuildEmblemChangeRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public UserID UserID;
+		public GuildEmblemInfo GuildEmblemInfo;
+
+		public PacketID ID
+		{
+			get { return PacketID.GuildEmblemChangeRequest; }
+		}
+	}
+}

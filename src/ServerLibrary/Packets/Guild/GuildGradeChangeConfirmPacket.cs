@@ -1,0 +1,27 @@
+namespace ServerLibrary.Packets.Guild
+{
+	public class GuildGradeChangeConfirmPacket : IPacket, ISuccessCheckPacket
+	{
+		public enum ResultType : int
+		{
+			Success = 0,
+		}
+
+		public ResultType Result;
+
+		public PacketID ID
+		{
+			get { return PacketID.GuildGradeChangeConfirm; }
+		}
+
+		public bool IsSuccess
+		{
+			get { return Result == ResultType.Success; }
+		}
+
+		public int MessageIndex
+		{
+			get { return (int)Result; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets.Guild
+{
+	public class GuildInsertNoticeBoardRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public string Message;
+
+		public PacketID ID
+		{
+			get { return PacketID.GuildInsertNoticeBoardRequest; }
+		}
+	}
+}

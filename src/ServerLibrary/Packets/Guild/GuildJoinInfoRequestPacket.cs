@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets.Guild
+{
+	public class GuildJoinInfoRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.GuildJoinInfoRequest; }
+		}
+	}
+}

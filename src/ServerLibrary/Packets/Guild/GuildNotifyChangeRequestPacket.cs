@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets.Guild
+{
+	public class GuildNotifyChangeRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public string Notify;
+
+		public PacketID ID
+		{
+			get { return PacketID.GuildNotifyChangeRequest; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets.Guild
+{
+	public class GuildNotifyUpdateGuildInfoPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.GuildNotifyUpdateGuildInfo; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets.GuildBattle
+{
+	public class GuildBattleBuffZoneActivatePacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.GuildBattleBuffZoneActivate; }
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using ServerLibrary.Packets.Guild;
+
+namespace ServerLibrary.Packets.GuildBattle
+{
+	public class GuildBattleBuffZoneCancelPacket : IPacket
+	{
+		public TeamType TeamType;
+
+		public PacketID ID
+		{
+			get { return PacketID.GuildBattleBuffZoneCancel; }
+		}
+	}
+}

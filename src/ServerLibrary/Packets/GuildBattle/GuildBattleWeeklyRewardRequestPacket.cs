@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets.GuildBattle
+{
+	public class GuildBattleWeeklyRewardRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.GuildBattleWeeklyRewardRequest; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class HalidomAskActivateRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.HalidomAskActivateRequest; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class HallOfFameSpeechBubbleRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public string Message;
+
+		public PacketID ID
+		{
+			get { return PacketID.HallOfFameSpeechBubbleRequest; }
+		}
+	}
+}

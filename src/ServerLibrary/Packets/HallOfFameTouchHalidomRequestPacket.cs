@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class HallOfFameTouchHalidomRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.HallOfFameTouchHalidomRequest; }
+		}
+	}
+}

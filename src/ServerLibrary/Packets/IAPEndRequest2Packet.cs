@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class IAPEndRequest2Packet : AbstractRequestPacket, IPacket
+	{
+		public int _ClientRequestID;
+
+		public PacketID ID
+		{
+			get { return PacketID.IAPEndRequest2; }
+		}
+	}
+}

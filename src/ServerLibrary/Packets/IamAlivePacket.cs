@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class IamAlivePacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.IamAlive; }
+		}
+	}
+}

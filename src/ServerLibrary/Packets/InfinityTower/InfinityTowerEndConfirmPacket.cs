@@ -1,0 +1,41 @@
+using Assets.Script.Engine;
+
+namespace ServerLibrary.Packets.InfinityTower
+{
+	public class InfinityTowerEndConfirmPacket : IPacket, ISuccessCheckPacket
+	{
+		public enum ResultType : int
+		{
+			Success = 0,
+		}
+
+		public ResultType Result;
+		public int Ranking;
+		public RankerInfo[] RankerInfos;
+		public int HonorPoint;
+		public Gold Gold;
+		public Gem Gem;
+		public GachaResult GachaResult;
+		public InventoryItem InventoryItem;
+		public StackInventoryItem StackInventoryItem;
+		public int RestSeconds;
+		public StackInventoryItem PotionStackItem;
+		public StackInventoryItem PotionStackItem2;
+		public InfinityTowerAdvancedStartAvailableInfo InfinityTowerAdvancedStartAvailableInfo;
+
+		public PacketID ID
+		{
+			get { return PacketID.InfinityTowerEndConfirm; }
+		}
+
+		public bool IsSuccess
+		{
+			get { return Result == ResultType.Success; }
+		}
+
+		public int MessageIndex
+		{
+			get { return (int)Result; }
+		}
+	}
+}

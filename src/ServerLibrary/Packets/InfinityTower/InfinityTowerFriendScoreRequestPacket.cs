@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets.InfinityTower
+{
+	public class InfinityTowerFriendScoreRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.InfinityTowerFriendScoreRequest; }
+		}
+	}
+}

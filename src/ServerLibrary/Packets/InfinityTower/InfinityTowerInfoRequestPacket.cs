@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets.InfinityTower
+{
+	public class InfinityTowerInfoRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.InfinityTowerInfoRequest; }
+		}
+	}
+}

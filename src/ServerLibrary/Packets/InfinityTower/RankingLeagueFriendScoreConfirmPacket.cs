@@ -1,0 +1,13 @@
+namespace ServerLibrary.Packets.InfinityTower
+{
+	public class RankingLeagueFriendScoreConfirmPacket : IPacket
+	{
+		public bool Success;
+		public AsyncRankerInfo[] FriendRankerInfos;
+
+		public PacketID ID
+		{
+			get { return PacketID.RankingLeagueFriendScoreConfirm; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets.InfinityTower
+{
+	public class RankingLeagueFriendScoreRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.RankingLeagueFriendScoreRequest; }
+		}
+	}
+}

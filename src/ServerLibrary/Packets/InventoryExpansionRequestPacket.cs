@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class InventoryExpansionRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public ExpansionType ExpansionType;
+
+		public PacketID ID
+		{
+			get { return PacketID.InventoryExpansionRequest; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class InventoryInfoNotifyPacket : IPacket
+	{
+		public InventoryItem[] InventoryItems;
+
+		public PacketID ID
+		{
+			get { return PacketID.InventoryInfoNotify; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class InventoryRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.InventoryRequest; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class ItemComposeRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public ItemID[] ItemID;
+
+		public PacketID ID
+		{
+			get { return PacketID.ItemComposeRequest; }
+		}
+	}
+}

@@ -1,0 +1,14 @@
+namespace ServerLibrary.Packets
+{
+	public class ItemValueChangeRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public ItemID ItemID;
+		public StackItemTableID StackItemTableID;
+		public bool UseGem;
+
+		public PacketID ID
+		{
+			get { return PacketID.ItemValueChangeRequest; }
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace ServerLibrary.Packets
+{
+	public struct KingdomStoneLevelInfo
+	{
+		public int KingdomStoneID;
+		public ItemLevel Level;
+	}
+}

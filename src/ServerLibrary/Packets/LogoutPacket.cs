@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class LogoutPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.Logout; }
+		}
+	}
+}

@@ -1,0 +1,46 @@
+namespace ServerLibrary.Packets
+{
+	public class MailItemReceiveConfirmPacket : IPacket, ISuccessCheckPacket
+	{
+		public enum ResultType : int
+		{
+			Success = 0,
+		}
+
+		public ResultType Result;
+		public long MailNO;
+		public Gold Gold;
+		public Gem Gem;
+		public int HonorPoint;
+		public InventoryItem[] InventoryItem;
+		public int TicketCount;
+		public int RemainTime;
+		public int DefenceTicketCount;
+		public int DefenceTicketRemainTime;
+		public int LeagueTicketCount;
+		public int LeagueTicketRemainTime;
+		public int FfaTicketCount;
+		public int FfaicketRemainTime;
+		public int RaidTicketCount;
+		public int RaidTicketCountReceive;
+		public int GuildBattleTicketCount;
+		public int GuildBattleTicketCountReceive;
+		public StackInventoryItem[] StackInventoryItem;
+		public int Akkad;
+
+		public PacketID ID
+		{
+			get { return PacketID.MailItemReciveConfirm; }
+		}
+
+		public bool IsSuccess
+		{
+			get { return Result == ResultType.Success; }
+		}
+
+		public int MessageIndex
+		{
+			get { return (int)Result; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class MailItemReceiveRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public long MailNO;
+
+		public PacketID ID
+		{
+			get { return PacketID.MailItemReciveRequest; }
+		}
+	}
+}

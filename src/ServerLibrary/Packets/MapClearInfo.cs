@@ -1,0 +1,8 @@
+namespace ServerLibrary.Packets
+{
+	public class MapClearInfo
+	{
+		public MapID MapID;
+		public MapClearLevel Level;
+	}
+}

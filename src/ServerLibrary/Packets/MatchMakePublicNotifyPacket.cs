@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class MatchMakePublicNotifyPacket : IPacket
+	{
+		public NetID NetID;
+
+		public PacketID ID
+		{
+			get { return PacketID.MatchMakePublicNotify; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class MissionRewardRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public MissionInfoKey MissionInfoKey;
+
+		public PacketID ID
+		{
+			get { return PacketID.MissionRewardRequest; }
+		}
+	}
+}

@@ -1,0 +1,31 @@
+namespace ServerLibrary.Packets
+{
+	public class MoveFriendVillageConfirmPacket : IPacket, ISuccessCheckPacket
+	{
+		public enum ResultType : int
+		{
+			Success = 0,
+		}
+
+		public ResultType Result;
+		public string VillageIP;
+		public ushort VillagePort;
+		public int VillageID;
+		public long InstantKey;
+
+		public PacketID ID
+		{
+			get { return PacketID.MoveFriendVillageConfirm; }
+		}
+
+		public bool IsSuccess
+		{
+			get { return Result == ResultType.Success; }
+		}
+
+		public int MessageIndex
+		{
+			get { return (int)Result; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class MultiBattleCancelRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.MultiBattleCancelRequest; }
+		}
+	}
+}

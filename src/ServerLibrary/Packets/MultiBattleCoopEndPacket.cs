@@ -1,0 +1,54 @@
+using Assets.Script.Engine;
+
+namespace ServerLibrary.Packets
+{
+	public class MultiBattleCoopEndPacket : IPacket
+	{
+		public struct CoopRewardItemPlayerInfo
+		{
+			public NetID NetID;
+			public GachaResult GachaResult;
+		}
+
+		/// <summary>
+		/// One player's reward item, kept on the client only; it is not part of the packet.
+		/// </summary>
+		public class CoopRewardItemInfo
+		{
+			public NetID NetID;
+			public InventoryItem InventoryItem;
+			public StackInventoryItem StackInventoryItem;
+		}
+
+		public MultiBattleResult Result;
+		public int VictoryCount;
+		public int DefeatCount;
+		public int WinningStreak;
+		public CoopRewardItemPlayerInfo[] CoopRewardItemPlayerInfos;
+		public Level Level;
+		public Exp Exp;
+		public int SkillPoint;
+		public int TicketCount;
+		public int RemainSec;
+		public int RestSeconds;
+		public StackInventoryItem PotionStackItem;
+		public StackInventoryItem PotionStackItem2;
+		public Gold TotalGold;
+		public Gem TotalGem;
+		public int TotalHonorPoint;
+		public GachaResult[] RewardGachaResults;
+		public InventoryItem[] InventoryItems;
+		public StackInventoryItem[] StackInventoryItems;
+		public MailBoxInfo[] MailBoxInfos;
+		public int Ranking;
+		public int Contribution;
+		public long Damage;
+		public long TotalDamage;
+		public bool WithPlayGuildMember;
+
+		public PacketID ID
+		{
+			get { return PacketID.MultiBattleCoopEnd; }
+		}
+	}
+}

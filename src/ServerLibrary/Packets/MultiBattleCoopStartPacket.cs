@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class MultiBattleCoopStartPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.MultiBattleCoopStart; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class MultiBattleDefenceStartPacket : IPacket
+	{
+		public long StartTime;
+
+		public PacketID ID
+		{
+			get { return PacketID.MultiBattleDefenceStart; }
+		}
+	}
+}

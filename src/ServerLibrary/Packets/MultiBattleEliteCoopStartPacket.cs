@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class MultiBattleEliteCoopStartPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.MultiBattleEliteCoopStart; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class MultiBattleExplorationModeStartPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.MultiBattleExplorationModeStart; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class MultiBattleFreeForAllScoreNotifyPacket : IPacket
+	{
+		public long[] Scores;
+
+		public PacketID ID
+		{
+			get { return PacketID.MultiBattleFreeForAllScoreNotify; }
+		}
+	}
+}

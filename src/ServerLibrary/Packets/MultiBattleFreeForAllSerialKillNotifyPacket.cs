@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class MultiBattleFreeForAllSerialKillNotifyPacket : IPacket
+	{
+		public int SerialKillCount;
+
+		public PacketID ID
+		{
+			get { return PacketID.MultiBattleFreeForAllSerialKillNotify; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class MultiBattleGiveUpPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.MultiBattleGiveUp; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class MultiBattlePingPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.MultiBattlePing; }
+		}
+	}
+}

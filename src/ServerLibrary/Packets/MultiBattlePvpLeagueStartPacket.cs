@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class MultiBattlePvpLeagueStartPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.MultiBattlePvpLeagueStart; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class PartyChatPackets : IPacket
+	{
+		public string Message;
+
+		public PacketID ID
+		{
+			get { return PacketID.PartyChatNotify; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class PartyDelFromServerNotifyPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.PartyDelFromServerNotify; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class PartyInviteFromServerNotifyPacket : IPacket
+	{
+		public PartyInfo PartyInfo;
+
+		public PacketID ID
+		{
+			get { return PacketID.PartyInviteFromServerNotify; }
+		}
+	}
+}

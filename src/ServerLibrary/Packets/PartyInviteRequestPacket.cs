@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class PartyInviteRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public bool Invitee;
+
+		public PacketID ID
+		{
+			get { return PacketID.PartyInviteRequest; }
+		}
+	}
+}

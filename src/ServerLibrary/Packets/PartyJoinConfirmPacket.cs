@@ -1,0 +1,27 @@
+namespace ServerLibrary.Packets
+{
+	public class PartyJoinConfirmPacket : IPacket, ISuccessCheckPacket
+	{
+		public enum ResultType : int
+		{
+			Success = 0,
+		}
+
+		public ResultType Result;
+
+		public PacketID ID
+		{
+			get { return PacketID.PartyJoinConfirm; }
+		}
+
+		public bool IsSuccess
+		{
+			get { return Result == ResultType.Success; }
+		}
+
+		public int MessageIndex
+		{
+			get { return (int)Result; }
+		}
+	}
+}

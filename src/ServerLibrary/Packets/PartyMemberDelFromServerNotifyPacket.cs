@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class PartyMemberDelFromServerNotifyPacket : IPacket
+	{
+		public UserID UserID;
+
+		public PacketID ID
+		{
+			get { return PacketID.PartyMemberDelFromServerNotify; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class PingPacket : IPacket
+	{
+		public bool Ask;
+
+		public PacketID ID
+		{
+			get { return PacketID.Ping; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class RankingDefenceModeInfoRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.RankingDefenceModeInfoRequest; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class RankingLeagueCancelNotifyPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.RankingLeagueCancelNotify; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class RequestFriendAcceptRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public UserID AcceptUserID;
+
+		public PacketID ID
+		{
+			get { return PacketID.RequestFriendAcceptRequest; }
+		}
+	}
+}

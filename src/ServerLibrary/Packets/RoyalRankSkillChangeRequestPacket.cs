@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class RoyalRankSkillChangeRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public sbyte RoyalRankSkillIndex;
+
+		public PacketID ID
+		{
+			get { return PacketID.RoyalRankSkillChangeRequest; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class SealedBookInfo
+	{
+		public int SealedBookID;
+		public int SealedBookSocketCount;
+		public int[] SealedBookSocketType;
+		public StackItemTableID[] SealedBookStones;
+	}
+}

@@ -1,0 +1,28 @@
+namespace ServerLibrary.Packets
+{
+	public class SealedBookStoneAppendConfirmPacket : IPacket, ISuccessCheckPacket
+	{
+		public enum ResultType : int
+		{
+			Success = 0,
+		}
+
+		public ResultType Result;
+		public ClientUpdaterNotifyPacket _ClientUpdater;
+
+		public PacketID ID
+		{
+			get { return PacketID.SealedBookStoneAppendConfirm; }
+		}
+
+		public bool IsSuccess
+		{
+			get { return Result == ResultType.Success; }
+		}
+
+		public int MessageIndex
+		{
+			get { return (int)Result; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class SearchUserNameRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public string Name;
+
+		public PacketID ID
+		{
+			get { return PacketID.SearchUserNameRequest; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class SkillGrownRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public int SkillGrownTableID;
+
+		public PacketID ID
+		{
+			get { return PacketID.SkillGrownRequest; }
+		}
+	}
+}

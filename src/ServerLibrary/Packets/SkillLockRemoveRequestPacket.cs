@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class SkillLockRemoveRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public int UnlockID;
+
+		public PacketID ID
+		{
+			get { return PacketID.SkillLockRemoveRequest; }
+		}
+	}
+}

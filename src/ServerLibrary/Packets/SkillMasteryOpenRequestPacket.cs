@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class SkillMasteryOpenRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public SkillMasteryType SkillMasteryType;
+
+		public PacketID ID
+		{
+			get { return PacketID.SkillMasteryOpenRequest; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class SkillPointPurchaseRequestPacket : AbstractRequestPacket, IPacket
+	{
+		public int SkillPoint;
+
+		public PacketID ID
+		{
+			get { return PacketID.SkillPointPurchaseRequest; }
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace ServerLibrary.Packets
+{
+	public struct TreasureBoxInfos
+	{
+		public int _OpenSlotMaxCount;
+		public TreasureBoxItem[] _TreasureBoxItems;
+	}
+}

@@ -1,0 +1,23 @@
+namespace ServerLibrary.Packets
+{
+	public class TreasureBoxOpenStartConfirmPacket : IPacket, ISuccessCheckPacket
+	{
+		public int _Result;
+		public ClientUpdaterNotifyPacket _ClientUpdater;
+
+		public PacketID ID
+		{
+			get { return PacketID.TreasureBoxOpenStartConfirm; }
+		}
+
+		public bool IsSuccess
+		{
+			get { return _Result == 0; }
+		}
+
+		public int MessageIndex
+		{
+			get { return _Result; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class TutorialSequenceNotifyPacket : IPacket
+	{
+		public int TutorialSequence;
+
+		public PacketID ID
+		{
+			get { return PacketID.TutorialSequenceNotify; }
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace ServerLibrary.Packets
+{
+	public partial struct Version
+	{
+		public string Execute;
+		public int Data;
+	}
+}

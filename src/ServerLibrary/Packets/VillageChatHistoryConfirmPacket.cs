@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class VillageChatHistoryConfirmPacket : IPacket
+	{
+		public VillageChatPacket[] VillageChatPacket;
+
+		public PacketID ID
+		{
+			get { return PacketID.VillageChatHistoryConfirm; }
+		}
+	}
+}

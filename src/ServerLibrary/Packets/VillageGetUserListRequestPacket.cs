@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class VillageGetUserListRequestPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.VillageGetUserListRequest; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class VillageRequestPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.VillageRequest; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class VillageUserLeavePacket : IPacket
+	{
+		public NetID NetID;
+
+		public PacketID ID
+		{
+			get { return PacketID.VillageUserLeave; }
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace ServerLibrary.Packets
+{
+	public struct WeekdayDungeonInfo
+	{
+		public WeekdayType WeekdayType;
+		public int Count;
+	}
+}

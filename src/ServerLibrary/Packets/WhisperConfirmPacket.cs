@@ -1,0 +1,12 @@
+namespace ServerLibrary.Packets
+{
+	public class WhisperConfirmPacket : IPacket
+	{
+		public bool Success;
+
+		public PacketID ID
+		{
+			get { return PacketID.WhisperConfirm; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ServerLibrary.Packets
+{
+	public class ZoneClearPacket : IPacket
+	{
+		public PacketID ID
+		{
+			get { return PacketID.ZoneClear; }
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// The rewards of a world map region; setting worldMapCategory shows that region's.
+/// </summary>
+public class WorldMapRewardDialog : DialogComponent
+{
+	public UILabel m_categoryLabel;
+	public UILabel m_levelLabel;
+
+	MapInfoKey m_worldMapCategory;
+
+	public MapInfoKey worldMapCategory
+	{
+		get { return m_worldMapCategory; }
+		set
+		{
+			m_worldMapCategory = value;
+			m_categoryLabel.text = value.Category.ToString();
+			m_levelLabel.text = value.MapLevel.ToString();
+		}
+	}
+
+	public void OnButtonClick(GameObject target)
+	{
+		fadeOutEffect(0f);
+	}
+}
