@@ -12,6 +12,15 @@ public class CampFireHUDScene : HUDScene
 	[SerializeField]
 	GameObject m_mailNewBadge;
 
+	/// <summary>The menu bar's town button; the camp logic sets it before Start.</summary>
+	public System.Action OnTownEnter;
+
+	void Start()
+	{
+		m_commonMenuBar.OnTownEnterDelegate = OnTownEnter;
+		m_commonMenuBar.Initialize();
+	}
+
 	public void InvalidateCommonMenuButtons()
 	{
 		if (m_commonMenuBar != null)

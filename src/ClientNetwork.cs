@@ -277,11 +277,12 @@ public class ClientNetwork : INetwork, ISocketController
 
 	public IReserveHandle SendAndReserveReceive<TReceive>(IPacket packet)
 	{
+		var reserve = new ReserveHandle(typeof(TReceive), OnAbortReserveHandle);
+		lock (m_lock)
+			m_reserveHandles.Add(reserve);
+
 		Send(packet);
 		FlushSend();
-
-		var reserve = new ReserveHandle(typeof(TReceive), OnAbortReserveHandle);
-		m_reserveHandles.Add(reserve);
 		return reserve;
 	}
 

@@ -55,7 +55,7 @@ public static class Judge
         int totalDefence = GetTotalDefence(attacker, defeatCreature);
         
         // Defence cuts damage by 0.6*(def/off)^0.6, capped at 95%. For example, offence 1000 and
-        // defence 1000 give 400 removed, so 600 remain; GetTotalOffence keeps offence at least 1,
+        // defence 1000 give 600 removed, so 400 remain; GetTotalOffence keeps offence at least 1,
         // so there is no divide by zero.
         float defenceDamage = totalOffence - totalOffence * Mathf.Min(0.95f, 0.6f * Mathf.Pow((float)totalDefence / (float)totalOffence, 0.6f));
 

@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine: the blank assets that Resources and AssetBundle give (there is no
 // art). Internal. A prefab is a GameObject named after the asset, carrying the project's
 // MonoBehaviour of that name where there is one; its serialized fields get what Unity's loading
-// would give them: a child object (with the component) for a GameObject or component field,
-// empty arrays, lists and strings. A TextAsset holds the file ./UnityData/Resources/<asset path>
+// would give them: a child object (with the component, filled the same way, three levels deep)
+// for a GameObject or component field, a prefab of its own for a field that names a prefab or
+// holds a dialog, new serializable objects, empty arrays, lists and strings. A TextAsset holds the file ./UnityData/Resources/<asset path>
 // (any extension when the path has none) where there is one, else nothing.
 using System;
 using System.Collections;
@@ -14,6 +15,7 @@ namespace UnityEngine
 {
 	internal static class Placeholders
 	{
+		const int ObjectDepth = 3;
 		static Dictionary<string, Type> s_behaviours = new Dictionary<string, Type>();
 		static int s_assemblyCount;
 
@@ -107,13 +109,13 @@ namespace UnityEngine
 			}
 		}
 
-		static Component AddAsset(GameObject prefab, Type type)
+		static Component AddAsset(GameObject prefab, Type type, int depth = 0)
 		{
 			EngineLoop.s_assetMode++;
 			try
 			{
 				Component c = prefab.AddComponent(type);
-				FillFields(c);
+				FillFields(c, depth);
 				return c;
 			}
 			finally
@@ -152,7 +154,8 @@ namespace UnityEngine
 			return found;
 		}
 
-		static void FillFields(Component c)
+		/// <summary>A field's own component is filled the same way, down to ObjectDepth; below it gets its strings, arrays and lists only.</summary>
+		static void FillFields(Component c, int depth)
 		{
 			for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 			{
@@ -160,11 +163,18 @@ namespace UnityEngine
 				{
 					if (!Cloner.IsSerialized(f) || !IsUnset(f.GetValue(c)))
 						continue;
-					object value = Blank(f.FieldType, f.Name, c.transform);
+					object value = Blank(f.FieldType, f.Name, c.transform, depth);
 					if (value != null)
 						f.SetValue(c, value);
 				}
 			}
+		}
+
+		/// <summary>A field that names a prefab ("...Prefab", "...Pref") or holds a dialog, pop-up or window.</summary>
+		static bool IsPrefabField(Type type, string fieldName)
+		{
+			string name = fieldName.ToLowerInvariant();
+			return name.Contains("pref") || type.Name.EndsWith("Dialog") || type.Name.EndsWith("PopUp") || type.Name.EndsWith("Popup") || type.Name.EndsWith("Window");
 		}
 
 		static bool IsUnset(object value)
@@ -172,7 +182,7 @@ namespace UnityEngine
 			return value == null || (value is Object && !(Object)value);
 		}
 
-		static object Blank(Type type, string fieldName, Transform parent)
+		static object Blank(Type type, string fieldName, Transform parent, int depth)
 		{
 			if (type == typeof(string))
 				return "";
@@ -180,15 +190,27 @@ namespace UnityEngine
 				return Array.CreateInstance(type.GetElementType(), 0);
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 				return Activator.CreateInstance(type);
-			if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract))
+			if (type.IsClass && type.IsSerializable && !typeof(Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+				return Activator.CreateInstance(type);
+			if (depth >= ObjectDepth || (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)))
 				return null;
+			if (IsPrefabField(type, fieldName))
+			{
+				// A reference to another prefab: an asset of its own (still in asset mode), not a child.
+				GameObject prefab = new GameObject(type == typeof(GameObject) ? fieldName : type.Name);
+				if (type == typeof(GameObject) || type == typeof(Transform))
+					return type == typeof(GameObject) ? (object)prefab : prefab.transform;
+				return AddAsset(prefab, type, depth + 1);
+			}
 			GameObject child = new GameObject(fieldName);
 			child.transform.SetParent(parent, false);
 			if (type == typeof(GameObject))
 				return child;
 			if (type == typeof(Transform))
 				return child.transform;
-			return child.AddComponent(type);
+			Component component = child.AddComponent(type);
+			FillFields(component, depth + 1);
+			return component;
 		}
 	}
 }

@@ -48,7 +48,10 @@ namespace Assets.Script
 
 		protected override HUDScene InitUI()
 		{
-			return FindObjectOfType<CampFireHUDScene>();
+			CampFireHUDScene hud = FindObjectOfType<CampFireHUDScene>();
+			if (hud != null)
+				hud.OnTownEnter = () => Engine.Engine.Instance.LoadPeaceLevel("SceneVillage_R", true);
+			return hud;
 		}
 
 		protected override void InitInherit()

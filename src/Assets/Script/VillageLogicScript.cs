@@ -48,7 +48,10 @@ namespace Assets.Script
 		{
 			if (Engine.Engine.Instance.UIContainer == null)
 				return null;
-			return Engine.Engine.Instance.UIContainer.GetComponentInChildren<VillageHUDScene>();
+			VillageHUDScene hud = Engine.Engine.Instance.UIContainer.GetComponentInChildren<VillageHUDScene>();
+			if (hud != null)
+				hud.OnCampFireEnter = () => Engine.Engine.Instance.LoadPeaceLevel("Campfire_Map_R", true);
+			return hud;
 		}
 
 		protected override void InitInherit()

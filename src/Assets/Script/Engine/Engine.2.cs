@@ -96,6 +96,10 @@ namespace Assets.Script.Engine
 				}
 			}
 			InventoryManager.SetItems(packet.InventoryItems, packet.StackInventoryItems, packet.ExpansionCount, packet.PetExpansionCount);
+			if (packet.TicketInfos != null)
+			{
+				TicketManager.Set(packet.TicketInfos);
+			}
 			ShopDataManager.ProcessPacketShopProductStateInfos(packet.ShopProductOpenInfos);
 		}
 
@@ -323,7 +327,7 @@ namespace Assets.Script.Engine
 
 		#region frame
 
-		/// <summary>Advances the engine's clocks; the scene logic calls it first in its Update.</summary>
+		/// <summary>Advances the engine's clocks and the countdowns of tickets and mails; the scene logic calls it first in its Update.</summary>
 		public void Update()
 		{
 			UnscaledDeltaTime = Time.unscaledDeltaTime;
@@ -334,6 +338,8 @@ namespace Assets.Script.Engine
 			}
 			DeltaTime = IsPaused ? 0f : Time.deltaTime * scale;
 			CurrentTime += DeltaTime;
+			TicketManager.Update();
+			MailBoxManager.Update(UnscaledDeltaTime);
 		}
 
 		/// <summary>

@@ -86,7 +86,8 @@ namespace Assets.Script.Engine
 				return null;
 			}
 			IAssetHandle handle = AssetBundleUtil.GetAssetHandle<T>(assetPath, LoadPolicy.Block, false, true, DeleteMode.Delay);
-			return handle != null ? handle.GetAsset<T>() : null;
+			GameObject prefab = handle != null ? handle.GetAsset<GameObject>() : null;
+			return prefab != null && typeof(Component).IsAssignableFrom(typeof(T)) ? prefab.GetComponent(typeof(T)) as T : handle != null ? handle.GetAsset<T>() : null;
 		}
 
 		/// <summary>The scene's replacement of a player class (Pc1..Pc3, then their second classes Pc12..Pc32).</summary>

@@ -166,6 +166,8 @@ namespace Assets.Script.Engine
 			yield return Table("TreasureBox_RewardTable", TreasureBox_RewardTable.Load);
 			yield return Table("TutorialGuideTable", TutorialGuideTable.Load);
 			yield return Table("UnusableWorldTable", UnusableWorldTable.Load);
+			// The quest book and story mode rows need their conditions loaded first.
+			yield return Table("MissionStoryModeConditionTable", stream => MissionTable.LoadStroyModeCondition((MemoryStream)stream));
 			yield return Table("MissionDiaryTable", MissionTable.LoadDiary);
 			yield return Table("MissionGrowthPackageTable", MissionTable.LoadGrowthPackageTable);
 			yield return Table("MissionHiddenTable", MissionTable.LoadHiddenMission);
@@ -178,7 +180,6 @@ namespace Assets.Script.Engine
 			yield return Table("MissionExplorationTable", stream => MissionTable.LoadExploration((MemoryStream)stream));
 			yield return Table("MissionSealedBookTable", stream => MissionTable.LoadSealedBookTable((MemoryStream)stream));
 			yield return Table("MissionStoryModeTable", stream => MissionTable.LoadStoryMode((MemoryStream)stream));
-			yield return Table("MissionStoryModeConditionTable", stream => MissionTable.LoadStroyModeCondition((MemoryStream)stream));
 		}
 
 		private static KeyValuePair<string, Action<Stream>> Table(string name, Action<Stream> load)

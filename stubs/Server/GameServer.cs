@@ -1,0 +1,195 @@
+// Stand-in for the game's game server: lets in the client that the login stand-in sent (its user
+// id and key), then answers the requests of the way into the village from the data file:
+// the account and its characters, creating and selecting a character, and the village server's
+// address with a key. It plays no game: other requests are logged, not answered.
+using System;
+using System.Collections.Generic;
+using Assets.Script.Engine;
+using ServerLibrary;
+using ServerLibrary.Packets;
+using ServerLibrary.Packets.Guild;
+
+namespace StandInServer
+{
+	public class GameServer : PacketServer
+	{
+		public GameServer(Servers servers, int port)
+			: base(servers, port)
+		{
+		}
+
+		protected override bool Handle(Connection connection, IPacket packet)
+		{
+			if (packet.ID == PacketID.AuthorizeRequest)
+			{
+				Authorize(connection, (AuthorizeRequestPacket)packet);
+				return true;
+			}
+			ServerData.Account account = connection.Session as ServerData.Account;
+			if (account == null)
+			{
+				m_servers.Log("GameServer: " + packet.ID + " before authorize");
+				connection.Close();
+				return true;
+			}
+			switch (packet.ID)
+			{
+				case PacketID.SelectCreatureRequest:
+					connection.Send(SelectCreature(account, ((SelectCreatureRequestPacket)packet).ClassID.RawValue));
+					return true;
+				case PacketID.CreateCreatureRequest:
+					connection.Send(CreateCreature(account, (CreateCreatureRequestPacket)packet));
+					return true;
+				case PacketID.VillageRequest:
+					VillageConfirmPacket village = new VillageConfirmPacket();
+					village.Success = true;
+					village.VillageIP = Servers.Host;
+					village.VillagePort = (ushort)m_servers.Village.Port;
+					village.VillageID = m_servers.Data.VillageID;
+					village.InstantKey = m_servers.IssueKey(account.UserID);
+					connection.Send(village);
+					return true;
+				case PacketID.VillageMoveRequest:
+					VillageMoveConfirmPacket move = new VillageMoveConfirmPacket();
+					move.Result = VillageMoveConfirmPacket.ResultType.Success;
+					move.VillageIP = Servers.Host;
+					move.VillagePort = (ushort)m_servers.Village.Port;
+					move.VillageID = m_servers.Data.VillageID;
+					move.InstantKey = m_servers.IssueKey(account.UserID);
+					connection.Send(move);
+					return true;
+				// What the village asks when it opens; the stand-in keeps no rankings and no elite maps.
+				case PacketID.FreeForAllInfoRequest:
+					FreeForAllInfoConfirmPacket freeForAll = new FreeForAllInfoConfirmPacket();
+					freeForAll.Success = true;
+					connection.Send(freeForAll);
+					return true;
+				case PacketID.RankingLeagueInfoRequest:
+					connection.Send(new RankingLeagueInfoConfirmPacket());
+					return true;
+				case PacketID.CoopEliteBattleMapIDRequest:
+					connection.Send(new CoopEliteBattleMapIDConfirmPacket());
+					return true;
+				case PacketID.IamAlive:
+				case PacketID.MultiBattlePing:
+					return true;
+				case PacketID.Logout:
+					connection.Close();
+					return true;
+			}
+			return false;
+		}
+
+		void Authorize(Connection connection, AuthorizeRequestPacket request)
+		{
+			ServerData.Account account = m_servers.Data.FindByUserID(request.UserID.RawValue);
+			if (account == null || !m_servers.UseKey(account.UserID, request.InstanceKey))
+			{
+				m_servers.Log("GameServer: refused authorize of user " + request.UserID.RawValue);
+				connection.Close();
+				return;
+			}
+			connection.Session = account;
+
+			AuthorizeConfirmPacket confirm = new AuthorizeConfirmPacket();
+			confirm.ResultCode = AuthorizeConfirmPacket.ResultCodeEnum.Success;
+			confirm.UserName = account.Name;
+			confirm.CreatureInfos = account.Characters.ConvertAll(c => ToCreatureInfo(account, c)).ToArray();
+			confirm.ClassID = account.ClassID;
+			confirm.Gold = new Gold(account.Gold);
+			confirm.Gem = new Gem(account.Gem);
+			confirm.HonorPoint = account.HonorPoint;
+			confirm.MailBoxInfos = account.Mail.ConvertAll(ToMailBoxInfo).ToArray();
+			confirm.GuildID = GuildID.Invalid;
+			confirm.ServerTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			UserTicketInfo pve = new UserTicketInfo();
+			pve.TicketFormula = TicketFormula.TIME;
+			pve.UserTicketType = UserTicketType.PVE;
+			pve.TicketCount = account.PveTickets;
+			pve.UpdateTime = confirm.ServerTime;
+			confirm.UserTicketInfos = new[] { pve };
+			connection.Send(confirm);
+		}
+
+		SelectCreatureConfirmPacket SelectCreature(ServerData.Account account, int classID)
+		{
+			SelectCreatureConfirmPacket confirm = new SelectCreatureConfirmPacket();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == classID);
+			confirm.classID = new ClassID(classID);
+			confirm.Success = character != null;
+			if (character == null)
+				return confirm;
+			account.ClassID = classID;
+			confirm.InventoryItems = character.Items.ConvertAll(ToInventoryItem).ToArray();
+			confirm.RegionID = 1;
+			confirm.EquipStackItem = StackItemTableID.Invalid;
+			confirm.EquipStackItem2 = StackItemTableID.Invalid;
+			confirm.ActivatedEquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;
+			return confirm;
+		}
+
+		CreateCreatureConfirmPacket CreateCreature(ServerData.Account account, CreateCreatureRequestPacket request)
+		{
+			CreateCreatureConfirmPacket confirm = new CreateCreatureConfirmPacket();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == request.ClassID.RawValue);
+			if (character == null)
+			{
+				character = new ServerData.Character();
+				character.ClassID = request.ClassID.RawValue;
+				account.Characters.Add(character);
+			}
+			account.ClassID = character.ClassID;
+			confirm.Result = CreateCreatureConfirmPacket.ResultType.Success;
+			confirm.CreatureInfo = ToCreatureInfo(account, character);
+			confirm.RemainGold = new Gold(account.Gold);
+			confirm.MailBoxInfos = account.Mail.ConvertAll(ToMailBoxInfo).ToArray();
+			return confirm;
+		}
+
+		public static CreatureInfo ToCreatureInfo(ServerData.Account account, ServerData.Character character)
+		{
+			CreatureInfo info = new CreatureInfo();
+			info.CreatureType = CreatureType.Player;
+			info.UserName = account.Name;
+			info.CreatureName = account.Name;
+			info.UserID = new UserID(account.UserID);
+			info.ClassID = character.ClassID;
+			info.NetID = new NetID((int)(account.UserID * 10 + character.ClassID));
+			info.UsingBless = new bool[4];
+			info.MaxHp = 100 * character.Level;
+			info.Level = new Level(character.Level);
+			info.Exp = new Exp(character.Exp);
+			info.EquipItems = character.Items.FindAll(i => i.Equip).ConvertAll(ToInventoryItem).ToArray();
+			info.GuildID = GuildID.Invalid;
+			info.GuildEmblemMiniInfo = new GuildEmblemMiniInfo { MainIndex = -1 };
+			return info;
+		}
+
+		static InventoryItem ToInventoryItem(ServerData.Item item)
+		{
+			InventoryItem inventoryItem = new InventoryItem(new ItemID(item.ItemID), new ItemTableID(item.ItemTableID), (EquipIndex)item.EquipIndex, 0, item.Level, 0, new DynamicOption[0], new StackItemTableID[0]);
+			inventoryItem.Equip = item.Equip;
+			inventoryItem.EquipCostumeGroup = CostumeEquipSlotGroup.COSTUME_EQUIP_SLOT_GROUP_UNEQUIP;
+			inventoryItem.EquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;
+			return inventoryItem;
+		}
+
+		static MailBoxInfo ToMailBoxInfo(ServerData.Mail mail)
+		{
+			MailBoxInfo info = new MailBoxInfo();
+			info.MailNO = mail.MailNO;
+			info.SenderUserID = UserID.Invalid;
+			info.SenderName = mail.Sender;
+			info.RecieveType = RecieveType.Present;
+			info.MailType = (MailType)mail.MailType;
+			info.MailTypeValue = mail.Value;
+			info.StackCount = 1;
+			info.RemainSec = 7 * 24 * 3600;
+			info.Msg = mail.Message;
+			info.PeriodType = PeriodType.Peroid;
+			info.RegTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			info.DeleteTime = info.RegTime + info.RemainSec;
+			return info;
+		}
+	}
+}

@@ -1,0 +1,97 @@
+// Stand-in for the game's servers: their small data file (ServerData.json beside this file): the
+// client version the web server accepts, the placeholder bundles it serves, the ports of the game
+// and village servers, and the accounts with their characters, items and mail. Accounts made by
+// the login stand-in are kept in memory only.
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace StandInServer
+{
+	public class ServerData
+	{
+		public class Bundle
+		{
+			public string Name;
+			/// <summary>The content area it belongs to (0: the base game, which every install has).</summary>
+			public int Area;
+		}
+
+		public class Item
+		{
+			public long ItemID;
+			public int ItemTableID;
+			public int EquipIndex;
+			public bool Equip;
+			public int Level;
+		}
+
+		public class Character
+		{
+			public int ClassID;
+			public int Level = 1;
+			public long Exp;
+			public List<Item> Items = new List<Item>();
+		}
+
+		public class Mail
+		{
+			public long MailNO;
+			public string Sender;
+			public string Message;
+			/// <summary>What the mail carries, a ServerLibrary MailType (1: gold).</summary>
+			public int MailType = 1;
+			public int Value;
+		}
+
+		public class Account
+		{
+			/// <summary>The name typed at the PC login; the client sends it as its access token.</summary>
+			public string LoginName;
+			public long UserID;
+			/// <summary>The account's (knightage) name.</summary>
+			public string Name;
+			public long Gold;
+			public int Gem;
+			public int HonorPoint;
+			/// <summary>The battle (PVE) tickets held.</summary>
+			public int PveTickets;
+			/// <summary>The class played last.</summary>
+			public int ClassID = -1;
+			public List<Character> Characters = new List<Character>();
+			public List<Mail> Mail = new List<Mail>();
+		}
+
+		public string ClientVersion;
+		public string MarketUrl;
+		public int GamePort;
+		public int VillagePort;
+		public int VillageID = 1;
+		public List<Bundle> Bundles = new List<Bundle>();
+		public List<Account> Accounts = new List<Account>();
+
+		public static ServerData Load(string path)
+		{
+			JsonSerializerOptions options = new JsonSerializerOptions();
+			options.IncludeFields = true;
+			options.ReadCommentHandling = JsonCommentHandling.Skip;
+			options.AllowTrailingCommas = true;
+			return JsonSerializer.Deserialize<ServerData>(File.ReadAllText(path), options);
+		}
+
+		public Account FindByLoginName(string loginName)
+		{
+			return Accounts.Find(a => a.LoginName == loginName);
+		}
+
+		public Account FindByName(string name)
+		{
+			return Accounts.Find(a => a.Name == name);
+		}
+
+		public Account FindByUserID(long userID)
+		{
+			return Accounts.Find(a => a.UserID == userID);
+		}
+	}
+}
