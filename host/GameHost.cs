@@ -39,6 +39,9 @@ namespace Host
 				foreach (string folder in new[] { Application.persistentDataPath, Application.temporaryCachePath })
 					Directory.Delete(folder, true);
 			}
+			// A start is a new run of the program in this process: the bundle manager keeps its first
+			// core for the process's life, and an earlier run's core went with its objects.
+			typeof(AssetBundleManager).GetField("m_core", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			GameHost host = new GameHost();
 			host.Servers = Servers.Start(Resources.Load<TextAsset>("Config").text, Path.Combine(AppContext.BaseDirectory, "ServerData.json"));
 			Scenes.Register();
@@ -137,7 +140,7 @@ namespace Host
 			return "nothing listens to the button";
 		}
 
-		/// <summary>Types the text into the input and submits it (return); an input without submit delegates submits through the nearest script's ...Submit()/...Summit() method.</summary>
+		/// <summary>Types the text into the input and submits it (return); an input without submit delegates submits through the nearest script's parameterless method whose name holds Submit (or Summit).</summary>
 		public string Type(string path, string text)
 		{
 			GameObject target = Find(path);
@@ -148,7 +151,7 @@ namespace Host
 			if (input.onSubmit.Count > 0)
 				input.Submit();
 			else
-				Send(target.transform, new Regex("(Submit|Summit)$"), new object[0]);
+				Send(target.transform, new Regex("Submit|Summit"), new object[0]);
 			return null;
 		}
 
@@ -177,7 +180,7 @@ namespace Host
 
 		/// <summary>
 		/// What is on screen: the scene, then each active dialog or screen (an object with a script
-		/// named ...Dialog, ...Scene, ...PopUp, ...Window) with the texts of its active labels and
+		/// named ...Dialog, ...Scene, ...PopUp, ...Window) with the texts of its active, visible labels and
 		/// the paths of its buttons and inputs.
 		/// </summary>
 		public string Screen()
@@ -213,7 +216,7 @@ namespace Host
 			}
 			StringBuilder text = screens[screen];
 			UILabel label = t.GetComponent<UILabel>();
-			if (label != null && !string.IsNullOrEmpty(label.text))
+			if (label != null && !string.IsNullOrEmpty(label.text) && label.alpha > 0.01f)
 				text.AppendFormat("  label  {0}: {1}\n", t.name, label.text.Replace("\n", " / "));
 			UIInput input = t.GetComponent<UIInput>();
 			if (input != null)

@@ -14,7 +14,8 @@ namespace Host
 	/// fields are filled as a scene's would be: an object or component field gets a child object
 	/// named after the field (carrying that component, its own fields filled the same way), a
 	/// prefab (a field named "...Pref(ab)", a dialog, pop-up or window, or a script in a field
-	/// named "_...") a blank placeholder prefab of its type.
+	/// named "_...") a blank placeholder prefab of its type; the prefabs of the village's dialogs
+	/// get what their files hold beyond the blank (RegisterPrefabs).
 	/// An object is built inactive, then switched on, so that every field is set before Awake.
 	/// </summary>
 	public static class Scenes
@@ -27,9 +28,119 @@ namespace Host
 		{
 			StandInHost.RegisterScene("SceneBooting", BuildBooting);
 			StandInHost.RegisterScene("SceneStart", BuildStart);
-			StandInHost.RegisterScene("Character_Select_Stage", () => BuildPeace<CharacterCreateScene>(null));
+			StandInHost.RegisterScene("Character_Select_Stage", BuildCharacterSelect);
 			StandInHost.RegisterScene("Campfire_Map_R", () => BuildPeace<CampFireHUDScene>(typeof(CampFireLogicScript)));
 			StandInHost.RegisterScene("SceneVillage_R", () => BuildPeace<VillageHUDScene>(typeof(VillageLogicScript)));
+			RegisterPrefabs();
+		}
+
+		/// <summary>
+		/// What the prefabs of the village's dialogs hold beyond a blank placeholder: their lists'
+		/// rows, buttons wired as the prefab wires them, tabs, banners and menus.
+		/// </summary>
+		static void RegisterPrefabs()
+		{
+			StandInHost.RegisterPrefab("MailBoxDialog", prefab => ScrollList(prefab.GetComponent<MailBoxDialog>().scrollViewWrap, typeof(MailBoxListRenderer),
+				row => Wire(((MailBoxListRenderer)row).m_receiveButton, (MailBoxListRenderer)row, "OnButtonClick")));
+			StandInHost.RegisterPrefab("ChatDialog", prefab => ScrollList(prefab.GetComponent<ChatDialog>().scrollViewWrap, typeof(ChatListRenderer), null));
+			StandInHost.RegisterPrefab("ShopDialog", prefab =>
+			{
+				ShopDialog shop = prefab.GetComponent<ShopDialog>();
+				ScrollList((UIWrapContentEx)Get(shop, "m_wrappedContentEx"), typeof(ShopRenderer), row => Wire(((ShopRenderer)row).buyButton.button, (ShopRenderer)row, "OnClickEvent"));
+				Banners(prefab.transform);
+				// The menu of the three shops (normal, guild, gacha): buttons with their pictures and title.
+				Component menu = (Component)Get(shop, "m_naviagation");
+				Items(menu, "m_buttons", 3);
+				Items(menu, "m_buttonLabels", 3);
+				foreach (UIButton button in (UIButton[])Get(menu, "m_buttons"))
+				{
+					foreach (string part in new[] { "Sprite_Black", "TitleLabel", "Sprite" })
+						Child(button.transform, part);
+				}
+				// The shop's tabs are its own tab buttons.
+				Fill(((Component)Get(Get(shop, "_shopMenuTabContainer"), "m_tabButtonPrefab")).gameObject.AddComponent<InventoryTabButton>(), 0);
+			});
+			StandInHost.RegisterPrefab("InventoryDialog", prefab => Fill(prefab.AddComponent<InventoryWindow>(), 0));
+			StandInHost.RegisterPrefab("InventoryRenderer", prefab => Wire(ItemSlot(prefab.GetComponent<InventoryRenderer>()), prefab.GetComponent<InventoryRenderer>(), "OnClickEvent"));
+			// A tab is a toggle button with its background.
+			StandInHost.RegisterPrefab("TabButton", prefab =>
+			{
+				TabButton tab = prefab.GetComponent<TabButton>();
+				tab.toggle = prefab.AddComponent<UIToggle>();
+				tab.button = prefab.AddComponent<UIButton>();
+				prefab.AddComponent<UISprite>();
+			});
+			StandInHost.RegisterPrefab("ItemInformationDialog", prefab => ItemSlot(prefab.GetComponent<ItemInformationDialog>().m_itemRenderer));
+			// The menu bar fades in and out with the tween on it.
+			StandInHost.RegisterPrefab("CommonMenuBar", prefab => prefab.AddComponent<TweenAlpha>());
+		}
+
+		/// <summary>
+		/// A prefab's wiring of a button (an onClick delegate or a button message set in the prefab,
+		/// which a copy of the prefab keeps for its own copy of the target): a click calls that
+		/// method of the target.
+		/// </summary>
+		public class ButtonMessage : MonoBehaviour
+		{
+			public MonoBehaviour target;
+			public string method;
+
+			void OnClick()
+			{
+				target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(target, null);
+			}
+		}
+
+		static void Wire(UIButton button, MonoBehaviour target, string method)
+		{
+			ButtonMessage message = button.gameObject.AddComponent<ButtonMessage>();
+			message.target = target;
+			message.method = method;
+		}
+
+		/// <summary>An item slot is a button; its set tags' labels sit on the tags.</summary>
+		static UIButton ItemSlot(InventoryRenderer slot)
+		{
+			slot.m_setTagLabel.transform.SetParent(slot.m_setTagObject.transform, false);
+			slot.m_setTagAllLabel.transform.SetParent(slot.m_setTagAllObject.transform, false);
+			Icons(slot.transform);
+			return slot.gameObject.AddComponent<UIButton>();
+		}
+
+		/// <summary>A banner has two pictures.</summary>
+		static void Banners(Transform parent)
+		{
+			foreach (BannerController banner in parent.GetComponentsInChildren<BannerController>(true))
+			{
+				Items(banner, "m_bannerList", 2);
+				Items(banner, "m_bannerListTexture", 2);
+			}
+		}
+
+		/// <summary>An icon loader draws on the texture beside it.</summary>
+		static void Icons(Transform parent)
+		{
+			foreach (UITextureLoaderFromAssetBundle icon in parent.GetComponentsInChildren<UITextureLoaderFromAssetBundle>(true))
+				icon.gameObject.AddComponent<UITexture>();
+		}
+
+		/// <summary>A list of a dialog: its wrap content in a scroll view (a panel of its own), with rows of the row script, each wired.</summary>
+		static void ScrollList(UIWrapContentEx wrap, Type rowType, Action<Component> wire)
+		{
+			Transform dialog = wrap.transform.parent;
+			if (dialog.GetComponent<UIPanel>() == null)
+				dialog.gameObject.AddComponent<UIPanel>();
+			GameObject view = Child(dialog, "ScrollView");
+			view.AddComponent<UIPanel>();
+			view.AddComponent<UIScrollView>();
+			wrap.transform.SetParent(view.transform, false);
+			for (int i = 0; i < 4; i++)
+			{
+				Component row = Add(rowType, wrap.transform, "Row" + i, 0);
+				if (wire != null)
+					wire(row);
+			}
+			Icons(wrap.transform);
 		}
 
 		static void BuildBooting()
@@ -77,9 +188,10 @@ namespace Host
 		}
 
 		/// <summary>A peaceful scene: the entry, a main camera, the logic script and its HUD under the kept UI container.</summary>
-		static void BuildPeace<THud>(Type logicType) where THud : Component
+		static THud BuildPeace<THud>(Type logicType) where THud : Component
 		{
 			Entry();
+			THud hud = null;
 			UIContainer container = Engine.Instance.UIContainer;
 			if (container != null)
 			{
@@ -87,12 +199,8 @@ namespace Host
 					UnityEngine.Object.Destroy(old.gameObject);
 				foreach (CharacterCreateScene scene in container.GetComponentsInChildren<CharacterCreateScene>(true))
 					UnityEngine.Object.Destroy(scene.gameObject);
-				THud hud = Add<THud>(container.transform, typeof(THud).Name);
-				foreach (BannerController banner in hud.GetComponentsInChildren<BannerController>(true))
-				{
-					Items(banner, "m_bannerList", 2);
-					Items(banner, "m_bannerListTexture", 2);
-				}
+				hud = Add<THud>(container.transform, typeof(THud).Name);
+				Banners(hud.transform);
 			}
 
 			GameObject sceneRoot = Root("Scene");
@@ -105,6 +213,24 @@ namespace Host
 			if (logicType != null)
 				Add(logicType, sceneRoot.transform, logicType.Name, 0);
 			sceneRoot.SetActive(true);
+			return hud;
+		}
+
+		/// <summary>The character select scene; its six class slots are toggles with a collider, its start button calls the scene.</summary>
+		static void BuildCharacterSelect()
+		{
+			CharacterCreateScene scene = BuildPeace<CharacterCreateScene>(typeof(CharacterSelectLogicScript));
+			Items(scene, "m_characterSlots", 6);
+			foreach (CreateCharacterRenderer slot in (CreateCharacterRenderer[])Get(scene, "m_characterSlots"))
+			{
+				slot._Toggle = slot.gameObject.AddComponent<UIToggle>();
+				slot.gameObject.AddComponent<BoxCollider>();
+				slot.gameObject.AddComponent<UIButton>();
+			}
+			scene.m_SelectParticle = new GameObject[6];
+			for (int i = 0; i < scene.m_SelectParticle.Length; i++)
+				scene.m_SelectParticle[i] = Child(scene.transform, "m_SelectParticle" + i);
+			scene._startButton.onClick.Add(new EventDelegate(scene.OnStartButtonClick));
 		}
 
 		/// <summary>The scene's entry (SceneEntryScript), first to wake, and its engine initializer.</summary>
@@ -125,6 +251,7 @@ namespace Host
 			{
 				CreatureScript creature = (CreatureScript)Prefab(typeof(CreatureScript), "pc0" + classID);
 				Set(creature, "m_shadowDecalPrefab", data.m_shadowDecal);
+				creature.m_classID = classID;
 				creature.gameObject.AddComponent<Animator>();
 				creature.gameObject.AddComponent<CapsuleCollider>();
 				creature.gameObject.AddComponent<NavMeshAgent>();

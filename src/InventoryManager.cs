@@ -373,19 +373,24 @@ public class InventoryManager
 
 	#region requests
 
-	/// <summary>Marks an item equipped in a slot (the server has equipped it), the slot's former item not.</summary>
+	/// <summary>
+	/// Marks an item equipped in a slot of the current equipment set (the server has equipped it),
+	/// the slot's former item not.
+	/// </summary>
 	public void EquipItem(ItemID itemID, EquipIndex equipIndex)
 	{
 		InventoryItem previous = GetEquippedItem(equipIndex);
 		if (previous != null && previous.ID != itemID)
 		{
 			previous.Equip = false;
+			previous.EquipmentSlotGroup = EquipmentSlotGroups.NONE;
 		}
 		InventoryItem item = GetBagItem(itemID);
 		if (item != null)
 		{
 			item.Equip = true;
 			item.EquipIndex = equipIndex;
+			item.EquipmentSlotGroup = Engine.Instance.CurrentEquipmentSlotGroup;
 		}
 		Refresh();
 	}

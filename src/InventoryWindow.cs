@@ -5,11 +5,16 @@ using ServerLibrary.Packets;
 
 /// <summary>
 /// The body of the inventory dialog: a scroll view of the bag's items that fills itself once the
-/// dialog opens and refreshes whenever the inventory changes.
+/// dialog opens and refreshes whenever the inventory changes; a click on an item opens its
+/// information.
 /// </summary>
 public class InventoryWindow : MonoBehaviour
 {
 	public InventoryScrollView m_scrollView;
+	/// <summary>The information of an item of the bag (equip, sell, upgrade...), opened by a click on the item.</summary>
+	public ItemInformationDialog m_itemInformationDialogPrefab;
+
+	private ItemInformationDialog m_itemInformationDialog;
 
 	/// <summary>False until the first fill is done; the dialog refuses to close before that.</summary>
 	public bool LoadComplete { get; private set; }
@@ -17,8 +22,22 @@ public class InventoryWindow : MonoBehaviour
 	void Start()
 	{
 		Engine.Instance.InventoryManager.OnRefreshInventory += RefreshData;
+		if (m_scrollView != null)
+			m_scrollView.OnInventoryItemClick += OnItemClick;
 		RefreshData();
 		LoadComplete = true;
+	}
+
+	/// <summary>Shows the item's information beside the item worn in its place, one item at a time.</summary>
+	void OnItemClick(ItemID id)
+	{
+		if (m_itemInformationDialog != null)
+			return;
+		InventoryItem item = Engine.Instance.InventoryManager.GetBagItem(id);
+		m_itemInformationDialog = Instantiate(m_itemInformationDialogPrefab);
+		m_itemInformationDialog.transform.parent = transform;
+		m_itemInformationDialog.transform.localScale = Vector3.one;
+		m_itemInformationDialog.SetData(item, Engine.Instance.InventoryManager.GetEquippedItem(item.EquipTargetIndex), false, true);
 	}
 
 	void OnDestroy()

@@ -28,7 +28,8 @@ public class TabContainer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Setting it selects that tab and reports it to OnTabSelected.
+	/// Setting it selects that tab. OnTabSelected hears of it when the tab's toggle turns on: at
+	/// once, or for a new tab when its toggle starts; selecting the selected tab again is not told.
 	/// </summary>
 	public int selectedTabbuttonIndex
 	{
@@ -40,10 +41,6 @@ public class TabContainer : MonoBehaviour
 			{
 				tabbuttons[i].toggle.Set(i == value);
 				ShowSelectedBackground(i);
-			}
-			if (OnTabSelected != null)
-			{
-				OnTabSelected(value);
 			}
 		}
 	}
@@ -127,14 +124,23 @@ public class TabContainer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The toggle of that tab turned on: selects it unless it is the selected one.
+	/// The toggle of that tab turned on: selects it unless it is the selected one, and tells
+	/// OnTabSelected.
 	/// </summary>
 	public void OnToggleChanged(GameObject tabObject)
 	{
 		int index = tabbuttons.FindIndex(tab => tab.gameObject == tabObject);
-		if (index >= 0 && index != m_selectedIndex)
+		if (index < 0)
+		{
+			return;
+		}
+		if (index != m_selectedIndex)
 		{
 			selectedTabbuttonIndex = index;
+		}
+		if (OnTabSelected != null)
+		{
+			OnTabSelected(index);
 		}
 	}
 

@@ -53,23 +53,24 @@ public class UIBundleComponent : MonoBehaviour
 
 	IEnumerator Load<T>(UIBundleType bundleType) where T : Component
 	{
-		IAssetHandle handle = AssetBundleUtil.GetAssetHandle<T>(AssetPath(bundleType), LoadPolicy.AsyncAsset, false, true, DeleteMode.Delay);
+		IAssetHandle handle = AssetBundleUtil.GetAssetHandle<GameObject>(AssetPath(bundleType), LoadPolicy.AsyncAsset, false, true, DeleteMode.Delay);
 		while (!handle.IsLoaded)
 		{
 			yield return null;
 		}
 
-		T prefab = handle.GetAsset<T>();
+		// A bundle gives the prefab's GameObject; the dialog is its script.
+		GameObject prefab = handle.GetAsset<GameObject>();
 		List<Action<GameObject>> waiting = m_loading[bundleType];
 		m_loading.Remove(bundleType);
-		if (prefab == null)
+		if (prefab == null || prefab.GetComponent<T>() == null)
 		{
 			Debug.LogError("UI bundle not found: " + bundleType);
 			handle.Dispose();
 			yield break;
 		}
 
-		GameObject dialog = NGUITools.AddChild(transform.parent.gameObject, prefab.gameObject);
+		GameObject dialog = NGUITools.AddChild(transform.parent.gameObject, prefab);
 		handle.Dispose();
 		m_dialogs[bundleType] = dialog;
 		foreach (Action<GameObject> deliver in waiting)

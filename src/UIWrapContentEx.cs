@@ -47,11 +47,14 @@ public class UIWrapContentEx : MonoBehaviour
 		{
 			ResetAllPosition();
 		}
-		InitializeItems();
+		else
+		{
+			InitializeItems();
+		}
 	}
 
 	/// <summary>
-	/// Puts the rows back at the top of the list.
+	/// Puts the rows back at the top of the list, each showing the data of its place.
 	/// </summary>
 	public void ResetAllPosition()
 	{
@@ -64,6 +67,7 @@ public class UIWrapContentEx : MonoBehaviour
 		{
 			scrollView.ResetPosition();
 		}
+		InitializeItems();
 	}
 
 	/// <summary>

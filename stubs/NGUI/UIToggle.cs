@@ -1,4 +1,5 @@
-// Stand-in for NGUI: UIToggle, a checkbox; a change of value runs its onChange delegates.
+// Stand-in for NGUI: UIToggle, a checkbox; a change of value runs its onChange delegates, from
+// its Start on.
 using System.Collections.Generic;
 
 public class UIToggle : UIWidgetContainer
@@ -18,8 +19,13 @@ public class UIToggle : UIWidgetContainer
 		get { return mIsActive; }
 		set
 		{
+			// Before it starts, a toggle only keeps the value (Start tells onChange of it).
 			if (!mStarted)
+			{
 				startsActive = value;
+				mIsActive = value;
+				return;
+			}
 			if (mIsActive == value)
 				return;
 			mIsActive = value;

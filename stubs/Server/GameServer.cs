@@ -1,7 +1,8 @@
 // Stand-in for the game's game server: lets in the client that the login stand-in sent (its user
 // id and key), then answers the requests of the way into the village from the data file:
-// the account and its characters, creating and selecting a character, and the village server's
-// address with a key. It plays no game: other requests are logged, not answered.
+// the account and its characters, creating and selecting a character, the village server's
+// address with a key, and the village's dialogs (a mail received, an item worn, the shop opened;
+// it sells nothing). It plays no game: other requests are logged, not answered.
 using System;
 using System.Collections.Generic;
 using Assets.Script.Engine;
@@ -70,6 +71,17 @@ namespace StandInServer
 				case PacketID.CoopEliteBattleMapIDRequest:
 					connection.Send(new CoopEliteBattleMapIDConfirmPacket());
 					return true;
+				// The village's dialogs.
+				case PacketID.MailItemReciveRequest:
+					connection.Send(ReceiveMail(account, ((MailItemReceiveRequestPacket)packet).MailNO));
+					return true;
+				case PacketID.ShopOpenRequest:
+					// No shop events, no mileage.
+					connection.Send(new ShopOpenConfirmPacket());
+					return true;
+				case PacketID.ItemEquipRequest:
+					connection.Send(EquipItem(account, (ItemEquipRequestPacket)packet));
+					return true;
 				case PacketID.IamAlive:
 				case PacketID.MultiBattlePing:
 					return true;
@@ -125,6 +137,59 @@ namespace StandInServer
 			confirm.EquipStackItem = StackItemTableID.Invalid;
 			confirm.EquipStackItem2 = StackItemTableID.Invalid;
 			confirm.ActivatedEquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;
+			// One entry a mode: the client keeps them indexed by TicketType.
+			TicketType[] types = (TicketType[])Enum.GetValues(typeof(TicketType));
+			confirm.TicketInfos = Array.ConvertAll(types, type => new TicketInfo { TicketType = type, TicketCount = account.Tickets.GetValueOrDefault(type.ToString()), UpdateTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
+			return confirm;
+		}
+
+		/// <summary>
+		/// Takes the mail out of the account and adds what it carries to the account; the confirm
+		/// gives the new totals (ticket counts -1: unchanged).
+		/// </summary>
+		MailItemReceiveConfirmPacket ReceiveMail(ServerData.Account account, long mailNO)
+		{
+			MailItemReceiveConfirmPacket confirm = new MailItemReceiveConfirmPacket();
+			ServerData.Mail mail = account.Mail.Find(m => m.MailNO == mailNO);
+			// Any result but Success is an error (the client shows ErrorTable's text of it).
+			confirm.Result = mail != null ? MailItemReceiveConfirmPacket.ResultType.Success : (MailItemReceiveConfirmPacket.ResultType)1;
+			confirm.MailNO = mailNO;
+			if (mail != null)
+			{
+				account.Mail.Remove(mail);
+				switch ((MailType)mail.MailType)
+				{
+					case MailType.Gold:
+						account.Gold += mail.Value;
+						break;
+					case MailType.Gem:
+						account.Gem += mail.Value;
+						break;
+					case MailType.HonorPoint:
+						account.HonorPoint += mail.Value;
+						break;
+				}
+			}
+			confirm.Gold = new Gold(account.Gold);
+			confirm.Gem = new Gem(account.Gem);
+			confirm.HonorPoint = account.HonorPoint;
+			confirm.TicketCount = confirm.DefenceTicketCount = confirm.LeagueTicketCount = confirm.FfaTicketCount = confirm.RaidTicketCount = confirm.GuildBattleTicketCount = -1;
+			return confirm;
+		}
+
+		/// <summary>Records the played character's item as worn in that place, and the one worn there before as not.</summary>
+		ItemEquipConfirmPacket EquipItem(ServerData.Account account, ItemEquipRequestPacket request)
+		{
+			ItemEquipConfirmPacket confirm = new ItemEquipConfirmPacket();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			ServerData.Item item = character != null ? character.Items.Find(i => i.ItemID == request.ItemID.RawValue) : null;
+			confirm.Success = item != null;
+			if (item == null)
+				return confirm;
+			foreach (ServerData.Item worn in character.Items.FindAll(i => i.Equip && i.EquipIndex == (int)request.EquipIndex))
+				worn.Equip = false;
+			item.Equip = true;
+			item.EquipIndex = (int)request.EquipIndex;
 			return confirm;
 		}
 
@@ -170,7 +235,7 @@ namespace StandInServer
 			InventoryItem inventoryItem = new InventoryItem(new ItemID(item.ItemID), new ItemTableID(item.ItemTableID), (EquipIndex)item.EquipIndex, 0, item.Level, 0, new DynamicOption[0], new StackItemTableID[0]);
 			inventoryItem.Equip = item.Equip;
 			inventoryItem.EquipCostumeGroup = CostumeEquipSlotGroup.COSTUME_EQUIP_SLOT_GROUP_UNEQUIP;
-			inventoryItem.EquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;
+			inventoryItem.EquipmentSlotGroup = item.Equip ? EquipmentSlotGroup.EQUIPMENT_SLOT_A : EquipmentSlotGroup.INVALID_EQUIPMENT_SLOT_GROUP;
 			return inventoryItem;
 		}
 

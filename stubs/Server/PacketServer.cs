@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using ServerLibrary;
 
 namespace StandInServer
@@ -48,8 +49,15 @@ namespace StandInServer
 			}
 		}
 
+		/// <summary>
+		/// Milliseconds a packet takes to reach the server: an answer never comes back within the
+		/// frame that asked (the client's code counts on that, as any network gives it).
+		/// </summary>
+		public const int Latency = 20;
+
 		void Receive(Connection connection, IPacket packet)
 		{
+			Thread.Sleep(Latency);
 			lock (m_servers.Data)
 			{
 				try

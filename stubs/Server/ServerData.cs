@@ -56,6 +56,8 @@ namespace StandInServer
 			public int HonorPoint;
 			/// <summary>The battle (PVE) tickets held.</summary>
 			public int PveTickets;
+			/// <summary>The tickets held of each mode, by TicketType name (PVE, COOP, DEFENCE, PVP, FREE_FOR_ALL, GUILD_BATTLE); a mode not named holds none.</summary>
+			public Dictionary<string, int> Tickets = new Dictionary<string, int>();
 			/// <summary>The class played last.</summary>
 			public int ClassID = -1;
 			public List<Character> Characters = new List<Character>();

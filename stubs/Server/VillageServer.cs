@@ -1,6 +1,9 @@
 // Stand-in for the game's village server: lets in the client that the game stand-in sent (its
 // user id and key), gives it a village NetID and answers the requests a village sends
-// when it opens (user list, chat history) with an empty village.
+// when it opens (user list, chat history) with an empty village. A line said in the village goes
+// into its chat history (the client shows its own line itself; nobody else is there to hear it).
+using System;
+using System.Collections.Generic;
 using ServerLibrary;
 using ServerLibrary.Packets;
 
@@ -11,7 +14,11 @@ namespace StandInServer
 		public VillageServer(Servers servers, int port)
 			: base(servers, port)
 		{
+			Chat = new List<VillageChatPacket>();
 		}
+
+		/// <summary>The lines said in the village, the newest first (as the chat history gives them).</summary>
+		public List<VillageChatPacket> Chat { get; private set; }
 
 		protected override bool Handle(Connection connection, IPacket packet)
 		{
@@ -26,7 +33,8 @@ namespace StandInServer
 				connection.Send(confirm);
 				return true;
 			}
-			if (packet.ID == PacketID.IamAlive)
+			// The client tells its state whenever it changes, also on a link that is still signing in.
+			if (packet.ID == PacketID.IamAlive || packet.ID == PacketID.VillageChangeUserState)
 				return true;
 			if (connection.Session == null)
 			{
@@ -40,9 +48,20 @@ namespace StandInServer
 					connection.Send(new VillageGetUserListConfirmPacket());
 					return true;
 				case PacketID.VillageChatHistoryRequest:
-					connection.Send(new VillageChatHistoryConfirmPacket());
+					VillageChatHistoryConfirmPacket history = new VillageChatHistoryConfirmPacket();
+					history.VillageChatPacket = Chat.ToArray();
+					connection.Send(history);
 					return true;
-				case PacketID.VillageChangeUserState:
+				case PacketID.VillageSendChat:
+					ServerData.Account speaker = (ServerData.Account)connection.Session;
+					VillageChatPacket chat = new VillageChatPacket();
+					chat.UserID = new UserID(speaker.UserID);
+					chat.ClassID = new ClassID(speaker.ClassID);
+					chat.NetID = new NetID((int)speaker.UserID);
+					chat.Name = speaker.Name;
+					chat.Msg = ((VillageSendChatPacket)packet).Msg;
+					chat.RegDate = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+					Chat.Insert(0, chat);
 					return true;
 			}
 			return false;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: BoxCollider, a box shape (no physics runs).
+// Stand-in for the Unity engine: BoxCollider, a box shape (trigger messages only).
 namespace UnityEngine
 {
 	public class BoxCollider : Collider

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: CapsuleCollider, a capsule shape (no physics runs).
+// Stand-in for the Unity engine: CapsuleCollider, a capsule shape (trigger messages only).
 namespace UnityEngine
 {
 	public class CapsuleCollider : Collider

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: the player loop behind StandInHost (live objects, messages,
-// activation, destruction, the frame, scene loading). Internal.
+// activation, destruction, the frame, scene loading). Internal. A frame is one physics step:
+// FixedUpdate is called once a Step (not as often as a fixed time step would need), followed by
+// the trigger messages (PhysicsTriggers), before Update.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -61,7 +63,7 @@ namespace UnityEngine
 
 		// ---- messages
 
-		static MethodInfo FindMessage(Type type, string name)
+		static MethodInfo FindMessage(Type type, string name, Type[] parameters)
 		{
 			Dictionary<string, MethodInfo> methods;
 			if (!s_messages.TryGetValue(type, out methods))
@@ -70,7 +72,7 @@ namespace UnityEngine
 			if (methods.TryGetValue(name, out method))
 				return method;
 			for (Type t = type; method == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-				method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+				method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, parameters, null);
 			methods[name] = method;
 			return method;
 		}
@@ -78,12 +80,20 @@ namespace UnityEngine
 		/// <summary>Calls the message method (any access level) if the script has one; a Start that is a coroutine is started.</summary>
 		internal static void Send(MonoBehaviour mb, string message)
 		{
-			MethodInfo method = FindMessage(mb.GetType(), message);
+			MethodInfo method = FindMessage(mb.GetType(), message, Type.EmptyTypes);
 			if (method == null)
 				return;
 			object result = Call(mb, method, null);
 			if (result is IEnumerator && mb.m_gameObject.activeInHierarchy)
 				mb.StartCoroutine((IEnumerator)result);
+		}
+
+		/// <summary>A trigger message: the method that takes the other collider, if the script has one.</summary>
+		internal static void Send(MonoBehaviour mb, string message, Collider other)
+		{
+			MethodInfo method = FindMessage(mb.GetType(), message, new[] { typeof(Collider) });
+			if (method != null)
+				Call(mb, method, new object[] { other });
 		}
 
 		internal static object Call(object target, MethodInfo method, object[] args)
@@ -320,6 +330,8 @@ namespace UnityEngine
 					Send(mb, "Start");
 				}
 			}
+			SendToRunning("FixedUpdate");
+			PhysicsTriggers.Step();
 			SendToRunning("Update");
 			foreach (MonoBehaviour mb in Behaviours())
 			{
@@ -393,6 +405,7 @@ namespace UnityEngine
 				if ((object)go.transform.m_parent == null && !go.m_destroyed)
 					DestroyGameObject(go);
 			s_objects.Clear();
+			PhysicsTriggers.Reset();
 			s_destroys.Clear();
 			s_sceneBuilders.Clear();
 			s_pendingScene = null;

@@ -17,6 +17,8 @@ namespace UnityEngine
 	{
 		const int ObjectDepth = 3;
 		static Dictionary<string, Type> s_behaviours = new Dictionary<string, Type>();
+		/// <summary>What a host adds to a prefab of that name (StandInHost.RegisterPrefab).</summary>
+		internal static readonly Dictionary<string, Action<GameObject>> s_fillers = new Dictionary<string, Action<GameObject>>();
 		static int s_assemblyCount;
 
 		internal static string SimpleName(string assetPath)
@@ -101,12 +103,21 @@ namespace UnityEngine
 				Type type = BehaviourNamed(name);
 				if (type != null)
 					AddAsset(prefab, type);
+				HostFill(prefab);
 				return prefab;
 			}
 			finally
 			{
 				EngineLoop.s_assetMode--;
 			}
+		}
+
+		/// <summary>What the host adds to a prefab of that name (StandInHost.RegisterPrefab).</summary>
+		static void HostFill(GameObject prefab)
+		{
+			Action<GameObject> fill;
+			if (s_fillers.TryGetValue(prefab.name, out fill))
+				fill(prefab);
 		}
 
 		static Component AddAsset(GameObject prefab, Type type, int depth = 0)
@@ -199,8 +210,13 @@ namespace UnityEngine
 				// A reference to another prefab: an asset of its own (still in asset mode), not a child.
 				GameObject prefab = new GameObject(type == typeof(GameObject) ? fieldName : type.Name);
 				if (type == typeof(GameObject) || type == typeof(Transform))
+				{
+					HostFill(prefab);
 					return type == typeof(GameObject) ? (object)prefab : prefab.transform;
-				return AddAsset(prefab, type, depth + 1);
+				}
+				Component asset = AddAsset(prefab, type, depth + 1);
+				HostFill(prefab);
+				return asset;
 			}
 			GameObject child = new GameObject(fieldName);
 			child.transform.SetParent(parent, false);

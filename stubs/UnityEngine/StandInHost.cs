@@ -2,11 +2,14 @@
 // program) plays the player's part:
 //   RegisterScene(sceneName, build)  build() creates the scene's objects when
 //                                    SceneManager.LoadScene(sceneName) takes effect.
-//   Step(deltaTime)                  runs one frame: pending Awake/OnEnable and Start, Update,
-//                                    coroutines and Invoke, LateUpdate, the frame's Destroy calls,
+//   RegisterPrefab(name, fill)       fill(prefab) gives the blank prefab of that name what its
+//                                    prefab file holds (a list's rows...), each time it is loaded.
+//   Step(deltaTime)                  runs one frame: pending Awake/OnEnable and Start, FixedUpdate
+//                                    (once), trigger messages, Update, coroutines and Invoke,
+//                                    LateUpdate, the frame's Destroy calls,
 //                                    a pending scene load, then advances Time by deltaTime.
-//   Reset()                          destroys every object, forgets the scene builders, input and
-//                                    the quit request, sets time back to zero (files stay).
+//   Reset()                          destroys every object, forgets the scene and prefab builders,
+//                                    input and the quit request, sets time back to zero (files stay).
 //   QuitRequested                    true once Application.Quit was called.
 //   PressKey(key)                    Input.GetKeyDown(key) is true during the next frame
 //                                    (KeyCode.Mouse0 + n for Input.GetMouseButtonDown(n)).
@@ -23,6 +26,11 @@ namespace UnityEngine
 			EngineLoop.s_sceneBuilders[sceneName] = build;
 		}
 
+		public static void RegisterPrefab(string name, Action<GameObject> fill)
+		{
+			Placeholders.s_fillers[name] = fill;
+		}
+
 		public static void Step(float deltaTime)
 		{
 			EngineLoop.Step(deltaTime);
@@ -30,6 +38,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			Placeholders.s_fillers.Clear();
 			EngineLoop.Reset();
 		}
 

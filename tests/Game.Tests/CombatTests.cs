@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using Assets.Script;
 using Assets.Script.Engine;
 using Assets.Script.Engine.Option;
@@ -12,8 +11,8 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// Combat rules as a fight runs them: creatures set up as the spawn code sets them, attacks
-	/// pressed, their deals touching the target (the physics part, which the stand-in lacks, is
-	/// played here), frames run. Each test starts a fresh combat scene.
+	/// pressed, their deals' trigger areas touching the target, frames run. Each test starts a
+	/// fresh combat scene.
 	/// </summary>
 	public class CombatTests : IDisposable
 	{
@@ -94,18 +93,23 @@ namespace Game.Tests
 			Assert.DoesNotContain("Exception", m_log.ToString());
 		}
 
-		/// <summary>A hit of one melee deal with that reaction, 0.25 s into its attack.</summary>
+		/// <summary>A hit of one melee area deal (a trigger sphere around the attacker) with that reaction, 0.25 s into its attack.</summary>
 		static AttackTable.Hit Blow(DefeatType defeat = DefeatType.Defeat)
 		{
 			DealDefineScript prefab = Resources.Load<DealDefineScript>("Blow");
 			prefab.m_dealType = DealDefineScript.DealType.MeleeArea;
+			SphereCollider area = prefab.gameObject.AddComponent<SphereCollider>();
+			area.isTrigger = true;
+			area.radius = 1f;
 			var deal = new AttackTable.Deal { m_dealPrefab = prefab.gameObject, m_defeat = defeat };
 			return new AttackTable.Hit { m_timing = 0.25f, m_deals = new[] { deal } };
 		}
 
 		/// <summary>
 		/// The attacker's attack of that one hit, pressed (as its normal attack or as skill 0 on
-		/// the button), run to the hit, and its deal touching the collider, as the trigger would.
+		/// the button), run to the hit and through its deal's physics steps: the deal's area touches
+		/// the target on the first (so the target has reacted for 0.25 s when this returns) and
+		/// the deal goes after the second.
 		/// </summary>
 		void Hit(CreatureScript attacker, Component touched, AttackTable.Hit hit, CombatButtonType button = CombatButtonType.NormalAttack,
 			AttackTable.AttackPriority priority = AttackTable.AttackPriority.Normal)
@@ -117,12 +121,8 @@ namespace Game.Tests
 			ITarget target = touched.GetComponent<CreatureScript>();
 			Assert.True(button == CombatButtonType.NormalAttack ? attacker.NormalAttack(target) : attacker.Skill(0, button, -1, target));
 			Run(0.25f);
-			MethodInfo trigger = typeof(DealDefineScript).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic);
-			foreach (DealDefineScript deal in UnityEngine.Object.FindObjectsOfType<DealDefineScript>())
-			{
-				trigger.Invoke(deal, new object[] { touched.GetComponent<Collider>() });
-				deal.DestroyGameObject();
-			}
+			Run(3 * Frame);
+			Assert.Empty(UnityEngine.Object.FindObjectsOfType<DealDefineScript>());
 		}
 
 		CreatureScript Fighters(out CreatureScript monster, int monsterHp = 1000)
@@ -286,22 +286,22 @@ namespace Game.Tests
 			Assert.Equal(state, monster.CurrentStateType);
 
 			// A groggy lasts the creature's groggy time (3 s), a defeat its animation (1 s).
-			Run(2.75f);
+			Run(2.5f);
 			Assert.Equal(state == CreatureStateType.Groggy ? state : CreatureStateType.Stand, monster.CurrentStateType);
 			Run(0.5f);
 			Assert.Equal(CreatureStateType.Stand, monster.CurrentStateType);
 		}
 
 		[Theory]
-		[InlineData(300, 6.75f)]
-		[InlineData(1000, 9.75f)]
+		[InlineData(300, 6.375f)]
+		[InlineData(1000, 9.375f)]
 		public void AKillCutsTheKillersSkillCooldown(int monsterHp, float remain)
 		{
 			CreatureScript monster;
 			CreatureScript player = Fighters(out monster, monsterHp);
 			OptionApply.ApplyStartOption(player, new OptionValue(OptionType.ReduceSkillCoolTimeOnKill, 3f, 0));
 
-			// The skill starts its 10 s cooldown, of which its hit takes 0.25 s.
+			// The skill starts its 10 s cooldown, of which its hit and the deal's steps take 0.625 s.
 			Hit(player, monster, Blow(), CombatButtonType.Skill1);
 
 			Assert.Equal(remain, player.CooltimeManager.GetRemainTime(CombatButtonType.Skill1));
@@ -362,7 +362,7 @@ namespace Game.Tests
 			};
 
 			Hit(player, monster, BuffingBlow(shock));
-			Run(2.25f);
+			Run(2f);
 			Assert.Equal(CreatureStateType.Stun, monster.CurrentStateType);
 			Run(0.5f);
 			Assert.Equal(CreatureStateType.Stand, monster.CurrentStateType);

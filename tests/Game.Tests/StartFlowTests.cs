@@ -14,21 +14,22 @@ namespace Game.Tests
 	/// <summary>
 	/// The start of the program as a player goes through it on this machine: the host's scenes
 	/// and the stand-in servers (at the Config file's ports), from "SceneBooting" to the village.
-	/// One flow a process: the program keeps static state (the engine, the bundle manager) that a
-	/// second boot would find.
 	/// </summary>
 	public class StartFlowTests
 	{
-		const int MaxFrames = 900;
-		const string PatchConfirm = "UI Root/BootingSceneUI/NormalDialog(Clone)/ConfirmButton";
-		const string LoginInput = "UI Root/BootingSceneUI/m_pcVersionLoginID";
-		const string LoginButton = "UI Root/BootingSceneUI/m_pcVersionLoginButton";
-		const string TouchScreen = "UI Root_Start/UIContainerStartScene/SceneStart/m_touchObject";
-		const string TownButton = "UI Root_Start/UIContainerStartScene/CampFireHUDScene/m_commonMenuBar/commonButtonsGrid/menuRenderer4/m_button";
-		const string VillageHud = "UI Root_Start/UIContainerStartScene/VillageHUDScene";
+		internal const int MaxFrames = 900;
+		internal const string PatchConfirm = "UI Root/BootingSceneUI/NormalDialog(Clone)/ConfirmButton";
+		internal const string LoginInput = "UI Root/BootingSceneUI/m_pcVersionLoginID";
+		internal const string LoginButton = "UI Root/BootingSceneUI/m_pcVersionLoginButton";
+		internal const string TouchScreen = "UI Root_Start/UIContainerStartScene/SceneStart/m_touchObject";
+		internal const string TownButton = "UI Root_Start/UIContainerStartScene/CampFireHUDScene/m_commonMenuBar/commonButtonsGrid/menuRenderer4/m_button";
+		internal const string VillageHud = "UI Root_Start/UIContainerStartScene/VillageHUDScene";
+		internal const string KnightageDialog = "UI Root_Start/UIContainerStartScene/SceneStart/KnightageCreateDialog(Clone)/";
+		internal const string CharacterSelect = "UI Root_Start/UIContainerStartScene/CharacterCreateScene/";
+		internal const string NameDialog = CharacterSelect + "CreateCharacterDialog(Clone)/";
 
 		/// <summary>The servers' ports are fixed (the Config file's): another run on this machine may hold them a while.</summary>
-		static GameHost StartWhenThePortsAreFree()
+		internal static GameHost StartWhenThePortsAreFree()
 		{
 			for (int tries = 1; ; tries++)
 			{
@@ -43,27 +44,32 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>From the boot to the start screen's touch: the patch, then the PC login with the typed name.</summary>
+		internal static void BootAndLogIn(GameHost host, string name)
+		{
+			// The version check passes; a first start has the bundles to download.
+			Assert.True(host.StepUntil(() => host.Find(PatchConfirm) != null, MaxFrames), host.Screen());
+			Assert.Contains("must be downloaded", host.Screen());
+			Assert.Null(host.Press(PatchConfirm));
+
+			// The PC login: the button waits for a name.
+			Assert.True(host.StepUntil(() => host.Find(LoginButton) != null, MaxFrames), host.Screen());
+			Assert.Equal("the button is disabled", host.Press(LoginButton));
+			Assert.Null(host.Type(LoginInput, name));
+			Assert.Null(host.Press(LoginButton));
+			Assert.True(host.StepUntil(() => host.Find(TouchScreen) != null, MaxFrames), host.Screen());
+			Assert.Null(host.Press(TouchScreen));
+		}
+
 		[Fact]
 		public void BootsPatchesLogsInWithATypedNameAndReachesTheVillage()
 		{
 			Directory.SetCurrentDirectory(AppContext.BaseDirectory);
 			using (GameHost host = StartWhenThePortsAreFree())
 			{
-				// The version check passes; a first start has the bundles to download.
-				Assert.True(host.StepUntil(() => host.Find(PatchConfirm) != null, MaxFrames), host.Screen());
-				Assert.Contains("must be downloaded", host.Screen());
-				Assert.Null(host.Press(PatchConfirm));
-
-				// The PC login: the button waits for a name.
-				Assert.True(host.StepUntil(() => host.Find(LoginButton) != null, MaxFrames), host.Screen());
-				Assert.Equal("the button is disabled", host.Press(LoginButton));
-				Assert.Null(host.Type(LoginInput, "knight"));
-				Assert.Null(host.Press(LoginButton));
-
 				// The start scene logs in on the login and game servers at a touch, selects the
 				// account's character and opens its camp.
-				Assert.True(host.StepUntil(() => host.Find(TouchScreen) != null, MaxFrames), host.Screen());
-				Assert.Null(host.Press(TouchScreen));
+				BootAndLogIn(host, "knight");
 				Assert.True(host.StepUntil(() => host.Find(TownButton) != null, MaxFrames), host.Screen());
 				Assert.Equal("Lionheart", Engine.Instance.KnightAgeName);
 				Assert.Equal(0, Engine.Instance.PCClassID);
@@ -78,6 +84,33 @@ namespace Game.Tests
 				Assert.Contains("m_goldLabel: 12,500", screen);
 				Assert.Contains("m_mailBoxCount: 1", screen);
 				Assert.NotEqual(NetID.Invalid, Engine.Instance.VillageNetID);
+			}
+		}
+
+		[Fact]
+		public void ANewAccountNamesItsKnightageCreatesACharacterAndPlaysIt()
+		{
+			Directory.SetCurrentDirectory(AppContext.BaseDirectory);
+			using (GameHost host = StartWhenThePortsAreFree())
+			{
+				// Another name is a new account: it is named, then character select opens.
+				BootAndLogIn(host, "squire");
+				Assert.True(host.StepUntil(() => host.Find(KnightageDialog + "m_inputLabel") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Type(KnightageDialog + "m_inputLabel", "Ironhold"));
+				Assert.True(host.StepUntil(() => host.Press(KnightageDialog + "m_confirmButton") == null, MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Find(CharacterSelect + "_startButton")?.GetComponent<UIButton>().isEnabled == true, MaxFrames), host.Screen());
+
+				// The wizard's slot is empty: start asks the new character's name and creates it,
+				// then it is played in its camp.
+				Assert.Null(host.Press(CharacterSelect + "m_characterSlots1"));
+				Assert.Null(host.Press(CharacterSelect + "_startButton"));
+				Assert.True(host.StepUntil(() => host.Find(NameDialog + "m_inputLabel") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Type(NameDialog + "m_inputLabel", "Merlin"));
+				Assert.True(host.StepUntil(() => host.Press(NameDialog + "m_confirmButton") == null, MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Find(TownButton) != null, MaxFrames), host.Screen());
+				Assert.Equal("Ironhold", Engine.Instance.KnightAgeName);
+				Assert.Equal(1, Engine.Instance.PCClassID);
+				Assert.Equal(1, Engine.Instance.PlayerInfo.Level.RawValue);
 			}
 		}
 	}

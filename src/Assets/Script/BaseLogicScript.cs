@@ -166,6 +166,8 @@ namespace Assets.Script
                 this.InitBaseUI();
             }
 
+            Engine.Engine.Instance.CreatureRepository = new CreatureRepository();
+            Engine.Engine.Instance.TriggerRepository = new TriggerRepository();
             this.InitInherit();
 
             // 튜토리얼 전투 전용

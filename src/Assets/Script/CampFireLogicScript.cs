@@ -57,8 +57,6 @@ namespace Assets.Script
 		protected override void InitInherit()
 		{
 			Engine.Engine.Instance.HasToSync = SyncTo.None;
-			Engine.Engine.Instance.CreatureRepository = new CreatureRepository();
-			Engine.Engine.Instance.TriggerRepository = new TriggerRepository();
 
 			Vector3 position = Vector3.zero;
 			float rotationY = 0f;

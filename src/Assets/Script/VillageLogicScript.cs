@@ -50,15 +50,16 @@ namespace Assets.Script
 				return null;
 			VillageHUDScene hud = Engine.Engine.Instance.UIContainer.GetComponentInChildren<VillageHUDScene>();
 			if (hud != null)
+			{
 				hud.OnCampFireEnter = () => Engine.Engine.Instance.LoadPeaceLevel("Campfire_Map_R", true);
+				hud.InitializeDialogs();
+			}
 			return hud;
 		}
 
 		protected override void InitInherit()
 		{
 			Engine.Engine.Instance.HasToSync = SyncTo.VillageServer;
-			Engine.Engine.Instance.CreatureRepository = new CreatureRepository();
-			Engine.Engine.Instance.TriggerRepository = new TriggerRepository();
 
 			Vector3 position = Vector3.zero;
 			float rotationY = 0f;

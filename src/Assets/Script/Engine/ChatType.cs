@@ -1,6 +1,9 @@
 namespace Assets.Script.Engine
 {
-	/// <summary>The chat channels, one bit each (1, 2, 4, ...), so sets of channels can be kept in one value.</summary>
+	/// <summary>
+	/// The chat channels, one bit each (1, 2, 4, ...), so sets of channels can be kept in one
+	/// value; Input is the set of channels the player writes in.
+	/// </summary>
 	public enum ChatType
 	{
 		All = 1 << 0,
@@ -14,6 +17,6 @@ namespace Assets.Script.Engine
 		Adventure = 1 << 8,
 		MultiDungeon = 1 << 9,
 		MultiField = 1 << 10,
-		Input = 1 << 11,
+		Input = Village | Combat | Guild | Party | Whisper | Adventure,
 	}
 }

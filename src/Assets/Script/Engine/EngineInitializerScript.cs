@@ -137,7 +137,8 @@ namespace Assets.Script.Engine
 			yield return Table("LinkShopTable", LinkShopTable.Load);
 			yield return Table("LocalFormulaTable", LocalFormulaTable.Load);
 			yield return Table("MapTable", MapTable.Load);
-			yield return Table("MileageTable", MileageTable.Load);
+			// Its Load adds to what the table holds: a new start reads it afresh.
+			yield return Table("MileageTable", stream => { MileageTable.Clear(); MileageTable.Load(stream); });
 			yield return Table("MultipleCRMDataTable", MultipleCRMDataTable.Load);
 			yield return Table("NameTable", NameTable.Load);
 			yield return Table("OptionChoiceTable", OptionChoiceTable.Load);
