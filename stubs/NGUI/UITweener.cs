@@ -31,6 +31,8 @@ public abstract class UITweener : MonoBehaviour
 	float mFactor;
 	float mDirection = 1f;
 	float mDelayLeft;
+	/// <summary>False until the first frame after a start: the delay is read then, as callers set it after Begin.</summary>
+	bool mStarted;
 
 	public void PlayForward()
 	{
@@ -45,7 +47,7 @@ public abstract class UITweener : MonoBehaviour
 	public void Play(bool forward)
 	{
 		mDirection = forward ? 1f : -1f;
-		mDelayLeft = delay;
+		mStarted = false;
 		enabled = true;
 	}
 
@@ -53,12 +55,17 @@ public abstract class UITweener : MonoBehaviour
 	public void ResetToBeginning()
 	{
 		mFactor = mDirection < 0f ? 1f : 0f;
-		mDelayLeft = delay;
+		mStarted = false;
 		Sample(mFactor, false);
 	}
 
 	void Update()
 	{
+		if (!mStarted)
+		{
+			mStarted = true;
+			mDelayLeft = delay;
+		}
 		if (mDelayLeft > 0f)
 		{
 			mDelayLeft -= Time.deltaTime;
@@ -140,7 +147,7 @@ public abstract class UITweener : MonoBehaviour
 		comp.duration = duration;
 		comp.mFactor = 0f;
 		comp.mDirection = 1f;
-		comp.mDelayLeft = comp.delay;
+		comp.mStarted = false;
 		comp.enabled = true;
 		return comp;
 	}
