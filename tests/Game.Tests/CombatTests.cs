@@ -125,10 +125,10 @@ namespace Game.Tests
 			Assert.Empty(UnityEngine.Object.FindObjectsOfType<DealDefineScript>());
 		}
 
-		CreatureScript Fighters(out CreatureScript monster, int monsterHp = 1000)
+		CreatureScript Fighters(out CreatureScript monster, int monsterHp = 1000, Action<CreatureScript> monsterPrefab = null)
 		{
 			CreatureScript player = Spawn(CreatureType.Player, 5000, 1000, 0);
-			monster = Spawn(CreatureType.Monster, monsterHp, 10, 1000, 1f);
+			monster = Spawn(CreatureType.Monster, monsterHp, 10, 1000, 1f, monsterPrefab);
 			Run(1.25f);
 			return player;
 		}
@@ -202,13 +202,12 @@ namespace Game.Tests
 		[Fact]
 		public void AShieldTakesTheBlowFirstAndTheCreatureOnlyStaggers()
 		{
-			CreatureScript player = Spawn(CreatureType.Player, 5000, 1000, 0);
-			CreatureScript monster = Spawn(CreatureType.Monster, 1000, 10, 1000, 1f, shielded =>
+			CreatureScript monster;
+			CreatureScript player = Fighters(out monster, 1000, shielded =>
 			{
 				shielded.m_hasShield = true;
 				shielded.m_shieldHpRate = 0.3f;
 			});
-			Run(1.25f);
 
 			// The 300 shield holds 300 of the 400.
 			Hit(player, monster, Blow(DefeatType.Knockdown));

@@ -31,6 +31,7 @@ namespace Game.Tests
 		/// <summary>The servers' ports are fixed (the Config file's): another run on this machine may hold them a while.</summary>
 		internal static GameHost StartWhenThePortsAreFree()
 		{
+			Directory.SetCurrentDirectory(AppContext.BaseDirectory);
 			for (int tries = 1; ; tries++)
 			{
 				try
@@ -61,24 +62,39 @@ namespace Game.Tests
 			Assert.Null(host.Press(TouchScreen));
 		}
 
+		/// <summary>Boots, logs in as the data file's knight and walks from the camp into the village.</summary>
+		internal static GameHost InTheVillage()
+		{
+			GameHost host = StartWhenThePortsAreFree();
+			try
+			{
+				BootAndLogIn(host, "knight");
+				Assert.True(host.StepUntil(() => host.Find(TownButton) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
+				Assert.Null(host.Press(TownButton));
+				Assert.True(host.StepUntil(() => host.Find(VillageHud) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
+				host.Step(10);
+				return host;
+			}
+			catch
+			{
+				host.Dispose();
+				throw;
+			}
+		}
+
 		[Fact]
 		public void BootsPatchesLogsInWithATypedNameAndReachesTheVillage()
 		{
-			Directory.SetCurrentDirectory(AppContext.BaseDirectory);
-			using (GameHost host = StartWhenThePortsAreFree())
+			// The start scene logs in on the login and game servers at a touch, selects the
+			// account's character and opens its camp, whose town button leads to the village,
+			// signed in on the village server.
+			using (GameHost host = InTheVillage())
 			{
-				// The start scene logs in on the login and game servers at a touch, selects the
-				// account's character and opens its camp.
-				BootAndLogIn(host, "knight");
-				Assert.True(host.StepUntil(() => host.Find(TownButton) != null, MaxFrames), host.Screen());
 				Assert.Equal("Lionheart", Engine.Instance.KnightAgeName);
 				Assert.Equal(0, Engine.Instance.PCClassID);
 				Assert.Equal(12, Engine.Instance.PlayerInfo.Level.RawValue);
-
-				// The camp's town button leads to the village, signed in on the village server.
-				Assert.Null(host.Press(TownButton));
-				Assert.True(host.StepUntil(() => Application.loadedLevelName == "SceneVillage_R" && host.Find(VillageHud) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
-				host.Step(30);
+				Assert.Equal("SceneVillage_R", Application.loadedLevelName);
+				host.Step(20);
 				string screen = host.Screen();
 				Assert.Contains("VillageHUDScene", screen);
 				Assert.Contains("m_goldLabel: 12,500", screen);
@@ -90,7 +106,6 @@ namespace Game.Tests
 		[Fact]
 		public void ANewAccountNamesItsKnightageCreatesACharacterAndPlaysIt()
 		{
-			Directory.SetCurrentDirectory(AppContext.BaseDirectory);
 			using (GameHost host = StartWhenThePortsAreFree())
 			{
 				// Another name is a new account: it is named, then character select opens.

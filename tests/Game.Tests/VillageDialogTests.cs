@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using Assets.Script.Engine;
 using Host;
@@ -19,26 +17,6 @@ namespace Game.Tests
 	{
 		const string Ui = "UI Root_Start/UIContainerStartScene/";
 		const string Hud = Ui + "VillageHUDScene/";
-
-		static GameHost InTheVillage()
-		{
-			Directory.SetCurrentDirectory(AppContext.BaseDirectory);
-			GameHost host = StartWhenThePortsAreFree();
-			try
-			{
-				BootAndLogIn(host, "knight");
-				Assert.True(host.StepUntil(() => host.Find(TownButton) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
-				Assert.Null(host.Press(TownButton));
-				Assert.True(host.StepUntil(() => host.Find(VillageHud) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
-				host.Step(10);
-				return host;
-			}
-			catch
-			{
-				host.Dispose();
-				throw;
-			}
-		}
 
 		static ServerData.Account Knight(GameHost host)
 		{
