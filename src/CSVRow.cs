@@ -8,6 +8,8 @@ using System.Globalization;
 /// </summary>
 public class CSVRow
 {
+	public delegate bool CellParser<T>(string cell, out T value);
+
 	private readonly Dictionary<string, int> m_columns;
 	private readonly string[] m_cells;
 
@@ -98,5 +100,20 @@ public class CSVRow
 		}
 		success = false;
 		return defaultValue;
+	}
+
+	/// <summary>The values of a '|'-separated list ("3|5|8"), skipping the cells parse rejects.</summary>
+	public static List<T> ParseList<T>(string text, CellParser<T> parse)
+	{
+		List<T> values = new List<T>();
+		foreach (string cell in text.Split('|'))
+		{
+			T value;
+			if (parse(cell, out value))
+			{
+				values.Add(value);
+			}
+		}
+		return values;
 	}
 }

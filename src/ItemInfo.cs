@@ -62,15 +62,7 @@ public class ItemInfo
 	/// <summary>"3|5|8" as ids; { -1 } for none.</summary>
 	public static int[] ParseIDs(string text)
 	{
-		System.Collections.Generic.List<int> ids = new System.Collections.Generic.List<int>();
-		foreach (string cell in text.Split('|'))
-		{
-			int id;
-			if (int.TryParse(cell, out id))
-			{
-				ids.Add(id);
-			}
-		}
+		System.Collections.Generic.List<int> ids = CSVRow.ParseList<int>(text, int.TryParse);
 		return ids.Count > 0 ? ids.ToArray() : new[] { -1 };
 	}
 

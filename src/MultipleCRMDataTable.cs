@@ -11,7 +11,7 @@ public static class MultipleCRMDataTable
 	{
 		public int ID;
 		public string BackGroundURL;
-		public List<int> ShopIds = new List<int>();
+		public List<int> ShopIds;
 		/// <summary>The key name of the button layout (MultipleCRMBtnPlacementData).</summary>
 		public string PlacementKey;
 
@@ -19,14 +19,7 @@ public static class MultipleCRMDataTable
 		{
 			ID = row.GetInt("ID");
 			BackGroundURL = row.SafeGetString("BackGroundURL");
-			foreach (string id in row.SafeGetString("ShopIds").Split('|'))
-			{
-				int shopID;
-				if (int.TryParse(id, out shopID))
-				{
-					ShopIds.Add(shopID);
-				}
-			}
+			ShopIds = CSVRow.ParseList<int>(row.SafeGetString("ShopIds"), int.TryParse);
 			PlacementKey = row.SafeGetString("PlacementKey");
 		}
 	}

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Assets.Script.Engine;
 
 /// <summary>A row of OptionChoiceTable: the prefixes (OptionInfos, names split by '|') a player may choose for an item kind, grade and region.</summary>
@@ -10,15 +9,6 @@ public class OptionChoiceInfo
 	public OptionChoiceInfo(CSVRow row)
 	{
 		Key = new ItemGradeKey(row.GetEnum<ItemType>("ItemType"), row.GetEnum<GradeType>("Grade"), row.SafeGetInt("RegionID"));
-		List<DynamicOptionPrefixType> prefixes = new List<DynamicOptionPrefixType>();
-		foreach (string cell in row.SafeGetString("OptionInfos").Split('|'))
-		{
-			DynamicOptionPrefixType prefix;
-			if (System.Enum.TryParse(cell, true, out prefix))
-			{
-				prefixes.Add(prefix);
-			}
-		}
-		OptionInfos = prefixes.ToArray();
+		OptionInfos = CSVRow.ParseList(row.SafeGetString("OptionInfos"), (string cell, out DynamicOptionPrefixType prefix) => System.Enum.TryParse(cell, true, out prefix)).ToArray();
 	}
 }

@@ -129,16 +129,7 @@ public class TutorialGuideInfo
 
 	private static int[] Ints(string text)
 	{
-		List<int> values = new List<int>();
-		foreach (string cell in text.Split('|'))
-		{
-			int value;
-			if (int.TryParse(cell, out value))
-			{
-				values.Add(value);
-			}
-		}
-		return values.ToArray();
+		return CSVRow.ParseList<int>(text, int.TryParse).ToArray();
 	}
 
 	private static Vector2 Vector(string text)

@@ -90,15 +90,7 @@ namespace Assets.Script.Engine
 				MapDescTitle = row.SafeGetString("MapDescTitle");
 				Npc = row.SafeGetString("Npc");
 				PreviousMap = row.SafeGetInt("PreviousMap", -1);
-				List<MapID> next = new List<MapID>();
-				foreach (string id in row.SafeGetString("NextUnLockMapIds").Split('|'))
-				{
-					int mapID;
-					if (int.TryParse(id, out mapID))
-					{
-						next.Add(new MapID(mapID));
-					}
-				}
+				List<MapID> next = CSVRow.ParseList<int>(row.SafeGetString("NextUnLockMapIds"), int.TryParse).ConvertAll(id => new MapID(id));
 				if (next.Count == 0)
 				{
 					next.Add(MapID.Invalid);
