@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -80,15 +79,7 @@ public static class SystemMessage
 			return;
 		}
 
-		foreach (string line in table.text.Split('\n'))
-		{
-			string[] cells = line.TrimEnd('\r').Split(new[] { '\t' }, 2);
-			Key key;
-			if (cells.Length == 2 && Enum.TryParse(cells[0], out key))
-			{
-				s_texts[key] = cells[1].Replace("\\n", "\n");
-			}
-		}
+		UIStringTable.ReadLines(table.text, s_texts);
 	}
 
 	public static string Get(Key key)

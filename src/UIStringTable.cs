@@ -20,13 +20,22 @@ public static class UIStringTable
 			return;
 		}
 
+		ReadLines(text, s_texts);
+	}
+
+	/// <summary>
+	/// Puts the "Key&lt;tab&gt;Text" lines of text into texts ("\\n" in a text becomes a line
+	/// break); a line whose key is not a TKey name is skipped. SystemMessage reads its table so too.
+	/// </summary>
+	public static void ReadLines<TKey>(string text, Dictionary<TKey, string> texts) where TKey : struct
+	{
 		foreach (string line in text.Split('\n'))
 		{
 			string[] cells = line.TrimEnd('\r').Split(new[] { '\t' }, 2);
-			UIStringDatas.StringData id;
-			if (cells.Length == 2 && Enum.TryParse(cells[0], out id))
+			TKey key;
+			if (cells.Length == 2 && Enum.TryParse(cells[0], out key))
 			{
-				s_texts[id] = cells[1].Replace("\\n", "\n");
+				texts[key] = cells[1].Replace("\\n", "\n");
 			}
 		}
 	}
