@@ -278,60 +278,60 @@ public static class UIUnitConverter
 
 	public static GachaData ItemInfoToGachaRendererData(InventoryItem item)
 	{
-		GachaData data = new GachaData();
-		data.gachaType = GachaType.Item;
-		data.itemInfo = item.Info;
-		data.number = item.ItemTableID.RawValue;
-		if (data.itemInfo != null)
-		{
-			data.itemGrade = data.itemInfo.Grade;
-			data.iconURL = data.itemInfo.IconID;
-		}
-		return data;
+		return ItemGachaData(item.Info, item.ItemTableID.RawValue, 0);
 	}
 
 	public static GachaData ItemInfoToGachaRendererData(StackInventoryItem item)
 	{
-		GachaData data = new GachaData();
-		data.gachaType = GachaType.Stack_Item;
-		data.stackItemInfo = item.Info;
-		data.number = item.StackItemTableID.RawValue;
-		data.stackCount = item.Count;
-		if (data.stackItemInfo != null)
-		{
-			data.itemGrade = data.stackItemInfo.Grade;
-			data.iconURL = data.stackItemInfo.IconID;
-		}
-		return data;
+		return StackItemGachaData(item.Info, item.StackItemTableID.RawValue, item.Count);
 	}
 
 	public static GachaData ItemInfoToGachaRendererData(GachaResult result)
 	{
+		if (result.GachaType == GachaType.Item)
+		{
+			return ItemGachaData(ItemTable.GetItemInfo(new ItemTableID(result.Value)), result.Value, result.StackCount);
+		}
+		if (result.GachaType == GachaType.Stack_Item)
+		{
+			return StackItemGachaData(StackItemTable.GetInfo(new StackItemTableID(result.Value)), result.Value, result.StackCount);
+		}
 		GachaData data = new GachaData();
 		data.gachaType = result.GachaType;
 		data.number = result.Value;
 		data.stackCount = result.StackCount;
-		if (result.GachaType == GachaType.Item)
+		data.iconURL = "icon_" + result.GachaType.ToString().ToLower();
+		return data;
+	}
+
+	/// <summary>An item's slot; an unknown item (null info) keeps the default grade and icon.</summary>
+	private static GachaData ItemGachaData(ItemInfo info, int number, int stackCount)
+	{
+		GachaData data = new GachaData();
+		data.gachaType = GachaType.Item;
+		data.itemInfo = info;
+		data.number = number;
+		data.stackCount = stackCount;
+		if (info != null)
 		{
-			data.itemInfo = ItemTable.GetItemInfo(new ItemTableID(result.Value));
-			if (data.itemInfo != null)
-			{
-				data.itemGrade = data.itemInfo.Grade;
-				data.iconURL = data.itemInfo.IconID;
-			}
+			data.itemGrade = info.Grade;
+			data.iconURL = info.IconID;
 		}
-		else if (result.GachaType == GachaType.Stack_Item)
+		return data;
+	}
+
+	/// <summary>A stack item's slot; an unknown item (null info) keeps the default grade and icon.</summary>
+	private static GachaData StackItemGachaData(StackItemInfo info, int number, int stackCount)
+	{
+		GachaData data = new GachaData();
+		data.gachaType = GachaType.Stack_Item;
+		data.stackItemInfo = info;
+		data.number = number;
+		data.stackCount = stackCount;
+		if (info != null)
 		{
-			data.stackItemInfo = StackItemTable.GetInfo(new StackItemTableID(result.Value));
-			if (data.stackItemInfo != null)
-			{
-				data.itemGrade = data.stackItemInfo.Grade;
-				data.iconURL = data.stackItemInfo.IconID;
-			}
-		}
-		else
-		{
-			data.iconURL = "icon_" + result.GachaType.ToString().ToLower();
+			data.itemGrade = info.Grade;
+			data.iconURL = info.IconID;
 		}
 		return data;
 	}
