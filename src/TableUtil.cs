@@ -44,7 +44,6 @@ public static class TableUtil
 	/// <summary>The row of a key, or null (the default) when there is none.</summary>
 	public static TValue Find<TKey, TValue>(Dictionary<TKey, TValue> table, TKey key)
 	{
-		TValue value;
-		return table.TryGetValue(key, out value) ? value : default(TValue);
+		return Util.TryGetValue(table, key);
 	}
 }
