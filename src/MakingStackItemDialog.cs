@@ -13,14 +13,11 @@ public class MakingStackItemDialog : MonoBehaviour
 	public ProducedType m_producedType;
 	public UILabel m_noticeLabel;
 
-	int m_selectedProducedID = -1;
-
 	/// <summary>
-	/// Shows the recipes, with that recipe picked (-1 for none).
+	/// Shows the recipes; the page marks no recipe as picked (selectedProducedID is not used).
 	/// </summary>
 	public void SetData(int selectedProducedID)
 	{
-		m_selectedProducedID = selectedProducedID;
 		RefreshMakingItemDatas();
 	}
 
@@ -49,7 +46,6 @@ public class MakingStackItemDialog : MonoBehaviour
 
 	void OnClickRenderer(int producedID)
 	{
-		m_selectedProducedID = producedID;
 		ItemProducedInfo info = ItemProducedTable.GetByProduceID(producedID);
 		m_noticeLabel.text = info != null ? info.Title : string.Empty;
 	}

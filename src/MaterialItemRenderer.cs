@@ -36,7 +36,6 @@ public class MaterialItemRenderer : InventoryRenderer
 	public Action<StackInventoryItem, int> OnCountEventFromSlider;
 
 	int m_baseCount;
-	List<int> m_levelupExps = new List<int>();
 
 	public UIButtonIdentifier m_Identifier
 	{
@@ -77,11 +76,10 @@ public class MaterialItemRenderer : InventoryRenderer
 	}
 
 	/// <summary>
-	/// The experience the kingdom stone needs for each next level, which the slider counts against.
+	/// The experience the kingdom stone needs for each next level; the renderer does not use it.
 	/// </summary>
 	public void SetLevelupExps(List<int> exps)
 	{
-		m_levelupExps = exps;
 	}
 
 	public void SetSelected(bool selected, bool showSlider)

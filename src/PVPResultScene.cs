@@ -16,11 +16,6 @@ public class PVPResultScene : MonoBehaviour
 
 	public Action OnExit;
 
-	public bool IsWin { get; private set; }
-	public MultiBattleRewardData[] Ranks { get; private set; }
-	public GachaResult[] Rewards { get; private set; }
-	public InventoryItem[] Items { get; private set; }
-
 	private void SetLabel(UILabel label, string text)
 	{
 		if (label != null)
@@ -31,10 +26,6 @@ public class PVPResultScene : MonoBehaviour
 	public void SetData(bool isWin, string title, string playTime, Level level, Exp levelUpExp, Gold totalGold,
 		GachaResult[] rewardGachaResults, MultiBattleRewardData[] ranks, InventoryItem[] items)
 	{
-		IsWin = isWin;
-		Rewards = rewardGachaResults;
-		Ranks = ranks;
-		Items = items;
 		SetLabel(m_titleLabel, title);
 		SetLabel(m_playTimeLabel, playTime);
 		SetLabel(m_rewardLabel, string.Format("Lv.{0} +{1} EXP  {2} G", level.RawValue, levelUpExp.m_value, totalGold.RawValue));
@@ -44,8 +35,6 @@ public class PVPResultScene : MonoBehaviour
 	/// <summary>A tower climb: the tower level, the floors cleared, the honor won and the reward.</summary>
 	public void SetData(bool isWin, int towerLevel, int clearedFloor, int rewardHonorPoint, GachaResult reward, string playTime)
 	{
-		IsWin = isWin;
-		Rewards = new[] { reward };
 		SetLabel(m_titleLabel, string.Format("{0} - {1}F", towerLevel, clearedFloor));
 		SetLabel(m_playTimeLabel, playTime);
 		SetLabel(m_rewardLabel, rewardHonorPoint.ToString());
@@ -55,7 +44,6 @@ public class PVPResultScene : MonoBehaviour
 	public void SetData(bool isWin, string title, int myLeagueClass, int oldRank, int newRank, long rankScoreOffset, int successiveWin,
 		string time, int honorPoint, int currentLeagueClass, CreatureInfo enemyInfo)
 	{
-		IsWin = isWin;
 		SetLabel(m_titleLabel, title);
 		SetLabel(m_playTimeLabel, time);
 		SetLabel(m_rewardLabel, honorPoint.ToString());

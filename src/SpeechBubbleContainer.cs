@@ -12,8 +12,6 @@ public class SpeechBubbleContainer : MonoBehaviour
 	private float m_remainTime;
 	private bool m_stateShown;
 
-	public string Speech { get; private set; }
-
 	public void CreateSpeechBubble(string speech, float delayTime, bool overridePrevious)
 	{
 		if (!overridePrevious && m_remainTime > 0f)
@@ -36,7 +34,6 @@ public class SpeechBubbleContainer : MonoBehaviour
 
 	public void HideBubble()
 	{
-		Speech = null;
 		m_remainTime = 0f;
 		if (m_bubble != null)
 			m_bubble.SetActive(false);
@@ -51,7 +48,6 @@ public class SpeechBubbleContainer : MonoBehaviour
 
 	private void Show(string speech)
 	{
-		Speech = speech;
 		if (m_label != null)
 			m_label.text = speech;
 		if (m_bubble != null)

@@ -12,13 +12,8 @@ public class TreasureChestReleaseSlot : MonoBehaviour
 	public GameObject m_lockObject;
 	public GameObject m_emptyObject;
 
-	TreasureChestDialog m_dialog;
-	int m_slotIndex;
-
 	public void Init(TreasureChestDialog dialog, int slotIndex, TreasureBoxItem item, bool unlocked)
 	{
-		m_dialog = dialog;
-		m_slotIndex = slotIndex;
 		m_lockObject.SetActive(!unlocked);
 		m_emptyObject.SetActive(unlocked && item == null);
 		m_chestSprite.gameObject.SetActive(item != null);

@@ -3,6 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Lets a dialog listen to game events on its object (the inventory changing), added on demand.
+/// Nothing raises OnInventoryChanged: listeners subscribe but are never called.
 /// </summary>
 public class UIEventListenerProxy : MonoBehaviour
 {
@@ -19,16 +20,5 @@ public class UIEventListenerProxy : MonoBehaviour
 			proxy = go.AddComponent<UIEventListenerProxy>();
 		}
 		return proxy;
-	}
-
-	/// <summary>
-	/// Tells the listeners that the inventory changed.
-	/// </summary>
-	public void InventoryChanged()
-	{
-		if (OnInventoryChanged != null)
-		{
-			OnInventoryChanged();
-		}
 	}
 }
