@@ -11,10 +11,8 @@ public static class LinkShopTable
 	public static void Load(Stream stream)
 	{
 		s_links.Clear();
-		CSVData data = CSVLoader.Load(stream, ',');
-		for (int i = 0; i < data.RowCount; ++i)
+		foreach (CSVRow row in TableUtil.LoadList(stream, row => row))
 		{
-			CSVRow row = data.GetRow(i);
 			LinkShopInfo.ShopLinkType type = row.GetEnum<LinkShopInfo.ShopLinkType>("LinkType");
 			List<int> ids;
 			if (!s_links.TryGetValue(type, out ids))

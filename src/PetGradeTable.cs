@@ -10,10 +10,8 @@ public static class PetGradeTable
 	public static void Load(Stream stream)
 	{
 		s_exps.Clear();
-		CSVData data = CSVLoader.Load(stream, ',');
-		for (int i = 0; i < data.RowCount; ++i)
+		foreach (CSVRow row in TableUtil.LoadList(stream, row => row))
 		{
-			CSVRow row = data.GetRow(i);
 			s_exps[row.GetEnum<GradeType>("Grade")] = row.GetInt("Exp");
 		}
 	}

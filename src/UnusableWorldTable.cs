@@ -10,15 +10,7 @@ public static class UnusableWorldTable
 	public static void Load(Stream stream)
 	{
 		s_words.Clear();
-		CSVData data = CSVLoader.Load(stream, ',');
-		for (int i = 0; i < data.RowCount; ++i)
-		{
-			string word = data.GetRow(i).GetString("Word").Trim();
-			if (word.Length > 0)
-			{
-				s_words.Add(word);
-			}
-		}
+		s_words.AddRange(TableUtil.LoadList(stream, row => row.GetString("Word").Trim()).FindAll(word => word.Length > 0));
 	}
 
 	/// <summary>Puts the substitution in place of each banned word in the text (case ignored).</summary>
