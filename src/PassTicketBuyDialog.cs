@@ -4,14 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Buys battle tickets: a count up to nowMaxCount, which the buy button hands on.
 /// </summary>
-public class PassTicketBuyDialog : DialogComponent
+public class PassTicketBuyDialog : PlusMinusBuyDialog
 {
-	public UILabel m_countLabel;
-	public UIButton m_plusButton;
-	public UIButton m_minusButton;
-	public UIButton m_buyButton;
-
-	int m_count;
 	int m_maxCount;
 	Action<int> m_onConfirm;
 

@@ -5,14 +5,8 @@ using UnityEngine;
 /// Buys skill points: a count that the plus and minus buttons change (from the default), and the
 /// buy button, which hands the count on.
 /// </summary>
-public class SkillPointBuyDialog : DialogComponent
+public class SkillPointBuyDialog : PlusMinusBuyDialog
 {
-	public UILabel m_countLabel;
-	public UIButton m_plusButton;
-	public UIButton m_minusButton;
-	public UIButton m_buyButton;
-
-	int m_count;
 	Action<int> m_onBuy;
 
 	public void SetData(int defaultSp, Action<int> onClickBuyButton)
