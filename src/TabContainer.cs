@@ -37,11 +37,7 @@ public class TabContainer : MonoBehaviour
 		set
 		{
 			m_selectedIndex = value;
-			for (int i = 0; i < tabbuttons.Count; i++)
-			{
-				tabbuttons[i].toggle.Set(i == value);
-				ShowSelectedBackground(i);
-			}
+			SyncToggles();
 		}
 	}
 
@@ -112,14 +108,22 @@ public class TabContainer : MonoBehaviour
 	/// </summary>
 	public void InvalidateTabbuttons()
 	{
+		SyncToggles();
+		if (m_grid != null)
+		{
+			m_grid.Reposition();
+		}
+	}
+
+	/// <summary>
+	/// Sets each tab's toggle and selected background to the selection.
+	/// </summary>
+	void SyncToggles()
+	{
 		for (int i = 0; i < tabbuttons.Count; i++)
 		{
 			tabbuttons[i].toggle.Set(i == m_selectedIndex);
 			ShowSelectedBackground(i);
-		}
-		if (m_grid != null)
-		{
-			m_grid.Reposition();
 		}
 	}
 
