@@ -10,6 +10,7 @@ public class TweenColorGrident : MonoBehaviour
 	public float m_speed = 1f;
 
 	int m_type;
+	UILabel m_label;
 
 	public int SetGridentType
 	{
@@ -18,13 +19,16 @@ public class TweenColorGrident : MonoBehaviour
 
 	void Update()
 	{
-		UILabel label = GetComponent<UILabel>();
-		if (label == null || m_type >= m_topColors.Length || m_type >= m_bottomColors.Length)
+		if (m_label == null)
+		{
+			m_label = GetComponent<UILabel>();
+		}
+		if (m_label == null || m_type >= m_topColors.Length || m_type >= m_bottomColors.Length)
 		{
 			return;
 		}
 		float t = Mathf.PingPong(Time.time * m_speed, 1f);
-		label.gradientTop = Color.Lerp(m_topColors[m_type], m_bottomColors[m_type], t);
-		label.gradientBottom = Color.Lerp(m_bottomColors[m_type], m_topColors[m_type], t);
+		m_label.gradientTop = Color.Lerp(m_topColors[m_type], m_bottomColors[m_type], t);
+		m_label.gradientBottom = Color.Lerp(m_bottomColors[m_type], m_topColors[m_type], t);
 	}
 }
