@@ -3,11 +3,21 @@ using UnityEngine;
 
 /// <summary>
 /// Lets a dialog listen to game events on its object (the inventory changing), added on demand.
-/// Nothing raises OnInventoryChanged: listeners subscribe but are never called.
+/// While enabled it hears the inventory manager's refreshes.
 /// </summary>
 public class UIEventListenerProxy : MonoBehaviour
 {
 	public event Action OnInventoryChanged;
+
+	void OnEnable()
+	{
+		Assets.Script.Engine.Engine.Instance.InventoryManager.OnRefreshInventory += InventoryChanged;
+	}
+
+	void OnDisable()
+	{
+		Assets.Script.Engine.Engine.Instance.InventoryManager.OnRefreshInventory -= InventoryChanged;
+	}
 
 	/// <summary>
 	/// The proxy of that object, added if it has none.
@@ -20,5 +30,16 @@ public class UIEventListenerProxy : MonoBehaviour
 			proxy = go.AddComponent<UIEventListenerProxy>();
 		}
 		return proxy;
+	}
+
+	/// <summary>
+	/// Tells the listeners that the inventory changed.
+	/// </summary>
+	public void InventoryChanged()
+	{
+		if (OnInventoryChanged != null)
+		{
+			OnInventoryChanged();
+		}
 	}
 }
