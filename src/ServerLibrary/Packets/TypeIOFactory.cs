@@ -39,7 +39,7 @@ namespace ServerLibrary.Packets
 				if (type.IsEnum)
 					typeIO = new EnumTypeIO(type, Create(Enum.GetUnderlyingType(type)));
 				else if (type.IsArray)
-					typeIO = new ArrayTypeIO(type.GetElementType());
+					typeIO = new ArrayTypeIO(type.GetElementType(), Create(type.GetElementType()));
 				else
 					typeIO = new SerializerTypeIO(type);
 
@@ -108,15 +108,18 @@ namespace ServerLibrary.Packets
 		}
 
 		/// <summary>
-		/// The element IO is looked up on first use, so a type may hold an array of itself.
+		/// The element IO is resolved once, when the array IO is built. A type may still hold an
+		/// array of itself, since SerializerTypeIO looks up its fields only on first use.
 		/// </summary>
 		private class ArrayTypeIO : ITypeIO
 		{
 			private readonly Type m_elementType;
+			private readonly ITypeIO m_elementIO;
 
-			public ArrayTypeIO(Type elementType)
+			public ArrayTypeIO(Type elementType, ITypeIO elementIO)
 			{
 				m_elementType = elementType;
+				m_elementIO = elementIO;
 			}
 
 			public object Read(Reader reader)
@@ -125,10 +128,9 @@ namespace ServerLibrary.Packets
 				if (length < 0)
 					return null;
 
-				ITypeIO elementIO = Create(m_elementType);
-				Array array = elementIO.CreateArray(length);
+				Array array = m_elementIO.CreateArray(length);
 				for (int i = 0; i < length; ++i)
-					array.SetValue(elementIO.Read(reader), i);
+					array.SetValue(m_elementIO.Read(reader), i);
 
 				return array;
 			}
@@ -140,9 +142,8 @@ namespace ServerLibrary.Packets
 				if (array == null)
 					return;
 
-				ITypeIO elementIO = Create(m_elementType);
 				foreach (object element in array)
-					elementIO.Write(writer, element);
+					m_elementIO.Write(writer, element);
 			}
 
 			public Array CreateArray(int length)
