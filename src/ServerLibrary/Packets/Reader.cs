@@ -24,11 +24,6 @@ namespace ServerLibrary.Packets
 			m_end = offset + count;
 		}
 
-		public int Remaining
-		{
-			get { return m_end - m_position; }
-		}
-
 		public bool ReadBoolean()
 		{
 			return ReadByte() != 0;
