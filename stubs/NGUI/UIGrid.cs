@@ -18,21 +18,6 @@ public class UIGrid : UIWidgetContainer
 	/// <summary>Set to lay the grid out again on the next Update.</summary>
 	public bool repositionNow;
 
-	/// <summary>The active children, ordered by name.</summary>
-	public List<Transform> GetChildList()
-	{
-		List<Transform> list = new List<Transform>();
-		Transform t = transform;
-		for (int i = 0; i < t.childCount; ++i)
-		{
-			Transform child = t.GetChild(i);
-			if (child.gameObject.activeSelf)
-				list.Add(child);
-		}
-		list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-		return list;
-	}
-
 	public Transform GetChild(int index)
 	{
 		List<Transform> list = GetChildList();
