@@ -1,10 +1,9 @@
 // Stand-in for Prime31's Google billing plug-in: GoogleIABManager, the store's answers as events.
-// The store never answers by itself, so nothing is ever paid; a test may raise an answer with the
-// Raise methods.
+// The store never answers, so nothing is ever paid.
 using System;
 using System.Collections.Generic;
 
-// The store never answers, so most events are never raised.
+// The store never answers, so no event is ever raised.
 #pragma warning disable CS0067
 
 namespace Prime31
@@ -20,24 +19,5 @@ namespace Prime31
 		public static event Action<string, int> purchaseFailedEvent;
 		public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 		public static event Action<string> consumePurchaseFailedEvent;
-
-		/// <summary>Answers an inventory query with these purchases and products.</summary>
-		public static void RaiseQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
-		{
-			if (queryInventorySucceededEvent != null)
-				queryInventorySucceededEvent(purchases, skus);
-		}
-
-		public static void RaisePurchaseSucceeded(GooglePurchase purchase)
-		{
-			if (purchaseSucceededEvent != null)
-				purchaseSucceededEvent(purchase);
-		}
-
-		public static void RaisePurchaseFailed(string error, int response)
-		{
-			if (purchaseFailedEvent != null)
-				purchaseFailedEvent(error, response);
-		}
 	}
 }
