@@ -18,8 +18,6 @@ namespace UnityEngine.Experimental.Networking
 		readonly AsyncOperation m_operation = new AsyncOperation();
 		string m_error;
 		long m_responseCode;
-		long m_contentLength = -1;
-		long m_downloadedBytes;
 
 		public string url;
 		public string method;
@@ -52,9 +50,9 @@ namespace UnityEngine.Experimental.Networking
 				using (HttpResponseMessage response = await s_client.SendAsync(message, HttpCompletionOption.ResponseHeadersRead, m_cancel.Token))
 				{
 					m_responseCode = (long)response.StatusCode;
-					m_contentLength = response.Content.Headers.ContentLength ?? -1;
-					if (downloadHandler != null && m_contentLength >= 0)
-						downloadHandler.ContentLength((int)m_contentLength);
+					long contentLength = response.Content.Headers.ContentLength ?? -1;
+					if (downloadHandler != null && contentLength >= 0)
+						downloadHandler.ContentLength((int)contentLength);
 					using (Stream stream = await response.Content.ReadAsStreamAsync())
 					{
 						byte[] buffer = new byte[64 * 1024];
@@ -63,7 +61,6 @@ namespace UnityEngine.Experimental.Networking
 						{
 							byte[] piece = new byte[read];
 							Array.Copy(buffer, piece, read);
-							Interlocked.Add(ref m_downloadedBytes, read);
 							if (downloadHandler != null && !downloadHandler.Receive(piece, read))
 							{
 								m_error = "Request aborted";
@@ -103,22 +100,6 @@ namespace UnityEngine.Experimental.Networking
 		public long responseCode
 		{
 			get { return m_responseCode; }
-		}
-
-		public ulong downloadedBytes
-		{
-			get { return (ulong)Interlocked.Read(ref m_downloadedBytes); }
-		}
-
-		/// <summary>0..1 when the length is known, else 0 until done.</summary>
-		public float downloadProgress
-		{
-			get
-			{
-				if (m_operation.isDone)
-					return 1f;
-				return m_contentLength > 0 ? (float)Interlocked.Read(ref m_downloadedBytes) / m_contentLength : 0f;
-			}
 		}
 
 		public void Abort()
