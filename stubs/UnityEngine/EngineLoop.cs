@@ -330,9 +330,12 @@ namespace UnityEngine
 					Send(mb, "Start");
 				}
 			}
-			SendToRunning("FixedUpdate");
+			// Only a started behaviour gets the passes below, and only the Start pass above starts
+			// one, so a behaviour made later in the frame would be skipped anyway.
+			List<MonoBehaviour> behaviours = new List<MonoBehaviour>(Behaviours());
+			SendToRunning(behaviours, "FixedUpdate");
 			PhysicsTriggers.Step();
-			SendToRunning("Update");
+			SendToRunning(behaviours, "Update");
 			foreach (MonoBehaviour mb in Behaviours())
 			{
 				foreach (Coroutine c in mb.m_coroutines.ToArray())
@@ -340,7 +343,7 @@ namespace UnityEngine
 						c.Advance();
 				RunInvokes(mb);
 			}
-			SendToRunning("LateUpdate");
+			SendToRunning(behaviours, "LateUpdate");
 
 			ProcessDestroys();
 			if (s_pendingScene != null)
@@ -351,9 +354,10 @@ namespace UnityEngine
 			Time.s_frameCount++;
 		}
 
-		static void SendToRunning(string message)
+		/// <summary>The state is checked at call time, since an earlier call may destroy, disable or deactivate.</summary>
+		static void SendToRunning(List<MonoBehaviour> behaviours, string message)
 		{
-			foreach (MonoBehaviour mb in Behaviours())
+			foreach (MonoBehaviour mb in behaviours)
 				if (mb.m_started && mb.m_enabled && !mb.m_destroyed && mb.m_gameObject.activeInHierarchy)
 					Send(mb, message);
 		}
