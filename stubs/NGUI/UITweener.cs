@@ -92,9 +92,9 @@ public abstract class UITweener : MonoBehaviour
 		{
 			foreach (MonoBehaviour mb in eventReceiver.GetComponents<MonoBehaviour>())
 			{
-				MethodInfo m = mb.GetType().GetMethod(callWhenFinished, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				MethodInfo m = mb.FindMethod(callWhenFinished);
 				if (m != null)
-					m.Invoke(mb, m.GetParameters().Length == 0 ? null : new object[] { this });
+					EngineLoop.Call(mb, m, m.GetParameters().Length == 0 ? null : new object[] { this });
 			}
 		}
 		current = previous;
