@@ -53,9 +53,8 @@ namespace UnityEngine
 		static Object CloneAsset(Object original)
 		{
 			Object copy = (Object)RuntimeHelpers.GetUninitializedObject(original.GetType());
-			for (Type t = original.GetType(); t != typeof(object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					f.SetValue(copy, f.GetValue(original));
+			foreach (FieldInfo f in DeclaredFields(original.GetType(), false))
+				f.SetValue(copy, f.GetValue(original));
 			copy.m_instanceId = Object.NextId();
 			copy.name = original.name + "(Clone)";
 			return copy;
@@ -95,16 +94,29 @@ namespace UnityEngine
 		/// <summary>Copies Unity's serialized fields of every class from the script's own type down to the engine's bases.</summary>
 		static void CopyFields(object from, object to, Type type, Dictionary<Object, Object> map)
 		{
-			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+			foreach (FieldInfo f in DeclaredFields(type, true))
 			{
+				if (!IsSerialized(f))
+					continue;
+				object value;
+				if (CopyValue(f.GetValue(from), f.FieldType, map, 0, out value))
+					f.SetValue(to, value);
+			}
+		}
+
+		/// <summary>
+		/// The instance fields (any access level) that each class declares, from the type down to
+		/// object, or with scriptOnly not into the engine's bases (MonoBehaviour, Behaviour,
+		/// Component, Object).
+		/// </summary>
+		internal static IEnumerable<FieldInfo> DeclaredFields(Type type, bool scriptOnly)
+		{
+			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+			{
+				if (scriptOnly && (t == typeof(MonoBehaviour) || t == typeof(Behaviour) || t == typeof(Component) || t == typeof(Object)))
+					yield break;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (!IsSerialized(f))
-						continue;
-					object value;
-					if (CopyValue(f.GetValue(from), f.FieldType, map, 0, out value))
-						f.SetValue(to, value);
-				}
+					yield return f;
 			}
 		}
 
@@ -164,14 +176,11 @@ namespace UnityEngine
 			if (value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false))
 			{
 				object o = Activator.CreateInstance(value.GetType(), true);
-				for (Type t = value.GetType(); t != null && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in DeclaredFields(value.GetType(), false))
 				{
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					{
-						object item;
-						if (IsSerialized(f) && CopyValue(f.GetValue(value), f.FieldType, map, depth + 1, out item))
-							f.SetValue(o, item);
-					}
+					object item;
+					if (IsSerialized(f) && CopyValue(f.GetValue(value), f.FieldType, map, depth + 1, out item))
+						f.SetValue(o, item);
 				}
 				copy = o;
 				return true;

@@ -168,16 +168,13 @@ namespace UnityEngine
 		/// <summary>A field's own component is filled the same way, down to ObjectDepth; below it gets its strings, arrays and lists only.</summary>
 		static void FillFields(Component c, int depth)
 		{
-			for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			foreach (FieldInfo f in Cloner.DeclaredFields(c.GetType(), true))
 			{
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (!Cloner.IsSerialized(f) || !IsUnset(f.GetValue(c)))
-						continue;
-					object value = Blank(f.FieldType, f.Name, c.transform, depth);
-					if (value != null)
-						f.SetValue(c, value);
-				}
+				if (!Cloner.IsSerialized(f) || !IsUnset(f.GetValue(c)))
+					continue;
+				object value = Blank(f.FieldType, f.Name, c.transform, depth);
+				if (value != null)
+					f.SetValue(c, value);
 			}
 		}
 
