@@ -38,16 +38,22 @@ public static class ClientDataUpdater
 				{
 					foreach (ItemID id in items._DeleteItem)
 					{
-						inventory.RemoveItem(id);
+						inventory.TakeItem(id);
 					}
 				}
 				if (items._AddItem != null)
 				{
-					inventory.AddOrAppendItem(items._AddItem, true, true, false);
+					foreach (InventoryItem item in items._AddItem)
+					{
+						inventory.PutItem(item, true, false);
+					}
 				}
 				if (items._UpdateItem != null)
 				{
-					inventory.AddOrAppendItem(items._UpdateItem, false, false, false);
+					foreach (InventoryItem item in items._UpdateItem)
+					{
+						inventory.PutItem(item, false, false);
+					}
 				}
 			}
 		}
@@ -59,7 +65,7 @@ public static class ClientDataUpdater
 				{
 					foreach (StackItemTableID id in stacks._DeleteItem)
 					{
-						inventory.RefreshStackItem(id, 0, true);
+						inventory.SetStackCount(id, 0, true);
 					}
 				}
 				foreach (StackInventoryItem[] list in new[] { stacks._AddItem, stacks._UpdateItem })
@@ -70,7 +76,7 @@ public static class ClientDataUpdater
 					}
 					foreach (StackInventoryItem item in list)
 					{
-						inventory.RefreshStackItem(item.StackItemTableID, item.Count, true);
+						inventory.SetStackCount(item.StackItemTableID, item.Count, true);
 					}
 				}
 			}

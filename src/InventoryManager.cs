@@ -8,8 +8,8 @@ using ServerLibrary.Packets.SharedStorage;
 /// <summary>
 /// The playing character's bag: items (equipped or not), stack items (counted), the money
 /// kinds and the bag sizes. Req* ask the game server and apply its answer; OnRefreshInventory
-/// tells the dialogs after each change. Items that arrived since the player last looked are
-/// marked new.
+/// tells the dialogs after each change (once for a batch of changes). Items that arrived since
+/// the player last looked are marked new.
 /// </summary>
 public class InventoryManager
 {
@@ -160,11 +160,22 @@ public class InventoryManager
 	{
 		foreach (InventoryItem item in src)
 		{
-			AddOrAppendItem(item, isNewThenPopup, isCheckEvent, playSFX);
+			PutItem(item, isNewThenPopup, playSFX);
+		}
+		if (src.Length > 0)
+		{
+			Refresh();
 		}
 	}
 
 	public void AddOrAppendItem(InventoryItem item, bool isNewThenPopup = true, bool isCheckEvent = true, bool playSFX = false)
+	{
+		PutItem(item, isNewThenPopup, playSFX);
+		Refresh();
+	}
+
+	/// <summary>AddOrAppendItem without Refresh(): callers that change many items refresh once at the end.</summary>
+	internal void PutItem(InventoryItem item, bool isNewThenPopup, bool playSFX)
 	{
 		int index = m_items.FindIndex(bagItem => bagItem.ID == item.ID);
 		if (index >= 0)
@@ -183,13 +194,11 @@ public class InventoryManager
 		{
 			AudioController.Play("UI_Effect_Treasurebox", Options.SfxVolume);
 		}
-		Refresh();
 	}
 
 	public void RemoveItem(ItemID id)
 	{
-		m_items.RemoveAll(item => item.ID == id);
-		m_newItems.Remove(id);
+		TakeItem(id);
 		Refresh();
 	}
 
@@ -197,8 +206,19 @@ public class InventoryManager
 	{
 		foreach (ItemID id in ids)
 		{
-			RemoveItem(id);
+			TakeItem(id);
 		}
+		if (ids.Length > 0)
+		{
+			Refresh();
+		}
+	}
+
+	/// <summary>RemoveItem without Refresh(): callers that change many items refresh once at the end.</summary>
+	internal void TakeItem(ItemID id)
+	{
+		m_items.RemoveAll(item => item.ID == id);
+		m_newItems.Remove(id);
 	}
 
 	public void ReplaceItem(ItemID oldID, InventoryItem newItem)
@@ -220,12 +240,23 @@ public class InventoryManager
 	{
 		foreach (StackInventoryItem item in items)
 		{
-			RefreshStackItem(item.StackItemTableID, item.Count);
+			SetStackCount(item.StackItemTableID, item.Count, false);
+		}
+		if (items.Length > 0)
+		{
+			Refresh();
 		}
 	}
 
 	/// <summary>Sets a stack item's count (0 removes it); a count that grew marks it new.</summary>
 	public void RefreshStackItem(StackItemTableID stackItemTableID, int count, bool ignoreDevLog = false)
+	{
+		SetStackCount(stackItemTableID, count, ignoreDevLog);
+		Refresh();
+	}
+
+	/// <summary>RefreshStackItem without Refresh(): callers that change many items refresh once at the end.</summary>
+	internal void SetStackCount(StackItemTableID stackItemTableID, int count, bool ignoreDevLog)
 	{
 		StackInventoryItem item = GetStackInventoryItem(stackItemTableID);
 		int oldCount = item != null ? item.Count : 0;
@@ -249,7 +280,6 @@ public class InventoryManager
 		{
 			Util.DevLogFormat("stack item {0}: {1} -> {2}", stackItemTableID.RawValue, oldCount, count);
 		}
-		Refresh();
 	}
 
 	/// <summary>Takes the items, stack item counts or gems a server notice carries (auction results among them).</summary>
@@ -258,14 +288,17 @@ public class InventoryManager
 		InventoryInfoNotifyPacket inventory = packet as InventoryInfoNotifyPacket;
 		if (inventory != null && inventory.InventoryItems != null)
 		{
-			AddOrAppendItem(inventory.InventoryItems, true, false, false);
+			foreach (InventoryItem item in inventory.InventoryItems)
+			{
+				PutItem(item, true, false);
+			}
 		}
 		StackItemInfoNotifyPacket stack = packet as StackItemInfoNotifyPacket;
 		if (stack != null && stack.StackInventoryItems != null)
 		{
 			foreach (StackInventoryItem item in stack.StackInventoryItems)
 			{
-				RefreshStackItem(item.StackItemTableID, item.Count, true);
+				SetStackCount(item.StackItemTableID, item.Count, true);
 			}
 		}
 		GemInfoNotifyPacket gem = packet as GemInfoNotifyPacket;
