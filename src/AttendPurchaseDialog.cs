@@ -4,7 +4,7 @@ using UnityEngine;
 /// The attendance rewards of a purchase event: which event reward table, and how many days were
 /// attended (the first time it is opened, the welcome panel shows too).
 /// </summary>
-public class AttendPurchaseDialog : DialogComponent
+public class AttendPurchaseDialog : CloseOnClickDialog
 {
 	public UILabel m_attendCountLabel;
 	public GameObject m_firstTimePanel;
@@ -16,10 +16,5 @@ public class AttendPurchaseDialog : DialogComponent
 		EventRewardTableID = eventRewardTableID;
 		m_attendCountLabel.text = attendCount.ToString();
 		m_firstTimePanel.SetActive(firstTime);
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

@@ -1,9 +1,7 @@
-using UnityEngine;
-
 /// <summary>
 /// The auction house window, opened with the key the server gave for the visit.
 /// </summary>
-public class AuctionDialog : DialogComponent
+public class AuctionDialog : CloseOnClickDialog
 {
 	public long AuctionKey { get; private set; }
 
@@ -18,10 +16,5 @@ public class AuctionDialog : DialogComponent
 	public void ForceDestroy()
 	{
 		Dispose();
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

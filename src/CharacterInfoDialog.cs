@@ -2,14 +2,13 @@ using System;
 using Assets.Script;
 using Assets.Script.Engine;
 using ServerLibrary.Packets;
-using UnityEngine;
 
 /// <summary>
 /// Another player's character: name, level, class, guild and equipment, with a button to ask them
 /// as a friend (off when they already are one). showCharacterInfoEvent is told when it opens and
 /// closes; onClose runs on close.
 /// </summary>
-public class CharacterInfoDialog : DialogComponent
+public class CharacterInfoDialog : CloseOnClickDialog
 {
 	public UILabel m_nameLabel;
 	public UILabel m_levelLabel;
@@ -55,11 +54,6 @@ public class CharacterInfoDialog : DialogComponent
 		FriendsManager friends = Engine.Instance.FriendsManager;
 		m_addFriendButton.isEnabled = friends.IndexToFriendInfo(FriendListType.FriendList, m_info.UserID) == null
 			&& friends.IndexToFriendInfo(FriendListType.InvitedFriendList, m_info.UserID) == null;
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 
 	protected override void DisposeImplement()

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Shows what a day-of-the-week dungeon rewards: the panel of that day.
 /// </summary>
-public class DayRewardPopupDialog : DialogComponent
+public class DayRewardPopupDialog : CloseOnClickDialog
 {
 	/// <summary>
 	/// One reward panel a day, Sunday first.
@@ -17,10 +17,5 @@ public class DayRewardPopupDialog : DialogComponent
 		{
 			m_dayRewards[i].SetActive(i == (int)weekDayType);
 		}
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

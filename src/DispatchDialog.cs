@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// The dispatch (expedition) menu.
 /// </summary>
-public class DispatchDialog : DialogComponent
+public class DispatchDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

@@ -1,12 +1,11 @@
 using System.Collections.Generic;
 using ServerLibrary.Packets;
-using UnityEngine;
 using Assets.Script.Engine;
 
 /// <summary>
 /// Shows the return from a dispatch: the class sent and the rewards brought back.
 /// </summary>
-public class DispatchFinishDialog : DialogComponent
+public class DispatchFinishDialog : CloseOnClickDialog
 {
 	public UITextureLoaderFromAssetBundle m_portrait;
 	public RewardItemRenderer[] m_rewardRenderers;
@@ -23,10 +22,5 @@ public class DispatchFinishDialog : DialogComponent
 				m_rewardRenderers[i].SetData(infoList[i]);
 			}
 		}
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

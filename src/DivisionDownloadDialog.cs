@@ -5,7 +5,7 @@ using UnityEngine;
 /// The list of the game's parts that can be downloaded or deleted one at a time; UIReflash shows
 /// their install state again.
 /// </summary>
-public class DivisionDownloadDialog : DialogComponent
+public class DivisionDownloadDialog : CloseOnClickDialog
 {
 	/// <summary>
 	/// The installed mark of each part, by install index.
@@ -30,10 +30,5 @@ public class DivisionDownloadDialog : DialogComponent
 		{
 			m_onUIReflash();
 		}
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

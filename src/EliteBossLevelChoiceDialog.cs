@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// Picks the level of an elite boss from the world map.
 /// </summary>
-public class EliteBossLevelChoiceDialog : DialogComponent
+public class EliteBossLevelChoiceDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

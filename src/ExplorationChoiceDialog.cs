@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// The exploration menu.
 /// </summary>
-public class ExplorationChoiceDialog : DialogComponent
+public class ExplorationChoiceDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// The exploration window.
 /// </summary>
-public class ExplorationDialog : DialogComponent
+public class ExplorationDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

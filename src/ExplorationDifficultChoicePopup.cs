@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// Picks the difficulty of an exploration.
 /// </summary>
-public class ExplorationDifficultChoicePopup : DialogComponent
+public class ExplorationDifficultChoicePopup : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

@@ -1,9 +1,7 @@
-using UnityEngine;
-
 /// <summary>
 /// Announces the raid of an exploration zone.
 /// </summary>
-public class ExplorationRaidPopupDialog : DialogComponent
+public class ExplorationRaidPopupDialog : CloseOnClickDialog
 {
 	public UILabel m_zoneLabel;
 
@@ -17,10 +15,5 @@ public class ExplorationRaidPopupDialog : DialogComponent
 			m_zoneID = value;
 			m_zoneLabel.text = value.ToString();
 		}
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// The rewards of an exploration.
 /// </summary>
-public class ExplorationRewardDialog : DialogComponent
+public class ExplorationRewardDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

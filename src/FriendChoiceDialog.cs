@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// Asks which friend to take along; closes on any button.
 /// </summary>
-public class FriendChoiceDialog : DialogComponent
+public class FriendChoiceDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

@@ -1,10 +1,9 @@
 using Assets.Script;
-using UnityEngine;
 
 /// <summary>
 /// Lists the friends that can be invited along; one label a friend.
 /// </summary>
-public class FriendInviteDialog : DialogComponent
+public class FriendInviteDialog : CloseOnClickDialog
 {
 	public UILabel[] m_friendNameLabels;
 
@@ -19,10 +18,5 @@ public class FriendInviteDialog : DialogComponent
 				m_friendNameLabels[i].text = friendInfos[i].m_info.CreatureName;
 			}
 		}
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

@@ -1,13 +1,12 @@
 using System;
 using Assets.Script.Engine;
 using ServerLibrary.Packets;
-using UnityEngine;
 
 /// <summary>
 /// Shows what a draw (gacha) gave, one result a renderer; closing it hands the results to
 /// onComplete. The draw-again button shows unless noRetry.
 /// </summary>
-public class GachaDialog : DialogComponent
+public class GachaDialog : CloseOnClickDialog
 {
 	public RewardItemRenderer[] m_resultRenderers;
 	public UIButton m_retryButton;
@@ -29,11 +28,6 @@ public class GachaDialog : DialogComponent
 				m_resultRenderers[i].SetData(gachaDatas[i]);
 			}
 		}
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 
 	protected override void DisposeImplement()

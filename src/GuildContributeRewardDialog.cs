@@ -1,10 +1,9 @@
 using ServerLibrary.Packets.Guild;
-using UnityEngine;
 
 /// <summary>
 /// A member's guild contribution (this week, last week, all time) and its rewards.
 /// </summary>
-public class GuildContributeRewardDialog : DialogComponent
+public class GuildContributeRewardDialog : CloseOnClickDialog
 {
 	public UILabel m_nameLabel;
 	public UILabel m_weekLabel;
@@ -17,10 +16,5 @@ public class GuildContributeRewardDialog : DialogComponent
 		m_weekLabel.text = info.WeekContributiveness.ToString();
 		m_lastWeekLabel.text = info.LastWeekContribution.ToString();
 		m_totalLabel.text = info.TotalContributiveness.ToString();
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// The guild creation window.
 /// </summary>
-public class GuildCreateGuildDialog : DialogComponent
+public class GuildCreateGuildDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The editor of the guild's flag (emblem): its base, main and sub marks and their colours.
 /// </summary>
-public class GuildFlagDialog : DialogComponent
+public class GuildFlagDialog : CloseOnClickDialog
 {
 	/// <summary>
 	/// A flag: the keys of the base, main and sub marks, and the colours of the base inside, base
@@ -13,10 +13,5 @@ public class GuildFlagDialog : DialogComponent
 	{
 		public int[] m_ID;
 		public Color[] m_color;
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

@@ -1,11 +1,10 @@
 using ServerLibrary.Packets;
-using UnityEngine;
 
 /// <summary>
 /// Another guild's information, opened over the guild window; backGuildID is the guild to show again
 /// when it closes.
 /// </summary>
-public class GuildInfoPopupDialog : DialogComponent
+public class GuildInfoPopupDialog : CloseOnClickDialog
 {
 	public GuildID TargetGuildID { get; private set; }
 	public GuildID BackGuildID { get; private set; }
@@ -14,10 +13,5 @@ public class GuildInfoPopupDialog : DialogComponent
 	{
 		TargetGuildID = guildID;
 		BackGuildID = backGuildID;
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

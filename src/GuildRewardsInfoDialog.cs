@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// Explains the guild's rewards.
 /// </summary>
-public class GuildRewardsInfoDialog : DialogComponent
+public class GuildRewardsInfoDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

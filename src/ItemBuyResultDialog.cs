@@ -1,10 +1,9 @@
 using ServerLibrary.Packets;
-using UnityEngine;
 
 /// <summary>
 /// One item received (bought, rewarded or made), with its title.
 /// </summary>
-public class ItemBuyResultDialog : DialogComponent
+public class ItemBuyResultDialog : CloseOnClickDialog
 {
 	public UILabel m_titleLabel;
 	public InventoryRenderer m_itemRenderer;
@@ -19,10 +18,5 @@ public class ItemBuyResultDialog : DialogComponent
 	{
 		m_titleLabel.text = UIDefines.GetReciveTypeTitleString(recieveType, item.Info.Grade);
 		m_itemRenderer.setData(item, null);
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

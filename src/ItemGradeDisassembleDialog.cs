@@ -1,9 +1,7 @@
-using UnityEngine;
-
 /// <summary>
 /// Picks the grades of items to disassemble at once from one inventory tab.
 /// </summary>
-public class ItemGradeDisassembleDialog : DialogComponent
+public class ItemGradeDisassembleDialog : CloseOnClickDialog
 {
 	public UILabel m_tabLabel;
 	public UIToggle[] m_gradeToggles;
@@ -18,10 +16,5 @@ public class ItemGradeDisassembleDialog : DialogComponent
 		{
 			toggle.value = false;
 		}
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

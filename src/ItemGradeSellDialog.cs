@@ -1,9 +1,7 @@
-using UnityEngine;
-
 /// <summary>
 /// Picks the grades of items to sell at once from one inventory tab.
 /// </summary>
-public class ItemGradeSellDialog : DialogComponent
+public class ItemGradeSellDialog : CloseOnClickDialog
 {
 	public UILabel m_tabLabel;
 	public UIToggle[] m_gradeToggles;
@@ -18,10 +16,5 @@ public class ItemGradeSellDialog : DialogComponent
 		{
 			toggle.value = false;
 		}
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

@@ -1,10 +1,9 @@
 using ServerLibrary.Packets;
-using UnityEngine;
 
 /// <summary>
 /// Lists the items of a package or of a reward, one renderer an item.
 /// </summary>
-public class ItemListDialog : DialogComponent
+public class ItemListDialog : CloseOnClickDialog
 {
 	public InventoryRenderer m_itemRendererPrefab;
 	public UIGrid m_grid;
@@ -44,10 +43,5 @@ public class ItemListDialog : DialogComponent
 		{
 			Destroy(m_grid.transform.GetChild(i).gameObject);
 		}
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

@@ -1,10 +1,9 @@
 using ServerLibrary.Packets;
-using UnityEngine;
 
 /// <summary>
 /// An item's sockets and the runes in them.
 /// </summary>
-public class ItemSocketDialog : DialogComponent
+public class ItemSocketDialog : CloseOnClickDialog
 {
 	public InventoryRenderer m_itemRenderer;
 
@@ -17,10 +16,5 @@ public class ItemSocketDialog : DialogComponent
 	{
 		Item = item;
 		m_itemRenderer.setData(item, null);
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

@@ -1,10 +1,9 @@
 using ServerLibrary.Packets;
-using UnityEngine;
 
 /// <summary>
 /// The item whose magic (legend) options are about to change.
 /// </summary>
-public class MagicChangeDialog : DialogComponent
+public class MagicChangeDialog : CloseOnClickDialog
 {
 	public InventoryRenderer m_itemRenderer;
 
@@ -14,10 +13,5 @@ public class MagicChangeDialog : DialogComponent
 	public void SetData(InventoryItem item, bool bRefresh)
 	{
 		m_itemRenderer.setData(item, null);
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

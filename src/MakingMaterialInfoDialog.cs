@@ -1,10 +1,9 @@
 using Assets.Script.Engine;
-using UnityEngine;
 
 /// <summary>
 /// A crafting material: its icon, name and the count owned, opened from the crafting window.
 /// </summary>
-public class MakingMaterialInfoDialog : DialogComponent
+public class MakingMaterialInfoDialog : CloseOnClickDialog
 {
 	public InventoryRenderer m_materialRenderer;
 	public UILabel m_ownCountLabel;
@@ -17,10 +16,5 @@ public class MakingMaterialInfoDialog : DialogComponent
 		m_materialRenderer.setData(StackItemTable.GetInfo(stackItemTableId));
 		var owned = Engine.Instance.InventoryManager.GetStackInventoryItem(stackItemTableId);
 		m_ownCountLabel.text = (owned == null ? 0 : owned.Count).ToString();
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

@@ -1,19 +1,12 @@
-using UnityEngine;
-
 /// <summary>
 /// Describes an item option with its text from the option description table.
 /// </summary>
-public class OptionInfoDialog : DialogComponent
+public class OptionInfoDialog : CloseOnClickDialog
 {
 	public UILabel m_descLabel;
 
 	public void OpenDaialog(OptionDescriptionTable.Info info)
 	{
 		m_descLabel.text = info.Desc;
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// The party creation window.
 /// </summary>
-public class PartyCreateDialog : DialogComponent
+public class PartyCreateDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

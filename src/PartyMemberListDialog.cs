@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// The party's member list.
 /// </summary>
-public class PartyMemberListDialog : DialogComponent
+public class PartyMemberListDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// The party's menu bar.
 /// </summary>
-public class PartyMenuBarDialog : DialogComponent
+public class PartyMenuBarDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

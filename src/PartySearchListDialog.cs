@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// The list of parties open to join.
 /// </summary>
-public class PartySearchListDialog : DialogComponent
+public class PartySearchListDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// The party menu.
 /// </summary>
-public class PartyStarterDialog : DialogComponent
+public class PartyStarterDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

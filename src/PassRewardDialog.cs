@@ -1,13 +1,12 @@
 using System;
 using ServerLibrary.Packets;
-using UnityEngine;
 
 /// <summary>
 /// The results of clearing stages with pass tickets: the tickets used and what each run gave
 /// (experience and gold, summed). onCheckBetterEquipItem runs on close, to offer better items
 /// found.
 /// </summary>
-public class PassRewardDialog : DialogComponent
+public class PassRewardDialog : CloseOnClickDialog
 {
 	public UILabel m_ticketCountLabel;
 	public UILabel m_expLabel;
@@ -28,11 +27,6 @@ public class PassRewardDialog : DialogComponent
 		}
 		m_expLabel.text = exp.ToString();
 		m_goldLabel.text = gold.ToString();
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 
 	protected override void DisposeImplement()

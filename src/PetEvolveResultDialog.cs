@@ -1,10 +1,9 @@
 using ServerLibrary.Packets;
-using UnityEngine;
 
 /// <summary>
 /// A pet before and after its evolution.
 /// </summary>
-public class PetEvolveResultDialog : DialogComponent
+public class PetEvolveResultDialog : CloseOnClickDialog
 {
 	public InventoryRenderer m_prevRenderer;
 	public InventoryRenderer m_newRenderer;
@@ -13,10 +12,5 @@ public class PetEvolveResultDialog : DialogComponent
 	{
 		m_prevRenderer.setData(prevItem, null);
 		m_newRenderer.setData(item, null);
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// The pet inventory.
 /// </summary>
-public class PetInventoryDialog : DialogComponent
+public class PetInventoryDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

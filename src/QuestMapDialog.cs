@@ -1,12 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// The map of the quest regions.
 /// </summary>
-public class QuestMapDialog : DialogComponent
+public class QuestMapDialog : CloseOnClickDialog
 {
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
-	}
 }

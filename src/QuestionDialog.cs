@@ -1,9 +1,7 @@
-using UnityEngine;
-
 /// <summary>
 /// A "?" explanation: a title and its text.
 /// </summary>
-public class QuestionDialog : DialogComponent
+public class QuestionDialog : CloseOnClickDialog
 {
 	public UILabel m_titleLabel;
 	public UILabel m_descLabel;
@@ -12,10 +10,5 @@ public class QuestionDialog : DialogComponent
 	{
 		m_titleLabel.text = title;
 		m_descLabel.text = desc;
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

@@ -1,9 +1,7 @@
-using UnityEngine;
-
 /// <summary>
 /// What a kind of treasure chest can give (by its index in the chest table).
 /// </summary>
-public class TreasureChestRewardDialog : DialogComponent
+public class TreasureChestRewardDialog : CloseOnClickDialog
 {
 	public UILabel m_nameLabel;
 	public UISprite m_chestSprite;
@@ -13,10 +11,5 @@ public class TreasureChestRewardDialog : DialogComponent
 		TreasureBox_RewardInfo info = TreasureBox_RewardTable.GetTreasureBoxRewardInfo(index);
 		m_nameLabel.text = info.Box_Name;
 		m_chestSprite.spriteName = info.Icon_Name;
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }

@@ -1,9 +1,7 @@
-using UnityEngine;
-
 /// <summary>
 /// The rewards of a world map region; setting worldMapCategory shows that region's.
 /// </summary>
-public class WorldMapRewardDialog : DialogComponent
+public class WorldMapRewardDialog : CloseOnClickDialog
 {
 	public UILabel m_categoryLabel;
 	public UILabel m_levelLabel;
@@ -19,10 +17,5 @@ public class WorldMapRewardDialog : DialogComponent
 			m_categoryLabel.text = value.Category.ToString();
 			m_levelLabel.text = value.MapLevel.ToString();
 		}
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		fadeOutEffect(0f);
 	}
 }
