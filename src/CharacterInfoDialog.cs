@@ -6,7 +6,7 @@ using ServerLibrary.Packets;
 /// <summary>
 /// Another player's character: name, level, class, guild and equipment, with a button to ask them
 /// as a friend (off when they already are one). showCharacterInfoEvent is told when it opens and
-/// closes; onClose runs on close.
+/// closes; onClose runs on close (it is the dialog's OnDispose).
 /// </summary>
 public class CharacterInfoDialog : CloseOnClickDialog
 {
@@ -20,12 +20,11 @@ public class CharacterInfoDialog : CloseOnClickDialog
 	public Action<bool> showCharacterInfoEvent;
 
 	CreatureInfo m_info;
-	Action m_onClose;
 
 	public void SetData(CreatureInfo info, CreatureRankingInfo rankingInfo, string guildName, Action onClose)
 	{
 		m_info = info;
-		m_onClose = onClose;
+		OnDispose = onClose;
 		m_nameLabel.text = info.CreatureName;
 		m_levelLabel.text = Util.MakeReadableLevel(info.Level);
 		m_guildNameLabel.text = guildName;
@@ -61,10 +60,6 @@ public class CharacterInfoDialog : CloseOnClickDialog
 		if (showCharacterInfoEvent != null)
 		{
 			showCharacterInfoEvent(false);
-		}
-		if (m_onClose != null)
-		{
-			m_onClose();
 		}
 		base.DisposeImplement();
 	}

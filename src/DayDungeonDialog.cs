@@ -1,60 +1,19 @@
 using System;
-using Assets.Script.Engine;
 using ServerLibrary.Packets;
-using UnityEngine;
 
 /// <summary>
-/// The entry of a day-of-the-week dungeon at one level: the tickets left, the blessings and the
-/// start button. The maps of the days run on from m_firstMapID, m_levelCount levels a day.
+/// The entry of a day-of-the-week dungeon at one level, as the gold dungeon's with the day shown.
+/// The maps of the days run on from m_firstMapID, m_levelCount levels a day.
 /// </summary>
-public class DayDungeonDialog : DialogComponent
+public class DayDungeonDialog : GoldDungeonDialog
 {
-	public int m_firstMapID;
 	public int m_levelCount = 1;
 	public UILabel m_dayLabel;
-	public UILabel m_levelLabel;
-	public UILabel m_ticketCountLabel;
-	public StageBlessSelector m_stageBlessSelector;
-	public UIButton m_startButton;
-	public UIButton m_shopButton;
 
-	CreateRoomDialog.StartAction m_onStart;
-	Action<int> m_onShopCreate;
-	MapID m_mapID;
-	int m_ticketCount;
-
-	public void SetData(CreateRoomDialog.StartAction onStart, Action<int> onShopCreate, WeekdayType dayType, int level, int ticketCount)
+	public override void SetData(CreateRoomDialog.StartAction onStart, Action<int> onShopCreate, WeekdayType dayType, int level, int ticketCount)
 	{
-		m_onStart = onStart;
-		m_onShopCreate = onShopCreate;
-		m_ticketCount = ticketCount;
+		base.SetData(onStart, onShopCreate, dayType, level, ticketCount);
 		m_mapID = new MapID(m_firstMapID + (int)dayType * m_levelCount + level);
 		m_dayLabel.text = dayType.ToString();
-		m_levelLabel.text = (level + 1).ToString();
-		m_ticketCountLabel.text = ticketCount.ToString();
-		m_startButton.isEnabled = ticketCount > 0;
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		if (target == m_startButton.gameObject)
-		{
-			if (m_onStart != null && m_ticketCount > 0)
-			{
-				m_onStart(m_stageBlessSelector.IsSelected(0), m_stageBlessSelector.IsSelected(1),
-					m_stageBlessSelector.IsSelected(2), m_stageBlessSelector.IsSelected(3), m_mapID, CombatTicketType.NormalTicket);
-			}
-		}
-		else if (target == m_shopButton.gameObject)
-		{
-			if (m_onShopCreate != null)
-			{
-				m_onShopCreate(0);
-			}
-		}
-		else
-		{
-			fadeOutEffect(0f);
-		}
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// The entry of the gold dungeon at one level: the tickets left, the blessings and the start
-/// button. Its maps run on from m_firstMapID, one a level.
+/// button. Its maps run on from m_firstMapID, one a level (DayDungeonDialog numbers them by day).
 /// </summary>
 public class GoldDungeonDialog : DialogComponent
 {
@@ -18,10 +18,10 @@ public class GoldDungeonDialog : DialogComponent
 
 	CreateRoomDialog.StartAction m_onStart;
 	Action<int> m_onShopCreate;
-	MapID m_mapID;
+	protected MapID m_mapID;
 	int m_ticketCount;
 
-	public void SetData(CreateRoomDialog.StartAction onStart, Action<int> onShopCreate, WeekdayType dayType, int level, int ticketCount)
+	public virtual void SetData(CreateRoomDialog.StartAction onStart, Action<int> onShopCreate, WeekdayType dayType, int level, int ticketCount)
 	{
 		m_onStart = onStart;
 		m_onShopCreate = onShopCreate;

@@ -1,40 +1,6 @@
-using System;
-using UnityEngine;
-
 /// <summary>
-/// The guild board window; m_dialogDisposeEvent runs when it closes.
+/// The guild board window.
 /// </summary>
-public class GuildBoardDialog : DialogComponent
+public class GuildBoardDialog : GuildWindowDialog
 {
-	public UIButton m_shopButton;
-
-	public Action m_dialogDisposeEvent;
-	public Action<int> m_showShopDialog;
-
-	public void OpenDialog()
-	{
-		gameObject.SetActive(true);
-	}
-
-	public void OnButtonClick(GameObject target)
-	{
-		if (target == m_shopButton.gameObject)
-		{
-			if (m_showShopDialog != null)
-			{
-				m_showShopDialog(0);
-			}
-			return;
-		}
-		fadeOutEffect(0f);
-	}
-
-	protected override void DisposeImplement()
-	{
-		if (m_dialogDisposeEvent != null)
-		{
-			m_dialogDisposeEvent();
-		}
-		base.DisposeImplement();
-	}
 }

@@ -1,37 +1,6 @@
-using System;
-using ServerLibrary.Packets;
-using UnityEngine;
-
 /// <summary>
-/// Picks the level of the infinity tower: each level button stands for the map in m_mapIDs at its
-/// place; the map picked goes to OnLevelChoice.
+/// Picks the level of the infinity tower.
 /// </summary>
-public class InfinityTowerChoiceDialog : DialogComponent
+public class InfinityTowerChoiceDialog : DungeonLevelChoiceDialog
 {
-	public UIButton[] m_levelButtons;
-	public int[] m_mapIDs;
-	public UIButton m_shopButton;
-
-	public Action<MapID> OnLevelChoice;
-	public Action<int> OnShopCreate;
-
-	public void OnButtonClick(GameObject target)
-	{
-		if (target == m_shopButton.gameObject)
-		{
-			if (OnShopCreate != null)
-			{
-				OnShopCreate(0);
-			}
-			return;
-		}
-		for (int i = 0; i < m_levelButtons.Length; i++)
-		{
-			if (target == m_levelButtons[i].gameObject && OnLevelChoice != null)
-			{
-				OnLevelChoice(new MapID(m_mapIDs[i]));
-				fadeOutEffect(0f);
-			}
-		}
-	}
 }
