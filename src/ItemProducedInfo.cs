@@ -55,14 +55,4 @@ public class ItemProducedInfo
 		}
 		StackMaterials = materials.ToArray();
 	}
-
-	public int[] MaterialIDs
-	{
-		get { return System.Array.ConvertAll(StackMaterials, material => material.StackItemId.RawValue); }
-	}
-
-	public int[] MaterialCounts
-	{
-		get { return System.Array.ConvertAll(StackMaterials, material => material.NeedCount); }
-	}
 }

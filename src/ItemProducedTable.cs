@@ -60,10 +60,10 @@ public static class ItemProducedTable
 		{
 			return false;
 		}
-		for (int i = 0; i < info.MaterialIDs.Length; ++i)
+		foreach (ProduceMaterialData need in info.StackMaterials)
 		{
-			StackInventoryItem material = inventory.GetStackInventoryItem(new StackItemTableID(info.MaterialIDs[i]));
-			if (material == null || material.Count < info.MaterialCounts[i])
+			StackInventoryItem material = inventory.GetStackInventoryItem(need.StackItemId);
+			if (material == null || material.Count < need.NeedCount)
 			{
 				return false;
 			}
