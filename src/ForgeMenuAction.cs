@@ -14,7 +14,8 @@ public class ForgeMenuAction : IContentsLogic
 
 	public void Execute(ForgeMenuDialogType type, ItemID itemID)
 	{
-		InventoryItem item = FindItem(itemID);
+		// The bag holds the equipped items too.
+		InventoryItem item = Engine.Instance.InventoryManager.GetBagItem(itemID);
 		if (item == null)
 			return;
 		UIContainer ui = Engine.Instance.UIContainer;
@@ -64,19 +65,5 @@ public class ForgeMenuAction : IContentsLogic
 			Engine.Instance.UIContainer.CreateStackItemChangeDialog(false, item);
 			break;
 		}
-	}
-
-	/// <summary>The item in the bag or in an equipment slot.</summary>
-	private static InventoryItem FindItem(ItemID itemID)
-	{
-		InventoryManager inventory = Engine.Instance.InventoryManager;
-		InventoryItem item = inventory.GetBagItem(itemID);
-		for (int i = 0; item == null && i < (int)EquipIndex.COUNT; i++)
-		{
-			InventoryItem equipped = inventory.GetEquippedItem((EquipIndex)i);
-			if (equipped != null && equipped.ID.Equals(itemID))
-				item = equipped;
-		}
-		return item;
 	}
 }
