@@ -47,9 +47,8 @@ public class CreatureStateManager
 		if (m_state.Finished)
 		{
 			ICreatureState next = m_nextState ?? m_reservedState ?? m_defaultState;
-			m_nextState = null;
 			m_reservedState = null;
-			ForceSetNextState(next);
+			StartState(next);
 		}
 	}
 
@@ -61,8 +60,7 @@ public class CreatureStateManager
 		if (m_state.Finished || m_nextState.Priority >= m_state.Priority)
 		{
 			ICreatureState next = m_nextState;
-			m_nextState = null;
-			ForceSetNextState(next);
+			StartState(next);
 		}
 	}
 
@@ -75,6 +73,13 @@ public class CreatureStateManager
 		nextState.Start();
 	}
 
+	/// <summary>Drops the waiting next state and starts the given one at once.</summary>
+	void StartState(ICreatureState state)
+	{
+		m_nextState = null;
+		ForceSetNextState(state);
+	}
+
 	/// <summary>
 	/// Starts the state now when its priority allows it, or keeps it as the next state; false
 	/// when a waiting state of higher priority keeps it out.
@@ -83,8 +88,7 @@ public class CreatureStateManager
 	{
 		if (m_state.Finished || nextState.Priority >= m_state.Priority)
 		{
-			m_nextState = null;
-			ForceSetNextState(nextState);
+			StartState(nextState);
 			return true;
 		}
 		if (m_nextState != null && !ClearNextStateIfOverridable() && m_nextState.Priority > nextState.Priority)
@@ -112,9 +116,8 @@ public class CreatureStateManager
 			return;
 		if (!ignorePriority && !m_state.Finished && next.Priority < m_state.Priority)
 			return;
-		m_nextState = null;
 		m_reservedState = null;
-		ForceSetNextState(next);
+		StartState(next);
 	}
 
 	#region Moves
@@ -124,8 +127,7 @@ public class CreatureStateManager
 		var stand = new StandState(m_creature);
 		if (force)
 		{
-			m_nextState = null;
-			ForceSetNextState(stand);
+			StartState(stand);
 		}
 		else
 			SetNextState(stand);
@@ -155,8 +157,7 @@ public class CreatureStateManager
 
 	public void Spawn(AttackTable.Deal[] deals, Action onSpawnEnd, bool playAnimation, bool sendPacket)
 	{
-		m_nextState = null;
-		ForceSetNextState(new SpawnState(m_creature, deals, onSpawnEnd, playAnimation, sendPacket));
+		StartState(new SpawnState(m_creature, deals, onSpawnEnd, playAnimation, sendPacket));
 	}
 
 	public void Acting(string[] animationNames, bool loop, float maintainTime, int priority, bool invincible, bool lockUserControl, bool sendPacket, Action onEnd)
@@ -166,8 +167,7 @@ public class CreatureStateManager
 
 	public void Fall(NetID attackerNetID, Vector3 position, float rotationY)
 	{
-		m_nextState = null;
-		ForceSetNextState(new FallingState(m_creature, attackerNetID, position, rotationY));
+		StartState(new FallingState(m_creature, attackerNetID, position, rotationY));
 	}
 
 	#endregion
@@ -190,8 +190,7 @@ public class CreatureStateManager
 
 	public void GuardCounter(CreatureScript attacker, float rotationY)
 	{
-		m_nextState = null;
-		ForceSetNextState(new GuardCounterState(m_creature, attacker, rotationY));
+		StartState(new GuardCounterState(m_creature, attacker, rotationY));
 	}
 
 	public void Blocked(float rotationY)
@@ -315,8 +314,7 @@ public class CreatureStateManager
 
 	public void Stick(Transform holder)
 	{
-		m_nextState = null;
-		ForceSetNextState(new StickedState(m_creature, holder));
+		StartState(new StickedState(m_creature, holder));
 	}
 
 	public void ReleaseStick()
@@ -332,40 +330,34 @@ public class CreatureStateManager
 
 	public void Die(DefeatType defeatType, NetID attackerNetID, bool killRecording, bool playAnimation)
 	{
-		m_nextState = null;
 		m_reservedState = null;
-		ForceSetNextState(new DeadState(m_creature, defeatType, attackerNetID, killRecording, playAnimation));
+		StartState(new DeadState(m_creature, defeatType, attackerNetID, killRecording, playAnimation));
 	}
 
 	public void DeepSleep(float rotationY, NetID attackerNetID)
 	{
-		m_nextState = null;
-		ForceSetNextState(new DeepSleepState(m_creature, rotationY, attackerNetID));
+		StartState(new DeepSleepState(m_creature, rotationY, attackerNetID));
 	}
 
 	public void TankDeepSleep()
 	{
-		m_nextState = null;
-		ForceSetNextState(new TankDeepSleepState(m_creature));
+		StartState(new TankDeepSleepState(m_creature));
 	}
 
 	public void Revive()
 	{
-		m_nextState = null;
 		m_reservedState = null;
-		ForceSetNextState(new ActingState(m_creature, new[] { "revive" }, false, 0f, (int)StatePriority.Dead + 1, true, false, false, null, CreatureStateType.Revive, m_creature.RotationY));
+		StartState(new ActingState(m_creature, new[] { "revive" }, false, 0f, (int)StatePriority.Dead + 1, true, false, false, null, CreatureStateType.Revive, m_creature.RotationY));
 	}
 
 	public void Victory(bool playSound, float actionSpeedFactor)
 	{
-		m_nextState = null;
-		ForceSetNextState(new VictoryState(m_creature, playSound, actionSpeedFactor));
+		StartState(new VictoryState(m_creature, playSound, actionSpeedFactor));
 	}
 
 	public void Lose()
 	{
-		m_nextState = null;
-		ForceSetNextState(new LoseState(m_creature));
+		StartState(new LoseState(m_creature));
 	}
 
 	#endregion
@@ -375,8 +367,7 @@ public class CreatureStateManager
 	/// <summary>The rider sits on the mount until Unride.</summary>
 	public void Ride(CreatureScript ridable)
 	{
-		m_nextState = null;
-		ForceSetNextState(new RidingState(m_creature, ridable));
+		StartState(new RidingState(m_creature, ridable));
 	}
 
 	public void Unride()
