@@ -16,14 +16,8 @@ public class EventBadge : MonoBehaviour
 
 	void Update()
 	{
-		bool on = false;
-		if (serverEventType != null)
-		{
-			foreach (ServerEventType type in serverEventType)
-			{
-				on |= Engine.Instance.EventInfoManager.GetElementByServerEventType(type).Length > 0;
-			}
-		}
+		bool on = serverEventType != null
+			&& System.Array.Exists(serverEventType, type => Engine.Instance.EventInfoManager.FindElement(type) != null);
 		m_eventBadge.SetActive(on);
 	}
 }

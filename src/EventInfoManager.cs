@@ -54,6 +54,12 @@ public class EventInfoManager
 		return m_elements.FindAll(element => element.m_eventInfo.ServerEventType == type && !element.IsOver).ToArray();
 	}
 
+	/// <summary>The first running event of the type (the first of GetElementByServerEventType), or null.</summary>
+	public Element FindElement(ServerEventType type)
+	{
+		return m_elements.Find(element => element.m_eventInfo.ServerEventType == type && !element.IsOver);
+	}
+
 	/// <summary>The running sale of a shop product (the event's index is the product's shop table id).</summary>
 	public bool FindShopEventInfo(int shopTableID, out Element element)
 	{

@@ -229,12 +229,12 @@ public static class UIUnitConverter
 	/// <summary>The price after a running sale event of that kind (the event's value is the discount percent).</summary>
 	public static int GetCostWithCheckEvent(ServerEventType eventType, int cost)
 	{
-		EventInfoManager.Element[] events = Engine.Instance.EventInfoManager.GetElementByServerEventType(eventType);
-		if (events.Length == 0)
+		EventInfoManager.Element running = Engine.Instance.EventInfoManager.FindElement(eventType);
+		if (running == null)
 		{
 			return cost;
 		}
-		return cost - cost * events[0].m_eventInfo.Value / 100;
+		return cost - cost * running.m_eventInfo.Value / 100;
 	}
 
 	public static bool IsPossiblePurchase(PurchaseType purchaseType, int count)
