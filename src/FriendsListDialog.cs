@@ -130,11 +130,11 @@ public class FriendsListDialog : DialogComponent
 
 		if (target == m_sendAllTicketButton.gameObject)
 		{
-			Raise(OnSendAllTicketRequest);
+			Util.Fire(OnSendAllTicketRequest);
 		}
 		else if (target == m_refreshButton.gameObject)
 		{
-			Raise(OnRandomFriendRefreshRequest);
+			Util.Fire(OnRandomFriendRefreshRequest);
 		}
 		else if (target == m_searchButton.gameObject)
 		{
@@ -189,14 +189,6 @@ public class FriendsListDialog : DialogComponent
 		else
 		{
 			fadeOutEffect(0f);
-		}
-	}
-
-	static void Raise(Action action)
-	{
-		if (action != null)
-		{
-			action();
 		}
 	}
 

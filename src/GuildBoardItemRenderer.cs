@@ -1,4 +1,3 @@
-using System;
 using ServerLibrary.Packets.Guild;
 using UnityEngine;
 
@@ -19,7 +18,7 @@ public class GuildBoardItemRenderer : MonoBehaviour
 	{
 		m_nameLabel.text = info.CreatureName;
 		m_gradeLabel.text = info.GuildMemberGrade.ToString();
-		m_timeLabel.text = DateTimeOffset.FromUnixTimeSeconds(info.RegTime).LocalDateTime.ToString("yyyy-MM-dd HH:mm");
+		m_timeLabel.text = Util.ConvertUnix2DateTime(info.RegTime).ToString("yyyy-MM-dd HH:mm");
 		m_messageLabel.text = info.Message;
 	}
 }

@@ -17,30 +17,28 @@ public class ItemMultiBuyResultDialog : DialogComponent
 
 	public void SetData(InventoryItem[] items, Action<int> retryAction, PurchaseType type, int cost, int buyShopID)
 	{
-		for (int i = 0; i < m_itemRenderers.Length; i++)
-		{
-			bool shown = i < items.Length;
-			m_itemRenderers[i].gameObject.SetActive(shown);
-			if (shown)
-			{
-				m_itemRenderers[i].setData(items[i], null);
-			}
-		}
+		ShowItems(items.Length, i => m_itemRenderers[i].setData(items[i], null));
 		SetRetry(retryAction, cost, buyShopID);
 	}
 
 	public void SetData(StackInventoryItem[] items, Action<int> retryAction, PurchaseType type, int cost, int buyShopID)
 	{
+		ShowItems(items.Length, i => m_itemRenderers[i].setData(items[i], null));
+		SetRetry(retryAction, cost, buyShopID);
+	}
+
+	/// <summary>Shows the first count renderers, each filled by fill(its index), and hides the rest.</summary>
+	void ShowItems(int count, Action<int> fill)
+	{
 		for (int i = 0; i < m_itemRenderers.Length; i++)
 		{
-			bool shown = i < items.Length;
+			bool shown = i < count;
 			m_itemRenderers[i].gameObject.SetActive(shown);
 			if (shown)
 			{
-				m_itemRenderers[i].setData(items[i], null);
+				fill(i);
 			}
 		}
-		SetRetry(retryAction, cost, buyShopID);
 	}
 
 	void SetRetry(Action<int> retryAction, int cost, int buyShopID)
