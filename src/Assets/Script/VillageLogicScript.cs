@@ -1,10 +1,7 @@
-using System;
 using System.Collections.Generic;
 using Assets.Script.Engine;
 using ServerLibrary;
 using ServerLibrary.Packets;
-using ServerLibrary.Packets.Guild;
-using UnityEngine;
 
 namespace Assets.Script
 {
@@ -16,18 +13,10 @@ namespace Assets.Script
 	/// appear, change and go. Creature packets (moves, stands...) go to the creatures through
 	/// the target packet processor. Nobody fights here.
 	/// </summary>
-	public class VillageLogicScript : BaseLogicScript
+	public class VillageLogicScript : PeaceLogicScript
 	{
-		/// <summary>Seconds the item level-up show plays.</summary>
-		public float m_itemLevelupPlaySec = 3f;
-		public float m_royalRankUpPlaySec = 5f;
-		public float m_royalRankUpBlockCancelSec = 1f;
-		public EventReceiveSocket[] m_royalRankUpEvents = new EventReceiveSocket[0];
-		public string m_creditSceneName = "Credit";
-
 		private readonly TargetPacketProcessor m_targetPacketProcessor = new TargetPacketProcessor();
 		private readonly Dictionary<NetID, CreatureScript> m_otherPlayers = new Dictionary<NetID, CreatureScript>();
-		private Action<bool> m_onCampMoved;
 
 		public override VillageUserState CurrentVillageUserState
 		{
@@ -37,11 +26,6 @@ namespace Assets.Script
 		protected override SceneLogicType GetSceneLogicType()
 		{
 			return SceneLogicType.Village;
-		}
-
-		protected override bool GetCanFight()
-		{
-			return false;
 		}
 
 		protected override HUDScene InitUI()
@@ -60,34 +44,9 @@ namespace Assets.Script
 		protected override void InitInherit()
 		{
 			Engine.Engine.Instance.HasToSync = SyncTo.VillageServer;
-
-			Vector3 position = Vector3.zero;
-			float rotationY = 0f;
-			GameObject respawn = GetRespawnGameObject();
-			if (respawn != null)
-			{
-				position = respawn.transform.position;
-				rotationY = respawn.transform.rotation.eulerAngles.y;
-			}
-			InitPlayer(position, rotationY, Engine.Engine.Instance.PlayerInfo.NetID);
-			Engine.Engine.Instance.Player.Stand();
+			InitPlayerAtRespawn();
 			if (Engine.Engine.Instance.Camera != null)
 				Engine.Engine.Instance.Camera.SetTarget(Engine.Engine.Instance.Player, true);
-		}
-
-		protected override void UpdateInherit()
-		{
-			CheckQuitButton();
-		}
-
-		protected override bool ProcessPacketInherit(IPacket packet)
-		{
-			return false;
-		}
-
-		protected override void OnEndGame()
-		{
-			OnGotoSelectPC();
 		}
 
 		#region Village server
@@ -264,52 +223,6 @@ namespace Assets.Script
 		{
 			RemoveOtherPlayers();
 			base.OnDestoryInherit();
-		}
-
-		#endregion
-
-		#region Requests from the dialogs
-
-		/// <summary>
-		/// Asks to visit another player's camp; on success the camp scene is loaded. The callback
-		/// hears whether the server agreed.
-		/// </summary>
-		public void SendOtherPlayerCampFire(UserID userId, Action<bool> onReceived = null)
-		{
-			m_onCampMoved = onReceived;
-			var request = new UserCampMoveRequestPacket();
-			request.UserID = userId;
-			var boomerang = new PacketBoomerangForGameServer<UserCampMoveRequestPacket, UserCampMoveConfirmPacket>(request);
-			StartCoroutine(boomerang.Go(this, OnUserCampMoveConfirm, true, OnUserCampMoveFail));
-		}
-
-		private void OnUserCampMoveConfirm(UserCampMoveConfirmPacket packet)
-		{
-			if (m_onCampMoved != null)
-				m_onCampMoved(packet.Success);
-			m_onCampMoved = null;
-			if (!packet.Success)
-				return;
-			CampFireLogicScript.SetVisitedCreatureInfos(packet.CreatureInfos);
-			Engine.Engine.Instance.LoadPeaceLevel("Campfire_Map_R", true);
-		}
-
-		private void OnUserCampMoveFail(PacketBoomerangResult result)
-		{
-			if (m_onCampMoved != null)
-				m_onCampMoved(false);
-			m_onCampMoved = null;
-		}
-
-		/// <summary>Plays the royal rank show, then calls back.</summary>
-		public void OnRoyalRankUpSuccess(Action onComplete)
-		{
-			StartCoroutine(StartScenePlay(m_royalRankUpPlaySec, m_royalRankUpBlockCancelSec, onComplete, m_royalRankUpEvents));
-		}
-
-		public void LoadCreditScene()
-		{
-			Engine.Engine.Instance.LoadPeaceLevel(m_creditSceneName, true);
 		}
 
 		#endregion
