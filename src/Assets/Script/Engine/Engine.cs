@@ -205,8 +205,8 @@ namespace Assets.Script.Engine
 		public bool IsHideUI { get; set; }
 		public bool IsShowCombo { get; set; }
 		public bool IsShowStatMode { get; set; }
-		public HaltCounter HideCharacterMark { get; private set; } = new HaltCounter();
-		public HaltCounter HideCharacterSpeechBubble { get; private set; } = new HaltCounter();
+		public UserControlHalt HideCharacterMark { get; private set; } = new UserControlHalt();
+		public UserControlHalt HideCharacterSpeechBubble { get; private set; } = new UserControlHalt();
 
 		#endregion
 
@@ -243,9 +243,9 @@ namespace Assets.Script.Engine
 		public CreatureContentsReplacement Pc22Replacement { get; set; }
 		public CreatureContentsReplacement Pc32Replacement { get; set; }
 
-		public HaltCounter UserControlHalt { get; private set; } = new HaltCounter();
-		public HaltCounter BattleHalt { get; private set; } = new HaltCounter();
-		public HaltCounter NoDamage { get; private set; } = new HaltCounter();
+		public UserControlHalt UserControlHalt { get; private set; } = new UserControlHalt();
+		public UserControlHalt BattleHalt { get; private set; } = new UserControlHalt();
+		public UserControlHalt NoDamage { get; private set; } = new UserControlHalt();
 
 		public bool IsPaused { get; set; }
 		public bool CanFight { get; set; }

@@ -1,6 +1,9 @@
 namespace Assets.Script.Engine
 {
-	/// <summary>A halt that holds while any handle taken from it is not given back.</summary>
+	/// <summary>
+	/// A halt that holds while any handle taken from it is not given back. Besides user control, the
+	/// engine's battle, damage, character mark and speech bubble halts and the camera's quake stop are ones.
+	/// </summary>
 	public class UserControlHalt
 	{
 		private readonly Locker m_locker = new Locker();
