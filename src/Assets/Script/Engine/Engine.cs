@@ -231,9 +231,17 @@ namespace Assets.Script.Engine
 		public Vector3 BaseCampPosition { get; set; }
 		public EquipmentSlotGroup CurrentEquipmentSlotGroup { get; set; }
 
+		private StageClearScript m_stageClearScript;
+
+		/// <summary>The scene's stage clear script; the one found is kept while it is alive and active (as a search would find it).</summary>
 		public StageClearScript StageClearScript
 		{
-			get { return UnityEngine.Object.FindObjectOfType<StageClearScript>(); }
+			get
+			{
+				if (Util.IsNull(m_stageClearScript) || !m_stageClearScript.gameObject.activeInHierarchy)
+					m_stageClearScript = UnityEngine.Object.FindObjectOfType<StageClearScript>();
+				return m_stageClearScript;
+			}
 		}
 
 		public CreatureContentsReplacement Pc1Replacement { get; set; }
