@@ -47,7 +47,7 @@ namespace Assets.Script
 		protected void InitWaitingUI(Material bgMaterial)
 		{
 			m_allPlayerAssetHolder.Hold();
-			m_waitingUI = new CoopWaitingUI(m_showWindowCameraPrefab, bgMaterial, m_attachComponent, SendWhisper, SendChat, OnReady, OnExitWaitRoom);
+			m_waitingUI = new CoopWaitingUI(m_showWindowCameraPrefab, bgMaterial, m_attachComponent, SendWhisper, Engine.Engine.Instance.ContentsLogicManager.Get<ChatAction>().OnSendBattleChat, OnReady, OnExitWaitRoom);
 			NotifyLoadingComplete();
 		}
 
@@ -55,14 +55,6 @@ namespace Assets.Script
 		{
 			var packet = new WhisperRequestPacket();
 			packet.ReceiverName = receiverName;
-			packet.Message = message;
-			Engine.Engine.Instance.Network.Send(packet, true);
-		}
-
-		private void SendChat(string message)
-		{
-			var packet = new MultiBattleChatPacket();
-			packet.NetID = Engine.Engine.Instance.PlayerInfo.NetID;
 			packet.Message = message;
 			Engine.Engine.Instance.Network.Send(packet, true);
 		}
