@@ -165,13 +165,19 @@ namespace Assets.Script.Engine.Deals
 			return new Vector3(vector.x, 0f, vector.z);
 		}
 
-		/// <summary>The yaw that looks from one place to another.</summary>
+		/// <summary>The yaw that looks from one place to another; 0 when they (nearly) meet.</summary>
 		protected static float YawTo(Vector3 from, Vector3 to)
 		{
-			Vector3 direction = Flat(to - from);
-			if (direction.sqrMagnitude < 0.0001f)
+			if (Flat(to - from).sqrMagnitude < 0.0001f)
 				return 0f;
-			return Quaternion.LookRotation(direction).eulerAngles.y;
+			return CommonMath.GetRotationY(from, to);
+		}
+
+		/// <summary>Turns a yaw toward another by at most the step, the short way round.</summary>
+		protected static float TurnToward(float current, float target, float maxStep)
+		{
+			float delta = Mathf.DeltaAngle(current, target);
+			return current + Mathf.Clamp(delta, -maxStep, maxStep);
 		}
 	}
 }

@@ -57,7 +57,7 @@ namespace Assets.Script.Engine.Deals
 		public override void OnHit(CreatureScript target, out DealResultOnHitWithDistance dealResultOnHitWithDistance)
 		{
 			base.OnHit(target, out dealResultOnHitWithDistance);
-			dealResultOnHitWithDistance = DealResultOnHitWithDistance.Pick(m_dealResultWithDistance, Vector3.Distance(Flat(Transform.position), Flat(target.Position)));
+			dealResultOnHitWithDistance = DealResultOnHitWithDistance.Pick(m_dealResultWithDistance, CommonMath.GetDistance(Transform.position, target.Position));
 		}
 
 		protected override bool DefaultLongRange

@@ -76,13 +76,6 @@ namespace Assets.Script.Engine.Deals
 				target.SetNavMeshAgentOffset(Mathf.Min(m_maxHeight, m_elapsedTime * m_maxHeight));
 		}
 
-		/// <summary>Turns a yaw toward another by at most the step, the short way round.</summary>
-		private static float TurnToward(float current, float target, float maxStep)
-		{
-			float delta = Mathf.DeltaAngle(current, target);
-			return current + Mathf.Clamp(delta, -maxStep, maxStep);
-		}
-
 		protected override bool DefaultLongRange
 		{
 			get { return true; }

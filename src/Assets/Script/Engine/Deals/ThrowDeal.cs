@@ -39,7 +39,7 @@ namespace Assets.Script.Engine.Deals
 				destination += new Vector3(circle.x, 0f, circle.y);
 			}
 			m_destination = destination;
-			float distance = Vector3.Distance(Flat(m_start), Flat(m_destination));
+			float distance = CommonMath.GetDistance(m_start, m_destination);
 			m_flightTime = speed > 0f ? distance / speed : 0f;
 			m_verticalSpeed = verticalSpeed > 0f ? verticalSpeed : Gravity * m_flightTime * 0.5f;
 			Transform.position = m_start;
