@@ -53,7 +53,7 @@ namespace Assets.Script.Engine
 		{
 			foreach (OptionValue option in Data.m_options)
 			{
-				var scaled = new OptionValue(option.Type, option.FloatValue * Level / 10000f, (int)((long)option.IntValue * Level / 10000));
+				var scaled = new OptionValue(option.Type, option.FloatValue * Level / 10000f, CommonMath.ManPercentValue(option.IntValue, Level));
 				IAttachValueHandle handle = OptionApply.ApplyStartOption(creature, scaled);
 				if (handle != null)
 					Handles.Add(handle);

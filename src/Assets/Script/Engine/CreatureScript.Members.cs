@@ -285,7 +285,7 @@ namespace Assets.Script.Engine
 			IsFalling = false;
 			MarkDisabled = false;
 			HideIndicator = false;
-			m_hp = new Hp((int)((long)m_stat.TotalMaxHp.Int * hpRateMan / 10000));
+			m_hp = new Hp(CommonMath.ManPercentValue(m_stat.TotalMaxHp.Int, hpRateMan));
 			PauseAI(false);
 			if (stand)
 				Stand();
@@ -679,7 +679,7 @@ namespace Assets.Script.Engine
 		/// <summary>Cures a share of max hp given in 1/10000.</summary>
 		public void CureHpPerTTAndSendPacket(int manRate, bool showMark)
 		{
-			CureHpAndSendPacket((int)((long)Stat.TotalMaxHp.Int * manRate / 10000), showMark);
+			CureHpAndSendPacket(CommonMath.ManPercentValue(Stat.TotalMaxHp.Int, manRate), showMark);
 		}
 
 		/// <summary>
@@ -1047,7 +1047,7 @@ namespace Assets.Script.Engine
 			HideIndicator = false;
 			Position = GetValidPosition(position);
 			RotationY = rotationY;
-			m_hp = new Hp(Math.Max(1, (int)((long)Stat.TotalMaxHp.Int * recoveryMan / 10000)));
+			m_hp = new Hp(Math.Max(1, CommonMath.ManPercentValue(Stat.TotalMaxHp.Int, recoveryMan)));
 			if (m_navMeshAgent != null)
 				m_navMeshAgent.enabled = true;
 			m_stateManager.Revive();
