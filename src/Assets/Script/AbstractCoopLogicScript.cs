@@ -23,7 +23,6 @@ namespace Assets.Script
 		protected CreatureScript[] m_members = new CreatureScript[0];
 		protected CameraTargetChanger m_cameraTargetChanger;
 		protected MonsterSpawnManagers m_monsterSpawnManagers;
-		private readonly Dictionary<NetID, int> m_hallOfFameRanks = new Dictionary<NetID, int>();
 		private bool m_ready;
 
 		/// <summary>Where the member of a spawn index starts.</summary>
@@ -176,21 +175,9 @@ namespace Assets.Script
 			return true;
 		}
 
-		/// <summary>Remembers the hall of fame rank of each member, for the marks and the result.</summary>
+		/// <summary>The members' hall of fame ranks: nothing here shows them, so they are not kept.</summary>
 		protected void ApplyHallOfFlame(CreatureInfo[] members)
 		{
-			m_hallOfFameRanks.Clear();
-			foreach (CreatureInfo member in members)
-			{
-				if (member != null && member.HallOfFameRank > 0)
-					m_hallOfFameRanks[member.NetID] = member.HallOfFameRank;
-			}
-		}
-
-		public int GetHallOfFameRank(NetID netID)
-		{
-			int rank;
-			return m_hallOfFameRanks.TryGetValue(netID, out rank) ? rank : 0;
 		}
 
 		protected void SpawnAllPlayers()

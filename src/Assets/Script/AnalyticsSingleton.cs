@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Assets.Script
@@ -16,7 +15,6 @@ namespace Assets.Script
 		public string googleId = string.Empty;
 		public string twitterId = string.Empty;
 
-		private readonly Dictionary<LoginType, string> m_accessTokens = new Dictionary<LoginType, string>();
 		private bool m_isPushNotification;
 
 		/// <summary>True until the first Google sign-in of this run was tried.</summary>
@@ -87,15 +85,15 @@ namespace Assets.Script
 			return !string.IsNullOrEmpty(GetAccessToken(type));
 		}
 
+		/// <summary>The platform's token; empty, as no platform signs in here.</summary>
 		public string GetAccessToken(LoginType type)
 		{
-			string token;
-			return m_accessTokens.TryGetValue(type, out token) ? token : string.Empty;
+			return string.Empty;
 		}
 
+		/// <summary>Nothing to sign out of: no platform signs in here.</summary>
 		public void LogOut(LoginType type)
 		{
-			m_accessTokens.Remove(type);
 		}
 
 		/// <summary>Signs out of the platform's plug-in only.</summary>

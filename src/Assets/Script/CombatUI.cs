@@ -12,14 +12,11 @@ namespace Assets.Script
 	/// </summary>
 	public class CombatUI
 	{
-		private readonly Action m_onEndGame;
-		private readonly BattleLogicScript m_logic;
 		private bool m_disabled;
 
+		/// <summary>The battle logic passes its end-of-game callback and itself; the screen uses neither.</summary>
 		public CombatUI(Action onEndGame, BattleLogicScript logic)
 		{
-			m_onEndGame = onEndGame;
-			m_logic = logic;
 		}
 
 		/// <summary>Raised when the player gives up the battle to go back to the village.</summary>
@@ -41,12 +38,6 @@ namespace Assets.Script
 		{
 			if (OnGiveUpAndReserveGotoVillage != null)
 				OnGiveUpAndReserveGotoVillage();
-		}
-
-		public void EndGame()
-		{
-			if (m_onEndGame != null)
-				m_onEndGame();
 		}
 
 		public void Update()

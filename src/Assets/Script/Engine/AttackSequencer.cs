@@ -55,13 +55,7 @@ namespace Assets.Script.Engine
 			return true;
 		}
 
-		/// <summary>Lets a held (continued) skill end at its next chance.</summary>
-		public void Release()
-		{
-			m_waiting = false;
-		}
-
-		/// <summary>Attacks may start again after a Groggy2 wait.</summary>
+		/// <summary>Attacks may start again after a Groggy2 wait (also when a continued skill is let go).</summary>
 		public void WaitOver()
 		{
 			m_waiting = false;

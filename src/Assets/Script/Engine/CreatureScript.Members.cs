@@ -95,7 +95,6 @@ namespace Assets.Script.Engine
 		private bool m_monsterWayWalkable;
 		private bool m_onlyExplorationBattleZoneWalkable;
 		private bool m_isUnderMyControl;
-		private bool m_avoidanceEnabled;
 		private int m_skillingIndex = -1;
 		private int m_maxDamageValue = int.MaxValue;
 		private int m_groggyValue;
@@ -108,7 +107,6 @@ namespace Assets.Script.Engine
 		private List<CreatureScript> m_hitPossibleTargets = new List<CreatureScript>();
 		private GameObject m_characterLight;
 		private CreatureScript m_ridable;
-		private float m_rotateNeckLongitude;
 
 		private CapsuleCollider m_collider;
 		private NavMeshAgent m_navMeshAgent;
@@ -159,7 +157,6 @@ namespace Assets.Script.Engine
 		private readonly Dictionary<WeaponBoneType, IWeaponTrailDrawer> m_weaponTrailDrawers = new Dictionary<WeaponBoneType, IWeaponTrailDrawer>();
 
 		private NetID m_autoGoToTarget = NetID.Invalid;
-		private int m_continueSkillID = -1;
 
 		#endregion
 
@@ -215,7 +212,6 @@ namespace Assets.Script.Engine
 				UpdateAutoGoTo();
 			}
 			m_buffManager.Update(deltaTime);
-			m_optionBuffContainer.Update(deltaTime);
 			if (m_cooltimeManager != null)
 				m_cooltimeManager.Update(deltaTime);
 			if (m_monsterSkillCooltimeManager != null)
@@ -545,7 +541,6 @@ namespace Assets.Script.Engine
 
 		public void EnableAvoidance(bool enable)
 		{
-			m_avoidanceEnabled = enable;
 			if (m_navMeshAgent != null)
 				m_navMeshAgent.obstacleAvoidanceType = enable ? ObstacleAvoidanceType.HighQualityObstacleAvoidance : ObstacleAvoidanceType.NoObstacleAvoidance;
 		}
@@ -606,7 +601,6 @@ namespace Assets.Script.Engine
 
 		public void RotateNeck(float longitude)
 		{
-			m_rotateNeckLongitude = longitude;
 			m_animationManager.SetLookAt(longitude - RotationY);
 		}
 
@@ -877,15 +871,12 @@ namespace Assets.Script.Engine
 
 		public void OnHitSuccess(AttackTable.AttackPriority attackPriority, bool isGroggyAttack, bool deadNow)
 		{
-			HitSuccessCount++;
 			if (m_ridableScript != null && IsRiderOn)
 				m_ridableScript.OnHitSucess();
 			int cure = Stat.IncHpPerHit.Int + Stat.IncHpPerHitPercent.RateInt(Stat.TotalMaxHp.Int);
 			if (cure > 0)
 				CureHpAndSendPacket(cure, false);
 		}
-
-		public int HitSuccessCount { get; private set; }
 
 		public int KillCount { get; private set; }
 
@@ -1147,14 +1138,12 @@ namespace Assets.Script.Engine
 
 		public void SetContinueSkill(int skillIndex)
 		{
-			m_continueSkillID = skillIndex;
 			Skill(skillIndex, CombatButtonType.Skill1);
 		}
 
 		public void ReleaseContinueSkill()
 		{
-			m_continueSkillID = -1;
-			m_attackSequencer.Release();
+			m_attackSequencer.WaitOver();
 		}
 
 		public void UseStrikerSkill(int skillIndex)
@@ -1210,7 +1199,7 @@ namespace Assets.Script.Engine
 		{
 			InitAI(CreatureType == CreatureType.Player ? SystemAIType.Player : SystemAIType.Dummy, Position, 0);
 			if (CreatureType != CreatureType.Player)
-				m_ai = new CreatureAI(this, NormalCombatAIType.SimpleMonster, 0);
+				m_ai = new CreatureAI(this);
 		}
 
 		public void InitAI(SystemAIType aiType, Vector3 position, int aiSetID)
@@ -1223,7 +1212,7 @@ namespace Assets.Script.Engine
 					m_ai = null;
 					break;
 				default:
-					m_ai = new CreatureAI(this, NormalCombatAIType.SimpleMonster, aiSetID);
+					m_ai = new CreatureAI(this);
 					break;
 			}
 			if (aiType == SystemAIType.Statue || aiType == SystemAIType.GoldenToad)
@@ -1446,10 +1435,9 @@ namespace Assets.Script.Engine
 				m_equipScript.UnEquipAll();
 		}
 
+		/// <summary>Whether the weapon is held in hand or put away; nothing here shows the difference.</summary>
 		public void GrabWeapon(bool grab)
 		{
-			if (m_equipScript != null)
-				m_equipScript.GrabWeapon(grab);
 		}
 
 		public KingdomStoneOptionManager KingdomStoneOptionManager

@@ -274,16 +274,11 @@ namespace Assets.Script.Engine
 			LoadLevel(info.SceneName, showLoading);
 		}
 
-		/// <summary>Joins the room another player invited to.</summary>
+		/// <summary>Joins the room another player invited to: loads its map (the host and room are not kept).</summary>
 		public void LoadCombatLevel(MapID mapID, UserID hostUserID, int roomID, bool showLoading, CombatTicketType ticketType)
 		{
-			m_invitedHostUserID = hostUserID;
-			m_invitedRoomID = roomID;
 			LoadCombatLevel(mapID, ticketType, showLoading);
 		}
-
-		private UserID m_invitedHostUserID;
-		private int m_invitedRoomID;
 
 		/// <summary>
 		/// Loads the scene's asset bundle, then the scene; the loading screen shows meanwhile when
@@ -371,7 +366,6 @@ namespace Assets.Script.Engine
 
 		public void PlayMusic(string audioID, float fadeInTime = -1f)
 		{
-			m_musicID = audioID;
 			if (!string.IsNullOrEmpty(audioID))
 			{
 				AudioController.PlayMusic(audioID, Options.BgmVolume, 0f, 0f);
@@ -380,7 +374,6 @@ namespace Assets.Script.Engine
 
 		public void StopMusic(float fadeOutTime = -1f)
 		{
-			m_musicID = null;
 			AudioController.StopMusic(fadeOutTime);
 		}
 

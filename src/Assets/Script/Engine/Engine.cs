@@ -324,7 +324,6 @@ namespace Assets.Script.Engine
 		#region sound
 
 		public AudioController AdditionalAudioController { get; set; }
-		private string m_musicID;
 		public bool FinishMusicPlayed { get; private set; }
 
 		#endregion

@@ -16,26 +16,12 @@ namespace Assets.Script.Engine
 		private readonly Dictionary<EquipIndex, InventoryItem> m_items = new Dictionary<EquipIndex, InventoryItem>();
 		private readonly HashSet<EquipIndex> m_invisible = new HashSet<EquipIndex>();
 		private readonly List<IAssetHandle> m_partsHandles = new List<IAssetHandle>();
-		private CreatureShaderUtil.LightQuality m_lightQuality = CreatureShaderUtil.LightQuality.OnePixelLight;
-		private bool m_hidden;
-		private bool m_grabWeapon = true;
 
 		public bool UseLod { get; set; }
 
 		public GameObject WeaponHitEffect
 		{
 			get { return m_defaultWeaponHitEffect; }
-		}
-
-		public bool IsWeaponGrabbed
-		{
-			get { return m_grabWeapon; }
-		}
-
-		public InventoryItem GetItem(EquipIndex index)
-		{
-			InventoryItem item;
-			return m_items.TryGetValue(index, out item) ? item : null;
 		}
 
 		public void Equip(InventoryItem item, bool invisible)
@@ -98,20 +84,13 @@ namespace Assets.Script.Engine
 
 		public void ChangeLimitLightQuality(CreatureShaderUtil.LightQuality lightQuality)
 		{
-			m_lightQuality = lightQuality;
 			CreatureShaderUtil.ChangeLimitLightQuality(gameObject, lightQuality);
 		}
 
 		public void Hide(bool hide)
 		{
-			m_hidden = hide;
 			foreach (Renderer partsRenderer in GetComponentsInChildren<Renderer>(true))
 				partsRenderer.enabled = !hide;
-		}
-
-		public void GrabWeapon(bool grab)
-		{
-			m_grabWeapon = grab;
 		}
 
 		private void OnDestroy()

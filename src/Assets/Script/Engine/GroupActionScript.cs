@@ -6,8 +6,9 @@ using UnityEngine;
 namespace Assets.Script.Engine
 {
 	/// <summary>
-	/// Makes a group of monsters act together: it counts the animations, skills, hits and
-	/// deaths of its members and fires its events when the group has done what they ask.
+	/// Makes a group of monsters act together: it keeps the animation each member is to play
+	/// (with its count) and its members' deaths, and fires its events on the group's first hit,
+	/// when all its members are dead and when one enters a target.
 	/// </summary>
 	public class GroupActionScript : MonoBehaviour
 	{
@@ -15,8 +16,6 @@ namespace Assets.Script.Engine
 		{
 			public string m_animationName;
 			public int m_animationCount;
-			public int m_skillCount;
-			public int m_damagedCount;
 			public bool m_dead;
 		}
 
@@ -45,16 +44,10 @@ namespace Assets.Script.Engine
 
 		public void Skill(NetID netID, int skillIndex)
 		{
-			MonsterInfo info = Get(netID);
-			if (info != null)
-				info.m_skillCount++;
 		}
 
 		public void OnDamaged(NetID netID)
 		{
-			MonsterInfo info = Get(netID);
-			if (info != null)
-				info.m_damagedCount++;
 			if (m_damaged)
 				return;
 			m_damaged = true;

@@ -66,7 +66,6 @@ namespace Assets.Script.Engine
 		}
 
 		public MonsterGroup[] m_groups = new MonsterGroup[0];
-		public bool m_beginOnStart;
 
 		private int m_currentGroupIndex = -1;
 		private bool m_stopped;

@@ -14,25 +14,16 @@ namespace Assets.Script.Engine.AI
 		public const float AttackRange = 2f;
 
 		private readonly CreatureScript m_creature;
-		private readonly NormalCombatAIType m_aiType;
-		private readonly int m_aiSetID;
 		private CreatureScript m_target;
 		private float m_thinkTimer;
 		private int m_nextSkill;
 
-		public CreatureAI(CreatureScript creature, NormalCombatAIType aiType, int aiSetID)
+		public CreatureAI(CreatureScript creature)
 		{
 			m_creature = creature;
-			m_aiType = aiType;
-			m_aiSetID = aiSetID;
 		}
 
 		public bool Paused { get; set; }
-
-		public NormalCombatAIType AIType
-		{
-			get { return m_aiType; }
-		}
 
 		public CreatureScript Target
 		{

@@ -30,10 +30,6 @@ namespace Assets.Script.Engine.Option
 				m_optionBuffs.RemoveAt(index);
 		}
 
-		public void Update(float deltaTime)
-		{
-		}
-
 		public void StartApply(bool starting)
 		{
 			m_starting = starting;
