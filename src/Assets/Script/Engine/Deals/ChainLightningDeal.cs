@@ -65,22 +65,7 @@ namespace Assets.Script.Engine.Deals
 
 		private CreatureScript FindNext(Vector3 from)
 		{
-			if (Engine.Instance.CreatureRepository == null)
-				return null;
-			CreatureScript nearest = null;
-			float nearestDistance = JumpRange;
-			foreach (CreatureScript creature in Engine.Instance.CreatureRepository.Targets)
-			{
-				if (!Attacker.IsAttackable(creature) || !CanHit(creature))
-					continue;
-				float distance = Vector3.Distance(from, creature.Position);
-				if (distance <= nearestDistance)
-				{
-					nearest = creature;
-					nearestDistance = distance;
-				}
-			}
-			return nearest;
+			return TargetFinder.FindNearest(from, JumpRange, false, creature => Attacker.IsAttackable(creature) && CanHit(creature));
 		}
 
 		/// <summary>The lightning strikes by itself; touching it does nothing.</summary>
