@@ -301,23 +301,16 @@ namespace Assets.Script.Engine
 		/// </summary>
 		public static void GetNormalStageTotalStarCount(WorldMapDisplayType displayType, int level, out int earned, out int total)
 		{
-			earned = 0;
-			total = 0;
+			List<MapID> ids = new List<MapID>();
 			foreach (MapInfo info in s_infos.Values)
 			{
-				if (info.GetMapDisplayType != displayType || info.MapLevel != level)
+				if (info.GetMapDisplayType == displayType && info.MapLevel == level)
 				{
-					continue;
-				}
-				total += 3;
-				foreach (MapClearInfo clear in Engine.Instance.MapClearInfos)
-				{
-					if (clear.MapID == info.ID)
-					{
-						earned += clear.Level.RawValue;
-					}
+					ids.Add(info.ID);
 				}
 			}
+			total = ids.Count * 3;
+			earned = Engine.Instance.GetMapClearLevelInCategory(ids.ToArray());
 		}
 	}
 }
