@@ -54,7 +54,6 @@ public class GuildBattleTimeTable
 	public static void Load(Stream stream)
 	{
         var csvData = CSVLoader.Load(stream, ',');
-        m_elements.Clear();
         for (int i = 0; i < csvData.RowCount; ++i)
         {
             var row = csvData.GetRow(i);

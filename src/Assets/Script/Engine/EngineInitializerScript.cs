@@ -113,7 +113,8 @@ namespace Assets.Script.Engine
 			yield return Table("ExpandExtinctTicketTable", ExpandExtinctTicketTable.Load);
 			yield return Table("FormulaTable", FormulaTable.Load);
 			yield return Table("GuildAttendRewardTable", GuildAttendRewardTable.Load);
-			yield return Table("GuildBattleTimeTable", GuildBattleTimeTable.Load);
+			// Its Load adds to what the table holds: a new start reads it afresh.
+			yield return Table("GuildBattleTimeTable", stream => { GuildBattleTimeTable.Clear(); GuildBattleTimeTable.Load(stream); });
 			yield return Table("GuildContributionRewardTable", GuildContributionRewardTable.Load);
 			yield return Table("GuildFlagMainMarkTable", GuildFlagMainMarkTable.Load);
 			yield return Table("GuildFlagTable", GuildFlagTable.Load);
