@@ -114,6 +114,31 @@ namespace Host
 		/// </summary>
 		public string Press(string path)
 		{
+			string answer = null;
+			Script(() => answer = Click(path));
+			return answer;
+		}
+
+		/// <summary>
+		/// Runs a script's handler as Unity's event dispatch does: an exception that it throws is
+		/// logged with its stack to standard error, and the program goes on.
+		/// </summary>
+		static void Script(Action handler)
+		{
+			try
+			{
+				handler();
+			}
+			catch (Exception e)
+			{
+				while (e is TargetInvocationException && e.InnerException != null)
+					e = e.InnerException;
+				Debug.LogException(e);
+			}
+		}
+
+		string Click(string path)
+		{
 			GameObject target = Find(path);
 			UIButton button = target != null ? target.GetComponent<UIButton>() : null;
 			if (button == null)
@@ -149,9 +174,9 @@ namespace Host
 				return "no input at " + path;
 			input.value = text;
 			if (input.onSubmit.Count > 0)
-				input.Submit();
+				Script(input.Submit);
 			else
-				Send(target.transform, new Regex("Submit|Summit"), new object[0]);
+				Script(() => Send(target.transform, new Regex("Submit|Summit"), new object[0]));
 			return null;
 		}
 

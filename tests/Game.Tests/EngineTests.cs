@@ -240,5 +240,32 @@ namespace Game.Tests
 			Assert.Equal(101, bag.GetBagItem(new ItemID(1)).ItemTableID.RawValue);
 			Assert.Equal(2, bag.ItemCountInBag);
 		}
+
+		/// <summary>Counts its frames.</summary>
+		class FrameCounter : MonoBehaviour
+		{
+			public int Frames;
+
+			void Update()
+			{
+				Frames++;
+			}
+		}
+
+		[Fact]
+		public void AClickHandlerThatThrowsIsLoggedAndTheNextFramesRun()
+		{
+			GameObject root = new GameObject("Root");
+			FrameCounter counter = root.AddComponent<FrameCounter>();
+			UIButton button = new GameObject("Button").AddComponent<UIButton>();
+			button.transform.SetParent(root.transform, false);
+			button.onClick.Add(new EventDelegate(() => throw new NullReferenceException()));
+			Host.GameHost host = new Host.GameHost();
+			StandInHost.Step(0.1f);
+
+			Assert.Null(host.Press("Root/Button"));
+			host.Step(2);
+			Assert.Equal(3, counter.Frames);
+		}
 	}
 }
