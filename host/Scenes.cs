@@ -18,7 +18,7 @@ namespace Host
 	/// get what their files hold beyond the blank (RegisterPrefabs).
 	/// An object is built inactive, then switched on, so that every field is set before Awake.
 	/// </summary>
-	public static class Scenes
+	public static partial class Scenes
 	{
 		const int MaxDepth = 3;
 		static readonly Assembly s_game = typeof(BootingSceneUI).Assembly;

@@ -12,7 +12,7 @@ using ServerLibrary.Packets.Guild;
 
 namespace StandInServer
 {
-	public class GameServer : PacketServer
+	public partial class GameServer : PacketServer
 	{
 		public GameServer(Servers servers, int port)
 			: base(servers, port)
@@ -89,7 +89,10 @@ namespace StandInServer
 					connection.Close();
 					return true;
 			}
-			return false;
+			// The other areas' requests, a file each (GameServer.<Area>.cs).
+			return HandleBattle(connection, account, packet) || HandleItems(connection, account, packet) || HandleShops(connection, account, packet)
+				|| HandleSocial(connection, account, packet) || HandleMissions(connection, account, packet) || HandleEvents(connection, account, packet)
+				|| HandleChannels(connection, account, packet);
 		}
 
 		void Authorize(Connection connection, AuthorizeRequestPacket request)
