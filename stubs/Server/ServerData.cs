@@ -44,6 +44,18 @@ namespace StandInServer
 			public int Value;
 		}
 
+		public class Mission
+		{
+			/// <summary>A ServerLibrary MissionType name (MISSION_TYPE_DIARY...).</summary>
+			public string Type;
+			/// <summary>The first mission of its chain (the root key's ID) and the one reached.</summary>
+			public int RootID;
+			public int CurrentID;
+			public int RepeatCount;
+			/// <summary>A ServerLibrary MissionStatusType name (MISSION_STATUS_TYPE_IN_PROGRESS...).</summary>
+			public string Status;
+		}
+
 		public class Account
 		{
 			/// <summary>The name typed at the PC login; the client sends it as its access token.</summary>
@@ -62,6 +74,7 @@ namespace StandInServer
 			public int ClassID = -1;
 			public List<Character> Characters = new List<Character>();
 			public List<Mail> Mail = new List<Mail>();
+			public List<Mission> Missions = new List<Mission>();
 		}
 
 		public string ClientVersion;
