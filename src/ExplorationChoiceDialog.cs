@@ -1,6 +1,13 @@
+using Assets.Script.Engine;
+
 /// <summary>
-/// The exploration menu.
+/// The exploration menu: picks the exploration map, which SelectDungeonAction.OnExploration enters.
 /// </summary>
-public class ExplorationChoiceDialog : CloseOnClickDialog
+public class ExplorationChoiceDialog : DungeonLevelChoiceDialog
 {
+	protected override void Awake()
+	{
+		base.Awake();
+		OnLevelChoice = Engine.Instance.ContentsLogicManager.Get<SelectDungeonAction>().OnExploration;
+	}
 }

@@ -1,10 +1,13 @@
 using System;
 using Assets.Script.Engine;
+using ServerLibrary;
 using ServerLibrary.Packets;
+using ServerLibrary.Packets.InfinityTower;
 
 /// <summary>
-/// The battle content choices from the village: OnAbyss and OnExplorationChoice open their
-/// dialog, CreateGuildRoomStartEvent loads the guild battle; the other choices do nothing here.
+/// The battle content choices from the village: each opens its mode's dialog, with the mode's info
+/// asked of the server first where the dialog shows it; a dialog's start loads the mode's battle
+/// (OnStartStage, OnStartMode), CreateGuildRoomStartEvent loads the guild battle.
 /// IsAgainResult tells that the result screen asked to play the same content again.
 /// </summary>
 public class SelectDungeonAction : IContentsLogic
@@ -20,17 +23,32 @@ public class SelectDungeonAction : IContentsLogic
 	{
 	}
 
+	/// <summary>The abyss dungeon's explanation over its level choice.</summary>
 	public void OnAbyss()
 	{
-		Assets.Script.Engine.Engine.Instance.UIContainer.CreateAbyssDungeonPopupDialog();
+		UIContainer ui = Engine.Instance.UIContainer;
+		ui.CreateAbyssDungeonChoiceDialog(ui.CreateShopDialog, OnAbyssDungeonInfoDialog);
+		ui.CreateAbyssDungeonPopupDialog();
 	}
 
+	/// <summary>The entry of that abyss level, with the player's strategy points of the abyss ranking.</summary>
 	public void OnAbyssDungeonInfoDialog(MapID mapID)
 	{
+		Request<RankingDefenceModeInfoRequestPacket, RankingDefenceModeInfoConfirmPacket>(new RankingDefenceModeInfoRequestPacket(), received =>
+		{
+			Engine.Instance.ChallengeModeDataManager.SetRankingDefenceModeInfoConfirmPacket(received);
+			Engine.Instance.UIContainer.CreateAbyssDungeonDialog(mapID, received.StrategyPoint, (byte)received.StrategyRewardCount, OnStartStage, Engine.Instance.UIContainer.CreateShopDialog);
+		});
 	}
 
+	/// <summary>The elite raid's entry, with its tickets and ranking asked anew.</summary>
 	public void OnEliteRaid()
 	{
+		Request<CoopEliteBattleInfoRequestPacket, CoopEliteBattleInfoConfirmPacket>(new CoopEliteBattleInfoRequestPacket(), received =>
+		{
+			Engine.Instance.ChallengeModeDataManager.SetEliteRaidInfoConfirmPacket(received);
+			Engine.Instance.UIContainer.CreateEliteRaidDialog(OnStartStage, Engine.Instance.UIContainer.CreateShopDialog);
+		});
 	}
 
 	public void OnExplorationChoice()
@@ -38,8 +56,11 @@ public class SelectDungeonAction : IContentsLogic
 		Assets.Script.Engine.Engine.Instance.UIContainer.CreateExplorationChoiceDialog();
 	}
 
+	/// <summary>The free-for-all's entry; its join reward is a mission reward.</summary>
 	public void OnFreeForAll()
 	{
+		Engine.Instance.UIContainer.CreateFreeForAllDialog(ticketType => OnStartMode(CombatType.FreeForAll, ticketType), Engine.Instance.UIContainer.CreateShopDialog,
+			(missionType, id) => Engine.Instance.ContentsLogicManager.Get<MissionRewardAction>().OnRequestToServer(missionType, id));
 	}
 
 	/// <summary>The guild versus stage has no room to wait in: the guild's battle starts on its map at once.</summary>
@@ -68,25 +89,93 @@ public class SelectDungeonAction : IContentsLogic
 
 	public void OnInfinityTowerChoice()
 	{
+		Engine.Instance.UIContainer.CreateInfinityTowerChoiceDialog(Engine.Instance.UIContainer.CreateShopDialog, OnInfinityTower);
 	}
 
+	/// <summary>The entry of that tower level, with the player's record and rank in the tower.</summary>
 	public void OnInfinityTower(MapID mapID)
 	{
+		Request<InfinityTowerInfoRequestPacket, InfinityTowerInfoConfirmPacket>(new InfinityTowerInfoRequestPacket(), received =>
+		{
+			Engine.Instance.ChallengeModeDataManager.SetInfinityTowerInfoConfirmPacket(received);
+			Engine.Instance.UIContainer.CreateInfinityTowerDialog(mapID, received.Ranking, received.InfinityTowerLevel, received.StageCount, (int)received.RankScore, (int)received.PlayTime,
+				received.IsReward, OnStartStage, null, new CharacterData[0], Engine.Instance.UIContainer.CreateShopDialog);
+		});
 	}
 
+	/// <summary>The proof tower at that floor's map; the last floor cleared is the highest proof tower map cleared (-1: none).</summary>
 	public void OnProofTower(int stage)
 	{
+		int lastClearStage = -1;
+		foreach (MapClearInfo info in Engine.Instance.MapClearInfos)
+		{
+			MapTable.MapInfo map = MapTable.Get(info.MapID);
+			if (map != null && map.CombatType == CombatType.ProofTower)
+				lastClearStage = Math.Max(lastClearStage, map.ID.RawValue);
+		}
+		Engine.Instance.UIContainer.CreateProofTowerDialog(stage, lastClearStage, OnStartStage);
 	}
 
+	/// <summary>The league's entry, with the player's league info asked anew.</summary>
 	public void OnPvpLeage()
 	{
+		Request<RankingLeagueInfoRequestPacket, RankingLeagueInfoConfirmPacket>(new RankingLeagueInfoRequestPacket(), received =>
+		{
+			Engine.Instance.ChallengeModeDataManager.SetRankingLeagueInfo(received.RankingLeagueInfo);
+			Engine.Instance.UIContainer.CreatePVPDialog(received.RankingLeagueInfo, ticketType => OnStartMode(CombatType.PvPLeague, ticketType), Engine.Instance.UIContainer.HudScene.villageUI);
+		});
 	}
 
 	public void OnRaid()
 	{
+		Engine.Instance.UIContainer.CreateRaidChoiceDialog(Engine.Instance.UIContainer.CreateShopDialog);
 	}
 
+	/// <summary>The day dungeons open today with their entries left; a day picked asks for its level.</summary>
 	public void OnWeekDayDungeonChoice(int openType)
 	{
+		UIContainer ui = Engine.Instance.UIContainer;
+		Request<WeekdayDungeonInfoRequestPacket, WeekdayDungeonInfoConfirmPacket>(new WeekdayDungeonInfoRequestPacket(), received =>
+			ui.CreateWeekdayDungeonChoiceDialog(received.WeekdayDungeonInfos, (dayType, count) => ui.CreateDayChoiceDialog(OnDayDungeon, ui.CreateShopDialog, dayType, count), ui.CreateShopDialog, openType));
+	}
+
+	/// <summary>A level picked: the gold dungeon's entry (open every day) or that day's dungeon's.</summary>
+	void OnDayDungeon(WeekdayType dayType, int level, int ticketCount)
+	{
+		UIContainer ui = Engine.Instance.UIContainer;
+		if (dayType == WeekdayType.Everyday)
+			ui.CreateGoldModeDialog(OnStartStage, ui.CreateShopDialog, dayType, level, ticketCount);
+		else
+			ui.CreateWeekdayDungeonDialog(OnStartStage, ui.CreateShopDialog, dayType, level, ticketCount);
+	}
+
+	/// <summary>An exploration map picked: it needs the map's tickets, as a room of it does.</summary>
+	public void OnExploration(MapID mapID)
+	{
+		if (Engine.Instance.TicketManager.GetUserTicketCount(UserTicketType.PVE) < MapTable.Get(mapID).SpendTicket)
+		{
+			Engine.Instance.UIContainer.CreateNoticeDialog(NoticeType.Alert, UIStringTable.Get(UIStringDatas.StringData.Notice), UIStringTable.Get(UIStringDatas.StringData.Confirm), UIStringTable.Get(UIStringDatas.StringData.NotEnoughChallangeModeTicket), null, -1f, string.Empty, true, false, false);
+			return;
+		}
+		OnStartStage(false, false, false, false, mapID, CombatTicketType.NormalTicket);
+	}
+
+	/// <summary>A stage's start from its mode's entry: the blessings chosen, then the map's battle.</summary>
+	void OnStartStage(bool bless1, bool bless2, bool bless3, bool bless4, MapID mapID, CombatTicketType ticketType = CombatTicketType.None, int roomID = -1)
+	{
+		Engine.Instance.SetStageBlessEnable(bless1, bless2, bless3, bless4, MapTable.Get(mapID).CombatType);
+		Engine.Instance.LoadCombatLevel(mapID, ticketType, true);
+	}
+
+	/// <summary>A match of a mode with one map (league, free-for-all): its battle on that map.</summary>
+	void OnStartMode(CombatType combatType, CombatTicketType ticketType)
+	{
+		Engine.Instance.LoadCombatLevel(MapTable.Get(combatType)[0].ID, ticketType, true);
+	}
+
+	static void Request<TSend, TReceive>(TSend packet, Action<TReceive> onReceive) where TSend : AbstractRequestPacket, IPacket where TReceive : IPacket
+	{
+		UIContainer host = Engine.Instance.UIContainer;
+		host.StartCoroutine(new PacketBoomerangForGameServer<TSend, TReceive>(packet).Go(host, onReceive));
 	}
 }

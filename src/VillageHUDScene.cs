@@ -1328,6 +1328,11 @@ public class VillageHUDScene : HUDScene
             selectDungeonAction.OnEliteRaid();
         }
 
+        if (target == m_exploreButton.gameObject)
+        {
+            Engine.Instance.ContentsLogicManager.Get<SelectDungeonAction>().OnExplorationChoice();
+        }
+
         if (target == m_partyButton.gameObject)
         {
             CreateParty();

@@ -59,18 +59,6 @@ namespace StandInServer
 					move.InstantKey = m_servers.IssueKey(account.UserID);
 					connection.Send(move);
 					return true;
-				// What the village asks when it opens; the stand-in keeps no rankings and no elite maps.
-				case PacketID.FreeForAllInfoRequest:
-					FreeForAllInfoConfirmPacket freeForAll = new FreeForAllInfoConfirmPacket();
-					freeForAll.Success = true;
-					connection.Send(freeForAll);
-					return true;
-				case PacketID.RankingLeagueInfoRequest:
-					connection.Send(new RankingLeagueInfoConfirmPacket());
-					return true;
-				case PacketID.CoopEliteBattleMapIDRequest:
-					connection.Send(new CoopEliteBattleMapIDConfirmPacket());
-					return true;
 				// The village's dialogs.
 				case PacketID.MailItemReciveRequest:
 					connection.Send(ReceiveMail(account, ((MailItemReceiveRequestPacket)packet).MailNO));
@@ -92,7 +80,7 @@ namespace StandInServer
 			// The other areas' requests, a file each (GameServer.<Area>.cs).
 			return HandleBattle(connection, account, packet) || HandleItems(connection, account, packet) || HandleShops(connection, account, packet)
 				|| HandleSocial(connection, account, packet) || HandleMissions(connection, account, packet) || HandleEvents(connection, account, packet)
-				|| HandleChannels(connection, account, packet);
+				|| HandleChannels(connection, account, packet) || HandleChallenge(connection, account, packet);
 		}
 
 		void Authorize(Connection connection, AuthorizeRequestPacket request)
@@ -136,6 +124,7 @@ namespace StandInServer
 				return confirm;
 			account.ClassID = classID;
 			confirm.InventoryItems = character.Items.ConvertAll(ToInventoryItem).ToArray();
+			confirm.MapClearInfos = character.MapClears.ConvertAll(c => new MapClearInfo { MapID = new MapID(c.MapID), Level = new MapClearLevel((sbyte)c.Level) }).ToArray();
 			confirm.RegionID = 1;
 			confirm.EquipStackItem = StackItemTableID.Invalid;
 			confirm.EquipStackItem2 = StackItemTableID.Invalid;

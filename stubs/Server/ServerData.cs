@@ -32,6 +32,14 @@ namespace StandInServer
 			public int Level = 1;
 			public long Exp;
 			public List<Item> Items = new List<Item>();
+			/// <summary>The maps cleared, with the clear level (stars) reached.</summary>
+			public List<MapClear> MapClears = new List<MapClear>();
+		}
+
+		public class MapClear
+		{
+			public int MapID;
+			public int Level = 1;
 		}
 
 		public class Mail
@@ -56,6 +64,29 @@ namespace StandInServer
 			public string Status;
 		}
 
+		/// <summary>An account's records in the challenge modes; the rankings are made from all accounts' records.</summary>
+		public class Challenge
+		{
+			public int LeagueClass;
+			public long LeagueScore;
+			public int SuccessiveWin;
+			public int TotalWin;
+			public int TotalLose;
+			public long FreeForAllScore;
+			public int MaxSerialKill;
+			public long EliteRaidScore;
+			public int EliteRaidWins;
+			public long DefenceScore;
+			public int StrategyPoint;
+			public int StrategyRewardCount;
+			public long TowerScore;
+			public int TowerStage;
+			public int TowerLevel;
+			public int TowerPlayTime;
+			/// <summary>The day dungeons' entries left, by ServerLibrary WeekdayType name (Everyday: the gold dungeon).</summary>
+			public Dictionary<string, int> WeekdayDungeons = new Dictionary<string, int>();
+		}
+
 		public class Account
 		{
 			/// <summary>The name typed at the PC login; the client sends it as its access token.</summary>
@@ -68,13 +99,14 @@ namespace StandInServer
 			public int HonorPoint;
 			/// <summary>The battle (PVE) tickets held.</summary>
 			public int PveTickets;
-			/// <summary>The tickets held of each mode, by TicketType name (PVE, COOP, DEFENCE, PVP, FREE_FOR_ALL, GUILD_BATTLE); a mode not named holds none.</summary>
+			/// <summary>The tickets held of each mode, by TicketType name (PVE, COOP, DEFENCE, PVP, FREE_FOR_ALL, GUILD_BATTLE; ELITE_RAID and INFINITY_TOWER come with their modes' info); a mode not named holds none.</summary>
 			public Dictionary<string, int> Tickets = new Dictionary<string, int>();
 			/// <summary>The class played last.</summary>
 			public int ClassID = -1;
 			public List<Character> Characters = new List<Character>();
 			public List<Mail> Mail = new List<Mail>();
 			public List<Mission> Missions = new List<Mission>();
+			public Challenge Challenge = new Challenge();
 		}
 
 		public string ClientVersion;
@@ -83,6 +115,8 @@ namespace StandInServer
 		public int VillagePort;
 		public int VillageID = 1;
 		public List<Bundle> Bundles = new List<Bundle>();
+		/// <summary>The maps of this week's elite raid.</summary>
+		public List<int> EliteRaidMaps = new List<int>();
 		public List<Account> Accounts = new List<Account>();
 
 		public static ServerData Load(string path)

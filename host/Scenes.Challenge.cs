@@ -1,0 +1,76 @@
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// What the prefabs of the challenge modes' dialogs hold beyond a blank placeholder: the
+		/// challenge menu's mode buttons (one a ChallengeType), the level choices' buttons with the
+		/// maps they stand for, the day dungeons' buttons, the blessing toggles, the first maps of
+		/// the gold and day dungeons and the elite raid's map (those of MapTable.csv), and the
+		/// pictures of the texture loaders.
+		/// </summary>
+		static void RegisterChallengePrefabs()
+		{
+			StandInHost.RegisterPrefab("ChallengeDialog", prefab =>
+			{
+				Items(prefab.GetComponent<ChallengeDialog>(), "m_challengeModeRenderers", 8);
+				// A mode is a button; its lock's title, icon and open condition sit on the lock.
+				foreach (ChallengeModeRenderer mode in prefab.GetComponent<ChallengeDialog>().m_challengeModeRenderers)
+				{
+					mode.gameObject.AddComponent<UIButton>();
+					foreach (Component part in new Component[] { mode.m_lockTitleLabel, mode.m_lockIcon, mode.m_requireLevelLabel })
+						part.transform.SetParent(mode.m_lockContainer.transform, false);
+				}
+				Icons(prefab.transform);
+			});
+			LevelChoice("AbyssDungeonChoiceDialog", 160101, 160102);
+			LevelChoice("InfinityTowerChoiceDialog", 160801, 160802);
+			LevelChoice("ExplorationChoiceDialog", 160501);
+			StandInHost.RegisterPrefab("DayModeSelectDialog", prefab =>
+			{
+				DayModeSelectDialog dialog = prefab.GetComponent<DayModeSelectDialog>();
+				Items(dialog, "m_dayButtons", 2);
+				Items(dialog, "m_countLabels", 2);
+				for (int i = 0; i < 2; i++)
+					dialog.m_countLabels[i].transform.SetParent(dialog.m_dayButtons[i].transform, false);
+			});
+			StandInHost.RegisterPrefab("DayChoiceDialog", prefab => Items(prefab.GetComponent<DayChoiceDialog>(), "m_levelButtons", 2));
+			StandInHost.RegisterPrefab("GoldDungeonDialog", prefab => Blessings(prefab).GetComponent<GoldDungeonDialog>().m_firstMapID = 160400);
+			StandInHost.RegisterPrefab("DayDungeonDialog", prefab =>
+			{
+				DayDungeonDialog dialog = Blessings(prefab).GetComponent<DayDungeonDialog>();
+				dialog.m_firstMapID = 160410;
+				dialog.m_levelCount = 2;
+			});
+			StandInHost.RegisterPrefab("EliteRaidDialog", prefab => Blessings(prefab).GetComponent<EliteRaidDialog>().m_mapID = 160601);
+			foreach (string name in new[] { "AbyssDungeonDialog", "InfinityTowerDialog", "ProofTowerDialog" })
+				StandInHost.RegisterPrefab(name, prefab => Icons(Blessings(prefab).transform));
+			StandInHost.RegisterPrefab("AsyncPVPDialog", prefab => Icons(prefab.transform));
+			StandInHost.RegisterPrefab("AbyssDungeonPopupDialog", prefab => Child(prefab.transform, "m_closeButton").AddComponent<UIButton>());
+		}
+
+		/// <summary>A level choice: a button a map, with a label.</summary>
+		static void LevelChoice(string name, params int[] mapIDs)
+		{
+			StandInHost.RegisterPrefab(name, prefab =>
+			{
+				DungeonLevelChoiceDialog dialog = prefab.GetComponent<DungeonLevelChoiceDialog>();
+				dialog.m_mapIDs = mapIDs;
+				Items(dialog, "m_levelButtons", mapIDs.Length);
+				Items(dialog, "m_levelLabels", mapIDs.Length);
+				for (int i = 0; i < mapIDs.Length; i++)
+					dialog.m_levelLabels[i].transform.SetParent(dialog.m_levelButtons[i].transform, false);
+			});
+		}
+
+		/// <summary>The four blessing toggles of the stage blessing selectors.</summary>
+		static GameObject Blessings(GameObject prefab)
+		{
+			foreach (StageBlessSelector selector in prefab.GetComponentsInChildren<StageBlessSelector>(true))
+				Items(selector, "buttons", 4);
+			return prefab;
+		}
+	}
+}

@@ -1,0 +1,120 @@
+// Stand-in for the game's game server: the entry requests of the challenge modes (elite raid,
+// PvP league, free-for-all, abyss, day dungeons, infinity tower). Each mode's info is the
+// account's record in the data file, its ranking the account's place among all the data file's
+// accounts by that record; tickets are the account's. It plays no battle.
+using System;
+using System.Collections.Generic;
+using ServerLibrary;
+using ServerLibrary.Packets;
+using ServerLibrary.Packets.InfinityTower;
+
+namespace StandInServer
+{
+	public partial class GameServer
+	{
+		bool HandleChallenge(Connection connection, ServerData.Account account, IPacket packet)
+		{
+			ServerData.Challenge record = account.Challenge;
+			switch (packet.ID)
+			{
+				case PacketID.CoopEliteBattleMapIDRequest:
+					connection.Send(new CoopEliteBattleMapIDConfirmPacket { MapIDs = EliteRaidMaps() });
+					return true;
+				case PacketID.CoopEliteBattleInfoRequest:
+					CoopEliteBattleInfoConfirmPacket elite = new CoopEliteBattleInfoConfirmPacket();
+					elite.MapIDs = EliteRaidMaps();
+					elite.RankScore = record.EliteRaidScore;
+					elite.WinCount = record.EliteRaidWins;
+					elite.Ranking = Ranking(account, r => r.EliteRaidScore, out elite.TotalUserCount);
+					elite.RankerInfos = Rankers(r => r.EliteRaidScore, (a, c, rank) => new EliteRaidRankerInfo { UserID = new UserID(a.UserID), ClassID = new ClassID(c.ClassID), Level = new Level(c.Level), UserName = a.Name, CreatureName = a.Name, Ranking = rank, RankScore = a.Challenge.EliteRaidScore, WinCount = a.Challenge.EliteRaidWins });
+					elite.TicketCount = account.Tickets.GetValueOrDefault("ELITE_RAID");
+					elite.InfoTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+					connection.Send(elite);
+					return true;
+				case PacketID.FreeForAllInfoRequest:
+					FreeForAllInfoConfirmPacket freeForAll = new FreeForAllInfoConfirmPacket();
+					freeForAll.Success = true;
+					freeForAll.RankScore = record.FreeForAllScore;
+					freeForAll.MaxSerialKill = record.MaxSerialKill;
+					freeForAll.Ranking = Ranking(account, r => r.FreeForAllScore, out freeForAll.TotalUserCount);
+					freeForAll.Rankers = Rankers(r => r.FreeForAllScore, (a, c, rank) => new FreeForAllRankerInfo { UserId = new UserID(a.UserID), ClassID = new ClassID(c.ClassID), Level = new Level(c.Level), Name = a.Name, CreatureName = a.Name, Ranking = rank, RankScore = a.Challenge.FreeForAllScore });
+					connection.Send(freeForAll);
+					return true;
+				case PacketID.RankingLeagueInfoRequest:
+					RankingLeagueInfo league = new RankingLeagueInfo();
+					league.LeagueClass = league.PreLeagueClass = record.LeagueClass;
+					league.RankScore = record.LeagueScore;
+					league.SuccessiveWin = league.BestSuccessiveWin = record.SuccessiveWin;
+					league.TotalWin = record.TotalWin;
+					league.TotalLose = record.TotalLose;
+					league.Ranking = league.TotalRanking = Ranking(account, r => r.LeagueScore, out league.TotalUser);
+					league.RankTotalUser = league.TotalUser;
+					league.LeagueRankerInfos = league.BestRankerInfos = Rankers(r => r.LeagueScore, (a, c, rank) => new AsyncRankerInfo { UserID = new UserID(a.UserID), ClassID = new ClassID(c.ClassID), Level = new Level(c.Level), Name = a.Name, CreatureName = a.Name, Ranking = rank, RankScore = a.Challenge.LeagueScore, LeagueClass = a.Challenge.LeagueClass });
+					connection.Send(new RankingLeagueInfoConfirmPacket { RankingLeagueInfo = league });
+					return true;
+				case PacketID.RankingDefenceModeInfoRequest:
+					RankingDefenceModeInfoConfirmPacket defence = new RankingDefenceModeInfoConfirmPacket();
+					defence.Success = true;
+					defence.StrategyPoint = record.StrategyPoint;
+					defence.StrategyRewardCount = record.StrategyRewardCount;
+					defence.RankScore = record.DefenceScore;
+					defence.Ranking = Ranking(account, r => r.DefenceScore, out defence.TotalUserCount);
+					defence.RankerInfos = Rankers(r => r.DefenceScore, (a, c, rank) => new RankerDefenceModeInfo { UserId = new UserID(a.UserID), ClassID = new ClassID(c.ClassID), Level = new Level(c.Level), Name = a.Name, CreatureName = a.Name, Ranking = rank, RankScore = a.Challenge.DefenceScore });
+					connection.Send(defence);
+					return true;
+				case PacketID.InfinityTowerInfoRequest:
+					InfinityTowerInfoConfirmPacket tower = new InfinityTowerInfoConfirmPacket();
+					tower.Success = true;
+					tower.RankScore = record.TowerScore;
+					tower.PlayTime = record.TowerPlayTime;
+					tower.StageCount = record.TowerStage;
+					tower.InfinityTowerLevel = (sbyte)record.TowerLevel;
+					tower.Ranking = Ranking(account, r => r.TowerScore, out tower.TotalUserCount);
+					tower.RankerInfos = Rankers(r => r.TowerScore, (a, c, rank) => new RankerInfo { UserID = new UserID(a.UserID), ClassID = new ClassID(c.ClassID), Level = new Level(c.Level), Name = a.Name, CreatureName = a.Name, Ranking = rank, RankScore = a.Challenge.TowerScore, PlayTime = a.Challenge.TowerPlayTime, StageCount = a.Challenge.TowerStage, InfinityTowerLevel = (sbyte)a.Challenge.TowerLevel });
+					tower.TicketCount = account.Tickets.GetValueOrDefault("INFINITY_TOWER");
+					connection.Send(tower);
+					return true;
+				case PacketID.WeekdayDungeonInfoRequest:
+					List<WeekdayDungeonInfo> days = new List<WeekdayDungeonInfo>();
+					foreach (KeyValuePair<string, int> day in record.WeekdayDungeons)
+						days.Add(new WeekdayDungeonInfo { WeekdayType = Enum.Parse<WeekdayType>(day.Key), Count = day.Value });
+					connection.Send(new WeekdayDungeonInfoConfirmPacket { WeekdayDungeonInfos = days.ToArray() });
+					return true;
+			}
+			return false;
+		}
+
+		MapID[] EliteRaidMaps()
+		{
+			return m_servers.Data.EliteRaidMaps.ConvertAll(id => new MapID(id)).ToArray();
+		}
+
+		/// <summary>The accounts that play a character, best record first.</summary>
+		List<ServerData.Account> Ranked(Func<ServerData.Challenge, long> score)
+		{
+			List<ServerData.Account> ranked = m_servers.Data.Accounts.FindAll(a => Played(a) != null);
+			ranked.Sort((a, b) => score(b.Challenge).CompareTo(score(a.Challenge)));
+			return ranked;
+		}
+
+		/// <summary>The account's place (from 1) among the ranked accounts, and their count.</summary>
+		int Ranking(ServerData.Account account, Func<ServerData.Challenge, long> score, out int total)
+		{
+			List<ServerData.Account> ranked = Ranked(score);
+			total = ranked.Count;
+			return ranked.IndexOf(account) + 1;
+		}
+
+		T[] Rankers<T>(Func<ServerData.Challenge, long> score, Func<ServerData.Account, ServerData.Character, int, T> ranker)
+		{
+			List<ServerData.Account> ranked = Ranked(score);
+			return ranked.ConvertAll(a => ranker(a, Played(a), ranked.IndexOf(a) + 1)).ToArray();
+		}
+
+		/// <summary>The character the account played last.</summary>
+		static ServerData.Character Played(ServerData.Account account)
+		{
+			return account.Characters.Find(c => c.ClassID == account.ClassID);
+		}
+	}
+}
