@@ -45,9 +45,26 @@ namespace Host
 				dialog.m_levelCount = 2;
 			});
 			StandInHost.RegisterPrefab("EliteRaidDialog", prefab => Blessings(prefab).GetComponent<EliteRaidDialog>().m_mapID = 160601);
-			foreach (string name in new[] { "AbyssDungeonDialog", "InfinityTowerDialog", "ProofTowerDialog" })
-				StandInHost.RegisterPrefab(name, prefab => Icons(Blessings(prefab).transform));
+			foreach (string name in new[] { "AbyssDungeonDialog", "InfinityTowerDialog" })
+				StandInHost.RegisterPrefab(name, prefab => Blessings(prefab));
+			// The proof tower shows the player's character and the companion, and the companion's state (none, chosen).
+			StandInHost.RegisterPrefab("ProofTowerDialog", prefab =>
+			{
+				ProofTowerDialog dialog = Blessings(prefab).GetComponent<ProofTowerDialog>();
+				Items(dialog, "m_characterInfos", 2);
+				Set(dialog, "m_subClassStates", new[] { Child(prefab.transform, "m_subClassStates0"), Child(prefab.transform, "m_subClassStates1") });
+				Icons(prefab.transform);
+			});
 			StandInHost.RegisterPrefab("AsyncPVPDialog", prefab => Icons(prefab.transform));
+			// The free-for-all's join button has its picture; its rankings' grids sit in the scroll view's panel.
+			StandInHost.RegisterPrefab("FreeForAllDialog", prefab =>
+			{
+				FreeForAllDialog dialog = prefab.GetComponent<FreeForAllDialog>();
+				Child(dialog.m_confirmButton.transform, "Sprite").AddComponent<UISprite>();
+				dialog.m_scrollViewPanel.gameObject.AddComponent<UIScrollView>();
+				dialog.m_scrollViewGrid.transform.SetParent(dialog.m_scrollViewPanel.transform, false);
+				dialog.m_scrollViewFriendGrid.transform.SetParent(dialog.m_scrollViewPanel.transform, false);
+			});
 			StandInHost.RegisterPrefab("AbyssDungeonPopupDialog", prefab => Child(prefab.transform, "m_closeButton").AddComponent<UIButton>());
 		}
 

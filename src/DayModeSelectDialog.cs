@@ -3,8 +3,8 @@ using ServerLibrary.Packets;
 using UnityEngine;
 
 /// <summary>
-/// Lists the day-of-the-week dungeons open today with their entry counts; a click on one asks
-/// for its level choice (day and count).
+/// Lists the day-of-the-week dungeons open today (Everyday: the gold dungeon) with their entry
+/// counts; a click on one asks for its level choice (day and count).
 /// </summary>
 public class DayModeSelectDialog : DialogComponent
 {
@@ -30,7 +30,7 @@ public class DayModeSelectDialog : DialogComponent
 			m_dayButtons[i].gameObject.SetActive(shown);
 			if (shown)
 			{
-				m_countLabels[i].text = infos[i].Count.ToString();
+				m_countLabels[i].text = infos[i].WeekdayType + " " + infos[i].Count;
 			}
 		}
 	}

@@ -1,0 +1,187 @@
+using Assets.Script.Engine;
+using Host;
+using ServerLibrary.Packets;
+using Xunit;
+using static Game.Tests.StartFlowTests;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The challenge modes' entries as a player uses them through the host: the village's buttons
+	/// and the challenge menu open each mode's dialog with its data, asked of the stand-in game
+	/// server (the accounts' challenge records); a dialog's start loads the mode's battle map, where
+	/// these tests stop.
+	/// </summary>
+	public class ChallengeTests
+	{
+		const string Ui = "UI Root_Start/UIContainerStartScene/";
+		const string Hud = Ui + "VillageHUDScene/";
+		const string Modes = Ui + "ChallengeDialog(Clone)/m_challengeModeRenderers";
+		const string RoomInput = Ui + "NormalInputDialog(Clone)/";
+
+		/// <summary>Presses the button and waits for the dialog, and for the half second in which the menus ignore a next click.</summary>
+		static void Open(GameHost host, string button, string dialog)
+		{
+			Assert.Null(host.Press(button));
+			Assert.True(host.StepUntil(() => host.Find(Ui + dialog) != null, MaxFrames), host.Screen());
+			host.Step(15);
+		}
+
+		/// <summary>Presses the start button and sees the battle of that map and mode loading.</summary>
+		static void StartsOn(GameHost host, string button, int mapID, CombatType combatType)
+		{
+			Assert.Null(host.Press(Ui + button));
+			Assert.True(host.StepUntil(() => Engine.Instance.MapID == new MapID(mapID), MaxFrames), host.Screen());
+			Assert.Equal(combatType, Engine.Instance.CombatType);
+		}
+
+		static void EnterRoom(GameHost host, string roomID)
+		{
+			Assert.True(host.StepUntil(() => host.Find(Ui + "NormalInputDialog(Clone)") == null, MaxFrames), host.Screen());
+			Open(host, Modes + "6", "NormalInputDialog(Clone)");
+			Assert.Null(host.Type(RoomInput + "input", roomID));
+			Assert.Null(host.Press(RoomInput + "m_confirmButton"));
+		}
+
+		[Fact]
+		public void TheChallengeMenuListsItsModesAndJoinsARoomByItsNumber()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
+				string screen = host.Screen();
+				for (int i = 0; i < 8; i++)
+					Assert.Contains("m_titleLabel: Positon challenge btn " + (i + 1), screen);
+				Assert.DoesNotContain("Map open condition", screen);
+				// Its elite raid info (CoopEliteBattleInfo) holds the raid tickets that a room needs.
+				Assert.True(host.StepUntil(() => Engine.Instance.ChallengeModeDataManager.EliteRaidInfoData != null, MaxFrames));
+				Assert.Equal(2, Engine.Instance.ChallengeModeDataManager.EliteRaidInfoData.TicketCount);
+
+				EnterRoom(host, "1234");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Room id invalid"), MaxFrames), host.Screen());
+
+				// Elite raid (1), its first map (000), room 42.
+				EnterRoom(host, "10000042");
+				Assert.True(host.StepUntil(() => Engine.Instance.MapID == new MapID(160601), MaxFrames), host.Screen());
+				Assert.Equal(CombatType.EliteRaid, Engine.Instance.CombatType);
+			}
+		}
+
+		[Fact]
+		public void TheEliteRaidShowsTheRaidTicketsAndRank()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Open(host, Hud + "m_randomRaidButton", "EliteRaidDialog(Clone)");
+				string screen = host.Screen();
+				Assert.Contains("m_ticketCountLabel: 2", screen);
+				// Morgana's 950 points rank before the knight's 800.
+				Assert.Contains("m_rankLabel: 2/2", screen);
+				Assert.Contains("m_scoreLabel: 800", screen);
+				StartsOn(host, "EliteRaidDialog(Clone)/m_startButton", 160601, CombatType.EliteRaid);
+			}
+		}
+
+		[Fact]
+		public void TheLeagueAndTheFreeForAllShowTheRecordsAndRankings()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
+				Open(host, Modes + "1", "AsyncPVPDialog(Clone)");
+				string screen = host.Screen();
+				Assert.Contains("m_rankLabel: L3-2", screen);
+				Assert.Contains("m_scoreLabel: 1250", screen);
+				Assert.Contains("m_successiveWinLabel: 3", screen);
+
+				Open(host, Modes + "2", "FreeForAllDialog(Clone)");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Morgana"), MaxFrames), host.Screen());
+				screen = host.Screen();
+				Assert.Contains("m_recordDatasLabel: 6Free for all kill count / 420Point", screen);
+				Assert.Contains("m_rankingLabel: 1\n  label  m_nameLabel: Lionheart\n  label  m_scoreLabel: 420", screen);
+				StartsOn(host, "FreeForAllDialog(Clone)/m_confirmButton", 160301, CombatType.FreeForAll);
+			}
+		}
+
+		[Fact]
+		public void TheTowersShowTheirFloorsAndTheTowerRecord()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
+				Open(host, Modes + "7", "ProofTowerDialog(Clone)");
+				string screen = host.Screen();
+				Assert.Contains("m_descLabel: The third trial.", screen);
+				Assert.Contains("m_labelFloor: 1階層", screen);
+				Assert.Contains("m_recommendOffenceDataLabel: 100", screen);
+				StartsOn(host, "ProofTowerDialog(Clone)/m_combatButton", 160701, CombatType.ProofTower);
+
+				// The infinity tower opens from the village's dialog opener (a result screen's link).
+				VillageHUDScene hud = host.Find(VillageHud).GetComponent<VillageHUDScene>();
+				hud.StartCoroutine(hud.OpenDialog(DialogOpener.DialogOpenerType.InfinityTowerSelection));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "InfinityTowerChoiceDialog(Clone)") != null, MaxFrames), host.Screen());
+				host.Step(5);
+				Assert.Contains("m_levelLabels1: Endless Tower (hard) Lv.20", host.Screen());
+				Open(host, Ui + "InfinityTowerChoiceDialog(Clone)/m_levelButtons0", "InfinityTowerDialog(Clone)");
+				screen = host.Screen();
+				Assert.Contains("m_rankLabel: 2", screen);
+				Assert.Contains("m_stageLabel: 12", screen);
+				Assert.Contains("m_scoreLabel: 5400", screen);
+				Assert.Contains("m_timeLabel: 00:12:34", screen);
+			}
+		}
+
+		[Fact]
+		public void TheDayAndAbyssDungeonsLeadFromTheLevelChoiceToTheEntry()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
+				Open(host, Modes + "3", "DayModeSelectDialog(Clone)");
+				Assert.Contains("m_countLabels0: Monday 3", host.Screen());
+				Assert.Contains("m_countLabels1: Everyday 2", host.Screen());
+				Open(host, Ui + "DayModeSelectDialog(Clone)/m_dayButtons1", "DayChoiceDialog(Clone)");
+				Open(host, Ui + "DayChoiceDialog(Clone)/m_levelButtons1", "GoldDungeonDialog(Clone)");
+				Assert.Contains("m_levelLabel: 2\n  label  m_ticketCountLabel: 2", host.Screen());
+				StartsOn(host, "GoldDungeonDialog(Clone)/m_startButton", 160401, CombatType.WeekdayDungeon);
+
+				Open(host, Modes + "0", "AbyssDungeonChoiceDialog(Clone)");
+				Assert.Null(host.Press(Ui + "AbyssDungeonPopupDialog(Clone)/m_closeButton"));
+				Open(host, Ui + "AbyssDungeonChoiceDialog(Clone)/m_levelButtons1", "AbyssDungeonDialog(Clone)");
+				Assert.Contains("m_strategyPointLabel: 75\n  label  m_strategyRewardCountLabel: 2", host.Screen());
+				StartsOn(host, "AbyssDungeonDialog(Clone)/m_startButton", 160102, CombatType.Defence);
+			}
+		}
+
+		[Fact]
+		public void TheExploreButtonOpensTheExplorationMaps()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Open(host, Hud + "m_exploreButton", "ExplorationChoiceDialog(Clone)");
+				Assert.Contains("m_levelLabels0: Misty Forest Lv.10", host.Screen());
+				StartsOn(host, "ExplorationChoiceDialog(Clone)/m_levelButtons0", 160501, CombatType.Exploration);
+			}
+		}
+
+		[Fact]
+		public void AnAccountWithoutTicketsOrTheClearsIsToldSo()
+		{
+			using (GameHost host = InTheVillage("sorceress"))
+			{
+				// The proof tower opens after the abyss gate, which Morgana has not cleared.
+				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
+				Assert.Contains("m_requireLevelLabel: Map open condition", host.Screen());
+
+				Open(host, Modes + "2", "FreeForAllDialog(Clone)");
+				Assert.Null(host.Press(Ui + "FreeForAllDialog(Clone)/m_confirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("Not enough challange mode ticket / Enter using gam"), MaxFrames), host.Screen());
+
+				Open(host, Hud + "m_exploreButton", "ExplorationChoiceDialog(Clone)");
+				Assert.Null(host.Press(Ui + "ExplorationChoiceDialog(Clone)/m_levelButtons0"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough challange mode ticket"), MaxFrames), host.Screen());
+				Assert.Equal(MapID.Invalid, Engine.Instance.MapID);
+			}
+		}
+	}
+}
