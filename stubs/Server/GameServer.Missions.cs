@@ -18,8 +18,57 @@ namespace StandInServer
 					status.UpdatedMissions = account.Missions.ConvertAll(ToMissionSyncData).ToArray();
 					connection.Send(status);
 					return true;
+				case PacketID.MissionRewardRequest:
+					connection.Send(RewardMission(account, ((MissionRewardRequestPacket)packet).MissionInfoKey));
+					return true;
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// Pays a finished mission's reward (the data file's) into the account and marks it rewarded;
+		/// a mission not finished, or already rewarded, is refused (result 1).
+		/// </summary>
+		MissionRewardConfirmPacket RewardMission(ServerData.Account account, MissionInfoKey key)
+		{
+			MissionRewardConfirmPacket confirm = new MissionRewardConfirmPacket();
+			ServerData.Mission mission = account.Missions.Find(m => m.Type == key.MissionType.ToString() && m.CurrentID == key.ID.RawValue);
+			if (mission == null || mission.Status != MissionStatusType.MISSION_STATUS_TYPE_REPEAT_COMPLETE.ToString())
+			{
+				confirm.Result = (MissionRewardConfirmPacket.ResultType)1;
+				return confirm;
+			}
+			mission.Status = MissionStatusType.MISSION_STATUS_TYPE_REWARD_COMPLETE.ToString();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			switch (mission.RewardType)
+			{
+				case "Gold":
+					account.Gold += mission.Reward;
+					confirm.RewardGold = new Gold(mission.Reward);
+					break;
+				case "Gem":
+					account.Gem += mission.Reward;
+					confirm.RewardGem = new Gem(mission.Reward);
+					break;
+				case "Honor":
+					account.HonorPoint += mission.Reward;
+					confirm.RewardHonorPoint = mission.Reward;
+					break;
+				case "RewardExp":
+					character.Exp += mission.Reward;
+					confirm.RewardExp = new Exp(mission.Reward);
+					break;
+			}
+			account.RoyalRankExp += mission.RoyalRankExp;
+			confirm.RewardRoyalRankExp = mission.RoyalRankExp;
+			confirm.RoyalRankExp = account.RoyalRankExp;
+			confirm.Gold = new Gold(account.Gold);
+			confirm.Gem = new Gem(account.Gem);
+			confirm.HonorPoint = account.HonorPoint;
+			confirm.Level = new Level(character.Level);
+			confirm.Exp = new Exp(character.Exp);
+			confirm.UpdatedMissions = new[] { ToMissionSyncData(mission) };
+			return confirm;
 		}
 
 		static MissionSyncData ToMissionSyncData(ServerData.Mission mission)

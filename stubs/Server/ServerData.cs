@@ -54,6 +54,10 @@ namespace StandInServer
 			public int RepeatCount;
 			/// <summary>A ServerLibrary MissionStatusType name (MISSION_STATUS_TYPE_IN_PROGRESS...).</summary>
 			public string Status;
+			/// <summary>What finishing it earns: a RewardType name (Gold, Gem, Honor, RewardExp) and its amount, and royal rank exp.</summary>
+			public string RewardType;
+			public int Reward;
+			public int RoyalRankExp;
 		}
 
 		public class Account
@@ -75,6 +79,8 @@ namespace StandInServer
 			public List<Character> Characters = new List<Character>();
 			public List<Mail> Mail = new List<Mail>();
 			public List<Mission> Missions = new List<Mission>();
+			public int RoyalRank = 1;
+			public long RoyalRankExp;
 		}
 
 		public string ClientVersion;

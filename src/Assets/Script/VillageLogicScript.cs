@@ -36,6 +36,12 @@ namespace Assets.Script
 			if (hud != null)
 			{
 				hud.OnCampFireEnter = () => Engine.Engine.Instance.LoadPeaceLevel("Campfire_Map_R", true);
+				hud.OnCreateTimeLimitDialog = () =>
+				{
+					hud.RequestMissionUpdateAndInvalidate();
+					Engine.Engine.Instance.UIContainer.CreateTimeLimitMissionDialog();
+				};
+				hud.OnCreateMissionDialog = tab => hud.GetMissionData(1, tab);
 				hud.InitializeDialogs();
 			}
 			return hud;
