@@ -1,3 +1,4 @@
+using Assets.Script.Engine;
 using UnityEngine;
 
 namespace Host
@@ -17,6 +18,38 @@ namespace Host
 				dialog._scrollViewPanel.gameObject.AddComponent<UIScrollView>();
 				dialog.MissionListRenderer = RowPrefab(dialog.MissionListRenderer);
 			});
+			// The kingdom: achievements, titles, royal ranks and kingdom stones, a tab each.
+			StandInHost.RegisterPrefab("MissionDiaryDialog", prefab =>
+			{
+				MissionDiaryDialog dialog = prefab.GetComponent<MissionDiaryDialog>();
+				// The worn title's window is a part of the dialog.
+				dialog.m_titleTopRenderer = Add<TitleInfoAndEquipWindow>(prefab.transform, "m_titleTopRenderer");
+				Icons(prefab.transform);
+				dialog._scrollViewPanelAchievement.gameObject.AddComponent<UIScrollView>();
+				dialog._scrollViewPanelTitleKingdomStone.gameObject.AddComponent<UIScrollView>();
+				dialog.MissionListRenderer = RowPrefab(dialog.MissionListRenderer);
+				dialog.TitleRenderer = RowPrefab(dialog.TitleRenderer);
+				dialog.m_royalRankRenderer = RowPrefab(dialog.m_royalRankRenderer);
+				Wire(dialog.m_royalRankLevelUpButton, dialog, "OnRankUpButtonClick");
+				dialog.m_newIconSprites = new[] { Child(prefab.transform, "m_newIconSprite0"), Child(prefab.transform, "m_newIconSprite1"), Child(prefab.transform, "m_newIconSprite2"), Child(prefab.transform, "m_newIconSprite3") };
+			});
+			StandInHost.RegisterPrefab("TitleRenderer", prefab =>
+			{
+				Icons(prefab.transform);
+				prefab.AddComponent<UIButton>();
+			});
+			StandInHost.RegisterPrefab("RoyalRankRenderer", prefab => Icons(prefab.transform));
+			StandInHost.RegisterPrefab("GrownSuccessDialog", prefab => Icons(prefab.transform));
+			StandInHost.RegisterPrefab("KingdomStoneRenderer", prefab =>
+			{
+				Icons(prefab.transform);
+				Wire(prefab.AddComponent<UIButton>(), prefab.GetComponent<KingdomStoneRenderer>(), "OnButtonClick");
+			});
+			// A character carries its name mark (name, title and royal rank over its head).
+			for (int classID = 0; classID < 6; classID++)
+				StandInHost.RegisterPrefab("pc0" + classID, prefab => prefab.AddComponent<CreatureMarkScript>());
+			StandInHost.RegisterPrefab("m_friendMarkPrefab", prefab => Fill(prefab.AddComponent<CharacterMark>(), 0));
+			StandInHost.RegisterPrefab("m_enemyMarkPrefab", prefab => Fill(prefab.AddComponent<CharacterMark>(), 0));
 			StandInHost.RegisterPrefab("MissionListRenderer", prefab =>
 			{
 				MissionListRenderer row = prefab.GetComponent<MissionListRenderer>();

@@ -39,6 +39,7 @@ public class MissionRewardAction : IContentsLogic
 		engine.InventoryManager.CurrentGem = packet.Gem;
 		engine.InventoryManager.CurrentHonor = packet.HonorPoint;
 		engine.InventoryManager.CurrentAkkad += packet.RewardAkkad;
+		engine.RoyalRankExp = packet.RoyalRankExp;
 		CreatureInfo me = engine.PlayerInfo;
 		if (me != null)
 		{

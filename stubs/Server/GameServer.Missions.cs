@@ -2,8 +2,10 @@
 // stones, treasure chests, pets, dispatch and auction. The mission status is the account's
 // missions of the data file, as they stand.
 using System;
+using System.Collections.Generic;
 using ServerLibrary;
 using ServerLibrary.Packets;
+using ServerLibrary.Packets.InfinityTower;
 
 namespace StandInServer
 {
@@ -20,6 +22,22 @@ namespace StandInServer
 					return true;
 				case PacketID.MissionRewardRequest:
 					connection.Send(RewardMission(account, ((MissionRewardRequestPacket)packet).MissionInfoKey));
+					return true;
+				case PacketID.TitleEquipRequest:
+					// A title is worn once its diary mission's reward is taken; another title, or the worn one again, takes it off.
+					int title = ((TitleEquipRequestPacket)packet).TitleTableID;
+					account.EquippedTitle = account.EquippedTitle == title ? 0 : title;
+					connection.Send(new TitleEquipConfirmPacket { CurrentTitleTableID = account.EquippedTitle });
+					return true;
+				case PacketID.RoyalRankUpRequest:
+					connection.Send(RoyalRankUp(account));
+					return true;
+				case PacketID.RoyalRankSkillChangeRequest:
+					account.RoyalRankSkillIndex = ((RoyalRankSkillChangeRequestPacket)packet).RoyalRankSkillIndex;
+					connection.Send(new RoyalRankSkillChangeConfirmPacket { RoyalRankSkillIndex = account.RoyalRankSkillIndex });
+					return true;
+				case PacketID.KingdomStoneInfoRequest:
+					connection.Send(new KingdomStoneInfoConfirmPacket { KingdomStoneInfos = account.KingdomStones.ConvertAll(ToKingdomStoneInfo).ToArray() });
 					return true;
 			}
 			return false;
@@ -69,6 +87,28 @@ namespace StandInServer
 			confirm.Exp = new Exp(character.Exp);
 			confirm.UpdatedMissions = new[] { ToMissionSyncData(mission) };
 			return confirm;
+		}
+
+		/// <summary>The next royal rank, once the rank's exp (the data file's RoyalRankExps) is reached; it costs that exp.</summary>
+		RoyalRankUpConfirmPacket RoyalRankUp(ServerData.Account account)
+		{
+			RoyalRankUpConfirmPacket confirm = new RoyalRankUpConfirmPacket();
+			List<long> exps = m_servers.Data.RoyalRankExps;
+			if (account.RoyalRank > exps.Count || account.RoyalRankExp < exps[account.RoyalRank - 1])
+				confirm.Result = (RoyalRankUpConfirmPacket.ResultType)1;
+			else
+			{
+				account.RoyalRankExp -= exps[account.RoyalRank - 1];
+				account.RoyalRank++;
+			}
+			confirm.RoyalRank = account.RoyalRank;
+			confirm.RoyalRankExp = account.RoyalRankExp;
+			return confirm;
+		}
+
+		static KingdomStoneInfo ToKingdomStoneInfo(ServerData.KingdomStone stone)
+		{
+			return new KingdomStoneInfo { KingdomStoneID = stone.KingdomStoneID, ItemLevel = new ItemLevel((sbyte)stone.Level), ItemExp = new ItemExp(stone.Exp) };
 		}
 
 		static MissionSyncData ToMissionSyncData(ServerData.Mission mission)

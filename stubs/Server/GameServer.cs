@@ -138,6 +138,8 @@ namespace StandInServer
 			confirm.InventoryItems = character.Items.ConvertAll(ToInventoryItem).ToArray();
 			confirm.RegionID = 1;
 			confirm.EquipStackItem = StackItemTableID.Invalid;
+			confirm.RoyalRankExp = account.RoyalRankExp;
+			confirm.RoyalRankSkillIndex = account.RoyalRankSkillIndex;
 			confirm.EquipStackItem2 = StackItemTableID.Invalid;
 			confirm.ActivatedEquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;
 			// One entry a mode: the client keeps them indexed by TicketType.
@@ -228,6 +230,8 @@ namespace StandInServer
 			info.Level = new Level(character.Level);
 			info.Exp = new Exp(character.Exp);
 			info.EquipItems = character.Items.FindAll(i => i.Equip).ConvertAll(ToInventoryItem).ToArray();
+			info.RoyalRank = account.RoyalRank;
+			info.EquippedTitle = account.EquippedTitle;
 			info.GuildID = GuildID.Invalid;
 			info.GuildEmblemMiniInfo = new GuildEmblemMiniInfo { MainIndex = -1 };
 			return info;

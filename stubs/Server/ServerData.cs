@@ -60,6 +60,13 @@ namespace StandInServer
 			public int RoyalRankExp;
 		}
 
+		public class KingdomStone
+		{
+			public int KingdomStoneID;
+			public int Level;
+			public int Exp;
+		}
+
 		public class Account
 		{
 			/// <summary>The name typed at the PC login; the client sends it as its access token.</summary>
@@ -81,6 +88,10 @@ namespace StandInServer
 			public List<Mission> Missions = new List<Mission>();
 			public int RoyalRank = 1;
 			public long RoyalRankExp;
+			public sbyte RoyalRankSkillIndex;
+			public int EquippedTitle;
+			/// <summary>The kingdom stones owned (KingdomStoneTable's ids), with their level and exp.</summary>
+			public List<KingdomStone> KingdomStones = new List<KingdomStone>();
 		}
 
 		public string ClientVersion;
@@ -89,6 +100,8 @@ namespace StandInServer
 		public int VillagePort;
 		public int VillageID = 1;
 		public List<Bundle> Bundles = new List<Bundle>();
+		/// <summary>The royal rank exp that each rank (1, 2...) needs to rise to the next.</summary>
+		public List<long> RoyalRankExps = new List<long>();
 		public List<Account> Accounts = new List<Account>();
 
 		public static ServerData Load(string path)
