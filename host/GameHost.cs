@@ -145,6 +145,16 @@ namespace Host
 				return "no button at " + path;
 			if (!button.isEnabled)
 				return "the button is disabled";
+			// A tap, as the UI camera sends it: the press and release, then the click.
+			foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
+			{
+				MethodInfo onPress = script.GetType().GetMethod("OnPress", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(bool) }, null);
+				if (onPress != null)
+				{
+					onPress.Invoke(script, new object[] { true });
+					onPress.Invoke(script, new object[] { false });
+				}
+			}
 			if (button.onClick.Count > 0)
 			{
 				button.OnClick();

@@ -45,6 +45,21 @@ namespace Host
 				Icons(prefab.transform);
 				Wire(prefab.AddComponent<UIButton>(), prefab.GetComponent<KingdomStoneRenderer>(), "OnButtonClick");
 			});
+			StandInHost.RegisterPrefab("KingdomStoneCreateDialog", prefab =>
+			{
+				KingdomStoneCreateDialog dialog = prefab.GetComponent<KingdomStoneCreateDialog>();
+				// The five gear slots of a stone's creation, each with its place and minus mark.
+				dialog.m_createEquipSlots = new KingdomStoneCreateDialog.EquipSlot[5];
+				for (int i = 0; i < 5; i++)
+				{
+					dialog.m_createEquipSlots[i].pos = Child(dialog.m_createContainer.transform, "pos" + i);
+					dialog.m_createEquipSlots[i].minus = Child(dialog.m_createContainer.transform, "minus" + i);
+				}
+				Icons(prefab.transform);
+			});
+			StandInHost.RegisterPrefab("InventoryEquipSlot", prefab => Icons(prefab.transform));
+			// A material is an item slot: a tap presses it, picking a unit.
+			StandInHost.RegisterPrefab("MaterialItemRenderer", prefab => Wire(ItemSlot(prefab.GetComponent<MaterialItemRenderer>()), prefab.GetComponent<MaterialItemRenderer>(), "OnClickEvent"));
 			// A character carries its name mark (name, title and royal rank over its head).
 			for (int classID = 0; classID < 6; classID++)
 				StandInHost.RegisterPrefab("pc0" + classID, prefab => prefab.AddComponent<CreatureMarkScript>());

@@ -36,6 +36,7 @@ public class MaterialItemRenderer : InventoryRenderer
 	public Action<StackInventoryItem, int> OnCountEventFromSlider;
 
 	int m_baseCount;
+	List<int> m_levelupExps = new List<int>();
 
 	public UIButtonIdentifier m_Identifier
 	{
@@ -54,7 +55,7 @@ public class MaterialItemRenderer : InventoryRenderer
 	/// <summary>
 	/// isSelected makes the renderer react to clicks; isCount shows the slider.
 	/// </summary>
-	public void setData(StackInventoryItem item, Action<StackItemTableID> clickEvent, bool isSelected, bool isCount, Action<StackInventoryItem> removeEvent = null)
+	public void setData(StackInventoryItem item, Action<StackItemTableID> clickEvent, bool isSelected, bool isCount = false, Action<StackInventoryItem> removeEvent = null)
 	{
 		setData(item, clickEvent);
 		m_baseCount = item.Count;
@@ -76,10 +77,12 @@ public class MaterialItemRenderer : InventoryRenderer
 	}
 
 	/// <summary>
-	/// The experience the kingdom stone needs for each next level; the renderer does not use it.
+	/// The experience the kingdom stone needs for each next level: a unit is picked only while the
+	/// units picked fall short of the last one.
 	/// </summary>
 	public void SetLevelupExps(List<int> exps)
 	{
+		m_levelupExps = exps;
 	}
 
 	public void SetSelected(bool selected, bool showSlider)
@@ -103,7 +106,11 @@ public class MaterialItemRenderer : InventoryRenderer
 	/// </summary>
 	public void OnSliderValueChange()
 	{
-		int picked = Mathf.RoundToInt(m_countSlider.value * m_canUseMaxCount);
+		ReportPicked(Mathf.RoundToInt(m_countSlider.value * m_canUseMaxCount));
+	}
+
+	void ReportPicked(int picked)
+	{
 		if (OnCountEventFromSlider != null)
 		{
 			OnCountEventFromSlider(m_selectedStackItem, picked);
@@ -147,16 +154,23 @@ public class MaterialItemRenderer : InventoryRenderer
 		RefreshCount();
 	}
 
+	/// <summary>Picks one more unit (one fewer left of the base count) and reports the units picked.</summary>
 	public void DecreaseCountWithBase()
 	{
+		int picked = m_baseCount - m_stackItemCount;
+		if (m_levelupExps.Count > 0 && picked * m_selectedStackItem.Info.KingdomStoneExp >= m_levelupExps[m_levelupExps.Count - 1])
+		{
+			return;
+		}
 		DecreaseCount();
-		DecreaseBaseCount();
+		ReportPicked(m_baseCount - m_stackItemCount);
 	}
 
+	/// <summary>Puts one picked unit back and reports the units picked.</summary>
 	public void IncreaseCountWithBase()
 	{
-		IncreaseBaseCount();
 		IncreaseCount();
+		ReportPicked(m_baseCount - m_stackItemCount);
 	}
 
 	void RefreshCount()

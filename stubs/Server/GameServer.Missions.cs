@@ -36,6 +36,9 @@ namespace StandInServer
 					account.RoyalRankSkillIndex = ((RoyalRankSkillChangeRequestPacket)packet).RoyalRankSkillIndex;
 					connection.Send(new RoyalRankSkillChangeConfirmPacket { RoyalRankSkillIndex = account.RoyalRankSkillIndex });
 					return true;
+				case PacketID.KingdomStoneLevelupRequest2:
+					connection.Send(LevelUpKingdomStone(account, (KingdomStoneLevelupRequest2Packet)packet));
+					return true;
 				case PacketID.KingdomStoneInfoRequest:
 					connection.Send(new KingdomStoneInfoConfirmPacket { KingdomStoneInfos = account.KingdomStones.ConvertAll(ToKingdomStoneInfo).ToArray() });
 					return true;
@@ -103,6 +106,59 @@ namespace StandInServer
 			}
 			confirm.RoyalRank = account.RoyalRank;
 			confirm.RoyalRankExp = account.RoyalRankExp;
+			return confirm;
+		}
+
+		/// <summary>
+		/// Feeds the materials to the stone: their exp (the data file's) raises its level, level by
+		/// level, and their gold is paid; the stone is placed when it was not owned. Materials not
+		/// held, or gold short, are refused (result 1).
+		/// </summary>
+		KingdomStoneLevelupConfirm2Packet LevelUpKingdomStone(ServerData.Account account, KingdomStoneLevelupRequest2Packet request)
+		{
+			KingdomStoneLevelupConfirm2Packet confirm = new KingdomStoneLevelupConfirm2Packet();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			List<int> levels;
+			int exp = 0, gold = 0;
+			foreach (StackInventoryItem used in request._StackInventoryItem)
+			{
+				ServerData.StackItem held = character.StackItems.Find(i => i.StackItemTableID == used.StackItemTableID.RawValue);
+				ServerData.KingdomMaterial material = m_servers.Data.KingdomMaterials.Find(m => m.StackItemTableID == used.StackItemTableID.RawValue);
+				if (held == null || material == null || held.Count < used.Count)
+					exp = -1;
+				else if (exp >= 0)
+				{
+					exp += material.Exp * used.Count;
+					gold += material.Gold * used.Count;
+				}
+			}
+			if (exp <= 0 || gold > account.Gold || !m_servers.Data.KingdomStoneExps.TryGetValue(request._KingdomStoneID, out levels))
+			{
+				confirm._Result = 1;
+				return confirm;
+			}
+			ServerData.KingdomStone stone = account.KingdomStones.Find(k => k.KingdomStoneID == request._KingdomStoneID);
+			if (stone == null)
+			{
+				stone = new ServerData.KingdomStone { KingdomStoneID = request._KingdomStoneID };
+				account.KingdomStones.Add(stone);
+			}
+			stone.Exp += exp;
+			while (stone.Level < levels.Count && stone.Exp >= levels[stone.Level])
+				stone.Exp -= levels[stone.Level++];
+			account.Gold -= gold;
+			List<StackInventoryItem> left = new List<StackInventoryItem>();
+			foreach (StackInventoryItem used in request._StackInventoryItem)
+			{
+				ServerData.StackItem held = character.StackItems.Find(i => i.StackItemTableID == used.StackItemTableID.RawValue);
+				held.Count -= used.Count;
+				left.Add(new StackInventoryItem(used.StackItemTableID, held.Count));
+			}
+			ClientUpdaterNotifyPacket update = new ClientUpdaterNotifyPacket();
+			update._Golds = new[] { new ClientUpdaterGold { _TotalGold = new Gold(account.Gold) } };
+			update._StackItems = new[] { new ClientUpdaterStackItem { _UpdateItem = left.ToArray() } };
+			update._KingdomStoneInfos = new[] { ToKingdomStoneInfo(stone) };
+			confirm._ClientUpdaterNotifyPacket = update;
 			return confirm;
 		}
 

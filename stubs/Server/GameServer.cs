@@ -139,6 +139,7 @@ namespace StandInServer
 			confirm.RegionID = 1;
 			confirm.EquipStackItem = StackItemTableID.Invalid;
 			confirm.RoyalRankExp = account.RoyalRankExp;
+			confirm.StackInventoryItems = character.StackItems.ConvertAll(i => new StackInventoryItem(new StackItemTableID(i.StackItemTableID), i.Count)).ToArray();
 			confirm.RoyalRankSkillIndex = account.RoyalRankSkillIndex;
 			confirm.EquipStackItem2 = StackItemTableID.Invalid;
 			confirm.ActivatedEquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;

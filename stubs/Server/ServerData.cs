@@ -32,6 +32,8 @@ namespace StandInServer
 			public int Level = 1;
 			public long Exp;
 			public List<Item> Items = new List<Item>();
+			/// <summary>The stacked items held (StackItemTable's ids) and their counts.</summary>
+			public List<StackItem> StackItems = new List<StackItem>();
 		}
 
 		public class Mail
@@ -58,6 +60,20 @@ namespace StandInServer
 			public string RewardType;
 			public int Reward;
 			public int RoyalRankExp;
+		}
+
+		public class StackItem
+		{
+			public int StackItemTableID;
+			public int Count;
+		}
+
+		/// <summary>A kingdom stone material: the exp it gives a stone and the gold it costs to use.</summary>
+		public class KingdomMaterial
+		{
+			public int StackItemTableID;
+			public int Exp;
+			public int Gold;
 		}
 
 		public class KingdomStone
@@ -100,6 +116,9 @@ namespace StandInServer
 		public int VillagePort;
 		public int VillageID = 1;
 		public List<Bundle> Bundles = new List<Bundle>();
+		/// <summary>The exp that each level of a kingdom stone needs to rise, by stone id.</summary>
+		public Dictionary<int, List<int>> KingdomStoneExps = new Dictionary<int, List<int>>();
+		public List<KingdomMaterial> KingdomMaterials = new List<KingdomMaterial>();
 		/// <summary>The royal rank exp that each rank (1, 2...) needs to rise to the next.</summary>
 		public List<long> RoyalRankExps = new List<long>();
 		public List<Account> Accounts = new List<Account>();
