@@ -60,6 +60,26 @@ namespace Host
 			StandInHost.RegisterPrefab("InventoryEquipSlot", prefab => Icons(prefab.transform));
 			// A material is an item slot: a tap presses it, picking a unit.
 			StandInHost.RegisterPrefab("MaterialItemRenderer", prefab => Wire(ItemSlot(prefab.GetComponent<MaterialItemRenderer>()), prefab.GetComponent<MaterialItemRenderer>(), "OnClickEvent"));
+			// The chests' storage (five) and release slots (three); a chest's slot is its button.
+			StandInHost.RegisterPrefab("TreasureChestDialog", prefab =>
+			{
+				TreasureChestDialog dialog = prefab.GetComponent<TreasureChestDialog>();
+				Items(dialog, "m_ReleaseSlots", 3);
+				Items(dialog, "m_ChestInvenSlots", 5);
+				foreach (TreasureChestInvenSlot slot in dialog.m_ChestInvenSlots)
+					Wire(slot.m_slotButton, slot, "OnSlotClick");
+				Icons(prefab.transform);
+			});
+			StandInHost.RegisterPrefab("m_openEffectPrefab", prefab => Fill(prefab.AddComponent<TreasureChest_OpenEffect>(), 0));
+			// Its buttons: start opening (a free slot), or open at once with gems and throw away (the slots full).
+			StandInHost.RegisterPrefab("TreasureChestOpenPopupDialog", prefab =>
+			{
+				TreasureChestOpenPopupDialog popup = prefab.GetComponent<TreasureChestOpenPopupDialog>();
+				Wire(Child(popup.m_freeSlotTypeGO.transform, "m_confirmButton").AddComponent<UIButton>(), popup, "OnClickConfirm");
+				Wire(Child(popup.m_fullSlotTypeGO.transform, "m_immediatelyOpenButton").AddComponent<UIButton>(), popup, "OnClickImmediatelyOpen");
+				Wire(Child(popup.m_fullSlotTypeGO.transform, "m_throwAwayButton").AddComponent<UIButton>(), popup, "OnClickThrowAway");
+				Icons(prefab.transform);
+			});
 			// A character carries its name mark (name, title and royal rank over its head).
 			for (int classID = 0; classID < 6; classID++)
 				StandInHost.RegisterPrefab("pc0" + classID, prefab => prefab.AddComponent<CreatureMarkScript>());

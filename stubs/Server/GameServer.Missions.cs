@@ -39,6 +39,18 @@ namespace StandInServer
 				case PacketID.KingdomStoneLevelupRequest2:
 					connection.Send(LevelUpKingdomStone(account, (KingdomStoneLevelupRequest2Packet)packet));
 					return true;
+				case PacketID.TreasureBoxInfoRequest:
+					TreasureBoxInfoConfirmPacket boxes = new TreasureBoxInfoConfirmPacket();
+					boxes._TreasureBoxInfos._OpenSlotMaxCount = account.TreasureBoxSlots;
+					boxes._TreasureBoxInfos._TreasureBoxItems = account.TreasureBoxes.ConvertAll(ToTreasureBoxItem).ToArray();
+					connection.Send(boxes);
+					return true;
+				case PacketID.TreasureBoxOpenStartRequest:
+					connection.Send(StartOpeningTreasureBox(account, ((TreasureBoxOpenStartRequestPacket)packet)._SortNum));
+					return true;
+				case PacketID.TreasureBoxOpenEndRequest:
+					connection.Send(OpenTreasureBox(account, (TreasureBoxOpenEndRequestPacket)packet));
+					return true;
 				case PacketID.KingdomStoneInfoRequest:
 					connection.Send(new KingdomStoneInfoConfirmPacket { KingdomStoneInfos = account.KingdomStones.ConvertAll(ToKingdomStoneInfo).ToArray() });
 					return true;
@@ -160,6 +172,63 @@ namespace StandInServer
 			update._KingdomStoneInfos = new[] { ToKingdomStoneInfo(stone) };
 			confirm._ClientUpdaterNotifyPacket = update;
 			return confirm;
+		}
+
+		/// <summary>Puts a waiting chest into a free release slot: it opens after the data file's time.</summary>
+		TreasureBoxOpenStartConfirmPacket StartOpeningTreasureBox(ServerData.Account account, int sortNum)
+		{
+			TreasureBoxOpenStartConfirmPacket confirm = new TreasureBoxOpenStartConfirmPacket();
+			ServerData.TreasureBox box = account.TreasureBoxes.Find(b => b.SortNum == sortNum && b.OpenSlotIndex < 0);
+			int slot = 0;
+			while (account.TreasureBoxes.Exists(b => b.OpenSlotIndex == slot))
+				slot++;
+			ServerData.TreasureBoxReward reward = box != null ? m_servers.Data.TreasureBoxRewards.Find(r => r.ItemTableID == box.ItemTableID) : null;
+			if (reward == null || slot >= account.TreasureBoxSlots)
+			{
+				confirm._Result = 1;
+				return confirm;
+			}
+			box.OpenSlotIndex = slot;
+			box.OpenEnd = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + reward.OpenSeconds;
+			confirm._ClientUpdater = new ClientUpdaterNotifyPacket { _TreasureBoxs = new[] { new ClientUpdaterTreasureBox { _UpdateItem = new[] { ToTreasureBoxItem(box) } } } };
+			return confirm;
+		}
+
+		/// <summary>
+		/// Ends a chest: opened (its time is up, or its gems are paid) it gives its gold; thrown
+		/// away it gives nothing. Too few gems, or a chest still opening, are refused (result 1).
+		/// </summary>
+		TreasureBoxOpenEndConfirmPacket OpenTreasureBox(ServerData.Account account, TreasureBoxOpenEndRequestPacket request)
+		{
+			TreasureBoxOpenEndConfirmPacket confirm = new TreasureBoxOpenEndConfirmPacket();
+			ServerData.TreasureBox box = account.TreasureBoxes.Find(b => b.SortNum == request._SortNum);
+			ServerData.TreasureBoxReward reward = box != null ? m_servers.Data.TreasureBoxRewards.Find(r => r.ItemTableID == box.ItemTableID) : null;
+			bool open = request._OPCode != TreasureBoxOpenEndRequestPacket.OPCodeType.REMOVE;
+			int cost = request._OPCode == TreasureBoxOpenEndRequestPacket.OPCodeType.USEGEM ? reward?.Cost ?? 0 : 0;
+			bool ready = request._OPCode != TreasureBoxOpenEndRequestPacket.OPCodeType.SUCCESS || (box.OpenSlotIndex >= 0 && box.OpenEnd <= DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+			if (reward == null || cost > account.Gem || !ready)
+			{
+				confirm._Result = 1;
+				return confirm;
+			}
+			account.TreasureBoxes.Remove(box);
+			account.Gem -= cost;
+			ClientUpdaterNotifyPacket update = new ClientUpdaterNotifyPacket();
+			update._TreasureBoxs = new[] { new ClientUpdaterTreasureBox { _DeleteItem = new[] { box.SortNum } } };
+			update._Gems = new[] { new ClientUpdaterGem { _UpdateGem = new Gem(0), _TotalGem = new Gem(account.Gem) } };
+			if (open)
+			{
+				account.Gold += reward.Gold;
+				update._Golds = new[] { new ClientUpdaterGold { _UpdateGold = new Gold(reward.Gold), _TotalGold = new Gold(account.Gold) } };
+			}
+			confirm._ClientUpdater = update;
+			return confirm;
+		}
+
+		static TreasureBoxItem ToTreasureBoxItem(ServerData.TreasureBox box)
+		{
+			long remain = box.OpenSlotIndex < 0 ? 0 : Math.Max(0, box.OpenEnd - DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+			return new TreasureBoxItem { _SortNum = box.SortNum, _ItemTableID = box.ItemTableID, _OpenSlotIndex = box.OpenSlotIndex, _RemainTime = remain };
 		}
 
 		static KingdomStoneInfo ToKingdomStoneInfo(ServerData.KingdomStone stone)

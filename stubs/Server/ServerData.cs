@@ -76,6 +76,24 @@ namespace StandInServer
 			public int Gold;
 		}
 
+		/// <summary>A treasure chest held: opening in a release slot (OpenSlotIndex 0...) until its OpenEnd (unix seconds), or waiting (-1).</summary>
+		public class TreasureBox
+		{
+			public int SortNum;
+			public int ItemTableID;
+			public int OpenSlotIndex = -1;
+			public long OpenEnd;
+		}
+
+		/// <summary>What a chest (TreasureBox_RewardTable's id) holds, the seconds it takes to open and the gems that open it at once.</summary>
+		public class TreasureBoxReward
+		{
+			public int ItemTableID;
+			public int Gold;
+			public int OpenSeconds;
+			public int Cost;
+		}
+
 		public class KingdomStone
 		{
 			public int KingdomStoneID;
@@ -106,6 +124,9 @@ namespace StandInServer
 			public long RoyalRankExp;
 			public sbyte RoyalRankSkillIndex;
 			public int EquippedTitle;
+			public List<TreasureBox> TreasureBoxes = new List<TreasureBox>();
+			/// <summary>The release slots opened for chests.</summary>
+			public int TreasureBoxSlots = 1;
 			/// <summary>The kingdom stones owned (KingdomStoneTable's ids), with their level and exp.</summary>
 			public List<KingdomStone> KingdomStones = new List<KingdomStone>();
 		}
@@ -119,6 +140,7 @@ namespace StandInServer
 		/// <summary>The exp that each level of a kingdom stone needs to rise, by stone id.</summary>
 		public Dictionary<int, List<int>> KingdomStoneExps = new Dictionary<int, List<int>>();
 		public List<KingdomMaterial> KingdomMaterials = new List<KingdomMaterial>();
+		public List<TreasureBoxReward> TreasureBoxRewards = new List<TreasureBoxReward>();
 		/// <summary>The royal rank exp that each rank (1, 2...) needs to rise to the next.</summary>
 		public List<long> RoyalRankExps = new List<long>();
 		public List<Account> Accounts = new List<Account>();

@@ -72,6 +72,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AChestOpenedWithGemsGivesItsGoldAndTooFewGemsAreTold()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				const string Chests = Ui + "TreasureChestDialog(Clone)/";
+				const string Popup = Ui + "TreasureChestOpenPopupDialog(Clone)/m_fullSlotTypeGO/m_immediatelyOpenButton";
+				Assert.Null(host.Press(Ui + "VillageHUDScene/m_treasureChestButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Bronze chest"), MaxFrames), host.Screen());
+
+				// The release slot is taken: the bronze chest opens at once for its 50 gems.
+				Assert.Null(host.Press(Chests + "m_ChestInvenSlots0/m_slotButton"));
+				Assert.True(host.StepUntil(() => host.Find(Popup) != null, MaxFrames), host.Screen());
+				Assert.Contains("m_costLabel: 50", host.Screen());
+				Assert.Null(host.Press(Popup));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "GoodsRewardDialog(Clone)") != null, MaxFrames), host.Screen());
+				Assert.Contains("m_goldLabel: 12,700", host.Screen());
+				Assert.Equal(250, Knight(host).Gem);
+				Assert.Equal(2, Knight(host).TreasureBoxes.Count);
+
+				// The gold chest's 500 gems are more than the knight has.
+				Assert.Null(host.Press(Chests + "m_ChestInvenSlots0/m_slotButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_costLabel: 500"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Popup));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("Not enough gem"), MaxFrames), host.Screen());
+				Assert.Equal(250, Knight(host).Gem);
+				Assert.Equal(2, Knight(host).TreasureBoxes.Count);
+			}
+		}
+
+		[Fact]
 		public void KingdomMaterialsRaiseAStoneAndALockedStoneShowsItsLevel()
 		{
 			using (GameHost host = InTheVillage())
