@@ -1,6 +1,8 @@
 // Stand-in for the game's game server: the requests of missions, quest book, skills, kingdom
 // stones, treasure chests, pets, dispatch and auction. The mission status is the account's
-// missions of the data file, as they stand.
+// missions of the data file, as they stand; a finished mission's reward, the worn title, the royal
+// rank, the kingdom stones fed with materials and the treasure chests opened change the account,
+// by the data file's rewards, exps and costs.
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
