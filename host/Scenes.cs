@@ -74,6 +74,7 @@ namespace Host
 			// The menu bar fades in and out with the tween on it.
 			StandInHost.RegisterPrefab("CommonMenuBar", prefab => prefab.AddComponent<TweenAlpha>());
 			RegisterChallengePrefabs();
+			RegisterMissionPrefabs();
 		}
 
 		/// <summary>

@@ -1,9 +1,13 @@
 // Stand-in for the game's game server: the requests of missions, quest book, skills, kingdom
 // stones, treasure chests, pets, dispatch and auction. The mission status is the account's
-// missions of the data file, as they stand.
+// missions of the data file, as they stand; a finished mission's reward, the worn title, the royal
+// rank, the kingdom stones fed with materials and the treasure chests opened change the account,
+// by the data file's rewards, exps and costs.
 using System;
+using System.Collections.Generic;
 using ServerLibrary;
 using ServerLibrary.Packets;
+using ServerLibrary.Packets.InfinityTower;
 
 namespace StandInServer
 {
@@ -18,8 +22,220 @@ namespace StandInServer
 					status.UpdatedMissions = account.Missions.ConvertAll(ToMissionSyncData).ToArray();
 					connection.Send(status);
 					return true;
+				case PacketID.MissionRewardRequest:
+					connection.Send(RewardMission(account, ((MissionRewardRequestPacket)packet).MissionInfoKey));
+					return true;
+				case PacketID.TitleEquipRequest:
+					// A title is worn once its diary mission's reward is taken; another title, or the worn one again, takes it off.
+					int title = ((TitleEquipRequestPacket)packet).TitleTableID;
+					account.EquippedTitle = account.EquippedTitle == title ? 0 : title;
+					connection.Send(new TitleEquipConfirmPacket { CurrentTitleTableID = account.EquippedTitle });
+					return true;
+				case PacketID.RoyalRankUpRequest:
+					connection.Send(RoyalRankUp(account));
+					return true;
+				case PacketID.RoyalRankSkillChangeRequest:
+					account.RoyalRankSkillIndex = ((RoyalRankSkillChangeRequestPacket)packet).RoyalRankSkillIndex;
+					connection.Send(new RoyalRankSkillChangeConfirmPacket { RoyalRankSkillIndex = account.RoyalRankSkillIndex });
+					return true;
+				case PacketID.KingdomStoneLevelupRequest2:
+					connection.Send(LevelUpKingdomStone(account, (KingdomStoneLevelupRequest2Packet)packet));
+					return true;
+				case PacketID.TreasureBoxInfoRequest:
+					TreasureBoxInfoConfirmPacket boxes = new TreasureBoxInfoConfirmPacket();
+					boxes._TreasureBoxInfos._OpenSlotMaxCount = account.TreasureBoxSlots;
+					boxes._TreasureBoxInfos._TreasureBoxItems = account.TreasureBoxes.ConvertAll(ToTreasureBoxItem).ToArray();
+					connection.Send(boxes);
+					return true;
+				case PacketID.TreasureBoxOpenStartRequest:
+					connection.Send(StartOpeningTreasureBox(account, ((TreasureBoxOpenStartRequestPacket)packet)._SortNum));
+					return true;
+				case PacketID.TreasureBoxOpenEndRequest:
+					connection.Send(OpenTreasureBox(account, (TreasureBoxOpenEndRequestPacket)packet));
+					return true;
+				case PacketID.KingdomStoneInfoRequest:
+					connection.Send(new KingdomStoneInfoConfirmPacket { KingdomStoneInfos = account.KingdomStones.ConvertAll(ToKingdomStoneInfo).ToArray() });
+					return true;
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// Pays a finished mission's reward (the data file's) into the account and marks it rewarded;
+		/// a mission not finished, or already rewarded, is refused (result 1).
+		/// </summary>
+		MissionRewardConfirmPacket RewardMission(ServerData.Account account, MissionInfoKey key)
+		{
+			MissionRewardConfirmPacket confirm = new MissionRewardConfirmPacket();
+			ServerData.Mission mission = account.Missions.Find(m => m.Type == key.MissionType.ToString() && m.CurrentID == key.ID.RawValue);
+			if (mission == null || mission.Status != MissionStatusType.MISSION_STATUS_TYPE_REPEAT_COMPLETE.ToString())
+			{
+				confirm.Result = (MissionRewardConfirmPacket.ResultType)1;
+				return confirm;
+			}
+			mission.Status = MissionStatusType.MISSION_STATUS_TYPE_REWARD_COMPLETE.ToString();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			switch (mission.RewardType)
+			{
+				case "Gold":
+					account.Gold += mission.Reward;
+					confirm.RewardGold = new Gold(mission.Reward);
+					break;
+				case "Gem":
+					account.Gem += mission.Reward;
+					confirm.RewardGem = new Gem(mission.Reward);
+					break;
+				case "Honor":
+					account.HonorPoint += mission.Reward;
+					confirm.RewardHonorPoint = mission.Reward;
+					break;
+				case "RewardExp":
+					character.Exp += mission.Reward;
+					confirm.RewardExp = new Exp(mission.Reward);
+					break;
+			}
+			account.RoyalRankExp += mission.RoyalRankExp;
+			confirm.RewardRoyalRankExp = mission.RoyalRankExp;
+			confirm.RoyalRankExp = account.RoyalRankExp;
+			confirm.Gold = new Gold(account.Gold);
+			confirm.Gem = new Gem(account.Gem);
+			confirm.HonorPoint = account.HonorPoint;
+			confirm.Level = new Level(character.Level);
+			confirm.Exp = new Exp(character.Exp);
+			confirm.UpdatedMissions = new[] { ToMissionSyncData(mission) };
+			return confirm;
+		}
+
+		/// <summary>The next royal rank, once the rank's exp (the data file's RoyalRankExps) is reached; it costs that exp.</summary>
+		RoyalRankUpConfirmPacket RoyalRankUp(ServerData.Account account)
+		{
+			RoyalRankUpConfirmPacket confirm = new RoyalRankUpConfirmPacket();
+			List<long> exps = m_servers.Data.RoyalRankExps;
+			if (account.RoyalRank > exps.Count || account.RoyalRankExp < exps[account.RoyalRank - 1])
+				confirm.Result = (RoyalRankUpConfirmPacket.ResultType)1;
+			else
+			{
+				account.RoyalRankExp -= exps[account.RoyalRank - 1];
+				account.RoyalRank++;
+			}
+			confirm.RoyalRank = account.RoyalRank;
+			confirm.RoyalRankExp = account.RoyalRankExp;
+			return confirm;
+		}
+
+		/// <summary>
+		/// Feeds the materials to the stone: their exp (the data file's) raises its level, level by
+		/// level, and their gold is paid; the stone is placed when it was not owned. Materials not
+		/// held, or gold short, are refused (result 1).
+		/// </summary>
+		KingdomStoneLevelupConfirm2Packet LevelUpKingdomStone(ServerData.Account account, KingdomStoneLevelupRequest2Packet request)
+		{
+			KingdomStoneLevelupConfirm2Packet confirm = new KingdomStoneLevelupConfirm2Packet();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			List<int> levels;
+			int exp = 0, gold = 0;
+			foreach (StackInventoryItem used in request._StackInventoryItem)
+			{
+				ServerData.StackItem held = character.StackItems.Find(i => i.StackItemTableID == used.StackItemTableID.RawValue);
+				ServerData.KingdomMaterial material = m_servers.Data.KingdomMaterials.Find(m => m.StackItemTableID == used.StackItemTableID.RawValue);
+				if (held == null || material == null || held.Count < used.Count)
+					exp = -1;
+				else if (exp >= 0)
+				{
+					exp += material.Exp * used.Count;
+					gold += material.Gold * used.Count;
+				}
+			}
+			if (exp <= 0 || gold > account.Gold || !m_servers.Data.KingdomStoneExps.TryGetValue(request._KingdomStoneID, out levels))
+			{
+				confirm._Result = 1;
+				return confirm;
+			}
+			ServerData.KingdomStone stone = account.KingdomStones.Find(k => k.KingdomStoneID == request._KingdomStoneID);
+			if (stone == null)
+			{
+				stone = new ServerData.KingdomStone { KingdomStoneID = request._KingdomStoneID };
+				account.KingdomStones.Add(stone);
+			}
+			stone.Exp += exp;
+			while (stone.Level < levels.Count && stone.Exp >= levels[stone.Level])
+				stone.Exp -= levels[stone.Level++];
+			account.Gold -= gold;
+			List<StackInventoryItem> left = new List<StackInventoryItem>();
+			foreach (StackInventoryItem used in request._StackInventoryItem)
+			{
+				ServerData.StackItem held = character.StackItems.Find(i => i.StackItemTableID == used.StackItemTableID.RawValue);
+				held.Count -= used.Count;
+				left.Add(new StackInventoryItem(used.StackItemTableID, held.Count));
+			}
+			ClientUpdaterNotifyPacket update = new ClientUpdaterNotifyPacket();
+			update._Golds = new[] { new ClientUpdaterGold { _TotalGold = new Gold(account.Gold) } };
+			update._StackItems = new[] { new ClientUpdaterStackItem { _UpdateItem = left.ToArray() } };
+			update._KingdomStoneInfos = new[] { ToKingdomStoneInfo(stone) };
+			confirm._ClientUpdaterNotifyPacket = update;
+			return confirm;
+		}
+
+		/// <summary>Puts a waiting chest into a free release slot: it opens after the data file's time.</summary>
+		TreasureBoxOpenStartConfirmPacket StartOpeningTreasureBox(ServerData.Account account, int sortNum)
+		{
+			TreasureBoxOpenStartConfirmPacket confirm = new TreasureBoxOpenStartConfirmPacket();
+			ServerData.TreasureBox box = account.TreasureBoxes.Find(b => b.SortNum == sortNum && b.OpenSlotIndex < 0);
+			int slot = 0;
+			while (account.TreasureBoxes.Exists(b => b.OpenSlotIndex == slot))
+				slot++;
+			ServerData.TreasureBoxReward reward = box != null ? m_servers.Data.TreasureBoxRewards.Find(r => r.ItemTableID == box.ItemTableID) : null;
+			if (reward == null || slot >= account.TreasureBoxSlots)
+			{
+				confirm._Result = 1;
+				return confirm;
+			}
+			box.OpenSlotIndex = slot;
+			box.OpenEnd = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + reward.OpenSeconds;
+			confirm._ClientUpdater = new ClientUpdaterNotifyPacket { _TreasureBoxs = new[] { new ClientUpdaterTreasureBox { _UpdateItem = new[] { ToTreasureBoxItem(box) } } } };
+			return confirm;
+		}
+
+		/// <summary>
+		/// Ends a chest: opened (its time is up, or its gems are paid) it gives its gold; thrown
+		/// away it gives nothing. Too few gems, or a chest still opening, are refused (result 1).
+		/// </summary>
+		TreasureBoxOpenEndConfirmPacket OpenTreasureBox(ServerData.Account account, TreasureBoxOpenEndRequestPacket request)
+		{
+			TreasureBoxOpenEndConfirmPacket confirm = new TreasureBoxOpenEndConfirmPacket();
+			ServerData.TreasureBox box = account.TreasureBoxes.Find(b => b.SortNum == request._SortNum);
+			ServerData.TreasureBoxReward reward = box != null ? m_servers.Data.TreasureBoxRewards.Find(r => r.ItemTableID == box.ItemTableID) : null;
+			bool open = request._OPCode != TreasureBoxOpenEndRequestPacket.OPCodeType.REMOVE;
+			int cost = request._OPCode == TreasureBoxOpenEndRequestPacket.OPCodeType.USEGEM ? reward?.Cost ?? 0 : 0;
+			bool ready = request._OPCode != TreasureBoxOpenEndRequestPacket.OPCodeType.SUCCESS || (box.OpenSlotIndex >= 0 && box.OpenEnd <= DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+			if (reward == null || cost > account.Gem || !ready)
+			{
+				confirm._Result = 1;
+				return confirm;
+			}
+			account.TreasureBoxes.Remove(box);
+			account.Gem -= cost;
+			ClientUpdaterNotifyPacket update = new ClientUpdaterNotifyPacket();
+			update._TreasureBoxs = new[] { new ClientUpdaterTreasureBox { _DeleteItem = new[] { box.SortNum } } };
+			update._Gems = new[] { new ClientUpdaterGem { _UpdateGem = new Gem(0), _TotalGem = new Gem(account.Gem) } };
+			if (open)
+			{
+				account.Gold += reward.Gold;
+				update._Golds = new[] { new ClientUpdaterGold { _UpdateGold = new Gold(reward.Gold), _TotalGold = new Gold(account.Gold) } };
+			}
+			confirm._ClientUpdater = update;
+			return confirm;
+		}
+
+		static TreasureBoxItem ToTreasureBoxItem(ServerData.TreasureBox box)
+		{
+			long remain = box.OpenSlotIndex < 0 ? 0 : Math.Max(0, box.OpenEnd - DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+			return new TreasureBoxItem { _SortNum = box.SortNum, _ItemTableID = box.ItemTableID, _OpenSlotIndex = box.OpenSlotIndex, _RemainTime = remain };
+		}
+
+		static KingdomStoneInfo ToKingdomStoneInfo(ServerData.KingdomStone stone)
+		{
+			return new KingdomStoneInfo { KingdomStoneID = stone.KingdomStoneID, ItemLevel = new ItemLevel((sbyte)stone.Level), ItemExp = new ItemExp(stone.Exp) };
 		}
 
 		static MissionSyncData ToMissionSyncData(ServerData.Mission mission)

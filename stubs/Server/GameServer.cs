@@ -127,6 +127,9 @@ namespace StandInServer
 			confirm.MapClearInfos = character.MapClears.ConvertAll(c => new MapClearInfo { MapID = new MapID(c.MapID), Level = new MapClearLevel((sbyte)c.Level) }).ToArray();
 			confirm.RegionID = 1;
 			confirm.EquipStackItem = StackItemTableID.Invalid;
+			confirm.RoyalRankExp = account.RoyalRankExp;
+			confirm.StackInventoryItems = character.StackItems.ConvertAll(i => new StackInventoryItem(new StackItemTableID(i.StackItemTableID), i.Count)).ToArray();
+			confirm.RoyalRankSkillIndex = account.RoyalRankSkillIndex;
 			confirm.EquipStackItem2 = StackItemTableID.Invalid;
 			confirm.ActivatedEquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;
 			// One entry a mode: the client keeps them indexed by TicketType.
@@ -217,6 +220,8 @@ namespace StandInServer
 			info.Level = new Level(character.Level);
 			info.Exp = new Exp(character.Exp);
 			info.EquipItems = character.Items.FindAll(i => i.Equip).ConvertAll(ToInventoryItem).ToArray();
+			info.RoyalRank = account.RoyalRank;
+			info.EquippedTitle = account.EquippedTitle;
 			info.GuildID = GuildID.Invalid;
 			info.GuildEmblemMiniInfo = new GuildEmblemMiniInfo { MainIndex = -1 };
 			return info;

@@ -34,6 +34,8 @@ namespace StandInServer
 			public List<Item> Items = new List<Item>();
 			/// <summary>The maps cleared, with the clear level (stars) reached.</summary>
 			public List<MapClear> MapClears = new List<MapClear>();
+			/// <summary>The stacked items held (StackItemTable's ids) and their counts.</summary>
+			public List<StackItem> StackItems = new List<StackItem>();
 		}
 
 		public class MapClear
@@ -62,6 +64,49 @@ namespace StandInServer
 			public int RepeatCount;
 			/// <summary>A ServerLibrary MissionStatusType name (MISSION_STATUS_TYPE_IN_PROGRESS...).</summary>
 			public string Status;
+			/// <summary>What finishing it earns: a RewardType name (Gold, Gem, Honor, RewardExp) and its amount, and royal rank exp.</summary>
+			public string RewardType;
+			public int Reward;
+			public int RoyalRankExp;
+		}
+
+		public class StackItem
+		{
+			public int StackItemTableID;
+			public int Count;
+		}
+
+		/// <summary>A kingdom stone material: the exp it gives a stone and the gold it costs to use.</summary>
+		public class KingdomMaterial
+		{
+			public int StackItemTableID;
+			public int Exp;
+			public int Gold;
+		}
+
+		/// <summary>A treasure chest held: opening in a release slot (OpenSlotIndex 0...) until its OpenEnd (unix seconds), or waiting (-1).</summary>
+		public class TreasureBox
+		{
+			public int SortNum;
+			public int ItemTableID;
+			public int OpenSlotIndex = -1;
+			public long OpenEnd;
+		}
+
+		/// <summary>What a chest (TreasureBox_RewardTable's id) holds, the seconds it takes to open and the gems that open it at once.</summary>
+		public class TreasureBoxReward
+		{
+			public int ItemTableID;
+			public int Gold;
+			public int OpenSeconds;
+			public int Cost;
+		}
+
+		public class KingdomStone
+		{
+			public int KingdomStoneID;
+			public int Level;
+			public int Exp;
 		}
 
 		/// <summary>An account's records in the challenge modes; the rankings are made from all accounts' records.</summary>
@@ -107,6 +152,15 @@ namespace StandInServer
 			public List<Mail> Mail = new List<Mail>();
 			public List<Mission> Missions = new List<Mission>();
 			public Challenge Challenge = new Challenge();
+			public int RoyalRank = 1;
+			public long RoyalRankExp;
+			public sbyte RoyalRankSkillIndex;
+			public int EquippedTitle;
+			public List<TreasureBox> TreasureBoxes = new List<TreasureBox>();
+			/// <summary>The release slots opened for chests.</summary>
+			public int TreasureBoxSlots = 1;
+			/// <summary>The kingdom stones owned (KingdomStoneTable's ids), with their level and exp.</summary>
+			public List<KingdomStone> KingdomStones = new List<KingdomStone>();
 		}
 
 		public string ClientVersion;
@@ -117,6 +171,12 @@ namespace StandInServer
 		public List<Bundle> Bundles = new List<Bundle>();
 		/// <summary>The maps of this week's elite raid.</summary>
 		public List<int> EliteRaidMaps = new List<int>();
+		/// <summary>The exp that each level of a kingdom stone needs to rise, by stone id.</summary>
+		public Dictionary<int, List<int>> KingdomStoneExps = new Dictionary<int, List<int>>();
+		public List<KingdomMaterial> KingdomMaterials = new List<KingdomMaterial>();
+		public List<TreasureBoxReward> TreasureBoxRewards = new List<TreasureBoxReward>();
+		/// <summary>The royal rank exp that each rank (1, 2...) needs to rise to the next.</summary>
+		public List<long> RoyalRankExps = new List<long>();
 		public List<Account> Accounts = new List<Account>();
 
 		public static ServerData Load(string path)
