@@ -71,8 +71,13 @@ namespace Host
 				prefab.AddComponent<UISprite>();
 			});
 			StandInHost.RegisterPrefab("ItemInformationDialog", prefab => ItemSlot(prefab.GetComponent<ItemInformationDialog>().m_itemRenderer));
-			// The menu bar fades in and out with the tween on it.
-			StandInHost.RegisterPrefab("CommonMenuBar", prefab => prefab.AddComponent<TweenAlpha>());
+			// The menu bar fades in and out with the tween on it; a tap on its grip (a toggle) slides it in and out.
+			StandInHost.RegisterPrefab("CommonMenuBar", prefab =>
+			{
+				prefab.AddComponent<TweenAlpha>();
+				prefab.GetComponent<CommonMenuBar>().slideGripToggle.gameObject.AddComponent<UIButton>();
+			});
+			RegisterChannelPrefabs();
 		}
 
 		/// <summary>

@@ -183,6 +183,7 @@ public class VillageServerConnectorScript : MonoBehaviour
 	private void OnEnterVillageConfirm(AuthorizeVillageConfirmPacket confirm, int villageId, bool showNotice)
 	{
 		Engine.Instance.VillageNetID = confirm.NetID;
+		Engine.Instance.VillageID = villageId;
 		if (this.m_observer != null)
 		{
 			this.m_observer.OnEnterVillageConfirm(confirm, villageId, showNotice);

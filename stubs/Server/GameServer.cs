@@ -26,6 +26,11 @@ namespace StandInServer
 				Authorize(connection, (AuthorizeRequestPacket)packet);
 				return true;
 			}
+			if (packet.ID == PacketID.ReconnectAuthorizeRequest)
+			{
+				ReconnectAuthorize(connection, (ReconnectAuthorizeRequestPacket)packet);
+				return true;
+			}
 			ServerData.Account account = connection.Session as ServerData.Account;
 			if (account == null)
 			{
@@ -46,18 +51,9 @@ namespace StandInServer
 					village.Success = true;
 					village.VillageIP = Servers.Host;
 					village.VillagePort = (ushort)m_servers.Village.Port;
-					village.VillageID = m_servers.Data.VillageID;
+					village.VillageID = Channel(account);
 					village.InstantKey = m_servers.IssueKey(account.UserID);
 					connection.Send(village);
-					return true;
-				case PacketID.VillageMoveRequest:
-					VillageMoveConfirmPacket move = new VillageMoveConfirmPacket();
-					move.Result = VillageMoveConfirmPacket.ResultType.Success;
-					move.VillageIP = Servers.Host;
-					move.VillagePort = (ushort)m_servers.Village.Port;
-					move.VillageID = m_servers.Data.VillageID;
-					move.InstantKey = m_servers.IssueKey(account.UserID);
-					connection.Send(move);
 					return true;
 				// What the village asks when it opens; the stand-in keeps no rankings and no elite maps.
 				case PacketID.FreeForAllInfoRequest:

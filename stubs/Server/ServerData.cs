@@ -82,6 +82,8 @@ namespace StandInServer
 		public int GamePort;
 		public int VillagePort;
 		public int VillageID = 1;
+		/// <summary>The village's channels (VillageIDs) that a player may move to.</summary>
+		public List<int> Channels = new List<int>();
 		public List<Bundle> Bundles = new List<Bundle>();
 		public List<Account> Accounts = new List<Account>();
 

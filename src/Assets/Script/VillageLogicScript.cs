@@ -36,6 +36,7 @@ namespace Assets.Script
 			if (hud != null)
 			{
 				hud.OnCampFireEnter = () => Engine.Engine.Instance.LoadPeaceLevel("Campfire_Map_R", true);
+				hud.OnChangeVillage = village => Engine.Engine.Instance.VillageServerConnector.ChangeVillage(village);
 				hud.InitializeDialogs();
 			}
 			return hud;
@@ -71,11 +72,10 @@ namespace Assets.Script
 				Engine.Engine.Instance.CreatureRepository.Add(player);
 			}
 
-			if (showNotice && Engine.Engine.Instance.UIContainer != null)
-			{
-				string message = villageId + " " + UIStringDatas.GetStringData(UIStringDatas.StringData.InCommingChannel);
-				Engine.Engine.Instance.UIContainer.CreateNotice(false, message, null, string.Empty, NoticeWindow.CloseType.Timer, 1.5f);
-			}
+			// The HUD shows the channel on its menu and, asked to, a notice of it.
+			VillageHUDScene hud = Engine.Engine.Instance.UIContainer != null ? Engine.Engine.Instance.UIContainer.GetComponentInChildren<VillageHUDScene>() : null;
+			if (hud != null)
+				hud.SetVillageState(villageId, showNotice);
 
 			Engine.Engine.Instance.VillageNetwork.Send(new VillageGetUserListRequestPacket(), true);
 		}
