@@ -78,6 +78,24 @@ namespace StandInServer
 		public void Dispose()
 		{
 			m_listener.Stop();
+			Drop();
+		}
+
+		/// <summary>Stops taking connections (a server that is down: a client's connect is refused), or takes them again.</summary>
+		public void Listen(bool listen)
+		{
+			if (!listen)
+			{
+				m_listener.Stop();
+				return;
+			}
+			m_listener.Start();
+			Accept();
+		}
+
+		/// <summary>Closes every client's connection from the server's side, as a server that loses its clients does; it goes on listening.</summary>
+		public void Drop()
+		{
 			lock (m_connections)
 			{
 				foreach (Connection connection in m_connections)

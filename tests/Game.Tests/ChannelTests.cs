@@ -9,6 +9,7 @@ namespace Game.Tests
 	public class ChannelTests
 	{
 		const string Menu = VillageHud + "/m_hideSpriteRight/CommonMenuBar(Clone)/";
+		const string NoticeDialog = "UI Root_Start/UIContainerStartScene/NormalDialog(Clone)";
 		const string ChannelDialog = Menu + "ChannelMoveDialog(Clone)";
 
 		static void MoveTo(GameHost host, string channel)
@@ -47,6 +48,29 @@ namespace Game.Tests
 				string screen = host.Screen();
 				Assert.Contains("channelButtonLabel: 3", screen);
 				Assert.Contains("m_dataLabel: 3 In comming channel", screen);
+			}
+		}
+
+		[Fact]
+		public void AfterTheGameServerDropsTheConnectionTheClientReconnectsAndIsBackInItsChannel()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				MoveTo(host, "2");
+				Assert.True(host.StepUntil(() => Engine.Instance.VillageID == 2 && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
+				object game = Engine.Instance.Network;
+
+				// The game server goes down and drops the client: the reconnect tries on, then asks whether to restart.
+				host.Servers.Game.Listen(false);
+				host.Servers.Game.Drop();
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Query restart while reconnecting"), MaxFrames), host.Screen());
+
+				// Up again: ReconnectAuthorize on a new connection, the question goes, and the village is asked again: the same channel.
+				host.Servers.Game.Listen(true);
+				Assert.True(host.StepUntil(() => Engine.Instance.NetworkIsAlive && Engine.Instance.VillageNetworkIsAlive && host.Find(NoticeDialog) == null, MaxFrames), host.Screen());
+				Assert.NotSame(game, Engine.Instance.Network);
+				Assert.Equal(2, Engine.Instance.VillageID);
+				Assert.Equal("SceneVillage_R", UnityEngine.Application.loadedLevelName);
 			}
 		}
 	}
