@@ -8,6 +8,26 @@ namespace Host
 		/// <summary>What the prefabs of area downloads and village channels hold beyond a blank placeholder.</summary>
 		static void RegisterChannelPrefabs()
 		{
+			// The download manager: a row a content area (0: the base game) with its installed mark, download and delete buttons.
+			StandInHost.RegisterPrefab("DivisionDownloadDialog", prefab =>
+			{
+				DivisionDownloadDialog dialog = prefab.GetComponent<DivisionDownloadDialog>();
+				Items(dialog, "m_downloadButtons", 3);
+				Items(dialog, "m_deleteButtons", 3);
+				dialog.m_installedMarks = new GameObject[3];
+				for (int area = 0; area < 3; area++)
+				{
+					dialog.m_installedMarks[area] = Child(prefab.transform, "m_installedMarks" + area);
+					dialog.m_installedMarks[area].AddComponent<UILabel>().text = "Installed";
+				}
+				Child(prefab.transform, "m_closeButton").AddComponent<UIButton>();
+			});
+			// The world map choice's download manager button is its label's.
+			StandInHost.RegisterPrefab("WorldMapChoiceDialog", prefab =>
+			{
+				WorldMapChoiceDialog dialog = prefab.GetComponent<WorldMapChoiceDialog>();
+				Wire(((UILabel)Get(dialog, "m_downloadManagerLabel")).gameObject.AddComponent<UIButton>(), dialog, "DivisionDownload");
+			});
 			// The channel dialog's buttons send themselves to its OnClickEvent.
 			StandInHost.RegisterPrefab("ChannelMoveDialog", prefab =>
 			{

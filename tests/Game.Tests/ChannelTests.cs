@@ -9,7 +9,9 @@ namespace Game.Tests
 	public class ChannelTests
 	{
 		const string Menu = VillageHud + "/m_hideSpriteRight/CommonMenuBar(Clone)/";
-		const string NoticeDialog = "UI Root_Start/UIContainerStartScene/NormalDialog(Clone)";
+		const string Ui = "UI Root_Start/UIContainerStartScene/";
+		const string Areas = Ui + "DivisionDownloadDialog(Clone)/";
+		const string NoticeDialog = Ui + "NormalDialog(Clone)";
 		const string ChannelDialog = Menu + "ChannelMoveDialog(Clone)";
 
 		static void MoveTo(GameHost host, string channel)
@@ -71,6 +73,49 @@ namespace Game.Tests
 				Assert.NotSame(game, Engine.Instance.Network);
 				Assert.Equal(2, Engine.Instance.VillageID);
 				Assert.Equal("SceneVillage_R", UnityEngine.Application.loadedLevelName);
+			}
+		}
+
+		/// <summary>Waits for the notice with that text and confirms it.</summary>
+		static void Confirm(GameHost host, string text)
+		{
+			Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: " + text), MaxFrames), host.Screen());
+			host.Step(2);
+			Assert.Null(host.Press(NoticeDialog + "/ConfirmButton"));
+			Assert.True(host.StepUntil(() => !host.Screen().Contains("InfoLabel: " + text), MaxFrames), host.Screen());
+		}
+
+		[Fact]
+		public void AnAreaIsDownloadedFromThePatchServerWithItsProgressThenDeletedAndFoundGone()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The download manager, as the world map choice's button opens it.
+				Engine.Instance.UIContainer.CreateDivisionDownloadDialog(null);
+				Assert.True(host.StepUntil(() => host.Find(Areas + "m_downloadButtons1") != null, MaxFrames), host.Screen());
+				Assert.DoesNotContain("m_installedMarks1", host.Screen());
+
+				// The base game (area 0) is installed: nothing to download.
+				Assert.Null(host.Press(Areas + "m_downloadButtons0"));
+				Confirm(host, "No need download");
+
+				// Area 1: its two bundles of the patch server's file list, downloaded with their progress, then unpacked.
+				Assert.Null(host.Press(Areas + "m_downloadButtons1"));
+				Confirm(host, "Area download text 1: 58 B");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_progressLabel: Area download text 3: 100 58 B 58 B"), MaxFrames), host.Screen());
+				Confirm(host, "Area download text 4");
+				Assert.Contains("m_installedMarks1: Installed", host.Screen());
+				string bundle = AssetBundleUtil.AssetBundleFullPath("characters/mon101.ab");
+				Assert.True(System.IO.File.Exists(bundle));
+
+				// Deleted: the files go, and a second download finds them gone.
+				Assert.Null(host.Press(Areas + "m_deleteButtons1"));
+				Confirm(host, "Area delete text 1: 22 B");
+				Confirm(host, "Area delete text 2");
+				Assert.DoesNotContain("m_installedMarks1", host.Screen());
+				Assert.False(System.IO.File.Exists(bundle));
+				Assert.Null(host.Press(Areas + "m_downloadButtons1"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Area download text 1: 58 B"), MaxFrames), host.Screen());
 			}
 		}
 	}
