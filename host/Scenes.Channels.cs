@@ -47,6 +47,22 @@ namespace Host
 			});
 		}
 
+		/// <summary>A toggle that a tap switches, as a button (NGUI's toggle takes the click itself).</summary>
+		public class ToggleTap : MonoBehaviour
+		{
+			public static void Add(UIToggle toggle)
+			{
+				toggle.gameObject.AddComponent<UIButton>();
+				toggle.gameObject.AddComponent<ToggleTap>();
+			}
+
+			void OnClick()
+			{
+				UIToggle toggle = GetComponent<UIToggle>();
+				toggle.value = !toggle.value;
+			}
+		}
+
 		/// <summary>A prefab's wiring of a button whose click calls the target's method with the button's object.</summary>
 		public class ButtonTargetMessage : MonoBehaviour
 		{

@@ -75,7 +75,7 @@ namespace Host
 			StandInHost.RegisterPrefab("CommonMenuBar", prefab =>
 			{
 				prefab.AddComponent<TweenAlpha>();
-				prefab.GetComponent<CommonMenuBar>().slideGripToggle.gameObject.AddComponent<UIButton>();
+				ToggleTap.Add(prefab.GetComponent<CommonMenuBar>().slideGripToggle);
 			});
 			RegisterChannelPrefabs();
 		}

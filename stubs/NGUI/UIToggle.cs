@@ -1,5 +1,5 @@
 // Stand-in for NGUI: UIToggle, a checkbox; a change of value runs its onChange delegates, from
-// its Start on; a tap (OnClick) switches it.
+// its Start on.
 using System.Collections.Generic;
 
 public class UIToggle : UIWidgetContainer
@@ -34,13 +34,6 @@ public class UIToggle : UIWidgetContainer
 			EventDelegate.Execute(onChange);
 			current = previous;
 		}
-	}
-
-	/// <summary>A tap switches it.</summary>
-	void OnClick()
-	{
-		if (enabled)
-			value = !value;
 	}
 
 	public void Set(bool state)
