@@ -71,10 +71,15 @@ namespace Host
 				prefab.AddComponent<UISprite>();
 			});
 			StandInHost.RegisterPrefab("ItemInformationDialog", prefab => ItemSlot(prefab.GetComponent<ItemInformationDialog>().m_itemRenderer));
-			// The menu bar fades in and out with the tween on it.
-			StandInHost.RegisterPrefab("CommonMenuBar", prefab => prefab.AddComponent<TweenAlpha>());
 			RegisterChallengePrefabs();
 			RegisterMissionPrefabs();
+			// The menu bar fades in and out with the tween on it; a tap on its grip (a toggle) slides it in and out.
+			StandInHost.RegisterPrefab("CommonMenuBar", prefab =>
+			{
+				prefab.AddComponent<TweenAlpha>();
+				ToggleTap.Add(prefab.GetComponent<CommonMenuBar>().slideGripToggle);
+			});
+			RegisterChannelPrefabs();
 		}
 
 		/// <summary>

@@ -168,6 +168,8 @@ namespace StandInServer
 		public int GamePort;
 		public int VillagePort;
 		public int VillageID = 1;
+		/// <summary>The village's channels (VillageIDs) that a player may move to.</summary>
+		public List<int> Channels = new List<int>();
 		public List<Bundle> Bundles = new List<Bundle>();
 		/// <summary>The maps of this week's elite raid.</summary>
 		public List<int> EliteRaidMaps = new List<int>();

@@ -1,0 +1,85 @@
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		/// <summary>What the prefabs of area downloads and village channels hold beyond a blank placeholder.</summary>
+		static void RegisterChannelPrefabs()
+		{
+			// The download manager: a row a content area (0: the base game) with its installed mark, download and delete buttons.
+			StandInHost.RegisterPrefab("DivisionDownloadDialog", prefab =>
+			{
+				DivisionDownloadDialog dialog = prefab.GetComponent<DivisionDownloadDialog>();
+				Items(dialog, "m_downloadButtons", 3);
+				Items(dialog, "m_deleteButtons", 3);
+				dialog.m_installedMarks = new GameObject[3];
+				for (int area = 0; area < 3; area++)
+				{
+					dialog.m_installedMarks[area] = Child(prefab.transform, "m_installedMarks" + area);
+					dialog.m_installedMarks[area].AddComponent<UILabel>().text = "Installed";
+				}
+				Child(prefab.transform, "m_closeButton").AddComponent<UIButton>();
+			});
+			// The world map choice's download manager button is its label's.
+			StandInHost.RegisterPrefab("WorldMapChoiceDialog", prefab =>
+			{
+				WorldMapChoiceDialog dialog = prefab.GetComponent<WorldMapChoiceDialog>();
+				Wire(((UILabel)Get(dialog, "m_downloadManagerLabel")).gameObject.AddComponent<UIButton>(), dialog, "DivisionDownload");
+			});
+			// The channel dialog's buttons send themselves to its OnClickEvent.
+			StandInHost.RegisterPrefab("ChannelMoveDialog", prefab =>
+			{
+				ChannelMoveDialog dialog = prefab.GetComponent<ChannelMoveDialog>();
+				WireTarget(dialog.m_confirmButton, dialog, "OnClickEvent");
+				WireTarget(dialog.m_cancelButton, dialog, "OnClickEvent");
+			});
+			// The notice's buttons carry the tutorial guide's number and send themselves to the notice.
+			StandInHost.RegisterPrefab("NormalDialog", prefab =>
+			{
+				NormalDialog dialog = prefab.GetComponent<NormalDialog>();
+				foreach (UIButton button in new[] { dialog.ConfirmButton, dialog.ConfirmAllButton, dialog.CancelButton })
+				{
+					button.gameObject.AddComponent<UIButtonIdentifier>();
+					WireTarget(button, dialog, "onButtonClick");
+				}
+			});
+		}
+
+		/// <summary>A toggle that a tap switches, as a button (NGUI's toggle takes the click itself).</summary>
+		public class ToggleTap : MonoBehaviour
+		{
+			public static void Add(UIToggle toggle)
+			{
+				toggle.gameObject.AddComponent<UIButton>();
+				toggle.gameObject.AddComponent<ToggleTap>();
+			}
+
+			void OnClick()
+			{
+				UIToggle toggle = GetComponent<UIToggle>();
+				toggle.value = !toggle.value;
+			}
+		}
+
+		/// <summary>A prefab's wiring of a button whose click calls the target's method with the button's object.</summary>
+		public class ButtonTargetMessage : MonoBehaviour
+		{
+			public MonoBehaviour target;
+			public string method;
+
+			void OnClick()
+			{
+				target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(GameObject) }, null).Invoke(target, new object[] { gameObject });
+			}
+		}
+
+		static void WireTarget(UIButton button, MonoBehaviour target, string method)
+		{
+			ButtonTargetMessage message = button.gameObject.AddComponent<ButtonTargetMessage>();
+			message.target = target;
+			message.method = method;
+		}
+	}
+}
