@@ -43,7 +43,7 @@ namespace Host
 			StandInHost.RegisterPrefab("MailBoxDialog", prefab => ScrollList(prefab.GetComponent<MailBoxDialog>().scrollViewWrap, typeof(MailBoxListRenderer),
 				row => Wire(((MailBoxListRenderer)row).m_receiveButton, (MailBoxListRenderer)row, "OnButtonClick")));
 			StandInHost.RegisterPrefab("ChatDialog", prefab => ScrollList(prefab.GetComponent<ChatDialog>().scrollViewWrap, typeof(ChatListRenderer), null));
-			StandInHost.RegisterPrefab("ShopDialog", prefab =>
+			StandInHost.RegisterPrefab("ShopDialog", s_shopDialog = prefab =>
 			{
 				ShopDialog shop = prefab.GetComponent<ShopDialog>();
 				ScrollList((UIWrapContentEx)Get(shop, "m_wrappedContentEx"), typeof(ShopRenderer), row => Wire(((ShopRenderer)row).buyButton.button, (ShopRenderer)row, "OnClickEvent"));
@@ -73,6 +73,7 @@ namespace Host
 			StandInHost.RegisterPrefab("ItemInformationDialog", prefab => ItemSlot(prefab.GetComponent<ItemInformationDialog>().m_itemRenderer));
 			// The menu bar fades in and out with the tween on it.
 			StandInHost.RegisterPrefab("CommonMenuBar", prefab => prefab.AddComponent<TweenAlpha>());
+			RegisterShopPrefabs();
 		}
 
 		/// <summary>

@@ -56,6 +56,18 @@ namespace StandInServer
 			public string Status;
 		}
 
+		/// <summary>A product of the shops that the game server sells for gold, gems or honor (ShopPurchase).</summary>
+		public class Product
+		{
+			public int ShopTableID;
+			/// <summary>What it costs, a PurchaseType name (Gold, Gem, HonorPoint); a Cash product is the store's, never sold here.</summary>
+			public string PurchaseType;
+			public int Price;
+			/// <summary>What it gives, a ProductType name: Gold, Gem, HonorPoint, Ticket (battle tickets) that many (Value); Gacha: Value draws, each an item of the gacha list at random.</summary>
+			public string ProductType;
+			public int Value;
+		}
+
 		public class Account
 		{
 			/// <summary>The name typed at the PC login; the client sends it as its access token.</summary>
@@ -84,6 +96,9 @@ namespace StandInServer
 		public int VillageID = 1;
 		public List<Bundle> Bundles = new List<Bundle>();
 		public List<Account> Accounts = new List<Account>();
+		public List<Product> Products = new List<Product>();
+		/// <summary>What a draw of the gacha gives: one of these items at random.</summary>
+		public List<Item> Gacha = new List<Item>();
 
 		public static ServerData Load(string path)
 		{
