@@ -16,6 +16,14 @@ namespace Host
 				Fill(prefab.AddComponent<ShopDialog>(), 0);
 				s_shopDialog(prefab);
 			});
+			// The growth package's list; a row shows the rewards of its level, two pictures and names.
+			StandInHost.RegisterPrefab("GrowthPackagePopupDialog", prefab => Icons(prefab.transform));
+			StandInHost.RegisterPrefab("GrowthPackageItemRenderer", prefab =>
+			{
+				Items(prefab.GetComponent<GrowthPackageItemRenderer>(), "m_itemIconSprites", 2);
+				Items(prefab.GetComponent<GrowthPackageItemRenderer>(), "m_itemNameLabels", 2);
+				Icons(prefab.transform);
+			});
 			// What a purchase gave: an item slot, or ten.
 			StandInHost.RegisterPrefab("ItemBuyResultDialog", prefab => ItemSlot(prefab.GetComponent<ItemBuyResultDialog>().m_itemRenderer));
 			StandInHost.RegisterPrefab("ItemMultiBuyResultDialog", prefab =>

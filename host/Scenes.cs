@@ -71,8 +71,12 @@ namespace Host
 				prefab.AddComponent<UISprite>();
 			});
 			StandInHost.RegisterPrefab("ItemInformationDialog", prefab => ItemSlot(prefab.GetComponent<ItemInformationDialog>().m_itemRenderer));
-			// The menu bar fades in and out with the tween on it.
-			StandInHost.RegisterPrefab("CommonMenuBar", prefab => prefab.AddComponent<TweenAlpha>());
+			// The menu bar fades in and out with the tween on it; its slide grip is a toggle button.
+			StandInHost.RegisterPrefab("CommonMenuBar", prefab =>
+			{
+				prefab.AddComponent<TweenAlpha>();
+				prefab.GetComponent<CommonMenuBar>().slideGripToggle.gameObject.AddComponent<UIButton>();
+			});
 			RegisterShopPrefabs();
 		}
 

@@ -1,8 +1,9 @@
 // Stand-in for the game's game server: the requests of the shops beyond the main shop: gacha,
 // packages, black market, goods bar shops, mileage. A product of the data file bought for gold,
 // gems or honor (ShopPurchase) takes its price from the account and gives what the data file
-// says: an amount, battle tickets, or draws of the gacha list's items at random, which join the played
-// character's bag. Products paid with money are the store's and are not sold here.
+// says: an amount, battle tickets, or draws of the gacha list's items at random, which join the
+// played character's bag. Products paid with money are the store's and are not sold here. A level
+// of the growth package whose mission is complete gives its rewards (MissionReward).
 using System;
 using System.Collections.Generic;
 using Assets.Script.Engine;
@@ -23,6 +24,10 @@ namespace StandInServer
 				case PacketID.ShopPurchaseRequest:
 					connection.Send(Purchase(account, ((ShopPurchaseRequestPacket)packet).ShopTableID));
 					return true;
+				// The growth package's rewards; the other missions' are the missions' (GameServer.Missions.cs).
+				case PacketID.MissionRewardRequest when ((MissionRewardRequestPacket)packet).MissionInfoKey.MissionType == MissionType.MISSION_TYPE_GROWTH_PACKAGE:
+					connection.Send(GrowthReward(account, ((MissionRewardRequestPacket)packet).MissionInfoKey.ID.RawValue));
+					return true;
 			}
 			return false;
 		}
@@ -35,29 +40,71 @@ namespace StandInServer
 			// Any result but Success is an error (the client shows ErrorTable's text of it).
 			confirm.Result = product != null && Pay(account, product.PurchaseType, product.Price) ? ShopPurchaseConfirmPacket.ResultType.Success : (ShopPurchaseConfirmPacket.ResultType)1;
 			if (confirm.Result == ShopPurchaseConfirmPacket.ResultType.Success)
-			{
-				switch (product.ProductType)
-				{
-					case "Gold":
-						account.Gold += product.Value;
-						break;
-					case "Gem":
-						account.Gem += product.Value;
-						break;
-					case "HonorPoint":
-						account.HonorPoint += product.Value;
-						break;
-					case "Ticket":
-						account.PveTickets += product.Value;
-						break;
-					case "Gacha":
-						for (int i = 0; i < product.Value; i++)
-							items.Add(m_servers.Data.Gacha[s_random.Next(m_servers.Data.Gacha.Count)]);
-						break;
-				}
-			}
+				Grant(account, product, items);
 			confirm.ResultProduct = ResultProduct(account, items.ConvertAll(item => NewItem(account, item)));
 			return confirm;
+		}
+
+		/// <summary>
+		/// Gives the rewards of the growth package's level whose mission is complete, then moves
+		/// the mission on to the next level: complete when the character has reached it, else in
+		/// progress; after the last level, its rewards are all taken.
+		/// </summary>
+		MissionRewardConfirmPacket GrowthReward(ServerData.Account account, int missionID)
+		{
+			MissionRewardConfirmPacket confirm = new MissionRewardConfirmPacket();
+			ServerData.GrowthStep step = m_servers.Data.GrowthPackage.Find(s => s.MissionID == missionID);
+			ServerData.Mission mission = account.Missions.Find(m => m.Type == MissionType.MISSION_TYPE_GROWTH_PACKAGE.ToString() && m.CurrentID == missionID);
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			bool complete = step != null && mission != null && mission.Status == MissionStatusType.MISSION_STATUS_TYPE_REPEAT_COMPLETE.ToString();
+			confirm.Result = complete ? MissionRewardConfirmPacket.ResultType.Success : (MissionRewardConfirmPacket.ResultType)1;
+			long gold = account.Gold;
+			int gem = account.Gem, honor = account.HonorPoint;
+			if (complete)
+			{
+				step.Rewards.ForEach(reward => Grant(account, reward, new List<ServerData.Item>()));
+				ServerData.GrowthStep next = m_servers.Data.GrowthPackage.Find(s => s.MissionID == step.NextMissionID);
+				mission.CurrentID = next != null ? next.MissionID : missionID;
+				mission.Status = (next == null ? MissionStatusType.MISSION_STATUS_TYPE_REWARD_COMPLETE
+					: character.Level >= next.Level ? MissionStatusType.MISSION_STATUS_TYPE_REPEAT_COMPLETE : MissionStatusType.MISSION_STATUS_TYPE_IN_PROGRESS).ToString();
+			}
+			confirm.Gold = new Gold(account.Gold);
+			confirm.Gem = new Gem(account.Gem);
+			confirm.HonorPoint = account.HonorPoint;
+			confirm.Level = new Level(character.Level);
+			confirm.Exp = new Exp(character.Exp);
+			confirm.RewardGold = new Gold(account.Gold - gold);
+			confirm.RewardGem = new Gem(account.Gem - gem);
+			confirm.RewardHonorPoint = account.HonorPoint - honor;
+			confirm.DeletedMissions = new MissionInfoKey[0];
+			confirm.UpdatedMissions = mission != null ? new[] { ToMissionSyncData(mission) } : new MissionSyncData[0];
+			confirm.MailBoxInfos = new MailBoxInfo[0];
+			confirm.NewlyEarnedTitles = confirm.NewlyEarnedSealedBooks = new int[0];
+			return confirm;
+		}
+
+		/// <summary>Adds what the reward gives to the account; the items a gacha draws go into items.</summary>
+		void Grant(ServerData.Account account, ServerData.Reward reward, List<ServerData.Item> items)
+		{
+			switch (reward.ProductType)
+			{
+				case "Gold":
+					account.Gold += reward.Value;
+					break;
+				case "Gem":
+					account.Gem += reward.Value;
+					break;
+				case "HonorPoint":
+					account.HonorPoint += reward.Value;
+					break;
+				case "Ticket":
+					account.PveTickets += reward.Value;
+					break;
+				case "Gacha":
+					for (int i = 0; i < reward.Value; i++)
+						items.Add(m_servers.Data.Gacha[s_random.Next(m_servers.Data.Gacha.Count)]);
+					break;
+			}
 		}
 
 		/// <summary>Takes the price from the account: false when it holds too little or the price is not in gold, gems or honor.</summary>

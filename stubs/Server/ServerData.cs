@@ -56,16 +56,29 @@ namespace StandInServer
 			public string Status;
 		}
 
+		/// <summary>What a product or a reward gives: a ProductType name (Gold, Gem, HonorPoint, Ticket: battle tickets; Gacha: draws, each an item of the gacha list at random) and how many.</summary>
+		public class Reward
+		{
+			public string ProductType;
+			public int Value;
+		}
+
 		/// <summary>A product of the shops that the game server sells for gold, gems or honor (ShopPurchase).</summary>
-		public class Product
+		public class Product : Reward
 		{
 			public int ShopTableID;
 			/// <summary>What it costs, a PurchaseType name (Gold, Gem, HonorPoint); a Cash product is the store's, never sold here.</summary>
 			public string PurchaseType;
 			public int Price;
-			/// <summary>What it gives, a ProductType name: Gold, Gem, HonorPoint, Ticket (battle tickets) that many (Value); Gacha: Value draws, each an item of the gacha list at random.</summary>
-			public string ProductType;
-			public int Value;
+		}
+
+		/// <summary>A level of the growth package: its mission, the level it asks, its rewards, the mission after it (0: none).</summary>
+		public class GrowthStep
+		{
+			public int MissionID;
+			public int Level;
+			public List<Reward> Rewards = new List<Reward>();
+			public int NextMissionID;
 		}
 
 		public class Account
@@ -99,6 +112,7 @@ namespace StandInServer
 		public List<Product> Products = new List<Product>();
 		/// <summary>What a draw of the gacha gives: one of these items at random.</summary>
 		public List<Item> Gacha = new List<Item>();
+		public List<GrowthStep> GrowthPackage = new List<GrowthStep>();
 
 		public static ServerData Load(string path)
 		{
