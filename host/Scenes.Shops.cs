@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using UnityEngine;
 
 namespace Host
@@ -8,8 +10,32 @@ namespace Host
 		/// <summary>What the main shop's prefab holds beyond a blank (RegisterPrefabs sets it).</summary>
 		static System.Action<GameObject> s_shopDialog;
 
+		/// <summary>The flat-rate package's product in the sequence of offers (SequentialShopProductTableID).</summary>
+		const int FlatRateSequentialID = 1;
+
+		/// <summary>What the village's HUD holds of the shops.</summary>
+		static void VillageShops(VillageHUDScene hud)
+		{
+			hud.m_flatRateSequentialID = FlatRateSequentialID;
+		}
+
 		static void RegisterShopPrefabs()
 		{
+			// The offer of a single product: the flat-rate package's layout, its buy button's price label.
+			StandInHost.RegisterPrefab("NoticeShopDialog", prefab =>
+			{
+				NoticeShopDialog dialog = prefab.GetComponent<NoticeShopDialog>();
+				FieldInfo datas = typeof(NoticeShopDialog).GetField("noticeShopDatas", BindingFlags.Instance | BindingFlags.NonPublic);
+				Array layouts = Array.CreateInstance(datas.FieldType.GetElementType(), 1);
+				object layout = layouts.GetValue(0);
+				Set(layout, "shopTableId", ShopDataManager.GEM_28DAYS_SHOP_TABLE_ID);
+				Set(layout, "backgroundTextureName", "FlatRatePackageBG");
+				Set(layout, "purchaseButtonRect", new Rect(0f, -200f, 240f, 80f));
+				layouts.SetValue(layout, 0);
+				datas.SetValue(dialog, layouts);
+				Items(dialog.m_buyButton, "labels", 1);
+				Icons(prefab.transform);
+			});
 			// The gacha menu is the shop's dialog in a prefab of its own.
 			StandInHost.RegisterPrefab("GachaMenuDialog", prefab =>
 			{

@@ -30,7 +30,7 @@ namespace Host
 			StandInHost.RegisterScene("SceneStart", BuildStart);
 			StandInHost.RegisterScene("Character_Select_Stage", BuildCharacterSelect);
 			StandInHost.RegisterScene("Campfire_Map_R", () => BuildPeace<CampFireHUDScene>(typeof(CampFireLogicScript)));
-			StandInHost.RegisterScene("SceneVillage_R", () => BuildPeace<VillageHUDScene>(typeof(VillageLogicScript)));
+			StandInHost.RegisterScene("SceneVillage_R", () => VillageShops(BuildPeace<VillageHUDScene>(typeof(VillageLogicScript))));
 			RegisterPrefabs();
 		}
 

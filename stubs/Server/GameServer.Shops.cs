@@ -3,7 +3,8 @@
 // gems or honor (ShopPurchase) takes its price from the account and gives what the data file
 // says: an amount, battle tickets, or draws of the gacha list's items at random, which join the
 // played character's bag. Products paid with money are the store's and are not sold here. A level
-// of the growth package whose mission is complete gives its rewards (MissionReward).
+// of the growth package whose mission is complete gives its rewards (MissionReward). The offers
+// shown one after another (the flat-rate package's) are the data file's.
 using System;
 using System.Collections.Generic;
 using Assets.Script.Engine;
@@ -23,6 +24,9 @@ namespace StandInServer
 			{
 				case PacketID.ShopPurchaseRequest:
 					connection.Send(Purchase(account, ((ShopPurchaseRequestPacket)packet).ShopTableID));
+					return true;
+				case PacketID.SequentialShopProductPopupRequest:
+					connection.Send(new SequentialShopProductPopupConfirmPacket { SequentialShopProducts = m_servers.Data.SequentialShopProducts.ToArray() });
 					return true;
 				// The growth package's rewards; the other missions' are the missions' (GameServer.Missions.cs).
 				case PacketID.MissionRewardRequest when ((MissionRewardRequestPacket)packet).MissionInfoKey.MissionType == MissionType.MISSION_TYPE_GROWTH_PACKAGE:

@@ -5,6 +5,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
+using ServerLibrary.Packets;
 
 namespace StandInServer
 {
@@ -113,6 +114,8 @@ namespace StandInServer
 		/// <summary>What a draw of the gacha gives: one of these items at random.</summary>
 		public List<Item> Gacha = new List<Item>();
 		public List<GrowthStep> GrowthPackage = new List<GrowthStep>();
+		/// <summary>The products offered one after another (the flat-rate package's among them).</summary>
+		public List<SequentialShopProduct> SequentialShopProducts = new List<SequentialShopProduct>();
 
 		public static ServerData Load(string path)
 		{
