@@ -368,9 +368,7 @@ public class InventoryManager
 		}
 		if (showDialog && Engine.Instance.UIContainer != null)
 		{
-			UIStringDatas.StringData message = purchaseType == PurchaseType.Gem ? UIStringDatas.StringData.NotEnoughGem : UIStringDatas.StringData.NotEnoughGold;
-			Engine.Instance.UIContainer.CreateNoticeDialog(0, UIStringDatas.GetStringData(UIStringDatas.StringData.Notice),
-				UIStringDatas.GetStringData(UIStringDatas.StringData.Confirm), UIStringDatas.GetStringData(message), null);
+			Engine.Instance.UIContainer.CreateNotEnoughGoodsDialog(0, purchaseType, cost);
 		}
 		if (onFail != null)
 		{

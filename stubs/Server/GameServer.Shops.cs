@@ -1,6 +1,6 @@
 // Stand-in for the game's game server: the requests of the shops beyond the main shop: gacha,
 // packages, black market, goods bar shops, mileage. A product of the data file bought for gold,
-// gems or honor (ShopPurchase) takes its price from the account and gives what the data file
+// gems, honor or akkad (the black market's) (ShopPurchase) takes its price from the account and gives what the data file
 // says: an amount, battle tickets, or draws of the gacha list's items at random, which join the
 // played character's bag. Products paid with money are the store's and are not sold here. A level
 // of the growth package whose mission is complete gives its rewards (MissionReward). The offers
@@ -111,7 +111,7 @@ namespace StandInServer
 			}
 		}
 
-		/// <summary>Takes the price from the account: false when it holds too little or the price is not in gold, gems or honor.</summary>
+		/// <summary>Takes the price from the account: false when it holds too little or the price is not in gold, gems, honor or akkad.</summary>
 		static bool Pay(ServerData.Account account, string purchaseType, int price)
 		{
 			switch (purchaseType)
@@ -130,6 +130,11 @@ namespace StandInServer
 					if (account.HonorPoint < price)
 						return false;
 					account.HonorPoint -= price;
+					return true;
+				case "Akkad":
+					if (account.Akkad < price)
+						return false;
+					account.Akkad -= price;
 					return true;
 			}
 			return false;
@@ -153,6 +158,7 @@ namespace StandInServer
 			result.Gold = new Gold(account.Gold);
 			result.Gem = new Gem(account.Gem);
 			result.HonorPoint = account.HonorPoint;
+			result.Akkad = account.Akkad;
 			result.TicketCount = account.PveTickets;
 			result.DefenceTicketCount = account.Tickets.GetValueOrDefault("DEFENCE");
 			result.LeagueTicketCount = account.Tickets.GetValueOrDefault("PVP");

@@ -136,6 +136,7 @@ namespace StandInServer
 				return confirm;
 			account.ClassID = classID;
 			confirm.InventoryItems = character.Items.ConvertAll(ToInventoryItem).ToArray();
+			confirm.Akkad = account.Akkad;
 			confirm.RegionID = 1;
 			confirm.EquipStackItem = StackItemTableID.Invalid;
 			confirm.EquipStackItem2 = StackItemTableID.Invalid;

@@ -68,7 +68,7 @@ namespace StandInServer
 		public class Product : Reward
 		{
 			public int ShopTableID;
-			/// <summary>What it costs, a PurchaseType name (Gold, Gem, HonorPoint); a Cash product is the store's, never sold here.</summary>
+			/// <summary>What it costs, a PurchaseType name (Gold, Gem, HonorPoint, Akkad); a Cash product is the store's, never sold here.</summary>
 			public string PurchaseType;
 			public int Price;
 		}
@@ -92,6 +92,8 @@ namespace StandInServer
 			public long Gold;
 			public int Gem;
 			public int HonorPoint;
+			/// <summary>The explorers' coin, the black market's money.</summary>
+			public int Akkad;
 			/// <summary>The battle (PVE) tickets held.</summary>
 			public int PveTickets;
 			/// <summary>The tickets held of each mode, by TicketType name (PVE, COOP, DEFENCE, PVP, FREE_FOR_ALL, GUILD_BATTLE); a mode not named holds none.</summary>

@@ -96,6 +96,7 @@ namespace Assets.Script.Engine
 				}
 			}
 			InventoryManager.SetItems(packet.InventoryItems, packet.StackInventoryItems, packet.ExpansionCount, packet.PetExpansionCount);
+			InventoryManager.CurrentAkkad = packet.Akkad;
 			if (packet.TicketInfos != null)
 			{
 				TicketManager.Set(packet.TicketInfos);
