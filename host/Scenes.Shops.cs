@@ -21,6 +21,15 @@ namespace Host
 
 		static void RegisterShopPrefabs()
 		{
+			// The goods bars' shop buttons open the main shop at its ticket and gold tabs (the gem tab is the code's).
+			foreach (string bar in new[] { "TopGoodsBar", "VillageTypeTopGoodsBar" })
+			{
+				StandInHost.RegisterPrefab(bar, prefab =>
+				{
+					typeof(TopGoodsBar).GetField("TicketTabNumber", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(prefab.GetComponent<TopGoodsBar>(), 2);
+					typeof(TopGoodsBar).GetField("GoldTabTabNumber", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(prefab.GetComponent<TopGoodsBar>(), 3);
+				});
+			}
 			// The offer of a single product: the flat-rate package's layout, its buy button's price label.
 			StandInHost.RegisterPrefab("NoticeShopDialog", prefab =>
 			{
