@@ -19,6 +19,22 @@ namespace Host
 			hud.m_flatRateSequentialID = FlatRateSequentialID;
 		}
 
+		/// <summary>The shop's prefab: the main shop's parts and the mileage gauge of three steps, its reward button wired.</summary>
+		static void ShopPrefab(GameObject prefab)
+		{
+			s_shopDialog(prefab);
+			ShopDialog shop = prefab.GetComponent<ShopDialog>();
+			Items(shop, "m_gaugeLabel", 3);
+			foreach (string marks in new[] { "m_gaugeMark", "m_gaugeRewardIcon" })
+			{
+				GameObject[] objects = new GameObject[3];
+				for (int i = 0; i < objects.Length; i++)
+					objects[i] = Child(prefab.transform, marks + i);
+				Set(shop, marks, objects);
+			}
+			Wire((UIButton)Get(shop, "m_mileageRewardButton"), shop, "OnMileageRewardButton");
+		}
+
 		static void RegisterShopPrefabs()
 		{
 			// The goods bars' shop buttons open the main shop at its ticket and gold tabs (the gem tab is the code's).
@@ -45,11 +61,12 @@ namespace Host
 				Items(dialog.m_buyButton, "labels", 1);
 				Icons(prefab.transform);
 			});
-			// The gacha menu is the shop's dialog in a prefab of its own.
+			// The main shop also holds the mileage gauge; the gacha menu is the shop's dialog in a prefab of its own.
+			StandInHost.RegisterPrefab("ShopDialog", ShopPrefab);
 			StandInHost.RegisterPrefab("GachaMenuDialog", prefab =>
 			{
 				Fill(prefab.AddComponent<ShopDialog>(), 0);
-				s_shopDialog(prefab);
+				ShopPrefab(prefab);
 			});
 			// The growth package's list; a row shows the rewards of its level, two pictures and names.
 			StandInHost.RegisterPrefab("GrowthPackagePopupDialog", prefab => Icons(prefab.transform));

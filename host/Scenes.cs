@@ -83,7 +83,7 @@ namespace Host
 		/// <summary>
 		/// A prefab's wiring of a button (an onClick delegate or a button message set in the prefab,
 		/// which a copy of the prefab keeps for its own copy of the target): a click calls that
-		/// method of the target.
+		/// method of the target (given the button when it takes a GameObject, as a button message).
 		/// </summary>
 		public class ButtonMessage : MonoBehaviour
 		{
@@ -92,7 +92,11 @@ namespace Host
 
 			void OnClick()
 			{
-				target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(target, null);
+				MethodInfo plain = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+				if (plain != null)
+					plain.Invoke(target, null);
+				else
+					target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(GameObject) }, null).Invoke(target, new object[] { gameObject });
 			}
 		}
 

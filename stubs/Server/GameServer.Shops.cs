@@ -4,7 +4,8 @@
 // says: an amount, battle tickets, or draws of the gacha list's items at random, which join the
 // played character's bag. Products paid with money are the store's and are not sold here. A level
 // of the growth package whose mission is complete gives its rewards (MissionReward). The offers
-// shown one after another (the flat-rate package's) are the data file's.
+// shown one after another (the flat-rate package's) are the data file's; a step of the shop's
+// mileage that the account's points reach sends its reward by mail.
 using System;
 using System.Collections.Generic;
 using Assets.Script.Engine;
@@ -27,6 +28,9 @@ namespace StandInServer
 					return true;
 				case PacketID.SequentialShopProductPopupRequest:
 					connection.Send(new SequentialShopProductPopupConfirmPacket { SequentialShopProducts = m_servers.Data.SequentialShopProducts.ToArray() });
+					return true;
+				case PacketID.MileageRewardRequest:
+					connection.Send(MileageReward(account));
 					return true;
 				// The growth package's rewards; the other missions' are the missions' (GameServer.Missions.cs).
 				case PacketID.MissionRewardRequest when ((MissionRewardRequestPacket)packet).MissionInfoKey.MissionType == MissionType.MISSION_TYPE_GROWTH_PACKAGE:
@@ -84,6 +88,27 @@ namespace StandInServer
 			confirm.UpdatedMissions = mission != null ? new[] { ToMissionSyncData(mission) } : new MissionSyncData[0];
 			confirm.MailBoxInfos = new MailBoxInfo[0];
 			confirm.NewlyEarnedTitles = confirm.NewlyEarnedSealedBooks = new int[0];
+			return confirm;
+		}
+
+		/// <summary>Takes the next step of the shop's mileage when the account has its points: its reward comes by mail.</summary>
+		MileageRewardConfirmPacket MileageReward(ServerData.Account account)
+		{
+			MileageRewardConfirmPacket confirm = new MileageRewardConfirmPacket();
+			ServerData.MileageStep step = m_servers.Data.Mileage.Find(m => m.Step == account.MileageRewardStep + 1);
+			confirm.Result = step != null && account.MileagePoint >= step.Point ? MileageRewardConfirmPacket.ResultType.Success : (MileageRewardConfirmPacket.ResultType)1;
+			confirm.MailBoxInfos = new MailBoxInfo[0];
+			if (confirm.Result == MileageRewardConfirmPacket.ResultType.Success)
+			{
+				account.MileageRewardStep = step.Step;
+				ServerData.Mail mail = new ServerData.Mail { Sender = step.Reward.Sender, Message = step.Reward.Message, MailType = step.Reward.MailType, Value = step.Reward.Value };
+				account.Mail.ForEach(held => mail.MailNO = Math.Max(mail.MailNO, held.MailNO));
+				mail.MailNO++;
+				account.Mail.Add(mail);
+				confirm.MailBoxInfos = new[] { ToMailBoxInfo(mail) };
+			}
+			confirm.MileagePoint = account.MileagePoint;
+			confirm.MileageRewardStep = account.MileageRewardStep;
 			return confirm;
 		}
 

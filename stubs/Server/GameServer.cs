@@ -76,8 +76,8 @@ namespace StandInServer
 					connection.Send(ReceiveMail(account, ((MailItemReceiveRequestPacket)packet).MailNO));
 					return true;
 				case PacketID.ShopOpenRequest:
-					// No shop events, no mileage.
-					connection.Send(new ShopOpenConfirmPacket());
+					// No shop events; the account's mileage.
+					connection.Send(new ShopOpenConfirmPacket { MileagePoint = account.MileagePoint, MileageRewardStep = account.MileageRewardStep });
 					return true;
 				case PacketID.ItemEquipRequest:
 					connection.Send(EquipItem(account, (ItemEquipRequestPacket)packet));

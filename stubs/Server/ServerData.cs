@@ -82,6 +82,14 @@ namespace StandInServer
 			public int NextMissionID;
 		}
 
+		/// <summary>A step of the shop's mileage: the points it asks and the mail it sends.</summary>
+		public class MileageStep
+		{
+			public int Step;
+			public int Point;
+			public Mail Reward;
+		}
+
 		public class Account
 		{
 			/// <summary>The name typed at the PC login; the client sends it as its access token.</summary>
@@ -94,6 +102,9 @@ namespace StandInServer
 			public int HonorPoint;
 			/// <summary>The explorers' coin, the black market's money.</summary>
 			public int Akkad;
+			/// <summary>The shop's mileage points and the last of its reward steps taken.</summary>
+			public int MileagePoint;
+			public int MileageRewardStep;
 			/// <summary>The battle (PVE) tickets held.</summary>
 			public int PveTickets;
 			/// <summary>The tickets held of each mode, by TicketType name (PVE, COOP, DEFENCE, PVP, FREE_FOR_ALL, GUILD_BATTLE); a mode not named holds none.</summary>
@@ -116,6 +127,7 @@ namespace StandInServer
 		/// <summary>What a draw of the gacha gives: one of these items at random.</summary>
 		public List<Item> Gacha = new List<Item>();
 		public List<GrowthStep> GrowthPackage = new List<GrowthStep>();
+		public List<MileageStep> Mileage = new List<MileageStep>();
 		/// <summary>The products offered one after another (the flat-rate package's among them).</summary>
 		public List<SequentialShopProduct> SequentialShopProducts = new List<SequentialShopProduct>();
 
