@@ -76,6 +76,20 @@ namespace Host
 				Items(prefab.GetComponent<GrowthPackageItemRenderer>(), "m_itemNameLabels", 2);
 				Icons(prefab.transform);
 			});
+			// A purchase event's attendance: a week of days, each with its title, reward picture, reward
+			// and a check mark (hidden until the day is attended) that says so.
+			StandInHost.RegisterPrefab("AttendPurchaseDialog", prefab =>
+			{
+				AttendPurchaseDialog dialog = prefab.GetComponent<AttendPurchaseDialog>();
+				foreach (string days in new[] { "m_valueSprites", "m_dayTitleLabels", "m_valueLabels", "m_checkMarkSprites", "m_checkCompleteLabels" })
+					Items(dialog, days, 7);
+				for (int day = 0; day < 7; day++)
+				{
+					dialog.m_checkCompleteLabels[day].transform.SetParent(dialog.m_checkMarkSprites[day].transform, false);
+					dialog.m_checkMarkSprites[day].gameObject.SetActive(false);
+				}
+				Icons(prefab.transform);
+			});
 			// What a purchase gave: an item slot, or ten.
 			StandInHost.RegisterPrefab("ItemBuyResultDialog", prefab => ItemSlot(prefab.GetComponent<ItemBuyResultDialog>().m_itemRenderer));
 			StandInHost.RegisterPrefab("ItemMultiBuyResultDialog", prefab =>

@@ -1,20 +1,17 @@
+using ServerLibrary.Packets;
 using UnityEngine;
 
 /// <summary>
-/// The attendance rewards of a purchase event: which event reward table, and how many days were
-/// attended (the first time it is opened, the welcome panel shows too).
+/// The attendance rewards of a purchase event: the event reward table's reward of each day, those
+/// of the days attended checked (the first time it is opened, the welcome panel shows too).
 /// </summary>
-public class AttendPurchaseDialog : CloseOnClickDialog
+public class AttendPurchaseDialog : AttendEventDialog
 {
-	public UILabel m_attendCountLabel;
 	public GameObject m_firstTimePanel;
-
-	public int EventRewardTableID { get; private set; }
 
 	public void SetData(int eventRewardTableID, int attendCount, bool firstTime)
 	{
-		EventRewardTableID = eventRewardTableID;
-		m_attendCountLabel.text = attendCount.ToString();
+		SetData(new AuthorizeConfirmPacket.AttendInfo { EventType = AuthorizeConfirmPacket.EventType.EventReward, AttendCount = attendCount, EventRewardTableID = eventRewardTableID });
 		m_firstTimePanel.SetActive(firstTime);
 	}
 }

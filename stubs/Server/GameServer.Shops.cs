@@ -192,7 +192,7 @@ namespace StandInServer
 			result.InventoryItems = items.ConvertAll(ToInventoryItem).ToArray();
 			result.StackInventoryItems = new StackInventoryItem[0];
 			result.MailBoxInfos = new MailBoxInfo[0];
-			result.PurchaseAttendInfos = new AuthorizeConfirmPacket.AttendInfo[0];
+			result.PurchaseAttendInfos = account.PurchaseAttends.ToArray();
 			return result;
 		}
 	}

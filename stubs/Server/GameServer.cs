@@ -115,6 +115,7 @@ namespace StandInServer
 			confirm.Gem = new Gem(account.Gem);
 			confirm.HonorPoint = account.HonorPoint;
 			confirm.MailBoxInfos = account.Mail.ConvertAll(ToMailBoxInfo).ToArray();
+			confirm.PurchaseAttendInfos = account.PurchaseAttends.ToArray();
 			confirm.GuildID = GuildID.Invalid;
 			confirm.ServerTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			UserTicketInfo pve = new UserTicketInfo();

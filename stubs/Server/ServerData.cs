@@ -105,6 +105,8 @@ namespace StandInServer
 			/// <summary>The shop's mileage points and the last of its reward steps taken.</summary>
 			public int MileagePoint;
 			public int MileageRewardStep;
+			/// <summary>The purchase events whose attendance runs (AttendCount days attended of EventRewardTableID's rewards).</summary>
+			public List<AuthorizeConfirmPacket.AttendInfo> PurchaseAttends = new List<AuthorizeConfirmPacket.AttendInfo>();
 			/// <summary>The battle (PVE) tickets held.</summary>
 			public int PveTickets;
 			/// <summary>The tickets held of each mode, by TicketType name (PVE, COOP, DEFENCE, PVP, FREE_FOR_ALL, GUILD_BATTLE); a mode not named holds none.</summary>
