@@ -7,6 +7,16 @@ namespace Host
 	/// <summary>The prefabs of the shops beyond the main shop: gacha, packages, black market, goods bar shops, mileage.</summary>
 	public static partial class Scenes
 	{
+		/// <summary>A toggle that a click switches (its collider's click, as NGUI's toggle takes it).</summary>
+		public class ToggleClick : MonoBehaviour
+		{
+			void OnClick()
+			{
+				UIToggle toggle = GetComponent<UIToggle>();
+				toggle.value = !toggle.value;
+			}
+		}
+
 		/// <summary>What the main shop's prefab holds beyond a blank (RegisterPrefabs sets it).</summary>
 		static System.Action<GameObject> s_shopDialog;
 

@@ -76,6 +76,7 @@ namespace Host
 			{
 				prefab.AddComponent<TweenAlpha>();
 				prefab.GetComponent<CommonMenuBar>().slideGripToggle.gameObject.AddComponent<UIButton>();
+				prefab.GetComponent<CommonMenuBar>().slideGripToggle.gameObject.AddComponent<ToggleClick>();
 			});
 			RegisterShopPrefabs();
 		}

@@ -1,5 +1,5 @@
-// Stand-in for NGUI: UIToggle, a checkbox that a click switches; a change of value runs its
-// onChange delegates, from its Start on.
+// Stand-in for NGUI: UIToggle, a checkbox; a change of value runs its onChange delegates, from
+// its Start on.
 using System.Collections.Generic;
 
 public class UIToggle : UIWidgetContainer
@@ -39,12 +39,6 @@ public class UIToggle : UIWidgetContainer
 	public void Set(bool state)
 	{
 		value = state;
-	}
-
-	/// <summary>A click on it switches it.</summary>
-	void OnClick()
-	{
-		value = !value;
 	}
 
 	/// <summary>Takes the starting value, running onChange whatever the value was.</summary>
