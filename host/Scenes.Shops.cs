@@ -45,6 +45,12 @@ namespace Host
 			Wire((UIButton)Get(shop, "m_mileageRewardButton"), shop, "OnMileageRewardButton");
 		}
 
+		/// <summary>A dialog that any button closes has one of its own, over its whole screen.</summary>
+		static void CloseButton(GameObject prefab)
+		{
+			Child(prefab.transform, "CloseButton").AddComponent<UIButton>();
+		}
+
 		static void RegisterShopPrefabs()
 		{
 			// The goods bars' shop buttons open the main shop at its ticket and gold tabs (the gem tab is the code's).
@@ -99,11 +105,17 @@ namespace Host
 					dialog.m_checkMarkSprites[day].gameObject.SetActive(false);
 				}
 				Icons(prefab.transform);
+				CloseButton(prefab);
 			});
 			// What a purchase gave: an item slot, or ten.
-			StandInHost.RegisterPrefab("ItemBuyResultDialog", prefab => ItemSlot(prefab.GetComponent<ItemBuyResultDialog>().m_itemRenderer));
+			StandInHost.RegisterPrefab("ItemBuyResultDialog", prefab =>
+			{
+				ItemSlot(prefab.GetComponent<ItemBuyResultDialog>().m_itemRenderer);
+				CloseButton(prefab);
+			});
 			StandInHost.RegisterPrefab("ItemMultiBuyResultDialog", prefab =>
 			{
+				CloseButton(prefab);
 				Items(prefab.GetComponent<ItemMultiBuyResultDialog>(), "m_itemRenderers", 10);
 				foreach (InventoryRenderer slot in prefab.GetComponent<ItemMultiBuyResultDialog>().m_itemRenderers)
 					ItemSlot(slot);
