@@ -1,8 +1,9 @@
 // Stand-in for the game's game server: lets in the client that the login stand-in sent (its user
 // id and key), then answers the requests of the way into the village from the data file:
 // the account and its characters, creating and selecting a character, the village server's
-// address with a key, and the village's dialogs (a mail received, an item worn, the shop opened;
-// it sells nothing). It plays no game: other requests are logged, not answered.
+// address with a key, and the village's dialogs (a mail received, an item worn, the shop opened
+// with the account's mileage; its sales are GameServer.Shops.cs's). It plays no game: other
+// requests are logged, not answered.
 using System;
 using System.Collections.Generic;
 using Assets.Script.Engine;
