@@ -30,7 +30,7 @@ namespace Host
 			StandInHost.RegisterScene("SceneStart", BuildStart);
 			StandInHost.RegisterScene("Character_Select_Stage", BuildCharacterSelect);
 			StandInHost.RegisterScene("Campfire_Map_R", () => BuildPeace<CampFireHUDScene>(typeof(CampFireLogicScript)));
-			StandInHost.RegisterScene("SceneVillage_R", () => BuildPeace<VillageHUDScene>(typeof(VillageLogicScript)));
+			StandInHost.RegisterScene("SceneVillage_R", () => VillageShops(BuildPeace<VillageHUDScene>(typeof(VillageLogicScript))));
 			RegisterPrefabs();
 		}
 
@@ -43,7 +43,7 @@ namespace Host
 			StandInHost.RegisterPrefab("MailBoxDialog", prefab => ScrollList(prefab.GetComponent<MailBoxDialog>().scrollViewWrap, typeof(MailBoxListRenderer),
 				row => Wire(((MailBoxListRenderer)row).m_receiveButton, (MailBoxListRenderer)row, "OnButtonClick")));
 			StandInHost.RegisterPrefab("ChatDialog", prefab => ScrollList(prefab.GetComponent<ChatDialog>().scrollViewWrap, typeof(ChatListRenderer), null));
-			StandInHost.RegisterPrefab("ShopDialog", prefab =>
+			StandInHost.RegisterPrefab("ShopDialog", s_shopDialog = prefab =>
 			{
 				ShopDialog shop = prefab.GetComponent<ShopDialog>();
 				ScrollList((UIWrapContentEx)Get(shop, "m_wrappedContentEx"), typeof(ShopRenderer), row => Wire(((ShopRenderer)row).buyButton.button, (ShopRenderer)row, "OnClickEvent"));
@@ -80,12 +80,13 @@ namespace Host
 				ToggleTap.Add(prefab.GetComponent<CommonMenuBar>().slideGripToggle);
 			});
 			RegisterChannelPrefabs();
+			RegisterShopPrefabs();
 		}
 
 		/// <summary>
 		/// A prefab's wiring of a button (an onClick delegate or a button message set in the prefab,
 		/// which a copy of the prefab keeps for its own copy of the target): a click calls that
-		/// method of the target.
+		/// method of the target (given the button when it takes a GameObject, as a button message).
 		/// </summary>
 		public class ButtonMessage : MonoBehaviour
 		{
@@ -94,7 +95,11 @@ namespace Host
 
 			void OnClick()
 			{
-				target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(target, null);
+				MethodInfo plain = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+				if (plain != null)
+					plain.Invoke(target, null);
+				else
+					target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(GameObject) }, null).Invoke(target, new object[] { gameObject });
 			}
 		}
 

@@ -1,8 +1,9 @@
 // Stand-in for the game's game server: lets in the client that the login stand-in sent (its user
 // id and key), then answers the requests of the way into the village from the data file:
 // the account and its characters, creating and selecting a character, the village server's
-// address with a key, and the village's dialogs (a mail received, an item worn, the shop opened;
-// it sells nothing). It plays no game: other requests are logged, not answered.
+// address with a key, and the village's dialogs (a mail received, an item worn, the shop opened
+// with the account's mileage; its sales are GameServer.Shops.cs's). It plays no game: other
+// requests are logged, not answered.
 using System;
 using System.Collections.Generic;
 using Assets.Script.Engine;
@@ -60,8 +61,8 @@ namespace StandInServer
 					connection.Send(ReceiveMail(account, ((MailItemReceiveRequestPacket)packet).MailNO));
 					return true;
 				case PacketID.ShopOpenRequest:
-					// No shop events, no mileage.
-					connection.Send(new ShopOpenConfirmPacket());
+					// No shop events; the account's mileage.
+					connection.Send(new ShopOpenConfirmPacket { MileagePoint = account.MileagePoint, MileageRewardStep = account.MileageRewardStep });
 					return true;
 				case PacketID.ItemEquipRequest:
 					connection.Send(EquipItem(account, (ItemEquipRequestPacket)packet));
@@ -99,6 +100,7 @@ namespace StandInServer
 			confirm.Gem = new Gem(account.Gem);
 			confirm.HonorPoint = account.HonorPoint;
 			confirm.MailBoxInfos = account.Mail.ConvertAll(ToMailBoxInfo).ToArray();
+			confirm.PurchaseAttendInfos = account.PurchaseAttends.ToArray();
 			confirm.GuildID = GuildID.Invalid;
 			confirm.ServerTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			UserTicketInfo pve = new UserTicketInfo();
@@ -121,6 +123,7 @@ namespace StandInServer
 			account.ClassID = classID;
 			confirm.InventoryItems = character.Items.ConvertAll(ToInventoryItem).ToArray();
 			confirm.MapClearInfos = character.MapClears.ConvertAll(c => new MapClearInfo { MapID = new MapID(c.MapID), Level = new MapClearLevel((sbyte)c.Level) }).ToArray();
+			confirm.Akkad = account.Akkad;
 			confirm.RegionID = 1;
 			confirm.EquipStackItem = StackItemTableID.Invalid;
 			confirm.RoyalRankExp = account.RoyalRankExp;

@@ -5,6 +5,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
+using ServerLibrary.Packets;
 
 namespace StandInServer
 {
@@ -132,6 +133,39 @@ namespace StandInServer
 			public Dictionary<string, int> WeekdayDungeons = new Dictionary<string, int>();
 		}
 
+		/// <summary>What a product or a reward gives: a ProductType name (Gold, Gem, HonorPoint, Ticket: battle tickets; Gacha: draws, each an item of the gacha list at random) and how many.</summary>
+		public class Reward
+		{
+			public string ProductType;
+			public int Value;
+		}
+
+		/// <summary>A product of the shops that the game server sells for gold, gems or honor (ShopPurchase).</summary>
+		public class Product : Reward
+		{
+			public int ShopTableID;
+			/// <summary>What it costs, a PurchaseType name (Gold, Gem, HonorPoint, Akkad); a Cash product is the store's, never sold here.</summary>
+			public string PurchaseType;
+			public int Price;
+		}
+
+		/// <summary>A level of the growth package: its mission, the level it asks, its rewards, the mission after it (0: none).</summary>
+		public class GrowthStep
+		{
+			public int MissionID;
+			public int Level;
+			public List<Reward> Rewards = new List<Reward>();
+			public int NextMissionID;
+		}
+
+		/// <summary>A step of the shop's mileage: the points it asks and the mail it sends.</summary>
+		public class MileageStep
+		{
+			public int Step;
+			public int Point;
+			public Mail Reward;
+		}
+
 		public class Account
 		{
 			/// <summary>The name typed at the PC login; the client sends it as its access token.</summary>
@@ -142,6 +176,13 @@ namespace StandInServer
 			public long Gold;
 			public int Gem;
 			public int HonorPoint;
+			/// <summary>The explorers' coin, the black market's money.</summary>
+			public int Akkad;
+			/// <summary>The shop's mileage points and the last of its reward steps taken.</summary>
+			public int MileagePoint;
+			public int MileageRewardStep;
+			/// <summary>The purchase events whose attendance runs (AttendCount days attended of EventRewardTableID's rewards).</summary>
+			public List<AuthorizeConfirmPacket.AttendInfo> PurchaseAttends = new List<AuthorizeConfirmPacket.AttendInfo>();
 			/// <summary>The battle (PVE) tickets held.</summary>
 			public int PveTickets;
 			/// <summary>The tickets held of each mode, by TicketType name (PVE, COOP, DEFENCE, PVP, FREE_FOR_ALL, GUILD_BATTLE; ELITE_RAID and INFINITY_TOWER come with their modes' info); a mode not named holds none.</summary>
@@ -180,6 +221,13 @@ namespace StandInServer
 		/// <summary>The royal rank exp that each rank (1, 2...) needs to rise to the next.</summary>
 		public List<long> RoyalRankExps = new List<long>();
 		public List<Account> Accounts = new List<Account>();
+		public List<Product> Products = new List<Product>();
+		/// <summary>What a draw of the gacha gives: one of these items at random.</summary>
+		public List<Item> Gacha = new List<Item>();
+		public List<GrowthStep> GrowthPackage = new List<GrowthStep>();
+		public List<MileageStep> Mileage = new List<MileageStep>();
+		/// <summary>The products offered one after another (the flat-rate package's among them).</summary>
+		public List<SequentialShopProduct> SequentialShopProducts = new List<SequentialShopProduct>();
 
 		public static ServerData Load(string path)
 		{
