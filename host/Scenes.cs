@@ -107,13 +107,15 @@ namespace Host
 			return slot.gameObject.AddComponent<UIButton>();
 		}
 
-		/// <summary>A banner has two pictures.</summary>
+		/// <summary>A banner has two pictures; a tap on a rotating banner opens what it shows.</summary>
 		static void Banners(Transform parent)
 		{
 			foreach (BannerController banner in parent.GetComponentsInChildren<BannerController>(true))
 			{
 				Items(banner, "m_bannerList", 2);
 				Items(banner, "m_bannerListTexture", 2);
+				if (banner is ShopBanner)
+					Wire(banner.gameObject.AddComponent<UIButton>(), banner, "OnButtonClick");
 			}
 		}
 

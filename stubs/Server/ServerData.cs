@@ -84,6 +84,8 @@ namespace StandInServer
 		public int VillageID = 1;
 		public List<Bundle> Bundles = new List<Bundle>();
 		public List<Account> Accounts = new List<Account>();
+		/// <summary>The web server's pages (the notice board, the event page) by path under its address.</summary>
+		public Dictionary<string, string> Pages = new Dictionary<string, string>();
 
 		public static ServerData Load(string path)
 		{

@@ -2,7 +2,9 @@
 // asks (see UDW, Terms and Notice in src/Assets/Script and the AssetBundle operations):
 //   {web}udw?server=&patch=&version=   the version check: Code 0 when the version is the data's
 //                                      ClientVersion, else Code 2 with the market's Url
-//   {web}terms, {web}notice            the terms pages' addresses; no event or notice pages
+//   {web}terms, {web}notice            the terms pages' addresses; no start-up notice list
+//   {web}board/..., {web}terms/...     the data's Pages (the notice board, the event page); any
+//                                      other terms page is a plain one
 //   {patch}/AssetBundles/{platform}/{platform}      the manifest ("name hash" lines)
 //   {patch}/AssetBundles/{platform}/FileInfo.dat    "name|size|crc|area" lines
 //   {patch}/AssetBundles/{platform}/{bundle}        a placeholder bundle: an LZMA file of the word
@@ -86,6 +88,9 @@ namespace StandInServer
 				return Udw(request.QueryString["version"]);
 			if (path == m_webPath + "terms")
 				return Text("Terms=" + request.Url.GetLeftPart(UriPartial.Path) + "/terms.html\nPrivacy=" + request.Url.GetLeftPart(UriPartial.Path) + "/privacy.html\n");
+			string page;
+			if (m_servers.Data.Pages.TryGetValue(path.Substring(m_webPath.Length), out page))
+				return Text(page);
 			if (path.StartsWith(m_webPath + "terms/"))
 				return Text("<html><body>Stand-in terms page.</body></html>");
 			if (path == m_webPath + "notice")

@@ -21,6 +21,7 @@ namespace Game.Tests
 		internal const string PatchConfirm = "UI Root/BootingSceneUI/NormalDialog(Clone)/ConfirmButton";
 		internal const string LoginInput = "UI Root/BootingSceneUI/m_pcVersionLoginID";
 		internal const string LoginButton = "UI Root/BootingSceneUI/m_pcVersionLoginButton";
+		internal const string NoticeBoardClose = "UI Root_Start/UIContainerStartScene/EventPopUp(Clone)/m_closeButton";
 		internal const string TouchScreen = "UI Root_Start/UIContainerStartScene/SceneStart/m_touchObject";
 		internal const string TownButton = "UI Root_Start/UIContainerStartScene/CampFireHUDScene/m_commonMenuBar/commonButtonsGrid/menuRenderer4/m_button";
 		internal const string VillageHud = "UI Root_Start/UIContainerStartScene/VillageHUDScene";
@@ -58,6 +59,9 @@ namespace Game.Tests
 			Assert.Equal("the button is disabled", host.Press(LoginButton));
 			Assert.Null(host.Type(LoginInput, name));
 			Assert.Null(host.Press(LoginButton));
+			// The start screen shows the web server's notice board first; its close button leads on.
+			Assert.True(host.StepUntil(() => host.Find(NoticeBoardClose) != null, MaxFrames), host.Screen());
+			Assert.Null(host.Press(NoticeBoardClose));
 			Assert.True(host.StepUntil(() => host.Find(TouchScreen) != null, MaxFrames), host.Screen());
 			Assert.Null(host.Press(TouchScreen));
 		}
