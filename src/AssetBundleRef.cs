@@ -92,9 +92,9 @@ public class AssetBundleRef
     {
         if (async)
         {
-            return new AssetRequestFull(m_AssetBundle.LoadAssetAsync(assetName));
+            return new AssetRequestFull(m_AssetBundle.LoadAssetAsync(assetName, assetType));
         }
-        return new AssetRequestSyncFull(m_AssetBundle.LoadAsset(assetName));
+        return new AssetRequestSyncFull(m_AssetBundle.LoadAsset(assetName, assetType));
     }
 
 

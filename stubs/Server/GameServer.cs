@@ -107,6 +107,7 @@ namespace StandInServer
 			connection.Session = account;
 
 			AuthorizeConfirmPacket confirm = new AuthorizeConfirmPacket();
+			Attend(account, confirm);
 			confirm.ResultCode = AuthorizeConfirmPacket.ResultCodeEnum.Success;
 			confirm.UserName = account.Name;
 			confirm.CreatureInfos = account.Characters.ConvertAll(c => ToCreatureInfo(account, c)).ToArray();

@@ -75,6 +75,19 @@ namespace StandInServer
 			public List<Character> Characters = new List<Character>();
 			public List<Mail> Mail = new List<Mail>();
 			public List<Mission> Missions = new List<Mission>();
+			/// <summary>The attendance board the account is on (an AttendRewards RewardID; 0: none), the days taken and the last day taken (yyyy-MM-dd).</summary>
+			public int AttendRewardID;
+			public int AttendCount;
+			public string AttendDate;
+		}
+
+		/// <summary>One day's reward of an attendance board, sent as a mail (MailType as in Mail).</summary>
+		public class AttendReward
+		{
+			public int RewardID;
+			public int Day;
+			public int MailType = 1;
+			public int Value;
 		}
 
 		public string ClientVersion;
@@ -86,6 +99,7 @@ namespace StandInServer
 		public List<Account> Accounts = new List<Account>();
 		/// <summary>The web server's pages (the notice board, the event page) by path under its address.</summary>
 		public Dictionary<string, string> Pages = new Dictionary<string, string>();
+		public List<AttendReward> AttendRewards = new List<AttendReward>();
 
 		public static ServerData Load(string path)
 		{

@@ -38,6 +38,17 @@ namespace UnityEngine
 			return new AssetBundleRequest(LoadAsset(name));
 		}
 
+		/// <summary>The asset of that name and type: a placeholder of the type (a texture, a prefab...).</summary>
+		public Object LoadAsset(string name, System.Type type)
+		{
+			return name == "AssetBundleManifest" ? LoadAsset(name) : Placeholders.ForType(name, type);
+		}
+
+		public AssetBundleRequest LoadAssetAsync(string name, System.Type type)
+		{
+			return new AssetBundleRequest(LoadAsset(name, type));
+		}
+
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			m_destroyed = true;

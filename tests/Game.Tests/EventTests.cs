@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.Script.Engine;
 using Host;
 using StandInServer;
 using Xunit;
@@ -16,6 +17,13 @@ namespace Game.Tests
 		const string Hud = Ui + "VillageHUDScene/";
 		const string Menu = Hud + "m_hideSpriteRight/CommonMenuBar(Clone)/";
 		const string NoticePopUp = Ui + "EventNoticeDialog(Clone)/";
+		const string Attend = Ui + "AttendDialog(Clone)";
+
+		/// <summary>The data file's account of these jobs: on an attendance board, with a rename scroll in its mail.</summary>
+		static ServerData.Account Herald(GameHost host)
+		{
+			return host.Servers.Data.FindByLoginName("herald");
+		}
 
 		/// <summary>What the stand-in servers log from now on: the requests they did not answer.</summary>
 		static List<string> Unanswered(GameHost host)
@@ -42,6 +50,42 @@ namespace Game.Tests
 					Assert.Null(host.Find(NoticePopUp));
 				}
 				Assert.Empty(unanswered);
+			}
+		}
+
+		[Fact]
+		public void TheFirstLoginOfADayTakesTheNextAttendanceDayWhoseRewardComesByMail()
+		{
+			using (GameHost host = InTheVillage("herald"))
+			{
+				// Day 3 of the board: the server mails its 300 gold and the board opens on the way in.
+				Assert.True(host.StepUntil(() => host.Find(Attend) != null, MaxFrames), host.Screen());
+				host.Step(10);
+				string screen = host.Screen();
+				Assert.Contains("m_infoLabel: Reward send mail box", screen);
+				Assert.Contains("m_dayLabel: 3\n  label  m_countLabel: x300", screen);
+				Assert.Contains("m_mailBoxCount: 2", screen);
+				Assert.Equal(3, Engine.Instance.AttendCount);
+				Assert.Equal(3, Herald(host).AttendCount);
+
+				// A tap stamps the day, the next closes the board; the HUD's button opens it again.
+				Assert.Null(host.Press(Attend));
+				host.Step(30);
+				Assert.Null(host.Press(Attend));
+				Assert.True(host.StepUntil(() => host.Find(Attend) == null, MaxFrames), host.Screen());
+				host.Step(20);
+				Assert.Null(host.Press(Hud + "m_attendButton"));
+				Assert.True(host.StepUntil(() => host.Find(Attend) != null, MaxFrames), host.Screen());
+				host.Step(30);
+				Assert.Null(host.Press(Attend));
+				Assert.True(host.StepUntil(() => host.Find(Attend) == null, MaxFrames), host.Screen());
+				host.Step(20);
+
+				// The reward is received from the mailbox.
+				Assert.Null(host.Press(Hud + "m_mailBoxButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rewardTypeInfo: Gold 300"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "MailBoxDialog(Clone)/ScrollView/scrollViewWrap/Row0/m_receiveButton"));
+				Assert.True(host.StepUntil(() => Herald(host).Gold == 3300, MaxFrames), host.Screen());
 			}
 		}
 	}

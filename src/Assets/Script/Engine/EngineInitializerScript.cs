@@ -99,8 +99,8 @@ namespace Assets.Script.Engine
 			yield return Table("AccessoriesSelectTable", GameDefines.AccessoriesSelectTable.Load);
 			yield return Table("AccumulatedExtinctTable", AccumulatedExtinctTable.Load);
 			yield return Table("AreaToABTable", AreaToABTable.Load);
-			yield return Table("AttendTable", AttendTable.Load);
-			yield return Table("BannerTable", BannerTable.Load);
+			yield return Table("AttendTable", stream => { AttendTable.Clear(); AttendTable.Load(stream); });
+			yield return Table("BannerTable", stream => { BannerTable.Clear(); BannerTable.Load(stream); });
 			yield return Table("ClearStageDialogTable", ClearStageDialogTable.Load);
 			yield return Table("CostumeLevelTable", CostumeLevelTable.Load);
 			yield return Table("DayOfWeekTable", DayOfWeekTable.Load);
