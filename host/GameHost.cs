@@ -85,11 +85,16 @@ namespace Host
 			return null;
 		}
 
+		/// <summary>The active child of that name; "name#n" is the n-th (from 0) of the active children that share the name.</summary>
 		static Transform ActiveChild(Transform parent, string name)
 		{
+			int hash = name.LastIndexOf('#');
+			int skip = 0;
+			if (hash > 0 && int.TryParse(name.Substring(hash + 1), out skip))
+				name = name.Substring(0, hash);
 			foreach (Transform child in parent)
 			{
-				if (child.name == name && child.gameObject.activeSelf)
+				if (child.name == name && child.gameObject.activeSelf && skip-- == 0)
 					return child;
 			}
 			return null;
@@ -157,7 +162,8 @@ namespace Host
 				if (onClick != null)
 				{
 					onClick.Invoke(script, null);
-					sent = true;
+					// A toggle turning on is NGUI's own part of a tap: the prefab's wiring hears of the tap too.
+					sent = sent || !(script is UIToggle);
 				}
 			}
 			if (sent || Send(target.transform, s_buttonMethod, new object[] { target }))

@@ -1,5 +1,5 @@
-// Stand-in for NGUI: UIToggle, a checkbox; a change of value runs its onChange delegates, from
-// its Start on.
+// Stand-in for NGUI: UIToggle, a checkbox that a tap turns on; a change of value runs its onChange
+// delegates, from its Start on.
 using System.Collections.Generic;
 
 public class UIToggle : UIWidgetContainer
@@ -39,6 +39,12 @@ public class UIToggle : UIWidgetContainer
 	public void Set(bool state)
 	{
 		value = state;
+	}
+
+	/// <summary>A tap turns it on, as it does a tab or a choice of a group (there are no groups here).</summary>
+	void OnClick()
+	{
+		value = true;
 	}
 
 	/// <summary>Takes the starting value, running onChange whatever the value was.</summary>

@@ -1,6 +1,8 @@
 // Stand-in for the game's game server: the requests of notices, events, attendance, name change,
 // coupon, tutorial, settings and the system menu. The first login of a day takes the next day of
-// the account's attendance board (AttendRewards), whose reward comes as a mail.
+// the account's attendance board (AttendRewards), whose reward comes as a mail; a rename scroll
+// from the mail renames a character under the login's name rules (the result is the login's
+// result code, an ErrorTable index of the client).
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -12,7 +14,35 @@ namespace StandInServer
 	{
 		bool HandleEvents(Connection connection, ServerData.Account account, IPacket packet)
 		{
+			switch (packet.ID)
+			{
+				case PacketID.NameChangeRequest:
+					connection.Send(ChangeName(account, (NameChangeRequestPacket)packet));
+					return true;
+			}
 			return false;
+		}
+
+		/// <summary>Renames the account's character of that class with the rename scroll of that mail, which is used up.</summary>
+		NameChangeConfirmPacket ChangeName(ServerData.Account account, NameChangeRequestPacket request)
+		{
+			ServerData.Mail mail = account.Mail.Find(m => m.MailNO == request.MailNO && m.MailType == (int)MailType.NickNameChange);
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == request.SelectedClassID.RawValue);
+			LoginConfirmPacket.ResultType result = LoginConfirmPacket.ResultType.UnregisteredUser;
+			if (mail != null && character != null)
+			{
+				result = m_servers.Login.CheckName(request.ChangedName);
+				if (result == LoginConfirmPacket.ResultType.OK && m_servers.Data.Accounts.Exists(a => a.Characters.Exists(c => c.Name == request.ChangedName)))
+					result = LoginConfirmPacket.ResultType.NameDuplicated;
+			}
+			if (result == LoginConfirmPacket.ResultType.OK)
+			{
+				character.Name = request.ChangedName;
+				account.Mail.Remove(mail);
+			}
+			NameChangeConfirmPacket confirm = new NameChangeConfirmPacket();
+			confirm.Result = (NameChangeConfirmPacket.ResultType)result;
+			return confirm;
 		}
 
 		/// <summary>The attendance of the login that the confirm answers.</summary>

@@ -220,7 +220,7 @@ namespace StandInServer
 			CreatureInfo info = new CreatureInfo();
 			info.CreatureType = CreatureType.Player;
 			info.UserName = account.Name;
-			info.CreatureName = account.Name;
+			info.CreatureName = character.Name ?? account.Name;
 			info.UserID = new UserID(account.UserID);
 			info.ClassID = character.ClassID;
 			info.NetID = new NetID((int)(account.UserID * 10 + character.ClassID));

@@ -74,7 +74,7 @@ namespace StandInServer
 			return confirm;
 		}
 
-		LoginConfirmPacket.ResultType CheckName(string name)
+		public LoginConfirmPacket.ResultType CheckName(string name)
 		{
 			if (string.IsNullOrEmpty(name) || name.Length < MinNameLength)
 				return LoginConfirmPacket.ResultType.NameTooShort;

@@ -29,6 +29,8 @@ namespace StandInServer
 		public class Character
 		{
 			public int ClassID;
+			/// <summary>The character's own name once renamed (else the account's).</summary>
+			public string Name;
 			public int Level = 1;
 			public long Exp;
 			public List<Item> Items = new List<Item>();

@@ -142,7 +142,7 @@ namespace UnityEngine
 					copy = mapped;
 				return true;
 			}
-			if (type.IsPrimitive || type.IsEnum || value is string || type.IsValueType)
+			if (type.IsPrimitive || type.IsEnum || value is string || (type.IsValueType && !type.IsDefined(typeof(SerializableAttribute), false)))
 				return true;
 			if (type.IsArray)
 			{
@@ -173,7 +173,8 @@ namespace UnityEngine
 				copy = list;
 				return true;
 			}
-			if (value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false))
+			// A serializable class or struct: its fields are copied the same way.
+			if (value.GetType().IsDefined(typeof(SerializableAttribute), false))
 			{
 				object o = Activator.CreateInstance(value.GetType(), true);
 				foreach (FieldInfo f in DeclaredFields(value.GetType(), false))

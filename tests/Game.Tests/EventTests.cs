@@ -25,6 +25,27 @@ namespace Game.Tests
 			return host.Servers.Data.FindByLoginName("herald");
 		}
 
+		/// <summary>The herald in the village, its attendance board stamped and closed.</summary>
+		static GameHost HeraldInTheVillage()
+		{
+			GameHost host = InTheVillage("herald");
+			Assert.True(host.StepUntil(() => host.Find(Attend) != null, MaxFrames), host.Screen());
+			CloseTheBoard(host, 2);
+			return host;
+		}
+
+		/// <summary>Taps the attendance board until it closes: a first showing stamps the day at the first tap.</summary>
+		static void CloseTheBoard(GameHost host, int taps)
+		{
+			for (int i = 0; i < taps; i++)
+			{
+				host.Step(30);
+				Assert.Null(host.Press(Attend));
+			}
+			Assert.True(host.StepUntil(() => host.Find(Attend) == null, MaxFrames), host.Screen());
+			host.Step(20);
+		}
+
 		/// <summary>What the stand-in servers log from now on: the requests they did not answer.</summary>
 		static List<string> Unanswered(GameHost host)
 		{
@@ -68,24 +89,55 @@ namespace Game.Tests
 				Assert.Equal(3, Engine.Instance.AttendCount);
 				Assert.Equal(3, Herald(host).AttendCount);
 
-				// A tap stamps the day, the next closes the board; the HUD's button opens it again.
-				Assert.Null(host.Press(Attend));
-				host.Step(30);
-				Assert.Null(host.Press(Attend));
-				Assert.True(host.StepUntil(() => host.Find(Attend) == null, MaxFrames), host.Screen());
-				host.Step(20);
+				// A tap stamps the day, the next closes the board; the HUD's button opens it again, stamped.
+				CloseTheBoard(host, 2);
 				Assert.Null(host.Press(Hud + "m_attendButton"));
 				Assert.True(host.StepUntil(() => host.Find(Attend) != null, MaxFrames), host.Screen());
-				host.Step(30);
-				Assert.Null(host.Press(Attend));
-				Assert.True(host.StepUntil(() => host.Find(Attend) == null, MaxFrames), host.Screen());
-				host.Step(20);
+				CloseTheBoard(host, 1);
 
 				// The reward is received from the mailbox.
 				Assert.Null(host.Press(Hud + "m_mailBoxButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rewardTypeInfo: Gold 300"), MaxFrames), host.Screen());
 				Assert.Null(host.Press(Ui + "MailBoxDialog(Clone)/ScrollView/scrollViewWrap/Row0/m_receiveButton"));
 				Assert.True(host.StepUntil(() => Herald(host).Gold == 3300, MaxFrames), host.Screen());
+			}
+		}
+
+		[Fact]
+		public void ARenameScrollFromTheMailRenamesTheCharacterUnderTheNameRules()
+		{
+			using (GameHost host = HeraldInTheVillage())
+			{
+				// The scroll waits in the mailbox's second tab; receiving it opens the rename dialog on the played character.
+				string mailBox = Ui + "MailBoxDialog(Clone)/";
+				Assert.Null(host.Press(Hud + "m_mailBoxButton"));
+				Assert.True(host.StepUntil(() => host.Find(mailBox + "tabContainer/m_grid/TabButton(Clone)#1") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(mailBox + "tabContainer/m_grid/TabButton(Clone)#1"));
+				host.Step(10);
+				Assert.Null(host.Press(mailBox + "ScrollView/scrollViewWrap/Row0/m_receiveButton"));
+				string rename = Ui + "NameChangeDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(rename + "m_ConfirmButton") != null, MaxFrames), host.Screen());
+				Assert.Contains("Name:   [4CDAFFFF]Aldric[-]\n  label  Level: Lv.5", host.Screen());
+				Assert.Null(host.Press(rename + "m_ConfirmButton"));
+				string input = rename + "CreateCharacterDialog(Clone)/m_inputLabel";
+				string confirm = rename + "CreateCharacterDialog(Clone)/m_confirmButton";
+				Assert.True(host.StepUntil(() => host.Find(input) != null, MaxFrames), host.Screen());
+
+				// A taken name is refused with the server's message; the scroll stays.
+				Assert.Null(host.Type(input, "Lionheart"));
+				Assert.True(host.StepUntil(() => host.Press(confirm) == null, MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("That name is taken."), MaxFrames), host.Screen());
+				Assert.Contains(Herald(host).Mail, mail => mail.MailType == 8);
+
+				// A free one renames the character; the scroll is used up and the game starts again.
+				host.Step(60);
+				Assert.Null(host.Type(input, "Sigurd"));
+				Assert.True(host.StepUntil(() => host.Press(confirm) == null, MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Change character name success"), MaxFrames), host.Screen());
+				Assert.Equal("Sigurd", Herald(host).Characters[0].Name);
+				Assert.DoesNotContain(Herald(host).Mail, mail => mail.MailType == 8);
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.True(host.StepUntil(() => UnityEngine.Application.loadedLevelName == "SceneBooting", MaxFrames), host.Screen());
 			}
 		}
 	}
