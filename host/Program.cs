@@ -14,7 +14,7 @@ namespace Host
 	public static class Program
 	{
 		const string Help =
-			"Commands: screen | press <path> | type <path> <text> | wait <frames> | help | quit\n" +
+			"Commands: screen | press <path> | type <path> <text> | key <KeyCode> | wait <frames> | help | quit\n" +
 			"(a frame is 1/30 s of game time; 'screen' lists the dialogs, their labels, buttons and inputs)";
 
 		public static int Main(string[] args)
@@ -80,6 +80,14 @@ namespace Host
 					return true;
 				case "press":
 					error = host.Press(rest);
+					break;
+				case "key":
+					// A key pressed for one frame (Escape is a phone's back key).
+					KeyCode key;
+					if (Enum.TryParse(rest, out key))
+						StandInHost.PressKey(key);
+					else
+						error = "no key " + rest;
 					break;
 				case "type":
 					// The path may hold spaces: the longest start of the line that names an input is the path.

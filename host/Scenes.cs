@@ -79,7 +79,7 @@ namespace Host
 		/// <summary>
 		/// A prefab's wiring of a button (an onClick delegate or a button message set in the prefab,
 		/// which a copy of the prefab keeps for its own copy of the target): a click calls that
-		/// method of the target.
+		/// method of the target, with the button's object where it takes one.
 		/// </summary>
 		public class ButtonMessage : MonoBehaviour
 		{
@@ -88,7 +88,12 @@ namespace Host
 
 			void OnClick()
 			{
-				target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(target, null);
+				BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+				MethodInfo plain = target.GetType().GetMethod(method, flags, null, Type.EmptyTypes, null);
+				if (plain != null)
+					plain.Invoke(target, null);
+				else
+					target.GetType().GetMethod(method, flags, null, new[] { typeof(GameObject) }, null).Invoke(target, new object[] { gameObject });
 			}
 		}
 

@@ -22,6 +22,9 @@ public class HUDScene : MonoBehaviour
 	[SerializeField]
 	SystemDialog m_systemDialogPrefab;
 
+	[SerializeField]
+	SystemSettingDialog m_systemSettingDialogPrefab;
+
 	protected VillageTypeTopGoodsBar m_villageTypeTopGoodsBar;
 
 	/// <summary>
@@ -37,7 +40,7 @@ public class HUDScene : MonoBehaviour
 	public event Action OnToggleBgmEvent;
 
 	/// <summary>
-	/// The pause menu's leave buttons, handed on to it.
+	/// The pause menu's leave buttons and its settings button (the settings dialog by default), handed on to it.
 	/// </summary>
 	public Action OnGoToVillage;
 	public Action OnEndGame;
@@ -91,10 +94,18 @@ public class HUDScene : MonoBehaviour
 		};
 		dialog.OnGoToVillage = OnGoToVillage;
 		dialog.OnEndGame = OnEndGame;
-		dialog.OnSystemSettingEvent = OnSystemSettingEvent;
+		dialog.OnSystemSettingEvent = OnSystemSettingEvent ?? ShowSystemSettingDialog;
 		dialog.PuaseCancel = () => Pause(false);
 		dialog.setData(toVillage);
 		Pause(true);
+	}
+
+	/// <summary>
+	/// Opens the settings over the pause menu; the settings find the village or camp they are in themselves.
+	/// </summary>
+	void ShowSystemSettingDialog(bool villageState)
+	{
+		NGUITools.AddChild(Engine.Instance.UIContainer.gameObject, m_systemSettingDialogPrefab.gameObject);
 	}
 
 	void Pause(bool paused)

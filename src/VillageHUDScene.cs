@@ -1322,6 +1322,11 @@ public class VillageHUDScene : HUDScene
             ShowEventNotice();
         }
 
+        if (target == m_menuRenderer.m_button.gameObject)
+        {
+            ShowSystemDialog(false);
+        }
+
         if (target == m_randomRaidButton.gameObject)
         {
             var selectDungeonAction = Engine.Instance.ContentsLogicManager.Get<SelectDungeonAction>();

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Assets.Script.Engine;
 using Host;
+using UnityEngine;
 using StandInServer;
 using Xunit;
 using static Game.Tests.StartFlowTests;
@@ -138,6 +139,63 @@ namespace Game.Tests
 				Assert.DoesNotContain(Herald(host).Mail, mail => mail.MailType == 8);
 				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
 				Assert.True(host.StepUntil(() => UnityEngine.Application.loadedLevelName == "SceneBooting", MaxFrames), host.Screen());
+			}
+		}
+
+		[Fact]
+		public void TheSystemMenuOpensTheSettingsWhichSaveAnOptionShowTheTermsAndLogOut()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				List<string> unanswered = Unanswered(host);
+				Assert.Null(host.Press(Hud + "m_menuRenderer/m_button"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "SystemDialog(Clone)/_Button1") != null, MaxFrames), host.Screen());
+				Assert.Contains("_titleLabel: System", host.Screen());
+				Assert.Null(host.Press(Ui + "SystemDialog(Clone)/_Button1"));
+
+				// The settings show the account; the music's off choice is saved.
+				string settings = Ui + "SystemSettingDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(settings + "m_offToggles0") != null, MaxFrames), host.Screen());
+				host.Step(5);
+				Assert.Contains("m_userIDDataLabel: 1001", host.Screen());
+				Assert.Null(host.Press(settings + "m_offToggles0"));
+				Assert.Equal(0f, Options.BgmVolume);
+
+				// The terms are the web server's page under the pop-up.
+				Assert.Null(host.Press(settings + "m_termsButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_titleLabel: Agreement info"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(NoticePopUp + "m_closeButton"));
+
+				// Logging out asks first: cancel keeps the game, confirm goes back to the login.
+				Assert.Null(host.Press(settings + "m_logOutButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: System setting logout notice"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/CancelButton"));
+				host.Step(30);
+				Assert.Equal("SceneVillage_R", UnityEngine.Application.loadedLevelName);
+				Assert.Null(host.Press(settings + "m_logOutButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "NormalDialog(Clone)/ConfirmButton") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.True(host.StepUntil(() => host.Find(LoginButton) != null, MaxFrames), host.Screen());
+				Assert.Empty(unanswered);
+			}
+		}
+
+		[Fact]
+		public void TheBackKeyAsksAndQuitsTheProgram()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// Each press of the back key closes one layer; with none left it asks to end the game.
+				string confirm = Ui + "NormalDialog(Clone)/ConfirmButton";
+				Assert.True(host.StepUntil(() =>
+				{
+					StandInHost.PressKey(KeyCode.Escape);
+					host.Step(10);
+					return host.Find(confirm) != null;
+				}, MaxFrames), host.Screen());
+				Assert.Contains("InfoLabel: Ask end game", host.Screen());
+				Assert.Null(host.Press(confirm));
+				Assert.True(StandInHost.QuitRequested);
 			}
 		}
 	}

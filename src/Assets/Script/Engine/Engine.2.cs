@@ -231,6 +231,11 @@ namespace Assets.Script.Engine
 			CreatureRepository = null;
 			TriggerRepository = null;
 			CrashObjectRepository.Clear();
+			// The start scene's UI, kept across scenes, goes with the engine that kept it.
+			if (UIContainer != null)
+			{
+				UnityEngine.Object.Destroy(UIContainer.transform.root.gameObject);
+			}
 		}
 
 		#endregion
