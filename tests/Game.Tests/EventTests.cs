@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using Assets.Script.Engine;
 using Host;
 using UnityEngine;
@@ -196,6 +198,35 @@ namespace Game.Tests
 				Assert.Contains("InfoLabel: Ask end game", host.Screen());
 				Assert.Null(host.Press(confirm));
 				Assert.True(StandInHost.QuitRequested);
+			}
+		}
+
+		[Fact]
+		public void TheLobiAndCafeButtonsCallTheirPlugInsAndTheVillageGoesOn()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				StringWriter log = new StringWriter();
+				TextWriter output = Console.Out;
+				Console.SetOut(log);
+				try
+				{
+					Assert.Null(host.Press(Menu + "commonButtonsGrid/menuRenderer9/m_button"));
+					Assert.Null(host.Press(Hud + "m_cafeButton"));
+					// The menu's cafe button asks first, then opens the cafe's address.
+					Assert.Null(host.Press(Menu + "cafeButton"));
+					Assert.True(host.StepUntil(() => host.Find(Ui + "NormalDialog(Clone)/ConfirmButton") != null, MaxFrames), host.Screen());
+					host.Step(30);
+					Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+					Assert.True(host.StepUntil(() => host.Find(Ui + "NormalDialog(Clone)") == null, MaxFrames), host.Screen());
+				}
+				finally
+				{
+					Console.SetOut(output);
+				}
+				Assert.Contains("LobiCommunityBridge: no official community here", log.ToString());
+				Assert.Contains("Application.OpenURL: http://community.example/official-cafe", log.ToString());
+				Assert.Contains("m_goldLabel: 12,500", host.Screen());
 			}
 		}
 	}
