@@ -33,6 +33,8 @@ namespace Host
 				}
 				Set(prefab.GetComponent<NameChangeDialog>(), "m_renderers", rows);
 			});
+			// A tutorial step: a tap on it goes on.
+			StandInHost.RegisterPrefab("TutorialDialog", prefab => prefab.AddComponent<UIButton>());
 			// The system menu: its buttons and the settings' toggles tell their click to the dialog.
 			StandInHost.RegisterPrefab("SystemDialog", prefab =>
 			{

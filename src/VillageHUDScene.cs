@@ -436,6 +436,7 @@ public class VillageHUDScene : HUDScene
         m_noticeBoardNewMark = WebEvent.IsNewNotiBoard();
         m_innerState = new EventAttendState();
         m_innerState.Start(this);
+        IsPlayingTutorial = Engine.Instance.TutorialGuideManager.PlayVillageStart();
 
         SetChallengeButtonIconByClassType();
 

@@ -2,7 +2,8 @@
 // coupon, tutorial, settings and the system menu. The first login of a day takes the next day of
 // the account's attendance board (AttendRewards), whose reward comes as a mail; a rename scroll
 // from the mail renames a character under the login's name rules (the result is the login's
-// result code, an ErrorTable index of the client).
+// result code, an ErrorTable index of the client); a new character plays the tutorial, whose
+// guides cleared are recorded.
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -18,6 +19,10 @@ namespace StandInServer
 			{
 				case PacketID.NameChangeRequest:
 					connection.Send(ChangeName(account, (NameChangeRequestPacket)packet));
+					return true;
+				case PacketID.TutorialSequenceNotify:
+					// The played character's last tutorial guide cleared; nothing is answered.
+					account.Characters.Find(c => c.ClassID == account.ClassID).TutorialSequence = ((TutorialSequenceNotifyPacket)packet).TutorialSequence;
 					return true;
 			}
 			return false;

@@ -138,6 +138,8 @@ namespace StandInServer
 			account.ClassID = classID;
 			confirm.InventoryItems = character.Items.ConvertAll(ToInventoryItem).ToArray();
 			confirm.RegionID = 1;
+			confirm.TutorialEnabled = character.TutorialSequence != -3;
+			confirm.TutorialSequence = character.TutorialSequence;
 			confirm.EquipStackItem = StackItemTableID.Invalid;
 			confirm.EquipStackItem2 = StackItemTableID.Invalid;
 			confirm.ActivatedEquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;
@@ -205,6 +207,7 @@ namespace StandInServer
 			{
 				character = new ServerData.Character();
 				character.ClassID = request.ClassID.RawValue;
+				character.TutorialSequence = -1;
 				account.Characters.Add(character);
 			}
 			account.ClassID = character.ClassID;

@@ -34,6 +34,8 @@ namespace StandInServer
 			public int Level = 1;
 			public long Exp;
 			public List<Item> Items = new List<Item>();
+			/// <summary>The last tutorial guide cleared: -1 none yet (a new character's), -3 no tutorial.</summary>
+			public int TutorialSequence = -3;
 		}
 
 		public class Mail

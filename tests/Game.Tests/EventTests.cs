@@ -229,5 +229,26 @@ namespace Game.Tests
 				Assert.Contains("m_goldLabel: 12,500", host.Screen());
 			}
 		}
+
+		[Fact]
+		public void ANewCharactersTutorialGuidesItInTheVillageAndIsRecordedCleared()
+		{
+			using (GameHost host = InTheVillage("novice"))
+			{
+				// The data file's novice has a character that has cleared no guide yet.
+				string tutorial = Ui + "TutorialDialog(Clone)";
+				Assert.True(host.StepUntil(() => host.Find(tutorial) != null, MaxFrames), host.Screen());
+				Assert.Contains("m_titleLabel: Welcome", host.Screen());
+				Assert.Null(host.Press(tutorial));
+				host.Step(5);
+				Assert.Contains("m_titleLabel: Mailbox", host.Screen());
+
+				// The guide's last step tells the server it is cleared; a tap ends the tutorial.
+				Assert.True(host.StepUntil(() => host.Servers.Data.FindByLoginName("novice").Characters[0].TutorialSequence == 1, MaxFrames), host.Screen());
+				Assert.Null(host.Press(tutorial));
+				Assert.True(host.StepUntil(() => host.Find(tutorial) == null, MaxFrames), host.Screen());
+				Assert.Equal(-3, Engine.Instance.TutorialGuideManager.TutorialIndex);
+			}
+		}
 	}
 }

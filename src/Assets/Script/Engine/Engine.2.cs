@@ -101,6 +101,8 @@ namespace Assets.Script.Engine
 				TicketManager.Set(packet.TicketInfos);
 			}
 			ShopDataManager.ProcessPacketShopProductStateInfos(packet.ShopProductOpenInfos);
+			// The tutorial goes on after the last guide the character cleared (-3: none to play).
+			TutorialGuideManager.Init(packet.TutorialEnabled ? packet.TutorialSequence : -3);
 		}
 
 		#endregion
