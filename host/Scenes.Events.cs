@@ -5,7 +5,7 @@ namespace Host
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// What the prefabs of the attendance, name change and system menu dialogs hold beyond a blank.
+		/// What the prefabs of the attendance, name change, tutorial and system menu dialogs hold beyond a blank.
 		/// </summary>
 		static void RegisterEventPrefabs()
 		{
