@@ -81,12 +81,13 @@ namespace Host
 			});
 			RegisterChannelPrefabs();
 			RegisterShopPrefabs();
+			RegisterEventPrefabs();
 		}
 
 		/// <summary>
 		/// A prefab's wiring of a button (an onClick delegate or a button message set in the prefab,
 		/// which a copy of the prefab keeps for its own copy of the target): a click calls that
-		/// method of the target (given the button when it takes a GameObject, as a button message).
+		/// method of the target, with the button's object where it takes one.
 		/// </summary>
 		public class ButtonMessage : MonoBehaviour
 		{
@@ -95,11 +96,12 @@ namespace Host
 
 			void OnClick()
 			{
-				MethodInfo plain = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+				BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+				MethodInfo plain = target.GetType().GetMethod(method, flags, null, Type.EmptyTypes, null);
 				if (plain != null)
 					plain.Invoke(target, null);
 				else
-					target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(GameObject) }, null).Invoke(target, new object[] { gameObject });
+					target.GetType().GetMethod(method, flags, null, new[] { typeof(GameObject) }, null).Invoke(target, new object[] { gameObject });
 			}
 		}
 
@@ -119,13 +121,15 @@ namespace Host
 			return slot.gameObject.AddComponent<UIButton>();
 		}
 
-		/// <summary>A banner has two pictures.</summary>
+		/// <summary>A banner has two pictures; a tap on a rotating banner opens what it shows.</summary>
 		static void Banners(Transform parent)
 		{
 			foreach (BannerController banner in parent.GetComponentsInChildren<BannerController>(true))
 			{
 				Items(banner, "m_bannerList", 2);
 				Items(banner, "m_bannerListTexture", 2);
+				if (banner is ShopBanner)
+					Wire(banner.gameObject.AddComponent<UIButton>(), banner, "OnButtonClick");
 			}
 		}
 

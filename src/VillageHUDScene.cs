@@ -436,6 +436,7 @@ public class VillageHUDScene : HUDScene
         m_noticeBoardNewMark = WebEvent.IsNewNotiBoard();
         m_innerState = new EventAttendState();
         m_innerState.Start(this);
+        IsPlayingTutorial = Engine.Instance.TutorialGuideManager.PlayVillageStart();
 
         SetChallengeButtonIconByClassType();
 
@@ -1320,6 +1321,11 @@ public class VillageHUDScene : HUDScene
         if (target == m_eventButton.gameObject)
         {
             ShowEventNotice();
+        }
+
+        if (target == m_menuRenderer.m_button.gameObject)
+        {
+            ShowSystemDialog(false);
         }
 
         if (target == m_randomRaidButton.gameObject)

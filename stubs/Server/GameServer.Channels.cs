@@ -38,7 +38,7 @@ namespace StandInServer
 			if (villageID == -1)
 				villageID = Channel(account);
 			// Any result but Success is an error (the client shows ErrorTable's text of it).
-			move.Result = m_servers.Data.Channels.Contains(villageID) ? VillageMoveConfirmPacket.ResultType.Success : (VillageMoveConfirmPacket.ResultType)1;
+			move.Result = m_servers.Data.Channels.Contains(villageID) ? VillageMoveConfirmPacket.ResultType.Success : (VillageMoveConfirmPacket.ResultType)7;
 			if (move.Result != VillageMoveConfirmPacket.ResultType.Success)
 				return move;
 			m_channels[account.UserID] = villageID;

@@ -92,6 +92,7 @@ namespace StandInServer
 			connection.Session = account;
 
 			AuthorizeConfirmPacket confirm = new AuthorizeConfirmPacket();
+			Attend(account, confirm);
 			confirm.ResultCode = AuthorizeConfirmPacket.ResultCodeEnum.Success;
 			confirm.UserName = account.Name;
 			confirm.CreatureInfos = account.Characters.ConvertAll(c => ToCreatureInfo(account, c)).ToArray();
@@ -125,6 +126,8 @@ namespace StandInServer
 			confirm.MapClearInfos = character.MapClears.ConvertAll(c => new MapClearInfo { MapID = new MapID(c.MapID), Level = new MapClearLevel((sbyte)c.Level) }).ToArray();
 			confirm.Akkad = account.Akkad;
 			confirm.RegionID = 1;
+			confirm.TutorialEnabled = character.TutorialSequence != -3;
+			confirm.TutorialSequence = character.TutorialSequence;
 			confirm.EquipStackItem = StackItemTableID.Invalid;
 			confirm.RoyalRankExp = account.RoyalRankExp;
 			confirm.StackInventoryItems = character.StackItems.ConvertAll(i => new StackInventoryItem(new StackItemTableID(i.StackItemTableID), i.Count)).ToArray();
@@ -195,6 +198,7 @@ namespace StandInServer
 			{
 				character = new ServerData.Character();
 				character.ClassID = request.ClassID.RawValue;
+				character.TutorialSequence = -1;
 				account.Characters.Add(character);
 			}
 			account.ClassID = character.ClassID;
@@ -210,7 +214,7 @@ namespace StandInServer
 			CreatureInfo info = new CreatureInfo();
 			info.CreatureType = CreatureType.Player;
 			info.UserName = account.Name;
-			info.CreatureName = account.Name;
+			info.CreatureName = character.Name ?? account.Name;
 			info.UserID = new UserID(account.UserID);
 			info.ClassID = character.ClassID;
 			info.NetID = new NetID((int)(account.UserID * 10 + character.ClassID));

@@ -30,9 +30,13 @@ namespace StandInServer
 		public class Character
 		{
 			public int ClassID;
+			/// <summary>The character's own name once renamed (else the account's).</summary>
+			public string Name;
 			public int Level = 1;
 			public long Exp;
 			public List<Item> Items = new List<Item>();
+			/// <summary>The last tutorial guide cleared: -1 none yet (a new character's), -3 no tutorial.</summary>
+			public int TutorialSequence = -3;
 			/// <summary>The maps cleared, with the clear level (stars) reached.</summary>
 			public List<MapClear> MapClears = new List<MapClear>();
 			/// <summary>The stacked items held (StackItemTable's ids) and their counts.</summary>
@@ -202,6 +206,19 @@ namespace StandInServer
 			public int TreasureBoxSlots = 1;
 			/// <summary>The kingdom stones owned (KingdomStoneTable's ids), with their level and exp.</summary>
 			public List<KingdomStone> KingdomStones = new List<KingdomStone>();
+			/// <summary>The attendance board the account is on (an AttendRewards RewardID; 0: none), the days taken and the last day taken (yyyy-MM-dd).</summary>
+			public int AttendRewardID;
+			public int AttendCount;
+			public string AttendDate;
+		}
+
+		/// <summary>One day's reward of an attendance board, sent as a mail (MailType as in Mail).</summary>
+		public class AttendReward
+		{
+			public int RewardID;
+			public int Day;
+			public int MailType = 1;
+			public int Value;
 		}
 
 		public string ClientVersion;
@@ -228,6 +245,9 @@ namespace StandInServer
 		public List<MileageStep> Mileage = new List<MileageStep>();
 		/// <summary>The products offered one after another (the flat-rate package's among them).</summary>
 		public List<SequentialShopProduct> SequentialShopProducts = new List<SequentialShopProduct>();
+		/// <summary>The web server's pages (the notice board, the event page) by path under its address.</summary>
+		public Dictionary<string, string> Pages = new Dictionary<string, string>();
+		public List<AttendReward> AttendRewards = new List<AttendReward>();
 
 		public static ServerData Load(string path)
 		{

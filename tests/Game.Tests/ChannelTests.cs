@@ -38,7 +38,7 @@ namespace Game.Tests
 				// Channel 9 is not in the data file: the game server refuses the move.
 				MoveTo(host, "9");
 				Assert.True(host.StepUntil(() => host.Find("UI Root_Start/NormalDialog(Clone)") != null, MaxFrames), host.Screen());
-				Assert.Contains("InfoLabel: Error 1", host.Screen());
+				Assert.Contains("InfoLabel: That channel is not open.", host.Screen());
 				Assert.Null(host.Press("UI Root_Start/NormalDialog(Clone)/ConfirmButton"));
 				Assert.Same(firstVillage, Engine.Instance.VillageNetwork);
 

@@ -102,6 +102,8 @@ namespace Assets.Script.Engine
 				TicketManager.Set(packet.TicketInfos);
 			}
 			ShopDataManager.ProcessPacketShopProductStateInfos(packet.ShopProductOpenInfos);
+			// The tutorial goes on after the last guide the character cleared (-3: none to play).
+			TutorialGuideManager.Init(packet.TutorialEnabled ? packet.TutorialSequence : -3);
 		}
 
 		#endregion
@@ -232,6 +234,11 @@ namespace Assets.Script.Engine
 			CreatureRepository = null;
 			TriggerRepository = null;
 			CrashObjectRepository.Clear();
+			// The start scene's UI, kept across scenes, goes with the engine that kept it.
+			if (UIContainer != null)
+			{
+				UnityEngine.Object.Destroy(UIContainer.transform.root.gameObject);
+			}
 		}
 
 		#endregion
