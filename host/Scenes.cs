@@ -31,6 +31,7 @@ namespace Host
 			StandInHost.RegisterScene("Character_Select_Stage", BuildCharacterSelect);
 			StandInHost.RegisterScene("Campfire_Map_R", () => BuildPeace<CampFireHUDScene>(typeof(CampFireLogicScript)));
 			StandInHost.RegisterScene("SceneVillage_R", () => BuildPeace<VillageHUDScene>(typeof(VillageLogicScript)));
+			RegisterBattles();
 			RegisterPrefabs();
 		}
 

@@ -14,7 +14,7 @@ namespace Assets.Script
     /// Single-player stage flow: spawns the player, watches the end conditions each tick, reports
     /// the outcome to the game server and applies the reply before showing the result screen.
     /// </summary>
-    public abstract class SingleBattleLogicScript : BattleLogicScript
+    public class SingleBattleLogicScript : BattleLogicScript
     {
         // packet
         protected ISingleBattleResult m_singleBattleResult = null;

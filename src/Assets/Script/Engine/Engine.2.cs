@@ -83,6 +83,8 @@ namespace Assets.Script.Engine
 		{
 			PCClassID = packet.classID.RawValue;
 			MapClearInfos = packet.MapClearInfos ?? new MapClearInfo[0];
+			WorldMapCategorySelector.Initialize();
+			WorldMapCategorySelector.SetCanPlayHighestCategory();
 			RegionID = packet.RegionID;
 			RestManager.RestTime = packet.RestSeconds;
 			RoyalRankExp = packet.RoyalRankExp;
