@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using Assets.Script;
 using Assets.Script.Engine;
@@ -46,10 +47,30 @@ namespace Host
 				Set(tabs, "m_grid", tabs.gameObject.AddComponent<UIGrid>());
 				Icons(prefab.transform);
 			});
+			// A creature's fighting: a normal attack of one blow, two skills (the second knocks
+			// down), each blow a melee area deal (a trigger sphere around the attacker).
+			StandInHost.RegisterPrefab(nameof(DealDefineScript), prefab =>
+			{
+				prefab.GetComponent<DealDefineScript>().m_dealType = DealDefineScript.DealType.MeleeArea;
+				SphereCollider area = prefab.AddComponent<SphereCollider>();
+				area.isTrigger = true;
+				area.radius = 1.5f;
+			});
+			StandInHost.RegisterPrefab(nameof(CreatureSkillScript), prefab =>
+			{
+				CreatureSkillScript skills = prefab.GetComponent<CreatureSkillScript>();
+				skills.m_normalAttack = Attack(CombatButtonType.NormalAttack, 100f, DefeatType.Defeat);
+				skills.m_skills = new[] { Attack(CombatButtonType.Skill1, 200f, DefeatType.Defeat), Attack(CombatButtonType.Skill2, 150f, DefeatType.Knockdown) };
+				skills.m_buttonMapping.Skill1 = 0;
+				skills.m_buttonMapping.Skill2 = 1;
+			});
 			foreach (KeyValuePair<CombatType, Type> logic in s_battleLogic)
 			{
 				foreach (MapTable.MapInfo map in MapTable.GetCombatTypeToInfos(logic.Key))
-					StandInHost.RegisterScene(map.SceneName, () => BuildBattle(logic.Value));
+				{
+					MapTable.MapInfo stage = map;
+					StandInHost.RegisterScene(map.SceneName, () => BuildBattle(logic.Value, stage));
+				}
 			}
 		}
 
@@ -61,9 +82,99 @@ namespace Host
 				part.transform.SetParent(panel.transform, false);
 		}
 
-		static void BuildBattle(Type logicType)
+		/// <summary>A tap on a combat button: NGUI's press, then its release.</summary>
+		public class Tap : MonoBehaviour
 		{
-			BuildPeace<CombatHUDScene>(logicType);
+			public CombatHUDButtonScript buttons;
+
+			void OnClick()
+			{
+				buttons.OnPressButton(gameObject, true);
+				buttons.OnPressButton(gameObject, false);
+			}
+		}
+
+		/// <summary>The combat HUD's left block of each kind of battle (in the order of CombatHUDScene's block types).</summary>
+		static readonly Type[] s_leftBlocks = { typeof(CombatHUDLeftBlockMission), typeof(CombatHUDLeftBlockRaid), typeof(CombatHUDLeftBlockMultiBattle),
+			typeof(CombatHUDLeftBlockMultiBattle), typeof(CombatHUDLeftBlockExploration), typeof(CombatHUDLeftBlockBase), typeof(CombatHUDLeftBlockBase) };
+
+		static AttackTable.Attack Attack(CombatButtonType button, float damagePercent, DefeatType defeat)
+		{
+			AttackTable.Deal deal = new AttackTable.Deal { m_dealPrefab = Resources.Load<GameObject>(nameof(DealDefineScript)), m_defeat = defeat };
+			return new AttackTable.Attack { m_combatButtonType = button, m_attackType = button == CombatButtonType.NormalAttack ? AttackType.Normal : AttackType.Skill,
+				m_damageAdjustPercent = damagePercent, m_hits = new[] { new AttackTable.Hit { m_timing = 0.25f, m_deals = new[] { deal } } } };
+		}
+
+		/// <summary>
+		/// The monsters of a stage's waves, by its map type: a pack of two, then one more, or on a
+		/// boss map the pack's leader (kind, health, offence, defence).
+		/// </summary>
+		static (CreatureType type, int hp, int offence, int defence)[][] Waves(MapTable.MapInfo map)
+		{
+			var wolf = (CreatureType.Monster, 30, 4, 0);
+			return new[] { new[] { wolf, wolf }, map.MapType == MapType.Boss ? new[] { (CreatureType.BossMonster, 200, 40, 2) } : new[] { wolf } };
+		}
+
+		static void BuildBattle(Type logicType, MapTable.MapInfo map)
+		{
+			BuildPeace<CombatHUDScene>(logicType, CombatHud);
+			// The spawn manager's waves stand a few steps ahead of the respawn point.
+			GameObject spawn = Root("SpawnManager");
+			spawn.tag = "SpawnManager";
+			MonsterSpawnManagerScript manager = spawn.AddComponent<MonsterSpawnManagerScript>();
+			manager.m_groups = Array.ConvertAll(Waves(map), wave => new MonsterSpawnManagerScript.MonsterGroup { m_monsters = Array.ConvertAll(wave, kind =>
+			{
+				CreatureScript monster = UnityEngine.Object.Instantiate((CreatureScript)Prefab(typeof(CreatureScript), kind.type.ToString()));
+				monster.transform.SetParent(spawn.transform, false);
+				monster.m_archmageOrbScriptInstance = null;
+				Set(monster, "m_shadowDecalPrefab", null);
+				monster.tag = "Creature";
+				monster.m_creatureType = kind.type;
+				monster.m_maxHp = kind.hp;
+				monster.m_offence = kind.offence;
+				monster.m_defence = kind.defence;
+				monster.gameObject.AddComponent<Animator>();
+				monster.gameObject.AddComponent<CapsuleCollider>();
+				UnityEngine.Object.Instantiate(Resources.Load<CreatureSkillScript>(nameof(CreatureSkillScript))).transform.SetParent(monster.transform, false);
+				monster.transform.position = new Vector3(0f, 0f, 2f);
+				return monster;
+			}) });
+			spawn.SetActive(true);
+		}
+
+		/// <summary>The combat HUD's blocks: the left one of each kind of battle, the target gauges of the top one.</summary>
+		static void CombatHud(Component component)
+		{
+			CombatHUDScene hud = (CombatHUDScene)component;
+			hud._CombatHudLeftBlocks = Array.ConvertAll(s_leftBlocks, type => (CombatHUDLeftBlockBase)Add(type, hud.transform, type.Name, 1));
+			// The buttons: attack, action, command, guard and the two skills; a tap presses and releases one.
+			CombatHUDButtonScript buttons = (CombatHUDButtonScript)Get(hud, "m_combatButtonScript");
+			buttons.gameObject.AddComponent<UISprite>();
+			buttons.m_slots = new CombatHUDButtonScript.ButtonSlot[(int)CombatButtonType.Skill2 + 1];
+			for (int i = 0; i < buttons.m_slots.Length; i++)
+			{
+				CombatHUDButtonScript.ButtonSlot slot = buttons.m_slots[i] = new CombatHUDButtonScript.ButtonSlot { type = (CombatButtonType)i };
+				GameObject button = Child(buttons.transform, slot.type.ToString());
+				foreach (FieldInfo field in typeof(CombatHUDButtonScript.ButtonSlot).GetFields())
+				{
+					if (field.FieldType == typeof(GameObject))
+						field.SetValue(slot, Child(button.transform, field.Name));
+					else if (field.FieldType != typeof(CombatButtonType))
+						field.SetValue(slot, field.Name == "button" ? button.AddComponent<UIButton>() : Child(button.transform, field.Name).AddComponent(field.FieldType));
+				}
+				slot.lockObject.SetActive(false);
+				button.AddComponent<Tap>().buttons = buttons;
+			}
+			CombatHUDTopBlock top = (CombatHUDTopBlock)Get(hud, "m_combatTopBlock");
+			top.gameObject.AddComponent<UISprite>();
+			top.combatGauges = new CombatHUDTopBlock.CombatGauge[4];
+			for (int i = 0; i < top.combatGauges.Length; i++)
+			{
+				GameObject gauge = Child(top.transform, "gauge" + i);
+				top.combatGauges[i] = new CombatHUDTopBlock.CombatGauge { gaugeType = (CombatHUDTopBlock.CombatGaugeType)i, gaugeObject = gauge,
+					titleLabel = Child(gauge.transform, "titleLabel").AddComponent<UILabel>(), lightObject = Child(gauge.transform, "lightObject"),
+					uiSliders = new[] { Child(gauge.transform, "slider").AddComponent<UISlider>() }, hpGraphNumberLabel = Child(gauge.transform, "hpLabel").AddComponent<UILabel>() };
+			}
 		}
 	}
 }

@@ -188,8 +188,11 @@ namespace Host
 			scriptRoot.SetActive(true);
 		}
 
-		/// <summary>A peaceful scene: the entry, a main camera, the logic script and its HUD under the kept UI container.</summary>
-		static THud BuildPeace<THud>(Type logicType) where THud : Component
+		/// <summary>
+		/// A peaceful scene: the entry, a main camera, the logic script and its HUD under the kept UI
+		/// container; prepare gives the HUD what the scene holds beyond its blank fields, before it wakes.
+		/// </summary>
+		static THud BuildPeace<THud>(Type logicType, Action<Component> prepare = null) where THud : Component
 		{
 			Entry();
 			THud hud = null;
@@ -200,7 +203,7 @@ namespace Host
 					UnityEngine.Object.Destroy(old.gameObject);
 				foreach (CharacterCreateScene scene in container.GetComponentsInChildren<CharacterCreateScene>(true))
 					UnityEngine.Object.Destroy(scene.gameObject);
-				hud = Add<THud>(container.transform, typeof(THud).Name);
+				hud = (THud)Add(typeof(THud), container.transform, typeof(THud).Name, 0, prepare);
 				Banners(hud.transform);
 			}
 
@@ -253,6 +256,8 @@ namespace Host
 				CreatureScript creature = (CreatureScript)Prefab(typeof(CreatureScript), "pc0" + classID);
 				Set(creature, "m_shadowDecalPrefab", data.m_shadowDecal);
 				creature.m_classID = classID;
+				// Its archmage orb comes when it casts one.
+				creature.m_archmageOrbScriptInstance = null;
 				creature.gameObject.AddComponent<Animator>();
 				creature.gameObject.AddComponent<CapsuleCollider>();
 				creature.gameObject.AddComponent<NavMeshAgent>();
@@ -320,12 +325,14 @@ namespace Host
 			return (T)Add(typeof(T), parent, name, 0);
 		}
 
-		static Component Add(Type type, Transform parent, string name, int depth)
+		static Component Add(Type type, Transform parent, string name, int depth, Action<Component> prepare = null)
 		{
 			GameObject child = Child(parent, name);
 			child.SetActive(false);
 			Component component = type == typeof(Transform) ? child.transform : child.AddComponent(type);
 			Fill(component, depth);
+			if (prepare != null)
+				prepare(component);
 			child.SetActive(true);
 			return component;
 		}

@@ -13,10 +13,19 @@ namespace Assets.Script
 	public class CombatUI
 	{
 		private bool m_disabled;
+		private CombatButtonHandler m_buttonHandler;
 
-		/// <summary>The battle logic passes its end-of-game callback and itself; the screen uses neither.</summary>
+		/// <summary>
+		/// The HUD's pause menu ends the game through onEndGame or gives up to the village; once the
+		/// player is there, the HUD's buttons drive it.
+		/// </summary>
 		public CombatUI(Action onEndGame, BattleLogicScript logic)
 		{
+			CombatHUDScene hud = CombatHUDScene;
+			if (hud == null)
+				return;
+			hud.OnEndGame = onEndGame;
+			hud.OnGoToVillage = GiveUpAndGotoVillage;
 		}
 
 		/// <summary>Raised when the player gives up the battle to go back to the village.</summary>
@@ -42,6 +51,8 @@ namespace Assets.Script
 
 		public void Update()
 		{
+			if (m_buttonHandler != null && CombatHUDScene != null)
+				m_buttonHandler.Update();
 		}
 
 		/// <summary>The HUD goes away (a result screen of its own takes over).</summary>
@@ -53,7 +64,10 @@ namespace Assets.Script
 		public void OnPlayerCreated()
 		{
 			if (CombatHUDScene != null && !Util.IsNull(Engine.Engine.Instance.Player))
+			{
 				CombatHUDScene.SetHPGauge(Engine.Engine.Instance.Player.HpRate);
+				m_buttonHandler = new CombatButtonHandler(CombatHUDScene);
+			}
 		}
 
 		/// <summary>The name of the room's map, shown for a moment at the start.</summary>

@@ -97,7 +97,8 @@ namespace Assets.Script.Engine
 		private static IEnumerable<KeyValuePair<string, Action<Stream>>> Tables()
 		{
 			yield return Table("AccessoriesSelectTable", GameDefines.AccessoriesSelectTable.Load);
-			yield return Table("AccumulatedExtinctTable", AccumulatedExtinctTable.Load);
+			// Its Load adds to what the table holds: a new start reads it afresh.
+			yield return Table("AccumulatedExtinctTable", stream => { AccumulatedExtinctTable.Clear(); AccumulatedExtinctTable.Load(stream); });
 			yield return Table("AreaToABTable", AreaToABTable.Load);
 			yield return Table("AttendTable", AttendTable.Load);
 			yield return Table("BannerTable", BannerTable.Load);
