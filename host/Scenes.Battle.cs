@@ -54,7 +54,7 @@ namespace Host
 				prefab.GetComponent<DealDefineScript>().m_dealType = DealDefineScript.DealType.MeleeArea;
 				SphereCollider area = prefab.AddComponent<SphereCollider>();
 				area.isTrigger = true;
-				area.radius = 1.5f;
+				area.radius = 2.5f;
 			});
 			StandInHost.RegisterPrefab(nameof(CreatureSkillScript), prefab =>
 			{
@@ -124,7 +124,9 @@ namespace Host
 			MonsterSpawnManagerScript manager = spawn.AddComponent<MonsterSpawnManagerScript>();
 			manager.m_groups = Array.ConvertAll(Waves(map), wave => new MonsterSpawnManagerScript.MonsterGroup { m_monsters = Array.ConvertAll(wave, kind =>
 			{
-				CreatureScript monster = UnityEngine.Object.Instantiate((CreatureScript)Prefab(typeof(CreatureScript), kind.type.ToString()));
+				CreatureScript prefab = (CreatureScript)Prefab(typeof(CreatureScript), kind.type.ToString());
+				prefab.gameObject.SetActive(false);
+				CreatureScript monster = UnityEngine.Object.Instantiate(prefab);
 				monster.transform.SetParent(spawn.transform, false);
 				monster.m_archmageOrbScriptInstance = null;
 				Set(monster, "m_shadowDecalPrefab", null);

@@ -35,9 +35,10 @@ namespace CreatureStates
 				m_creature.PlayAnimation((m_defeatType == DefeatType.Knockback || m_defeatType == DefeatType.Knockdown || m_defeatType == DefeatType.FlyingDefeat) ? "knockdown_die" : "die", true);
 			m_creature.SetEnableNavMeshAgent(false);
 			m_creature.SendPacket(new DeadPacket(m_creature.NetID, m_attackerNetID, m_creature.Position, m_creature.RotationY, m_defeatType, m_creature.m_explorationCreatureID));
-			m_creature.OnDie();
+			// The recorder counts a creature not yet flagged dead.
 			if (m_killRecording && Engine.Instance.CombatRecorder != null)
 				Engine.Instance.CombatRecorder.OnDead(m_creature);
+			m_creature.OnDie();
 		}
 
 		public void Update()

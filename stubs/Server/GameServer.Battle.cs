@@ -1,13 +1,109 @@
-// Stand-in for the game's game server: the requests of the battles: the world map, a stage's start, end and revive, the challenge modes.
+// Stand-in for the game's game server: the requests of the battles. A stage's start takes its
+// battle tickets (the stage of the data file; too few tickets is an error); its end grants, on a
+// clear, the stage's reward (gold, exp and items of the data file) with the gold and exp that the
+// client counted, and records the map as cleared, with one star less a death; a revive costs the
+// data file's gems.
+using System.Collections.Generic;
+using Assets.Script.Engine;
 using ServerLibrary;
+using ServerLibrary.Packets;
 
 namespace StandInServer
 {
 	public partial class GameServer
 	{
+		/// <summary>The stage each user (by user id) is playing.</summary>
+		readonly Dictionary<long, ServerData.Stage> m_playing = new Dictionary<long, ServerData.Stage>();
+
 		bool HandleBattle(Connection connection, ServerData.Account account, IPacket packet)
 		{
+			switch (packet.ID)
+			{
+				case PacketID.BattleStartRequest:
+					connection.Send(StartBattle(account, ((BattleStartRequestPacket)packet).MapID.RawValue));
+					return true;
+				case PacketID.BattleEndRequest:
+					connection.Send(EndBattle(account, (BattleEndRequestPacket)packet));
+					return true;
+				case PacketID.BattleReviveRequest:
+					BattleReviveConfirmPacket revive = new BattleReviveConfirmPacket();
+					// Any result but Success is an error (the client ends the battle).
+					revive.Result = account.Gem >= m_servers.Data.ReviveGem ? BattleReviveConfirmPacket.ResultType.Success : (BattleReviveConfirmPacket.ResultType)1;
+					if (revive.Result == BattleReviveConfirmPacket.ResultType.Success)
+						account.Gem -= m_servers.Data.ReviveGem;
+					revive.RemainGem = new Gem(account.Gem);
+					connection.Send(revive);
+					return true;
+			}
 			return false;
+		}
+
+		BattleStartConfirmPacket StartBattle(ServerData.Account account, int mapID)
+		{
+			BattleStartConfirmPacket confirm = new BattleStartConfirmPacket();
+			ServerData.Stage stage = m_servers.Data.Stages.Find(s => s.MapID == mapID);
+			confirm.Result = stage != null && account.PveTickets >= stage.Tickets ? BattleStartConfirmPacket.ResultType.Success : (BattleStartConfirmPacket.ResultType)1;
+			if (confirm.Result == BattleStartConfirmPacket.ResultType.Success)
+			{
+				account.PveTickets -= stage.Tickets;
+				account.Tickets["PVE"] = account.PveTickets;
+				m_playing[account.UserID] = stage;
+			}
+			confirm.BossDropItemIDs = confirm.SemiBossDropItemIDs = new ItemTableID[0];
+			confirm.TicketCount = account.PveTickets;
+			confirm.Gold = new Gold(account.Gold);
+			confirm.Gem = new Gem(account.Gem);
+			confirm.TimeOptionInfos = new TimeOptionInfo[0];
+			return confirm;
+		}
+
+		BattleEndConfirmPacket EndBattle(ServerData.Account account, BattleEndRequestPacket request)
+		{
+			BattleEndConfirmPacket confirm = new BattleEndConfirmPacket();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			ServerData.Stage stage;
+			m_playing.Remove(account.UserID, out stage);
+			confirm.Result = stage != null && character != null ? BattleEndConfirmPacket.ResultType.Success : (BattleEndConfirmPacket.ResultType)1;
+			confirm.IsStageCleared = request.IsStageCleared && stage != null && character != null;
+			List<ServerData.Item> rewards = new List<ServerData.Item>();
+			if (confirm.IsStageCleared)
+			{
+				confirm.RewardGold = new Gold(stage.Gold + request.Gold.RawValue);
+				confirm.WinExp = new Exp(stage.Exp + request.WinExp.RawValue);
+				account.Gold += confirm.RewardGold.RawValue;
+				character.Exp += confirm.WinExp.RawValue;
+				long nextID = 1;
+				foreach (ServerData.Character c in account.Characters)
+					c.Items.ForEach(i => nextID = System.Math.Max(nextID, i.ItemID + 1));
+				foreach (ServerData.Item item in stage.Items)
+					rewards.Add(new ServerData.Item { ItemID = nextID++, ItemTableID = item.ItemTableID, EquipIndex = item.EquipIndex, Level = item.Level });
+				character.Items.AddRange(rewards);
+				int level = 2 - System.Math.Min(2, request.BattleResult.PlayerDeadCount);
+				ServerData.MapClear clear = character.Clears.Find(c => c.MapID == stage.MapID);
+				if (clear == null)
+					character.Clears.Add(clear = new ServerData.MapClear { MapID = stage.MapID, Level = level });
+				clear.Level = System.Math.Max(clear.Level, level);
+				confirm.MapID = new MapID(stage.MapID);
+				confirm.MapClearLevel = new MapClearLevel((sbyte)level);
+			}
+			else
+			{
+				confirm.MapID = MapID.Invalid;
+				confirm.MapClearLevel = MapClearLevel.Invalid;
+			}
+			confirm.Items = rewards.ConvertAll(ToInventoryItem).ToArray();
+			confirm.RewardItems = rewards.ConvertAll(i => new ItemTableID(i.ItemTableID)).ToArray();
+			confirm.StackItems = confirm.RewardStackItems = new StackInventoryItem[0];
+			confirm.Level = new Level(character != null ? character.Level : 1);
+			confirm.Exp = new Exp(character != null ? character.Exp : 0);
+			confirm.Gold = new Gold(account.Gold);
+			confirm.Gem = new Gem(account.Gem);
+			confirm.HonorPoint = account.HonorPoint;
+			confirm.NormalTicketCount = account.PveTickets;
+			confirm.PotionStackItem = new StackInventoryItem(StackItemTableID.Invalid, 0);
+			confirm.PotionStackItem2 = new StackInventoryItem(StackItemTableID.Invalid, 0);
+			confirm.MailBoxInfos = account.Mail.ConvertAll(ToMailBoxInfo).ToArray();
+			return confirm;
 		}
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: their small data file (ServerData.json beside this file): the
 // client version the web server accepts, the placeholder bundles it serves, the ports of the game
 // and village servers, and the accounts with their characters, items and mail. Accounts made by
-// the login stand-in are kept in memory only.
+// the login stand-in are kept in memory only. The stages give their tickets' cost and rewards.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -31,6 +31,25 @@ namespace StandInServer
 			public int ClassID;
 			public int Level = 1;
 			public long Exp;
+			public List<Item> Items = new List<Item>();
+			/// <summary>The maps cleared, with their clear levels (0 to 2: one to three stars).</summary>
+			public List<MapClear> Clears = new List<MapClear>();
+		}
+
+		public class MapClear
+		{
+			public int MapID;
+			public int Level;
+		}
+
+		/// <summary>A stage (a map of the client's MapTable): the battle tickets it takes and the reward of its clear.</summary>
+		public class Stage
+		{
+			public int MapID;
+			public int Tickets;
+			public long Gold;
+			public long Exp;
+			/// <summary>The items it gives (their table ID and place; the item ID is the account's next).</summary>
 			public List<Item> Items = new List<Item>();
 		}
 
@@ -84,6 +103,9 @@ namespace StandInServer
 		public int VillageID = 1;
 		public List<Bundle> Bundles = new List<Bundle>();
 		public List<Account> Accounts = new List<Account>();
+		public List<Stage> Stages = new List<Stage>();
+		/// <summary>The gems a revive in battle costs.</summary>
+		public int ReviveGem;
 
 		public static ServerData Load(string path)
 		{

@@ -251,9 +251,18 @@ namespace Assets.Script.Engine
 			LoadLevel(sceneName, true);
 		}
 
+		/// <summary>A single stage: the game server takes its battle tickets, then its scene loads.</summary>
 		public void LoadCombatLevel(MapID mapID)
 		{
-			LoadCombatLevel(mapID, CombatTicketType.None, true);
+			BattleStartRequestPacket request = new BattleStartRequestPacket { MapID = mapID, UsingBless = GetStageBlessArray() };
+			PacketBoomerangForGameServer<BattleStartRequestPacket, BattleStartConfirmPacket> boomerang = new PacketBoomerangForGameServer<BattleStartRequestPacket, BattleStartConfirmPacket>(request);
+			ServerConnector.StartCoroutine(boomerang.Go(ServerConnector, confirm =>
+			{
+				TicketManager.Set(UserTicketType.PVE, new UserTicketInfo { UserTicketType = UserTicketType.PVE, TicketCount = confirm.TicketCount, RemainSec = confirm.RemainSec });
+				InventoryManager.CurrentGold = confirm.Gold;
+				InventoryManager.CurrentGem = confirm.Gem;
+				LoadCombatLevel(mapID, CombatTicketType.None, true);
+			}, true, null, true));
 		}
 
 		public void LoadCombatLevel(MapID mapID, CombatTicketType ticketType, bool showLoading, int mapLevel = 0)
@@ -273,6 +282,8 @@ namespace Assets.Script.Engine
 			GameFinish = false;
 			AddCombatTime = 0f;
 			FinishMusicPlayed = false;
+			// The dialogs that led here (the world map, the room) close.
+			DialogManager.PopAll();
 			LoadLevel(info.SceneName, showLoading);
 		}
 
