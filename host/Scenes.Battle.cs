@@ -30,7 +30,7 @@ namespace Host
 			StandInHost.RegisterPrefab("DataManager", prefab => prefab.GetComponent<DataManager>().m_worldmapDatas.m_backgrounds = new[] { new DataManager.WorldmapData.Backgrounds { m_names = new[] { "worldmap_bg_01" } } });
 			StandInHost.RegisterPrefab("WorldMapDialog", prefab => Icons(prefab.transform));
 			// The room dialog's clear stars, cut scene lock and clear reward sit on panels of their own; four
-			// blessings; the start button's picture; the story scrolls; the cut scene toggle is a button.
+			// blessings; the start button's picture; the story and the rewards scroll; the cut scene toggle is a button.
 			StandInHost.RegisterPrefab("CreateRoomDialog", prefab =>
 			{
 				CreateRoomDialog room = prefab.GetComponent<CreateRoomDialog>();
@@ -41,10 +41,21 @@ namespace Host
 				Items(room.stageBlessSelector, "buttons", 4);
 				Child(room.startButton.transform, "Sprite").AddComponent<UISprite>();
 				((GameObject)Get(room, "m_storyLabelContainer")).AddComponent<UIScrollView>();
+				((Component)Get(room, "_ScrollViewPanel")).gameObject.AddComponent<UIScrollView>();
 				((Component)Get(room, "m_skipCutSceneToggle")).gameObject.AddComponent<UIButton>();
 				// The tabs line up on the tab bar itself.
 				Component tabs = (Component)Get(room, "m_tabContainer");
 				Set(tabs, "m_grid", tabs.gameObject.AddComponent<UIGrid>());
+				Icons(prefab.transform);
+			});
+			// The result's three clear stars and the places of its reward items.
+			StandInHost.RegisterPrefab(nameof(ResultDialog), prefab =>
+			{
+				ResultDialog result = prefab.GetComponent<ResultDialog>();
+				Items(result, "m_clearGradeSprites", 3);
+				result.m_equipRendererPositions = new GameObject[4];
+				for (int i = 0; i < result.m_equipRendererPositions.Length; i++)
+					result.m_equipRendererPositions[i] = Child(prefab.transform, "m_equipRendererPosition" + i);
 				Icons(prefab.transform);
 			});
 			// A creature's fighting: a normal attack of one blow, two skills (the second knocks
