@@ -58,6 +58,9 @@ namespace Host
 					result.m_equipRendererPositions[i] = Child(prefab.transform, "m_equipRendererPosition" + i);
 				Icons(prefab.transform);
 			});
+			// The classes' creatures are hit as creatures.
+			for (int classID = 0; classID < 6; classID++)
+				StandInHost.RegisterPrefab("pc0" + classID, prefab => prefab.tag = "Creature");
 			// A creature's fighting: a normal attack of one blow, two skills (the second knocks
 			// down), each blow a melee area deal (a trigger sphere around the attacker).
 			StandInHost.RegisterPrefab(nameof(DealDefineScript), prefab =>
@@ -109,11 +112,11 @@ namespace Host
 		static readonly Type[] s_leftBlocks = { typeof(CombatHUDLeftBlockMission), typeof(CombatHUDLeftBlockRaid), typeof(CombatHUDLeftBlockMultiBattle),
 			typeof(CombatHUDLeftBlockMultiBattle), typeof(CombatHUDLeftBlockExploration), typeof(CombatHUDLeftBlockBase), typeof(CombatHUDLeftBlockBase) };
 
-		static AttackTable.Attack Attack(CombatButtonType button, float damagePercent, DefeatType defeat)
+		static AttackTable.Attack Attack(CombatButtonType button, float damagePercent, DefeatType defeat, float timing = 0.25f)
 		{
 			AttackTable.Deal deal = new AttackTable.Deal { m_dealPrefab = Resources.Load<GameObject>(nameof(DealDefineScript)), m_defeat = defeat };
 			return new AttackTable.Attack { m_combatButtonType = button, m_attackType = button == CombatButtonType.NormalAttack ? AttackType.Normal : AttackType.Skill,
-				m_damageAdjustPercent = damagePercent, m_hits = new[] { new AttackTable.Hit { m_timing = 0.25f, m_deals = new[] { deal } } } };
+				m_damageAdjustPercent = damagePercent, m_hits = new[] { new AttackTable.Hit { m_timing = timing, m_deals = new[] { deal } } } };
 		}
 
 		/// <summary>
@@ -140,6 +143,7 @@ namespace Host
 				CreatureScript monster = UnityEngine.Object.Instantiate(prefab);
 				monster.transform.SetParent(spawn.transform, false);
 				monster.m_archmageOrbScriptInstance = null;
+				monster.m_groupActionScript = null;
 				Set(monster, "m_shadowDecalPrefab", null);
 				monster.tag = "Creature";
 				monster.m_creatureType = kind.type;
@@ -148,7 +152,12 @@ namespace Host
 				monster.m_defence = kind.defence;
 				monster.gameObject.AddComponent<Animator>();
 				monster.gameObject.AddComponent<CapsuleCollider>();
-				UnityEngine.Object.Instantiate(Resources.Load<CreatureSkillScript>(nameof(CreatureSkillScript))).transform.SetParent(monster.transform, false);
+				// A monster's blows are slower than a player's: a player's blow stops one that is coming;
+				// a boss has a knocking down skill.
+				CreatureSkillScript skills = UnityEngine.Object.Instantiate(Resources.Load<CreatureSkillScript>(nameof(CreatureSkillScript)));
+				skills.m_normalAttack = Attack(CombatButtonType.NormalAttack, 100f, DefeatType.Defeat, 1.5f);
+				skills.m_skills = kind.type == CreatureType.BossMonster ? new[] { Attack(CombatButtonType.Skill1, 200f, DefeatType.Knockdown, 1.5f) } : new AttackTable.Attack[0];
+				skills.transform.SetParent(monster.transform, false);
 				monster.transform.position = new Vector3(0f, 0f, 2f);
 				return monster;
 			}) });

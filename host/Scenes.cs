@@ -256,8 +256,9 @@ namespace Host
 				CreatureScript creature = (CreatureScript)Prefab(typeof(CreatureScript), "pc0" + classID);
 				Set(creature, "m_shadowDecalPrefab", data.m_shadowDecal);
 				creature.m_classID = classID;
-				// Its archmage orb comes when it casts one.
+				// Its archmage orb comes when it casts one; it acts in no group.
 				creature.m_archmageOrbScriptInstance = null;
+				creature.m_groupActionScript = null;
 				creature.gameObject.AddComponent<Animator>();
 				creature.gameObject.AddComponent<CapsuleCollider>();
 				creature.gameObject.AddComponent<NavMeshAgent>();
