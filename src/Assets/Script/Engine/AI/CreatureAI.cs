@@ -44,7 +44,6 @@ namespace Assets.Script.Engine.AI
 		private void Think()
 		{
 			CreatureStateType state = m_creature.CurrentStateType;
-			UnityEngine.Debug.Log("TMPDBG " + m_creature.name + " " + state + " " + m_creature.Position + " t=" + (m_target == null ? "-" : m_target.name));
 			bool free = state == CreatureStateType.Stand || CreatureStateTypeHelper.IsMoveState(state);
 			if (!free)
 				return;
