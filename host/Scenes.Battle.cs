@@ -126,7 +126,7 @@ namespace Host
 		static (CreatureType type, int hp, int offence, int defence)[][] Waves(MapTable.MapInfo map)
 		{
 			var wolf = (CreatureType.Monster, 30, 4, 0);
-			return new[] { new[] { wolf, wolf }, map.MapType == MapType.Boss ? new[] { (CreatureType.BossMonster, 200, 40, 2) } : new[] { wolf } };
+			return new[] { new[] { wolf, wolf }, map.MapType == MapType.Boss ? new[] { (CreatureType.BossMonster, 300, 200, 2) } : new[] { wolf } };
 		}
 
 		static void BuildBattle(Type logicType, MapTable.MapInfo map)
