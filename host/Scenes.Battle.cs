@@ -61,6 +61,18 @@ namespace Host
 			// The classes' creatures are hit as creatures.
 			for (int classID = 0; classID < 6; classID++)
 				StandInHost.RegisterPrefab("pc0" + classID, prefab => prefab.tag = "Creature");
+			// The pause menu's buttons tell the menu which was clicked; it asks with a normal dialog.
+			StandInHost.RegisterPrefab(nameof(SystemDialog), prefab =>
+			{
+				SystemDialog menu = prefab.GetComponent<SystemDialog>();
+				Set(menu, "_NormalDialog", Resources.Load<GameObject>(nameof(NormalDialog)));
+				for (int i = 0; i < 5; i++)
+				{
+					ClickMessage message = ((Component)Get(menu, "_Button" + i)).gameObject.AddComponent<ClickMessage>();
+					message.target = menu;
+					message.method = "onMouseClick";
+				}
+			});
 			// A creature's fighting: a normal attack of one blow, two skills (the second knocks
 			// down), each blow a melee area deal (a trigger sphere around the attacker).
 			StandInHost.RegisterPrefab(nameof(DealDefineScript), prefab =>
@@ -94,6 +106,18 @@ namespace Host
 			GameObject panel = Child(parent, name);
 			foreach (Component part in parts)
 				part.transform.SetParent(panel.transform, false);
+		}
+
+		/// <summary>A prefab's wiring of a button to a method of the target that takes the clicked button.</summary>
+		public class ClickMessage : MonoBehaviour
+		{
+			public MonoBehaviour target;
+			public string method;
+
+			void OnClick()
+			{
+				target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, new object[] { gameObject });
+			}
 		}
 
 		/// <summary>A tap on a combat button: NGUI's press, then its release.</summary>
@@ -187,6 +211,8 @@ namespace Host
 				slot.lockObject.SetActive(false);
 				button.AddComponent<Tap>().buttons = buttons;
 			}
+			// The pause button opens the pause menu.
+			Wire(Child(hud.transform, "m_pauseButton").AddComponent<UIButton>(), hud, "OnPauseButtonClick");
 			CombatHUDTopBlock top = (CombatHUDTopBlock)Get(hud, "m_combatTopBlock");
 			top.gameObject.AddComponent<UISprite>();
 			top.combatGauges = new CombatHUDTopBlock.CombatGauge[4];

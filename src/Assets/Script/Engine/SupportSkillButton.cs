@@ -13,8 +13,17 @@ namespace Assets.Script.Engine
 			m_hudScene = hudScene;
 		}
 
+		/// <summary>The button shows the support skill's cool time left, and is usable once it has run out.</summary>
 		public void Update()
 		{
+			CreatureScript player = Engine.Instance.Player;
+			if (Util.IsNull(player) || player.CooltimeManager == null)
+				return;
+			CooltimeManager cooltime = player.CooltimeManager;
+			float total = cooltime.GetCoolTime(CombatButtonType.SupportSkill);
+			float remain = cooltime.GetRemainTime(CombatButtonType.SupportSkill);
+			m_hudScene.SetButtonStatus(CombatButtonType.SupportSkill, !cooltime.IsCooling(CombatButtonType.SupportSkill),
+				remain > 0f ? UnityEngine.Mathf.CeilToInt(remain).ToString() : string.Empty, total > 0f ? remain / total : 0f, true, 0);
 		}
 
 		public void OnButtonDown()
