@@ -1,0 +1,152 @@
+using Assets.Script.Engine;
+using Host;
+using ServerLibrary.Packets;
+using StandInServer;
+using Xunit;
+using static Game.Tests.StartFlowTests;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The single battle as a player plays it through the host: the village's combat button, the
+	/// world map, a stage's room, the stage's scene with its HUD and monsters, its result and the
+	/// way back, against the stand-in servers. Each test boots and walks into the village as the
+	/// data file's knight (10 battle tickets; a stage takes 4).
+	/// </summary>
+	public class BattleTests
+	{
+		const string Ui = "UI Root_Start/UIContainerStartScene/";
+		const string Room = Ui + "CreateRoomDialog(Clone)/";
+		const string Buttons = Ui + "CombatHUDScene/m_combatButtonScript/";
+		const string Result = Ui + "ResultDialog(Clone)/";
+
+		static ServerData.Account Knight(GameHost host)
+		{
+			return host.Servers.Data.FindByLoginName("knight");
+		}
+
+		/// <summary>From the village, the world map's first stage's room (or the room's next stage), started: its scene loads.</summary>
+		static void StartStage(GameHost host, bool next = false)
+		{
+			Assert.Null(host.Press(VillageHud + "/m_combatButton"));
+			string stage = Ui + "WorldMapDialog(Clone)/_WorldMapRenderer(Clone)/m_button";
+			Assert.True(host.StepUntil(() => host.Find(stage) != null, MaxFrames), host.Screen());
+			Assert.Null(host.Press(stage));
+			Assert.True(host.StepUntil(() => host.Screen().Contains("m_subTitleLabel: Stage Forest Road"), MaxFrames), host.Screen());
+			if (next)
+				Assert.Null(host.Press(Room + "nextStageButton"));
+			Assert.Null(host.Press(Room + "startButton"));
+		}
+
+		static void InTheStage(GameHost host, string scene)
+		{
+			Assert.True(host.StepUntil(() => host.Find(Buttons + "NormalAttack") != null && Engine.Instance.Player != null, MaxFrames), host.Screen());
+			Assert.Contains("-- scene " + scene, host.Screen());
+		}
+
+		/// <summary>Strikes with the attack button (a skill now and then) until the stage's result shows.</summary>
+		static void FightToTheResult(GameHost host)
+		{
+			for (int i = 0; i < 60 && host.Find(Result + "m_exitButton") == null; i++)
+			{
+				Assert.Null(host.Press(Buttons + (i % 8 == 7 ? "Skill1" : "NormalAttack")));
+				host.Step(15);
+			}
+			Assert.True(host.StepUntil(() => host.Find(Result + "m_exitButton") != null, MaxFrames), host.Screen());
+		}
+
+		[Fact]
+		public void AStageRoomStartsItsStageForItsTicketsUntilTheyRunShort()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// BattleStart takes 4 tickets a start; each start is given up from the pause menu.
+				for (int tickets = 6; tickets >= 2; tickets -= 4)
+				{
+					StartStage(host);
+					// The map's first stage is open, the second waits for its clear.
+					Assert.Contains("m_nameLabel: Forest Road\n  button " + Ui + "WorldMapDialog(Clone)/_WorldMapRenderer(Clone)/m_button\n", host.Screen());
+					Assert.Contains("m_nameLabel: Wolf Den\n  button " + Ui + "WorldMapDialog(Clone)/_WorldMapRenderer(Clone)/m_button (disabled)", host.Screen());
+					InTheStage(host, "Stage_1_1");
+					Assert.Equal(tickets, Knight(host).PveTickets);
+					Assert.Equal(tickets, Engine.Instance.TicketManager.GetUserTicketCount(UserTicketType.PVE));
+					Assert.Null(host.Press(Ui + "CombatHUDScene/m_pauseButton"));
+					host.Step(10);
+					Assert.Null(host.Press(Ui + "SystemDialog(Clone)/_Button3"));
+					host.Step(10);
+					Assert.Contains("InfoLabel: Leave the battle and go back to the village?", host.Screen());
+					Assert.Null(host.Press(Ui + "SystemDialog(Clone)/NormalDialog(Clone)/ConfirmButton"));
+					Assert.True(host.StepUntil(() => host.Find(VillageHud + "/m_combatButton") != null && host.Find(Ui + "SystemDialog(Clone)") == null, MaxFrames), host.Screen());
+				}
+
+				// Two tickets left: the room refuses and says so.
+				StartStage(host);
+				Assert.True(host.StepUntil(() => host.Find(Ui + "NormalDialog(Clone)") != null, MaxFrames), host.Screen());
+				Assert.Contains("InfoLabel: Not enough ticket", host.Screen());
+				Assert.Equal(2, Knight(host).PveTickets);
+				Assert.Equal(12500, Knight(host).Gold);
+			}
+		}
+
+		[Fact]
+		public void TheHudsButtonsFightTheStagesMonstersWhoStrikeBack()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				StartStage(host);
+				InTheStage(host, "Stage_1_1");
+				// The wolves bite while the knight waits.
+				CreatureScript player = Engine.Instance.Player;
+				host.Step(90);
+				FightToTheResult(host);
+
+				// Three wolves down, each paying the map's monster gold; their bites took some health.
+				Assert.Equal(3, Engine.Instance.CombatRecorder.CatchMonsterCount);
+				Assert.Equal(60, Engine.Instance.CombatRecorder.GetTotalWinGold().RawValue);
+				Assert.Contains("goldLabel: 60", host.Screen());
+				Assert.InRange(player.Hp.RawValue, 1, player.Stat.TotalMaxHp.Int - 1);
+			}
+		}
+
+		[Fact]
+		public void AClearedStagesRewardReachesTheVillageAndADeathOffersARevive()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				StartStage(host);
+				InTheStage(host, "Stage_1_1");
+				FightToTheResult(host);
+
+				// BattleEnd: the stage's 300 gold and 120 exp with the 60 gold the wolves paid, and its blade.
+				string screen = host.Screen();
+				Assert.Contains("_rewardGoldValueLabel: Result reward gold: 360", screen);
+				Assert.Contains("_rewardEXPValueLabel: Result reward exp: 120", screen);
+				Assert.Equal(12860, Knight(host).Gold);
+				Assert.Equal(1920, Knight(host).Characters[0].Exp);
+				Assert.Equal(4, Knight(host).Characters[0].Items.Count);
+				Assert.Null(host.Press(Result + "m_exitButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_goldLabel: 12,860"), MaxFrames), host.Screen());
+				Assert.True(Engine.Instance.IsClearedMap(new MapID(1001)));
+
+				// The next stage's boss fells an idle knight: a revive costs 50 gems (BattleRevive).
+				StartStage(host, true);
+				InTheStage(host, "Stage_1_2");
+				for (int i = 0; i < 40 && host.Find(Ui + "RespawnDialog(Clone)") == null; i++)
+				{
+					Assert.Null(host.Press(Buttons + "NormalAttack"));
+					host.Step(15);
+				}
+				Assert.True(host.StepUntil(() => host.Find(Ui + "RespawnDialog(Clone)/m_reviveButton") != null, 3 * MaxFrames), host.Screen());
+				Assert.Contains("m_costLabel: 50", host.Screen());
+				Assert.Null(host.Press(Ui + "RespawnDialog(Clone)/m_reviveButton"));
+				Assert.True(host.StepUntil(() => !Engine.Instance.Player.IsDead, MaxFrames), host.Screen());
+				Assert.Equal(250, Knight(host).Gem);
+
+				// The second death ends the stage as a defeat.
+				Assert.True(host.StepUntil(() => host.Find(Result + "m_exitButton") != null, 3 * MaxFrames), host.Screen());
+				Assert.Contains("Result reward gold: 0", host.Screen());
+				Assert.Equal(12860, Knight(host).Gold);
+			}
+		}
+	}
+}
