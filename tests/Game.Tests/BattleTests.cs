@@ -146,6 +146,13 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Find(Result + "m_exitButton") != null, 3 * MaxFrames), host.Screen());
 				Assert.Contains("Result reward gold: 0", host.Screen());
 				Assert.Equal(12860, Knight(host).Gold);
+
+				// A retry needs 4 tickets where 2 are left: the room says so.
+				Assert.Null(host.Press(Result + "m_retryButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_subTitleLabel: Stage Wolf Den"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Room + "startButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough ticket"), MaxFrames), host.Screen());
+				Assert.Equal(2, Knight(host).PveTickets);
 			}
 		}
 	}
