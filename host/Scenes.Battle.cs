@@ -48,7 +48,7 @@ namespace Host
 				Set(tabs, "m_grid", tabs.gameObject.AddComponent<UIGrid>());
 				Icons(prefab.transform);
 			});
-			// The result's three clear stars and the places of its reward items.
+			// The result's three clear stars, the places of its reward items and their slot (an icon).
 			StandInHost.RegisterPrefab(nameof(ResultDialog), prefab =>
 			{
 				ResultDialog result = prefab.GetComponent<ResultDialog>();
@@ -56,8 +56,10 @@ namespace Host
 				result.m_equipRendererPositions = new GameObject[4];
 				for (int i = 0; i < result.m_equipRendererPositions.Length; i++)
 					result.m_equipRendererPositions[i] = Child(prefab.transform, "m_equipRendererPosition" + i);
+				result.m_inventoryEquipSlotPrefeb = Resources.Load<InventoryEquipSlot>(nameof(InventoryEquipSlot));
 				Icons(prefab.transform);
 			});
+			StandInHost.RegisterPrefab(nameof(InventoryEquipSlot), prefab => Icons(prefab.transform));
 			// The classes' creatures are hit as creatures.
 			for (int classID = 0; classID < 6; classID++)
 				StandInHost.RegisterPrefab("pc0" + classID, prefab => prefab.tag = "Creature");

@@ -121,6 +121,7 @@ namespace Game.Tests
 				string screen = host.Screen();
 				Assert.Contains("_rewardGoldValueLabel: Result reward gold: 360", screen);
 				Assert.Contains("_rewardEXPValueLabel: Result reward exp: 120", screen);
+				Assert.Contains("m_gradeLabel: [4CB4FF]B", screen);
 				Assert.Equal(12860, Knight(host).Gold);
 				Assert.Equal(1920, Knight(host).Characters[0].Exp);
 				Assert.Equal(4, Knight(host).Characters[0].Items.Count);

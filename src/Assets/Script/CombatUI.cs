@@ -88,8 +88,14 @@ namespace Assets.Script
 			string result = UIStringDatas.GetStringData(battleResultType == BattleResultType.Win ? UIStringDatas.StringData.ResultWin : UIStringDatas.StringData.ResultLose);
 			int deaths = Engine.Engine.Instance.CombatRecorder.MyTeamDeadCount;
 			int kills = Engine.Engine.Instance.CombatRecorder.CatchMonsterCount;
+			// The items picked up in the battle, then the stage's reward items and stacks.
+			System.Collections.Generic.List<GachaResult> rewards = new System.Collections.Generic.List<GachaResult>(Engine.Engine.Instance.CombatRecorder.GetItems);
+			foreach (ItemTableID item in rewardItems ?? new ItemTableID[0])
+				rewards.Add(new GachaResult { GachaType = GachaType.Item, Value = item.RawValue, StackCount = 1 });
+			foreach (StackInventoryItem stack in rewardStackItems ?? new StackInventoryItem[0])
+				rewards.Add(new GachaResult { GachaType = GachaType.Stack_Item, Value = stack.StackItemTableID.RawValue, StackCount = stack.Count });
 			Engine.Engine.Instance.UIContainer.CreateResultDialog(result, resultStageNumber, playTime, deaths.ToString(), kills.ToString(), exp, gold,
-				showResetButton && battleResultType == BattleResultType.Dead, onRevival, onExit, Engine.Engine.Instance.CombatRecorder.GetItems, gachaResults, showNewNoticePopup);
+				showResetButton && battleResultType == BattleResultType.Dead, onRevival, onExit, rewards.ToArray(), gachaResults, showNewNoticePopup);
 			if (onGiveUpTransactionUnLock != null)
 				onGiveUpTransactionUnLock();
 		}
