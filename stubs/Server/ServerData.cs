@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: their small data file (ServerData.json beside this file): the
 // client version the web server accepts, the placeholder bundles it serves, the ports of the game
 // and village servers, and the accounts with their characters, items and mail. Accounts made by
-// the login stand-in are kept in memory only.
+// the login stand-in are kept in memory only. The stages give their tickets' cost and rewards.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -47,6 +47,17 @@ namespace StandInServer
 		{
 			public int MapID;
 			public int Level = 1;
+		}
+
+		/// <summary>A stage (a map of the client's MapTable): the battle tickets it takes and the reward of its clear.</summary>
+		public class Stage
+		{
+			public int MapID;
+			public int Tickets;
+			public long Gold;
+			public long Exp;
+			/// <summary>The items it gives (their table ID and place; the item ID is the account's next).</summary>
+			public List<Item> Items = new List<Item>();
 		}
 
 		public class Mail
@@ -248,6 +259,9 @@ namespace StandInServer
 		/// <summary>The web server's pages (the notice board, the event page) by path under its address.</summary>
 		public Dictionary<string, string> Pages = new Dictionary<string, string>();
 		public List<AttendReward> AttendRewards = new List<AttendReward>();
+		public List<Stage> Stages = new List<Stage>();
+		/// <summary>The gems a revive in battle costs.</summary>
+		public int ReviveGem;
 
 		public static ServerData Load(string path)
 		{
