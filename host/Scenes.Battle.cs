@@ -60,9 +60,11 @@ namespace Host
 				Icons(prefab.transform);
 			});
 			StandInHost.RegisterPrefab(nameof(InventoryEquipSlot), prefab => Icons(prefab.transform));
-			// The classes' creatures are hit as creatures.
+			// The classes' creatures are hit as creatures and carry their name mark (name, title and royal rank over their head).
 			for (int classID = 0; classID < 6; classID++)
-				StandInHost.RegisterPrefab("pc0" + classID, prefab => prefab.tag = "Creature");
+				StandInHost.RegisterPrefab("pc0" + classID, prefab => { prefab.tag = "Creature"; prefab.AddComponent<CreatureMarkScript>(); });
+			// The number that pops up over a marked creature that was hit.
+			StandInHost.RegisterPrefab("m_damageMarkPrefab", prefab => prefab.AddComponent<DamageMark>());
 			// The pause menu's buttons tell the menu which was clicked; it asks with a normal dialog.
 			StandInHost.RegisterPrefab(nameof(SystemDialog), prefab =>
 			{

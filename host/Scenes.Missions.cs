@@ -80,9 +80,6 @@ namespace Host
 				Wire(Child(popup.m_fullSlotTypeGO.transform, "m_throwAwayButton").AddComponent<UIButton>(), popup, "OnClickThrowAway");
 				Icons(prefab.transform);
 			});
-			// A character carries its name mark (name, title and royal rank over its head).
-			for (int classID = 0; classID < 6; classID++)
-				StandInHost.RegisterPrefab("pc0" + classID, prefab => prefab.AddComponent<CreatureMarkScript>());
 			StandInHost.RegisterPrefab("m_friendMarkPrefab", prefab => Fill(prefab.AddComponent<CharacterMark>(), 0));
 			StandInHost.RegisterPrefab("m_enemyMarkPrefab", prefab => Fill(prefab.AddComponent<CharacterMark>(), 0));
 			StandInHost.RegisterPrefab("MissionListRenderer", prefab =>
