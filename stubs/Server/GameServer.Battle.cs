@@ -78,7 +78,7 @@ namespace StandInServer
 				foreach (ServerData.Item item in stage.Items)
 					rewards.Add(new ServerData.Item { ItemID = nextID++, ItemTableID = item.ItemTableID, EquipIndex = item.EquipIndex, Level = item.Level });
 				character.Items.AddRange(rewards);
-				int level = 3 - System.Math.Min(2, request.BattleResult.PlayerDeadCount);
+				int level = 2 - System.Math.Min(2, request.BattleResult.PlayerDeadCount);
 				ServerData.MapClear clear = character.MapClears.Find(c => c.MapID == stage.MapID);
 				if (clear == null)
 					character.MapClears.Add(clear = new ServerData.MapClear { MapID = stage.MapID, Level = level });

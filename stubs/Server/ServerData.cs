@@ -37,7 +37,7 @@ namespace StandInServer
 			public List<Item> Items = new List<Item>();
 			/// <summary>The last tutorial guide cleared: -1 none yet (a new character's), -3 no tutorial.</summary>
 			public int TutorialSequence = -3;
-			/// <summary>The maps cleared, with the clear level (stars) reached.</summary>
+			/// <summary>The maps cleared, with the clear level reached (0 to 2: one star to three).</summary>
 			public List<MapClear> MapClears = new List<MapClear>();
 			/// <summary>The stacked items held (StackItemTable's ids) and their counts.</summary>
 			public List<StackItem> StackItems = new List<StackItem>();
