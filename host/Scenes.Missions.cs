@@ -1,4 +1,3 @@
-using Assets.Script.Engine;
 using UnityEngine;
 
 namespace Host
