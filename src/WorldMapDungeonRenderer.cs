@@ -19,7 +19,7 @@ public class WorldMapDungeonRenderer : MonoBehaviour
 	Action<MapID> m_onClick;
 
 	/// <summary>
-	/// clearLevel is the stars earned there.
+	/// clearLevel (0 to 2, Invalid: not cleared) is one star less than the stars earned there.
 	/// </summary>
 	public void setData(int index, MapTable.MapInfo info, bool enabled, MapClearLevel clearLevel, Action<MapID> onClick)
 	{
@@ -31,7 +31,7 @@ public class WorldMapDungeonRenderer : MonoBehaviour
 		m_lockObject.SetActive(!enabled);
 		for (int i = 0; i < m_stars.Length; i++)
 		{
-			m_stars[i].gameObject.SetActive(i < clearLevel.RawValue);
+			m_stars[i].gameObject.SetActive(i <= clearLevel.RawValue);
 		}
 	}
 

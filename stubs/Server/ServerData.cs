@@ -46,7 +46,7 @@ namespace StandInServer
 		public class MapClear
 		{
 			public int MapID;
-			public int Level = 1;
+			public int Level;
 		}
 
 		/// <summary>A stage (a map of the client's MapTable): the battle tickets it takes and the reward of its clear.</summary>

@@ -144,7 +144,7 @@ namespace Game.Tests
 			Assert.False(engine.IsOpenedMap(new MapID(999)));
 			Assert.Equal(new MapID(102), MapTable.FindNextMapInfo(new MapID(101), CombatType.Normal));
 
-			engine.AppendMapClearInfo(new MapClearInfo { MapID = new MapID(101), Level = new MapClearLevel(3) });
+			engine.AppendMapClearInfo(new MapClearInfo { MapID = new MapID(101), Level = new MapClearLevel(2) });
 			engine.AppendMapClearInfo(new MapClearInfo { MapID = new MapID(101), Level = new MapClearLevel(1) });
 			Assert.True(engine.IsOpenedMap(new MapID(102)));
 			Assert.Equal(3, engine.GetMapClearLevelInCategory(MapTable.GetInCategory(new MapInfoKey(1, 1))));

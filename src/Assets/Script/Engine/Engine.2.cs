@@ -135,7 +135,7 @@ namespace Assets.Script.Engine
 			return info.PreviousMap <= 0 || IsClearedMap(new MapID(info.PreviousMap));
 		}
 
-		/// <summary>The stars (clear levels) earned on the given maps (those of a category).</summary>
+		/// <summary>The stars earned on the given maps (those of a category): a clear level (0 to 2) is one star more.</summary>
 		public int GetMapClearLevelInCategory(MapID[] mapIDs)
 		{
 			int total = 0;
@@ -143,7 +143,7 @@ namespace Assets.Script.Engine
 			{
 				if (System.Array.IndexOf(mapIDs, info.MapID) >= 0)
 				{
-					total += info.Level.RawValue;
+					total += info.Level.RawValue + 1;
 				}
 			}
 			return total;
