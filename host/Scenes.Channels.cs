@@ -47,19 +47,26 @@ namespace Host
 			});
 		}
 
-		/// <summary>A toggle that a tap switches, as a button (NGUI's toggle takes the click itself).</summary>
+		/// <summary>A toggle that a tap switches, as a button (the toggle's own click turns it on; this one turns off what was on at the press).</summary>
 		public class ToggleTap : MonoBehaviour
 		{
+			bool m_wasOn;
+
 			public static void Add(UIToggle toggle)
 			{
 				toggle.gameObject.AddComponent<UIButton>();
 				toggle.gameObject.AddComponent<ToggleTap>();
 			}
 
+			void OnPress(bool pressed)
+			{
+				if (pressed)
+					m_wasOn = GetComponent<UIToggle>().value;
+			}
+
 			void OnClick()
 			{
-				UIToggle toggle = GetComponent<UIToggle>();
-				toggle.value = !toggle.value;
+				GetComponent<UIToggle>().value = !m_wasOn;
 			}
 		}
 	}
