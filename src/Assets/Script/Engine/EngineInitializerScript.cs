@@ -161,16 +161,17 @@ namespace Assets.Script.Engine
 			yield return Table("SkillGrownLockTable", SkillGrownLockTable.Load);
 			yield return Table("SkillMasteryAbilityTable", SkillMasteryAbilityTable.LoadTable);
 			yield return Table("SkillMasteryTable", SkillMasteryTable.Load);
-			yield return Table("StackItemTable", StackItemTable.Load);
+			yield return Table("StackItemTable", stream => { StackItemTable.Clear(); StackItemTable.Load(stream); });
 			yield return Table("StrategyRewardTable", StrategyRewardTable.Load);
 			yield return Table("TimeOptionIconTable", TimeOptionIconTable.Load);
 			yield return Table("TreasureBox_OpenCostTable", TreasureBox_OpenCostTable.Load);
-			yield return Table("TreasureBox_RewardTable", TreasureBox_RewardTable.Load);
+			yield return Table("TreasureBox_RewardTable", stream => { TreasureBox_RewardTable.Clear(); TreasureBox_RewardTable.Load(stream); });
 			yield return Table("TutorialGuideTable", TutorialGuideTable.Load);
 			yield return Table("UnusableWorldTable", UnusableWorldTable.Load);
 			// The quest book and story mode rows need their conditions loaded first.
 			yield return Table("MissionStoryModeConditionTable", stream => MissionTable.LoadStroyModeCondition((MemoryStream)stream));
-			yield return Table("MissionDiaryTable", MissionTable.LoadDiary);
+			// The first mission table with a file: the mission lists are read afresh from it on.
+			yield return Table("MissionDiaryTable", stream => { MissionTable.Clear(); MissionTable.LoadDiary(stream); });
 			yield return Table("MissionGrowthPackageTable", MissionTable.LoadGrowthPackageTable);
 			yield return Table("MissionHiddenTable", MissionTable.LoadHiddenMission);
 			yield return Table("MissionQuestBookTable", MissionTable.LoadQuestBook);
