@@ -160,6 +160,7 @@ public class ProofTowerDialog : DialogComponent
 
     protected override void OnDisable()
     {
+        base.OnDisable();
         // The open tooltip is closed when the dialog is disabled so it does not stay on screen.
         if (m_toolTip != null)
             m_toolTip.DisposeDialog();
