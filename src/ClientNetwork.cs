@@ -300,7 +300,8 @@ public class ClientNetwork : INetwork, ISocketController
 
 	public void FlushSend()
 	{
-		if (!Alive)
+		// What is sent before the server's cipher table arrives could not be read: it waits for it.
+		if (!Alive || !Cipher.IsReady())
 			return;
 		m_packetSender.Send(m_packetsToSend);
 		m_packetsToSend.Clear();
