@@ -70,7 +70,7 @@ namespace Host
 			return condition();
 		}
 
-		/// <summary>The active object at that path, or null.</summary>
+		/// <summary>The active object at that path, or null; a part "name#n" is the n-th (from 0) active child of that name.</summary>
 		public GameObject Find(string path)
 		{
 			string[] parts = path.Split('/');
@@ -87,9 +87,13 @@ namespace Host
 
 		static Transform ActiveChild(Transform parent, string name)
 		{
+			int hash = name.LastIndexOf('#');
+			int skip = hash > 0 && int.TryParse(name.Substring(hash + 1), out skip) ? skip : 0;
+			if (hash > 0)
+				name = name.Substring(0, hash);
 			foreach (Transform child in parent)
 			{
-				if (child.name == name && child.gameObject.activeSelf)
+				if (child.name == name && child.gameObject.activeSelf && skip-- == 0)
 					return child;
 			}
 			return null;

@@ -73,6 +73,7 @@ namespace Host
 			StandInHost.RegisterPrefab("ItemInformationDialog", prefab => ItemSlot(prefab.GetComponent<ItemInformationDialog>().m_itemRenderer));
 			// The menu bar fades in and out with the tween on it.
 			StandInHost.RegisterPrefab("CommonMenuBar", prefab => prefab.AddComponent<TweenAlpha>());
+			RegisterItemPrefabs();
 		}
 
 		/// <summary>

@@ -24,6 +24,9 @@ namespace StandInServer
 			public int EquipIndex;
 			public bool Equip;
 			public int Level;
+			/// <summary>The rolled value (attack, defence...) and the upgrade experience.</summary>
+			public int Value;
+			public int Exp;
 		}
 
 		public class Character
@@ -32,6 +35,17 @@ namespace StandInServer
 			public int Level = 1;
 			public long Exp;
 			public List<Item> Items = new List<Item>();
+			/// <summary>The stack items (stones, runes, materials) held: their count by stack item table id.</summary>
+			public Dictionary<int, int> StackItems = new Dictionary<int, int>();
+		}
+
+		/// <summary>What a level-up of an item of that level costs and how often it succeeds (in ten-thousandths).</summary>
+		public class ItemLevel
+		{
+			public int Level;
+			public int Gold;
+			public int Stones;
+			public int SuccessRate;
 		}
 
 		public class Mail
@@ -84,6 +98,7 @@ namespace StandInServer
 		public int VillageID = 1;
 		public List<Bundle> Bundles = new List<Bundle>();
 		public List<Account> Accounts = new List<Account>();
+		public List<ItemLevel> ItemLevels = new List<ItemLevel>();
 
 		public static ServerData Load(string path)
 		{

@@ -142,7 +142,10 @@ namespace UnityEngine
 					copy = mapped;
 				return true;
 			}
-			if (type.IsPrimitive || type.IsEnum || value is string || type.IsValueType)
+			if (type.IsPrimitive || type.IsEnum || value is string)
+				return true;
+			// A serializable struct of the project's (a menu entry with its button) has its references mapped as a class's.
+			if (type.IsValueType && (value.GetType().Assembly == typeof(object).Assembly || !value.GetType().IsDefined(typeof(SerializableAttribute), false)))
 				return true;
 			if (type.IsArray)
 			{
@@ -173,7 +176,7 @@ namespace UnityEngine
 				copy = list;
 				return true;
 			}
-			if (value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false))
+			if (value.GetType().IsDefined(typeof(SerializableAttribute), false))
 			{
 				object o = Activator.CreateInstance(value.GetType(), true);
 				foreach (FieldInfo f in DeclaredFields(value.GetType(), false))

@@ -1,0 +1,66 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// What the prefabs of the item growth, crafting and storage dialogs hold beyond a blank: their
+		/// work benches' renderer places, before/after labels, the forge menu's buttons, and the
+		/// composite buttons whose button sits on the part itself.
+		/// </summary>
+		static void RegisterItemPrefabs()
+		{
+			StandInHost.RegisterPrefab("ItemLevelUpDialog", prefab =>
+			{
+				ItemLevelUpDialog dialog = prefab.GetComponent<ItemLevelUpDialog>();
+				Set(dialog, "levelupColors", Array.CreateInstance(Get(dialog, "levelupColors").GetType().GetElementType(), 6));
+				foreach (string labels in new[] { "baHeaderLabels", "baBeforeLabels", "baAfterLabels" })
+					Items(dialog, labels, 4);
+				dialog.targetItemRendererInstantiator.m_prefab = Resources.Load<GameObject>("InventoryRenderer");
+				Items(dialog, "materialRendererInstantiators", 3);
+				foreach (ObjectInstantiator place in dialog.materialRendererInstantiators)
+					place.m_prefab = Resources.Load<GameObject>("ItemLevelupMaterialRenderer");
+				foreach (UIContainerProxy part in new[] { dialog.optionMaterialContainer, dialog.autoInsertMaterialsToggle, dialog.levelupButton })
+					OwnButton(part, "button");
+				Items(dialog.optionMaterialContainer, "labels", 2);
+				Items(dialog.levelupButton, "labels", 1);
+				Icons(prefab.transform);
+			});
+			StandInHost.RegisterPrefab("ItemLevelupMaterialRenderer", prefab =>
+			{
+				prefab.AddComponent<UIButtonIdentifier>();
+				Icons(prefab.transform);
+				OwnButton(prefab.GetComponent<ItemLevelupMaterialRenderer>(), "m_button");
+			});
+			StandInHost.RegisterPrefab("ItemLevelUpSuccessDialog", prefab => Wire(prefab.GetComponent<ItemLevelUpSuccessDialog>().m_confirmButton, prefab.GetComponent<ItemLevelUpSuccessDialog>(), "CloseDialog"));
+			// The forge menu: five buttons with their labels and event marks.
+			StandInHost.RegisterPrefab("ForgeMenuBar", prefab =>
+			{
+				ForgeMenuBar bar = prefab.GetComponent<ForgeMenuBar>();
+				FieldInfo field = typeof(ForgeMenuBar).GetField("m_menuItems", BindingFlags.Instance | BindingFlags.NonPublic);
+				ForgeMenuBar.MenuItem[] items = new ForgeMenuBar.MenuItem[5];
+				for (int i = 0; i < items.Length; i++)
+				{
+					items[i].button = Child(prefab.transform, "menu" + i).AddComponent<UIButton>();
+					items[i].label = Child(items[i].button.transform, "label").AddComponent<UILabel>();
+					items[i].eventBadge = (EventBadge)Add(typeof(EventBadge), items[i].button.transform, "eventBadge", 0);
+				}
+				field.SetValue(bar, items);
+			});
+		}
+
+		/// <summary>A composite part whose button is the part itself: the field's button goes on the part's own object.</summary>
+		static UIButton OwnButton(Component part, string field)
+		{
+			Component old = (Component)Get(part, field);
+			if (old != null)
+				UnityEngine.Object.DestroyImmediate(old.gameObject);
+			UIButton button = part.gameObject.AddComponent<UIButton>();
+			Set(part, field, button);
+			return button;
+		}
+	}
+}

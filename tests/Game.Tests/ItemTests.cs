@@ -1,0 +1,71 @@
+using Assets.Script.Engine;
+using Host;
+using StandInServer;
+using Xunit;
+using static Game.Tests.StartFlowTests;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Item growth, crafting and storage as a player uses them through the host: the inventory's
+	/// item information or the HUD's menu opens the dialog, its request is answered by the stand-in
+	/// game server from the data file's items, and the result shows on screen and in what the
+	/// server keeps. Each test boots and walks into the village as the data file's knight.
+	/// </summary>
+	public class ItemTests
+	{
+		const string Ui = "UI Root_Start/UIContainerStartScene/";
+		const string Hud = Ui + "VillageHUDScene/";
+		const string Bag = Ui + "InventoryDialog(Clone)/m_scrollView/m_grid/InventoryRenderer(Clone)#";
+		const string Information = Ui + "InventoryDialog(Clone)/ItemInformationDialog(Clone)/";
+
+		static ServerData.Character Knight(GameHost host)
+		{
+			return host.Servers.Data.FindByLoginName("knight").Characters[0];
+		}
+
+		/// <summary>Opens the inventory and the information of the bag's item at that place.</summary>
+		static void Inspect(GameHost host, int place)
+		{
+			Assert.Null(host.Press(Hud + "m_inventoryButton"));
+			Assert.True(host.StepUntil(() => host.Find(Bag + place) != null, MaxFrames), host.Screen());
+			Assert.Null(host.Press(Bag + place));
+			Assert.True(host.StepUntil(() => host.Find(Information + "m_exitButton") != null, MaxFrames), host.Screen());
+		}
+
+		[Fact]
+		public void ALevelUpSpendsItsStonesAndGoldAndTheNextOneLacksGold()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The steel sword (+1) and the weapon stones: two go on the bench, the level costs 300 gold.
+				Inspect(host, 3);
+				Assert.Null(host.Press(Information + "m_itemLevelUpButton"));
+				string dialog = Ui + "ItemLevelUpDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(dialog + "materialListView/ItemLevelupMaterialRenderer00") != null, MaxFrames), host.Screen());
+				Assert.Equal("the button is disabled", host.Press(dialog + "levelupButton"));
+				Assert.Null(host.Press(dialog + "materialListView/ItemLevelupMaterialRenderer00"));
+				Assert.Contains("m_topLabel: Need item count 2/2", host.Screen());
+				Assert.Null(host.Press(dialog + "levelupButton"));
+
+				// ItemLevelup: the server takes the stones and the gold and raises the level.
+				string success = Ui + "ItemLevelUpSuccessDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(success + "m_confirmButton") != null, MaxFrames), host.Screen());
+				string screen = host.Screen();
+				Assert.Contains("m_newLevelLabel: +2", screen);
+				Assert.Contains("m_newValueLabel: [9edb1e]26", screen);
+				Assert.Equal(2, Knight(host).Items.Find(item => item.ItemID == 10).Level);
+				Assert.Equal(3, Knight(host).StackItems[200501]);
+				Assert.Equal(12200, Engine.Instance.InventoryManager.CurrentGold.RawValue);
+
+				// The next level costs 20,000 gold: the dialog says so and sends nothing.
+				Assert.Null(host.Press(success + "m_confirmButton"));
+				Assert.True(host.StepUntil(() => host.Find(dialog + "materialListView/ItemLevelupMaterialRenderer00") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(dialog + "materialListView/ItemLevelupMaterialRenderer00"));
+				Assert.Null(host.Press(dialog + "levelupButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough gold"), MaxFrames), host.Screen());
+				Assert.Equal(2, Knight(host).Items.Find(item => item.ItemID == 10).Level);
+			}
+		}
+	}
+}
