@@ -111,7 +111,7 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Clicks the button: its onClick delegates run. A button without any has its wiring in the
+		/// Clicks the button (pressed and released first): its onClick delegates run. A button without any has its wiring in the
 		/// prefab (not here); the click then goes where the project's prefabs send it: to the
 		/// OnClick() of the scripts on the button, else to the nearest script above it with an
 		/// OnButtonClick(GameObject) method.
@@ -149,6 +149,16 @@ namespace Host
 				return "no button at " + path;
 			if (!button.isEnabled)
 				return "the button is disabled";
+			// A tap presses and releases the button before the click (OnPress(true), OnPress(false)).
+			foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
+			{
+				MethodInfo onPress = script.GetType().Assembly == typeof(BootingSceneUI).Assembly ? script.GetType().GetMethod("OnPress", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(bool) }, null) : null;
+				if (onPress != null)
+				{
+					onPress.Invoke(script, new object[] { true });
+					onPress.Invoke(script, new object[] { false });
+				}
+			}
 			if (button.onClick.Count > 0)
 			{
 				button.OnClick();

@@ -36,6 +36,17 @@ namespace Host
 				OwnButton(prefab.GetComponent<ItemLevelupMaterialRenderer>(), "m_button");
 			});
 			StandInHost.RegisterPrefab("ItemLevelUpSuccessDialog", prefab => Wire(prefab.GetComponent<ItemLevelUpSuccessDialog>().m_confirmButton, prefab.GetComponent<ItemLevelUpSuccessDialog>(), "CloseDialog"));
+			StandInHost.RegisterPrefab("MaterialItemRenderer", prefab => Wire(ItemSlot(prefab.GetComponent<MaterialItemRenderer>()), prefab.GetComponent<MaterialItemRenderer>(), "OnClickEvent"));
+			StandInHost.RegisterPrefab("ItemUpgradeDialog", prefab =>
+			{
+				MaterialList(prefab.GetComponent<ItemUpgradeDialog>());
+				Items((Component)Get(prefab.GetComponent<ItemUpgradeDialog>(), "m_upgradeButton"), "labels", 1);
+			});
+			StandInHost.RegisterPrefab("ItemUpgradeSuccessDialog", prefab =>
+			{
+				ItemSlot(prefab.GetComponent<ItemUpgradeSuccessDialog>().m_oldRenderer);
+				ItemSlot(prefab.GetComponent<ItemUpgradeSuccessDialog>().m_newRenderer);
+			});
 			// The forge menu: five buttons with their labels and event marks.
 			StandInHost.RegisterPrefab("ForgeMenuBar", prefab =>
 			{
@@ -50,6 +61,13 @@ namespace Host
 				}
 				field.SetValue(bar, items);
 			});
+		}
+
+		/// <summary>A bundle's dialog with a list of material renderers (a prefab of their own); it is a dialog too.</summary>
+		static void MaterialList(MaterialScrollView list)
+		{
+			Set(list, "_materialRenderer", Resources.Load<MaterialItemRenderer>("MaterialItemRenderer"));
+			list.gameObject.AddComponent<DialogComponent>();
 		}
 
 		/// <summary>A composite part whose button is the part itself: the field's button goes on the part's own object.</summary>

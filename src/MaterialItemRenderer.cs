@@ -147,16 +147,30 @@ public class MaterialItemRenderer : InventoryRenderer
 		RefreshCount();
 	}
 
+	/// <summary>
+	/// Picks one more unit (a press): the count shown drops, and the number picked from the base
+	/// count goes to the slider and to OnCountEventFromSlider, as a move of the slider does.
+	/// </summary>
 	public void DecreaseCountWithBase()
 	{
 		DecreaseCount();
-		DecreaseBaseCount();
+		ReportPicked();
 	}
 
+	/// <summary>Gives one picked unit back (the minus mark), reported the same way.</summary>
 	public void IncreaseCountWithBase()
 	{
-		IncreaseBaseCount();
 		IncreaseCount();
+		ReportPicked();
+	}
+
+	void ReportPicked()
+	{
+		SetSliderValuePos();
+		if (OnCountEventFromSlider != null)
+		{
+			OnCountEventFromSlider(m_selectedStackItem, m_baseCount - m_stackItemCount);
+		}
 	}
 
 	void RefreshCount()

@@ -1,6 +1,7 @@
 // Stand-in for the game's game server: the requests of item growth, crafting and storage, answered
 // from the played character's items and stack items in the data file: an item's level-up (its
-// cost and chance are the data file's ItemLevels).
+// cost and chance are the data file's ItemLevels) and upgrade (the data file's UpgradeMaterials
+// and Upgrades).
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -19,6 +20,9 @@ namespace StandInServer
 			{
 				case PacketID.ItemLevelupRequest:
 					connection.Send(LevelUp(account, character, (ItemLevelupRequestPacket)packet));
+					return true;
+				case PacketID.ItemUpgradeRequest:
+					connection.Send(UpgradeItem(account, character, (ItemUpgradeRequestPacket)packet));
 					return true;
 			}
 			return false;
@@ -68,6 +72,52 @@ namespace StandInServer
 			confirm.MaterialStackItems = new[] { stones };
 			confirm.CurrentGold = new Gold(account.Gold);
 			confirm.ItemLevel = new ItemLevel((sbyte)item.Level);
+			return confirm;
+		}
+
+		/// <summary>
+		/// Gives the item the materials' experience for their gold; enough of it makes the item the
+		/// next grade's (a new InventoryItem, same id), else only its experience grows.
+		/// </summary>
+		ItemUpgradeConfirmPacket UpgradeItem(ServerData.Account account, ServerData.Character character, ItemUpgradeRequestPacket request)
+		{
+			ItemUpgradeConfirmPacket confirm = new ItemUpgradeConfirmPacket();
+			ServerData.Item item = character.Items.Find(i => i.ItemID == request.TargetItemID.RawValue);
+			ServerData.Upgrade upgrade = item != null ? m_servers.Data.Upgrades.Find(u => u.ItemTableID == item.ItemTableID) : null;
+			int exp = 0, gold = 0;
+			foreach (StackInventoryItem material in request.MaterialStackItems)
+			{
+				ServerData.Material rule = m_servers.Data.UpgradeMaterials.Find(m => m.StackItemID == material.StackItemTableID.RawValue);
+				if (rule == null || character.StackItems.GetValueOrDefault(rule.StackItemID) < material.Count)
+					upgrade = null;
+				else
+				{
+					exp += rule.Exp * material.Count;
+					gold += rule.Gold * material.Count;
+				}
+			}
+			confirm.TargetItemID = request.TargetItemID;
+			confirm.MaterialStackItems = request.MaterialStackItems;
+			confirm.NewInventoryItem = new InventoryItem { ID = ItemID.Invalid };
+			if (upgrade == null || account.Gold < gold)
+			{
+				confirm.Result = (ItemUpgradeConfirmPacket.ResultType)1;
+				confirm.MaterialStackItems = new StackInventoryItem[0];
+				return confirm;
+			}
+			foreach (StackInventoryItem material in request.MaterialStackItems)
+				TakeStackItem(character, material.StackItemTableID, material.Count);
+			account.Gold -= gold;
+			item.Exp += exp;
+			for (; upgrade != null && item.Exp >= upgrade.Exp; upgrade = m_servers.Data.Upgrades.Find(u => u.ItemTableID == item.ItemTableID))
+			{
+				item.Exp -= upgrade.Exp;
+				item.ItemTableID = upgrade.NextItemTableID;
+				confirm.NewInventoryItem = ToInventoryItem(item);
+			}
+			confirm.Result = ItemUpgradeConfirmPacket.ResultType.Success;
+			confirm.CurrentGold = new Gold(account.Gold);
+			confirm.ItemExp = new ItemExp(item.Exp);
 			return confirm;
 		}
 	}

@@ -70,6 +70,22 @@ namespace StandInServer
 			public string Status;
 		}
 
+		/// <summary>What one upgrade material gives an item and costs.</summary>
+		public class Material
+		{
+			public int StackItemID;
+			public int Exp;
+			public int Gold;
+		}
+
+		/// <summary>The experience an item needs to become the item of the next grade.</summary>
+		public class Upgrade
+		{
+			public int ItemTableID;
+			public int Exp;
+			public int NextItemTableID;
+		}
+
 		public class Account
 		{
 			/// <summary>The name typed at the PC login; the client sends it as its access token.</summary>
@@ -99,6 +115,8 @@ namespace StandInServer
 		public List<Bundle> Bundles = new List<Bundle>();
 		public List<Account> Accounts = new List<Account>();
 		public List<ItemLevel> ItemLevels = new List<ItemLevel>();
+		public List<Material> UpgradeMaterials = new List<Material>();
+		public List<Upgrade> Upgrades = new List<Upgrade>();
 
 		public static ServerData Load(string path)
 		{

@@ -67,5 +67,35 @@ namespace Game.Tests
 				Assert.Equal(2, Knight(host).Items.Find(item => item.ItemID == 10).Level);
 			}
 		}
+
+		[Fact]
+		public void AnUpgradeGivesTheMaterialsExperienceAndMakesTheNextGradesItem()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The worn sword (C, +10) is at its grade's top level: the forge menu refuses a level-up.
+				Inspect(host, 4);
+				Assert.Null(host.Press(Information + "m_itemUpgradeButton"));
+				string dialog = Ui + "ItemUpgradeDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(dialog + "_scrollViewGrid/MaterialItemRenderer000") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(dialog + "ForgeMenuBar(Clone)/menu1"));
+				Assert.Contains("m_dataLabel: Can not level up notice 2", host.Screen());
+
+				// A tap on the essences picks two (press and click), 1,000 experience for 200 gold: the grade's need.
+				Assert.Null(host.Press(dialog + "_scrollViewGrid/MaterialItemRenderer000"));
+				Assert.Contains("labels0: 200", host.Screen());
+				Assert.Null(host.Press(dialog + "m_upgradeButton/button"));
+
+				// ItemUpgrade: the server makes it the B grade's sword, the knight's blade.
+				string success = Ui + "ItemUpgradeSuccessDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(success + "m_newRenderer") != null, MaxFrames), host.Screen());
+				Assert.Contains("m_newRenderer (disabled)\n  label  GradeLabel: [4CB4FF]B+10\n  label  NameLabel: [4CB4FF]Knight's Blade", host.Screen());
+				ServerData.Item sword = Knight(host).Items.Find(item => item.ItemID == 11);
+				Assert.Equal(100102, sword.ItemTableID);
+				Assert.Equal(0, sword.Exp);
+				Assert.Equal(1, Knight(host).StackItems[200505]);
+				Assert.Equal(12300, Engine.Instance.InventoryManager.CurrentGold.RawValue);
+			}
+		}
 	}
 }
