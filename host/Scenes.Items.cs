@@ -47,6 +47,13 @@ namespace Host
 				ItemSlot(prefab.GetComponent<ItemUpgradeSuccessDialog>().m_oldRenderer);
 				ItemSlot(prefab.GetComponent<ItemUpgradeSuccessDialog>().m_newRenderer);
 			});
+			StandInHost.RegisterPrefab("ValueChangeDialog", prefab =>
+			{
+				ValueChangeDialog dialog = prefab.GetComponent<ValueChangeDialog>();
+				Set(dialog.m_materialScrollView, "_materialRenderer", Resources.Load<MaterialItemRenderer>("MaterialItemRenderer"));
+				dialog.m_changeEffect.AddComponent<UIParticleSystem>();
+			});
+			StandInHost.RegisterPrefab("NeedMaterialSlot", prefab => Icons(prefab.transform));
 			// The forge menu: five buttons with their labels and event marks.
 			StandInHost.RegisterPrefab("ForgeMenuBar", prefab =>
 			{

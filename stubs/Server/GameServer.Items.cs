@@ -1,7 +1,7 @@
 // Stand-in for the game's game server: the requests of item growth, crafting and storage, answered
 // from the played character's items and stack items in the data file: an item's level-up (its
-// cost and chance are the data file's ItemLevels) and upgrade (the data file's UpgradeMaterials
-// and Upgrades).
+// cost and chance are the data file's ItemLevels), upgrade (its UpgradeMaterials and the
+// ItemKinds' upgrade experience) and value change (the ItemKinds' value range and gems).
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -24,6 +24,9 @@ namespace StandInServer
 				case PacketID.ItemUpgradeRequest:
 					connection.Send(UpgradeItem(account, character, (ItemUpgradeRequestPacket)packet));
 					return true;
+				case PacketID.ItemValueChangeRequest:
+					connection.Send(ChangeValue(account, character, (ItemValueChangeRequestPacket)packet));
+					return true;
 			}
 			return false;
 		}
@@ -35,6 +38,11 @@ namespace StandInServer
 			foreach (KeyValuePair<int, int> item in character.StackItems)
 				items.Add(new StackInventoryItem(new StackItemTableID(item.Key), item.Value));
 			return items.ToArray();
+		}
+
+		ServerData.ItemKind Kind(ServerData.Item item)
+		{
+			return m_servers.Data.ItemKinds.Find(k => k.ItemTableID == item.ItemTableID);
 		}
 
 		/// <summary>Takes that many of a stack item; false (and nothing taken) when the character has fewer.</summary>
@@ -83,7 +91,7 @@ namespace StandInServer
 		{
 			ItemUpgradeConfirmPacket confirm = new ItemUpgradeConfirmPacket();
 			ServerData.Item item = character.Items.Find(i => i.ItemID == request.TargetItemID.RawValue);
-			ServerData.Upgrade upgrade = item != null ? m_servers.Data.Upgrades.Find(u => u.ItemTableID == item.ItemTableID) : null;
+			ServerData.ItemKind upgrade = item != null ? Kind(item) : null;
 			int exp = 0, gold = 0;
 			foreach (StackInventoryItem material in request.MaterialStackItems)
 			{
@@ -99,7 +107,7 @@ namespace StandInServer
 			confirm.TargetItemID = request.TargetItemID;
 			confirm.MaterialStackItems = request.MaterialStackItems;
 			confirm.NewInventoryItem = new InventoryItem { ID = ItemID.Invalid };
-			if (upgrade == null || account.Gold < gold)
+			if (upgrade == null || upgrade.UpgradeExp == 0 || account.Gold < gold)
 			{
 				confirm.Result = (ItemUpgradeConfirmPacket.ResultType)1;
 				confirm.MaterialStackItems = new StackInventoryItem[0];
@@ -109,15 +117,36 @@ namespace StandInServer
 				TakeStackItem(character, material.StackItemTableID, material.Count);
 			account.Gold -= gold;
 			item.Exp += exp;
-			for (; upgrade != null && item.Exp >= upgrade.Exp; upgrade = m_servers.Data.Upgrades.Find(u => u.ItemTableID == item.ItemTableID))
+			for (; upgrade != null && upgrade.UpgradeExp > 0 && item.Exp >= upgrade.UpgradeExp; upgrade = Kind(item))
 			{
-				item.Exp -= upgrade.Exp;
-				item.ItemTableID = upgrade.NextItemTableID;
+				item.Exp -= upgrade.UpgradeExp;
+				item.ItemTableID = upgrade.UpgradeItemTableID;
 				confirm.NewInventoryItem = ToInventoryItem(item);
 			}
 			confirm.Result = ItemUpgradeConfirmPacket.ResultType.Success;
 			confirm.CurrentGold = new Gold(account.Gold);
 			confirm.ItemExp = new ItemExp(item.Exp);
+			return confirm;
+		}
+
+		/// <summary>Rolls the item's value again within its kind's range, for one of the named stack item or for the kind's gems.</summary>
+		ItemValueChangeConfirmPacket ChangeValue(ServerData.Account account, ServerData.Character character, ItemValueChangeRequestPacket request)
+		{
+			ItemValueChangeConfirmPacket confirm = new ItemValueChangeConfirmPacket();
+			ServerData.Item item = character.Items.Find(i => i.ItemID == request.ItemID.RawValue);
+			ServerData.ItemKind kind = item != null ? Kind(item) : null;
+			confirm.ItemID = request.ItemID;
+			bool paid = kind != null && (request.UseGem ? account.Gem >= kind.ValueChangeGem : TakeStackItem(character, request.StackItemTableID, 1));
+			confirm.Result = paid ? ItemValueChangeConfirmPacket.ResultType.Success : (ItemValueChangeConfirmPacket.ResultType)1;
+			if (paid)
+			{
+				if (request.UseGem)
+					account.Gem -= kind.ValueChangeGem;
+				item.Value = s_random.Next(kind.MinValue, kind.MaxValue + 1);
+				confirm.ItemValue = item.Value;
+			}
+			confirm.StackInventoryItem = new StackInventoryItem(request.StackItemTableID, character.StackItems.GetValueOrDefault(request.StackItemTableID.RawValue));
+			confirm.Gem = new Gem(account.Gem);
 			return confirm;
 		}
 	}

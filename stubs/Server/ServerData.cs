@@ -78,12 +78,18 @@ namespace StandInServer
 			public int Gold;
 		}
 
-		/// <summary>The experience an item needs to become the item of the next grade.</summary>
-		public class Upgrade
+		/// <summary>
+		/// What the server knows of an item of the item table: the range of its rolled value, the gems
+		/// a new roll costs, and the experience that upgrades it to the next grade's item (0: none).
+		/// </summary>
+		public class ItemKind
 		{
 			public int ItemTableID;
-			public int Exp;
-			public int NextItemTableID;
+			public int MinValue;
+			public int MaxValue;
+			public int ValueChangeGem;
+			public int UpgradeExp;
+			public int UpgradeItemTableID;
 		}
 
 		public class Account
@@ -116,7 +122,7 @@ namespace StandInServer
 		public List<Account> Accounts = new List<Account>();
 		public List<ItemLevel> ItemLevels = new List<ItemLevel>();
 		public List<Material> UpgradeMaterials = new List<Material>();
-		public List<Upgrade> Upgrades = new List<Upgrade>();
+		public List<ItemKind> ItemKinds = new List<ItemKind>();
 
 		public static ServerData Load(string path)
 		{

@@ -97,5 +97,36 @@ namespace Game.Tests
 				Assert.Equal(12300, Engine.Instance.InventoryManager.CurrentGold.RawValue);
 			}
 		}
+
+		[Fact]
+		public void AValueChangeRollsTheValueAgainForAStoneButTheGemsFallShort()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The steel sword's forge menu (from its level-up) leads to the value change.
+				Inspect(host, 3);
+				Assert.Null(host.Press(Information + "m_itemLevelUpButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "ItemLevelUpDialog(Clone)/ForgeMenuBar(Clone)/menu3") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "ItemLevelUpDialog(Clone)/ForgeMenuBar(Clone)/menu3"));
+				string dialog = Ui + "ValueChangeDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(dialog + "m_confirmUseGemButton") != null, MaxFrames), host.Screen());
+
+				// A roll for gems costs 500: the knight has 300.
+				Assert.Null(host.Press(dialog + "m_confirmUseGemButton"));
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.Contains("InfoLabel: Not enough gem", host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/CancelButton"));
+
+				// For the value stone: ItemValueChange rolls a value of the sword's range.
+				Assert.Null(host.Press(dialog + "m_materialScrollView/_scrollViewGrid/MaterialItemRenderer000"));
+				Assert.Null(host.Press(dialog + "m_confirmButton"));
+				Assert.True(host.StepUntil(() => !host.Screen().Contains("m_newItemOptionData: -"), MaxFrames), host.Screen());
+				int value = Knight(host).Items.Find(item => item.ItemID == 10).Value;
+				Assert.InRange(value, 20, 24);
+				Assert.Contains("m_newItemOptionData: " + value, host.Screen());
+				Assert.Equal(0, Knight(host).StackItems[200506]);
+				Assert.Equal(300, host.Servers.Data.FindByLoginName("knight").Gem);
+			}
+		}
 	}
 }
