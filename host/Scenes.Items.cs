@@ -54,6 +54,21 @@ namespace Host
 				dialog.m_changeEffect.AddComponent<UIParticleSystem>();
 			});
 			StandInHost.RegisterPrefab("NeedMaterialSlot", prefab => Icons(prefab.transform));
+			// Four option rows: a toggle, its name and value labels and a "new" mark each.
+			StandInHost.RegisterPrefab("ExistingOptionChagneDialog", prefab =>
+			{
+				ExistingOptionChagneDialog dialog = prefab.GetComponent<ExistingOptionChagneDialog>();
+				Set(dialog.m_materialScrollView, "_materialRenderer", Resources.Load<MaterialItemRenderer>("MaterialItemRenderer"));
+				Items(dialog, "m_toggleTitleLabels", 4);
+				Items(dialog, "m_toggleDataLabels", 4);
+				dialog.m_newLabelObject = new GameObject[4];
+				for (int i = 0; i < 4; i++)
+					dialog.m_newLabelObject[i] = Child(prefab.transform, "m_newLabelObject" + i);
+				dialog.m_changeEffect.AddComponent<UIParticleSystem>();
+				dialog.m_toggleEffect.AddComponent<UIParticleSystem>();
+			});
+			// A notice is a panel of its own (a confirm of a gem payment is raised above the others).
+			StandInHost.RegisterPrefab("NormalDialog", prefab => prefab.AddComponent<UIPanel>());
 			// The forge menu: five buttons with their labels and event marks.
 			StandInHost.RegisterPrefab("ForgeMenuBar", prefab =>
 			{

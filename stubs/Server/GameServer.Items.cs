@@ -1,7 +1,8 @@
 // Stand-in for the game's game server: the requests of item growth, crafting and storage, answered
 // from the played character's items and stack items in the data file: an item's level-up (its
 // cost and chance are the data file's ItemLevels), upgrade (its UpgradeMaterials and the
-// ItemKinds' upgrade experience) and value change (the ItemKinds' value range and gems).
+// ItemKinds' upgrade experience), value change (the ItemKinds' value range and gems) and option
+// change (new options drawn from the data file's OptionPool).
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -27,6 +28,9 @@ namespace StandInServer
 				case PacketID.ItemValueChangeRequest:
 					connection.Send(ChangeValue(account, character, (ItemValueChangeRequestPacket)packet));
 					return true;
+				case PacketID.ItemOptionChangeRequest:
+					connection.Send(ChangeOptions(account, character, (ItemOptionChangeRequestPacket)packet));
+					return true;
 			}
 			return false;
 		}
@@ -38,6 +42,11 @@ namespace StandInServer
 			foreach (KeyValuePair<int, int> item in character.StackItems)
 				items.Add(new StackInventoryItem(new StackItemTableID(item.Key), item.Value));
 			return items.ToArray();
+		}
+
+		static DynamicOption ToDynamicOption(ServerData.Option option)
+		{
+			return new DynamicOption { DynamicOptionValueID = new ItemDynamicOptionID(option.ValueID), OptionValuePosition = (byte)option.Position };
 		}
 
 		ServerData.ItemKind Kind(ServerData.Item item)
@@ -145,6 +154,37 @@ namespace StandInServer
 				item.Value = s_random.Next(kind.MinValue, kind.MaxValue + 1);
 				confirm.ItemValue = item.Value;
 			}
+			confirm.StackInventoryItem = new StackInventoryItem(request.StackItemTableID, character.StackItems.GetValueOrDefault(request.StackItemTableID.RawValue));
+			confirm.Gem = new Gem(account.Gem);
+			return confirm;
+		}
+
+		/// <summary>
+		/// Draws new options from the data file's pool for the options at the positions asked (all of
+		/// them for a group change), for one of the named stack item or for the kind's gems.
+		/// </summary>
+		ItemOptionChangeConfirmPacket ChangeOptions(ServerData.Account account, ServerData.Character character, ItemOptionChangeRequestPacket request)
+		{
+			ItemOptionChangeConfirmPacket confirm = new ItemOptionChangeConfirmPacket();
+			ServerData.Item item = character.Items.Find(i => i.ItemID == request.ItemID.RawValue);
+			ServerData.ItemKind kind = item != null ? Kind(item) : null;
+			confirm.ItemID = request.ItemID;
+			bool paid = kind != null && (request.UseGem ? account.Gem >= kind.OptionChangeGem : TakeStackItem(character, request.StackItemTableID, 1));
+			confirm.Result = paid ? ItemOptionChangeConfirmPacket.ResultType.Success : (ItemOptionChangeConfirmPacket.ResultType)1;
+			if (paid)
+			{
+				if (request.UseGem)
+					account.Gem -= kind.OptionChangeGem;
+				for (int i = 0; i < item.Options.Count; i++)
+				{
+					if (request.ChangeType != ItemOptionChangeRequestPacket.OptionChangeType.Select || Array.IndexOf(request.OptionPositions, (byte)i) >= 0)
+					{
+						ServerData.Option drawn = m_servers.Data.OptionPool[s_random.Next(m_servers.Data.OptionPool.Count)];
+						item.Options[i] = new ServerData.Option { ValueID = drawn.ValueID, Position = s_random.Next(drawn.Positions) };
+					}
+				}
+			}
+			confirm.dynamicOptions = item != null ? item.Options.ConvertAll(ToDynamicOption).ToArray() : new DynamicOption[0];
 			confirm.StackInventoryItem = new StackInventoryItem(request.StackItemTableID, character.StackItems.GetValueOrDefault(request.StackItemTableID.RawValue));
 			confirm.Gem = new Gem(account.Gem);
 			return confirm;

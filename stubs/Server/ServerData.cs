@@ -27,6 +27,16 @@ namespace StandInServer
 			/// <summary>The rolled value (attack, defence...) and the upgrade experience.</summary>
 			public int Value;
 			public int Exp;
+			/// <summary>Its random options: an ItemDynamicValueTable id and the position of its value there.</summary>
+			public List<Option> Options = new List<Option>();
+		}
+
+		public class Option
+		{
+			public int ValueID;
+			public int Position;
+			/// <summary>In the pool: how many values (positions) the id has.</summary>
+			public int Positions;
 		}
 
 		public class Character
@@ -80,7 +90,8 @@ namespace StandInServer
 
 		/// <summary>
 		/// What the server knows of an item of the item table: the range of its rolled value, the gems
-		/// a new roll costs, and the experience that upgrades it to the next grade's item (0: none).
+		/// a new roll of it or of its options costs, and the experience that upgrades it to the next
+		/// grade's item (0: none).
 		/// </summary>
 		public class ItemKind
 		{
@@ -88,6 +99,7 @@ namespace StandInServer
 			public int MinValue;
 			public int MaxValue;
 			public int ValueChangeGem;
+			public int OptionChangeGem;
 			public int UpgradeExp;
 			public int UpgradeItemTableID;
 		}
@@ -123,6 +135,8 @@ namespace StandInServer
 		public List<ItemLevel> ItemLevels = new List<ItemLevel>();
 		public List<Material> UpgradeMaterials = new List<Material>();
 		public List<ItemKind> ItemKinds = new List<ItemKind>();
+		/// <summary>The options an option change draws from (an id and its Positions).</summary>
+		public List<Option> OptionPool = new List<Option>();
 
 		public static ServerData Load(string path)
 		{

@@ -128,5 +128,38 @@ namespace Game.Tests
 				Assert.Equal(300, host.Servers.Data.FindByLoginName("knight").Gem);
 			}
 		}
+
+		[Fact]
+		public void AnOptionChangeDrawsTheChosenOptionsAgainForAScroll()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Inspect(host, 3);
+				Assert.Null(host.Press(Information + "m_optionChangeButton"));
+				string dialog = Ui + "ExistingOptionChagneDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_toggleTitleLabels0: IncOffence"), MaxFrames), host.Screen());
+				Assert.Contains("m_toggleDataLabels1: +2%", host.Screen());
+
+				// All options for gems costs 800: the knight has 300.
+				Assert.Null(host.Press(dialog + "m_groupChangeUseGemConfirmButton"));
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough gem"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/CancelButton"));
+
+				// The chosen options (both) for the option scroll: ItemOptionChange draws them from the pool.
+				Assert.Null(host.Press(dialog + "m_materialScrollView/_scrollViewGrid/MaterialItemRenderer000"));
+				Assert.Null(host.Press(dialog + "m_selectChangeConfirmButton"));
+				Assert.True(host.StepUntil(() => Knight(host).StackItems[200507] == 0, MaxFrames), host.Screen());
+				host.Step(5);
+				string screen = host.Screen();
+				var options = Knight(host).Items.Find(item => item.ItemID == 10).Options;
+				for (int i = 0; i < options.Count; i++)
+				{
+					var value = ItemDynamicValueTable.GetOptionInfo(new ItemDynamicOptionID(options[i].ValueID), options[i].Position);
+					Assert.Contains("m_toggleTitleLabels" + i + ": " + value.GetDesc(), screen);
+					Assert.Contains("m_toggleDataLabels" + i + ": " + value.GetValue(), screen);
+				}
+			}
+		}
 	}
 }
