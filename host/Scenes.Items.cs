@@ -67,6 +67,22 @@ namespace Host
 				dialog.m_changeEffect.AddComponent<UIParticleSystem>();
 				dialog.m_toggleEffect.AddComponent<UIParticleSystem>();
 			});
+			// The storage: six tabs a side, the bag's and the storage's lists.
+			StandInHost.RegisterPrefab("StorageDialog", prefab =>
+			{
+				StorageDialog dialog = prefab.GetComponent<StorageDialog>();
+				Items(dialog, "m_mainSortButtons", 6);
+				Items(dialog, "m_storageSortButtons", 6);
+				dialog.m_inventoryToStorageDialogPrefab = Resources.Load<StorageItemMoveDialog>("StorageItemMoveDialog");
+			});
+			// An item's three sockets with their runes' descriptions.
+			StandInHost.RegisterPrefab("StorageItemMoveDialog", prefab =>
+			{
+				StorageItemMoveDialog dialog = prefab.GetComponent<StorageItemMoveDialog>();
+				foreach (string field in new[] { "m_runeDescLabel", "m_runeValueLabel", "m_descSockets", "m_descRuneSockets" })
+					Items(dialog, field, 3);
+				Icons(prefab.transform);
+			});
 			// A notice is a panel of its own (a confirm of a gem payment is raised above the others).
 			StandInHost.RegisterPrefab("NormalDialog", prefab => prefab.AddComponent<UIPanel>());
 			// The forge menu: five buttons with their labels and event marks.

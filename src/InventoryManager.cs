@@ -541,7 +541,7 @@ public class InventoryManager
 		});
 	}
 
-	/// <summary>Moves an item between the bag and the shared storage.</summary>
+	/// <summary>Moves an item between the bag and the shared storage (and its cache, the StorageManager).</summary>
 	public void ReqSharedStorageItem(ItemID itemID, SharedStorageType type)
 	{
 		Send<SharedStorageItemRequestPacket, SharedStorageItemConfirmPacket>(new SharedStorageItemRequestPacket { SharedStorageType = type, ItemID = itemID }, confirm =>
@@ -553,10 +553,12 @@ public class InventoryManager
 			if (type == SharedStorageType.PUT)
 			{
 				RemoveItem(itemID);
+				Engine.Instance.StorageManager.AddOrAppendInventoryItem(confirm.InventoryItem);
 			}
 			else if (confirm.InventoryItem != null)
 			{
 				AddOrAppendItem(confirm.InventoryItem, true, false, false);
+				Engine.Instance.StorageManager.RemoveItem(itemID);
 			}
 			if (OnSharedItemToStorage != null)
 			{
@@ -574,6 +576,7 @@ public class InventoryManager
 				return;
 			}
 			RefreshStackItem(stackItemTableID, confirm.StackCount, true);
+			Engine.Instance.StorageManager.RefreshStackItem(stackItemTableID, confirm.StorageStackCount);
 			if (OnSharedStackItemToStorage != null)
 			{
 				OnSharedStackItemToStorage(type);

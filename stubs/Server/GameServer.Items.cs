@@ -2,11 +2,13 @@
 // from the played character's items and stack items in the data file: an item's level-up (its
 // cost and chance are the data file's ItemLevels), upgrade (its UpgradeMaterials and the
 // ItemKinds' upgrade experience), value change (the ItemKinds' value range and gems) and option
-// change (new options drawn from the data file's OptionPool).
+// change (new options drawn from the data file's OptionPool), and the account's shared storage
+// (its Storage and StorageStackItems).
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
 using ServerLibrary.Packets;
+using ServerLibrary.Packets.SharedStorage;
 
 namespace StandInServer
 {
@@ -31,15 +33,33 @@ namespace StandInServer
 				case PacketID.ItemOptionChangeRequest:
 					connection.Send(ChangeOptions(account, character, (ItemOptionChangeRequestPacket)packet));
 					return true;
+				case PacketID.SharedStorageInfoRequest:
+					SharedStorageInfoConfirmPacket storage = new SharedStorageInfoConfirmPacket();
+					storage.Success = true;
+					storage.InventoryItems = account.Storage.ConvertAll(ToInventoryItem).ToArray();
+					storage.StackInventoryItems = ToStackItems(account.StorageStackItems);
+					connection.Send(storage);
+					return true;
+				case PacketID.SharedStorageItemRequest:
+					connection.Send(MoveToStorage(account, character, (SharedStorageItemRequestPacket)packet));
+					return true;
+				case PacketID.SharedStorageStackItemRequest:
+					connection.Send(MoveToStorage(account, character, (SharedStorageStackItemRequestPacket)packet));
+					return true;
 			}
 			return false;
 		}
 
-		/// <summary>The character's stack items as the client keeps them.</summary>
+		/// <summary>The character's (or the storage's) stack items as the client keeps them.</summary>
 		static StackInventoryItem[] ToStackItems(ServerData.Character character)
 		{
+			return ToStackItems(character.StackItems);
+		}
+
+		static StackInventoryItem[] ToStackItems(Dictionary<int, int> counts)
+		{
 			List<StackInventoryItem> items = new List<StackInventoryItem>();
-			foreach (KeyValuePair<int, int> item in character.StackItems)
+			foreach (KeyValuePair<int, int> item in counts)
 				items.Add(new StackInventoryItem(new StackItemTableID(item.Key), item.Value));
 			return items.ToArray();
 		}
@@ -187,6 +207,47 @@ namespace StandInServer
 			confirm.dynamicOptions = item != null ? item.Options.ConvertAll(ToDynamicOption).ToArray() : new DynamicOption[0];
 			confirm.StackInventoryItem = new StackInventoryItem(request.StackItemTableID, character.StackItems.GetValueOrDefault(request.StackItemTableID.RawValue));
 			confirm.Gem = new Gem(account.Gem);
+			return confirm;
+		}
+
+		/// <summary>Puts the character's unworn item into the account's storage, or takes one out to the character.</summary>
+		SharedStorageItemConfirmPacket MoveToStorage(ServerData.Account account, ServerData.Character character, SharedStorageItemRequestPacket request)
+		{
+			SharedStorageItemConfirmPacket confirm = new SharedStorageItemConfirmPacket();
+			bool put = request.SharedStorageType == SharedStorageType.PUT;
+			List<ServerData.Item> from = put ? character.Items : account.Storage;
+			ServerData.Item item = from.Find(i => i.ItemID == request.ItemID.RawValue && !i.Equip);
+			confirm.SharedStorageType = request.SharedStorageType;
+			confirm.ItemID = request.ItemID;
+			confirm.Result = item != null ? SharedStorageItemConfirmPacket.ResultType.Success : (SharedStorageItemConfirmPacket.ResultType)1;
+			if (item != null)
+			{
+				from.Remove(item);
+				(put ? account.Storage : character.Items).Add(item);
+				confirm.InventoryItem = ToInventoryItem(item);
+			}
+			return confirm;
+		}
+
+		/// <summary>Moves that many of a stack item between the character and the storage; the confirm gives both counts.</summary>
+		SharedStorageStackItemConfirmPacket MoveToStorage(ServerData.Account account, ServerData.Character character, SharedStorageStackItemRequestPacket request)
+		{
+			SharedStorageStackItemConfirmPacket confirm = new SharedStorageStackItemConfirmPacket();
+			bool put = request.SharedStorageType == SharedStorageType.PUT;
+			Dictionary<int, int> from = put ? character.StackItems : account.StorageStackItems;
+			Dictionary<int, int> to = put ? account.StorageStackItems : character.StackItems;
+			int id = request.StackItemTableID.RawValue;
+			bool moved = request.StackCount > 0 && from.GetValueOrDefault(id) >= request.StackCount;
+			if (moved)
+			{
+				from[id] -= request.StackCount;
+				to[id] = to.GetValueOrDefault(id) + request.StackCount;
+			}
+			confirm.Result = moved ? SharedStorageStackItemConfirmPacket.ResultType.Success : (SharedStorageStackItemConfirmPacket.ResultType)1;
+			confirm.SharedStorageType = request.SharedStorageType;
+			confirm.StackItemTableID = request.StackItemTableID;
+			confirm.StackCount = character.StackItems.GetValueOrDefault(id);
+			confirm.StorageStackCount = account.StorageStackItems.GetValueOrDefault(id);
 			return confirm;
 		}
 	}

@@ -123,6 +123,9 @@ namespace StandInServer
 			public List<Character> Characters = new List<Character>();
 			public List<Mail> Mail = new List<Mail>();
 			public List<Mission> Missions = new List<Mission>();
+			/// <summary>The shared storage of the account's characters: items and stack item counts.</summary>
+			public List<Item> Storage = new List<Item>();
+			public Dictionary<int, int> StorageStackItems = new Dictionary<int, int>();
 		}
 
 		public string ClientVersion;

@@ -161,5 +161,44 @@ namespace Game.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void TheSharedStorageTakesAnItemOutUntilTheBagIsFullAndKeepsOnePutIn()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The menu's storage button: SharedStorageInfo, then the bag (3 of 4) and the storage side by side.
+				Assert.Null(host.Press(Hud + "m_hideSpriteRight/CommonMenuBar(Clone)/commonButtonsGrid/menuRenderer7/m_button"));
+				string dialog = Ui + "StorageDialog(Clone)/";
+				string stored = dialog + "m_storageScrollView/m_grid/InventoryRenderer(Clone)";
+				string move = dialog + "StorageItemMoveDialog(Clone)/m_moveButton";
+				Assert.True(host.StepUntil(() => host.Find(stored) != null, MaxFrames), host.Screen());
+				Assert.Contains("m_inventorySizeLabel: 3 / 4", host.Screen());
+
+				// SharedStorageItem POP: the iron sword (+3) comes to the bag.
+				Assert.Null(host.Press(stored));
+				host.Step(10);
+				Assert.Null(host.Press(move));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_inventorySizeLabel: 4 / 4"), MaxFrames), host.Screen());
+				Assert.Contains(Knight(host).Items, item => item.ItemID == 20);
+
+				// The bag is full: the worn sword stays in the storage.
+				Assert.True(host.StepUntil(() => host.Find(move) == null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(stored));
+				host.Step(10);
+				Assert.Null(host.Press(move));
+				Assert.Contains("InfoLabel: Inventory charge notice", host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.True(host.StepUntil(() => host.Find(move) == null, MaxFrames), host.Screen());
+
+				// SharedStorageItem PUT: the steel sword (the bag's second) goes to the storage.
+				Assert.Null(host.Press(dialog + "m_inventoryScrollView/m_grid/InventoryRenderer(Clone)#1"));
+				host.Step(10);
+				Assert.Null(host.Press(move));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_storageSizeLabel: 2/4"), MaxFrames), host.Screen());
+				Assert.Contains("m_storageScrollView/m_grid/InventoryRenderer(Clone)\n  label  GradeLabel: [4CB4FF]B+1\n  label  NameLabel: [4CB4FF]Steel Sword", host.Screen());
+				Assert.Equal(new long[] { 21, 10 }, host.Servers.Data.FindByLoginName("knight").Storage.ConvertAll(item => item.ItemID));
+			}
+		}
 	}
 }

@@ -36,6 +36,15 @@ namespace Assets.Script
 			if (hud != null)
 			{
 				hud.OnCampFireEnter = () => Engine.Engine.Instance.LoadPeaceLevel("Campfire_Map_R", true);
+				// The shared storage opens once its contents are known.
+				hud.OnStorageDialog = onClose =>
+				{
+					System.Action open = () => Engine.Engine.Instance.UIContainer.CreateStorageDialog(hud.UIVisibleMode, hud.OnCreateShopDialog, onClose);
+					if (Engine.Engine.Instance.StorageManager.StorageFilled)
+						open();
+					else
+						Engine.Engine.Instance.StorageManager.ReqStorageInfo(open);
+				};
 				hud.InitializeDialogs();
 			}
 			return hud;
