@@ -171,7 +171,8 @@ namespace Host
 				if (onClick != null)
 				{
 					onClick.Invoke(script, null);
-					sent = true;
+					// A button identifier only tells the tutorial of the click: the click still goes on.
+					sent |= !(script is UIButtonIdentifier);
 				}
 			}
 			if (sent || Send(target.transform, s_buttonMethod, new object[] { target }))

@@ -83,8 +83,28 @@ namespace Host
 					Items(dialog, field, 3);
 				Icons(prefab.transform);
 			});
-			// A notice is a panel of its own (a confirm of a gem payment is raised above the others).
-			StandInHost.RegisterPrefab("NormalDialog", prefab => prefab.AddComponent<UIPanel>());
+			// The grade pick: a toggle (a button) a grade from D to X, and the confirm.
+			foreach (string name in new[] { "ItemGradeSellDialog", "ItemGradeDisassembleDialog" })
+			{
+				StandInHost.RegisterPrefab(name, prefab =>
+				{
+					ItemGradeSelectDialog dialog = prefab.GetComponent<ItemGradeSelectDialog>();
+					Items(dialog, "m_gradeToggles", 10);
+					foreach (UIToggle toggle in dialog.m_gradeToggles)
+					{
+						toggle.gameObject.AddComponent<UIButton>();
+						toggle.gameObject.AddComponent<ToggleOnClick>();
+					}
+					Wire(Child(prefab.transform, "m_confirmButton").AddComponent<UIButton>(), dialog, "OnConfirmButtonClick");
+				});
+			}
+			// A notice is a panel of its own (a confirm of a gem payment is raised above the others);
+			// its buttons carry identifiers.
+			StandInHost.RegisterPrefab("NormalDialog", prefab =>
+			{
+				prefab.AddComponent<UIPanel>();
+				prefab.GetComponent<NormalDialog>().ConfirmButton.gameObject.AddComponent<UIButtonIdentifier>();
+			});
 			// The forge menu: five buttons with their labels and event marks.
 			StandInHost.RegisterPrefab("ForgeMenuBar", prefab =>
 			{
@@ -99,6 +119,16 @@ namespace Host
 				}
 				field.SetValue(bar, items);
 			});
+		}
+
+		/// <summary>A toggle that a click switches (NGUI's checkbox).</summary>
+		public class ToggleOnClick : MonoBehaviour
+		{
+			void OnClick()
+			{
+				UIToggle toggle = GetComponent<UIToggle>();
+				toggle.value = !toggle.value;
+			}
 		}
 
 		/// <summary>A bundle's dialog with a list of material renderers (a prefab of their own); it is a dialog too.</summary>

@@ -13,6 +13,9 @@ public class InventoryWindow : MonoBehaviour
 	public InventoryScrollView m_scrollView;
 	/// <summary>The information of an item of the bag (equip, sell, upgrade...), opened by a click on the item.</summary>
 	public ItemInformationDialog m_itemInformationDialogPrefab;
+	/// <summary>Sell or break down at once the bag's weapons of the grades picked.</summary>
+	public UIButton m_gradeSellButton;
+	public UIButton m_gradeDisassembleButton;
 
 	private ItemInformationDialog m_itemInformationDialog;
 
@@ -24,6 +27,10 @@ public class InventoryWindow : MonoBehaviour
 		Engine.Instance.InventoryManager.OnRefreshInventory += RefreshData;
 		if (m_scrollView != null)
 			m_scrollView.OnInventoryItemClick += OnItemClick;
+		if (m_gradeSellButton != null)
+			m_gradeSellButton.onClick.Add(new EventDelegate(OnGradeSellButtonClick));
+		if (m_gradeDisassembleButton != null)
+			m_gradeDisassembleButton.onClick.Add(new EventDelegate(OnGradeDisassembleButtonClick));
 		RefreshData();
 		LoadComplete = true;
 	}
@@ -38,6 +45,16 @@ public class InventoryWindow : MonoBehaviour
 		m_itemInformationDialog.transform.parent = transform;
 		m_itemInformationDialog.transform.localScale = Vector3.one;
 		m_itemInformationDialog.SetData(item, Engine.Instance.InventoryManager.GetEquippedItem(item.EquipTargetIndex), false, true);
+	}
+
+	void OnGradeSellButtonClick()
+	{
+		Engine.Instance.UIContainer.CreateGradeSellDialog(ItemTab.Weapon);
+	}
+
+	void OnGradeDisassembleButtonClick()
+	{
+		Engine.Instance.UIContainer.CreateGradeDisassembleDialog(ItemTab.Weapon);
 	}
 
 	void OnDestroy()

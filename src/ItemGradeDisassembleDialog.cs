@@ -1,6 +1,21 @@
+using Assets.Script.Engine;
+using ServerLibrary.Packets;
+
 /// <summary>
-/// Picks the grades of items to disassemble at once from one inventory tab.
+/// Picks the grades of items to disassemble at once from one inventory tab: each goes, and the
+/// materials the server gives (their new totals) come in.
 /// </summary>
 public class ItemGradeDisassembleDialog : ItemGradeSelectDialog
 {
+	protected override void Act(InventoryItem item)
+	{
+		Send<DisassembleRequestPacket, DisassembleConfirmPacket>(new DisassembleRequestPacket { ItemID = item.ID }, confirm =>
+		{
+			if (confirm.IsSuccess)
+			{
+				Engine.Instance.InventoryManager.RemoveItem(item.ID);
+				Engine.Instance.InventoryManager.RefreshStackItem(confirm.TotalStackItems);
+			}
+		});
+	}
 }

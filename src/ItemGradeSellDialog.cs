@@ -1,6 +1,19 @@
+using ServerLibrary.Packets;
+
 /// <summary>
-/// Picks the grades of items to sell at once from one inventory tab.
+/// Picks the grades of items to sell at once from one inventory tab: the server's update takes
+/// each out and pays its gold.
 /// </summary>
 public class ItemGradeSellDialog : ItemGradeSelectDialog
 {
+	protected override void Act(InventoryItem item)
+	{
+		Send<ItemSellRequestPacket, ItemSellConfirmPacket>(new ItemSellRequestPacket { ItemID = item.ID }, confirm =>
+		{
+			if (confirm.IsSuccess)
+			{
+				ClientDataUpdater.ClientDataUpdate(confirm._ClientUpdater);
+			}
+		});
+	}
 }

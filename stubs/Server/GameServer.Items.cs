@@ -2,8 +2,8 @@
 // from the played character's items and stack items in the data file: an item's level-up (its
 // cost and chance are the data file's ItemLevels), upgrade (its UpgradeMaterials and the
 // ItemKinds' upgrade experience), value change (the ItemKinds' value range and gems) and option
-// change (new options drawn from the data file's OptionPool), and the account's shared storage
-// (its Storage and StorageStackItems).
+// change (new options drawn from the data file's OptionPool), selling and disassembling (the
+// ItemKinds' price and parts), and the account's shared storage (its Storage and StorageStackItems).
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -32,6 +32,12 @@ namespace StandInServer
 					return true;
 				case PacketID.ItemOptionChangeRequest:
 					connection.Send(ChangeOptions(account, character, (ItemOptionChangeRequestPacket)packet));
+					return true;
+				case PacketID.ItemSellRequest:
+					connection.Send(SellItem(account, character, (ItemSellRequestPacket)packet));
+					return true;
+				case PacketID.DisassembleRequest:
+					connection.Send(DisassembleItem(character, (DisassembleRequestPacket)packet));
 					return true;
 				case PacketID.SharedStorageInfoRequest:
 					SharedStorageInfoConfirmPacket storage = new SharedStorageInfoConfirmPacket();
@@ -248,6 +254,51 @@ namespace StandInServer
 			confirm.StackItemTableID = request.StackItemTableID;
 			confirm.StackCount = character.StackItems.GetValueOrDefault(id);
 			confirm.StorageStackCount = account.StorageStackItems.GetValueOrDefault(id);
+			return confirm;
+		}
+
+		/// <summary>The character's unworn item of a kind the data file prices (or breaks down), taken out; null when there is none.</summary>
+		ServerData.ItemKind TakeItem(ServerData.Character character, ItemID itemID, Predicate<ServerData.ItemKind> can)
+		{
+			ServerData.Item item = character.Items.Find(i => i.ItemID == itemID.RawValue && !i.Equip);
+			ServerData.ItemKind kind = item != null ? Kind(item) : null;
+			if (kind == null || !can(kind))
+				return null;
+			character.Items.Remove(item);
+			return kind;
+		}
+
+		/// <summary>Sells the item for its kind's price; the update takes it out of the bag and gives the gold.</summary>
+		ItemSellConfirmPacket SellItem(ServerData.Account account, ServerData.Character character, ItemSellRequestPacket request)
+		{
+			ItemSellConfirmPacket confirm = new ItemSellConfirmPacket();
+			ServerData.ItemKind kind = TakeItem(character, request.ItemID, k => k.SellPrice > 0);
+			confirm.Result = kind != null ? ItemSellConfirmPacket.ResultType.Success : (ItemSellConfirmPacket.ResultType)1;
+			confirm._ClientUpdater = new ClientUpdaterNotifyPacket();
+			if (kind != null)
+			{
+				account.Gold += kind.SellPrice;
+				confirm._ClientUpdater._Golds = new[] { new ClientUpdaterGold { _UpdateGold = new Gold(kind.SellPrice), _TotalGold = new Gold(account.Gold) } };
+				confirm._ClientUpdater._Items = new[] { new ClientUpdaterItem { _DeleteItem = new[] { request.ItemID } } };
+			}
+			return confirm;
+		}
+
+		/// <summary>Breaks the item down into its kind's stack items; the confirm gives what was added and the new totals.</summary>
+		DisassembleConfirmPacket DisassembleItem(ServerData.Character character, DisassembleRequestPacket request)
+		{
+			DisassembleConfirmPacket confirm = new DisassembleConfirmPacket();
+			ServerData.ItemKind kind = TakeItem(character, request.ItemID, k => k.Disassemble.Count > 0);
+			confirm.Result = kind != null ? DisassembleConfirmPacket.ResultType.Success : (DisassembleConfirmPacket.ResultType)1;
+			List<StackInventoryItem> offsets = new List<StackInventoryItem>(), totals = new List<StackInventoryItem>();
+			foreach (KeyValuePair<int, int> part in kind != null ? kind.Disassemble : new Dictionary<int, int>())
+			{
+				character.StackItems[part.Key] = character.StackItems.GetValueOrDefault(part.Key) + part.Value;
+				offsets.Add(new StackInventoryItem(new StackItemTableID(part.Key), part.Value));
+				totals.Add(new StackInventoryItem(new StackItemTableID(part.Key), character.StackItems[part.Key]));
+			}
+			confirm.OffsetStackItems = offsets.ToArray();
+			confirm.TotalStackItems = totals.ToArray();
 			return confirm;
 		}
 	}

@@ -90,8 +90,8 @@ namespace StandInServer
 
 		/// <summary>
 		/// What the server knows of an item of the item table: the range of its rolled value, the gems
-		/// a new roll of it or of its options costs, and the experience that upgrades it to the next
-		/// grade's item (0: none).
+		/// a new roll of it or of its options costs, the experience that upgrades it to the next
+		/// grade's item (0: none), its price and its parts.
 		/// </summary>
 		public class ItemKind
 		{
@@ -102,6 +102,9 @@ namespace StandInServer
 			public int OptionChangeGem;
 			public int UpgradeExp;
 			public int UpgradeItemTableID;
+			/// <summary>The gold it sells for and the stack items it breaks down into (their counts by id).</summary>
+			public int SellPrice;
+			public Dictionary<int, int> Disassemble = new Dictionary<int, int>();
 		}
 
 		public class Account

@@ -149,8 +149,7 @@ namespace Game.Tests
 				// The chosen options (both) for the option scroll: ItemOptionChange draws them from the pool.
 				Assert.Null(host.Press(dialog + "m_materialScrollView/_scrollViewGrid/MaterialItemRenderer000"));
 				Assert.Null(host.Press(dialog + "m_selectChangeConfirmButton"));
-				Assert.True(host.StepUntil(() => Knight(host).StackItems[200507] == 0, MaxFrames), host.Screen());
-				host.Step(5);
+				Assert.True(host.StepUntil(() => Knight(host).StackItems[200507] == 0 && Engine.Instance.InventoryManager.GetStackInventoryItem(new StackItemTableID(200507)) == null, MaxFrames), host.Screen());
 				string screen = host.Screen();
 				var options = Knight(host).Items.Find(item => item.ItemID == 10).Options;
 				for (int i = 0; i < options.Count; i++)
@@ -198,6 +197,43 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_storageSizeLabel: 2/4"), MaxFrames), host.Screen());
 				Assert.Contains("m_storageScrollView/m_grid/InventoryRenderer(Clone)\n  label  GradeLabel: [4CB4FF]B+1\n  label  NameLabel: [4CB4FF]Steel Sword", host.Screen());
 				Assert.Equal(new long[] { 21, 10 }, host.Servers.Data.FindByLoginName("knight").Storage.ConvertAll(item => item.ItemID));
+			}
+		}
+
+		[Fact]
+		public void SellingAndDisassemblingByGradeTakeTheBagsUnwornWeaponsOfThatGrade()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Assert.Null(host.Press(Hud + "m_inventoryButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "InventoryDialog(Clone)/m_gradeSellButton") != null, MaxFrames), host.Screen());
+				host.Step(10);
+
+				// Grade C: the worn sword (the iron sword is worn) sells for 200 gold.
+				Assert.Null(host.Press(Ui + "InventoryDialog(Clone)/m_gradeSellButton"));
+				string sell = Ui + "ItemGradeSellDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(sell + "m_confirmButton") != null, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Null(host.Press(sell + "m_gradeToggles1"));
+				Assert.Null(host.Press(sell + "m_confirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_goldLabel: 12,700"), MaxFrames), host.Screen());
+				Assert.DoesNotContain(Knight(host).Items, item => item.ItemID == 11);
+
+				// Grade B: the steel sword breaks down into three stones; the knight's blade has no
+				// parts in the data file, and the server's refusal is shown.
+				host.Step(10);
+				Assert.Null(host.Press(Ui + "InventoryDialog(Clone)/m_gradeDisassembleButton"));
+				string disassemble = Ui + "ItemGradeDisassembleDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(disassemble + "m_confirmButton") != null, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Null(host.Press(disassemble + "m_gradeToggles2"));
+				Assert.Null(host.Press(disassemble + "m_confirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Error 1"), MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.DoesNotContain("Steel Sword", host.Screen());
+				Assert.Contains("Knight's Blade", host.Screen());
+				Assert.Equal(8, Knight(host).StackItems[200501]);
+				Assert.Equal(8, Engine.Instance.InventoryManager.GetStackInventoryItem(new StackItemTableID(200501)).Count);
 			}
 		}
 	}
