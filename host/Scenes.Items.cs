@@ -91,13 +91,47 @@ namespace Host
 					ItemGradeSelectDialog dialog = prefab.GetComponent<ItemGradeSelectDialog>();
 					Items(dialog, "m_gradeToggles", 10);
 					foreach (UIToggle toggle in dialog.m_gradeToggles)
-					{
-						toggle.gameObject.AddComponent<UIButton>();
-						toggle.gameObject.AddComponent<ToggleOnClick>();
-					}
+						Click(toggle.gameObject, null, null);
 					Wire(Child(prefab.transform, "m_confirmButton").AddComponent<UIButton>(), dialog, "OnConfirmButtonClick");
 				});
 			}
+			// Crafting: the legend page's list of items, its material places and buttons; a recipe is a
+			// toggle with six material places, an option a toggle.
+			StandInHost.RegisterPrefab("MakingLegendItemDialog", prefab =>
+			{
+				MakingLegendItemDialog dialog = prefab.GetComponent<MakingLegendItemDialog>();
+				ScrollList(dialog.m_wrapContent, typeof(InventoryRenderer), row => Wire(ItemSlot((InventoryRenderer)row), (InventoryRenderer)row, "OnClickEvent"));
+				Items(dialog, "m_materialRendererPos", 2);
+				foreach (UIButton button in new[] { dialog.m_attributeCloseButton, dialog.m_optionCloseButton, dialog.m_changeOptionButton, dialog.m_makingButton, dialog.m_makingFreeButton })
+					Click(button.gameObject, dialog, "OnClickButton");
+				Icons(prefab.transform);
+			});
+			StandInHost.RegisterPrefab("MakingAttributeRenderer", prefab =>
+			{
+				MakingAttributeRenderer renderer = prefab.GetComponent<MakingAttributeRenderer>();
+				prefab.AddComponent<UIToggle>();
+				Click(prefab, renderer, "OnClickRenderer");
+				renderer.m_materialItemPos = new GameObject[6];
+				for (int i = 0; i < 6; i++)
+					renderer.m_materialItemPos[i] = Child(prefab.transform, "m_materialItemPos" + i);
+				renderer.m_possibleMakingLabel.transform.SetParent(Child(prefab.transform, "possible").transform, false);
+				Icons(prefab.transform);
+			});
+			StandInHost.RegisterPrefab("MakingLegendItemsOptionPenderer", prefab =>
+			{
+				MakingLegendItemsOptionPenderer renderer = prefab.GetComponent<MakingLegendItemsOptionPenderer>();
+				Click(renderer.m_toggle.gameObject, renderer, "OnToggleChange");
+			});
+			foreach (string name in new[] { "MakingLegendItemMaterialRenderer", "InventoryEquipSlot" })
+				StandInHost.RegisterPrefab(name, prefab => Icons(prefab.transform));
+			StandInHost.RegisterPrefab("MakingLegendItemResultPopup", prefab =>
+			{
+				MakingLegendItemResultPopup popup = prefab.GetComponent<MakingLegendItemResultPopup>();
+				Items(popup, "m_selectedOptionLabels", 3);
+				Click(popup.m_makingButton.gameObject, popup, "OnClickButton");
+				Click(popup.m_closeButton.gameObject, popup, "OnClickButton");
+			});
+			StandInHost.RegisterPrefab("ItemBuyResultDialog", prefab => ItemSlot(prefab.GetComponent<ItemBuyResultDialog>().m_itemRenderer));
 			// A notice is a panel of its own (a confirm of a gem payment is raised above the others);
 			// its buttons carry identifiers.
 			StandInHost.RegisterPrefab("NormalDialog", prefab =>
@@ -121,14 +155,33 @@ namespace Host
 			});
 		}
 
-		/// <summary>A toggle that a click switches (NGUI's checkbox).</summary>
-		public class ToggleOnClick : MonoBehaviour
+		/// <summary>
+		/// A prefab's wiring of a click that ButtonMessage does not cover: a toggle here switches
+		/// (NGUI's checkbox), then the target's method runs, given the clicked object if it takes one.
+		/// </summary>
+		public class ClickMessage : MonoBehaviour
 		{
+			public MonoBehaviour target;
+			public string method;
+
 			void OnClick()
 			{
 				UIToggle toggle = GetComponent<UIToggle>();
-				toggle.value = !toggle.value;
+				if (toggle != null)
+					toggle.value = !toggle.value;
+				MethodInfo call = target != null ? target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+				if (call != null)
+					call.Invoke(target, call.GetParameters().Length == 0 ? null : new object[] { gameObject });
 			}
+		}
+
+		static void Click(GameObject clicked, MonoBehaviour target, string method)
+		{
+			if (clicked.GetComponent<UIButton>() == null)
+				clicked.AddComponent<UIButton>();
+			ClickMessage message = clicked.AddComponent<ClickMessage>();
+			message.target = target;
+			message.method = method;
 		}
 
 		/// <summary>A bundle's dialog with a list of material renderers (a prefab of their own); it is a dialog too.</summary>

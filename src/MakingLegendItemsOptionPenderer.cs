@@ -16,7 +16,8 @@ public class MakingLegendItemsOptionPenderer : MonoBehaviour
 	{
 		m_optionID = optionID;
 		m_onSelect = onSelect;
-		m_optionLabel.text = optionID.ToString();
+		Assets.Script.Engine.Option.OptionValue option = ItemDynamicValueTable.GetOptionInfo(new ItemDynamicOptionID(optionID));
+		m_optionLabel.text = option != null ? option.GetDesc() + " " + option.GetValue() : optionID.ToString();
 		m_toggle.value = false;
 	}
 

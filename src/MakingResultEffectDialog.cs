@@ -13,6 +13,12 @@ public class MakingResultEffectDialog : DialogComponent
 	public void SetData(Action onFinished)
 	{
 		m_onFinished = onFinished;
+	}
+
+	/// <summary>The effect plays from the dialog's start (its fade in) for m_effectTime, then it goes.</summary>
+	protected override void Start()
+	{
+		base.Start();
 		fadeOutEffect(m_effectTime);
 	}
 

@@ -14,11 +14,15 @@ public class MakingStackItemDialog : MonoBehaviour
 	public UILabel m_noticeLabel;
 
 	/// <summary>
-	/// Shows the recipes; the page marks no recipe as picked (selectedProducedID is not used).
+	/// Shows the recipes, the one the player came for (-1: none) picked.
 	/// </summary>
 	public void SetData(int selectedProducedID)
 	{
 		RefreshMakingItemDatas();
+		if (selectedProducedID >= 0)
+		{
+			OnClickRenderer(selectedProducedID);
+		}
 	}
 
 	/// <summary>

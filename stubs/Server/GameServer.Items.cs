@@ -2,7 +2,7 @@
 // from the played character's items and stack items in the data file: an item's level-up (its
 // cost and chance are the data file's ItemLevels), upgrade (its UpgradeMaterials and the
 // ItemKinds' upgrade experience), value change (the ItemKinds' value range and gems) and option
-// change (new options drawn from the data file's OptionPool), selling and disassembling (the
+// change (new options drawn from the data file's OptionPool), making (its Recipes), selling and disassembling (the
 // ItemKinds' price and parts), and the account's shared storage (its Storage and StorageStackItems).
 using System;
 using System.Collections.Generic;
@@ -32,6 +32,9 @@ namespace StandInServer
 					return true;
 				case PacketID.ItemOptionChangeRequest:
 					connection.Send(ChangeOptions(account, character, (ItemOptionChangeRequestPacket)packet));
+					return true;
+				case PacketID.ItemProducedRequest:
+					connection.Send(MakeItem(account, character, (ItemProducedRequestPacket)packet));
 					return true;
 				case PacketID.ItemSellRequest:
 					connection.Send(SellItem(account, character, (ItemSellRequestPacket)packet));
@@ -300,6 +303,60 @@ namespace StandInServer
 			confirm.OffsetStackItems = offsets.ToArray();
 			confirm.TotalStackItems = totals.ToArray();
 			return confirm;
+		}
+
+		/// <summary>
+		/// Makes the recipe's item from the seed item for its gold and materials, with the options
+		/// picked (their places in the recipe's list); the seed goes.
+		/// </summary>
+		ItemProducedConfirmPacket MakeItem(ServerData.Account account, ServerData.Character character, ItemProducedRequestPacket request)
+		{
+			ItemProducedConfirmPacket confirm = new ItemProducedConfirmPacket();
+			ServerData.Recipe recipe = m_servers.Data.Recipes.Find(r => r.ItemProducedID == request.ItemProducedID);
+			ServerData.Item seed = character.Items.Find(i => i.ItemID == request.SeedItemID.RawValue && !i.Equip);
+			bool can = recipe != null && seed != null && account.Gold >= recipe.Gold;
+			foreach (KeyValuePair<int, int> material in recipe != null ? recipe.Materials : new Dictionary<int, int>())
+				can &= character.StackItems.GetValueOrDefault(material.Key) >= material.Value;
+			confirm.Result = can ? ItemProducedConfirmPacket.ResultType.Success : (ItemProducedConfirmPacket.ResultType)1;
+			confirm.SeedItemID = request.SeedItemID;
+			confirm.ItemMaterialIDs = new ItemID[0];
+			confirm.StackInventoryItems = new StackInventoryItem[0];
+			List<StackInventoryItem> materials = new List<StackInventoryItem>();
+			if (can)
+			{
+				account.Gold -= recipe.Gold;
+				foreach (KeyValuePair<int, int> material in recipe.Materials)
+				{
+					TakeStackItem(character, new StackItemTableID(material.Key), material.Value);
+					materials.Add(new StackInventoryItem(new StackItemTableID(material.Key), character.StackItems[material.Key]));
+				}
+				character.Items.Remove(seed);
+				ServerData.Item made = new ServerData.Item { ItemID = NewItemID(account), ItemTableID = recipe.ItemTableID, EquipIndex = seed.EquipIndex, Level = seed.Level, Value = seed.Value };
+				ServerData.ItemKind kind = Kind(made);
+				if (kind != null)
+					made.Value = s_random.Next(kind.MinValue, kind.MaxValue + 1);
+				foreach (byte place in request.SelectPoss)
+					made.Options.Add(new ServerData.Option { ValueID = recipe.Options[place] });
+				character.Items.Add(made);
+				confirm.InventoryItems = new[] { ToInventoryItem(made) };
+			}
+			confirm.MaterialInfos = materials.ToArray();
+			confirm.InventoryItems = confirm.InventoryItems ?? new InventoryItem[0];
+			confirm.Gold = new Gold(account.Gold);
+			confirm.Gem = new Gem(account.Gem);
+			return confirm;
+		}
+
+		/// <summary>An item id that none of the account's items (its characters' and its storage's) has.</summary>
+		static long NewItemID(ServerData.Account account)
+		{
+			long id = 0;
+			foreach (ServerData.Character character in account.Characters)
+				foreach (ServerData.Item item in character.Items)
+					id = Math.Max(id, item.ItemID);
+			foreach (ServerData.Item item in account.Storage)
+				id = Math.Max(id, item.ItemID);
+			return id + 1;
 		}
 	}
 }

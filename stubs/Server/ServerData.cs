@@ -107,6 +107,18 @@ namespace StandInServer
 			public Dictionary<int, int> Disassemble = new Dictionary<int, int>();
 		}
 
+		/// <summary>A making of an item from a seed item: what it gives, costs and can be made with.</summary>
+		public class Recipe
+		{
+			public int ItemProducedID;
+			public int ItemTableID;
+			public int Gold;
+			/// <summary>The stack items it takes: their counts by id.</summary>
+			public Dictionary<int, int> Materials = new Dictionary<int, int>();
+			/// <summary>The options (ItemDynamicValueTable ids) that the maker picks from.</summary>
+			public List<int> Options = new List<int>();
+		}
+
 		public class Account
 		{
 			/// <summary>The name typed at the PC login; the client sends it as its access token.</summary>
@@ -143,6 +155,7 @@ namespace StandInServer
 		public List<ItemKind> ItemKinds = new List<ItemKind>();
 		/// <summary>The options an option change draws from (an id and its Positions).</summary>
 		public List<Option> OptionPool = new List<Option>();
+		public List<Recipe> Recipes = new List<Recipe>();
 
 		public static ServerData Load(string path)
 		{

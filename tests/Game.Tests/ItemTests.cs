@@ -166,19 +166,19 @@ namespace Game.Tests
 		{
 			using (GameHost host = InTheVillage())
 			{
-				// The menu's storage button: SharedStorageInfo, then the bag (3 of 4) and the storage side by side.
+				// The menu's storage button: SharedStorageInfo, then the bag (4 of 5) and the storage side by side.
 				Assert.Null(host.Press(Hud + "m_hideSpriteRight/CommonMenuBar(Clone)/commonButtonsGrid/menuRenderer7/m_button"));
 				string dialog = Ui + "StorageDialog(Clone)/";
 				string stored = dialog + "m_storageScrollView/m_grid/InventoryRenderer(Clone)";
 				string move = dialog + "StorageItemMoveDialog(Clone)/m_moveButton";
 				Assert.True(host.StepUntil(() => host.Find(stored) != null, MaxFrames), host.Screen());
-				Assert.Contains("m_inventorySizeLabel: 3 / 4", host.Screen());
+				Assert.Contains("m_inventorySizeLabel: 4 / 5", host.Screen());
 
 				// SharedStorageItem POP: the iron sword (+3) comes to the bag.
 				Assert.Null(host.Press(stored));
 				host.Step(10);
 				Assert.Null(host.Press(move));
-				Assert.True(host.StepUntil(() => host.Screen().Contains("m_inventorySizeLabel: 4 / 4"), MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_inventorySizeLabel: 5 / 5"), MaxFrames), host.Screen());
 				Assert.Contains(Knight(host).Items, item => item.ItemID == 20);
 
 				// The bag is full: the worn sword stays in the storage.
@@ -194,7 +194,7 @@ namespace Game.Tests
 				Assert.Null(host.Press(dialog + "m_inventoryScrollView/m_grid/InventoryRenderer(Clone)#1"));
 				host.Step(10);
 				Assert.Null(host.Press(move));
-				Assert.True(host.StepUntil(() => host.Screen().Contains("m_storageSizeLabel: 2/4"), MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_storageSizeLabel: 2/5"), MaxFrames), host.Screen());
 				Assert.Contains("m_storageScrollView/m_grid/InventoryRenderer(Clone)\n  label  GradeLabel: [4CB4FF]B+1\n  label  NameLabel: [4CB4FF]Steel Sword", host.Screen());
 				Assert.Equal(new long[] { 21, 10 }, host.Servers.Data.FindByLoginName("knight").Storage.ConvertAll(item => item.ItemID));
 			}
@@ -234,6 +234,65 @@ namespace Game.Tests
 				Assert.Contains("Knight's Blade", host.Screen());
 				Assert.Equal(8, Knight(host).StackItems[200501]);
 				Assert.Equal(8, Engine.Instance.InventoryManager.GetStackInventoryItem(new StackItemTableID(200501)).Count);
+			}
+		}
+
+		const string Making = Ui + "MakingDialog(Clone)/MakingLegendItemDialog(Clone)/";
+
+		/// <summary>The HUD menu's "Build up item": the crafting dialog, its legend page listing the SS items that can be seeds.</summary>
+		static void OpenMaking(GameHost host)
+		{
+			Assert.Null(host.Press(Hud + "m_hideSpriteRight/CommonMenuBar(Clone)/commonButtonsGrid/menuRenderer3/m_button"));
+			Assert.True(host.StepUntil(() => host.Find(Making + "ScrollView/m_wrapContent/Row0") != null, MaxFrames), host.Screen());
+		}
+
+		[Fact]
+		public void TheBuildUpMenuOpensTheCraftingDialogOnItsLegendPage()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				OpenMaking(host);
+				string screen = host.Screen();
+				Assert.Contains("label: Legend", screen);
+				Assert.Contains("label: Stones", screen);
+				Assert.Contains("Row0\n  label  GradeLabel: [FF5A5A]SS+10\n  label  NameLabel: [FF5A5A]Dragon Sword", screen);
+				Assert.Equal("the button is disabled", host.Press(Making + "m_makingFreeButton"));
+			}
+		}
+
+		[Fact]
+		public void CraftingMakesTheRecipesItemFromTheSeedWithThePickedOption()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The dragon sword (SS +10) offers two makings; the frost blade's 50,000 gold is too much.
+				OpenMaking(host);
+				Assert.Null(host.Press(Making + "ScrollView/m_wrapContent/Row0"));
+				string recipe = Making + "m_attributeUiGrid/MakingAttributeRenderer(Clone)";
+				Assert.True(host.StepUntil(() => host.Find(recipe + "#1") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(recipe + "#1"));
+				Assert.Null(host.Press(Making + "m_optionUiGrid/Renderer0/m_toggle"));
+				Assert.Null(host.Press(Making + "m_makingButton"));
+				Assert.Null(host.Press("UI Root_Start/MakingLegendItemResultPopup(Clone)/m_makingButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough gold"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+
+				// The flame blade, with the critical option: ItemProduced takes the seed, a special stone and 1,000 gold.
+				Assert.Null(host.Press(recipe));
+				Assert.Null(host.Press(Making + "m_optionUiGrid/Renderer1/m_toggle"));
+				Assert.Contains("m_optionLabel: IncCriticalHit +1%", host.Screen());
+				Assert.Null(host.Press(Making + "m_makingButton"));
+				host.Step(10);
+				Assert.Contains("m_selectedOptionLabels2: IncCriticalHit +1%", host.Screen());
+				Assert.Null(host.Press("UI Root_Start/MakingLegendItemResultPopup(Clone)/m_makingButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "ItemBuyResultDialog(Clone)/m_itemRenderer") != null, MaxFrames), host.Screen());
+				Assert.Contains("NameLabel: [FF5A5A]Flame Blade", host.Screen());
+				ServerData.Item made = Knight(host).Items.Find(item => item.ItemTableID == 200104);
+				Assert.Equal(200702, made.Options[0].ValueID);
+				Assert.InRange(made.Value, 50, 60);
+				Assert.DoesNotContain(Knight(host).Items, item => item.ItemID == 12);
+				Assert.Equal(1, Knight(host).StackItems[200503]);
+				Assert.Equal(11500, Engine.Instance.InventoryManager.CurrentGold.RawValue);
 			}
 		}
 	}
