@@ -131,6 +131,24 @@ namespace Host
 				Click(popup.m_makingButton.gameObject, popup, "OnClickButton");
 				Click(popup.m_closeButton.gameObject, popup, "OnClickButton");
 			});
+			// The accessory pick: a kind a button (shown for the kinds the ticket offers), then the
+			// items of the kind, a button each.
+			StandInHost.RegisterPrefab("JewelryItemSelectDialog", prefab =>
+			{
+				JewelryItemSelectDialog dialog = prefab.GetComponent<JewelryItemSelectDialog>();
+				Items(dialog, "m_ItemSelectRenderers", 5);
+				foreach (JewelryItemSelectRenderer kind in dialog.m_ItemSelectRenderers)
+				{
+					kind.gameObject.AddComponent<UIButton>();
+					kind.gameObject.SetActive(false);
+				}
+			});
+			StandInHost.RegisterPrefab("ItemSelectDialog", prefab =>
+			{
+				ItemSelectDialog dialog = prefab.GetComponent<ItemSelectDialog>();
+				Wire(ItemSlot(dialog.m_InventoryRenderer), dialog.m_InventoryRenderer, "OnClickEvent");
+				ItemSlot(dialog.m_InventorySeleteRenderer);
+			});
 			StandInHost.RegisterPrefab("ItemBuyResultDialog", prefab => ItemSlot(prefab.GetComponent<ItemBuyResultDialog>().m_itemRenderer));
 			// A notice is a panel of its own (a confirm of a gem payment is raised above the others);
 			// its buttons carry identifiers.

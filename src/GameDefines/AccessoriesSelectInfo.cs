@@ -5,12 +5,12 @@ namespace GameDefines
 {
 	/// <summary>
 	/// An accessory choice ticket (columns ID, Grade, Type_Desc, Icon_ID and one 0/1 column a kind):
-	/// the grade of the accessory it gives and which kinds (ring, necklace, belt, bracelet) may be
-	/// chosen (1) or not (0).
+	/// the grade of the accessory it gives and which kinds may be chosen (1) or not (0), in the
+	/// order of the choice dialogs' kinds (necklace, ring, bracelet, belt, cloak).
 	/// </summary>
 	public class AccessoriesSelectInfo
 	{
-		public static readonly string[] KindColumns = { "Ring", "Necklace", "Belt", "Bracelet" };
+		public static readonly string[] KindColumns = { "Necklace", "Ring", "Bracelet", "Belt", "Cloak" };
 
 		public int ID;
 		public GradeType Grade;

@@ -2,8 +2,9 @@
 // from the played character's items and stack items in the data file: an item's level-up (its
 // cost and chance are the data file's ItemLevels), upgrade (its UpgradeMaterials and the
 // ItemKinds' upgrade experience), value change (the ItemKinds' value range and gems) and option
-// change (new options drawn from the data file's OptionPool), making (its Recipes), selling and disassembling (the
-// ItemKinds' price and parts), and the account's shared storage (its Storage and StorageStackItems).
+// change (new options drawn from the data file's OptionPool), making (its Recipes), the accessory
+// picked for a choice mail, selling and disassembling (the ItemKinds' price and parts), and the
+// account's shared storage (its Storage and StorageStackItems).
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -35,6 +36,9 @@ namespace StandInServer
 					return true;
 				case PacketID.ItemProducedRequest:
 					connection.Send(MakeItem(account, character, (ItemProducedRequestPacket)packet));
+					return true;
+				case PacketID.AccessoriesSelectRequest:
+					connection.Send(PickAccessory(account, character, (AccessoriesSelectRequestPacket)packet));
 					return true;
 				case PacketID.ItemSellRequest:
 					connection.Send(SellItem(account, character, (ItemSellRequestPacket)packet));
@@ -344,6 +348,23 @@ namespace StandInServer
 			confirm.InventoryItems = confirm.InventoryItems ?? new InventoryItem[0];
 			confirm.Gold = new Gold(account.Gold);
 			confirm.Gem = new Gem(account.Gem);
+			return confirm;
+		}
+
+		/// <summary>Gives the item picked for the account's accessory choice mail; the mail goes.</summary>
+		AccessoriesSelectConfirmPacket PickAccessory(ServerData.Account account, ServerData.Character character, AccessoriesSelectRequestPacket request)
+		{
+			AccessoriesSelectConfirmPacket confirm = new AccessoriesSelectConfirmPacket();
+			ServerData.Mail mail = account.Mail.Find(m => m.MailNO == request.MailNO && (MailType)m.MailType == MailType.JewerlySelection);
+			confirm.Result = mail != null ? AccessoriesSelectConfirmPacket.ResultType.Success : (AccessoriesSelectConfirmPacket.ResultType)1;
+			ServerData.Item item = new ServerData.Item { ItemTableID = request.ItemTableID.RawValue, Level = 1 };
+			if (mail != null)
+			{
+				account.Mail.Remove(mail);
+				item.ItemID = NewItemID(account);
+				character.Items.Add(item);
+			}
+			confirm.InventoryItem = ToInventoryItem(item);
 			return confirm;
 		}
 

@@ -295,5 +295,43 @@ namespace Game.Tests
 				Assert.Equal(11500, Engine.Instance.InventoryManager.CurrentGold.RawValue);
 			}
 		}
+
+		[Fact]
+		public void AnAccessoryChoiceMailGivesTheAccessoryPicked()
+		{
+			using (GameHost host = StartWhenThePortsAreFree())
+			{
+				// The data file's jeweler has a ticket for a C grade necklace or ring.
+				BootAndLogIn(host, "jeweler");
+				Assert.True(host.StepUntil(() => host.Find(TownButton) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
+				Assert.Null(host.Press(TownButton));
+				Assert.True(host.StepUntil(() => host.Find(VillageHud) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Null(host.Press(Hud + "m_mailBoxButton"));
+				string receive = Ui + "MailBoxDialog(Clone)/ScrollView/scrollViewWrap/Row0/m_receiveButton";
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rewardTypeInfo: Accessory choice info"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(receive));
+				string kind = Ui + "JewelryItemSelectDialog(Clone)/m_ItemSelectRenderers1";
+				Assert.True(host.StepUntil(() => host.Find(kind) != null, MaxFrames), host.Screen());
+				Assert.Null(host.Find(Ui + "JewelryItemSelectDialog(Clone)/m_ItemSelectRenderers2"));
+
+				// The rings of grade C; the choice waits for one to be picked.
+				Assert.Null(host.Press(kind));
+				string pick = Ui + "ItemSelectDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(pick + "m_UiGrid/InventoryRenderer001") != null, MaxFrames), host.Screen());
+				Assert.Equal("the button is disabled", host.Press(pick + "m_ComfirmButton"));
+				Assert.Null(host.Press(pick + "m_UiGrid/InventoryRenderer001"));
+				Assert.Null(host.Press(pick + "m_ComfirmButton"));
+
+				// AccessoriesSelect: the ruby ring comes, the mail goes.
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: [EA9841FF]Ruby Ring[-] / Accessory choice finished"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_emptyLabel: Mail box empty str"), MaxFrames), host.Screen());
+				ServerData.Account jeweler = host.Servers.Data.FindByLoginName("jeweler");
+				Assert.Empty(jeweler.Mail);
+				Assert.Equal(200112, jeweler.Characters[0].Items[0].ItemTableID);
+				Assert.Contains(Engine.Instance.InventoryManager.ExtractItems(ItemCategory.Accessory), item => item.ItemTableID.RawValue == 200112);
+			}
+		}
 	}
 }
