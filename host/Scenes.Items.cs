@@ -61,9 +61,7 @@ namespace Host
 				Set(dialog.m_materialScrollView, "_materialRenderer", Resources.Load<MaterialItemRenderer>("MaterialItemRenderer"));
 				Items(dialog, "m_toggleTitleLabels", 4);
 				Items(dialog, "m_toggleDataLabels", 4);
-				dialog.m_newLabelObject = new GameObject[4];
-				for (int i = 0; i < 4; i++)
-					dialog.m_newLabelObject[i] = Child(prefab.transform, "m_newLabelObject" + i);
+				dialog.m_newLabelObject = Objects(prefab.transform, "m_newLabelObject", 4);
 				dialog.m_changeEffect.AddComponent<UIParticleSystem>();
 				dialog.m_toggleEffect.AddComponent<UIParticleSystem>();
 			});
@@ -111,9 +109,7 @@ namespace Host
 				MakingAttributeRenderer renderer = prefab.GetComponent<MakingAttributeRenderer>();
 				prefab.AddComponent<UIToggle>();
 				Click(prefab, renderer, "OnClickRenderer");
-				renderer.m_materialItemPos = new GameObject[6];
-				for (int i = 0; i < 6; i++)
-					renderer.m_materialItemPos[i] = Child(prefab.transform, "m_materialItemPos" + i);
+				renderer.m_materialItemPos = Objects(prefab.transform, "m_materialItemPos", 6);
 				renderer.m_possibleMakingLabel.transform.SetParent(Child(prefab.transform, "possible").transform, false);
 				Icons(prefab.transform);
 			});
@@ -148,6 +144,17 @@ namespace Host
 				ItemSelectDialog dialog = prefab.GetComponent<ItemSelectDialog>();
 				Wire(ItemSlot(dialog.m_InventoryRenderer), dialog.m_InventoryRenderer, "OnClickEvent");
 				ItemSlot(dialog.m_InventorySeleteRenderer);
+			});
+			// Synthesis: five material places with their minus marks, the list of the items that can go in.
+			StandInHost.RegisterPrefab("SyntheticDialog", prefab =>
+			{
+				SyntheticDialog dialog = prefab.GetComponent<SyntheticDialog>();
+				dialog.m_materialSlots = Objects(prefab.transform, "m_materialSlots", 5);
+				dialog.m_minusButtonGOs = Objects(prefab.transform, "m_minusButtonGOs", 5);
+				dialog.m_resultIcons = Objects(prefab.transform, "m_resultIcons", 5);
+				ScrollList(dialog.m_uiWrapContentExForCreate, typeof(InventoryRenderer), row => Wire(ItemSlot((InventoryRenderer)row), (InventoryRenderer)row, "OnClickEvent"));
+				Wire(dialog.m_syntheticButton, dialog, "OnClickSyntheic");
+				Icons(prefab.transform);
 			});
 			StandInHost.RegisterPrefab("ItemBuyResultDialog", prefab => ItemSlot(prefab.GetComponent<ItemBuyResultDialog>().m_itemRenderer));
 			// A notice is a panel of its own (a confirm of a gem payment is raised above the others);
@@ -207,6 +214,14 @@ namespace Host
 		{
 			Set(list, "_materialRenderer", Resources.Load<MaterialItemRenderer>("MaterialItemRenderer"));
 			list.gameObject.AddComponent<DialogComponent>();
+		}
+
+		static GameObject[] Objects(Transform parent, string name, int count)
+		{
+			GameObject[] objects = new GameObject[count];
+			for (int i = 0; i < count; i++)
+				objects[i] = Child(parent, name + i);
+			return objects;
 		}
 
 		/// <summary>A composite part whose button is the part itself: the field's button goes on the part's own object.</summary>

@@ -677,11 +677,8 @@ public class SyntheticDialog : DialogComponent, ForgeLinker
 
 		InventoryManager inventoryManager = Engine.Instance.InventoryManager;
 		
-		//재료 아이템 삭제
-		for (int i=0; i<m_useItemList.Count; i++)
-		{
-			inventoryManager.RemoveItem(m_useItemList[i].ID);
-		}
+		//재료 아이템 삭제 (at once: the inventory's refresh clears m_useItemList through OnRefresh)
+		inventoryManager.RemoveItem(m_useItemList.ConvertAll(item => item.ID).ToArray());
 		m_useItemList.Clear();
 
 		m_rewardInventoryItem = packet.InventoryItem;

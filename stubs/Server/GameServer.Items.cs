@@ -2,7 +2,8 @@
 // from the played character's items and stack items in the data file: an item's level-up (its
 // cost and chance are the data file's ItemLevels), upgrade (its UpgradeMaterials and the
 // ItemKinds' upgrade experience), value change (the ItemKinds' value range and gems) and option
-// change (new options drawn from the data file's OptionPool), making (its Recipes), the accessory
+// change (new options drawn from the data file's OptionPool), synthesis (its SynthesisGold and
+// SynthesisItems), making (its Recipes), the accessory
 // picked for a choice mail, selling and disassembling (the ItemKinds' price and parts), and the
 // account's shared storage (its Storage and StorageStackItems).
 using System;
@@ -36,6 +37,9 @@ namespace StandInServer
 					return true;
 				case PacketID.ItemProducedRequest:
 					connection.Send(MakeItem(account, character, (ItemProducedRequestPacket)packet));
+					return true;
+				case PacketID.ItemComposeRequest:
+					connection.Send(Synthesize(account, character, (ItemComposeRequestPacket)packet));
 					return true;
 				case PacketID.AccessoriesSelectRequest:
 					connection.Send(PickAccessory(account, character, (AccessoriesSelectRequestPacket)packet));
@@ -334,11 +338,11 @@ namespace StandInServer
 					TakeStackItem(character, new StackItemTableID(material.Key), material.Value);
 					materials.Add(new StackInventoryItem(new StackItemTableID(material.Key), character.StackItems[material.Key]));
 				}
-				character.Items.Remove(seed);
 				ServerData.Item made = new ServerData.Item { ItemID = NewItemID(account), ItemTableID = recipe.ItemTableID, EquipIndex = seed.EquipIndex, Level = seed.Level, Value = seed.Value };
 				ServerData.ItemKind kind = Kind(made);
 				if (kind != null)
 					made.Value = s_random.Next(kind.MinValue, kind.MaxValue + 1);
+				character.Items.Remove(seed);
 				foreach (byte place in request.SelectPoss)
 					made.Options.Add(new ServerData.Option { ValueID = recipe.Options[place] });
 				character.Items.Add(made);
@@ -348,6 +352,29 @@ namespace StandInServer
 			confirm.InventoryItems = confirm.InventoryItems ?? new InventoryItem[0];
 			confirm.Gold = new Gold(account.Gold);
 			confirm.Gem = new Gem(account.Gem);
+			return confirm;
+		}
+
+		/// <summary>Takes the unworn items named and the data file's synthesis gold, and gives one of its synthesis items.</summary>
+		ItemComposeConfirmPacket Synthesize(ServerData.Account account, ServerData.Character character, ItemComposeRequestPacket request)
+		{
+			ItemComposeConfirmPacket confirm = new ItemComposeConfirmPacket();
+			List<ServerData.Item> items = character.Items.FindAll(i => !i.Equip && Array.Exists(request.ItemID, id => id.RawValue == i.ItemID));
+			bool can = items.Count == request.ItemID.Length && items.Count > 0 && account.Gold >= m_servers.Data.SynthesisGold;
+			confirm.ResultCode = can ? ItemComposeConfirmPacket.ResultType.Success : (ItemComposeConfirmPacket.ResultType)1;
+			ServerData.Item made = new ServerData.Item();
+			if (can)
+			{
+				account.Gold -= m_servers.Data.SynthesisGold;
+				made.ItemID = NewItemID(account);
+				character.Items.RemoveAll(items.Contains);
+				made.ItemTableID = m_servers.Data.SynthesisItems[s_random.Next(m_servers.Data.SynthesisItems.Count)];
+				ServerData.ItemKind kind = Kind(made);
+				made.Value = kind != null ? s_random.Next(kind.MinValue, kind.MaxValue + 1) : items[0].Value;
+				character.Items.Add(made);
+			}
+			confirm.InventoryItem = ToInventoryItem(made);
+			confirm.Gold = new Gold(account.Gold);
 			return confirm;
 		}
 

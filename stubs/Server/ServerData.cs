@@ -156,6 +156,9 @@ namespace StandInServer
 		/// <summary>The options an option change draws from (an id and its Positions).</summary>
 		public List<Option> OptionPool = new List<Option>();
 		public List<Recipe> Recipes = new List<Recipe>();
+		/// <summary>What a synthesis of items costs, and the items it may give (one at random).</summary>
+		public int SynthesisGold;
+		public List<int> SynthesisItems = new List<int>();
 
 		public static ServerData Load(string path)
 		{

@@ -296,17 +296,24 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>The data file's jeweler (immortal gear and an accessory choice mail) in the village.</summary>
+		static GameHost JewelerInTheVillage()
+		{
+			GameHost host = StartWhenThePortsAreFree();
+			BootAndLogIn(host, "jeweler");
+			Assert.True(host.StepUntil(() => host.Find(TownButton) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
+			Assert.Null(host.Press(TownButton));
+			Assert.True(host.StepUntil(() => host.Find(VillageHud) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
+			host.Step(10);
+			return host;
+		}
+
 		[Fact]
 		public void AnAccessoryChoiceMailGivesTheAccessoryPicked()
 		{
-			using (GameHost host = StartWhenThePortsAreFree())
+			using (GameHost host = JewelerInTheVillage())
 			{
-				// The data file's jeweler has a ticket for a C grade necklace or ring.
-				BootAndLogIn(host, "jeweler");
-				Assert.True(host.StepUntil(() => host.Find(TownButton) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
-				Assert.Null(host.Press(TownButton));
-				Assert.True(host.StepUntil(() => host.Find(VillageHud) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
-				host.Step(10);
+				// The jeweler has a ticket for a C grade necklace or ring.
 				Assert.Null(host.Press(Hud + "m_mailBoxButton"));
 				string receive = Ui + "MailBoxDialog(Clone)/ScrollView/scrollViewWrap/Row0/m_receiveButton";
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rewardTypeInfo: Accessory choice info"), MaxFrames), host.Screen());
@@ -329,8 +336,38 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_emptyLabel: Mail box empty str"), MaxFrames), host.Screen());
 				ServerData.Account jeweler = host.Servers.Data.FindByLoginName("jeweler");
 				Assert.Empty(jeweler.Mail);
-				Assert.Equal(200112, jeweler.Characters[0].Items[0].ItemTableID);
+				Assert.Contains(jeweler.Characters[0].Items, item => item.ItemTableID == 200112);
 				Assert.Contains(Engine.Instance.InventoryManager.ExtractItems(ItemCategory.Accessory), item => item.ItemTableID.RawValue == 200112);
+			}
+		}
+
+		[Fact]
+		public void SynthesisTurnsFiveImmortalItemsIntoOneForGold()
+		{
+			using (GameHost host = JewelerInTheVillage())
+			{
+				Inspect(host, 0);
+				Assert.Null(host.Press(Information + "m_itemSynthesisButton"));
+				string dialog = Ui + "SyntheticDialog(Clone)/";
+				string first = dialog + "ScrollView/m_uiWrapContentExForCreate/Row0";
+				Assert.True(host.StepUntil(() => host.Find(first) != null, MaxFrames), host.Screen());
+				host.Step(10);
+
+				// Five go in (the list's first each time); one is upgraded (+1), which the dialog warns of.
+				Assert.Equal("the button is disabled", host.Press(dialog + "m_syntheticButton"));
+				for (int i = 0; i < 5; i++)
+					Assert.Null(host.Press(first));
+				Assert.Null(host.Press(dialog + "m_syntheticButton"));
+				Assert.Contains("InfoLabel: Upgrade item check synthetic", host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+
+				// ItemCompose: the five go, 800 gold is paid, one of the data file's synthesis items comes.
+				Assert.True(host.StepUntil(() => host.Find(Ui + "RewardImmortalItemDialog(Clone)") != null, MaxFrames), host.Screen());
+				ServerData.Item made = Assert.Single(host.Servers.Data.FindByLoginName("jeweler").Characters[0].Items);
+				Assert.Equal(6, made.ItemID);
+				Assert.Contains("NameLabel: [FFFFFFFF]" + ItemTable.GetItemInfo(new ItemTableID(made.ItemTableID)).Name, host.Screen());
+				Assert.Single(Engine.Instance.InventoryManager.ExtractItems(ItemCategory.Equip));
+				Assert.Equal(200, Engine.Instance.InventoryManager.CurrentGold.RawValue);
 			}
 		}
 	}
