@@ -1,7 +1,8 @@
 // Stand-in for the game's servers: their small data file (ServerData.json beside this file): the
 // client version the web server accepts, the placeholder bundles it serves, the ports of the game
-// and village servers, and the accounts with their characters, items and mail. Accounts made by
-// the login stand-in are kept in memory only.
+// and village servers, the accounts with their characters, items, stack items, storage and mail,
+// and the rules of the item dialogs (levels, upgrades, kinds, options, recipes, synthesis).
+// Accounts made by the login stand-in are kept in memory only.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
