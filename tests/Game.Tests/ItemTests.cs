@@ -296,24 +296,12 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>The data file's jeweler (immortal gear and an accessory choice mail) in the village.</summary>
-		static GameHost JewelerInTheVillage()
-		{
-			GameHost host = StartWhenThePortsAreFree();
-			BootAndLogIn(host, "jeweler");
-			Assert.True(host.StepUntil(() => host.Find(TownButton) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
-			Assert.Null(host.Press(TownButton));
-			Assert.True(host.StepUntil(() => host.Find(VillageHud) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
-			host.Step(10);
-			return host;
-		}
-
 		[Fact]
 		public void AnAccessoryChoiceMailGivesTheAccessoryPicked()
 		{
-			using (GameHost host = JewelerInTheVillage())
+			using (GameHost host = InTheVillage("jeweler"))
 			{
-				// The jeweler has a ticket for a C grade necklace or ring.
+				// The data file's jeweler (immortal gear) has a ticket for a C grade necklace or ring.
 				Assert.Null(host.Press(Hud + "m_mailBoxButton"));
 				string receive = Ui + "MailBoxDialog(Clone)/ScrollView/scrollViewWrap/Row0/m_receiveButton";
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rewardTypeInfo: Accessory choice info"), MaxFrames), host.Screen());
@@ -344,7 +332,7 @@ namespace Game.Tests
 		[Fact]
 		public void SynthesisTurnsFiveImmortalItemsIntoOneForGold()
 		{
-			using (GameHost host = JewelerInTheVillage())
+			using (GameHost host = InTheVillage("jeweler"))
 			{
 				Inspect(host, 0);
 				Assert.Null(host.Press(Information + "m_itemSynthesisButton"));

@@ -62,13 +62,13 @@ namespace Game.Tests
 			Assert.Null(host.Press(TouchScreen));
 		}
 
-		/// <summary>Boots, logs in as the data file's knight and walks from the camp into the village.</summary>
-		internal static GameHost InTheVillage()
+		/// <summary>Boots, logs in as the data file's knight (or another of its accounts) and walks from the camp into the village.</summary>
+		internal static GameHost InTheVillage(string name = "knight")
 		{
 			GameHost host = StartWhenThePortsAreFree();
 			try
 			{
-				BootAndLogIn(host, "knight");
+				BootAndLogIn(host, name);
 				Assert.True(host.StepUntil(() => host.Find(TownButton) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
 				Assert.Null(host.Press(TownButton));
 				Assert.True(host.StepUntil(() => host.Find(VillageHud) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
