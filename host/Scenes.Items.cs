@@ -50,7 +50,7 @@ namespace Host
 			StandInHost.RegisterPrefab("ValueChangeDialog", prefab =>
 			{
 				ValueChangeDialog dialog = prefab.GetComponent<ValueChangeDialog>();
-				Set(dialog.m_materialScrollView, "_materialRenderer", Resources.Load<MaterialItemRenderer>("MaterialItemRenderer"));
+				MaterialList(dialog.m_materialScrollView);
 				dialog.m_changeEffect.AddComponent<UIParticleSystem>();
 			});
 			StandInHost.RegisterPrefab("NeedMaterialSlot", prefab => Icons(prefab.transform));
@@ -58,7 +58,7 @@ namespace Host
 			StandInHost.RegisterPrefab("ExistingOptionChagneDialog", prefab =>
 			{
 				ExistingOptionChagneDialog dialog = prefab.GetComponent<ExistingOptionChagneDialog>();
-				Set(dialog.m_materialScrollView, "_materialRenderer", Resources.Load<MaterialItemRenderer>("MaterialItemRenderer"));
+				MaterialList(dialog.m_materialScrollView);
 				Items(dialog, "m_toggleTitleLabels", 4);
 				Items(dialog, "m_toggleDataLabels", 4);
 				dialog.m_newLabelObject = Objects(prefab.transform, "m_newLabelObject", 4);
@@ -156,6 +156,17 @@ namespace Host
 				Wire(dialog.m_syntheticButton, dialog, "OnClickSyntheic");
 				Icons(prefab.transform);
 			});
+			// Runes: four socket places, a button each, and the list of the bag's runes.
+			StandInHost.RegisterPrefab("ItemSocketDialog", prefab =>
+			{
+				ItemSocketDialog dialog = prefab.GetComponent<ItemSocketDialog>();
+				ItemSlot(dialog.m_itemRenderer);
+				Items(dialog, "m_sockets", 4);
+				foreach (RuneSocketToggle socket in dialog.m_sockets)
+					Wire(OwnButton(socket, "m_uiButton"), socket, "OnButtonClick");
+				MaterialList(dialog.m_runeList);
+				Icons(prefab.transform);
+			});
 			StandInHost.RegisterPrefab("ItemBuyResultDialog", prefab => ItemSlot(prefab.GetComponent<ItemBuyResultDialog>().m_itemRenderer));
 			// A notice is a panel of its own (a confirm of a gem payment is raised above the others);
 			// its buttons carry identifiers.
@@ -209,11 +220,20 @@ namespace Host
 			message.method = method;
 		}
 
-		/// <summary>A bundle's dialog with a list of material renderers (a prefab of their own); it is a dialog too.</summary>
+		/// <summary>A list of material renderers (a prefab of their own); a bundle's dialog that is one is a dialog too.</summary>
 		static void MaterialList(MaterialScrollView list)
 		{
 			Set(list, "_materialRenderer", Resources.Load<MaterialItemRenderer>("MaterialItemRenderer"));
-			list.gameObject.AddComponent<DialogComponent>();
+			if (list.GetComponent<DialogComponent>() == null && list.transform.parent == null)
+				list.gameObject.AddComponent<DialogComponent>();
+		}
+
+		/// <summary>The four sockets' parts of an item's view (a part an array field).</summary>
+		static void Sockets(Component view, params string[] fields)
+		{
+			foreach (string field in fields)
+				Items(view, field, 4);
+			Icons(view.transform);
 		}
 
 		static GameObject[] Objects(Transform parent, string name, int count)

@@ -70,7 +70,11 @@ namespace Host
 				tab.button = prefab.AddComponent<UIButton>();
 				prefab.AddComponent<UISprite>();
 			});
-			StandInHost.RegisterPrefab("ItemInformationDialog", prefab => ItemSlot(prefab.GetComponent<ItemInformationDialog>().m_itemRenderer));
+			StandInHost.RegisterPrefab("ItemInformationDialog", prefab =>
+			{
+				ItemSlot(prefab.GetComponent<ItemInformationDialog>().m_itemRenderer);
+				Sockets(prefab.GetComponent<ItemInformationDialog>(), "m_descSockets", "m_socketPlusSprites", "m_descRuneSockets", "m_runeDescLabel", "m_runeValueLabel");
+			});
 			// The menu bar fades in and out with the tween on it.
 			StandInHost.RegisterPrefab("CommonMenuBar", prefab => prefab.AddComponent<TweenAlpha>());
 			RegisterItemPrefabs();
@@ -99,11 +103,12 @@ namespace Host
 			message.method = method;
 		}
 
-		/// <summary>An item slot is a button; its set tags' labels sit on the tags.</summary>
+		/// <summary>An item slot is a button; its set tags' labels sit on the tags; it has four sockets for runes.</summary>
 		static UIButton ItemSlot(InventoryRenderer slot)
 		{
 			slot.m_setTagLabel.transform.SetParent(slot.m_setTagObject.transform, false);
 			slot.m_setTagAllLabel.transform.SetParent(slot.m_setTagAllObject.transform, false);
+			Sockets(slot, "m_sockets", "m_runeSlot");
 			Icons(slot.transform);
 			return slot.gameObject.AddComponent<UIButton>();
 		}

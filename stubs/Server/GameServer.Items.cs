@@ -1,11 +1,10 @@
 // Stand-in for the game's game server: the requests of item growth, crafting and storage, answered
 // from the played character's items and stack items in the data file: an item's level-up (its
 // cost and chance are the data file's ItemLevels), upgrade (its UpgradeMaterials and the
-// ItemKinds' upgrade experience), value change (the ItemKinds' value range and gems) and option
-// change (new options drawn from the data file's OptionPool), synthesis (its SynthesisGold and
-// SynthesisItems), making (its Recipes), the accessory
-// picked for a choice mail, selling and disassembling (the ItemKinds' price and parts), and the
-// account's shared storage (its Storage and StorageStackItems).
+// ItemKinds' upgrade experience), value and option change (the ItemKinds' value range and gems,
+// the OptionPool), a rune put in a socket, synthesis (SynthesisGold and SynthesisItems), making
+// (the Recipes), the accessory picked for a choice mail, selling and disassembling (the ItemKinds'
+// price and parts), and the account's shared storage (its Storage and StorageStackItems).
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -37,6 +36,9 @@ namespace StandInServer
 					return true;
 				case PacketID.ItemProducedRequest:
 					connection.Send(MakeItem(account, character, (ItemProducedRequestPacket)packet));
+					return true;
+				case PacketID.SocketItemAppendRequest:
+					connection.Send(AppendRune(character, (SocketItemAppendRequestPacket)packet));
 					return true;
 				case PacketID.ItemComposeRequest:
 					connection.Send(Synthesize(account, character, (ItemComposeRequestPacket)packet));
@@ -352,6 +354,25 @@ namespace StandInServer
 			confirm.InventoryItems = confirm.InventoryItems ?? new InventoryItem[0];
 			confirm.Gold = new Gold(account.Gold);
 			confirm.Gem = new Gem(account.Gem);
+			return confirm;
+		}
+
+		/// <summary>Puts one of the named rune into the item's empty socket at that place.</summary>
+		SocketItemAppendConfirmPacket AppendRune(ServerData.Character character, SocketItemAppendRequestPacket request)
+		{
+			SocketItemAppendConfirmPacket confirm = new SocketItemAppendConfirmPacket();
+			ServerData.Item item = character.Items.Find(i => i.ItemID == request.ItemID.RawValue);
+			bool empty = item != null && request.AppendPos >= 0 && (request.AppendPos >= item.Sockets.Count || item.Sockets[request.AppendPos] < 0);
+			bool put = empty && TakeStackItem(character, request.StackItemTableID, 1);
+			confirm.Result = put ? SocketItemAppendConfirmPacket.ResultType.Success : (SocketItemAppendConfirmPacket.ResultType)1;
+			if (put)
+			{
+				while (item.Sockets.Count <= request.AppendPos)
+					item.Sockets.Add(-1);
+				item.Sockets[request.AppendPos] = request.StackItemTableID.RawValue;
+			}
+			confirm.InventoryItem = item != null ? ToInventoryItem(item) : new InventoryItem { ID = ItemID.Invalid };
+			confirm.StackInventoryItem = new StackInventoryItem(request.StackItemTableID, character.StackItems.GetValueOrDefault(request.StackItemTableID.RawValue));
 			return confirm;
 		}
 

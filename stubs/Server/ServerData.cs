@@ -30,6 +30,8 @@ namespace StandInServer
 			public int Exp;
 			/// <summary>Its random options: an ItemDynamicValueTable id and the position of its value there.</summary>
 			public List<Option> Options = new List<Option>();
+			/// <summary>The runes (stack item ids) in its sockets, by socket (-1: empty).</summary>
+			public List<int> Sockets = new List<int>();
 		}
 
 		public class Option

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Assets.Script.Engine;
 using Host;
 using StandInServer;
@@ -31,6 +32,7 @@ namespace Game.Tests
 			Assert.True(host.StepUntil(() => host.Find(Bag + place) != null, MaxFrames), host.Screen());
 			Assert.Null(host.Press(Bag + place));
 			Assert.True(host.StepUntil(() => host.Find(Information + "m_exitButton") != null, MaxFrames), host.Screen());
+			host.Step(10);
 		}
 
 		[Fact]
@@ -234,6 +236,45 @@ namespace Game.Tests
 				Assert.Contains("Knight's Blade", host.Screen());
 				Assert.Equal(8, Knight(host).StackItems[200501]);
 				Assert.Equal(8, Engine.Instance.InventoryManager.GetStackInventoryItem(new StackItemTableID(200501)).Count);
+			}
+		}
+
+		[Fact]
+		public void ARunePickedGoesIntoAnEmptySocketOfTheItem()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The knight's blade has no socket: its forge menu refuses the rune mark.
+				Inspect(host, 0);
+				Assert.Null(host.Press(Information + "m_itemLevelUpButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "ItemLevelUpDialog(Clone)/ForgeMenuBar(Clone)/menu4") != null, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Null(host.Press(Ui + "ItemLevelUpDialog(Clone)/ForgeMenuBar(Clone)/menu4"));
+				Assert.Contains("m_dataLabel: Can not item socket notice 2", host.Screen());
+				Assert.Null(host.Press(Ui + "ItemLevelUpDialog(Clone)/closeButton"));
+
+				// The steel sword's socket takes a fire rune once one is picked (SocketItemAppend).
+				Assert.True(host.StepUntil(() => host.Find(Ui + "ItemLevelUpDialog(Clone)") == null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(Bag + 3));
+				Assert.True(host.StepUntil(() => host.Find(Information + "m_runeEquipButton") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(Information + "m_runeEquipButton"));
+				string dialog = Ui + "ItemSocketDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(dialog + "m_sockets0") != null, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Equal("the button is disabled", host.Press(dialog + "m_sockets0"));
+				Assert.Null(host.Press(dialog + "m_runeList/_scrollViewGrid/MaterialItemRenderer000"));
+				Assert.Null(host.Press(dialog + "m_sockets0"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("ItemLevelLabel: x1"), MaxFrames), host.Screen());
+				Assert.Equal(new List<int> { 200512 }, Knight(host).Items.Find(item => item.ItemID == 10).Sockets);
+				Assert.Equal(1, Knight(host).StackItems[200512]);
+
+				// The sword's information shows the rune.
+				Assert.Null(host.Press(Information + "m_exitButton"));
+				Assert.True(host.StepUntil(() => host.Find(Information + "m_exitButton") == null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(Bag + 3));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_runeDescLabel0: Fire rune"), MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Contains("m_runeValueLabel0: +8", host.Screen());
 			}
 		}
 
