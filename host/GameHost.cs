@@ -70,7 +70,7 @@ namespace Host
 			return condition();
 		}
 
-		/// <summary>The active object at that path, or null.</summary>
+		/// <summary>The active object at that path, or null; a part "name#n" is the n-th (from 0) active child of that name.</summary>
 		public GameObject Find(string path)
 		{
 			string[] parts = path.Split('/');
@@ -112,7 +112,7 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Clicks the button: its onClick delegates run. A button without any has its wiring in the
+		/// Clicks the button (pressed and released first): its onClick delegates run. A button without any has its wiring in the
 		/// prefab (not here); the click then goes where the project's prefabs send it: to the
 		/// OnClick() of the scripts on the button, else to the nearest script above it with an
 		/// OnButtonClick(GameObject) method.
@@ -172,8 +172,8 @@ namespace Host
 				if (onClick != null)
 				{
 					onClick.Invoke(script, null);
-					// A toggle turning on is NGUI's own part of a tap: the prefab's wiring hears of the tap too.
-					sent = sent || !(script is UIToggle);
+					// A toggle turning on is NGUI's own part of a tap: the prefab's wiring hears of the tap too; a button identifier only tells the tutorial of it.
+					sent = sent || !(script is UIToggle || script is UIButtonIdentifier);
 				}
 			}
 			if (sent || Send(target.transform, s_buttonMethod, new object[] { target }))

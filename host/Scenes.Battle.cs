@@ -112,18 +112,6 @@ namespace Host
 				part.transform.SetParent(panel.transform, false);
 		}
 
-		/// <summary>A prefab's wiring of a button to a method of the target that takes the clicked button.</summary>
-		public class ClickMessage : MonoBehaviour
-		{
-			public MonoBehaviour target;
-			public string method;
-
-			void OnClick()
-			{
-				target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, new object[] { gameObject });
-			}
-		}
-
 		/// <summary>A tap on a combat button: NGUI's press, then its release.</summary>
 		public class Tap : MonoBehaviour
 		{

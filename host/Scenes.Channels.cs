@@ -35,9 +35,11 @@ namespace Host
 				Wire(dialog.m_confirmButton, dialog, "OnClickEvent");
 				Wire(dialog.m_cancelButton, dialog, "OnClickEvent");
 			});
-			// The notice's buttons carry the tutorial guide's number and send themselves to the notice.
+			// The notice is a panel of its own (a confirm of a gem payment is raised above the others);
+			// its buttons carry the tutorial guide's number and send themselves to the notice.
 			StandInHost.RegisterPrefab("NormalDialog", prefab =>
 			{
+				prefab.AddComponent<UIPanel>();
 				NormalDialog dialog = prefab.GetComponent<NormalDialog>();
 				foreach (UIButton button in new[] { dialog.ConfirmButton, dialog.ConfirmAllButton, dialog.CancelButton })
 				{

@@ -154,7 +154,7 @@ public class MaterialItemRenderer : InventoryRenderer
 		RefreshCount();
 	}
 
-	/// <summary>Picks one more unit (one fewer left of the base count) and reports the units picked.</summary>
+	/// <summary>Picks one more unit (one fewer left of the base count): the slider moves there and the units picked are reported, as a move of the slider does.</summary>
 	public void DecreaseCountWithBase()
 	{
 		int picked = m_baseCount - m_stackItemCount;
@@ -163,13 +163,15 @@ public class MaterialItemRenderer : InventoryRenderer
 			return;
 		}
 		DecreaseCount();
+		SetSliderValuePos();
 		ReportPicked(m_baseCount - m_stackItemCount);
 	}
 
-	/// <summary>Puts one picked unit back and reports the units picked.</summary>
+	/// <summary>Puts one picked unit back (the minus mark), the slider and report the same way.</summary>
 	public void IncreaseCountWithBase()
 	{
 		IncreaseCount();
+		SetSliderValuePos();
 		ReportPicked(m_baseCount - m_stackItemCount);
 	}
 

@@ -136,9 +136,8 @@ namespace StandInServer
 			int exp = 0, gold = 0;
 			foreach (StackInventoryItem used in request._StackInventoryItem)
 			{
-				ServerData.StackItem held = character.StackItems.Find(i => i.StackItemTableID == used.StackItemTableID.RawValue);
 				ServerData.KingdomMaterial material = m_servers.Data.KingdomMaterials.Find(m => m.StackItemTableID == used.StackItemTableID.RawValue);
-				if (held == null || material == null || held.Count < used.Count)
+				if (material == null || character.StackItems.GetValueOrDefault(used.StackItemTableID.RawValue) < used.Count)
 					exp = -1;
 				else if (exp >= 0)
 				{
@@ -164,9 +163,8 @@ namespace StandInServer
 			List<StackInventoryItem> left = new List<StackInventoryItem>();
 			foreach (StackInventoryItem used in request._StackInventoryItem)
 			{
-				ServerData.StackItem held = character.StackItems.Find(i => i.StackItemTableID == used.StackItemTableID.RawValue);
-				held.Count -= used.Count;
-				left.Add(new StackInventoryItem(used.StackItemTableID, held.Count));
+				character.StackItems[used.StackItemTableID.RawValue] -= used.Count;
+				left.Add(new StackInventoryItem(used.StackItemTableID, character.StackItems[used.StackItemTableID.RawValue]));
 			}
 			ClientUpdaterNotifyPacket update = new ClientUpdaterNotifyPacket();
 			update._Golds = new[] { new ClientUpdaterGold { _TotalGold = new Gold(account.Gold) } };

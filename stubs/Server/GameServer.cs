@@ -130,7 +130,7 @@ namespace StandInServer
 			confirm.TutorialSequence = character.TutorialSequence;
 			confirm.EquipStackItem = StackItemTableID.Invalid;
 			confirm.RoyalRankExp = account.RoyalRankExp;
-			confirm.StackInventoryItems = character.StackItems.ConvertAll(i => new StackInventoryItem(new StackItemTableID(i.StackItemTableID), i.Count)).ToArray();
+			confirm.StackInventoryItems = ToStackItems(character);
 			confirm.RoyalRankSkillIndex = account.RoyalRankSkillIndex;
 			confirm.EquipStackItem2 = StackItemTableID.Invalid;
 			confirm.ActivatedEquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;
@@ -232,7 +232,7 @@ namespace StandInServer
 
 		static InventoryItem ToInventoryItem(ServerData.Item item)
 		{
-			InventoryItem inventoryItem = new InventoryItem(new ItemID(item.ItemID), new ItemTableID(item.ItemTableID), (EquipIndex)item.EquipIndex, 0, item.Level, 0, new DynamicOption[0], new StackItemTableID[0]);
+			InventoryItem inventoryItem = new InventoryItem(new ItemID(item.ItemID), new ItemTableID(item.ItemTableID), (EquipIndex)item.EquipIndex, item.Value, item.Level, item.Exp, item.Options.ConvertAll(ToDynamicOption).ToArray(), item.Sockets.ConvertAll(id => new StackItemTableID(id)).ToArray());
 			inventoryItem.Equip = item.Equip;
 			inventoryItem.EquipCostumeGroup = CostumeEquipSlotGroup.COSTUME_EQUIP_SLOT_GROUP_UNEQUIP;
 			inventoryItem.EquipmentSlotGroup = item.Equip ? EquipmentSlotGroup.EQUIPMENT_SLOT_A : EquipmentSlotGroup.INVALID_EQUIPMENT_SLOT_GROUP;

@@ -1,7 +1,8 @@
 // Stand-in for the game's servers: their small data file (ServerData.json beside this file): the
 // client version the web server accepts, the placeholder bundles it serves, the ports of the game
-// and village servers, and the accounts with their characters, items and mail. Accounts made by
-// the login stand-in are kept in memory only. The stages give their tickets' cost and rewards.
+// and village servers, the accounts with their characters, items, stack items, storage and mail,
+// and the rules of the item dialogs (levels, upgrades, kinds, options, recipes, synthesis).
+// Accounts made by the login stand-in are kept in memory only. The stages give their tickets' cost and rewards.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -25,6 +26,21 @@ namespace StandInServer
 			public int EquipIndex;
 			public bool Equip;
 			public int Level;
+			/// <summary>The rolled value (attack, defence...) and the upgrade experience.</summary>
+			public int Value;
+			public int Exp;
+			/// <summary>Its random options: an ItemDynamicValueTable id and the position of its value there.</summary>
+			public List<Option> Options = new List<Option>();
+			/// <summary>The runes (stack item ids) in its sockets, by socket (-1: empty).</summary>
+			public List<int> Sockets = new List<int>();
+		}
+
+		public class Option
+		{
+			public int ValueID;
+			public int Position;
+			/// <summary>In the pool: how many values (positions) the id has.</summary>
+			public int Positions;
 		}
 
 		public class Character
@@ -39,8 +55,8 @@ namespace StandInServer
 			public int TutorialSequence = -3;
 			/// <summary>The maps cleared, with the clear level reached (0 to 2: one star to three).</summary>
 			public List<MapClear> MapClears = new List<MapClear>();
-			/// <summary>The stacked items held (StackItemTable's ids) and their counts.</summary>
-			public List<StackItem> StackItems = new List<StackItem>();
+			/// <summary>The stack items (stones, runes, materials, kingdom shards) held: their count by stack item table id.</summary>
+			public Dictionary<int, int> StackItems = new Dictionary<int, int>();
 		}
 
 		public class MapClear
@@ -58,6 +74,15 @@ namespace StandInServer
 			public long Exp;
 			/// <summary>The items it gives (their table ID and place; the item ID is the account's next).</summary>
 			public List<Item> Items = new List<Item>();
+		}
+
+		/// <summary>What a level-up of an item of that level costs and how often it succeeds (in ten-thousandths).</summary>
+		public class ItemLevel
+		{
+			public int Level;
+			public int Gold;
+			public int Stones;
+			public int SuccessRate;
 		}
 
 		public class Mail
@@ -84,12 +109,6 @@ namespace StandInServer
 			public string RewardType;
 			public int Reward;
 			public int RoyalRankExp;
-		}
-
-		public class StackItem
-		{
-			public int StackItemTableID;
-			public int Count;
 		}
 
 		/// <summary>A kingdom stone material: the exp it gives a stone and the gold it costs to use.</summary>
@@ -181,6 +200,45 @@ namespace StandInServer
 			public Mail Reward;
 		}
 
+		/// <summary>What one upgrade material gives an item and costs.</summary>
+		public class Material
+		{
+			public int StackItemID;
+			public int Exp;
+			public int Gold;
+		}
+
+		/// <summary>
+		/// What the server knows of an item of the item table: the range of its rolled value, the gems
+		/// a new roll of it or of its options costs, the experience that upgrades it to the next
+		/// grade's item (0: none), its price and its parts.
+		/// </summary>
+		public class ItemKind
+		{
+			public int ItemTableID;
+			public int MinValue;
+			public int MaxValue;
+			public int ValueChangeGem;
+			public int OptionChangeGem;
+			public int UpgradeExp;
+			public int UpgradeItemTableID;
+			/// <summary>The gold it sells for and the stack items it breaks down into (their counts by id).</summary>
+			public int SellPrice;
+			public Dictionary<int, int> Disassemble = new Dictionary<int, int>();
+		}
+
+		/// <summary>A making of an item from a seed item: what it gives, costs and can be made with.</summary>
+		public class Recipe
+		{
+			public int ItemProducedID;
+			public int ItemTableID;
+			public int Gold;
+			/// <summary>The stack items it takes: their counts by id.</summary>
+			public Dictionary<int, int> Materials = new Dictionary<int, int>();
+			/// <summary>The options (ItemDynamicValueTable ids) that the maker picks from.</summary>
+			public List<int> Options = new List<int>();
+		}
+
 		public class Account
 		{
 			/// <summary>The name typed at the PC login; the client sends it as its access token.</summary>
@@ -221,6 +279,9 @@ namespace StandInServer
 			public int AttendRewardID;
 			public int AttendCount;
 			public string AttendDate;
+			/// <summary>The shared storage of the account's characters: items and stack item counts.</summary>
+			public List<Item> Storage = new List<Item>();
+			public Dictionary<int, int> StorageStackItems = new Dictionary<int, int>();
 		}
 
 		/// <summary>One day's reward of an attendance board, sent as a mail (MailType as in Mail).</summary>
@@ -262,6 +323,15 @@ namespace StandInServer
 		public List<Stage> Stages = new List<Stage>();
 		/// <summary>The gems a revive in battle costs.</summary>
 		public int ReviveGem;
+		public List<ItemLevel> ItemLevels = new List<ItemLevel>();
+		public List<Material> UpgradeMaterials = new List<Material>();
+		public List<ItemKind> ItemKinds = new List<ItemKind>();
+		/// <summary>The options an option change draws from (an id and its Positions).</summary>
+		public List<Option> OptionPool = new List<Option>();
+		public List<Recipe> Recipes = new List<Recipe>();
+		/// <summary>What a synthesis of items costs, and the items it may give (one at random).</summary>
+		public int SynthesisGold;
+		public List<int> SynthesisItems = new List<int>();
 
 		public static ServerData Load(string path)
 		{

@@ -124,7 +124,7 @@ namespace Game.Tests
 				Assert.Contains("m_gradeLabel: [4CB4FF]B", screen);
 				Assert.Equal(12860, Knight(host).Gold);
 				Assert.Equal(1920, Knight(host).Characters[0].Exp);
-				Assert.Equal(4, Knight(host).Characters[0].Items.Count);
+				Assert.Equal(7, Knight(host).Characters[0].Items.Count);
 				Assert.Null(host.Press(Result + "m_exitButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_goldLabel: 12,860"), MaxFrames), host.Screen());
 				Assert.True(Engine.Instance.IsClearedMap(new MapID(1001)));

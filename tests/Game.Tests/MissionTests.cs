@@ -127,7 +127,7 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Find(Ui + "GrownSuccessDialog(Clone)") != null, MaxFrames), host.Screen());
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_levelLabel: Lv.1"), MaxFrames), host.Screen());
 				Assert.Equal(12300, Knight(host).Gold);
-				Assert.Equal(3, Knight(host).Characters[0].StackItems[0].Count);
+				Assert.Equal(3, Knight(host).Characters[0].StackItems[2001]);
 				Assert.Equal(1, Knight(host).KingdomStones[0].Level);
 				Assert.Equal(30, Knight(host).KingdomStones[0].Exp);
 			}

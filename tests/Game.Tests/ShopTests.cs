@@ -60,13 +60,13 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Find(Ui + "ItemMultiBuyResultDialog(Clone)/m_itemRenderers9") != null, MaxFrames), host.Screen());
 				Shows(host, "m_gemLabel: 0");
 				Assert.Equal(bag + 11, Engine.Instance.InventoryManager.ItemCountInBag);
-				Assert.Equal(14, Knight(host).Characters[0].Items.Count);
+				Assert.Equal(17, Knight(host).Characters[0].Items.Count);
 				Assert.Equal(0, Knight(host).Gem);
 
 				// No gems are left for another draw: the code's own notice, and nothing is sent.
 				Assert.Null(host.Press(Row("GachaMenuDialog(Clone)", 0)));
 				Shows(host, "InfoLabel: Not enough gem");
-				Assert.Equal(14, Knight(host).Characters[0].Items.Count);
+				Assert.Equal(17, Knight(host).Characters[0].Items.Count);
 			}
 		}
 

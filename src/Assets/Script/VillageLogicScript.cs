@@ -43,6 +43,15 @@ namespace Assets.Script
 				};
 				hud.OnCreateMissionDialog = tab => hud.GetMissionData(1, tab);
 				hud.OnChangeVillage = village => Engine.Engine.Instance.VillageServerConnector.ChangeVillage(village);
+				// The shared storage opens once its contents are known.
+				hud.OnStorageDialog = onClose =>
+				{
+					System.Action open = () => Engine.Engine.Instance.UIContainer.CreateStorageDialog(hud.UIVisibleMode, hud.OnCreateShopDialog, onClose);
+					if (Engine.Engine.Instance.StorageManager.StorageFilled)
+						open();
+					else
+						Engine.Engine.Instance.StorageManager.ReqStorageInfo(open);
+				};
 				hud.InitializeDialogs();
 			}
 			return hud;

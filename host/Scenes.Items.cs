@@ -1,0 +1,248 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// What the prefabs of the item growth, crafting and storage dialogs hold beyond a blank: their
+		/// work benches' renderer places, before/after labels, the forge menu's buttons, and the
+		/// composite buttons whose button sits on the part itself.
+		/// </summary>
+		static void RegisterItemPrefabs()
+		{
+			StandInHost.RegisterPrefab("ItemLevelUpDialog", prefab =>
+			{
+				ItemLevelUpDialog dialog = prefab.GetComponent<ItemLevelUpDialog>();
+				Set(dialog, "levelupColors", Array.CreateInstance(Get(dialog, "levelupColors").GetType().GetElementType(), 6));
+				foreach (string labels in new[] { "baHeaderLabels", "baBeforeLabels", "baAfterLabels" })
+					Items(dialog, labels, 4);
+				dialog.targetItemRendererInstantiator.m_prefab = Resources.Load<GameObject>("InventoryRenderer");
+				Items(dialog, "materialRendererInstantiators", 3);
+				foreach (ObjectInstantiator place in dialog.materialRendererInstantiators)
+					place.m_prefab = Resources.Load<GameObject>("ItemLevelupMaterialRenderer");
+				foreach (UIContainerProxy part in new[] { dialog.optionMaterialContainer, dialog.autoInsertMaterialsToggle, dialog.levelupButton })
+					OwnButton(part, "button");
+				Items(dialog.optionMaterialContainer, "labels", 2);
+				Items(dialog.levelupButton, "labels", 1);
+				Icons(prefab.transform);
+			});
+			StandInHost.RegisterPrefab("ItemLevelupMaterialRenderer", prefab =>
+			{
+				prefab.AddComponent<UIButtonIdentifier>();
+				Icons(prefab.transform);
+				OwnButton(prefab.GetComponent<ItemLevelupMaterialRenderer>(), "m_button");
+			});
+			StandInHost.RegisterPrefab("ItemLevelUpSuccessDialog", prefab => Wire(prefab.GetComponent<ItemLevelUpSuccessDialog>().m_confirmButton, prefab.GetComponent<ItemLevelUpSuccessDialog>(), "CloseDialog"));
+			StandInHost.RegisterPrefab("ItemUpgradeDialog", prefab =>
+			{
+				MaterialList(prefab.GetComponent<ItemUpgradeDialog>());
+				Items((Component)Get(prefab.GetComponent<ItemUpgradeDialog>(), "m_upgradeButton"), "labels", 1);
+			});
+			StandInHost.RegisterPrefab("ItemUpgradeSuccessDialog", prefab =>
+			{
+				ItemSlot(prefab.GetComponent<ItemUpgradeSuccessDialog>().m_oldRenderer);
+				ItemSlot(prefab.GetComponent<ItemUpgradeSuccessDialog>().m_newRenderer);
+			});
+			StandInHost.RegisterPrefab("ValueChangeDialog", prefab =>
+			{
+				ValueChangeDialog dialog = prefab.GetComponent<ValueChangeDialog>();
+				MaterialList(dialog.m_materialScrollView);
+				dialog.m_changeEffect.AddComponent<UIParticleSystem>();
+			});
+			StandInHost.RegisterPrefab("NeedMaterialSlot", prefab => Icons(prefab.transform));
+			// Four option rows: a toggle, its name and value labels and a "new" mark each.
+			StandInHost.RegisterPrefab("ExistingOptionChagneDialog", prefab =>
+			{
+				ExistingOptionChagneDialog dialog = prefab.GetComponent<ExistingOptionChagneDialog>();
+				MaterialList(dialog.m_materialScrollView);
+				Items(dialog, "m_toggleTitleLabels", 4);
+				Items(dialog, "m_toggleDataLabels", 4);
+				dialog.m_newLabelObject = Objects(prefab.transform, "m_newLabelObject", 4);
+				dialog.m_changeEffect.AddComponent<UIParticleSystem>();
+				dialog.m_toggleEffect.AddComponent<UIParticleSystem>();
+			});
+			// The storage: six tabs a side, the bag's and the storage's lists.
+			StandInHost.RegisterPrefab("StorageDialog", prefab =>
+			{
+				StorageDialog dialog = prefab.GetComponent<StorageDialog>();
+				Items(dialog, "m_mainSortButtons", 6);
+				Items(dialog, "m_storageSortButtons", 6);
+				dialog.m_inventoryToStorageDialogPrefab = Resources.Load<StorageItemMoveDialog>("StorageItemMoveDialog");
+			});
+			// An item's three sockets with their runes' descriptions.
+			StandInHost.RegisterPrefab("StorageItemMoveDialog", prefab =>
+			{
+				StorageItemMoveDialog dialog = prefab.GetComponent<StorageItemMoveDialog>();
+				foreach (string field in new[] { "m_runeDescLabel", "m_runeValueLabel", "m_descSockets", "m_descRuneSockets" })
+					Items(dialog, field, 3);
+				Icons(prefab.transform);
+			});
+			// The grade pick: a toggle (a button) a grade from D to X, and the confirm.
+			foreach (string name in new[] { "ItemGradeSellDialog", "ItemGradeDisassembleDialog" })
+			{
+				StandInHost.RegisterPrefab(name, prefab =>
+				{
+					ItemGradeSelectDialog dialog = prefab.GetComponent<ItemGradeSelectDialog>();
+					Items(dialog, "m_gradeToggles", 10);
+					foreach (UIToggle toggle in dialog.m_gradeToggles)
+						Click(toggle.gameObject, null, null);
+					Wire(Child(prefab.transform, "m_confirmButton").AddComponent<UIButton>(), dialog, "OnConfirmButtonClick");
+				});
+			}
+			// Crafting: the legend page's list of items, its material places and buttons; a recipe is a
+			// toggle with six material places, an option a toggle.
+			StandInHost.RegisterPrefab("MakingLegendItemDialog", prefab =>
+			{
+				MakingLegendItemDialog dialog = prefab.GetComponent<MakingLegendItemDialog>();
+				ScrollList(dialog.m_wrapContent, typeof(InventoryRenderer), row => Wire(ItemSlot((InventoryRenderer)row), (InventoryRenderer)row, "OnClickEvent"));
+				Items(dialog, "m_materialRendererPos", 2);
+				foreach (UIButton button in new[] { dialog.m_attributeCloseButton, dialog.m_optionCloseButton, dialog.m_changeOptionButton, dialog.m_makingButton, dialog.m_makingFreeButton })
+					Click(button.gameObject, dialog, "OnClickButton");
+				Icons(prefab.transform);
+			});
+			StandInHost.RegisterPrefab("MakingAttributeRenderer", prefab =>
+			{
+				MakingAttributeRenderer renderer = prefab.GetComponent<MakingAttributeRenderer>();
+				prefab.AddComponent<UIToggle>();
+				Click(prefab, renderer, "OnClickRenderer");
+				renderer.m_materialItemPos = Objects(prefab.transform, "m_materialItemPos", 6);
+				renderer.m_possibleMakingLabel.transform.SetParent(Child(prefab.transform, "possible").transform, false);
+				Icons(prefab.transform);
+			});
+			StandInHost.RegisterPrefab("MakingLegendItemsOptionPenderer", prefab =>
+			{
+				MakingLegendItemsOptionPenderer renderer = prefab.GetComponent<MakingLegendItemsOptionPenderer>();
+				Click(renderer.m_toggle.gameObject, renderer, "OnToggleChange");
+			});
+			StandInHost.RegisterPrefab("MakingLegendItemMaterialRenderer", prefab => Icons(prefab.transform));
+			StandInHost.RegisterPrefab("MakingLegendItemResultPopup", prefab =>
+			{
+				MakingLegendItemResultPopup popup = prefab.GetComponent<MakingLegendItemResultPopup>();
+				Items(popup, "m_selectedOptionLabels", 3);
+				Click(popup.m_makingButton.gameObject, popup, "OnClickButton");
+				Click(popup.m_closeButton.gameObject, popup, "OnClickButton");
+			});
+			// The accessory pick: a kind a button (shown for the kinds the ticket offers), then the
+			// items of the kind, a button each.
+			StandInHost.RegisterPrefab("JewelryItemSelectDialog", prefab =>
+			{
+				JewelryItemSelectDialog dialog = prefab.GetComponent<JewelryItemSelectDialog>();
+				Items(dialog, "m_ItemSelectRenderers", 5);
+				foreach (JewelryItemSelectRenderer kind in dialog.m_ItemSelectRenderers)
+				{
+					kind.gameObject.AddComponent<UIButton>();
+					kind.gameObject.SetActive(false);
+				}
+			});
+			StandInHost.RegisterPrefab("ItemSelectDialog", prefab =>
+			{
+				ItemSelectDialog dialog = prefab.GetComponent<ItemSelectDialog>();
+				Wire(ItemSlot(dialog.m_InventoryRenderer), dialog.m_InventoryRenderer, "OnClickEvent");
+				ItemSlot(dialog.m_InventorySeleteRenderer);
+			});
+			// Synthesis: five material places with their minus marks, the list of the items that can go in.
+			StandInHost.RegisterPrefab("SyntheticDialog", prefab =>
+			{
+				SyntheticDialog dialog = prefab.GetComponent<SyntheticDialog>();
+				dialog.m_materialSlots = Objects(prefab.transform, "m_materialSlots", 5);
+				dialog.m_minusButtonGOs = Objects(prefab.transform, "m_minusButtonGOs", 5);
+				dialog.m_resultIcons = Objects(prefab.transform, "m_resultIcons", 5);
+				ScrollList(dialog.m_uiWrapContentExForCreate, typeof(InventoryRenderer), row => Wire(ItemSlot((InventoryRenderer)row), (InventoryRenderer)row, "OnClickEvent"));
+				Wire(dialog.m_syntheticButton, dialog, "OnClickSyntheic");
+				Icons(prefab.transform);
+			});
+			// Runes: four socket places, a button each, and the list of the bag's runes.
+			StandInHost.RegisterPrefab("ItemSocketDialog", prefab =>
+			{
+				ItemSocketDialog dialog = prefab.GetComponent<ItemSocketDialog>();
+				ItemSlot(dialog.m_itemRenderer);
+				Items(dialog, "m_sockets", 4);
+				foreach (RuneSocketToggle socket in dialog.m_sockets)
+					Wire(OwnButton(socket, "m_uiButton"), socket, "OnButtonClick");
+				MaterialList(dialog.m_runeList);
+				Icons(prefab.transform);
+			});
+			// The forge menu: five buttons with their labels and event marks.
+			StandInHost.RegisterPrefab("ForgeMenuBar", prefab =>
+			{
+				ForgeMenuBar bar = prefab.GetComponent<ForgeMenuBar>();
+				FieldInfo field = typeof(ForgeMenuBar).GetField("m_menuItems", BindingFlags.Instance | BindingFlags.NonPublic);
+				ForgeMenuBar.MenuItem[] items = new ForgeMenuBar.MenuItem[5];
+				for (int i = 0; i < items.Length; i++)
+				{
+					items[i].button = Child(prefab.transform, "menu" + i).AddComponent<UIButton>();
+					items[i].label = Child(items[i].button.transform, "label").AddComponent<UILabel>();
+					items[i].eventBadge = (EventBadge)Add(typeof(EventBadge), items[i].button.transform, "eventBadge", 0);
+				}
+				field.SetValue(bar, items);
+			});
+		}
+
+		/// <summary>
+		/// A prefab's wiring of a click that ButtonMessage does not cover: the target's method runs,
+		/// given the clicked object if it takes one.
+		/// </summary>
+		public class ClickMessage : MonoBehaviour
+		{
+			public MonoBehaviour target;
+			public string method;
+
+			void OnClick()
+			{
+				MethodInfo call = target != null ? target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+				if (call != null)
+					call.Invoke(target, call.GetParameters().Length == 0 ? null : new object[] { gameObject });
+			}
+		}
+
+		static void Click(GameObject clicked, MonoBehaviour target, string method)
+		{
+			if (clicked.GetComponent<UIButton>() == null)
+				clicked.AddComponent<UIButton>();
+			// A toggle here switches (NGUI's checkbox) before the target hears of it.
+			if (clicked.GetComponent<UIToggle>() != null)
+				clicked.AddComponent<ToggleTap>();
+			ClickMessage message = clicked.AddComponent<ClickMessage>();
+			message.target = target;
+			message.method = method;
+		}
+
+		/// <summary>A list of material renderers (a prefab of their own); a bundle's dialog that is one is a dialog too.</summary>
+		static void MaterialList(MaterialScrollView list)
+		{
+			Set(list, "_materialRenderer", Resources.Load<MaterialItemRenderer>("MaterialItemRenderer"));
+			if (list.GetComponent<DialogComponent>() == null && list.transform.parent == null)
+				list.gameObject.AddComponent<DialogComponent>();
+		}
+
+		/// <summary>The four sockets' parts of an item's view (a part an array field).</summary>
+		static void Sockets(Component view, params string[] fields)
+		{
+			foreach (string field in fields)
+				Items(view, field, 4);
+			Icons(view.transform);
+		}
+
+		static GameObject[] Objects(Transform parent, string name, int count)
+		{
+			GameObject[] objects = new GameObject[count];
+			for (int i = 0; i < count; i++)
+				objects[i] = Child(parent, name + i);
+			return objects;
+		}
+
+		/// <summary>A composite part whose button is the part itself: the field's button goes on the part's own object.</summary>
+		static UIButton OwnButton(Component part, string field)
+		{
+			Component old = (Component)Get(part, field);
+			if (old != null)
+				UnityEngine.Object.DestroyImmediate(old.gameObject);
+			UIButton button = part.gameObject.AddComponent<UIButton>();
+			Set(part, field, button);
+			return button;
+		}
+	}
+}

@@ -1,0 +1,404 @@
+using System.Collections.Generic;
+using Assets.Script.Engine;
+using Host;
+using StandInServer;
+using Xunit;
+using static Game.Tests.StartFlowTests;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Item growth, crafting and storage as a player uses them through the host: the inventory's
+	/// item information or the HUD's menu opens the dialog, its request is answered by the stand-in
+	/// game server from the data file's items, and the result shows on screen and in what the
+	/// server keeps. Each test boots and walks into the village as the data file's knight.
+	/// </summary>
+	public class ItemTests
+	{
+		const string Ui = "UI Root_Start/UIContainerStartScene/";
+		const string Hud = Ui + "VillageHUDScene/";
+		const string Bag = Ui + "InventoryDialog(Clone)/m_scrollView/m_grid/InventoryRenderer(Clone)#";
+		const string Information = Ui + "InventoryDialog(Clone)/ItemInformationDialog(Clone)/";
+
+		static ServerData.Character Knight(GameHost host)
+		{
+			return host.Servers.Data.FindByLoginName("knight").Characters[0];
+		}
+
+		/// <summary>Opens the inventory and the information of the bag's item at that place.</summary>
+		static void Inspect(GameHost host, int place)
+		{
+			Assert.Null(host.Press(Hud + "m_inventoryButton"));
+			Assert.True(host.StepUntil(() => host.Find(Bag + place) != null, MaxFrames), host.Screen());
+			Assert.Null(host.Press(Bag + place));
+			Assert.True(host.StepUntil(() => host.Find(Information + "m_exitButton") != null, MaxFrames), host.Screen());
+			host.Step(10);
+		}
+
+		[Fact]
+		public void ALevelUpSpendsItsStonesAndGoldAndTheNextOneLacksGold()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The steel sword (+1) and the weapon stones: two go on the bench, the level costs 300 gold.
+				Inspect(host, 3);
+				Assert.Null(host.Press(Information + "m_itemLevelUpButton"));
+				string dialog = Ui + "ItemLevelUpDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(dialog + "materialListView/ItemLevelupMaterialRenderer00") != null, MaxFrames), host.Screen());
+				Assert.Equal("the button is disabled", host.Press(dialog + "levelupButton"));
+				Assert.Null(host.Press(dialog + "materialListView/ItemLevelupMaterialRenderer00"));
+				Assert.Contains("m_topLabel: Need item count 2/2", host.Screen());
+				Assert.Null(host.Press(dialog + "levelupButton"));
+
+				// ItemLevelup: the server takes the stones and the gold and raises the level.
+				string success = Ui + "ItemLevelUpSuccessDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(success + "m_confirmButton") != null, MaxFrames), host.Screen());
+				string screen = host.Screen();
+				Assert.Contains("m_newLevelLabel: +2", screen);
+				Assert.Contains("m_newValueLabel: [9edb1e]26", screen);
+				Assert.Equal(2, Knight(host).Items.Find(item => item.ItemID == 10).Level);
+				Assert.Equal(3, Knight(host).StackItems[200501]);
+				Assert.Equal(12200, Engine.Instance.InventoryManager.CurrentGold.RawValue);
+
+				// The next level costs 20,000 gold: the dialog says so and sends nothing.
+				Assert.Null(host.Press(success + "m_confirmButton"));
+				Assert.True(host.StepUntil(() => host.Find(dialog + "materialListView/ItemLevelupMaterialRenderer00") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(dialog + "materialListView/ItemLevelupMaterialRenderer00"));
+				Assert.Null(host.Press(dialog + "levelupButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough gold"), MaxFrames), host.Screen());
+				Assert.Equal(2, Knight(host).Items.Find(item => item.ItemID == 10).Level);
+			}
+		}
+
+		[Fact]
+		public void AnUpgradeGivesTheMaterialsExperienceAndMakesTheNextGradesItem()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The worn sword (C, +10) is at its grade's top level: the forge menu refuses a level-up.
+				Inspect(host, 4);
+				Assert.Null(host.Press(Information + "m_itemUpgradeButton"));
+				string dialog = Ui + "ItemUpgradeDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(dialog + "_scrollViewGrid/MaterialItemRenderer000") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(dialog + "ForgeMenuBar(Clone)/menu1"));
+				Assert.Contains("m_dataLabel: Can not level up notice 2", host.Screen());
+
+				// A tap on the essences picks two (press and click), 1,000 experience for 200 gold: the grade's need.
+				Assert.Null(host.Press(dialog + "_scrollViewGrid/MaterialItemRenderer000"));
+				Assert.Contains("labels0: 200", host.Screen());
+				Assert.Null(host.Press(dialog + "m_upgradeButton/button"));
+
+				// ItemUpgrade: the server makes it the B grade's sword, the knight's blade.
+				string success = Ui + "ItemUpgradeSuccessDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(success + "m_newRenderer") != null, MaxFrames), host.Screen());
+				Assert.Contains("m_newRenderer (disabled)\n  label  GradeLabel: [4CB4FF]B+10\n  label  NameLabel: [4CB4FF]Knight's Blade", host.Screen());
+				ServerData.Item sword = Knight(host).Items.Find(item => item.ItemID == 11);
+				Assert.Equal(100102, sword.ItemTableID);
+				Assert.Equal(0, sword.Exp);
+				Assert.Equal(1, Knight(host).StackItems[200505]);
+				Assert.Equal(12300, Engine.Instance.InventoryManager.CurrentGold.RawValue);
+			}
+		}
+
+		[Fact]
+		public void AValueChangeRollsTheValueAgainForAStoneButTheGemsFallShort()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The steel sword's forge menu (from its level-up) leads to the value change.
+				Inspect(host, 3);
+				Assert.Null(host.Press(Information + "m_itemLevelUpButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "ItemLevelUpDialog(Clone)/ForgeMenuBar(Clone)/menu3") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "ItemLevelUpDialog(Clone)/ForgeMenuBar(Clone)/menu3"));
+				string dialog = Ui + "ValueChangeDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(dialog + "m_confirmUseGemButton") != null, MaxFrames), host.Screen());
+
+				// A roll for gems costs 500: the knight has 300.
+				Assert.Null(host.Press(dialog + "m_confirmUseGemButton"));
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.Contains("InfoLabel: Not enough gem", host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/CancelButton"));
+
+				// For the value stone: ItemValueChange rolls a value of the sword's range.
+				Assert.Null(host.Press(dialog + "m_materialScrollView/_scrollViewGrid/MaterialItemRenderer000"));
+				Assert.Null(host.Press(dialog + "m_confirmButton"));
+				Assert.True(host.StepUntil(() => !host.Screen().Contains("m_newItemOptionData: -"), MaxFrames), host.Screen());
+				int value = Knight(host).Items.Find(item => item.ItemID == 10).Value;
+				Assert.InRange(value, 20, 24);
+				Assert.Contains("m_newItemOptionData: " + value, host.Screen());
+				Assert.Equal(0, Knight(host).StackItems[200506]);
+				Assert.Equal(300, host.Servers.Data.FindByLoginName("knight").Gem);
+			}
+		}
+
+		[Fact]
+		public void AnOptionChangeDrawsTheChosenOptionsAgainForAScroll()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Inspect(host, 3);
+				Assert.Null(host.Press(Information + "m_optionChangeButton"));
+				string dialog = Ui + "ExistingOptionChagneDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_toggleTitleLabels0: IncOffence"), MaxFrames), host.Screen());
+				Assert.Contains("m_toggleDataLabels1: +2%", host.Screen());
+
+				// All options for gems costs 800: the knight has 300.
+				Assert.Null(host.Press(dialog + "m_groupChangeUseGemConfirmButton"));
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough gem"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/CancelButton"));
+
+				// The chosen options (both) for the option scroll: ItemOptionChange draws them from the pool.
+				Assert.Null(host.Press(dialog + "m_materialScrollView/_scrollViewGrid/MaterialItemRenderer000"));
+				Assert.Null(host.Press(dialog + "m_selectChangeConfirmButton"));
+				Assert.True(host.StepUntil(() => Knight(host).StackItems[200507] == 0 && Engine.Instance.InventoryManager.GetStackInventoryItem(new StackItemTableID(200507)) == null, MaxFrames), host.Screen());
+				string screen = host.Screen();
+				var options = Knight(host).Items.Find(item => item.ItemID == 10).Options;
+				for (int i = 0; i < options.Count; i++)
+				{
+					var value = ItemDynamicValueTable.GetOptionInfo(new ItemDynamicOptionID(options[i].ValueID), options[i].Position);
+					Assert.Contains("m_toggleTitleLabels" + i + ": " + value.GetDesc(), screen);
+					Assert.Contains("m_toggleDataLabels" + i + ": " + value.GetValue(), screen);
+				}
+			}
+		}
+
+		[Fact]
+		public void TheSharedStorageTakesAnItemOutUntilTheBagIsFullAndKeepsOnePutIn()
+		{
+			using (GameHost host = InTheVillage("keeper"))
+			{
+				// The data file's keeper holds 29 items, the bag (Default_Inventory_Count) 30. The menu's storage
+				// button: SharedStorageInfo, then the bag and the storage side by side.
+				Assert.Null(host.Press(Hud + "m_hideSpriteRight/CommonMenuBar(Clone)/commonButtonsGrid/menuRenderer7/m_button"));
+				string dialog = Ui + "StorageDialog(Clone)/";
+				string stored = dialog + "m_storageScrollView/m_grid/InventoryRenderer(Clone)";
+				string move = dialog + "StorageItemMoveDialog(Clone)/m_moveButton";
+				Assert.True(host.StepUntil(() => host.Find(stored) != null, MaxFrames), host.Screen());
+				Assert.Contains("m_inventorySizeLabel: 29 / 30", host.Screen());
+
+				// SharedStorageItem POP: the iron sword (+3) comes to the bag.
+				Assert.Null(host.Press(stored));
+				host.Step(10);
+				Assert.Null(host.Press(move));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_inventorySizeLabel: 30 / 30"), MaxFrames), host.Screen());
+				Assert.Contains(host.Servers.Data.FindByLoginName("keeper").Characters[0].Items, item => item.ItemID == 20);
+
+				// The bag is full: the worn sword stays in the storage.
+				Assert.True(host.StepUntil(() => host.Find(move) == null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(stored));
+				host.Step(10);
+				Assert.Null(host.Press(move));
+				Assert.Contains("InfoLabel: Inventory charge notice", host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.True(host.StepUntil(() => host.Find(move) == null, MaxFrames), host.Screen());
+
+				// SharedStorageItem PUT: the steel sword (the bag's second) goes to the storage.
+				Assert.Null(host.Press(dialog + "m_inventoryScrollView/m_grid/InventoryRenderer(Clone)#1"));
+				host.Step(10);
+				Assert.Null(host.Press(move));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_storageSizeLabel: 2/30"), MaxFrames), host.Screen());
+				Assert.Contains("m_storageScrollView/m_grid/InventoryRenderer(Clone)\n  label  GradeLabel: [4CB4FF]B+1\n  label  NameLabel: [4CB4FF]Steel Sword", host.Screen());
+				Assert.Equal(new long[] { 21, 10 }, host.Servers.Data.FindByLoginName("keeper").Storage.ConvertAll(item => item.ItemID));
+			}
+		}
+
+		[Fact]
+		public void SellingAndDisassemblingByGradeTakeTheBagsUnwornWeaponsOfThatGrade()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Assert.Null(host.Press(Hud + "m_inventoryButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "InventoryDialog(Clone)/m_gradeSellButton") != null, MaxFrames), host.Screen());
+				host.Step(10);
+
+				// Grade C: the worn sword (the iron sword is worn) sells for 200 gold.
+				Assert.Null(host.Press(Ui + "InventoryDialog(Clone)/m_gradeSellButton"));
+				string sell = Ui + "ItemGradeSellDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(sell + "m_confirmButton") != null, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Null(host.Press(sell + "m_gradeToggles1"));
+				Assert.Null(host.Press(sell + "m_confirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_goldLabel: 12,700"), MaxFrames), host.Screen());
+				Assert.DoesNotContain(Knight(host).Items, item => item.ItemID == 11);
+
+				// Grade B: the steel sword breaks down into three stones; the knight's blade has no
+				// parts in the data file, and the server's refusal is shown.
+				host.Step(10);
+				Assert.Null(host.Press(Ui + "InventoryDialog(Clone)/m_gradeDisassembleButton"));
+				string disassemble = Ui + "ItemGradeDisassembleDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(disassemble + "m_confirmButton") != null, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Null(host.Press(disassemble + "m_gradeToggles2"));
+				Assert.Null(host.Press(disassemble + "m_confirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: That cannot be done."), MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.DoesNotContain("Steel Sword", host.Screen());
+				Assert.Contains("Knight's Blade", host.Screen());
+				Assert.Equal(8, Knight(host).StackItems[200501]);
+				Assert.Equal(8, Engine.Instance.InventoryManager.GetStackInventoryItem(new StackItemTableID(200501)).Count);
+			}
+		}
+
+		[Fact]
+		public void ARunePickedGoesIntoAnEmptySocketOfTheItem()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The knight's blade has no socket: its forge menu refuses the rune mark.
+				Inspect(host, 0);
+				Assert.Null(host.Press(Information + "m_itemLevelUpButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "ItemLevelUpDialog(Clone)/ForgeMenuBar(Clone)/menu4") != null, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Null(host.Press(Ui + "ItemLevelUpDialog(Clone)/ForgeMenuBar(Clone)/menu4"));
+				Assert.Contains("m_dataLabel: Can not item socket notice 2", host.Screen());
+				Assert.Null(host.Press(Ui + "ItemLevelUpDialog(Clone)/closeButton"));
+
+				// The steel sword's socket takes a fire rune once one is picked (SocketItemAppend).
+				Assert.True(host.StepUntil(() => host.Find(Ui + "ItemLevelUpDialog(Clone)") == null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(Bag + 3));
+				Assert.True(host.StepUntil(() => host.Find(Information + "m_runeEquipButton") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(Information + "m_runeEquipButton"));
+				string dialog = Ui + "ItemSocketDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(dialog + "m_sockets0") != null, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Equal("the button is disabled", host.Press(dialog + "m_sockets0"));
+				Assert.Null(host.Press(dialog + "m_runeList/_scrollViewGrid/MaterialItemRenderer000"));
+				Assert.Null(host.Press(dialog + "m_sockets0"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("ItemLevelLabel: x1"), MaxFrames), host.Screen());
+				Assert.Equal(new List<int> { 200512 }, Knight(host).Items.Find(item => item.ItemID == 10).Sockets);
+				Assert.Equal(1, Knight(host).StackItems[200512]);
+
+				// The sword's information shows the rune.
+				Assert.Null(host.Press(Information + "m_exitButton"));
+				Assert.True(host.StepUntil(() => host.Find(Information + "m_exitButton") == null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(Bag + 3));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_runeDescLabel0: Fire rune"), MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Contains("m_runeValueLabel0: +8", host.Screen());
+			}
+		}
+
+		const string Making = Ui + "MakingDialog(Clone)/MakingLegendItemDialog(Clone)/";
+
+		/// <summary>The HUD menu's "Build up item": the crafting dialog, its legend page listing the SS items that can be seeds.</summary>
+		static void OpenMaking(GameHost host)
+		{
+			Assert.Null(host.Press(Hud + "m_hideSpriteRight/CommonMenuBar(Clone)/commonButtonsGrid/menuRenderer3/m_button"));
+			Assert.True(host.StepUntil(() => host.Find(Making + "ScrollView/m_wrapContent/Row0") != null, MaxFrames), host.Screen());
+		}
+
+		[Fact]
+		public void TheBuildUpMenuOpensTheCraftingDialogOnItsLegendPage()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				OpenMaking(host);
+				string screen = host.Screen();
+				Assert.Contains("label: Legend", screen);
+				Assert.Contains("label: Stones", screen);
+				Assert.Contains("Row0\n  label  GradeLabel: [FF5A5A]SS+10\n  label  NameLabel: [FF5A5A]Dragon Sword", screen);
+				Assert.Equal("the button is disabled", host.Press(Making + "m_makingFreeButton"));
+			}
+		}
+
+		[Fact]
+		public void CraftingMakesTheRecipesItemFromTheSeedWithThePickedOption()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The dragon sword (SS +10) offers two makings; the frost blade's 50,000 gold is too much.
+				OpenMaking(host);
+				Assert.Null(host.Press(Making + "ScrollView/m_wrapContent/Row0"));
+				string recipe = Making + "m_attributeUiGrid/MakingAttributeRenderer(Clone)";
+				Assert.True(host.StepUntil(() => host.Find(recipe + "#1") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(recipe + "#1"));
+				Assert.Null(host.Press(Making + "m_optionUiGrid/Renderer0/m_toggle"));
+				Assert.Null(host.Press(Making + "m_makingButton"));
+				Assert.Null(host.Press("UI Root_Start/MakingLegendItemResultPopup(Clone)/m_makingButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough gold"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+
+				// The flame blade, with the critical option: ItemProduced takes the seed, a special stone and 1,000 gold.
+				Assert.Null(host.Press(recipe));
+				Assert.Null(host.Press(Making + "m_optionUiGrid/Renderer1/m_toggle"));
+				Assert.Contains("m_optionLabel: IncCriticalHit +1%", host.Screen());
+				Assert.Null(host.Press(Making + "m_makingButton"));
+				host.Step(10);
+				Assert.Contains("m_selectedOptionLabels2: IncCriticalHit +1%", host.Screen());
+				Assert.Null(host.Press("UI Root_Start/MakingLegendItemResultPopup(Clone)/m_makingButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "ItemBuyResultDialog(Clone)/m_itemRenderer") != null, MaxFrames), host.Screen());
+				Assert.Contains("NameLabel: [FF5A5A]Flame Blade", host.Screen());
+				ServerData.Item made = Knight(host).Items.Find(item => item.ItemTableID == 200104);
+				Assert.Equal(200702, made.Options[0].ValueID);
+				Assert.InRange(made.Value, 50, 60);
+				Assert.DoesNotContain(Knight(host).Items, item => item.ItemID == 12);
+				Assert.Equal(1, Knight(host).StackItems[200503]);
+				Assert.Equal(11500, Engine.Instance.InventoryManager.CurrentGold.RawValue);
+			}
+		}
+
+		[Fact]
+		public void AnAccessoryChoiceMailGivesTheAccessoryPicked()
+		{
+			using (GameHost host = InTheVillage("jeweler"))
+			{
+				// The data file's jeweler (immortal gear) has a ticket for a C grade necklace or ring.
+				Assert.Null(host.Press(Hud + "m_mailBoxButton"));
+				string receive = Ui + "MailBoxDialog(Clone)/ScrollView/scrollViewWrap/Row0/m_receiveButton";
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rewardTypeInfo: Accessory choice info"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(receive));
+				string kind = Ui + "JewelryItemSelectDialog(Clone)/m_ItemSelectRenderers1";
+				Assert.True(host.StepUntil(() => host.Find(kind) != null, MaxFrames), host.Screen());
+				Assert.Null(host.Find(Ui + "JewelryItemSelectDialog(Clone)/m_ItemSelectRenderers2"));
+
+				// The rings of grade C; the choice waits for one to be picked.
+				Assert.Null(host.Press(kind));
+				string pick = Ui + "ItemSelectDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(pick + "m_UiGrid/InventoryRenderer001") != null, MaxFrames), host.Screen());
+				Assert.Equal("the button is disabled", host.Press(pick + "m_ComfirmButton"));
+				Assert.Null(host.Press(pick + "m_UiGrid/InventoryRenderer001"));
+				Assert.Null(host.Press(pick + "m_ComfirmButton"));
+
+				// AccessoriesSelect: the ruby ring comes, the mail goes.
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: [EA9841FF]Ruby Ring[-] / Accessory choice finished"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_emptyLabel: Mail box empty str"), MaxFrames), host.Screen());
+				ServerData.Account jeweler = host.Servers.Data.FindByLoginName("jeweler");
+				Assert.Empty(jeweler.Mail);
+				Assert.Contains(jeweler.Characters[0].Items, item => item.ItemTableID == 200112);
+				Assert.Contains(Engine.Instance.InventoryManager.ExtractItems(ItemCategory.Accessory), item => item.ItemTableID.RawValue == 200112);
+			}
+		}
+
+		[Fact]
+		public void SynthesisTurnsFiveImmortalItemsIntoOneForGold()
+		{
+			using (GameHost host = InTheVillage("jeweler"))
+			{
+				Inspect(host, 0);
+				Assert.Null(host.Press(Information + "m_itemSynthesisButton"));
+				string dialog = Ui + "SyntheticDialog(Clone)/";
+				string first = dialog + "ScrollView/m_uiWrapContentExForCreate/Row0";
+				Assert.True(host.StepUntil(() => host.Find(first) != null, MaxFrames), host.Screen());
+				host.Step(10);
+
+				// Five go in (the list's first each time); one is upgraded (+1), which the dialog warns of.
+				Assert.Equal("the button is disabled", host.Press(dialog + "m_syntheticButton"));
+				for (int i = 0; i < 5; i++)
+					Assert.Null(host.Press(first));
+				Assert.Null(host.Press(dialog + "m_syntheticButton"));
+				Assert.Contains("InfoLabel: Upgrade item check synthetic", host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+
+				// ItemCompose: the five go, 800 gold is paid, one of the data file's synthesis items comes.
+				Assert.True(host.StepUntil(() => host.Find(Ui + "RewardImmortalItemDialog(Clone)") != null, MaxFrames), host.Screen());
+				ServerData.Item made = Assert.Single(host.Servers.Data.FindByLoginName("jeweler").Characters[0].Items);
+				Assert.Equal(6, made.ItemID);
+				Assert.Contains("NameLabel: [FFFFFFFF]" + ItemTable.GetItemInfo(new ItemTableID(made.ItemTableID)).Name, host.Screen());
+				Assert.Single(Engine.Instance.InventoryManager.ExtractItems(ItemCategory.Equip));
+				Assert.Equal(200, Engine.Instance.InventoryManager.CurrentGold.RawValue);
+			}
+		}
+	}
+}
