@@ -85,6 +85,25 @@ namespace Host
 				StandInHost.RegisterPrefab("pc0" + classID, prefab => prefab.AddComponent<CreatureMarkScript>());
 			StandInHost.RegisterPrefab("m_friendMarkPrefab", prefab => Fill(prefab.AddComponent<CharacterMark>(), 0));
 			StandInHost.RegisterPrefab("m_enemyMarkPrefab", prefab => Fill(prefab.AddComponent<CharacterMark>(), 0));
+			// The sealed books: the keeper's picture, the books' list; a book is its button.
+			StandInHost.RegisterPrefab("SealedBookDialog", prefab => Icons(prefab.transform));
+			StandInHost.RegisterPrefab("SealedBookRenderer", prefab =>
+			{
+				Icons(prefab.transform);
+				prefab.AddComponent<UIButton>();
+			});
+			// A book's five sockets; a socket's animations carry their event triggers.
+			StandInHost.RegisterPrefab("SealedBookSocketDialog", prefab =>
+			{
+				SealedBookSocketDialog dialog = prefab.GetComponent<SealedBookSocketDialog>();
+				Items(dialog, "m_socketRenderers", 5);
+				foreach (SealedBookSocketRenderer socket in dialog.m_socketRenderers)
+				{
+					socket.m_changeAnimation.gameObject.AddComponent<UIAnimationEventTrigger>();
+					socket.m_equipAnimation.gameObject.AddComponent<UIAnimationEventTrigger>();
+				}
+				Icons(prefab.transform);
+			});
 			StandInHost.RegisterPrefab("MissionListRenderer", prefab =>
 			{
 				MissionListRenderer row = prefab.GetComponent<MissionListRenderer>();

@@ -52,6 +52,11 @@ public class MissionRewardAction : IContentsLogic
 			engine.MissionManager.AppendOrRefreshSyncData(packet.UpdatedMissions);
 		if (packet.MailBoxInfos != null && packet.MailBoxInfos.Length > 0)
 			engine.MailBoxManager.Refresh(packet.MailBoxInfos);
+		if (packet.NewlyEarnedSealedBooks != null && engine.Player != null)
+		{
+			foreach (int book in packet.NewlyEarnedSealedBooks)
+				engine.Player.SealedBookNewerOpen(book);
+		}
 		engine.MissionManager.MissionsUpdated();
 
 		if (!showReward)

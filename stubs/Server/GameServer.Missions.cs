@@ -103,6 +103,9 @@ namespace StandInServer
 			confirm.Level = new Level(character.Level);
 			confirm.Exp = new Exp(character.Exp);
 			confirm.UpdatedMissions = new[] { ToMissionSyncData(mission) };
+			// A sealed book's mission done, the book is the player's.
+			if (key.MissionType == MissionType.MISSION_TYPE_SEALEDBOOK)
+				confirm.NewlyEarnedSealedBooks = new[] { mission.CurrentID };
 			return confirm;
 		}
 
