@@ -81,6 +81,13 @@ public class MissionListRenderer : MonoBehaviour
         SetQuestComplete(data.QuestState);
     }
 
+    public void setData(MissionQuestBookInfo data, Action<int> receiveAction)
+    {
+        SetDisplayDatas(data.ID, data.Npc, data.RewardType, data.MissionName, data.MissionDesc, data.NowCount, data.RepeatCount, data.RewardValue);
+        m_onReceiveEvent = receiveAction;
+        SetQuestComplete(data.QuestState);
+    }
+
     public void setData(MissionTimeLimitInfo data, Action<int> receiveAction)
     {
         SetDisplayDatas(

@@ -83,10 +83,13 @@ namespace Assets.Script.Engine
 		{
 			PCClassID = packet.classID.RawValue;
 			MapClearInfos = packet.MapClearInfos ?? new MapClearInfo[0];
+			WorldMapCategorySelector.Initialize();
+			WorldMapCategorySelector.SetCanPlayHighestCategory();
 			RegionID = packet.RegionID;
 			RestManager.RestTime = packet.RestSeconds;
 			RoyalRankExp = packet.RoyalRankExp;
 			RoyalRankSkillIndex = packet.RoyalRankSkillIndex;
+			InventoryManager.CurrentSP = packet.SP;
 			CurrentEquipmentSlotGroup = packet.ActivatedEquipmentSlotGroup;
 			if (packet.InfinityTowerAdvancedStartAvailableInfos != null)
 			{
