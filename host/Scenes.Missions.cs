@@ -39,7 +39,18 @@ namespace Host
 				prefab.AddComponent<UIButton>();
 			});
 			StandInHost.RegisterPrefab("RoyalRankRenderer", prefab => Icons(prefab.transform));
-			StandInHost.RegisterPrefab("GrownSuccessDialog", prefab => Icons(prefab.transform));
+			// A tap anywhere on it confirms.
+			StandInHost.RegisterPrefab("GrownSuccessDialog", prefab =>
+			{
+				Icons(prefab.transform);
+				prefab.AddComponent<UIButton>();
+			});
+			// A rank's two skills, a name and a button each.
+			StandInHost.RegisterPrefab("RoyalRankSkillSelectDialog", prefab =>
+			{
+				Items(prefab.GetComponent<RoyalRankSkillSelectDialog>(), "m_skillNameLabels", 2);
+				Items(prefab.GetComponent<RoyalRankSkillSelectDialog>(), "m_skillButtons", 2);
+			});
 			StandInHost.RegisterPrefab("KingdomStoneRenderer", prefab =>
 			{
 				Icons(prefab.transform);

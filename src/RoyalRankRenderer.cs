@@ -1,11 +1,12 @@
 using System;
+using Assets.Script.Engine;
 using ServerLibrary.Packets;
 using UnityEngine;
 
 /// <summary>
 /// One royal rank in the rank list: its icon, name, the experience from the rank before, whether
 /// the player has reached it, and the button that picks its skill (SkillButtonClick gets the
-/// skill's index).
+/// rank).
 /// </summary>
 public class RoyalRankRenderer : MonoBehaviour
 {
@@ -29,7 +30,8 @@ public class RoyalRankRenderer : MonoBehaviour
 		m_skillNameLabel.text = info.SkillName1;
 		bool reached = currentRoyalRank >= info.Rank;
 		m_reachedMark.SetActive(reached);
-		m_skillButton.isEnabled = reached;
+		// The skill of the rank in use is not picked again.
+		m_skillButton.isEnabled = reached && info.Rank != Engine.Instance.RoyalRankSkillIndex;
 	}
 
 	public void OnButtonClick(GameObject target)
