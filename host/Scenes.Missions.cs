@@ -103,6 +103,17 @@ namespace Host
 				Icons(prefab.transform);
 				prefab.AddComponent<UIButton>();
 			});
+			// The rebirth's celebration closes at a tap; the village's goods bar shows the character's picture.
+			StandInHost.RegisterPrefab("RebornDialog", prefab => prefab.AddComponent<UIButton>());
+			StandInHost.RegisterPrefab("VillageTypeTopGoodsBar", prefab => Icons(prefab.transform));
+			// A level-up's notice: two lines of what opens, three layouts by the number of lines; a tap closes it.
+			StandInHost.RegisterPrefab("LevelupNoticeDialog", prefab =>
+			{
+				LevelupNoticeDialog notice = prefab.GetComponent<LevelupNoticeDialog>();
+				Items(notice, "m_openDescLabel1s", 2);
+				Items(notice, "m_openDescLabel2s", 2);
+				notice.m_descObjects = new[] { Child(prefab.transform, "m_descObjects0"), Child(prefab.transform, "m_descObjects1"), Child(prefab.transform, "m_descObjects2") };
+			});
 			// A book's five sockets; a socket's animations carry their event triggers.
 			StandInHost.RegisterPrefab("SealedBookSocketDialog", prefab =>
 			{
@@ -122,6 +133,13 @@ namespace Host
 				Icons(prefab.transform);
 				Wire(row.m_receiveButton, row, "RewardRecieveButtonClick");
 			});
+		}
+
+		/// <summary>The village HUD's rebirth button glows with a particle effect.</summary>
+		static void RebornEffect(Component hud)
+		{
+			if (hud is VillageHUDScene)
+				((GameObject)Get(hud, "m_rebornButtonEffect")).AddComponent<UIParticleSystem>();
 		}
 
 		/// <summary>A list's row is a prefab of its own, not a child of the dialog: the blank child goes.</summary>

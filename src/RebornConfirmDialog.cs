@@ -1,8 +1,12 @@
 using System;
+using Assets.Script.Engine;
+using ServerLibrary.Packets;
 using UnityEngine;
 
 /// <summary>
-/// Asks before a rebirth; m_rebornComplete runs when the player confirms.
+/// Asks before a rebirth: the confirm asks the game server to make the character a guardian
+/// (GuardianRebornRequest); once the server has, its new level is taken over and
+/// m_rebornComplete runs.
 /// </summary>
 public class RebornConfirmDialog : DialogComponent
 {
@@ -12,9 +16,20 @@ public class RebornConfirmDialog : DialogComponent
 
 	public void OnButtonClick(GameObject target)
 	{
-		if (target == m_confirmButton.gameObject && m_rebornComplete != null)
+		if (target == m_confirmButton.gameObject)
 		{
-			m_rebornComplete();
+			PacketBoomerangForGameServer<GuardianRebornRequestPacket, GuardianRebornConfirmPacket> boomerang =
+				new PacketBoomerangForGameServer<GuardianRebornRequestPacket, GuardianRebornConfirmPacket>(new GuardianRebornRequestPacket());
+			UIContainer host = Engine.Instance.UIContainer;
+			host.StartCoroutine(boomerang.Go(host, confirm =>
+			{
+				ClientDataUpdater.ClientDataUpdate(confirm._ClientUpdater);
+				Engine.Instance.Player.Stat.DecideLevelAndExp(Engine.Instance.PlayerInfo.Level, Engine.Instance.PlayerInfo.Exp);
+				if (m_rebornComplete != null)
+				{
+					m_rebornComplete();
+				}
+			}));
 		}
 		fadeOutEffect(0f);
 	}

@@ -53,6 +53,9 @@ namespace StandInServer
 				case PacketID.TreasureBoxOpenEndRequest:
 					connection.Send(OpenTreasureBox(account, (TreasureBoxOpenEndRequestPacket)packet));
 					return true;
+				case PacketID.GuardianRebornRequest:
+					connection.Send(Reborn(account));
+					return true;
 				case PacketID.KingdomStoneInfoRequest:
 					connection.Send(new KingdomStoneInfoConfirmPacket { KingdomStoneInfos = account.KingdomStones.ConvertAll(ToKingdomStoneInfo).ToArray() });
 					return true;
@@ -123,6 +126,22 @@ namespace StandInServer
 			}
 			confirm.RoyalRank = account.RoyalRank;
 			confirm.RoyalRankExp = account.RoyalRankExp;
+			return confirm;
+		}
+
+		/// <summary>A character at the top class level is reborn a guardian: its first guardian level, with no exp; below it, refused (result 1).</summary>
+		GuardianRebornConfirmPacket Reborn(ServerData.Account account)
+		{
+			GuardianRebornConfirmPacket confirm = new GuardianRebornConfirmPacket();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			if (character.Level != m_servers.Data.MaxClassLevel)
+			{
+				confirm.Result = (GuardianRebornConfirmPacket.ResultType)1;
+				return confirm;
+			}
+			character.Level++;
+			character.Exp = 0;
+			confirm._ClientUpdater = new ClientUpdaterNotifyPacket { _Levels = new[] { new Level(character.Level) }, _Exps = new[] { new Exp(0) } };
 			return confirm;
 		}
 

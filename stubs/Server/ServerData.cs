@@ -177,6 +177,8 @@ namespace StandInServer
 		public List<TreasureBoxReward> TreasureBoxRewards = new List<TreasureBoxReward>();
 		/// <summary>The royal rank exp that each rank (1, 2...) needs to rise to the next.</summary>
 		public List<long> RoyalRankExps = new List<long>();
+		/// <summary>The class level at which a character may be reborn a guardian (the client's Max_Class_Level).</summary>
+		public int MaxClassLevel;
 		public List<Account> Accounts = new List<Account>();
 
 		public static ServerData Load(string path)
