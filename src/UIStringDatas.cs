@@ -833,6 +833,7 @@ public static class UIStringDatas
 		ShowInformation,
 		ShowStoryBtn,
 		Skill,
+		SkillLearned,
 		Skip,
 		SkipStr,
 		Smash,

@@ -56,6 +56,15 @@ namespace StandInServer
 				case PacketID.GuardianRebornRequest:
 					connection.Send(Reborn(account));
 					return true;
+				case PacketID.SkillPointPurchaseRequest:
+					connection.Send(BuySkillPoints(account, ((SkillPointPurchaseRequestPacket)packet).SkillPoint));
+					return true;
+				case PacketID.SkillMasteryRegistRequest:
+					connection.Send(LearnMasteries(account, (SkillMasteryRegistRequestPacket)packet));
+					return true;
+				case PacketID.SkillMasteryInitRequest:
+					connection.Send(ResetMasteries(account, (SkillMasteryInitRequestPacket)packet));
+					return true;
 				case PacketID.KingdomStoneInfoRequest:
 					connection.Send(new KingdomStoneInfoConfirmPacket { KingdomStoneInfos = account.KingdomStones.ConvertAll(ToKingdomStoneInfo).ToArray() });
 					return true;
@@ -126,6 +135,96 @@ namespace StandInServer
 			}
 			confirm.RoyalRank = account.RoyalRank;
 			confirm.RoyalRankExp = account.RoyalRankExp;
+			return confirm;
+		}
+
+		/// <summary>The played character's skill points and masteries, as the character's selection gives them.</summary>
+		static void SelectSkills(SelectCreatureConfirmPacket confirm, ServerData.Character character)
+		{
+			confirm.SP = character.SP;
+			confirm.CurrentSkillMastery = SkillMasteryType.Mastery_A;
+			confirm.OpenSkillMastery = SkillMasteryType.Mastery_A;
+			confirm.SkillMasteryInfos = character.SkillMasteries.ConvertAll(ToSkillMasteryInfo).ToArray();
+		}
+
+		static ServerSkillMasteryInfo ToSkillMasteryInfo(ServerData.SkillMastery mastery)
+		{
+			return new ServerSkillMasteryInfo { SkillMasteryType = SkillMasteryType.Mastery_A, TabIndex = mastery.TabIndex, SkillMasteryIDs = (int[])mastery.IDs.Clone() };
+		}
+
+		/// <summary>Skill points for the data file's gems each; gems short, refused (result 1).</summary>
+		SkillPointPurchaseConfirmPacket BuySkillPoints(ServerData.Account account, int count)
+		{
+			SkillPointPurchaseConfirmPacket confirm = new SkillPointPurchaseConfirmPacket();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			int cost = count * m_servers.Data.SkillPointGem;
+			if (count <= 0 || cost > account.Gem)
+				confirm.Result = (SkillPointPurchaseConfirmPacket.ResultType)1;
+			else
+			{
+				account.Gem -= cost;
+				character.SP += count;
+				confirm.PurchaseSP = count;
+			}
+			confirm.RemainSP = character.SP;
+			confirm.Gem = new Gem(account.Gem);
+			return confirm;
+		}
+
+		/// <summary>
+		/// The tab's masteries as the request names them: each one newly learned takes its skill
+		/// points (the data file's); a learned one taken out, an unknown one or points short are
+		/// refused (result 1).
+		/// </summary>
+		SkillMasteryRegistConfirmPacket LearnMasteries(ServerData.Account account, SkillMasteryRegistRequestPacket request)
+		{
+			SkillMasteryRegistConfirmPacket confirm = new SkillMasteryRegistConfirmPacket();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			ServerData.SkillMastery tab = character.SkillMasteries.Find(m => m.TabIndex == request.TabIndex) ?? new ServerData.SkillMastery { TabIndex = request.TabIndex };
+			int[] ids = { request.SkillMasteryID_0, request.SkillMasteryID_1, request.SkillMasteryID_2, request.SkillMasteryID_3 };
+			int cost = 0, sp;
+			for (int i = 0; i < ids.Length; i++)
+			{
+				if (ids[i] == tab.IDs[i])
+					continue;
+				if (tab.IDs[i] >= 0 || !m_servers.Data.SkillMasterySP.TryGetValue(ids[i], out sp))
+					cost = int.MaxValue;
+				else if (cost != int.MaxValue)
+					cost += sp;
+			}
+			if (cost > character.SP)
+			{
+				confirm.Result = (SkillMasteryRegistConfirmPacket.ResultType)1;
+				return confirm;
+			}
+			character.SP -= cost;
+			tab.IDs = ids;
+			if (!character.SkillMasteries.Contains(tab))
+				character.SkillMasteries.Add(tab);
+			confirm.SkillMasteryInfo = ToSkillMasteryInfo(tab);
+			return confirm;
+		}
+
+		/// <summary>The masteries of the tab (or of all tabs) are forgotten and their skill points given back, for the data file's gold; gold short, refused (result 1).</summary>
+		SkillMasteryInitConfirmPacket ResetMasteries(ServerData.Account account, SkillMasteryInitRequestPacket request)
+		{
+			SkillMasteryInitConfirmPacket confirm = new SkillMasteryInitConfirmPacket();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			int gold = request.SkillInitType == SkillInitType.Tab ? m_servers.Data.SkillTabResetGold : m_servers.Data.SkillAllResetGold;
+			if (gold > account.Gold)
+			{
+				confirm.Result = (SkillMasteryInitConfirmPacket.ResultType)1;
+				return confirm;
+			}
+			account.Gold -= gold;
+			foreach (ServerData.SkillMastery tab in character.SkillMasteries.FindAll(m => request.SkillInitType == SkillInitType.ALL || m.TabIndex == request.TabIndex))
+			{
+				foreach (int id in tab.IDs)
+					character.SP += id >= 0 ? m_servers.Data.SkillMasterySP[id] : 0;
+				character.SkillMasteries.Remove(tab);
+			}
+			confirm.SkillMasteryInfos = character.SkillMasteries.ConvertAll(ToSkillMasteryInfo).ToArray();
+			confirm._ClientUpdater = new ClientUpdaterNotifyPacket { SkillPoints = character.SP, _Golds = new[] { new ClientUpdaterGold { _TotalGold = new Gold(account.Gold) } } };
 			return confirm;
 		}
 

@@ -130,6 +130,7 @@ namespace StandInServer
 			confirm.RoyalRankExp = account.RoyalRankExp;
 			confirm.StackInventoryItems = character.StackItems.ConvertAll(i => new StackInventoryItem(new StackItemTableID(i.StackItemTableID), i.Count)).ToArray();
 			confirm.RoyalRankSkillIndex = account.RoyalRankSkillIndex;
+			SelectSkills(confirm, character);
 			confirm.EquipStackItem2 = StackItemTableID.Invalid;
 			confirm.ActivatedEquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;
 			// One entry a mode: the client keeps them indexed by TicketType.

@@ -36,6 +36,16 @@ namespace StandInServer
 			public List<MapClear> MapClears = new List<MapClear>();
 			/// <summary>The stacked items held (StackItemTable's ids) and their counts.</summary>
 			public List<StackItem> StackItems = new List<StackItem>();
+			/// <summary>The skill points held, and the masteries learned (in the mastery set A).</summary>
+			public int SP;
+			public List<SkillMastery> SkillMasteries = new List<SkillMastery>();
+		}
+
+		/// <summary>A skill tab's masteries learned, one a slot (-1: none).</summary>
+		public class SkillMastery
+		{
+			public int TabIndex;
+			public int[] IDs = { -1, -1, -1, -1 };
 		}
 
 		public class MapClear
@@ -179,6 +189,11 @@ namespace StandInServer
 		public List<long> RoyalRankExps = new List<long>();
 		/// <summary>The class level at which a character may be reborn a guardian (the client's Max_Class_Level).</summary>
 		public int MaxClassLevel;
+		/// <summary>The skill points that each mastery (SkillMasteryTable's id) takes, the gems a skill point costs, and the gold a reset of a tab or of all tabs costs.</summary>
+		public Dictionary<int, int> SkillMasterySP = new Dictionary<int, int>();
+		public int SkillPointGem;
+		public int SkillTabResetGold;
+		public int SkillAllResetGold;
 		public List<Account> Accounts = new List<Account>();
 
 		public static ServerData Load(string path)

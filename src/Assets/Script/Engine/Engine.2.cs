@@ -90,6 +90,8 @@ namespace Assets.Script.Engine
 			RoyalRankExp = packet.RoyalRankExp;
 			RoyalRankSkillIndex = packet.RoyalRankSkillIndex;
 			InventoryManager.CurrentSP = packet.SP;
+			PlayerInfo.SkillMasteryInfos = packet.SkillMasteryInfos;
+			PlayerInfo.CurrentSkillMastery = packet.CurrentSkillMastery;
 			CurrentEquipmentSlotGroup = packet.ActivatedEquipmentSlotGroup;
 			if (packet.InfinityTowerAdvancedStartAvailableInfos != null)
 			{
