@@ -114,6 +114,13 @@ namespace Host
 				Items(notice, "m_openDescLabel2s", 2);
 				notice.m_descObjects = new[] { Child(prefab.transform, "m_descObjects0"), Child(prefab.transform, "m_descObjects1"), Child(prefab.transform, "m_descObjects2") };
 			});
+			// A dispatch's return shows two rewards and closes at a tap.
+			StandInHost.RegisterPrefab("DispatchFinishDialog", prefab =>
+			{
+				Items(prefab.GetComponent<DispatchFinishDialog>(), "m_rewardRenderers", 2);
+				Icons(prefab.transform);
+				prefab.AddComponent<UIButton>();
+			});
 			// A book's five sockets; a socket's animations carry their event triggers.
 			StandInHost.RegisterPrefab("SealedBookSocketDialog", prefab =>
 			{

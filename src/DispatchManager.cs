@@ -46,6 +46,15 @@ public class DispatchManager
 		m_dispatches.RemoveAll(dispatch => dispatch.m_info._TableMapID == mapID);
 	}
 
+	/// <summary>The dispatch on that map, if there is one, with its seconds left.</summary>
+	public bool TryGetDispatch(MapID mapID, out DispatchMapInfo info, out float remainSec)
+	{
+		Dispatch found = m_dispatches.Find(dispatch => dispatch.m_info._TableMapID == mapID);
+		info = found != null ? found.m_info : default(DispatchMapInfo);
+		remainSec = found != null ? found.RemainSec : 0f;
+		return found != null;
+	}
+
 	/// <summary>The classes (character slots) away on dispatch.</summary>
 	public List<int> GetDispatchCharList()
 	{

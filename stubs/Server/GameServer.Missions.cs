@@ -65,6 +65,12 @@ namespace StandInServer
 				case PacketID.SkillMasteryInitRequest:
 					connection.Send(ResetMasteries(account, (SkillMasteryInitRequestPacket)packet));
 					return true;
+				case PacketID.DispatchStartRequest:
+					connection.Send(StartDispatch(account, (DispatchStartRequestPacket)packet));
+					return true;
+				case PacketID.DispatchEndRequest:
+					connection.Send(EndDispatch(account, ((DispatchEndRequestPacket)packet)._TableMapID.RawValue));
+					return true;
 				case PacketID.KingdomStoneInfoRequest:
 					connection.Send(new KingdomStoneInfoConfirmPacket { KingdomStoneInfos = account.KingdomStones.ConvertAll(ToKingdomStoneInfo).ToArray() });
 					return true;
@@ -226,6 +232,53 @@ namespace StandInServer
 			confirm.SkillMasteryInfos = character.SkillMasteries.ConvertAll(ToSkillMasteryInfo).ToArray();
 			confirm._ClientUpdater = new ClientUpdaterNotifyPacket { SkillPoints = character.SP, _Golds = new[] { new ClientUpdaterGold { _TotalGold = new Gold(account.Gold) } } };
 			return confirm;
+		}
+
+		/// <summary>
+		/// Sends one of the account's characters, not the one played, to a free dispatch map for the
+		/// map's minutes; a character or map already away, or unknown, is refused (result 1).
+		/// </summary>
+		DispatchStartConfirmPacket StartDispatch(ServerData.Account account, DispatchStartRequestPacket request)
+		{
+			DispatchStartConfirmPacket confirm = new DispatchStartConfirmPacket();
+			ServerData.DispatchMap map = m_servers.Data.DispatchMaps.Find(m => m.MapID == request._TableMapID.RawValue);
+			bool free = request._ClassType != account.ClassID && account.Characters.Exists(c => c.ClassID == request._ClassType)
+				&& !account.Dispatches.Exists(d => d.ClassType == request._ClassType || d.MapID == request._TableMapID.RawValue);
+			if (map == null || !free)
+			{
+				confirm._Result = 1;
+				return confirm;
+			}
+			ServerData.Dispatch dispatch = new ServerData.Dispatch { MapID = map.MapID, ClassType = request._ClassType, End = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + map.Minutes * 60 };
+			account.Dispatches.Add(dispatch);
+			confirm._ClientUpdater = new ClientUpdaterNotifyPacket { _DispatchMapInfos = new[] { new ClientDispatchInfo { _UpsertItem = new[] { ToDispatchMapInfo(dispatch) } } } };
+			return confirm;
+		}
+
+		/// <summary>Brings a character back from a dispatch whose time is up, with the map's gold; one still away, refused (result 1).</summary>
+		DispatchEndConfirmPacket EndDispatch(ServerData.Account account, int mapID)
+		{
+			DispatchEndConfirmPacket confirm = new DispatchEndConfirmPacket();
+			ServerData.Dispatch dispatch = account.Dispatches.Find(d => d.MapID == mapID);
+			ServerData.DispatchMap map = m_servers.Data.DispatchMaps.Find(m => m.MapID == mapID);
+			if (dispatch == null || map == null || dispatch.End > DateTimeOffset.UtcNow.ToUnixTimeSeconds())
+			{
+				confirm._Result = 1;
+				return confirm;
+			}
+			account.Dispatches.Remove(dispatch);
+			account.Gold += map.Gold;
+			confirm._ClientUpdater = new ClientUpdaterNotifyPacket
+			{
+				_Golds = new[] { new ClientUpdaterGold { _UpdateGold = new Gold(map.Gold), _TotalGold = new Gold(account.Gold) } },
+				_DispatchMapInfos = new[] { new ClientDispatchInfo { _DeleteItem = new[] { new MapID(mapID) } } },
+			};
+			return confirm;
+		}
+
+		static DispatchMapInfo ToDispatchMapInfo(ServerData.Dispatch dispatch)
+		{
+			return new DispatchMapInfo { _TableMapID = new MapID(dispatch.MapID), _ClassType = dispatch.ClassType, _RemainTime = Math.Max(0, dispatch.End - DateTimeOffset.UtcNow.ToUnixTimeSeconds()) };
 		}
 
 		/// <summary>A character at the top class level is reborn a guardian: its first guardian level, with no exp; below it, refused (result 1).</summary>

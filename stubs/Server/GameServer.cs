@@ -111,6 +111,7 @@ namespace StandInServer
 			pve.TicketCount = account.PveTickets;
 			pve.UpdateTime = confirm.ServerTime;
 			confirm.UserTicketInfos = new[] { pve };
+			confirm._DispatchMapInfos = account.Dispatches.ConvertAll(ToDispatchMapInfo).ToArray();
 			connection.Send(confirm);
 		}
 

@@ -41,6 +41,22 @@ namespace StandInServer
 			public List<SkillMastery> SkillMasteries = new List<SkillMastery>();
 		}
 
+		/// <summary>A character away on a dispatch map (DispatchMapTable's id) until End (unix seconds).</summary>
+		public class Dispatch
+		{
+			public int MapID;
+			public int ClassType;
+			public long End;
+		}
+
+		/// <summary>A dispatch map: the minutes a dispatch there takes and the gold it brings back.</summary>
+		public class DispatchMap
+		{
+			public int MapID;
+			public int Minutes;
+			public int Gold;
+		}
+
 		/// <summary>A skill tab's masteries learned, one a slot (-1: none).</summary>
 		public class SkillMastery
 		{
@@ -171,6 +187,7 @@ namespace StandInServer
 			public int TreasureBoxSlots = 1;
 			/// <summary>The kingdom stones owned (KingdomStoneTable's ids), with their level and exp.</summary>
 			public List<KingdomStone> KingdomStones = new List<KingdomStone>();
+			public List<Dispatch> Dispatches = new List<Dispatch>();
 		}
 
 		public string ClientVersion;
@@ -194,6 +211,7 @@ namespace StandInServer
 		public int SkillPointGem;
 		public int SkillTabResetGold;
 		public int SkillAllResetGold;
+		public List<DispatchMap> DispatchMaps = new List<DispatchMap>();
 		public List<Account> Accounts = new List<Account>();
 
 		public static ServerData Load(string path)

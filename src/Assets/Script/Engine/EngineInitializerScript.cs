@@ -178,7 +178,8 @@ namespace Assets.Script.Engine
 			yield return Table("MissionTimeLimitTable", MissionTable.LoadTimeLimit);
 			yield return Table("MissionTitleTable", MissionTable.LoadTitle);
 			yield return Table("AttendEventTable", stream => AttendTable.EventAttendLoad((MemoryStream)stream));
-			yield return Table("DispatchMapTable", stream => DispatchMapTable.Load((MemoryStream)stream));
+			// Its Load adds to what the table holds: a new start reads it afresh.
+			yield return Table("DispatchMapTable", stream => { DispatchMapTable.Clear(); DispatchMapTable.Load((MemoryStream)stream); });
 			yield return Table("MissionExplorationTable", stream => MissionTable.LoadExploration((MemoryStream)stream));
 			yield return Table("MissionSealedBookTable", stream => MissionTable.LoadSealedBookTable((MemoryStream)stream));
 			yield return Table("MissionStoryModeTable", stream => MissionTable.LoadStoryMode((MemoryStream)stream));
