@@ -1,8 +1,10 @@
-// Stand-in for the game's game server: the requests of missions, quest book, skills, kingdom
-// stones, treasure chests, pets, dispatch and auction. The mission status is the account's
-// missions of the data file, as they stand; a finished mission's reward, the worn title, the royal
-// rank, the kingdom stones fed with materials and the treasure chests opened change the account,
-// by the data file's rewards, exps and costs.
+// Stand-in for the game's game server: the requests of missions, quest book, sealed books,
+// skills, kingdom stones, treasure chests, dispatch and rebirth. The mission status is the
+// account's missions of the data file, as they stand; a finished mission's reward (a sealed book's
+// earns the book), the worn title, the royal rank and its skill, the kingdom stones fed with
+// materials, the treasure chests opened, the skill points bought and masteries learned or reset,
+// the dispatches sent and brought back and a guardian's rebirth change the account, by the data
+// file's rewards, exps and costs.
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
