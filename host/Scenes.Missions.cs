@@ -103,9 +103,8 @@ namespace Host
 				Icons(prefab.transform);
 				prefab.AddComponent<UIButton>();
 			});
-			// The rebirth's celebration closes at a tap; the village's goods bar shows the character's picture.
+			// The rebirth's celebration closes at a tap.
 			StandInHost.RegisterPrefab("RebornDialog", prefab => prefab.AddComponent<UIButton>());
-			StandInHost.RegisterPrefab("VillageTypeTopGoodsBar", prefab => Icons(prefab.transform));
 			// A level-up's notice: two lines of what opens, three layouts by the number of lines; a tap closes it.
 			StandInHost.RegisterPrefab("LevelupNoticeDialog", prefab =>
 			{
@@ -142,11 +141,13 @@ namespace Host
 			});
 		}
 
-		/// <summary>The village HUD's rebirth button glows with a particle effect.</summary>
-		static void RebornEffect(Component hud)
+		/// <summary>The village HUD's rebirth button glows with a particle effect; its goods bar shows the character's picture.</summary>
+		static void VillageHud(Component hud)
 		{
-			if (hud is VillageHUDScene)
-				((GameObject)Get(hud, "m_rebornButtonEffect")).AddComponent<UIParticleSystem>();
+			if (!(hud is VillageHUDScene))
+				return;
+			((GameObject)Get(hud, "m_rebornButtonEffect")).AddComponent<UIParticleSystem>();
+			Icons(((Component)Get(hud, "m_TopGoodsBarPrefab")).transform);
 		}
 
 		/// <summary>A list's row is a prefab of its own, not a child of the dialog: the blank child goes.</summary>

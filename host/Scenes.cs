@@ -203,7 +203,7 @@ namespace Host
 					UnityEngine.Object.Destroy(scene.gameObject);
 				hud = Add<THud>(container.transform, typeof(THud).Name);
 				Banners(hud.transform);
-				RebornEffect(hud);
+				VillageHud(hud);
 			}
 
 			GameObject sceneRoot = Root("Scene");
