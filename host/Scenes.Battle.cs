@@ -57,6 +57,8 @@ namespace Host
 				for (int i = 0; i < result.m_equipRendererPositions.Length; i++)
 					result.m_equipRendererPositions[i] = Child(prefab.transform, "m_equipRendererPosition" + i);
 				result.m_inventoryEquipSlotPrefeb = Resources.Load<InventoryEquipSlot>(nameof(InventoryEquipSlot));
+				// The exp bar's glow fades with its tween when the bar has filled.
+				result._expGuageEff.gameObject.AddComponent<TweenAlpha>();
 				Icons(prefab.transform);
 			});
 			StandInHost.RegisterPrefab(nameof(InventoryEquipSlot), prefab => Icons(prefab.transform));

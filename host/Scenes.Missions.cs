@@ -38,7 +38,18 @@ namespace Host
 				prefab.AddComponent<UIButton>();
 			});
 			StandInHost.RegisterPrefab("RoyalRankRenderer", prefab => Icons(prefab.transform));
-			StandInHost.RegisterPrefab("GrownSuccessDialog", prefab => Icons(prefab.transform));
+			// A tap anywhere on it confirms.
+			StandInHost.RegisterPrefab("GrownSuccessDialog", prefab =>
+			{
+				Icons(prefab.transform);
+				prefab.AddComponent<UIButton>();
+			});
+			// A rank's two skills, a name and a button each.
+			StandInHost.RegisterPrefab("RoyalRankSkillSelectDialog", prefab =>
+			{
+				Items(prefab.GetComponent<RoyalRankSkillSelectDialog>(), "m_skillNameLabels", 2);
+				Items(prefab.GetComponent<RoyalRankSkillSelectDialog>(), "m_skillButtons", 2);
+			});
 			StandInHost.RegisterPrefab("KingdomStoneRenderer", prefab =>
 			{
 				Icons(prefab.transform);
@@ -81,6 +92,42 @@ namespace Host
 			});
 			StandInHost.RegisterPrefab("m_friendMarkPrefab", prefab => Fill(prefab.AddComponent<CharacterMark>(), 0));
 			StandInHost.RegisterPrefab("m_enemyMarkPrefab", prefab => Fill(prefab.AddComponent<CharacterMark>(), 0));
+			// The sealed books: the keeper's picture, the books' list; a book is its button.
+			StandInHost.RegisterPrefab("SealedBookDialog", prefab => Icons(prefab.transform));
+			StandInHost.RegisterPrefab("SealedBookRenderer", prefab =>
+			{
+				Icons(prefab.transform);
+				prefab.AddComponent<UIButton>();
+			});
+			// The rebirth's celebration closes at a tap.
+			StandInHost.RegisterPrefab("RebornDialog", prefab => prefab.AddComponent<UIButton>());
+			// A level-up's notice: two lines of what opens, three layouts by the number of lines; a tap closes it.
+			StandInHost.RegisterPrefab("LevelupNoticeDialog", prefab =>
+			{
+				LevelupNoticeDialog notice = prefab.GetComponent<LevelupNoticeDialog>();
+				Items(notice, "m_openDescLabel1s", 2);
+				Items(notice, "m_openDescLabel2s", 2);
+				notice.m_descObjects = new[] { Child(prefab.transform, "m_descObjects0"), Child(prefab.transform, "m_descObjects1"), Child(prefab.transform, "m_descObjects2") };
+			});
+			// A dispatch's return shows two rewards and closes at a tap.
+			StandInHost.RegisterPrefab("DispatchFinishDialog", prefab =>
+			{
+				Items(prefab.GetComponent<DispatchFinishDialog>(), "m_rewardRenderers", 2);
+				Icons(prefab.transform);
+				prefab.AddComponent<UIButton>();
+			});
+			// A book's five sockets; a socket's animations carry their event triggers.
+			StandInHost.RegisterPrefab("SealedBookSocketDialog", prefab =>
+			{
+				SealedBookSocketDialog dialog = prefab.GetComponent<SealedBookSocketDialog>();
+				Items(dialog, "m_socketRenderers", 5);
+				foreach (SealedBookSocketRenderer socket in dialog.m_socketRenderers)
+				{
+					socket.m_changeAnimation.gameObject.AddComponent<UIAnimationEventTrigger>();
+					socket.m_equipAnimation.gameObject.AddComponent<UIAnimationEventTrigger>();
+				}
+				Icons(prefab.transform);
+			});
 			StandInHost.RegisterPrefab("MissionListRenderer", prefab =>
 			{
 				MissionListRenderer row = prefab.GetComponent<MissionListRenderer>();
@@ -88,6 +135,15 @@ namespace Host
 				Icons(prefab.transform);
 				Wire(row.m_receiveButton, row, "RewardRecieveButtonClick");
 			});
+		}
+
+		/// <summary>The village HUD's rebirth button glows with a particle effect; its goods bar shows the character's picture.</summary>
+		static void VillageHud(Component hud)
+		{
+			if (!(hud is VillageHUDScene))
+				return;
+			((GameObject)Get(hud, "m_rebornButtonEffect")).AddComponent<UIParticleSystem>();
+			Icons(((Component)Get(hud, "m_TopGoodsBarPrefab")).transform);
 		}
 
 		/// <summary>A list's row is a prefab of its own, not a child of the dialog: the blank child goes.</summary>

@@ -227,6 +227,7 @@ namespace Host
 					UnityEngine.Object.Destroy(scene.gameObject);
 				hud = (THud)Add(typeof(THud), container.transform, typeof(THud).Name, 0, prepare);
 				Banners(hud.transform);
+				VillageHud(hud);
 			}
 
 			GameObject sceneRoot = Root("Scene");

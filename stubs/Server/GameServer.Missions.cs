@@ -1,8 +1,10 @@
-// Stand-in for the game's game server: the requests of missions, quest book, skills, kingdom
-// stones, treasure chests, pets, dispatch and auction. The mission status is the account's
-// missions of the data file, as they stand; a finished mission's reward, the worn title, the royal
-// rank, the kingdom stones fed with materials and the treasure chests opened change the account,
-// by the data file's rewards, exps and costs.
+// Stand-in for the game's game server: the requests of missions, quest book, sealed books,
+// skills, kingdom stones, treasure chests, dispatch and rebirth. The mission status is the
+// account's missions of the data file, as they stand; a finished mission's reward (a sealed book's
+// earns the book), the worn title, the royal rank and its skill, the kingdom stones fed with
+// materials, the treasure chests opened, the skill points bought and masteries learned or reset,
+// the dispatches sent and brought back and a guardian's rebirth change the account, by the data
+// file's rewards, exps and costs.
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -52,6 +54,24 @@ namespace StandInServer
 					return true;
 				case PacketID.TreasureBoxOpenEndRequest:
 					connection.Send(OpenTreasureBox(account, (TreasureBoxOpenEndRequestPacket)packet));
+					return true;
+				case PacketID.GuardianRebornRequest:
+					connection.Send(Reborn(account));
+					return true;
+				case PacketID.SkillPointPurchaseRequest:
+					connection.Send(BuySkillPoints(account, ((SkillPointPurchaseRequestPacket)packet).SkillPoint));
+					return true;
+				case PacketID.SkillMasteryRegistRequest:
+					connection.Send(LearnMasteries(account, (SkillMasteryRegistRequestPacket)packet));
+					return true;
+				case PacketID.SkillMasteryInitRequest:
+					connection.Send(ResetMasteries(account, (SkillMasteryInitRequestPacket)packet));
+					return true;
+				case PacketID.DispatchStartRequest:
+					connection.Send(StartDispatch(account, (DispatchStartRequestPacket)packet));
+					return true;
+				case PacketID.DispatchEndRequest:
+					connection.Send(EndDispatch(account, ((DispatchEndRequestPacket)packet)._TableMapID.RawValue));
 					return true;
 				case PacketID.KingdomStoneInfoRequest:
 					connection.Send(new KingdomStoneInfoConfirmPacket { KingdomStoneInfos = account.KingdomStones.ConvertAll(ToKingdomStoneInfo).ToArray() });
@@ -103,6 +123,9 @@ namespace StandInServer
 			confirm.Level = new Level(character.Level);
 			confirm.Exp = new Exp(character.Exp);
 			confirm.UpdatedMissions = new[] { ToMissionSyncData(mission) };
+			// A sealed book's mission done, the book is the player's.
+			if (key.MissionType == MissionType.MISSION_TYPE_SEALEDBOOK)
+				confirm.NewlyEarnedSealedBooks = new[] { mission.CurrentID };
 			return confirm;
 		}
 
@@ -120,6 +143,159 @@ namespace StandInServer
 			}
 			confirm.RoyalRank = account.RoyalRank;
 			confirm.RoyalRankExp = account.RoyalRankExp;
+			return confirm;
+		}
+
+		/// <summary>The played character's skill points and masteries, as the character's selection gives them.</summary>
+		static void SelectSkills(SelectCreatureConfirmPacket confirm, ServerData.Character character)
+		{
+			confirm.SP = character.SP;
+			confirm.CurrentSkillMastery = SkillMasteryType.Mastery_A;
+			confirm.OpenSkillMastery = SkillMasteryType.Mastery_A;
+			confirm.SkillMasteryInfos = character.SkillMasteries.ConvertAll(ToSkillMasteryInfo).ToArray();
+		}
+
+		static ServerSkillMasteryInfo ToSkillMasteryInfo(ServerData.SkillMastery mastery)
+		{
+			return new ServerSkillMasteryInfo { SkillMasteryType = SkillMasteryType.Mastery_A, TabIndex = mastery.TabIndex, SkillMasteryIDs = (int[])mastery.IDs.Clone() };
+		}
+
+		/// <summary>Skill points for the data file's gems each; gems short, refused (result 1).</summary>
+		SkillPointPurchaseConfirmPacket BuySkillPoints(ServerData.Account account, int count)
+		{
+			SkillPointPurchaseConfirmPacket confirm = new SkillPointPurchaseConfirmPacket();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			int cost = count * m_servers.Data.SkillPointGem;
+			if (count <= 0 || cost > account.Gem)
+				confirm.Result = (SkillPointPurchaseConfirmPacket.ResultType)1;
+			else
+			{
+				account.Gem -= cost;
+				character.SP += count;
+				confirm.PurchaseSP = count;
+			}
+			confirm.RemainSP = character.SP;
+			confirm.Gem = new Gem(account.Gem);
+			return confirm;
+		}
+
+		/// <summary>
+		/// The tab's masteries as the request names them: each one newly learned takes its skill
+		/// points (the data file's); a learned one taken out, an unknown one or points short are
+		/// refused (result 1).
+		/// </summary>
+		SkillMasteryRegistConfirmPacket LearnMasteries(ServerData.Account account, SkillMasteryRegistRequestPacket request)
+		{
+			SkillMasteryRegistConfirmPacket confirm = new SkillMasteryRegistConfirmPacket();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			ServerData.SkillMastery tab = character.SkillMasteries.Find(m => m.TabIndex == request.TabIndex) ?? new ServerData.SkillMastery { TabIndex = request.TabIndex };
+			int[] ids = { request.SkillMasteryID_0, request.SkillMasteryID_1, request.SkillMasteryID_2, request.SkillMasteryID_3 };
+			int cost = 0, sp;
+			for (int i = 0; i < ids.Length; i++)
+			{
+				if (ids[i] == tab.IDs[i])
+					continue;
+				if (tab.IDs[i] >= 0 || !m_servers.Data.SkillMasterySP.TryGetValue(ids[i], out sp))
+					cost = int.MaxValue;
+				else if (cost != int.MaxValue)
+					cost += sp;
+			}
+			if (cost > character.SP)
+			{
+				confirm.Result = (SkillMasteryRegistConfirmPacket.ResultType)1;
+				return confirm;
+			}
+			character.SP -= cost;
+			tab.IDs = ids;
+			if (!character.SkillMasteries.Contains(tab))
+				character.SkillMasteries.Add(tab);
+			confirm.SkillMasteryInfo = ToSkillMasteryInfo(tab);
+			return confirm;
+		}
+
+		/// <summary>The masteries of the tab (or of all tabs) are forgotten and their skill points given back, for the data file's gold; gold short, refused (result 1).</summary>
+		SkillMasteryInitConfirmPacket ResetMasteries(ServerData.Account account, SkillMasteryInitRequestPacket request)
+		{
+			SkillMasteryInitConfirmPacket confirm = new SkillMasteryInitConfirmPacket();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			int gold = request.SkillInitType == SkillInitType.Tab ? m_servers.Data.SkillTabResetGold : m_servers.Data.SkillAllResetGold;
+			if (gold > account.Gold)
+			{
+				confirm.Result = (SkillMasteryInitConfirmPacket.ResultType)1;
+				return confirm;
+			}
+			account.Gold -= gold;
+			foreach (ServerData.SkillMastery tab in character.SkillMasteries.FindAll(m => request.SkillInitType == SkillInitType.ALL || m.TabIndex == request.TabIndex))
+			{
+				foreach (int id in tab.IDs)
+					character.SP += id >= 0 ? m_servers.Data.SkillMasterySP[id] : 0;
+				character.SkillMasteries.Remove(tab);
+			}
+			confirm.SkillMasteryInfos = character.SkillMasteries.ConvertAll(ToSkillMasteryInfo).ToArray();
+			confirm._ClientUpdater = new ClientUpdaterNotifyPacket { SkillPoints = character.SP, _Golds = new[] { new ClientUpdaterGold { _TotalGold = new Gold(account.Gold) } } };
+			return confirm;
+		}
+
+		/// <summary>
+		/// Sends one of the account's characters, not the one played, to a free dispatch map for the
+		/// map's minutes; a character or map already away, or unknown, is refused (result 1).
+		/// </summary>
+		DispatchStartConfirmPacket StartDispatch(ServerData.Account account, DispatchStartRequestPacket request)
+		{
+			DispatchStartConfirmPacket confirm = new DispatchStartConfirmPacket();
+			ServerData.DispatchMap map = m_servers.Data.DispatchMaps.Find(m => m.MapID == request._TableMapID.RawValue);
+			bool free = request._ClassType != account.ClassID && account.Characters.Exists(c => c.ClassID == request._ClassType)
+				&& !account.Dispatches.Exists(d => d.ClassType == request._ClassType || d.MapID == request._TableMapID.RawValue);
+			if (map == null || !free)
+			{
+				confirm._Result = 1;
+				return confirm;
+			}
+			ServerData.Dispatch dispatch = new ServerData.Dispatch { MapID = map.MapID, ClassType = request._ClassType, End = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + map.Minutes * 60 };
+			account.Dispatches.Add(dispatch);
+			confirm._ClientUpdater = new ClientUpdaterNotifyPacket { _DispatchMapInfos = new[] { new ClientDispatchInfo { _UpsertItem = new[] { ToDispatchMapInfo(dispatch) } } } };
+			return confirm;
+		}
+
+		/// <summary>Brings a character back from a dispatch whose time is up, with the map's gold; one still away, refused (result 1).</summary>
+		DispatchEndConfirmPacket EndDispatch(ServerData.Account account, int mapID)
+		{
+			DispatchEndConfirmPacket confirm = new DispatchEndConfirmPacket();
+			ServerData.Dispatch dispatch = account.Dispatches.Find(d => d.MapID == mapID);
+			ServerData.DispatchMap map = m_servers.Data.DispatchMaps.Find(m => m.MapID == mapID);
+			if (dispatch == null || map == null || dispatch.End > DateTimeOffset.UtcNow.ToUnixTimeSeconds())
+			{
+				confirm._Result = 1;
+				return confirm;
+			}
+			account.Dispatches.Remove(dispatch);
+			account.Gold += map.Gold;
+			confirm._ClientUpdater = new ClientUpdaterNotifyPacket
+			{
+				_Golds = new[] { new ClientUpdaterGold { _UpdateGold = new Gold(map.Gold), _TotalGold = new Gold(account.Gold) } },
+				_DispatchMapInfos = new[] { new ClientDispatchInfo { _DeleteItem = new[] { new MapID(mapID) } } },
+			};
+			return confirm;
+		}
+
+		static DispatchMapInfo ToDispatchMapInfo(ServerData.Dispatch dispatch)
+		{
+			return new DispatchMapInfo { _TableMapID = new MapID(dispatch.MapID), _ClassType = dispatch.ClassType, _RemainTime = Math.Max(0, dispatch.End - DateTimeOffset.UtcNow.ToUnixTimeSeconds()) };
+		}
+
+		/// <summary>A character at the top class level is reborn a guardian: its first guardian level, with no exp; below it, refused (result 1).</summary>
+		GuardianRebornConfirmPacket Reborn(ServerData.Account account)
+		{
+			GuardianRebornConfirmPacket confirm = new GuardianRebornConfirmPacket();
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			if (character.Level != m_servers.Data.MaxClassLevel)
+			{
+				confirm.Result = (GuardianRebornConfirmPacket.ResultType)1;
+				return confirm;
+			}
+			character.Level++;
+			character.Exp = 0;
+			confirm._ClientUpdater = new ClientUpdaterNotifyPacket { _Levels = new[] { new Level(character.Level) }, _Exps = new[] { new Exp(0) } };
 			return confirm;
 		}
 

@@ -110,6 +110,7 @@ namespace StandInServer
 			pve.TicketCount = account.PveTickets;
 			pve.UpdateTime = confirm.ServerTime;
 			confirm.UserTicketInfos = new[] { pve };
+			confirm._DispatchMapInfos = account.Dispatches.ConvertAll(ToDispatchMapInfo).ToArray();
 			connection.Send(confirm);
 		}
 
@@ -132,6 +133,7 @@ namespace StandInServer
 			confirm.RoyalRankExp = account.RoyalRankExp;
 			confirm.StackInventoryItems = ToStackItems(character);
 			confirm.RoyalRankSkillIndex = account.RoyalRankSkillIndex;
+			SelectSkills(confirm, character);
 			confirm.EquipStackItem2 = StackItemTableID.Invalid;
 			confirm.ActivatedEquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;
 			// One entry a mode: the client keeps them indexed by TicketType.

@@ -57,6 +57,32 @@ namespace StandInServer
 			public List<MapClear> MapClears = new List<MapClear>();
 			/// <summary>The stack items (stones, runes, materials, kingdom shards) held: their count by stack item table id.</summary>
 			public Dictionary<int, int> StackItems = new Dictionary<int, int>();
+			/// <summary>The skill points held, and the masteries learned (in the mastery set A).</summary>
+			public int SP;
+			public List<SkillMastery> SkillMasteries = new List<SkillMastery>();
+		}
+
+		/// <summary>A character away on a dispatch map (DispatchMapTable's id) until End (unix seconds).</summary>
+		public class Dispatch
+		{
+			public int MapID;
+			public int ClassType;
+			public long End;
+		}
+
+		/// <summary>A dispatch map: the minutes a dispatch there takes and the gold it brings back.</summary>
+		public class DispatchMap
+		{
+			public int MapID;
+			public int Minutes;
+			public int Gold;
+		}
+
+		/// <summary>A skill tab's masteries learned, one a slot (-1: none).</summary>
+		public class SkillMastery
+		{
+			public int TabIndex;
+			public int[] IDs = { -1, -1, -1, -1 };
 		}
 
 		public class MapClear
@@ -282,6 +308,7 @@ namespace StandInServer
 			/// <summary>The shared storage of the account's characters: items and stack item counts.</summary>
 			public List<Item> Storage = new List<Item>();
 			public Dictionary<int, int> StorageStackItems = new Dictionary<int, int>();
+			public List<Dispatch> Dispatches = new List<Dispatch>();
 		}
 
 		/// <summary>One day's reward of an attendance board, sent as a mail (MailType as in Mail).</summary>
@@ -309,6 +336,14 @@ namespace StandInServer
 		public List<TreasureBoxReward> TreasureBoxRewards = new List<TreasureBoxReward>();
 		/// <summary>The royal rank exp that each rank (1, 2...) needs to rise to the next.</summary>
 		public List<long> RoyalRankExps = new List<long>();
+		/// <summary>The class level at which a character may be reborn a guardian (the client's Max_Class_Level).</summary>
+		public int MaxClassLevel;
+		/// <summary>The skill points that each mastery (SkillMasteryTable's id) takes, the gems a skill point costs, and the gold a reset of a tab or of all tabs costs.</summary>
+		public Dictionary<int, int> SkillMasterySP = new Dictionary<int, int>();
+		public int SkillPointGem;
+		public int SkillTabResetGold;
+		public int SkillAllResetGold;
+		public List<DispatchMap> DispatchMaps = new List<DispatchMap>();
 		public List<Account> Accounts = new List<Account>();
 		public List<Product> Products = new List<Product>();
 		/// <summary>What a draw of the gacha gives: one of these items at random.</summary>

@@ -125,7 +125,8 @@ namespace Game.Tests
 				Assert.Equal(12860, Knight(host).Gold);
 				Assert.Equal(1920, Knight(host).Characters[0].Exp);
 				Assert.Equal(7, Knight(host).Characters[0].Items.Count);
-				Assert.Null(host.Press(Result + "m_exitButton"));
+				// The buttons unlock once the exp bar has filled (about 2 s).
+				Assert.True(host.StepUntil(() => host.Press(Result + "m_exitButton") == null, MaxFrames), host.Screen());
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_goldLabel: 12,860"), MaxFrames), host.Screen());
 				Assert.True(Engine.Instance.IsClearedMap(new MapID(1001)));
 
@@ -149,7 +150,8 @@ namespace Game.Tests
 				Assert.Equal(12860, Knight(host).Gold);
 
 				// A retry needs 4 tickets where 2 are left: the room says so.
-				Assert.Null(host.Press(Result + "m_retryButton"));
+				// The buttons unlock once the exp bar has filled (about 2 s).
+				Assert.True(host.StepUntil(() => host.Press(Result + "m_retryButton") == null, MaxFrames), host.Screen());
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_subTitleLabel: Stage Wolf Den"), MaxFrames), host.Screen());
 				Assert.Null(host.Press(Room + "startButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough ticket"), MaxFrames), host.Screen());

@@ -89,6 +89,9 @@ namespace Assets.Script.Engine
 			RestManager.RestTime = packet.RestSeconds;
 			RoyalRankExp = packet.RoyalRankExp;
 			RoyalRankSkillIndex = packet.RoyalRankSkillIndex;
+			InventoryManager.CurrentSP = packet.SP;
+			PlayerInfo.SkillMasteryInfos = packet.SkillMasteryInfos;
+			PlayerInfo.CurrentSkillMastery = packet.CurrentSkillMastery;
 			CurrentEquipmentSlotGroup = packet.ActivatedEquipmentSlotGroup;
 			if (packet.InfinityTowerAdvancedStartAvailableInfos != null)
 			{
