@@ -42,7 +42,11 @@ namespace Host
 		{
 			StandInHost.RegisterPrefab("MailBoxDialog", prefab => ScrollList(prefab.GetComponent<MailBoxDialog>().scrollViewWrap, typeof(MailBoxListRenderer),
 				row => Wire(((MailBoxListRenderer)row).m_receiveButton, (MailBoxListRenderer)row, "OnButtonClick")));
-			StandInHost.RegisterPrefab("ChatDialog", prefab => ScrollList(prefab.GetComponent<ChatDialog>().scrollViewWrap, typeof(ChatListRenderer), null));
+			StandInHost.RegisterPrefab("ChatDialog", prefab =>
+			{
+				ScrollList(prefab.GetComponent<ChatDialog>().scrollViewWrap, typeof(ChatListRenderer), ChatRow);
+				Stamps(prefab.GetComponent<ChatDialog>());
+			});
 			StandInHost.RegisterPrefab("ShopDialog", s_shopDialog = prefab =>
 			{
 				ShopDialog shop = prefab.GetComponent<ShopDialog>();
@@ -69,6 +73,8 @@ namespace Host
 				tab.toggle = prefab.AddComponent<UIToggle>();
 				tab.button = prefab.AddComponent<UIButton>();
 				prefab.AddComponent<UISprite>();
+				prefab.AddComponent<TabName>();
+				prefab.AddComponent<ToggleTap>();
 			});
 			StandInHost.RegisterPrefab("ItemInformationDialog", prefab => ItemSlot(prefab.GetComponent<ItemInformationDialog>().m_itemRenderer));
 			RegisterChallengePrefabs();
@@ -81,6 +87,7 @@ namespace Host
 			});
 			RegisterChannelPrefabs();
 			RegisterShopPrefabs();
+			RegisterSocialPrefabs();
 		}
 
 		/// <summary>
@@ -100,6 +107,18 @@ namespace Host
 					plain.Invoke(target, null);
 				else
 					target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(GameObject) }, null).Invoke(target, new object[] { gameObject });
+			}
+		}
+
+		/// <summary>The tabs of a row, made from one prefab, are told apart by their place: Tab0, Tab1...</summary>
+		public class TabName : MonoBehaviour
+		{
+			void Start()
+			{
+				int index = 0;
+				while (transform.parent.GetChild(index) != transform)
+					index++;
+				name = "Tab" + index;
 			}
 		}
 
@@ -183,6 +202,7 @@ namespace Host
 		{
 			EngineInitializerScript initializer = Entry();
 			GameObject uiRoot = Root("UI Root_Start");
+			uiRoot.AddComponent<UIRoot>();
 			UIContainerStartScene container = Add<UIContainerStartScene>(uiRoot.transform, "UIContainerStartScene");
 			Child(container.transform, "SceneResourceLoading");
 			StartScene startScene = Add<StartScene>(container.transform, "SceneStart");

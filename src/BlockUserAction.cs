@@ -11,6 +11,13 @@ public class BlockUserAction : IContentsLogic
 	{
 	}
 
+	/// <summary>Puts the user on the block list and saves it: their chat is hidden from now on.</summary>
+	public void BlockUser(long userID, string userName)
+	{
+		BlockUsers.AddBlockUser(userID, userName);
+		BlockUsers.SaveData();
+	}
+
 	/// <summary>
 	/// Takes the user off the block list and says so in a notice drawn at depth (0 keeps the
 	/// notice's own depth). The list is saved when the block list window closes.

@@ -56,6 +56,12 @@ public static class BlockUsers
 		return s_users.Exists(user => user.userId == userId);
 	}
 
+	public static void AddBlockUser(long userId, string userName)
+	{
+		RemoveBlockUser(userId);
+		s_users.Add(new UserInfo(userId, userName));
+	}
+
 	public static void RemoveBlockUser(long userId)
 	{
 		s_users.RemoveAll(user => user.userId == userId);

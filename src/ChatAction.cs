@@ -74,7 +74,7 @@ public class ChatAction : IContentsLogic
 
 	/// <summary>
 	/// Asks the server for the player's character and opens the community menu for them at the
-	/// touched point: show information, whisper.
+	/// touched point: show information, whisper, block (or unblock).
 	/// </summary>
 	public void CreateCommunityMenuByUserId(UserID userID, ClassID classID)
 	{
@@ -89,7 +89,7 @@ public class ChatAction : IContentsLogic
 		{
 			if (received.Success == false)
 				return;
-			E_COMMUNITYMENU[] menu = { E_COMMUNITYMENU.ShowInformation, E_COMMUNITYMENU.SendWhisper };
+			E_COMMUNITYMENU[] menu = { E_COMMUNITYMENU.ShowInformation, E_COMMUNITYMENU.SendWhisper, BlockUsers.IsBlockUser(userID.RawValue) ? E_COMMUNITYMENU.UnBlockUser : E_COMMUNITYMENU.BlockUser };
 			host.CreateCommunityMenuButton(received.CreatureInfo, userID, (int)touch.x, (int)touch.y, menu, 0,
 				(info, cid, uid, selected) => OnCommunityMenu(info, received.CreatureRankingInfo, (E_COMMUNITYMENU)selected));
 		}));
@@ -102,6 +102,10 @@ public class ChatAction : IContentsLogic
 			ui.CreateCharacterInfoDialog(info, rankingInfo, info.GuildName);
 		else if (selected == E_COMMUNITYMENU.SendWhisper && ui.GetChatDialog != null)
 			ui.GetChatDialog.OpenWhisperChat(info.CreatureName);
+		else if (selected == E_COMMUNITYMENU.BlockUser)
+			Engine.Instance.ContentsLogicManager.Get<BlockUserAction>().BlockUser(info.UserID.RawValue, info.CreatureName);
+		else if (selected == E_COMMUNITYMENU.UnBlockUser)
+			Engine.Instance.ContentsLogicManager.Get<BlockUserAction>().UnBlockUser(info.UserID.RawValue, 0);
 	}
 
 	private static string MyName()

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Assets.Script;
 using Assets.Script.Engine;
 using UnityEngine;
@@ -84,6 +85,18 @@ public class FriendsListDialog : DialogComponent
 		m_cancelInviteButton.gameObject.SetActive(type == FriendListType.InvitedFriendList);
 		m_inviteButton.gameObject.SetActive(type == FriendListType.RandomList);
 		m_refreshButton.gameObject.SetActive(type == FriendListType.RandomList);
+	}
+
+	/// <summary>
+	/// The shown list follows the friends manager, which the replies to the requests change.
+	/// </summary>
+	void Update()
+	{
+		int index = tabContainer.selectedTabbuttonIndex;
+		if (index >= 0 && !Engine.Instance.FriendsManager.GetList(TabLists[index]).SequenceEqual(m_shownList))
+		{
+			OnTabSelected(index);
+		}
 	}
 
 	void OnInitializeItem(GameObject row, int wrapIndex, int realIndex, object data)

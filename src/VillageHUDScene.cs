@@ -374,6 +374,7 @@ public class VillageHUDScene : HUDScene
     {
         var target = new ChatType[] { ChatType.Village, ChatType.Whisper };
         Engine.Instance.UIContainer.InitChat(target, 1f);
+        Engine.Instance.VillageServerConnector.RequestVillageChatHistory(Engine.Instance.VillageID);
         OnTweenChatUI(false, 0.1f);
     }
 

@@ -109,6 +109,7 @@ namespace StandInServer
 			pve.TicketCount = account.PveTickets;
 			pve.UpdateTime = confirm.ServerTime;
 			confirm.UserTicketInfos = new[] { pve };
+			AuthorizeSocial(account, confirm);
 			connection.Send(confirm);
 		}
 

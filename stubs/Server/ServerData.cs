@@ -202,6 +202,17 @@ namespace StandInServer
 			public int TreasureBoxSlots = 1;
 			/// <summary>The kingdom stones owned (KingdomStoneTable's ids), with their level and exp.</summary>
 			public List<KingdomStone> KingdomStones = new List<KingdomStone>();
+			/// <summary>The friends' user IDs, the players who asked this one to be a friend and those this one asked.</summary>
+			public List<long> Friends = new List<long>();
+			public List<long> FriendRequests = new List<long>();
+			public List<long> FriendInvites = new List<long>();
+		}
+
+		/// <summary>A line said in the village before the client came.</summary>
+		public class ChatLine
+		{
+			public long UserID;
+			public string Msg;
 		}
 
 		public string ClientVersion;
@@ -228,6 +239,8 @@ namespace StandInServer
 		public List<MileageStep> Mileage = new List<MileageStep>();
 		/// <summary>The products offered one after another (the flat-rate package's among them).</summary>
 		public List<SequentialShopProduct> SequentialShopProducts = new List<SequentialShopProduct>();
+		/// <summary>The village's chat history as the data file starts it, the oldest first.</summary>
+		public List<ChatLine> VillageChat = new List<ChatLine>();
 
 		public static ServerData Load(string path)
 		{

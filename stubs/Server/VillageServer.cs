@@ -1,7 +1,8 @@
 // Stand-in for the game's village server: lets in the client that the game stand-in sent (its
 // user id and key), gives it a village NetID and answers the requests a village sends
-// when it opens (user list, chat history) with an empty village. A line said in the village goes
-// into its chat history (the client shows its own line itself; nobody else is there to hear it).
+// when it opens (user list, chat history) with an empty village; its chat history starts with the
+// data file's lines. A line said in the village goes into its chat history (the client shows its
+// own line itself; nobody else is there to hear it); a whisper reaches a player of the data file.
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -15,10 +16,15 @@ namespace StandInServer
 			: base(servers, port)
 		{
 			Chat = new List<VillageChatPacket>();
+			foreach (ServerData.ChatLine line in servers.Data.VillageChat)
+				Chat.Insert(0, ChatPacket(servers.Data.FindByUserID(line.UserID), line.Msg));
 		}
 
 		/// <summary>The lines said in the village, the newest first (as the chat history gives them).</summary>
 		public List<VillageChatPacket> Chat { get; private set; }
+
+		/// <summary>The whispers that reached a player, the oldest first.</summary>
+		public List<WhisperRequestPacket> Whispers { get; private set; } = new List<WhisperRequestPacket>();
 
 		protected override bool Handle(Connection connection, IPacket packet)
 		{
@@ -33,9 +39,17 @@ namespace StandInServer
 				connection.Send(confirm);
 				return true;
 			}
-			// The client tells its state whenever it changes, also on a link that is still signing in.
+			// The client tells its state whenever it changes, also on a link that is still signing in;
+			// the village's chat history is anybody's to read.
 			if (packet.ID == PacketID.IamAlive || packet.ID == PacketID.VillageChangeUserState)
 				return true;
+			if (packet.ID == PacketID.VillageChatHistoryRequest)
+			{
+				VillageChatHistoryConfirmPacket history = new VillageChatHistoryConfirmPacket();
+				history.VillageChatPacket = Chat.ToArray();
+				connection.Send(history);
+				return true;
+			}
 			if (connection.Session == null)
 			{
 				m_servers.Log("VillageServer: " + packet.ID + " before authorize");
@@ -47,24 +61,31 @@ namespace StandInServer
 				case PacketID.VillageGetUserListRequest:
 					connection.Send(new VillageGetUserListConfirmPacket());
 					return true;
-				case PacketID.VillageChatHistoryRequest:
-					VillageChatHistoryConfirmPacket history = new VillageChatHistoryConfirmPacket();
-					history.VillageChatPacket = Chat.ToArray();
-					connection.Send(history);
-					return true;
 				case PacketID.VillageSendChat:
-					ServerData.Account speaker = (ServerData.Account)connection.Session;
-					VillageChatPacket chat = new VillageChatPacket();
-					chat.UserID = new UserID(speaker.UserID);
-					chat.ClassID = new ClassID(speaker.ClassID);
-					chat.NetID = new NetID((int)speaker.UserID);
-					chat.Name = speaker.Name;
-					chat.Msg = ((VillageSendChatPacket)packet).Msg;
-					chat.RegDate = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-					Chat.Insert(0, chat);
+					Chat.Insert(0, ChatPacket((ServerData.Account)connection.Session, ((VillageSendChatPacket)packet).Msg));
+					return true;
+				case PacketID.WhisperRequest:
+					// Nobody else is online to hear it: it reaches a player of the data file, or fails.
+					WhisperConfirmPacket whisper = new WhisperConfirmPacket();
+					whisper.Success = m_servers.Data.FindByName(((WhisperRequestPacket)packet).ReceiverName) != null;
+					if (whisper.Success)
+						Whispers.Add((WhisperRequestPacket)packet);
+					connection.Send(whisper);
 					return true;
 			}
 			return false;
+		}
+
+		static VillageChatPacket ChatPacket(ServerData.Account speaker, string msg)
+		{
+			VillageChatPacket chat = new VillageChatPacket();
+			chat.UserID = new UserID(speaker.UserID);
+			chat.ClassID = new ClassID(speaker.ClassID);
+			chat.NetID = new NetID((int)speaker.UserID);
+			chat.Name = speaker.Name;
+			chat.Msg = msg;
+			chat.RegDate = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			return chat;
 		}
 	}
 }

@@ -106,7 +106,7 @@ namespace Game.Tests
 
 				// VillageSendChat: the village server keeps the line in its chat history.
 				Assert.Null(host.Type(Ui + "m_chatObjContainer/ChatDialog(Clone)/m_chatInputField", "Well met, travellers!"));
-				Assert.True(host.StepUntil(() => host.Servers.Village.Chat.Count == 1, MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Servers.Village.Chat[0].Name == "Lionheart", MaxFrames), host.Screen());
 				host.Step(5);
 				string screen = host.Screen();
 				Assert.Single(Regex.Matches(screen, "m_mesasgeLabel_r: Well met, travellers!"));

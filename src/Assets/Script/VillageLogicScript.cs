@@ -43,6 +43,7 @@ namespace Assets.Script
 				};
 				hud.OnCreateMissionDialog = tab => hud.GetMissionData(1, tab);
 				hud.OnChangeVillage = village => Engine.Engine.Instance.VillageServerConnector.ChangeVillage(village);
+				hud.OnCreateFriendListDialog = tab => Engine.Engine.Instance.UIContainer.CreateFriendsListDialog(tab, dialog => new FriendsListActions(hud, dialog));
 				hud.InitializeDialogs();
 			}
 			return hud;

@@ -1,0 +1,95 @@
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// What the prefabs of the social dialogs (chat extras, friends, profiles, guild, ranking)
+		/// hold beyond a blank placeholder: their lists' rows, tabs and the buttons on them.
+		/// </summary>
+		static void RegisterSocialPrefabs()
+		{
+			StandInHost.RegisterPrefab("FriendsListDialog", prefab =>
+			{
+				// A friend row is a button showing the player's name; the four tabs are the dialog's own.
+				FriendsListDialog friends = prefab.GetComponent<FriendsListDialog>();
+				ScrollList(friends.m_listWrap, typeof(UIButton), row => row.gameObject.AddComponent<UILabel>());
+				Tabs(friends.tabContainer, UIStringDatas.StringData.Friend, UIStringDatas.StringData.RequestFriend, UIStringDatas.StringData.InviteFriend, UIStringDatas.StringData.RequestAddToFriendList);
+			});
+			// The menu's entries are copies of a button prefab.
+			StandInHost.RegisterPrefab("CommunityMenuDialog", prefab =>
+			{
+				CommunityMenuDialog menu = prefab.GetComponent<CommunityMenuDialog>();
+				UnityEngine.Object.DestroyImmediate(menu.m_menuButtonRenderer.gameObject);
+				menu.m_menuButtonRenderer = Prefab<CommunityButtonRenderer>();
+			});
+			StandInHost.RegisterPrefab("CommunityButtonRenderer", prefab => Wire(prefab.GetComponent<CommunityButtonRenderer>().m_button, prefab.GetComponent<CommunityButtonRenderer>(), "OnButtonClick"));
+			// A profile shows the class picture and the items worn, in four slots.
+			StandInHost.RegisterPrefab("CharacterInfoDialog", prefab =>
+			{
+				CharacterInfoDialog profile = prefab.GetComponent<CharacterInfoDialog>();
+				Items(profile, "m_equipRenderers", 4);
+				foreach (InventoryRenderer slot in profile.m_equipRenderers)
+					ItemSlot(slot);
+				Icons(prefab.transform);
+			});
+			StandInHost.RegisterPrefab("BlockUserRenderer", prefab => Wire(prefab.GetComponent<BlockUserRenderer>().m_button, prefab.GetComponent<BlockUserRenderer>(), "OnButtonClick"));
+			StandInHost.RegisterPrefab("BlockUserDialog", prefab => Wire(prefab.GetComponent<BlockUserDialog>().m_closeButton, prefab.GetComponent<BlockUserDialog>(), "OnButtonClick"));
+		}
+
+		/// <summary>
+		/// A chat row has a side for others' lines and one for the player's own, each with its
+		/// labels; the speaker's icon is a button that opens the menu on the speaker.
+		/// </summary>
+		static void ChatRow(Component row)
+		{
+			ChatListRenderer chat = (ChatListRenderer)row;
+			foreach (Component part in new Component[] { chat.m_iconSprite, chat.m_receiveTimeLabel, chat.m_mesasgeLabel, chat.m_userName, chat.m_stampSprite, chat.m_balloon.transform })
+				part.transform.SetParent(chat.LeftSide.transform, false);
+			foreach (Component part in new Component[] { chat.m_iconSprite_r, chat.m_receiveTimeLabel_r, chat.m_mesasgeLabel_r, chat.m_userName_r, chat.m_stampSprite_r, chat.m_balloon_r.transform })
+				part.transform.SetParent(chat.RightSide.transform, false);
+			Wire(chat.m_iconSprite.gameObject.AddComponent<UIButton>(), chat, "OnIconClick");
+		}
+
+		/// <summary>The chat's stamp window: the four recent stamps above the stamps there are, each a button that sends its picture.</summary>
+		static void Stamps(ChatDialog chat)
+		{
+			StampDialog window = chat.m_stampWindow.AddComponent<StampDialog>();
+			Fill(window, 0);
+			foreach (string name in new[] { "stamp01", "stamp02" })
+				Child(chat.m_stampWindow.transform, name).AddComponent<UISprite>().spriteName = name;
+			foreach (UISprite stamp in chat.m_stampWindow.GetComponentsInChildren<UISprite>(true))
+				Wire(stamp.gameObject.AddComponent<UIButton>(), stamp.gameObject.AddComponent<StampRenderer>(), "OnClickEvent");
+		}
+
+		/// <summary>A prefab's own tabs, made from the tab prefab.</summary>
+		static void Tabs(TabContainer container, params UIStringDatas.StringData[] labels)
+		{
+			foreach (UIStringDatas.StringData label in labels)
+			{
+				TabButton tab = UnityEngine.Object.Instantiate(Prefab<TabButton>());
+				tab.transform.SetParent(((Component)Get(container, "m_grid")).transform, false);
+				tab.label.text = UIStringDatas.GetStringData(label);
+				tab.gameObject.AddComponent<TabClick>().container = container;
+				container.tabbuttons.Add(tab);
+			}
+		}
+
+		/// <summary>A tab of a prefab tells its container when its toggle turns on, as the tabs that the container adds do.</summary>
+		public class TabClick : MonoBehaviour
+		{
+			public TabContainer container;
+
+			void Awake()
+			{
+				UIToggle toggle = GetComponent<TabButton>().toggle;
+				toggle.onChange.Add(new EventDelegate(() =>
+				{
+					if (toggle.value)
+						container.OnToggleChanged(gameObject);
+				}));
+			}
+		}
+	}
+}

@@ -1,0 +1,152 @@
+using Assets.Script.Engine;
+using Host;
+using StandInServer;
+using Xunit;
+using static Game.Tests.StartFlowTests;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The social jobs as a player does them through the host, as the data file's knight in the
+	/// village: chat extras, friends and profiles, guild, ranking. Other players are the data
+	/// file's accounts.
+	/// </summary>
+	public class SocialTests
+	{
+		const string Ui = "UI Root_Start/UIContainerStartScene/";
+		const string Hud = Ui + "VillageHUDScene/";
+		const string Chat = Ui + "m_chatObjContainer/ChatDialog(Clone)/";
+		const string Menu = Ui + "CommunityMenuDialog(Clone)/m_rendererContainer/CommunityMenuButtonRenderer00";
+		const string Friends = Ui + "FriendsListDialog(Clone)/";
+		const string Dialog = Ui + "NormalDialog(Clone)";
+
+		/// <summary>Into the village once the camp is signed in on the village server, which the chat history is asked of.</summary>
+		static GameHost InTheVillage()
+		{
+			GameHost host = StartWhenThePortsAreFree();
+			try
+			{
+				BootAndLogIn(host, "knight");
+				Assert.True(host.StepUntil(() => host.Find(TownButton) != null && Engine.Instance.VillageNetID.RawValue > 0, MaxFrames), host.Screen());
+				Assert.Null(host.Press(TownButton));
+				Assert.True(host.StepUntil(() => host.Find(VillageHud) != null, MaxFrames), host.Screen());
+				return host;
+			}
+			catch
+			{
+				host.Dispose();
+				throw;
+			}
+		}
+
+		static ServerData.Account Account(GameHost host, long userID)
+		{
+			return host.Servers.Data.FindByUserID(userID);
+		}
+
+		static void Click(GameHost host, string path)
+		{
+			Assert.True(host.StepUntil(() => host.Press(path) == null, MaxFrames), path + "\n" + host.Screen());
+		}
+
+		/// <summary>Confirms the notice or question shown once it has faded in; it then fades away.</summary>
+		static void Confirm(GameHost host)
+		{
+			host.Step(10);
+			Click(host, Dialog + "/ConfirmButton");
+			Assert.True(host.StepUntil(() => host.Find(Dialog) == null, MaxFrames), host.Screen());
+		}
+
+		static void OpenChat(GameHost host)
+		{
+			Click(host, Hud + "m_hideSpriteRight/VillageTypeTopGoodsBar(Clone)/m_chatButton");
+			Assert.True(host.StepUntil(() => host.Screen().Contains("m_userName: Percival"), MaxFrames), host.Screen());
+		}
+
+		[Fact]
+		public void ChatBlocksAndUnblocksASpeakerSendsAStampAndWhispers()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The village's history comes from the data file; Percival said the newest line.
+				OpenChat(host);
+				Click(host, Chat + "ScrollView/scrollViewWrap/Row0/LeftSide/m_iconSprite");
+				Click(host, Menu + "2/m_button");
+				Assert.True(BlockUsers.IsBlockUser(1004));
+				Assert.Null(host.Press(Chat + "m_chatManageBlockButton"));
+				Click(host, Ui + "BlockUserDialog(Clone)/m_scrollGrid/BlockUserRenderer(Clone)/m_button");
+				Assert.False(BlockUsers.IsBlockUser(1004));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Block user release"), MaxFrames), host.Screen());
+				Confirm(host);
+				Click(host, Ui + "BlockUserDialog(Clone)/m_closeButton");
+
+				// A stamp of the stamp window is said in the village and becomes the recent one.
+				Assert.Null(host.Press(Chat + "m_StampButton"));
+				host.Step(1);
+				Click(host, Chat + "m_stampWindow/stamp02");
+				Assert.True(host.StepUntil(() => host.Servers.Village.Chat[0].Msg == "{stamp02}", MaxFrames), host.Screen());
+				Assert.Equal("stamp02", host.Find(Chat + "m_stampWindow/StampRenderer1").GetComponent<UISprite>().spriteName);
+
+				// A whisper needs a name; then it reaches Morgana and shows in the whisper tab.
+				Assert.Null(host.Type(Chat + "m_chatInputField", "/w"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Chat insert whisper name"), MaxFrames), host.Screen());
+				Confirm(host);
+				Assert.Null(host.Type(Chat + "m_chatInputField", "/w Morgana Meet me at the gate"));
+				Assert.True(host.StepUntil(() => host.Servers.Village.Whispers.Count == 1, MaxFrames), host.Screen());
+				Assert.Equal("Morgana", host.Servers.Village.Whispers[0].ReceiverName);
+				Assert.Null(host.Press(Chat + "m_chatTabContainer/m_grid/Tab1"));
+				host.Step(5);
+				Assert.Contains("m_mesasgeLabel_r: [To:Morgana] Meet me at the gate", host.Screen());
+				Assert.DoesNotContain("Percival", host.Screen());
+			}
+		}
+
+		[Fact]
+		public void FriendsShowAProfileAcceptARequestRemoveAFriendAndAskAnother()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// A friend's profile, from her line in the chat: her level and armour; she is a friend already.
+				OpenChat(host);
+				Click(host, Chat + "ScrollView/scrollViewWrap/Row1/LeftSide/m_iconSprite");
+				Click(host, Menu + "0/m_button");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Morgana"), MaxFrames), host.Screen());
+				Assert.Contains("m_levelLabel: Lv.15", host.Screen());
+				Assert.Contains("NameLabel: [5EE35E]Leather Armor", host.Screen());
+				Assert.Contains("m_addFriendButton (disabled)", host.Screen());
+
+				// The friend list: Gawain's request is accepted, Morgana removed.
+				Assert.Null(host.Press(Hud + "m_hideSpriteRight/CommonMenuBar(Clone)/commonButtonsGrid/menuRenderer0/m_button"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("Row0: Morgana"), MaxFrames), host.Screen());
+				Click(host, Friends + "tabContainer/m_grid/Tab1");
+				Click(host, Friends + "ScrollView/m_listWrap/Row0");
+				Click(host, Friends + "m_acceptButton");
+				Assert.True(host.StepUntil(() => Account(host, 1001).Friends.Contains(1003), MaxFrames), host.Screen());
+				Assert.Contains(1001, Account(host, 1003).Friends);
+				Click(host, Friends + "tabContainer/m_grid/Tab0");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("Row1: Gawain"), MaxFrames), host.Screen());
+				Click(host, Friends + "ScrollView/m_listWrap/Row0");
+				Click(host, Friends + "m_deleteButton");
+				Confirm(host);
+				Assert.True(host.StepUntil(() => !Account(host, 1601).Friends.Contains(1001), MaxFrames), host.Screen());
+				Assert.Equal(new long[] { 1003 }, Account(host, 1001).Friends);
+
+				// The recommended players: Percival is asked.
+				Click(host, Friends + "tabContainer/m_grid/Tab3");
+				Click(host, Friends + "m_refreshButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("Row1: Percival"), MaxFrames), host.Screen());
+				Click(host, Friends + "ScrollView/m_listWrap/Row1");
+				Click(host, Friends + "m_inviteButton");
+				Confirm(host);
+				Assert.True(host.StepUntil(() => Account(host, 1004).FriendRequests.Contains(1001), MaxFrames), host.Screen());
+				Click(host, Friends + "tabContainer/m_grid/Tab2");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("Row0: Percival"), MaxFrames), host.Screen());
+
+				// Nobody has that name.
+				Assert.Null(host.Type(Friends + "m_searchInput", "Mordred"));
+				Click(host, Friends + "m_searchButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: [00AA33]Mordred[-] Invite failed"), MaxFrames), host.Screen());
+			}
+		}
+	}
+}
