@@ -24,7 +24,7 @@ namespace Host
 		const int FrameMilliseconds = 15;
 
 		static readonly Regex s_screenType = new Regex("(Dialog|Scene|SceneUI|PopUp|Popup|Window)$");
-		static readonly Regex s_buttonMethod = new Regex("ButtonClick$", RegexOptions.IgnoreCase);
+		static readonly Regex s_buttonMethod = new Regex("ButtonClick$|^OnClick(Button|Event)$", RegexOptions.IgnoreCase);
 
 		public Servers Servers { get; private set; }
 
@@ -110,7 +110,7 @@ namespace Host
 		/// Clicks the button: its onClick delegates run. A button without any has its wiring in the
 		/// prefab (not here); the click then goes where the project's prefabs send it: to the
 		/// OnClick() of the scripts on the button, else to the nearest script above it with an
-		/// OnButtonClick(GameObject) method.
+		/// OnButtonClick(GameObject) method (or OnClickButton, OnClickEvent).
 		/// </summary>
 		public string Press(string path)
 		{

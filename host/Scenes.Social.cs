@@ -34,6 +34,19 @@ namespace Host
 					ItemSlot(slot);
 				Icons(prefab.transform);
 			});
+			// The ranking's rows are copies of a row prefab; the ranker stands before a background of its rank (four) in the show window's camera.
+			StandInHost.RegisterPrefab("RankingListDialog", prefab =>
+			{
+				RankingListDialog ranking = prefab.GetComponent<RankingListDialog>();
+				UnityEngine.Object.DestroyImmediate(ranking.m_rankingRenderer.gameObject);
+				ranking.m_rankingRenderer = Prefab<RankingRenderer>();
+				Set(ranking, "rankerBackGroundPrefabs", new[] { new GameObject("RankerBackGround1"), new GameObject("RankerBackGround2"), new GameObject("RankerBackGround3"), new GameObject("RankerBackGround") });
+				ranking.m_rankingMessageInput.gameObject.AddComponent<BoxCollider>();
+				ranking.m_scrollView.gameObject.AddComponent<UIPanel>();
+			});
+			StandInHost.RegisterPrefab("RankingRenderer", prefab => prefab.AddComponent<UIButton>());
+			StandInHost.RegisterPrefab("m_showWindowCameraPrefab", prefab => prefab.AddComponent<Camera>());
+			StandInHost.RegisterPrefab("BlessSelectDialog", prefab => Icons(prefab.transform));
 			StandInHost.RegisterPrefab("BlockUserRenderer", prefab => Wire(prefab.GetComponent<BlockUserRenderer>().m_button, prefab.GetComponent<BlockUserRenderer>(), "OnButtonClick"));
 			StandInHost.RegisterPrefab("BlockUserDialog", prefab => Wire(prefab.GetComponent<BlockUserDialog>().m_closeButton, prefab.GetComponent<BlockUserDialog>(), "OnButtonClick"));
 		}

@@ -129,6 +129,8 @@ namespace StandInServer
 			public int TowerStage;
 			public int TowerLevel;
 			public int TowerPlayTime;
+			/// <summary>Last week's score in the hall of fame.</summary>
+			public long HallOfFameScore;
 			/// <summary>The day dungeons' entries left, by ServerLibrary WeekdayType name (Everyday: the gold dungeon).</summary>
 			public Dictionary<string, int> WeekdayDungeons = new Dictionary<string, int>();
 		}
@@ -206,6 +208,13 @@ namespace StandInServer
 			public List<long> Friends = new List<long>();
 			public List<long> FriendRequests = new List<long>();
 			public List<long> FriendInvites = new List<long>();
+			/// <summary>The cheers the account got in the hall of fame, and whether it cheered somebody this week.</summary>
+			public int CheerCount;
+			public bool Cheered;
+			/// <summary>A hall of fame ranker's speech bubble, and the blessing it chose (a HallOfFameTable Select_ID, 0: none) with its message.</summary>
+			public string Speech;
+			public int Blessing;
+			public string BlessingMessage;
 		}
 
 		/// <summary>A line said in the village before the client came.</summary>
@@ -239,6 +248,8 @@ namespace StandInServer
 		public List<MileageStep> Mileage = new List<MileageStep>();
 		/// <summary>The products offered one after another (the flat-rate package's among them).</summary>
 		public List<SequentialShopProduct> SequentialShopProducts = new List<SequentialShopProduct>();
+		/// <summary>The mail that cheering a hall of fame ranker brings.</summary>
+		public Mail CheerReward = new Mail();
 		/// <summary>The village's chat history as the data file starts it, the oldest first.</summary>
 		public List<ChatLine> VillageChat = new List<ChatLine>();
 

@@ -148,5 +148,52 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: [00AA33]Mordred[-] Invite failed"), MaxFrames), host.Screen());
 			}
 		}
+
+		[Fact]
+		public void RankingCheersARankerShowsHisCharacterAndLetsTheKnightSpeakAndBless()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The hall of fame of last week: Morgana first, the knight second; Morgana is shown.
+				const string Ranking = Ui + "RankingListDialog(Clone)/";
+				Click(host, Hud + "m_hideSpriteRight/CommonMenuBar(Clone)/commonButtonsGrid/menuRenderer5/m_button");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_characterName: Morgana"), MaxFrames), host.Screen());
+				Assert.Contains("m_scoreLabel: 12400", host.Screen());
+				Assert.Contains("m_supportCountLabel: 7", host.Screen());
+
+				// A cheer counts for her and brings the knight a mail; her character's details.
+				Click(host, Ranking + "m_supportButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_supportCountLabel: 8"), MaxFrames), host.Screen());
+				Assert.Equal(8, Account(host, 1601).CheerCount);
+				Assert.Equal(2, Account(host, 1001).Mail.Count);
+				Click(host, Ranking + "m_grid/RankingRenderer0/m_infoButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("NameLabel: [5EE35E]Leather Armor"), MaxFrames), host.Screen());
+
+				// The knight, second, says a new speech bubble and chooses the blessing of his rank; its message is too short at first.
+				Click(host, Ranking + "m_grid/RankingRenderer1");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_characterName: Lionheart"), MaxFrames), host.Screen());
+				Assert.Null(host.Type(Ranking + "m_rankingMessageInput", "Hold the line!"));
+				Assert.True(host.StepUntil(() => Account(host, 1001).Speech == "Hold the line!", MaxFrames), host.Screen());
+				Confirm(host);
+				Click(host, Ranking + "m_buffButton");
+				Click(host, Ui + "BlessSelectDialog(Clone)/m_bless1Button");
+				Assert.Contains("m_bless1TitleLabel: Gold +10% for the realm", host.Screen());
+				const string Message = Ui + "NormalInputDialog(Clone)/";
+				Assert.Null(host.Type(Message + "input", "x"));
+				Click(host, Message + "m_confirmButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Ranking bless input message notice 2"), MaxFrames), host.Screen());
+				Confirm(host);
+				Assert.Null(host.Type(Message + "input", "Gold for all"));
+				Click(host, Message + "m_confirmButton");
+				Assert.True(host.StepUntil(() => Account(host, 1001).Blessing == 201, MaxFrames), host.Screen());
+				Assert.Equal("Gold for all", Account(host, 1001).BlessingMessage);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_dataLabel: Ranking bless active buff notice"), MaxFrames), host.Screen());
+
+				// Free-for-all: the knight leads.
+				Click(host, Ranking + "m_tabContainer/m_grid/Tab3");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_characterName: Lionheart"), MaxFrames), host.Screen());
+				Assert.Contains("m_scoreLabel: 420", host.Screen());
+			}
+		}
 	}
 }

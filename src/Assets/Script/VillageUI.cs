@@ -12,15 +12,22 @@ namespace Assets.Script
 	public class VillageUI : MonoBehaviour
 	{
 		/// <summary>
-		/// Activates the hall of fame buff of that ranking, when the player may still use one;
-		/// onSuccess runs once the server has granted it.
+		/// Lets the ranker choose the hall of fame blessing of that ranking and its message, when
+		/// the player may still use one, and activates it; onSuccess runs once the server has
+		/// granted it.
 		/// </summary>
 		public void OnClickUseBuffEvent(int ranking, bool canActivate, Action onSuccess)
 		{
 			if (!canActivate)
 				return;
+			Engine.Engine.Instance.UIContainer.CreateBlessSelectDialog(ranking, (buff, message) => ActivateBlessing(buff, message, onSuccess));
+		}
+
+		void ActivateBlessing(int buff, string message, Action onSuccess)
+		{
 			var packet = new HallOfFameActivateHalidomRequestPacket();
-			packet.SelectedBuff = ranking;
+			packet.SelectedBuff = buff;
+			packet.Message = message;
 			var boomerang = new PacketBoomerangForGameServer<HallOfFameActivateHalidomRequestPacket, HallOfFameActivateHalidomConfirmPacket>(packet);
 			StartCoroutine(boomerang.Go(this, received =>
 			{
