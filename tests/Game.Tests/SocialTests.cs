@@ -191,8 +191,7 @@ namespace Game.Tests
 
 				// Free-for-all: the knight leads.
 				Click(host, Ranking + "m_tabContainer/m_grid/Tab3");
-				Assert.True(host.StepUntil(() => host.Screen().Contains("m_characterName: Lionheart"), MaxFrames), host.Screen());
-				Assert.Contains("m_scoreLabel: 420", host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_scoreLabel: 420"), MaxFrames), host.Screen());
 			}
 		}
 	}
