@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace Host
@@ -47,6 +48,12 @@ namespace Host
 			StandInHost.RegisterPrefab("RankingRenderer", prefab => prefab.AddComponent<UIButton>());
 			StandInHost.RegisterPrefab("m_showWindowCameraPrefab", prefab => prefab.AddComponent<Camera>());
 			StandInHost.RegisterPrefab("BlessSelectDialog", prefab => Icons(prefab.transform));
+			// The recommended guilds' rows; their buttons go to the row.
+			StandInHost.RegisterPrefab("GuildListDialog", prefab => ScrollList(prefab.GetComponent<GuildListDialog>().recommendGuildList, typeof(GuildItemRenderer), null));
+			// The guild creation window's prefab carries its script under another name.
+			StandInHost.RegisterPrefab("GuildCreateDialog", prefab => Fill(prefab.AddComponent<GuildCreateGuildDialog>(), 0));
+			StandInHost.RegisterPrefab("GuildMapDialog", GuildMap);
+			StandInHost.RegisterPrefab("m_flagPrefab", prefab => prefab.AddComponent<GuildFlagScirpt>());
 			StandInHost.RegisterPrefab("BlockUserRenderer", prefab => Wire(prefab.GetComponent<BlockUserRenderer>().m_button, prefab.GetComponent<BlockUserRenderer>(), "OnButtonClick"));
 			StandInHost.RegisterPrefab("BlockUserDialog", prefab => Wire(prefab.GetComponent<BlockUserDialog>().m_closeButton, prefab.GetComponent<BlockUserDialog>(), "OnButtonClick"));
 		}
@@ -74,6 +81,46 @@ namespace Host
 				Child(chat.m_stampWindow.transform, name).AddComponent<UISprite>().spriteName = name;
 			foreach (UISprite stamp in chat.m_stampWindow.GetComponentsInChildren<UISprite>(true))
 				Wire(stamp.gameObject.AddComponent<UIButton>(), stamp.gameObject.AddComponent<StampRenderer>(), "OnClickEvent");
+		}
+
+		/// <summary>
+		/// The guild map: four background layers of two pictures each (the last with the flag's
+		/// place), and the seven places' buttons, named as the dialog tells them apart, each with its
+		/// picture and its anchor.
+		/// </summary>
+		static void GuildMap(GameObject prefab)
+		{
+			GuildMapDialog map = prefab.GetComponent<GuildMapDialog>();
+			Transform[] layers = new Transform[4];
+			GuildMapDialog.GuildTextureLoader[] textures = new GuildMapDialog.GuildTextureLoader[4];
+			for (int i = 0; i < layers.Length; i++)
+			{
+				layers[i] = Child(prefab.transform, "Layer" + i).transform;
+				layers[i].gameObject.AddComponent<UIWidget>();
+				textures[i] = new GuildMapDialog.GuildTextureLoader { m_guildTextureLoader = new[] { Picture(layers[i], "GuildMapAssetTexture1"), Picture(layers[i], "GuildMapAssetTexture2") } };
+			}
+			Child(Child(layers[3], "GuildFlagObject").transform, "Anchor");
+			Set(map, "m_background", layers);
+			Set(map, "m_textureBackgroundSize", Array.ConvertAll(layers, layer => layer.GetComponent<UIWidget>()));
+			Set(map, "m_guildTexture", textures);
+			string[] places = { "GuildInfoButton", "GuildRankingButton", "GuildVersusButton", "GuildShopButton", "GuildMissionButton", "TownButton", "GuildBoardButton" };
+			UIButton[] buttons = Array.ConvertAll(places, place => Child(prefab.transform, place).AddComponent<UIButton>());
+			foreach (UIButton button in buttons)
+				Wire(button, map, "OnButtonClickObject");
+			Set(map, "m_guildLayerButton", buttons);
+			Set(map, "m_guildLayerButtonBackground", Array.ConvertAll(buttons, button => Picture(button.transform, "Background")));
+			Set(map, "m_buttonAnchor", Array.ConvertAll(places, place => Child(prefab.transform, place + "Anchor").transform));
+			Transform arrows = ((Transform)Get(map, "m_arrowAnchor"));
+			Child(arrows, "Anchor_Arrow1");
+			Child(arrows, "Anchor_Arrow2");
+		}
+
+		/// <summary>A picture loaded by name from the bundles.</summary>
+		static UITextureLoaderFromAssetBundle Picture(Transform parent, string name)
+		{
+			GameObject picture = Child(parent, name);
+			picture.AddComponent<UITexture>();
+			return picture.AddComponent<UITextureLoaderFromAssetBundle>();
 		}
 
 		/// <summary>A prefab's own tabs, made from the tab prefab.</summary>

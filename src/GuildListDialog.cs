@@ -299,8 +299,13 @@ public class GuildListDialog : DialogComponent
         //마을로 강제 이동!
         Engine.Instance.ServerConnector.UpdateVillageChannel(() =>
         {
+            // The map asks for the guild once the village is there: a request of the scene left would go with it.
+            Engine.Instance.OnLoadLevelSuccessd = () =>
+            {
+                Engine.Instance.OnLoadLevelSuccessd = null;
+                Engine.Instance.UIContainer.CreateGuildMapDialog();
+            };
             Engine.Instance.LoadPeaceLevel("SceneVillage_R", true);
-            Engine.Instance.UIContainer.CreateGuildMapDialog();
         });
     }
 

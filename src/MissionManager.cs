@@ -25,7 +25,7 @@ public class MissionManager
     /// <summary>
     /// Replaced by a 7-slot array on every sync; index 3 is never counted.
     /// </summary>
-    private int[] m_missionTimeLimitClearInfos = new int[4];
+    private int[] m_missionTimeLimitClearInfos = new int[7];
     /// <summary>
     /// Index 0 counts daily clears, 1 title clears, 2 the royal rank state set by
     /// ClearRoyalRankState.

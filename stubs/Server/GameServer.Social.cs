@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using ServerLibrary;
 using ServerLibrary.Packets;
+using ServerLibrary.Packets.Guild;
 
 namespace StandInServer
 {
@@ -79,7 +80,10 @@ namespace StandInServer
 					UserCreatureInfoConfirmPacket info = new UserCreatureInfoConfirmPacket();
 					info.Success = character != null;
 					if (character != null)
+					{
 						info.CreatureInfo = ToCreatureInfo(user, character);
+						info.CreatureInfo.GuildName = FindGuild(user.GuildID)?.Name;
+					}
 					connection.Send(info);
 					return true;
 				// Last week's boards: the accounts with a score on the board, the best first.
@@ -125,7 +129,7 @@ namespace StandInServer
 					connection.Send(blessed);
 					return true;
 			}
-			return false;
+			return HandleGuild(connection, account, packet);
 		}
 
 		/// <summary>The score of each of last week's boards.</summary>
@@ -195,12 +199,13 @@ namespace StandInServer
 			return mail;
 		}
 
-		/// <summary>The friend lists of the account, as the authorize confirm gives them.</summary>
+		/// <summary>The friend lists and the guild of the account, as the authorize confirm gives them.</summary>
 		void AuthorizeSocial(ServerData.Account account, AuthorizeConfirmPacket confirm)
 		{
 			confirm.ToFriendInfos = FriendInfos(account.Friends);
 			confirm.RequestFriendInfos = FriendInfos(account.FriendRequests);
 			confirm.InvitedFriendInfos = FriendInfos(account.FriendInvites);
+			confirm.GuildID = account.GuildID != 0 ? new GuildID(account.GuildID) : GuildID.Invalid;
 		}
 
 		/// <summary>Takes the other player out of the account's list and the account out of theirs: 0 (success) or 1 (not there).</summary>
@@ -244,6 +249,251 @@ namespace StandInServer
 			info.Level = new Level(Played(other).Level);
 			info.UserName = info.CreatureName = other.Name;
 			return info;
+		}
+
+		/// <summary>The guild requests: the guilds of the data file, joined, left, created and run by the account.</summary>
+		bool HandleGuild(Connection connection, ServerData.Account account, IPacket packet)
+		{
+			ServerData.Guild guild = FindGuild(account.GuildID);
+			ServerData.GuildMember me = guild?.Members.Find(m => m.UserID == account.UserID);
+			switch (packet.ID)
+			{
+				case PacketID.GuildRandomRequest:
+					connection.Send(new GuildRandomConfirmPacket { GuildRandomInfos = m_servers.Data.Guilds.FindAll(g => g != guild).ConvertAll(ToGuildRandomInfo).ToArray() });
+					return true;
+				case PacketID.GuildSearchRequest:
+					string searched = ((GuildSearchRequestPacket)packet).GuildName;
+					connection.Send(new GuildSearchConfirmPacket { GuildRandomInfos = m_servers.Data.Guilds.FindAll(g => g.Name.Contains(searched)).ConvertAll(ToGuildRandomInfo).ToArray() });
+					return true;
+				case PacketID.GuildJoinInfoRequest:
+					connection.Send(new GuildJoinInfoConfirmPacket { GuildJoinInfos = m_servers.Data.Guilds.FindAll(g => g.JoinRequests.Contains(account.UserID)).ConvertAll(ToGuildJoinInfo).ToArray() });
+					return true;
+				case PacketID.GuildJoinRequest:
+					ServerData.Guild joined = FindGuild(((GuildJoinRequestPacket)packet).GuildID.RawValue);
+					GuildJoinConfirmPacket join = new GuildJoinConfirmPacket();
+					join.Result = (GuildJoinConfirmPacket.ResultType)(guild == null && joined != null && !joined.JoinRequests.Contains(account.UserID) ? 0 : 1);
+					if (join.IsSuccess)
+					{
+						join.GuildProveMethod = Enum.Parse<GuildProveMethod>(joined.ProveMethod);
+						if (join.GuildProveMethod == GuildProveMethod.Auto)
+							AddMember(joined, account, GuildMemberGrade.Member);
+						else
+							joined.JoinRequests.Add(account.UserID);
+						join.GuildInfo = ToGuildInfo(joined);
+						join.GuildMemberInfos = GuildMemberInfos(joined);
+						join.GuildJoinInfo = ToGuildJoinInfo(joined);
+					}
+					connection.Send(join);
+					return true;
+				case PacketID.GuildJoinCancelRequest:
+					ServerData.Guild asked = FindGuild(((GuildJoinCancelRequestPacket)packet).GuildID.RawValue);
+					connection.Send(new GuildJoinCancelConfirmPacket { Result = (GuildJoinCancelConfirmPacket.ResultType)(asked != null && asked.JoinRequests.Remove(account.UserID) ? 0 : 1) });
+					return true;
+				case PacketID.GuildCreateRequest:
+					connection.Send(CreateGuild(account, (GuildCreateRequestPacket)packet));
+					return true;
+				case PacketID.GuildInfoRequest:
+					GuildInfoRequestPacket infoRequest = (GuildInfoRequestPacket)packet;
+					ServerData.Guild shown = FindGuild(infoRequest.GuildID.RawValue);
+					GuildInfoConfirmPacket info = new GuildInfoConfirmPacket();
+					info.Result = (GuildInfoConfirmPacket.ResultType)(shown != null ? 0 : 1);
+					if (shown != null)
+					{
+						// A member's first visit of the day is the day's attendance.
+						info.IsAttend = infoRequest.IsAttend && shown == guild && !shown.Attended.Contains(account.UserID);
+						if (info.IsAttend)
+							shown.Attended.Add(account.UserID);
+						info.GuildInfo = ToGuildInfo(shown);
+						info.GuildMemberInfos = GuildMemberInfos(shown);
+						info.GuildAcceptInfos = shown.JoinRequests.ConvertAll(id => ToGuildAcceptInfo(m_servers.Data.FindByUserID(id))).ToArray();
+					}
+					connection.Send(info);
+					return true;
+				case PacketID.GuildAttendRewardRequest:
+					GuildAttendRewardConfirmPacket attend = new GuildAttendRewardConfirmPacket();
+					bool rewarded = me != null && guild.Attended.Contains(account.UserID) && !me.AttendRewarded;
+					attend.Result = (GuildAttendRewardConfirmPacket.ResultType)(rewarded ? 0 : 1);
+					attend.MailBoxInfos = new MailBoxInfo[0];
+					if (rewarded)
+					{
+						me.AttendRewarded = true;
+						attend.MailBoxInfos = new[] { ToMailBoxInfo(NewMail(account, m_servers.Data.GuildAttendReward)) };
+					}
+					connection.Send(attend);
+					return true;
+				case PacketID.GuildNoticeBoardRequest:
+					connection.Send(new GuildNoticeBoardConfirmPacket { Result = (GuildNoticeBoardConfirmPacket.ResultType)(guild != null ? 0 : 1), guildNoticeBoardInfos = Board(guild) });
+					return true;
+				case PacketID.GuildInsertNoticeBoardRequest:
+					if (guild != null)
+						guild.Board.Add(new ServerData.GuildPost { UserID = account.UserID, Message = ((GuildInsertNoticeBoardRequestPacket)packet).Message, RegTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
+					connection.Send(new GuildInsertNoticeBoardConfirmPacket { Result = (GuildInsertNoticeBoardConfirmPacket.ResultType)(guild != null ? 0 : 1), GuildNoticeBoardInfos = Board(guild) });
+					return true;
+				case PacketID.GuildLeaveRequest:
+					// The last member to leave breaks the guild up.
+					if (guild != null)
+					{
+						guild.Members.Remove(me);
+						account.GuildID = 0;
+						if (guild.Members.Count == 0)
+							m_servers.Data.Guilds.Remove(guild);
+					}
+					connection.Send(new GuildLeaveConfirmPacket { Result = (GuildLeaveConfirmPacket.ResultType)(guild != null ? 0 : 1) });
+					return true;
+				// What the guild's admins may do.
+				case PacketID.GuildAcceptRequest:
+					ServerData.Account accepted = m_servers.Data.FindByUserID(((GuildAcceptRequestPacket)packet).UserID.RawValue);
+					bool accepts = Admin(me) && accepted != null && accepted.GuildID == 0 && guild.JoinRequests.Remove(accepted.UserID);
+					if (accepts)
+						AddMember(guild, accepted, GuildMemberGrade.Member);
+					connection.Send(new GuildAcceptConfirmPacket { Result = (GuildAcceptConfirmPacket.ResultType)(accepts ? 0 : 1), GuildMemberInfos = GuildMemberInfos(guild) });
+					return true;
+				case PacketID.GuildAcceptCancelRequest:
+					connection.Send(new GuildAcceptCancelConfirmPacket { Result = (GuildAcceptCancelConfirmPacket.ResultType)(Admin(me) && guild.JoinRequests.Remove(((GuildAcceptCancelRequestPacket)packet).UserID.RawValue) ? 0 : 1) });
+					return true;
+				case PacketID.GuildGradeChangeRequest:
+					GuildGradeChangeRequestPacket grade = (GuildGradeChangeRequestPacket)packet;
+					ServerData.GuildMember graded = Admin(me) ? guild.Members.Find(m => m.UserID == grade.UserID.RawValue && m != me) : null;
+					if (graded != null)
+						graded.Grade = grade.GuildMemberGrade.ToString();
+					connection.Send(new GuildGradeChangeConfirmPacket { Result = (GuildGradeChangeConfirmPacket.ResultType)(graded != null ? 0 : 1) });
+					return true;
+				case PacketID.GuildForceLeaveRequest:
+					ServerData.GuildMember kicked = Admin(me) ? guild.Members.Find(m => m.UserID == ((GuildForceLeaveRequestPacket)packet).UserID.RawValue && m != me) : null;
+					if (kicked != null)
+					{
+						guild.Members.Remove(kicked);
+						m_servers.Data.FindByUserID(kicked.UserID).GuildID = 0;
+					}
+					connection.Send(new GuildForceLeaveConfirmPacket { Result = (GuildForceLeaveConfirmPacket.ResultType)(kicked != null ? 0 : 1) });
+					return true;
+				case PacketID.GuildNotifyChangeRequest:
+					if (Admin(me))
+						guild.Notify = ((GuildNotifyChangeRequestPacket)packet).Notify;
+					connection.Send(new GuildNotifyChangeConfirmPacket { Result = (GuildNotifyChangeConfirmPacket.ResultType)(Admin(me) ? 0 : 1) });
+					return true;
+				case PacketID.GuildRecommendChangeRequest:
+					if (Admin(me))
+						guild.Recommend = ((GuildRecommendChangeRequestPacket)packet).Recommend;
+					connection.Send(new GuildRecommendChangeConfirmPacket { Result = (GuildRecommendChangeConfirmPacket.ResultType)(Admin(me) ? 0 : 1) });
+					return true;
+				case PacketID.GuildProveMethodChangeRequest:
+					if (Admin(me))
+						guild.ProveMethod = ((GuildProveMethodChangeRequestPacket)packet).GuildProveMethod.ToString();
+					connection.Send(new GuildProveMethodChangeConfirmPacket { Result = (GuildProveMethodChangeConfirmPacket.ResultType)(Admin(me) ? 0 : 1) });
+					return true;
+			}
+			return false;
+		}
+
+		ServerData.Guild FindGuild(long guildID)
+		{
+			return m_servers.Data.Guilds.Find(g => g.GuildID == guildID);
+		}
+
+		static bool Admin(ServerData.GuildMember member)
+		{
+			return member != null && (member.Grade == "Master" || member.Grade == "Part_Master");
+		}
+
+		static void AddMember(ServerData.Guild guild, ServerData.Account account, GuildMemberGrade grade)
+		{
+			guild.Members.Add(new ServerData.GuildMember { UserID = account.UserID, Grade = grade.ToString() });
+			account.GuildID = guild.GuildID;
+		}
+
+		/// <summary>A guild with a name that is given, 2 to 9 letters or digits and no other guild's, for the gold it costs; the account is its master.</summary>
+		GuildCreateConfirmPacket CreateGuild(ServerData.Account account, GuildCreateRequestPacket request)
+		{
+			GuildCreateConfirmPacket confirm = new GuildCreateConfirmPacket();
+			string name = request.GuildName ?? string.Empty;
+			bool created = account.GuildID == 0 && name.Length >= 2 && name.Length <= 9 && Array.TrueForAll(name.ToCharArray(), char.IsLetterOrDigit)
+				&& !m_servers.Data.Guilds.Exists(g => g.Name == name) && account.Gold >= m_servers.Data.GuildCreateGold;
+			confirm.Result = (GuildCreateConfirmPacket.ResultType)(created ? 0 : 1);
+			if (created)
+			{
+				long guildID = 500;
+				foreach (ServerData.Guild other in m_servers.Data.Guilds)
+					guildID = Math.Max(guildID, other.GuildID);
+				ServerData.Guild guild = new ServerData.Guild { GuildID = guildID + 1, Name = name, ProveMethod = request.GuildProveMethod.ToString() };
+				m_servers.Data.Guilds.Add(guild);
+				AddMember(guild, account, GuildMemberGrade.Master);
+				account.Gold -= m_servers.Data.GuildCreateGold;
+				confirm.GuildInfo = ToGuildInfo(guild);
+				confirm.GuildMemberInfos = GuildMemberInfos(guild);
+			}
+			confirm.Gold = new Gold(account.Gold);
+			return confirm;
+		}
+
+		GuildInfo ToGuildInfo(ServerData.Guild guild)
+		{
+			GuildInfo info = new GuildInfo();
+			info.GuildID = new GuildID(guild.GuildID);
+			info.GuildName = guild.Name;
+			info.LeaderUserID = new UserID(guild.Members.Find(m => m.Grade == "Master")?.UserID ?? 0);
+			info.GuildNotify = guild.Notify;
+			info.GuildRecommend = guild.Recommend;
+			info.GuildLevel = new GuildLevel(guild.Level);
+			info.GuildExp = new GuildExp(guild.Exp);
+			info.GuildGold = guild.Gold;
+			info.GuildProveMethod = Enum.Parse<GuildProveMethod>(guild.ProveMethod);
+			info.GuildAttendCount = guild.Attended.Count;
+			info.GuildAttendUserInfos = guild.Attended.ConvertAll(id => m_servers.Data.FindByUserID(id)).ConvertAll(a => new GuildAttendUserInfo { UserID = new UserID(a.UserID), UserName = a.Name, CreatureName = a.Name }).ToArray();
+			info.GuildUserCount = guild.Members.Count;
+			foreach (ServerData.GuildMember member in guild.Members)
+				info.GuildWeekContribution += member.WeekContribution;
+			return info;
+		}
+
+		GuildMemberInfo[] GuildMemberInfos(ServerData.Guild guild)
+		{
+			return guild.Members.ConvertAll(member =>
+			{
+				ServerData.Account account = m_servers.Data.FindByUserID(member.UserID);
+				GuildMemberInfo info = new GuildMemberInfo();
+				info.UserID = new UserID(account.UserID);
+				info.ClassID = new ClassID(Played(account).ClassID);
+				info.Level = new Level(Played(account).Level);
+				info.GuildMemberGrade = Enum.Parse<GuildMemberGrade>(member.Grade);
+				info.UserName = info.CreatureName = account.Name;
+				info.WeekContributiveness = member.WeekContribution;
+				info.LastWeekContribution = member.LastWeekContribution;
+				info.IsAttendReward = guild.Attended.Contains(account.UserID) && !member.AttendRewarded;
+				return info;
+			}).ToArray();
+		}
+
+		GuildNoticeBoardInfo[] Board(ServerData.Guild guild)
+		{
+			return guild == null ? new GuildNoticeBoardInfo[0] : guild.Board.ConvertAll(post =>
+			{
+				ServerData.Account writer = m_servers.Data.FindByUserID(post.UserID);
+				ServerData.GuildMember member = guild.Members.Find(m => m.UserID == post.UserID);
+				return new GuildNoticeBoardInfo { UserID = new UserID(writer.UserID), ClassID = new ClassID(writer.ClassID), UserName = writer.Name, CreatureName = writer.Name,
+					GuildMemberGrade = Enum.Parse<GuildMemberGrade>(member?.Grade ?? "Member"), Message = post.Message, RegTime = post.RegTime };
+			}).ToArray();
+		}
+
+		GuildRandomInfo ToGuildRandomInfo(ServerData.Guild guild)
+		{
+			GuildJoinInfo join = ToGuildJoinInfo(guild);
+			return new GuildRandomInfo { GuildID = join.GuildID, GuildName = join.GuildName, GuildRecommend = guild.Recommend, GuildLevel = join.GuildLevel, LeaderUserID = join.LeaderUserID,
+				LeaderUserName = join.LeaderUserName, LeaderCreatureName = join.LeaderCreatureName, LeaderLevel = join.LeaderLevel, LeaderClassID = join.LeaderClassID,
+				GuildUserCount = join.GuildUserCount, GuildProveMethod = Enum.Parse<GuildProveMethod>(guild.ProveMethod) };
+		}
+
+		GuildJoinInfo ToGuildJoinInfo(ServerData.Guild guild)
+		{
+			ServerData.Account leader = m_servers.Data.FindByUserID(guild.Members.Find(m => m.Grade == "Master").UserID);
+			return new GuildJoinInfo { GuildID = new GuildID(guild.GuildID), GuildName = guild.Name, GuildLevel = new GuildLevel(guild.Level), LeaderUserID = new UserID(leader.UserID),
+				LeaderUserName = leader.Name, LeaderCreatureName = leader.Name, LeaderLevel = new Level(Played(leader).Level), LeaderClassID = new ClassID(Played(leader).ClassID),
+				GuildUserCount = guild.Members.Count };
+		}
+
+		static GuildAcceptInfo ToGuildAcceptInfo(ServerData.Account account)
+		{
+			return new GuildAcceptInfo { UserID = new UserID(account.UserID), ClassID = new ClassID(Played(account).ClassID), Level = new Level(Played(account).Level), UserName = account.Name, CreatureName = account.Name };
 		}
 	}
 }

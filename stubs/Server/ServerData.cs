@@ -215,6 +215,43 @@ namespace StandInServer
 			public string Speech;
 			public int Blessing;
 			public string BlessingMessage;
+			/// <summary>The guild joined (0: none).</summary>
+			public long GuildID;
+		}
+
+		/// <summary>A guild: its members with their grades, the players asking to join, its board and who came today.</summary>
+		public class Guild
+		{
+			public long GuildID;
+			public string Name;
+			public string Notify;
+			public string Recommend;
+			/// <summary>A ServerLibrary GuildProveMethod name: Auto takes in whoever asks, Manual waits for an admin.</summary>
+			public string ProveMethod = "Auto";
+			public int Level = 1;
+			public long Exp;
+			public int Gold;
+			public List<GuildMember> Members = new List<GuildMember>();
+			public List<long> JoinRequests = new List<long>();
+			public List<GuildPost> Board = new List<GuildPost>();
+			public List<long> Attended = new List<long>();
+		}
+
+		public class GuildMember
+		{
+			public long UserID;
+			/// <summary>A ServerLibrary GuildMemberGrade name (Master, Part_Master, Member, Associate_Member).</summary>
+			public string Grade = "Member";
+			public int WeekContribution;
+			public int LastWeekContribution;
+			public bool AttendRewarded;
+		}
+
+		public class GuildPost
+		{
+			public long UserID;
+			public string Message;
+			public long RegTime;
 		}
 
 		/// <summary>A line said in the village before the client came.</summary>
@@ -248,6 +285,10 @@ namespace StandInServer
 		public List<MileageStep> Mileage = new List<MileageStep>();
 		/// <summary>The products offered one after another (the flat-rate package's among them).</summary>
 		public List<SequentialShopProduct> SequentialShopProducts = new List<SequentialShopProduct>();
+		public List<Guild> Guilds = new List<Guild>();
+		/// <summary>The gold a new guild costs, and the mail that a member's attendance brings.</summary>
+		public int GuildCreateGold;
+		public Mail GuildAttendReward = new Mail();
 		/// <summary>The mail that cheering a hall of fame ranker brings.</summary>
 		public Mail CheerReward = new Mail();
 		/// <summary>The village's chat history as the data file starts it, the oldest first.</summary>

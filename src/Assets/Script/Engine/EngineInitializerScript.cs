@@ -115,7 +115,7 @@ namespace Assets.Script.Engine
 			yield return Table("GuildAttendRewardTable", GuildAttendRewardTable.Load);
 			// Its Load adds to what the table holds: a new start reads it afresh.
 			yield return Table("GuildBattleTimeTable", stream => { GuildBattleTimeTable.Clear(); GuildBattleTimeTable.Load(stream); });
-			yield return Table("GuildContributionRewardTable", GuildContributionRewardTable.Load);
+			yield return Table("GuildContributionRewardTable", stream => { GuildContributionRewardTable.Clear(); GuildContributionRewardTable.Load(stream); });
 			yield return Table("GuildFlagMainMarkTable", GuildFlagMainMarkTable.Load);
 			yield return Table("GuildFlagTable", GuildFlagTable.Load);
 			yield return Table("GuildFormulaTable", GuildFormulaTable.Load);
