@@ -89,6 +89,7 @@ namespace Host
 			{
 				MissionListRenderer row = prefab.GetComponent<MissionListRenderer>();
 				Child(row.m_rewardItemContainer2.transform, "IconImage").AddComponent<UITextureLoaderFromAssetBundle>();
+				Child(prefab.transform, "IconImageBG2");
 				Icons(prefab.transform);
 				Wire(row.m_receiveButton, row, "RewardRecieveButtonClick");
 			});

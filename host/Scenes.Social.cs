@@ -22,8 +22,7 @@ namespace Host
 			StandInHost.RegisterPrefab("CommunityMenuDialog", prefab =>
 			{
 				CommunityMenuDialog menu = prefab.GetComponent<CommunityMenuDialog>();
-				UnityEngine.Object.DestroyImmediate(menu.m_menuButtonRenderer.gameObject);
-				menu.m_menuButtonRenderer = Prefab<CommunityButtonRenderer>();
+				menu.m_menuButtonRenderer = RowPrefab(menu.m_menuButtonRenderer);
 			});
 			StandInHost.RegisterPrefab("CommunityButtonRenderer", prefab => Wire(prefab.GetComponent<CommunityButtonRenderer>().m_button, prefab.GetComponent<CommunityButtonRenderer>(), "OnButtonClick"));
 			// A profile shows the class picture and the items worn, in four slots.
@@ -39,8 +38,7 @@ namespace Host
 			StandInHost.RegisterPrefab("RankingListDialog", prefab =>
 			{
 				RankingListDialog ranking = prefab.GetComponent<RankingListDialog>();
-				UnityEngine.Object.DestroyImmediate(ranking.m_rankingRenderer.gameObject);
-				ranking.m_rankingRenderer = Prefab<RankingRenderer>();
+				ranking.m_rankingRenderer = RowPrefab(ranking.m_rankingRenderer);
 				Set(ranking, "rankerBackGroundPrefabs", new[] { new GameObject("RankerBackGround1"), new GameObject("RankerBackGround2"), new GameObject("RankerBackGround3"), new GameObject("RankerBackGround") });
 				ranking.m_rankingMessageInput.gameObject.AddComponent<BoxCollider>();
 				ranking.m_scrollView.gameObject.AddComponent<UIPanel>();
@@ -54,6 +52,15 @@ namespace Host
 			StandInHost.RegisterPrefab("GuildCreateDialog", prefab => Fill(prefab.AddComponent<GuildCreateGuildDialog>(), 0));
 			StandInHost.RegisterPrefab("GuildMapDialog", GuildMap);
 			StandInHost.RegisterPrefab("m_flagPrefab", prefab => prefab.AddComponent<GuildFlagScirpt>());
+			StandInHost.RegisterPrefab("GuildInfoDialog", GuildInfo);
+			// The guild's windows: the board's posts, the members by contribution (a row is a button), the guild missions.
+			StandInHost.RegisterPrefab("GuildBoardDialog", prefab => ScrollList(prefab.GetComponent<GuildBoardDialog>().m_boardList, typeof(GuildBoardItemRenderer), null));
+			StandInHost.RegisterPrefab("GuildRankingDialog", prefab => ScrollList(prefab.GetComponent<GuildRankingDialog>().m_rankingList, typeof(GuildRankingRenderer), row => row.gameObject.AddComponent<UIButton>()));
+			StandInHost.RegisterPrefab("GuildMissionDialog", prefab =>
+			{
+				GuildMissionDialog missions = prefab.GetComponent<GuildMissionDialog>();
+				missions.m_missionRenderer = RowPrefab(missions.m_missionRenderer);
+			});
 			StandInHost.RegisterPrefab("BlockUserRenderer", prefab => Wire(prefab.GetComponent<BlockUserRenderer>().m_button, prefab.GetComponent<BlockUserRenderer>(), "OnButtonClick"));
 			StandInHost.RegisterPrefab("BlockUserDialog", prefab => Wire(prefab.GetComponent<BlockUserDialog>().m_closeButton, prefab.GetComponent<BlockUserDialog>(), "OnButtonClick"));
 		}
@@ -113,6 +120,31 @@ namespace Host
 			Transform arrows = ((Transform)Get(map, "m_arrowAnchor"));
 			Child(arrows, "Anchor_Arrow1");
 			Child(arrows, "Anchor_Arrow2");
+		}
+
+		/// <summary>
+		/// The guild window: its flag pictures and the flag's place, the member list's rows, and the admin part on the
+		/// same prefab (its member list, the two ways of joining); a proxy of several controls is a
+		/// button with its label.
+		/// </summary>
+		static void GuildInfo(GameObject prefab)
+		{
+			GuildInfoDialog info = prefab.GetComponent<GuildInfoDialog>();
+			info.m_flagProp.AddComponent<UITexture>();
+			info.m_flagProp.AddComponent<UITextureLoaderFromAssetBundle>();
+			Child(Child(Child(prefab.transform, "TabGuildInfo").transform, "GuildFlagObject").transform, "Anchor");
+			ScrollList(info.guildMemberList, typeof(GuildMemberItemRenderer), null);
+			GuildInfoAdminDialog admin = prefab.AddComponent<GuildInfoAdminDialog>();
+			Fill(admin, 0);
+			Items(admin, "m_JoiningMethodToggles", 2);
+			foreach (UIContainerProxy proxy in prefab.GetComponentsInChildren<UIContainerProxy>(true))
+			{
+				UnityEngine.Object.DestroyImmediate(proxy.button.gameObject);
+				proxy.button = proxy.gameObject.AddComponent<UIButton>();
+				if (proxy.labels.Length == 0)
+					Items(proxy, "labels", 1);
+			}
+			Icons(prefab.transform);
 		}
 
 		/// <summary>A picture loaded by name from the bundles.</summary>

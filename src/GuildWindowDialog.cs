@@ -25,7 +25,7 @@ public class GuildWindowDialog : DialogComponent
 		gameObject.SetActive(true);
 	}
 
-	public void OnButtonClick(GameObject target)
+	public virtual void OnButtonClick(GameObject target)
 	{
 		if (target == m_shopButton.gameObject)
 		{

@@ -23,7 +23,7 @@ public class MissionManager
     #region Ver2
     private Dictionary<MissionInfoKey, MissionSyncData> m_syncDatas = new Dictionary<MissionInfoKey, MissionSyncData>();
     /// <summary>
-    /// Replaced by a 7-slot array on every sync; index 3 is never counted.
+    /// Seven slots, replaced on every sync (see ClearInfoToIntArray); index 3 is never counted.
     /// </summary>
     private int[] m_missionTimeLimitClearInfos = new int[7];
     /// <summary>
