@@ -49,12 +49,13 @@ namespace Game.Tests
 			Assert.True(host.StepUntil(() => host.Press(path) == null, MaxFrames), path + "\n" + host.Screen());
 		}
 
-		/// <summary>Confirms the notice or question shown once it has faded in; it then fades away.</summary>
+		/// <summary>Confirms the notice or question shown once it has faded in; it then fades away (another may follow).</summary>
 		static void Confirm(GameHost host)
 		{
 			host.Step(10);
+			UnityEngine.GameObject shown = host.Find(Dialog);
 			Click(host, Dialog + "/ConfirmButton");
-			Assert.True(host.StepUntil(() => host.Find(Dialog) == null, MaxFrames), host.Screen());
+			Assert.True(host.StepUntil(() => !ReferenceEquals(host.Find(Dialog), shown), MaxFrames), host.Screen());
 		}
 
 		static void OpenChat(GameHost host)
@@ -192,6 +193,96 @@ namespace Game.Tests
 				// Free-for-all: the knight leads.
 				Click(host, Ranking + "m_tabContainer/m_grid/Tab3");
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_scoreLabel: 420"), MaxFrames), host.Screen());
+			}
+		}
+
+		const string GuildList = Ui + "GuildListDialog(Clone)/";
+		const string GuildMap = Ui + "GuildMapDialog(Clone)/";
+		const string GuildInfo = Ui + "GuildInfoDialog(Clone)/";
+
+		[Fact]
+		public void AGuildIsJoinedItsWindowsAreUsedAndItIsLeft()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The guilds of the data file; a guild without a name is not made.
+				Click(host, Hud + "m_guildButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: RoundTable"), MaxFrames), host.Screen());
+				Click(host, GuildList + "createGuildButton");
+				Click(host, Ui + "GuildCreateDialog(Clone)/m_createButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Please input name"), MaxFrames), host.Screen());
+				Confirm(host);
+
+				// RoundTable takes whoever asks: the knight is in, and its map opens in the village.
+				Click(host, GuildList + "ScrollView/recommendGuildList/Row0/m_joinButton");
+				Confirm(host);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Guild succeeded joining guild alert: RoundTable"), MaxFrames), host.Screen());
+				Confirm(host);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_guildNameLabel: RoundTable"), MaxFrames), host.Screen());
+				ServerData.Guild guild = host.Servers.Data.Guilds.Find(g => g.Name == "RoundTable");
+				Assert.Equal(501, Account(host, 1001).GuildID);
+				Assert.Contains(1001, guild.Attended);
+
+				// The board, the contributions and the guild missions (the map takes a click each half second).
+				Click(host, GuildMap + "GuildBoardButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_messageLabel: Guild battle on Friday!"), MaxFrames), host.Screen());
+				Assert.Null(host.Type(Ui + "GuildBoardDialog(Clone)/m_boardInput", "Ready for Friday"));
+				Click(host, Ui + "GuildBoardDialog(Clone)/m_submitButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_messageLabel: Ready for Friday"), MaxFrames), host.Screen());
+				Assert.Equal("Ready for Friday", guild.Board[1].Message);
+				host.Step(20);
+				Click(host, GuildMap + "GuildRankingButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Morgana\n  label  m_scoreLabel: 120"), MaxFrames), host.Screen());
+				host.Step(20);
+				Click(host, GuildMap + "GuildMissionButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_questTitleLabel: Guild muster"), MaxFrames), host.Screen());
+
+				// The guild window: today's attendance brings a mail; then the knight leaves, and may not join again at once.
+				host.Step(20);
+				Click(host, GuildMap + "GuildInfoButton");
+				Click(host, GuildInfo + "guildMemberAttendRewardsButton");
+				Assert.True(host.StepUntil(() => Account(host, 1001).Mail.Count == 2, MaxFrames), host.Screen());
+				Confirm(host);
+				Click(host, GuildInfo + "guildInfoLeaveButton");
+				Confirm(host);
+				Assert.True(host.StepUntil(() => Account(host, 1001).GuildID == 0, MaxFrames), host.Screen());
+				Confirm(host);
+				Assert.DoesNotContain(guild.Members, m => m.UserID == 1001);
+				Click(host, Hud + "m_guildButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Avalon"), MaxFrames), host.Screen());
+				Click(host, GuildList + "ScrollView/recommendGuildList/Row1/m_joinButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Guild cant join for time alert"), MaxFrames), host.Screen());
+			}
+		}
+
+		[Fact]
+		public void AGuildIsCreatedRunByItsMasterAndBrokenUp()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// Excalibur costs the knight 5,000 gold; he is its master.
+				Click(host, Hud + "m_guildButton");
+				Click(host, GuildList + "createGuildButton");
+				Assert.Null(host.Type(Ui + "GuildCreateDialog(Clone)/m_guildNameInput", "Excalibur"));
+				Click(host, Ui + "GuildCreateDialog(Clone)/m_createButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_guildNameLabel: Excalibur"), MaxFrames), host.Screen());
+				ServerData.Guild guild = host.Servers.Data.Guilds.Find(g => g.Name == "Excalibur");
+				Assert.Equal("Master", guild.Members.Find(m => m.UserID == 1001).Grade);
+				Assert.Equal(7500, Account(host, 1001).Gold);
+
+				// Its admin tab: the notice changed; then the guild is broken up.
+				host.Step(20);
+				Click(host, GuildMap + "GuildInfoButton");
+				Click(host, GuildInfo + "tabContainer/m_grid/Tab1");
+				Click(host, GuildInfo + "m_ChangeNotificationButton");
+				Assert.Null(host.Type(Ui + "NormalInputDialog(Clone)/input", "Train daily"));
+				Click(host, Ui + "NormalInputDialog(Clone)/m_confirmButton");
+				Assert.True(host.StepUntil(() => guild.Notify == "Train daily", MaxFrames), host.Screen());
+				Click(host, GuildInfo + "m_DeleteGuildButton");
+				Confirm(host);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Guild broken up guild alert"), MaxFrames), host.Screen());
+				Assert.DoesNotContain(guild, host.Servers.Data.Guilds);
+				Assert.Equal(0, Account(host, 1001).GuildID);
 			}
 		}
 	}
