@@ -61,6 +61,7 @@ namespace Host
 				GuildMissionDialog missions = prefab.GetComponent<GuildMissionDialog>();
 				missions.m_missionRenderer = RowPrefab(missions.m_missionRenderer);
 			});
+			StandInHost.RegisterPrefab("GuildVersusDialog", GuildVersus);
 			StandInHost.RegisterPrefab("BlockUserRenderer", prefab => Wire(prefab.GetComponent<BlockUserRenderer>().m_button, prefab.GetComponent<BlockUserRenderer>(), "OnButtonClick"));
 			StandInHost.RegisterPrefab("BlockUserDialog", prefab => Wire(prefab.GetComponent<BlockUserDialog>().m_closeButton, prefab.GetComponent<BlockUserDialog>(), "OnButtonClick"));
 		}
@@ -145,6 +146,29 @@ namespace Host
 					Items(proxy, "labels", 1);
 			}
 			Icons(prefab.transform);
+		}
+
+		/// <summary>
+		/// The guild battle window: the labels of its buttons and of the player's own row, found by
+		/// their names, the join button's picture, and the rows of its two lists (guilds, members)
+		/// in their scroll views.
+		/// </summary>
+		static void GuildVersus(GameObject prefab)
+		{
+			GuildVersusDialog versus = prefab.GetComponent<GuildVersusDialog>();
+			foreach (string name in new[] { "my_Label", "Ranking_Label", "LevelLabel", "NameLabel", "ContributeLabel", "ContributeScoreLabel" })
+				Child(((GameObject)Get(versus, "m_anchorMember")).transform, name).AddComponent<UILabel>();
+			Child(Child(((Component)Get(versus, "m_clearRewardButton")).transform, "Background").transform, "Label").AddComponent<UILabel>();
+			foreach (string button in new[] { "m_contributivenessViewButton", "m_contributivenessRewardButton", "m_confirmButton" })
+				Child(((Component)Get(versus, button)).transform, "Label").AddComponent<UILabel>();
+			((Component)Get(versus, "m_confirmButton")).gameObject.AddComponent<UISprite>();
+			Child(((Component)Get(versus, "m_disableButton")).transform, "Label_TextTime").AddComponent<UILabel>();
+			foreach (string list in new[] { "m_wrapContent", "m_wrapContentGuildMember" })
+			{
+				UIWrapContentEx wrap = (UIWrapContentEx)Get(versus, list);
+				wrap.transform.SetParent(((Component)Get(versus, list == "m_wrapContent" ? "m_scrollView" : "m_scrollViewGuildMember")).transform, false);
+				ScrollList(wrap, typeof(GuildRankingRenderer), row => row.gameObject.AddComponent<UIButton>());
+			}
 		}
 
 		/// <summary>A picture loaded by name from the bundles.</summary>

@@ -318,7 +318,7 @@ public class GuildVersusDialog : DialogComponent
 	{
 		// Labels are matched by GameObject name. All six names must exist, or the assignments that
 		// follow would hit a null label.
-		var labals = m_anchorMember.GetComponentsInChildren<UILabel>();
+		var labals = m_anchorMember.GetComponentsInChildren<UILabel>(true);
 
 		foreach(var label in labals)
 		{

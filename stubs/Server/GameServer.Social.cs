@@ -340,6 +340,19 @@ namespace StandInServer
 					}
 					connection.Send(new GuildLeaveConfirmPacket { Result = (GuildLeaveConfirmPacket.ResultType)(guild != null ? 0 : 1) });
 					return true;
+				// The guild battle's board: the guilds by this week's battle score.
+				case PacketID.GuildRankingInfoRequest:
+					List<ServerData.Guild> battling = new List<ServerData.Guild>(m_servers.Data.Guilds);
+					battling.Sort((a, b) => b.BattleScore.CompareTo(a.BattleScore));
+					ServerLibrary.Packets.GuildBattle.GuildRankingInfoConfirmPacket board = new ServerLibrary.Packets.GuildBattle.GuildRankingInfoConfirmPacket();
+					board.Result = (ServerLibrary.Packets.GuildBattle.GuildRankingInfoConfirmPacket.ResultType)(guild != null ? 0 : 1);
+					board.Ranking = battling.IndexOf(guild) + 1;
+					board.RankScore = guild?.BattleScore ?? 0;
+					board.TotalGuildCount = battling.Count;
+					board.TicketCount = account.Tickets.GetValueOrDefault("GUILD_BATTLE");
+					board.GuildRankingInfos = battling.ConvertAll(g => new GuildRankingInfo { GuildID = new GuildID(g.GuildID), GuildName = g.Name, GuildLevel = new GuildLevel(g.Level), Ranking = battling.IndexOf(g) + 1, RankScore = g.BattleScore }).ToArray();
+					connection.Send(board);
+					return true;
 				// What the guild's admins may do.
 				case PacketID.GuildAcceptRequest:
 					ServerData.Account accepted = m_servers.Data.FindByUserID(((GuildAcceptRequestPacket)packet).UserID.RawValue);
@@ -460,6 +473,7 @@ namespace StandInServer
 				info.WeekContributiveness = member.WeekContribution;
 				info.LastWeekContribution = member.LastWeekContribution;
 				info.IsAttendReward = guild.Attended.Contains(account.UserID) && !member.AttendRewarded;
+				info.GuildBattleScore = member.BattleScore;
 				return info;
 			}).ToArray();
 		}

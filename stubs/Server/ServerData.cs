@@ -235,6 +235,8 @@ namespace StandInServer
 			public List<long> JoinRequests = new List<long>();
 			public List<GuildPost> Board = new List<GuildPost>();
 			public List<long> Attended = new List<long>();
+			/// <summary>This week's guild battle score.</summary>
+			public long BattleScore;
 		}
 
 		public class GuildMember
@@ -245,6 +247,7 @@ namespace StandInServer
 			public int WeekContribution;
 			public int LastWeekContribution;
 			public bool AttendRewarded;
+			public long BattleScore;
 		}
 
 		public class GuildPost

@@ -237,6 +237,12 @@ namespace Game.Tests
 				Click(host, GuildMap + "GuildMissionButton");
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_questTitleLabel: Guild muster"), MaxFrames), host.Screen());
 
+				// The guild battle window: the guilds by this week's battle score.
+				host.Step(20);
+				Click(host, GuildMap + "GuildVersusButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: RoundTable\n  label  m_scoreLabel: 460"), MaxFrames), host.Screen());
+				Assert.Contains("m_nameLabel: Avalon\n  label  m_scoreLabel: 210", host.Screen());
+
 				// The guild window: today's attendance brings a mail; then the knight leaves, and may not join again at once.
 				host.Step(20);
 				Click(host, GuildMap + "GuildInfoButton");
@@ -249,7 +255,7 @@ namespace Game.Tests
 				Confirm(host);
 				Assert.DoesNotContain(guild.Members, m => m.UserID == 1001);
 				Click(host, Hud + "m_guildButton");
-				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Avalon"), MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_recommendLabel: By invitation"), MaxFrames), host.Screen());
 				Click(host, GuildList + "ScrollView/recommendGuildList/Row1/m_joinButton");
 				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Guild cant join for time alert"), MaxFrames), host.Screen());
 			}
