@@ -75,8 +75,8 @@ namespace Game.Tests
 				Open(host, Hud + "m_randomRaidButton", "EliteRaidDialog(Clone)");
 				string screen = host.Screen();
 				Assert.Contains("m_ticketCountLabel: 2", screen);
-				// Morgana's 950 points rank before the knight's 800.
-				Assert.Contains("m_rankLabel: 2/2", screen);
+				// Morgana's 950 points rank before the knight's 800, of the four accounts that play.
+				Assert.Contains("m_rankLabel: 2/4", screen);
 				Assert.Contains("m_scoreLabel: 800", screen);
 				StartsOn(host, "EliteRaidDialog(Clone)/m_startButton", 160601, CombatType.EliteRaid);
 			}
