@@ -43,7 +43,11 @@ namespace Host
 		{
 			StandInHost.RegisterPrefab("MailBoxDialog", prefab => ScrollList(prefab.GetComponent<MailBoxDialog>().scrollViewWrap, typeof(MailBoxListRenderer),
 				row => Wire(((MailBoxListRenderer)row).m_receiveButton, (MailBoxListRenderer)row, "OnButtonClick")));
-			StandInHost.RegisterPrefab("ChatDialog", prefab => ScrollList(prefab.GetComponent<ChatDialog>().scrollViewWrap, typeof(ChatListRenderer), null));
+			StandInHost.RegisterPrefab("ChatDialog", prefab =>
+			{
+				ScrollList(prefab.GetComponent<ChatDialog>().scrollViewWrap, typeof(ChatListRenderer), ChatRow);
+				Stamps(prefab.GetComponent<ChatDialog>());
+			});
 			StandInHost.RegisterPrefab("ShopDialog", s_shopDialog = prefab =>
 			{
 				ShopDialog shop = prefab.GetComponent<ShopDialog>();
@@ -63,13 +67,14 @@ namespace Host
 			});
 			StandInHost.RegisterPrefab("InventoryDialog", prefab => Fill(prefab.AddComponent<InventoryWindow>(), 0));
 			StandInHost.RegisterPrefab("InventoryRenderer", prefab => Wire(ItemSlot(prefab.GetComponent<InventoryRenderer>()), prefab.GetComponent<InventoryRenderer>(), "OnClickEvent"));
-			// A tab is a toggle button with its background.
+			// A tab is a toggle button with its background; its tap is the toggle's, which its container hears of (nothing above it is sent the click).
 			StandInHost.RegisterPrefab("TabButton", prefab =>
 			{
 				TabButton tab = prefab.GetComponent<TabButton>();
 				tab.toggle = prefab.AddComponent<UIToggle>();
 				tab.button = prefab.AddComponent<UIButton>();
 				prefab.AddComponent<UISprite>();
+				prefab.AddComponent<ClickMessage>();
 			});
 			StandInHost.RegisterPrefab("ItemInformationDialog", prefab =>
 			{
@@ -88,6 +93,7 @@ namespace Host
 			RegisterShopPrefabs();
 			RegisterEventPrefabs();
 			RegisterItemPrefabs();
+			RegisterSocialPrefabs();
 		}
 
 		/// <summary>
@@ -194,6 +200,7 @@ namespace Host
 		{
 			EngineInitializerScript initializer = Entry();
 			GameObject uiRoot = Root("UI Root_Start");
+			uiRoot.AddComponent<UIRoot>();
 			UIContainerStartScene container = Add<UIContainerStartScene>(uiRoot.transform, "UIContainerStartScene");
 			Child(container.transform, "SceneResourceLoading");
 			StartScene startScene = Add<StartScene>(container.transform, "SceneStart");

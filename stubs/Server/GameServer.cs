@@ -111,6 +111,7 @@ namespace StandInServer
 			pve.UpdateTime = confirm.ServerTime;
 			confirm.UserTicketInfos = new[] { pve };
 			confirm._DispatchMapInfos = account.Dispatches.ConvertAll(ToDispatchMapInfo).ToArray();
+			AuthorizeSocial(account, confirm);
 			connection.Send(confirm);
 		}
 

@@ -189,6 +189,8 @@ namespace StandInServer
 			public int TowerStage;
 			public int TowerLevel;
 			public int TowerPlayTime;
+			/// <summary>Last week's score in the hall of fame.</summary>
+			public long HallOfFameScore;
 			/// <summary>The day dungeons' entries left, by ServerLibrary WeekdayType name (Everyday: the gold dungeon).</summary>
 			public Dictionary<string, int> WeekdayDungeons = new Dictionary<string, int>();
 		}
@@ -309,6 +311,64 @@ namespace StandInServer
 			public List<Item> Storage = new List<Item>();
 			public Dictionary<int, int> StorageStackItems = new Dictionary<int, int>();
 			public List<Dispatch> Dispatches = new List<Dispatch>();
+			/// <summary>The friends' user IDs, the players who asked this one to be a friend and those this one asked.</summary>
+			public List<long> Friends = new List<long>();
+			public List<long> FriendRequests = new List<long>();
+			public List<long> FriendInvites = new List<long>();
+			/// <summary>The cheers the account got in the hall of fame, and whether it cheered somebody this week.</summary>
+			public int CheerCount;
+			public bool Cheered;
+			/// <summary>A hall of fame ranker's speech bubble, and the blessing it chose (a HallOfFameTable Select_ID, 0: none) with its message.</summary>
+			public string Speech;
+			public int Blessing;
+			public string BlessingMessage;
+			/// <summary>The guild joined (0: none).</summary>
+			public long GuildID;
+		}
+
+		/// <summary>A guild: its members with their grades, the players asking to join, its board and who came today.</summary>
+		public class Guild
+		{
+			public long GuildID;
+			public string Name;
+			public string Notify;
+			public string Recommend;
+			/// <summary>A ServerLibrary GuildProveMethod name: Auto takes in whoever asks, Manual waits for an admin.</summary>
+			public string ProveMethod = "Auto";
+			public int Level = 1;
+			public long Exp;
+			public int Gold;
+			public List<GuildMember> Members = new List<GuildMember>();
+			public List<long> JoinRequests = new List<long>();
+			public List<GuildPost> Board = new List<GuildPost>();
+			public List<long> Attended = new List<long>();
+			/// <summary>This week's guild battle score.</summary>
+			public long BattleScore;
+		}
+
+		public class GuildMember
+		{
+			public long UserID;
+			/// <summary>A ServerLibrary GuildMemberGrade name (Master, Part_Master, Member, Associate_Member).</summary>
+			public string Grade = "Member";
+			public int WeekContribution;
+			public int LastWeekContribution;
+			public bool AttendRewarded;
+			public long BattleScore;
+		}
+
+		public class GuildPost
+		{
+			public long UserID;
+			public string Message;
+			public long RegTime;
+		}
+
+		/// <summary>A line said in the village before the client came.</summary>
+		public class ChatLine
+		{
+			public long UserID;
+			public string Msg;
 		}
 
 		/// <summary>One day's reward of an attendance board, sent as a mail (MailType as in Mail).</summary>
@@ -367,6 +427,14 @@ namespace StandInServer
 		/// <summary>What a synthesis of items costs, and the items it may give (one at random).</summary>
 		public int SynthesisGold;
 		public List<int> SynthesisItems = new List<int>();
+		public List<Guild> Guilds = new List<Guild>();
+		/// <summary>The gold a new guild costs, and the mail that a member's attendance brings.</summary>
+		public int GuildCreateGold;
+		public Mail GuildAttendReward = new Mail();
+		/// <summary>The mail that cheering a hall of fame ranker brings.</summary>
+		public Mail CheerReward = new Mail();
+		/// <summary>The village's chat history as the data file starts it, the oldest first.</summary>
+		public List<ChatLine> VillageChat = new List<ChatLine>();
 
 		public static ServerData Load(string path)
 		{

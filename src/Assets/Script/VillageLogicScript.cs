@@ -52,6 +52,7 @@ namespace Assets.Script
 					else
 						Engine.Engine.Instance.StorageManager.ReqStorageInfo(open);
 				};
+				hud.OnCreateFriendListDialog = tab => Engine.Engine.Instance.UIContainer.CreateFriendsListDialog(tab, dialog => new FriendsListActions(hud, dialog));
 				hud.InitializeDialogs();
 			}
 			return hud;
