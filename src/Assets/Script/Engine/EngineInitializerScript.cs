@@ -161,7 +161,8 @@ namespace Assets.Script.Engine
 			yield return Table("BlackMarketTable", ShopTable.LoadBlackMarket);
 			yield return Table("SkillGrownLockTable", SkillGrownLockTable.Load);
 			yield return Table("SkillMasteryAbilityTable", SkillMasteryAbilityTable.LoadTable);
-			yield return Table("SkillMasteryTable", SkillMasteryTable.Load);
+			// Its Load adds to what the table holds: a new start reads it afresh.
+			yield return Table("SkillMasteryTable", stream => { SkillMasteryTable.Clear(); SkillMasteryTable.Load(stream); });
 			yield return Table("StackItemTable", stream => { StackItemTable.Clear(); StackItemTable.Load(stream); });
 			yield return Table("StrategyRewardTable", StrategyRewardTable.Load);
 			yield return Table("TimeOptionIconTable", TimeOptionIconTable.Load);
