@@ -20,6 +20,9 @@ namespace Host
 		static readonly Dictionary<CombatType, Type> s_battleLogic = new Dictionary<CombatType, Type>
 		{
 			{ CombatType.Normal, typeof(SingleBattleLogicScript) },
+			{ CombatType.WeekdayDungeon, typeof(SingleBattleLogicScript) },
+			{ CombatType.ProofTower, typeof(SingleBattleLogicScript) },
+			{ CombatType.InfinityTower, typeof(InfinityTowerLogicScript) },
 		};
 
 		static void RegisterBattles()
@@ -159,12 +162,12 @@ namespace Host
 
 		static void BuildBattle(Type logicType, MapTable.MapInfo map)
 		{
-			BuildPeace<CombatHUDScene>(logicType, CombatHud);
-			// The spawn manager's waves stand a few steps ahead of the respawn point.
+			// The spawn manager's waves stand a few steps ahead of the respawn point; the scene's
+			// objects are there when its logic wakes. The tower's logic starts each floor's wave itself.
 			GameObject spawn = Root("SpawnManager");
 			spawn.tag = "SpawnManager";
 			MonsterSpawnManagerScript manager = spawn.AddComponent<MonsterSpawnManagerScript>();
-			manager.m_groups = Array.ConvertAll(Waves(map), wave => new MonsterSpawnManagerScript.MonsterGroup { m_monsters = Array.ConvertAll(wave, kind =>
+			manager.m_groups = Array.ConvertAll(Waves(map), wave => new MonsterSpawnManagerScript.MonsterGroup { m_autoNext = logicType != typeof(InfinityTowerLogicScript), m_monsters = Array.ConvertAll(wave, kind =>
 			{
 				CreatureScript prefab = (CreatureScript)Prefab(typeof(CreatureScript), kind.type.ToString());
 				prefab.gameObject.SetActive(false);
@@ -190,6 +193,10 @@ namespace Host
 				return monster;
 			}) });
 			spawn.SetActive(true);
+			BuildPeace<CombatHUDScene>(logicType, CombatHud);
+			// The battle's start starts its timer.
+			BattleLogicScript logic = UnityEngine.Object.FindObjectOfType<BattleLogicScript>();
+			logic.m_startEvents = new[] { new EventReceiveSocket { m_receiver = logic.GetComponent<CombatTimer>(), m_eventIndex = 0 } };
 		}
 
 		/// <summary>The combat HUD's blocks: the left one of each kind of battle, the target gauges of the top one.</summary>

@@ -55,6 +55,8 @@ namespace Host
 				Set(dialog, "m_subClassStates", new[] { Child(prefab.transform, "m_subClassStates0"), Child(prefab.transform, "m_subClassStates1") });
 				Icons(prefab.transform);
 			});
+			// A floor of the proof tower is a button.
+			StandInHost.RegisterPrefab(nameof(ProofTowerRenderer), prefab => prefab.AddComponent<UIButton>());
 			StandInHost.RegisterPrefab("AsyncPVPDialog", prefab => Icons(prefab.transform));
 			// The free-for-all's join button has its picture; its rankings' grids sit in the scroll view's panel.
 			StandInHost.RegisterPrefab("FreeForAllDialog", prefab =>
@@ -66,6 +68,14 @@ namespace Host
 				dialog.m_scrollViewFriendGrid.transform.SetParent(dialog.m_scrollViewPanel.transform, false);
 			});
 			StandInHost.RegisterPrefab("AbyssDungeonPopupDialog", prefab => Child(prefab.transform, "m_closeButton").AddComponent<UIButton>());
+		}
+
+		/// <summary>The UI container's result screen of the tower and party battles, shown by its logic; its exit button leaves.</summary>
+		static void PvpResult(Transform container)
+		{
+			PVPResultScene result = Add<PVPResultScene>(container, "ScenePVPResult");
+			Wire(Child(result.transform, "m_exitButton").AddComponent<UIButton>(), result, "Exit");
+			result.gameObject.SetActive(false);
 		}
 
 		/// <summary>A level choice: a button a map, with a label.</summary>

@@ -194,7 +194,7 @@ namespace Host
 			GameObject touch = (GameObject)Get(startScene, "m_touchObject");
 			touch.AddComponent<UIButton>().onClick.Add(new EventDelegate(startScene.OnClickTouchScreen));
 			touch.SetActive(false);
-			Child(container.transform, "ScenePVPResult");
+			PvpResult(container.transform);
 			uiRoot.SetActive(true);
 
 			GameObject scriptRoot = Root("StartSceneScript");

@@ -50,8 +50,10 @@ public class PVPResultScene : MonoBehaviour
 		SetLabel(m_rankLabel, string.Format("{0} -> {1} ({2:+#;-#;0})", oldRank, newRank, rankScoreOffset));
 	}
 
+	/// <summary>The screen closes and OnExit runs.</summary>
 	public void Exit()
 	{
+		gameObject.SetActive(false);
 		if (OnExit != null)
 			OnExit();
 	}

@@ -160,11 +160,34 @@ public class SelectDungeonAction : IContentsLogic
 		OnStartStage(false, false, false, false, mapID, CombatTicketType.NormalTicket);
 	}
 
-	/// <summary>A stage's start from its mode's entry: the blessings chosen, then the map's battle.</summary>
+	/// <summary>
+	/// A stage's start from its mode's entry: the blessings chosen, then the map's battle. The game
+	/// server takes the tickets first: a day dungeon's or a proof tower floor's is a single battle;
+	/// the infinity tower, the abyss and exploration send their modes' start requests.
+	/// </summary>
 	void OnStartStage(bool bless1, bool bless2, bool bless3, bool bless4, MapID mapID, CombatTicketType ticketType = CombatTicketType.None, int roomID = -1)
 	{
-		Engine.Instance.SetStageBlessEnable(bless1, bless2, bless3, bless4, MapTable.Get(mapID).CombatType);
+		CombatType combatType = MapTable.Get(mapID).CombatType;
+		Engine.Instance.SetStageBlessEnable(bless1, bless2, bless3, bless4, combatType);
+		bool[] bless = Engine.Instance.GetStageBlessArray();
+		switch (combatType)
+		{
+			case CombatType.WeekdayDungeon:
+			case CombatType.ProofTower:
+				Engine.Instance.LoadCombatLevel(mapID);
+				return;
+			case CombatType.InfinityTower:
+				StartMode<InfinityTowerStartRequestPacket, InfinityTowerStartConfirmPacket>(new InfinityTowerStartRequestPacket { InfinityTowerLevel = (sbyte)MapTable.GetInfinityTowerLevelByMapID(mapID), UsingBless = bless }, mapID, ticketType);
+				return;
+		}
 		Engine.Instance.LoadCombatLevel(mapID, ticketType, true);
+	}
+
+	/// <summary>A mode's start request: its battle loads once the game server confirms it; a refusal shows the server's message.</summary>
+	static void StartMode<TSend, TReceive>(TSend packet, MapID mapID, CombatTicketType ticketType) where TSend : AbstractRequestPacket, IPacket where TReceive : IPacket
+	{
+		UIContainer host = Engine.Instance.UIContainer;
+		host.StartCoroutine(new PacketBoomerangForGameServer<TSend, TReceive>(packet).Go(host, received => Engine.Instance.LoadCombatLevel(mapID, ticketType, true), true, null, true));
 	}
 
 	/// <summary>A match of a mode with one map (league, free-for-all): its battle on that map.</summary>

@@ -42,13 +42,9 @@ namespace StandInServer
 		{
 			BattleStartConfirmPacket confirm = new BattleStartConfirmPacket();
 			ServerData.Stage stage = m_servers.Data.Stages.Find(s => s.MapID == mapID);
-			confirm.Result = stage != null && account.PveTickets >= stage.Tickets ? BattleStartConfirmPacket.ResultType.Success : (BattleStartConfirmPacket.ResultType)1;
+			confirm.Result = stage != null && SpendTickets(account, stage) ? BattleStartConfirmPacket.ResultType.Success : (BattleStartConfirmPacket.ResultType)1;
 			if (confirm.Result == BattleStartConfirmPacket.ResultType.Success)
-			{
-				account.PveTickets -= stage.Tickets;
-				account.Tickets["PVE"] = account.PveTickets;
 				m_playing[account.UserID] = stage;
-			}
 			confirm.BossDropItemIDs = confirm.SemiBossDropItemIDs = new ItemTableID[0];
 			confirm.TicketCount = account.PveTickets;
 			confirm.Gold = new Gold(account.Gold);

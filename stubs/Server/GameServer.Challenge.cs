@@ -4,6 +4,7 @@
 // accounts by that record; tickets are the account's. It plays no battle.
 using System;
 using System.Collections.Generic;
+using Assets.Script.Engine;
 using ServerLibrary;
 using ServerLibrary.Packets;
 using ServerLibrary.Packets.InfinityTower;
@@ -70,7 +71,7 @@ namespace StandInServer
 					tower.StageCount = record.TowerStage;
 					tower.InfinityTowerLevel = (sbyte)record.TowerLevel;
 					tower.Ranking = Ranking(account, r => r.TowerScore, out tower.TotalUserCount);
-					tower.RankerInfos = Rankers(r => r.TowerScore, (a, c, rank) => new RankerInfo { UserID = new UserID(a.UserID), ClassID = new ClassID(c.ClassID), Level = new Level(c.Level), Name = a.Name, CreatureName = a.Name, Ranking = rank, RankScore = a.Challenge.TowerScore, PlayTime = a.Challenge.TowerPlayTime, StageCount = a.Challenge.TowerStage, InfinityTowerLevel = (sbyte)a.Challenge.TowerLevel });
+					tower.RankerInfos = TowerRankers();
 					tower.TicketCount = account.Tickets.GetValueOrDefault("INFINITY_TOWER");
 					connection.Send(tower);
 					return true;
@@ -80,8 +81,97 @@ namespace StandInServer
 						days.Add(new WeekdayDungeonInfo { WeekdayType = Enum.Parse<WeekdayType>(day.Key), Count = day.Value });
 					connection.Send(new WeekdayDungeonInfoConfirmPacket { WeekdayDungeonInfos = days.ToArray() });
 					return true;
+				case PacketID.InfinityTowerStartRequest:
+					InfinityTowerStartConfirmPacket towerStart = new InfinityTowerStartConfirmPacket();
+					int towerLevel = ((InfinityTowerStartRequestPacket)packet).InfinityTowerLevel;
+					towerStart.Result = towerLevel >= 1 && towerLevel <= m_servers.Data.InfinityTowerMaps.Count && StartStage(account, m_servers.Data.InfinityTowerMaps[towerLevel - 1])
+						? InfinityTowerStartConfirmPacket.ResultType.Success : NoTickets<InfinityTowerStartConfirmPacket.ResultType>();
+					towerStart.TicketCount = account.Tickets.GetValueOrDefault("INFINITY_TOWER");
+					towerStart.LatWeekRankerInfos = new LatWeekRankerInfo[0];
+					towerStart.Gold = new Gold(account.Gold);
+					towerStart.Gem = new Gem(account.Gem);
+					towerStart.TimeOptionInfos = new TimeOptionInfo[0];
+					connection.Send(towerStart);
+					return true;
+				case PacketID.LoadingCompleteRequest:
+					connection.Send(new LoadingCompleteConfirmPacket { Success = m_playing.ContainsKey(account.UserID), RoomID = (int)(account.UserID % 10000) });
+					return true;
+				case PacketID.InfinityTowerEnd_2_Request:
+					connection.Send(EndTower(account, (InfinityTowerEnd_2_RequestPacket)packet));
+					return true;
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// The end of a tower run: each floor cleared (none when given up) gives the stage's gold and
+		/// honor, and a better run (more floors, or as many sooner) becomes the account's record.
+		/// </summary>
+		InfinityTowerEnd_2_ConfirmPacket EndTower(ServerData.Account account, InfinityTowerEnd_2_RequestPacket request)
+		{
+			ServerData.Challenge record = account.Challenge;
+			ServerData.Stage stage;
+			m_playing.Remove(account.UserID, out stage);
+			InfinityTowerEnd_2_ConfirmPacket confirm = new InfinityTowerEnd_2_ConfirmPacket();
+			confirm.Result = stage != null ? InfinityTowerEnd_2_ConfirmPacket.ResultType.Success : (InfinityTowerEnd_2_ConfirmPacket.ResultType)1;
+			int floors = stage != null && !request.Canceled ? request.Stage : 0;
+			int seconds = request.PlayTimeMillisecond / 1000;
+			if (floors > 0)
+			{
+				account.Gold += stage.Gold * floors;
+				account.HonorPoint += stage.HonorPoint * floors;
+				if (floors > record.TowerStage || (floors == record.TowerStage && seconds < record.TowerPlayTime))
+				{
+					record.TowerStage = floors;
+					record.TowerPlayTime = seconds;
+					record.TowerLevel = m_servers.Data.InfinityTowerMaps.IndexOf(stage.MapID) + 1;
+				}
+			}
+			confirm.Ranking = Ranking(account, r => r.TowerScore, out int total);
+			confirm.RankerInfos = TowerRankers();
+			confirm.HonorPoint = account.HonorPoint;
+			confirm.Gold = new Gold(account.Gold);
+			confirm.Gem = new Gem(account.Gem);
+			confirm.GachaResult = new GachaResult { GachaType = GachaType.None };
+			confirm.InventoryItem = new InventoryItem(ItemID.Invalid, ItemTableID.Invalid, 0, 0, 0, 0, new DynamicOption[0], new StackItemTableID[0]);
+			confirm.StackInventoryItem = confirm.PotionStackItem = confirm.PotionStackItem2 = new StackInventoryItem(StackItemTableID.Invalid, 0);
+			confirm.InfinityTowerAdvancedStartAvailableInfo = new InfinityTowerAdvancedStartAvailableInfo { InfinityTowerLevel = (sbyte)(stage != null ? m_servers.Data.InfinityTowerMaps.IndexOf(stage.MapID) + 1 : 0) };
+			confirm.PlayMiliSecond = request.PlayTimeMillisecond;
+			return confirm;
+		}
+
+		RankerInfo[] TowerRankers()
+		{
+			return Rankers(r => r.TowerScore, (a, c, rank) => new RankerInfo { UserID = new UserID(a.UserID), ClassID = new ClassID(c.ClassID), Level = new Level(c.Level), Name = a.Name, CreatureName = a.Name, Ranking = rank, RankScore = a.Challenge.TowerScore, PlayTime = a.Challenge.TowerPlayTime, StageCount = a.Challenge.TowerStage, InfinityTowerLevel = (sbyte)a.Challenge.TowerLevel });
+		}
+
+		/// <summary>A stage of a mode starts: its tickets are taken and the account plays it until its end.</summary>
+		bool StartStage(ServerData.Account account, int mapID)
+		{
+			ServerData.Stage stage = m_servers.Data.Stages.Find(s => s.MapID == mapID);
+			if (stage == null || !SpendTickets(account, stage))
+				return false;
+			m_playing[account.UserID] = stage;
+			return true;
+		}
+
+		/// <summary>A start refused for too few tickets: the client's ErrorTable tells it.</summary>
+		static T NoTickets<T>() where T : Enum
+		{
+			return (T)Enum.ToObject(typeof(T), 160);
+		}
+
+		/// <summary>Takes the stage's tickets of its kind (the battle tickets, a mode's, or a day dungeon's entries); false when too few are left.</summary>
+		bool SpendTickets(ServerData.Account account, ServerData.Stage stage)
+		{
+			Dictionary<string, int> tickets = account.Challenge.WeekdayDungeons.ContainsKey(stage.Ticket) ? account.Challenge.WeekdayDungeons : account.Tickets;
+			int left = stage.Ticket == "PVE" ? account.PveTickets : tickets.GetValueOrDefault(stage.Ticket);
+			if (left < stage.Tickets)
+				return false;
+			tickets[stage.Ticket] = left - stage.Tickets;
+			if (stage.Ticket == "PVE")
+				account.PveTickets = left - stage.Tickets;
+			return true;
 		}
 
 		MapID[] EliteRaidMaps()

@@ -54,8 +54,12 @@ namespace StandInServer
 		{
 			public int MapID;
 			public int Tickets;
+			/// <summary>The kind of its tickets: a TicketType name of the account's (PVE: its battle tickets), or a day of its Challenge's WeekdayDungeons.</summary>
+			public string Ticket = "PVE";
 			public long Gold;
 			public long Exp;
+			/// <summary>The honor points of a clear (a tower's: of each floor cleared).</summary>
+			public int HonorPoint;
 			/// <summary>The items it gives (their table ID and place; the item ID is the account's next).</summary>
 			public List<Item> Items = new List<Item>();
 		}
@@ -242,6 +246,8 @@ namespace StandInServer
 		public List<Bundle> Bundles = new List<Bundle>();
 		/// <summary>The maps of this week's elite raid.</summary>
 		public List<int> EliteRaidMaps = new List<int>();
+		/// <summary>The infinity tower's map of each tower level (from 1).</summary>
+		public List<int> InfinityTowerMaps = new List<int>();
 		/// <summary>The exp that each level of a kingdom stone needs to rise, by stone id.</summary>
 		public Dictionary<int, List<int>> KingdomStoneExps = new Dictionary<int, List<int>>();
 		public List<KingdomMaterial> KingdomMaterials = new List<KingdomMaterial>();

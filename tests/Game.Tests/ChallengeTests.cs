@@ -1,6 +1,8 @@
+using System;
 using Assets.Script.Engine;
 using Host;
 using ServerLibrary.Packets;
+using StandInServer;
 using Xunit;
 using static Game.Tests.StartFlowTests;
 
@@ -33,6 +35,34 @@ namespace Game.Tests
 			Assert.Null(host.Press(Ui + button));
 			Assert.True(host.StepUntil(() => Engine.Instance.MapID == new MapID(mapID), MaxFrames), host.Screen());
 			Assert.Equal(combatType, Engine.Instance.CombatType);
+		}
+
+		static ServerData.Account Knight(GameHost host)
+		{
+			return host.Servers.Data.FindByLoginName("knight");
+		}
+
+		/// <summary>Strikes until the button of the battle's result shows; during the fight, seen (if given) must hold once.</summary>
+		static void FightToTheEnd(GameHost host, string resultButton, Action seen = null)
+		{
+			bool wasSeen = seen == null;
+			for (int i = 0; i < 80 && host.Find(resultButton) == null; i++)
+			{
+				host.Press(Ui + "CombatHUDScene/m_combatButtonScript/NormalAttack");
+				host.Step(15);
+				if (!wasSeen && Record.Exception(seen) == null)
+					wasSeen = true;
+			}
+			Assert.True(host.StepUntil(() => host.Find(resultButton) != null, MaxFrames), host.Screen());
+			Assert.True(wasSeen, host.Screen());
+		}
+
+		/// <summary>The result's exit button leads back to the village, whose buttons answer once it has settled.</summary>
+		static void BackToTheVillage(GameHost host, string exitButton)
+		{
+			Assert.Null(host.Press(exitButton));
+			Assert.True(host.StepUntil(() => host.Find(Hud + "m_challengeModeButton") != null, MaxFrames), host.Screen());
+			host.Step(60);
 		}
 
 		static void EnterRoom(GameHost host, string roomID)
@@ -104,7 +134,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheTowersShowTheirFloorsAndTheTowerRecord()
+		public void TheProofTowersFloorClearedOpensTheNextFloor()
 		{
 			using (GameHost host = InTheVillage())
 			{
@@ -114,8 +144,29 @@ namespace Game.Tests
 				Assert.Contains("m_descLabel: The third trial.", screen);
 				Assert.Contains("m_labelFloor: 1階層", screen);
 				Assert.Contains("m_recommendOffenceDataLabel: 100", screen);
+				// The second floor waits for the first's clear.
+				Assert.Null(host.Press(Ui + "ProofTowerDialog(Clone)/m_scrollView/ProofTowerRenderer(Clone)#1"));
+				Assert.Contains("m_labelFloor: 1階層", host.Screen());
 				StartsOn(host, "ProofTowerDialog(Clone)/m_combatButton", 160701, CombatType.ProofTower);
+				FightToTheEnd(host, Ui + "ResultDialog(Clone)/m_exitButton");
+				// The floor's stage took a battle ticket and gave its gold.
+				Assert.Equal(9, Knight(host).PveTickets);
+				Assert.Equal(12900, Knight(host).Gold);
 
+				BackToTheVillage(host, Ui + "ResultDialog(Clone)/m_exitButton");
+				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
+				Open(host, Modes + "7", "ProofTowerDialog(Clone)");
+				Assert.Null(host.Press(Ui + "ProofTowerDialog(Clone)/m_scrollView/ProofTowerRenderer(Clone)#1"));
+				Assert.Contains("m_labelFloor: 2階層", host.Screen());
+				StartsOn(host, "ProofTowerDialog(Clone)/m_combatButton", 160702, CombatType.ProofTower);
+			}
+		}
+
+		[Fact]
+		public void TheInfinityTowerClimbsFloorByFloorToItsResult()
+		{
+			using (GameHost host = InTheVillage())
+			{
 				// The infinity tower opens from the village's dialog opener (a result screen's link).
 				VillageHUDScene hud = host.Find(VillageHud).GetComponent<VillageHUDScene>();
 				hud.StartCoroutine(hud.OpenDialog(DialogOpener.DialogOpenerType.InfinityTowerSelection));
@@ -123,16 +174,27 @@ namespace Game.Tests
 				host.Step(5);
 				Assert.Contains("m_levelLabels1: Endless Tower (hard) Lv.20", host.Screen());
 				Open(host, Ui + "InfinityTowerChoiceDialog(Clone)/m_levelButtons0", "InfinityTowerDialog(Clone)");
-				screen = host.Screen();
+				string screen = host.Screen();
 				Assert.Contains("m_rankLabel: 2", screen);
 				Assert.Contains("m_stageLabel: 12", screen);
 				Assert.Contains("m_scoreLabel: 5400", screen);
 				Assert.Contains("m_timeLabel: 00:12:34", screen);
+				StartsOn(host, "InfinityTowerDialog(Clone)/m_startButton", 160801, CombatType.InfinityTower);
+				Assert.Equal(2, Knight(host).Tickets["INFINITY_TOWER"]);
+
+				// The first floor's wave down, the second comes; both down, the result counts them.
+				FightToTheEnd(host, Ui + "ScenePVPResult/m_exitButton", () => Assert.Contains("m_titleLabel: Infinity tower floor format: 2", host.Screen()));
+				Assert.Contains("m_titleLabel: 1 - 2F", host.Screen());
+				Assert.Contains("m_rewardLabel: 10", host.Screen());
+				Assert.Equal(50, Knight(host).HonorPoint);
+				Assert.Equal(12700, Knight(host).Gold);
+				BackToTheVillage(host, Ui + "ScenePVPResult/m_exitButton");
+				Assert.DoesNotContain("ScenePVPResult", host.Screen());
 			}
 		}
 
 		[Fact]
-		public void TheDayAndAbyssDungeonsLeadFromTheLevelChoiceToTheEntry()
+		public void TheGoldDungeonTakesADaysEntryForItsBattle()
 		{
 			using (GameHost host = InTheVillage())
 			{
@@ -144,7 +206,23 @@ namespace Game.Tests
 				Open(host, Ui + "DayChoiceDialog(Clone)/m_levelButtons1", "GoldDungeonDialog(Clone)");
 				Assert.Contains("m_levelLabel: 2\n  label  m_ticketCountLabel: 2", host.Screen());
 				StartsOn(host, "GoldDungeonDialog(Clone)/m_startButton", 160401, CombatType.WeekdayDungeon);
+				FightToTheEnd(host, Ui + "ResultDialog(Clone)/m_exitButton");
+				Assert.Contains("_rewardGoldValueLabel: Result reward gold: 5,000", host.Screen());
+				Assert.Equal(17500, Knight(host).Gold);
 
+				BackToTheVillage(host, Ui + "ResultDialog(Clone)/m_exitButton");
+				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
+				Open(host, Modes + "3", "DayModeSelectDialog(Clone)");
+				Assert.Contains("m_countLabels1: Everyday 1", host.Screen());
+			}
+		}
+
+		[Fact]
+		public void TheAbyssLeadsFromTheLevelChoiceToTheEntry()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
 				Open(host, Modes + "0", "AbyssDungeonChoiceDialog(Clone)");
 				Assert.Null(host.Press(Ui + "AbyssDungeonPopupDialog(Clone)/m_closeButton"));
 				Open(host, Ui + "AbyssDungeonChoiceDialog(Clone)/m_levelButtons1", "AbyssDungeonDialog(Clone)");
