@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text;
 using Assets.Script;
 using Assets.Script.Engine;
+using Assets.Script.Logic.Stage;
 using UnityEngine;
 
 namespace Host
@@ -23,6 +24,8 @@ namespace Host
 			{ CombatType.WeekdayDungeon, typeof(SingleBattleLogicScript) },
 			{ CombatType.ProofTower, typeof(SingleBattleLogicScript) },
 			{ CombatType.InfinityTower, typeof(InfinityTowerLogicScript) },
+			{ CombatType.Defence, typeof(CoopLogicScript) },
+			{ CombatType.Exploration, typeof(Assets.Script.Logic.Exploration.ExplorationLogicScript) },
 		};
 
 		static void RegisterBattles()
@@ -162,9 +165,12 @@ namespace Host
 
 		static void BuildBattle(Type logicType, MapTable.MapInfo map)
 		{
-			// The spawn manager's waves stand a few steps ahead of the respawn point; the scene's
-			// objects are there when its logic wakes. The tower's logic starts each floor's wave itself.
-			GameObject spawn = Root("SpawnManager");
+			// The stage's spawn manager: its waves stand a few steps ahead of the respawn point; the
+			// scene's objects are there when its logic wakes. The tower's logic starts each floor's wave itself.
+			GameObject stage = Root("Stage");
+			stage.tag = "Stage";
+			stage.AddComponent<StageManagerScript>();
+			GameObject spawn = Child(stage.transform, "SpawnManager");
 			spawn.tag = "SpawnManager";
 			MonsterSpawnManagerScript manager = spawn.AddComponent<MonsterSpawnManagerScript>();
 			manager.m_groups = Array.ConvertAll(Waves(map), wave => new MonsterSpawnManagerScript.MonsterGroup { m_autoNext = logicType != typeof(InfinityTowerLogicScript), m_monsters = Array.ConvertAll(wave, kind =>
@@ -192,11 +198,12 @@ namespace Host
 				monster.transform.position = new Vector3(0f, 0f, 2f);
 				return monster;
 			}) });
-			spawn.SetActive(true);
+			stage.SetActive(true);
 			BuildPeace<CombatHUDScene>(logicType, CombatHud);
 			// The battle's start starts its timer.
 			BattleLogicScript logic = UnityEngine.Object.FindObjectOfType<BattleLogicScript>();
 			logic.m_startEvents = new[] { new EventReceiveSocket { m_receiver = logic.GetComponent<CombatTimer>(), m_eventIndex = 0 } };
+			PartySpawns(logic);
 		}
 
 		/// <summary>The combat HUD's blocks: the left one of each kind of battle, the target gauges of the top one.</summary>

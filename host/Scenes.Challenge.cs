@@ -1,3 +1,5 @@
+using System;
+using Assets.Script;
 using UnityEngine;
 
 namespace Host
@@ -67,6 +69,8 @@ namespace Host
 				dialog.m_scrollViewGrid.transform.SetParent(dialog.m_scrollViewPanel.transform, false);
 				dialog.m_scrollViewFriendGrid.transform.SetParent(dialog.m_scrollViewPanel.transform, false);
 			});
+			// The party battles' waiting room shows its members through a camera of its own.
+			StandInHost.RegisterPrefab("m_showWindowCameraPrefab", prefab => prefab.AddComponent<Camera>());
 			StandInHost.RegisterPrefab("AbyssDungeonPopupDialog", prefab => Child(prefab.transform, "m_closeButton").AddComponent<UIButton>());
 		}
 
@@ -76,6 +80,16 @@ namespace Host
 			PVPResultScene result = Add<PVPResultScene>(container, "ScenePVPResult");
 			Wire(Child(result.transform, "m_exitButton").AddComponent<UIButton>(), result, "Exit");
 			result.gameObject.SetActive(false);
+		}
+
+		/// <summary>A party battle's scene has a place for each of its four members to start at (and to meet its boss at).</summary>
+		static void PartySpawns(BattleLogicScript logic)
+		{
+			foreach (string field in new[] { "m_spawnPositions", "m_bossEncounterPositions" })
+			{
+				if (logic.GetType().GetField(field) != null)
+					Set(logic, field, Array.ConvertAll(new int[4], i => Child(logic.transform, field).transform));
+			}
 		}
 
 		/// <summary>A level choice: a button a map, with a label.</summary>

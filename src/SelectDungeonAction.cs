@@ -149,14 +149,9 @@ public class SelectDungeonAction : IContentsLogic
 			ui.CreateWeekdayDungeonDialog(OnStartStage, ui.CreateShopDialog, dayType, level, ticketCount);
 	}
 
-	/// <summary>An exploration map picked: it needs the map's tickets, as a room of it does.</summary>
+	/// <summary>An exploration map picked: its exploration starts.</summary>
 	public void OnExploration(MapID mapID)
 	{
-		if (Engine.Instance.TicketManager.GetUserTicketCount(UserTicketType.PVE) < MapTable.Get(mapID).SpendTicket)
-		{
-			Engine.Instance.UIContainer.CreateNoticeDialog(NoticeType.Alert, UIStringTable.Get(UIStringDatas.StringData.Notice), UIStringTable.Get(UIStringDatas.StringData.Confirm), UIStringTable.Get(UIStringDatas.StringData.NotEnoughChallangeModeTicket), null, -1f, string.Empty, true, false, false);
-			return;
-		}
 		OnStartStage(false, false, false, false, mapID, CombatTicketType.NormalTicket);
 	}
 
@@ -178,6 +173,12 @@ public class SelectDungeonAction : IContentsLogic
 				return;
 			case CombatType.InfinityTower:
 				StartMode<InfinityTowerStartRequestPacket, InfinityTowerStartConfirmPacket>(new InfinityTowerStartRequestPacket { InfinityTowerLevel = (sbyte)MapTable.GetInfinityTowerLevelByMapID(mapID), UsingBless = bless }, mapID, ticketType);
+				return;
+			case CombatType.Defence:
+				StartMode<DefenceBattleStartRequestPacket, DefenceBattleStartConfirmPacket>(new DefenceBattleStartRequestPacket(mapID, bless), mapID, ticketType);
+				return;
+			case CombatType.Exploration:
+				StartMode<ExplorationStartRequestPacket, ExplorationStartConfirmPacket>(new ExplorationStartRequestPacket { OpponentID = UserID.Invalid, MatchRoomID = -1, MapID = mapID, UsingBless = bless }, mapID, ticketType);
 				return;
 		}
 		Engine.Instance.LoadCombatLevel(mapID, ticketType, true);

@@ -68,17 +68,8 @@ namespace StandInServer
 				confirm.WinExp = new Exp(stage.Exp + request.WinExp.RawValue);
 				account.Gold += confirm.RewardGold.RawValue;
 				character.Exp += confirm.WinExp.RawValue;
-				long nextID = 1;
-				foreach (ServerData.Character c in account.Characters)
-					c.Items.ForEach(i => nextID = System.Math.Max(nextID, i.ItemID + 1));
-				foreach (ServerData.Item item in stage.Items)
-					rewards.Add(new ServerData.Item { ItemID = nextID++, ItemTableID = item.ItemTableID, EquipIndex = item.EquipIndex, Level = item.Level });
-				character.Items.AddRange(rewards);
 				int level = 2 - System.Math.Min(2, request.BattleResult.PlayerDeadCount);
-				ServerData.MapClear clear = character.MapClears.Find(c => c.MapID == stage.MapID);
-				if (clear == null)
-					character.MapClears.Add(clear = new ServerData.MapClear { MapID = stage.MapID, Level = level });
-				clear.Level = System.Math.Max(clear.Level, level);
+				rewards = GrantClear(account, character, stage, level);
 				confirm.MapID = new MapID(stage.MapID);
 				confirm.MapClearLevel = new MapClearLevel((sbyte)level);
 			}
@@ -100,6 +91,23 @@ namespace StandInServer
 			confirm.PotionStackItem2 = new StackInventoryItem(StackItemTableID.Invalid, 0);
 			confirm.MailBoxInfos = account.Mail.ConvertAll(ToMailBoxInfo).ToArray();
 			return confirm;
+		}
+
+		/// <summary>A stage cleared: its items go to the character (as the account's next items), and its map counts as cleared at that level or better.</summary>
+		static List<ServerData.Item> GrantClear(ServerData.Account account, ServerData.Character character, ServerData.Stage stage, int level)
+		{
+			List<ServerData.Item> rewards = new List<ServerData.Item>();
+			long nextID = 1;
+			foreach (ServerData.Character c in account.Characters)
+				c.Items.ForEach(i => nextID = System.Math.Max(nextID, i.ItemID + 1));
+			foreach (ServerData.Item item in stage.Items)
+				rewards.Add(new ServerData.Item { ItemID = nextID++, ItemTableID = item.ItemTableID, EquipIndex = item.EquipIndex, Level = item.Level });
+			character.Items.AddRange(rewards);
+			ServerData.MapClear clear = character.MapClears.Find(c => c.MapID == stage.MapID);
+			if (clear == null)
+				character.MapClears.Add(clear = new ServerData.MapClear { MapID = stage.MapID, Level = level });
+			clear.Level = System.Math.Max(clear.Level, level);
+			return rewards;
 		}
 	}
 }

@@ -1,7 +1,12 @@
 // Stand-in for the game's game server: the entry requests of the challenge modes (elite raid,
 // PvP league, free-for-all, abyss, day dungeons, infinity tower). Each mode's info is the
 // account's record in the data file, its ranking the account's place among all the data file's
-// accounts by that record; tickets are the account's. It plays no battle.
+// accounts by that record; tickets are the account's. The solo modes' battles: a start takes the
+// tickets of the data file's stage (a day dungeon's entries, the battle, defence or tower
+// tickets); the infinity tower's end rewards each floor cleared and keeps the best run; the
+// abyss and exploration are party battles of the account's character alone, started once it is
+// ready and won when the client reports the map cleared (the stage's reward, the map cleared).
+// The battles themselves are the client's.
 using System;
 using System.Collections.Generic;
 using Assets.Script.Engine;
@@ -13,6 +18,9 @@ namespace StandInServer
 {
 	public partial class GameServer
 	{
+		/// <summary>The party battles played (the abyss, exploration), by user id: the request that started each.</summary>
+		readonly Dictionary<long, PacketID> m_parties = new Dictionary<long, PacketID>();
+
 		bool HandleChallenge(Connection connection, ServerData.Account account, IPacket packet)
 		{
 			ServerData.Challenge record = account.Challenge;
@@ -93,8 +101,37 @@ namespace StandInServer
 					towerStart.TimeOptionInfos = new TimeOptionInfo[0];
 					connection.Send(towerStart);
 					return true;
+				case PacketID.DefenceBattleStartRequest:
+					bool abyss = StartParty(account, ((DefenceBattleStartRequestPacket)packet).MapID.RawValue, packet.ID);
+					connection.Send(new DefenceBattleStartConfirmPacket(abyss ? DefenceBattleStartConfirmPacket.ResultType.SUCCESS : NoTickets<DefenceBattleStartConfirmPacket.ResultType>(), RoomID(account), 0));
+					return true;
+				case PacketID.ExplorationStartRequest:
+					ExplorationStartConfirmPacket exploration = new ExplorationStartConfirmPacket { MatchRoomID = RoomID(account) };
+					exploration.Result = StartParty(account, ((ExplorationStartRequestPacket)packet).MapID.RawValue, packet.ID) ? ExplorationStartConfirmPacket.ResultType.Success : NoTickets<ExplorationStartConfirmPacket.ResultType>();
+					connection.Send(exploration);
+					return true;
 				case PacketID.LoadingCompleteRequest:
-					connection.Send(new LoadingCompleteConfirmPacket { Success = m_playing.ContainsKey(account.UserID), RoomID = (int)(account.UserID % 10000) });
+					connection.Send(new LoadingCompleteConfirmPacket { Success = m_playing.ContainsKey(account.UserID), RoomID = RoomID(account) });
+					// A party of the account's own character: its members, then the start once it is ready.
+					CreatureInfo[] members = { ToCreatureInfo(account, Played(account)) };
+					if (Party(account) == PacketID.DefenceBattleStartRequest)
+						connection.Send(new MultiBattleCoopMemberInfoPacket { IsHost = true, Members = members, TicketCount = account.PveTickets, Gold = new Gold(account.Gold), Gem = new Gem(account.Gem), TimeOptionInfos = new TimeOptionInfo[0] });
+					else if (Party(account) == PacketID.ExplorationStartRequest)
+						connection.Send(new MultiBattleExplorationMemberInfoPacket { IsHost = true, MyNetID = members[0].NetID, Members = members, MemberSpawnIndexs = new[] { 0 }, Positions = new UnityEngine.Vector3[1],
+							TriggerEventIDs = new int[0], TicketCount = account.PveTickets, Gold = new Gold(account.Gold), Gem = new Gem(account.Gem), TimeOptionInfos = new TimeOptionInfo[0] });
+					return true;
+				case PacketID.ReadyToStartRequest:
+					connection.Send(new ReadyToStartConfirmPacket());
+					if (Party(account) == PacketID.DefenceBattleStartRequest)
+						connection.Send(new MultiBattleCoopStartPacket());
+					else if (Party(account) == PacketID.ExplorationStartRequest)
+						connection.Send(new MultiBattleExplorationModeStartPacket());
+					return true;
+				case PacketID.CoopLevelClear:
+					if (Party(account) == PacketID.DefenceBattleStartRequest)
+						connection.Send(EndDefence(account));
+					else if (Party(account) == PacketID.ExplorationStartRequest)
+						connection.Send(EndExploration(account));
 					return true;
 				case PacketID.InfinityTowerEnd_2_Request:
 					connection.Send(EndTower(account, (InfinityTowerEnd_2_RequestPacket)packet));
@@ -138,6 +175,91 @@ namespace StandInServer
 			confirm.InfinityTowerAdvancedStartAvailableInfo = new InfinityTowerAdvancedStartAvailableInfo { InfinityTowerLevel = (sbyte)(stage != null ? m_servers.Data.InfinityTowerMaps.IndexOf(stage.MapID) + 1 : 0) };
 			confirm.PlayMiliSecond = request.PlayTimeMillisecond;
 			return confirm;
+		}
+
+		/// <summary>The party battle that started the account's stage (the request that started it), if any.</summary>
+		PacketID Party(ServerData.Account account)
+		{
+			return m_parties.GetValueOrDefault(account.UserID);
+		}
+
+		/// <summary>
+		/// A party battle won: the stage's gold, exp and items go to the party's one member, and its
+		/// map counts as cleared.
+		/// </summary>
+		List<ServerData.Item> ClearParty(ServerData.Account account)
+		{
+			ServerData.Stage stage;
+			m_playing.Remove(account.UserID, out stage);
+			m_parties.Remove(account.UserID);
+			account.Gold += stage.Gold;
+			Played(account).Exp += stage.Exp;
+			return GrantClear(account, Played(account), stage, 2);
+		}
+
+		MultiBattleCoopEndPacket EndDefence(ServerData.Account account)
+		{
+			List<ServerData.Item> rewards = ClearParty(account);
+			ServerData.Character character = Played(account);
+			MultiBattleCoopEndPacket end = new MultiBattleCoopEndPacket();
+			end.Result = MultiBattleResult.Win;
+			end.CoopRewardItemPlayerInfos = new[] { new MultiBattleCoopEndPacket.CoopRewardItemPlayerInfo { NetID = ToCreatureInfo(account, character).NetID, GachaResult = new GachaResult { GachaType = GachaType.None } } };
+			end.Level = new Level(character.Level);
+			end.Exp = new Exp(character.Exp);
+			end.TicketCount = account.PveTickets;
+			end.PotionStackItem = end.PotionStackItem2 = new StackInventoryItem(StackItemTableID.Invalid, 0);
+			end.TotalGold = new Gold(account.Gold);
+			end.TotalGem = new Gem(account.Gem);
+			end.TotalHonorPoint = account.HonorPoint;
+			end.RewardGachaResults = new GachaResult[0];
+			end.InventoryItems = rewards.ConvertAll(ToInventoryItem).ToArray();
+			end.StackInventoryItems = new StackInventoryItem[0];
+			end.MailBoxInfos = account.Mail.ConvertAll(ToMailBoxInfo).ToArray();
+			end.Ranking = 1;
+			return end;
+		}
+
+		MultiBattleExplorationModeEndPacket EndExploration(ServerData.Account account)
+		{
+			List<ServerData.Item> rewards = ClearParty(account);
+			ServerData.Character character = Played(account);
+			MultiBattleExplorationModeEndPacket end = new MultiBattleExplorationModeEndPacket();
+			end.Result = MultiBattleResult.Win;
+			end.Level = new Level(character.Level);
+			end.Exp = new Exp(character.Exp);
+			end.PotionStackItem = end.PotionStackItem2 = new StackInventoryItem(StackItemTableID.Invalid, 0);
+			end.TotalGold = new Gold(account.Gold);
+			end.TotalGem = new Gem(account.Gem);
+			end.Akkad = account.Akkad;
+			end.TotalHonorPoint = account.HonorPoint;
+			end.RewardGachaResults = new GachaResult[0];
+			end.InventoryItems = rewards.ConvertAll(ToInventoryItem).ToArray();
+			end.StackInventoryItems = new StackInventoryItem[0];
+			end.GachaInventoryItems = new InventoryItem[0];
+			end.GachaStackItems = new StackInventoryItem[0];
+			end.GachaResult = new GachaResult { GachaType = GachaType.None };
+			end.PickUpItems = new int[0];
+			end.MailBoxInfos = account.Mail.ConvertAll(ToMailBoxInfo).ToArray();
+			end.ExplorationRankingInfos = new ExplorationRanking[0];
+			end.ExplorationConditions = new ExplorationConditionData[0];
+			end.ExplorationEventTriggerIDs = new int[0];
+			end.ExplorationKillMonsters = new ExplorationMonsterKilledData[0];
+			return end;
+		}
+
+		/// <summary>A party mode's stage starts (its tickets taken), for a party of the account alone.</summary>
+		bool StartParty(ServerData.Account account, int mapID, PacketID start)
+		{
+			if (!StartStage(account, mapID))
+				return false;
+			m_parties[account.UserID] = start;
+			return true;
+		}
+
+		/// <summary>The room of the account's battle: its number of the room IDs that the client reads.</summary>
+		static int RoomID(ServerData.Account account)
+		{
+			return (int)(account.UserID % 1000);
 		}
 
 		RankerInfo[] TowerRankers()

@@ -218,7 +218,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheAbyssLeadsFromTheLevelChoiceToTheEntry()
+		public void TheAbyssIsAPartyBattleOfOneForADefenceTicket()
 		{
 			using (GameHost host = InTheVillage())
 			{
@@ -228,17 +228,35 @@ namespace Game.Tests
 				Open(host, Ui + "AbyssDungeonChoiceDialog(Clone)/m_levelButtons1", "AbyssDungeonDialog(Clone)");
 				Assert.Contains("m_strategyPointLabel: 75\n  label  m_strategyRewardCountLabel: 2", host.Screen());
 				StartsOn(host, "AbyssDungeonDialog(Clone)/m_startButton", 160102, CombatType.Defence);
+				Assert.Equal(4, Knight(host).Tickets["DEFENCE"]);
+				// The waiting room, then the battle once the party of one is counted down.
+				Assert.True(host.StepUntil(() => host.Find(Ui + "MultiPlayDialog(Clone)") != null, MaxFrames), host.Screen());
+				FightToTheEnd(host, Ui + "ScenePVPResult/m_exitButton");
+				Assert.Contains("m_titleLabel: Result win", host.Screen());
+				Assert.Contains("m_rewardLabel: Lv.12 +0 EXP  14500 G", host.Screen());
+				Assert.Contains(Knight(host).Characters[0].MapClears, clear => clear.MapID == 160102);
+				Assert.Equal(14500, Knight(host).Gold);
+				BackToTheVillage(host, Ui + "ScenePVPResult/m_exitButton");
 			}
 		}
 
 		[Fact]
-		public void TheExploreButtonOpensTheExplorationMaps()
+		public void AnExplorationIsPlayedToItsEnd()
 		{
 			using (GameHost host = InTheVillage())
 			{
 				Open(host, Hud + "m_exploreButton", "ExplorationChoiceDialog(Clone)");
 				Assert.Contains("m_levelLabels0: Misty Forest Lv.10", host.Screen());
 				StartsOn(host, "ExplorationChoiceDialog(Clone)/m_levelButtons0", 160501, CombatType.Exploration);
+				// The map takes two battle tickets; its monsters all down, the server ends it with its reward.
+				Assert.Equal(8, Knight(host).PveTickets);
+				FightToTheEnd(host, Ui + "ScenePVPResult/m_exitButton");
+				Assert.Contains("m_titleLabel: Result win", host.Screen());
+				Assert.Contains("m_rewardLabel: Lv.12 +500 EXP  14000 G", host.Screen());
+				Assert.Equal(2300, Knight(host).Characters[0].Exp);
+				Assert.Contains(Knight(host).Characters[0].Items, item => item.ItemTableID == 100201 && item.ItemID == 4);
+				BackToTheVillage(host, Ui + "ScenePVPResult/m_exitButton");
+				Assert.Contains("m_ticketLabel: 8/0", host.Screen());
 			}
 		}
 
@@ -251,13 +269,27 @@ namespace Game.Tests
 				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
 				Assert.Contains("m_requireLevelLabel: Map open condition", host.Screen());
 
+				// Her gold dungeon has no entry left today: its start button stays off.
+				Open(host, Modes + "3", "DayModeSelectDialog(Clone)");
+				Open(host, Ui + "DayModeSelectDialog(Clone)/m_dayButtons0", "DayChoiceDialog(Clone)");
+				Open(host, Ui + "DayChoiceDialog(Clone)/m_levelButtons0", "GoldDungeonDialog(Clone)");
+				Assert.Contains("m_ticketCountLabel: 0", host.Screen());
+				Assert.Equal("the button is disabled", host.Press(Ui + "GoldDungeonDialog(Clone)/m_startButton"));
+
+				// An abyss room needs a defence ticket.
+				EnterRoom(host, "20000042");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough challange mode ticket"), MaxFrames), host.Screen());
+				host.Step(15);
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+
 				Open(host, Modes + "2", "FreeForAllDialog(Clone)");
 				Assert.Null(host.Press(Ui + "FreeForAllDialog(Clone)/m_confirmButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("Not enough challange mode ticket / Enter using gam"), MaxFrames), host.Screen());
 
+				// An exploration needs the map's battle tickets: the game server refuses its start.
 				Open(host, Hud + "m_exploreButton", "ExplorationChoiceDialog(Clone)");
 				Assert.Null(host.Press(Ui + "ExplorationChoiceDialog(Clone)/m_levelButtons0"));
-				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough challange mode ticket"), MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("Not enough tickets for this mode."), MaxFrames), host.Screen());
 				Assert.Equal(MapID.Invalid, Engine.Instance.MapID);
 			}
 		}

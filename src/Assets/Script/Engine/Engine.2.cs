@@ -290,6 +290,8 @@ namespace Assets.Script.Engine
 			GameFinish = false;
 			AddCombatTime = 0f;
 			FinishMusicPlayed = false;
+			// The village's creatures sync no more; the battle's logic says what it syncs with.
+			HasToSync = SyncTo.None;
 			// The dialogs that led here (the world map, the room) close.
 			DialogManager.PopAll();
 			LoadLevel(info.SceneName, showLoading);

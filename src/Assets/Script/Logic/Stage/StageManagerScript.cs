@@ -5,7 +5,8 @@ namespace Assets.Script.Logic.Stage
 {
 	/// <summary>
 	/// The monster side of a stage (under the object tagged Stage): starting it begins the
-	/// stage's monster spawn managers and fires its start events.
+	/// stage's monster spawn managers and fires its start events; once all their waves have
+	/// fallen, the stage is cleared.
 	/// </summary>
 	public class StageManagerScript : MonoBehaviour
 	{
@@ -33,6 +34,18 @@ namespace Assets.Script.Logic.Stage
 				if (socket != null)
 					socket.Activate(Engine.Engine.Instance.Player, gameObject);
 			}
+		}
+
+		private void Update()
+		{
+			if (!Started)
+				return;
+			foreach (MonsterSpawnManagerScript manager in GetComponentsInChildren<MonsterSpawnManagerScript>())
+			{
+				if (!manager.IsOver)
+					return;
+			}
+			Engine.Engine.Instance.StageClearScript.ForceStageClear(false);
 		}
 	}
 }
