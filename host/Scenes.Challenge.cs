@@ -1,3 +1,5 @@
+using System;
+using Assets.Script;
 using UnityEngine;
 
 namespace Host
@@ -55,6 +57,8 @@ namespace Host
 				Set(dialog, "m_subClassStates", new[] { Child(prefab.transform, "m_subClassStates0"), Child(prefab.transform, "m_subClassStates1") });
 				Icons(prefab.transform);
 			});
+			// A floor of the proof tower is a button.
+			StandInHost.RegisterPrefab(nameof(ProofTowerRenderer), prefab => prefab.AddComponent<UIButton>());
 			StandInHost.RegisterPrefab("AsyncPVPDialog", prefab => Icons(prefab.transform));
 			// The free-for-all's join button has its picture; its rankings' grids sit in the scroll view's panel.
 			StandInHost.RegisterPrefab("FreeForAllDialog", prefab =>
@@ -65,7 +69,27 @@ namespace Host
 				dialog.m_scrollViewGrid.transform.SetParent(dialog.m_scrollViewPanel.transform, false);
 				dialog.m_scrollViewFriendGrid.transform.SetParent(dialog.m_scrollViewPanel.transform, false);
 			});
+			// The party battles' waiting room shows its members through a camera of its own.
+			StandInHost.RegisterPrefab("m_showWindowCameraPrefab", prefab => prefab.AddComponent<Camera>());
 			StandInHost.RegisterPrefab("AbyssDungeonPopupDialog", prefab => Child(prefab.transform, "m_closeButton").AddComponent<UIButton>());
+		}
+
+		/// <summary>The UI container's result screen of the tower and party battles, shown by its logic; its exit button leaves.</summary>
+		static void PvpResult(Transform container)
+		{
+			PVPResultScene result = Add<PVPResultScene>(container, "ScenePVPResult");
+			Wire(Child(result.transform, "m_exitButton").AddComponent<UIButton>(), result, "Exit");
+			result.gameObject.SetActive(false);
+		}
+
+		/// <summary>A party battle's scene has a place for each of its four members to start at (and to meet its boss at).</summary>
+		static void PartySpawns(BattleLogicScript logic)
+		{
+			foreach (string field in new[] { "m_spawnPositions", "m_bossEncounterPositions" })
+			{
+				if (logic.GetType().GetField(field) != null)
+					Set(logic, field, Array.ConvertAll(new int[4], i => Child(logic.transform, field).transform));
+			}
 		}
 
 		/// <summary>A level choice: a button a map, with a label.</summary>
