@@ -32,6 +32,7 @@ namespace Host
 			StandInHost.RegisterScene("Campfire_Map_R", () => BuildPeace<CampFireHUDScene>(typeof(CampFireLogicScript)));
 			StandInHost.RegisterScene("SceneVillage_R", () => VillageShops(BuildPeace<VillageHUDScene>(typeof(VillageLogicScript))));
 			RegisterBattles();
+			RegisterMulti();
 			RegisterPrefabs();
 		}
 

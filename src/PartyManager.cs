@@ -34,6 +34,12 @@ public class PartyManager
 		return m_members.ContainsValue(userID);
 	}
 
+	/// <summary>Whether the creature is in the party's room already.</summary>
+	public bool IsPartyMember(NetID netID)
+	{
+		return m_members.ContainsKey(netID);
+	}
+
 	public void AddPreviousePlayMember(CombatType combatType, UserID userID)
 	{
 		HashSet<UserID> members;

@@ -77,7 +77,7 @@ namespace StandInServer
 			// The other areas' requests, a file each (GameServer.<Area>.cs).
 			return HandleBattle(connection, account, packet) || HandleItems(connection, account, packet) || HandleShops(connection, account, packet)
 				|| HandleSocial(connection, account, packet) || HandleMissions(connection, account, packet) || HandleEvents(connection, account, packet)
-				|| HandleChannels(connection, account, packet) || HandleChallenge(connection, account, packet);
+				|| HandleChannels(connection, account, packet) || HandleChallenge(connection, account, packet) || HandleMulti(connection, account, packet);
 		}
 
 		void Authorize(Connection connection, AuthorizeRequestPacket request)

@@ -232,6 +232,23 @@ namespace StandInServer
 			public int Value;
 		}
 
+		/// <summary>A party room that an account hosts, open to be joined by its number.</summary>
+		public class OpenRoom
+		{
+			public int RoomID;
+			public int MapID;
+			public long UserID;
+		}
+
+		/// <summary>What a league match's win and loss move: the rank score and the honor earned.</summary>
+		public class LeagueRule
+		{
+			public int WinScore;
+			public int LoseScore;
+			public int WinHonor;
+			public int LoseHonor;
+		}
+
 		public string ClientVersion;
 		public string MarketUrl;
 		public int GamePort;
@@ -262,6 +279,9 @@ namespace StandInServer
 		public List<Stage> Stages = new List<Stage>();
 		/// <summary>The gems a revive in battle costs.</summary>
 		public int ReviveGem;
+		/// <summary>The party rooms open (a challenge map's Stage gives the tickets of its mode that it takes, and its clear's reward).</summary>
+		public List<OpenRoom> Rooms = new List<OpenRoom>();
+		public LeagueRule League = new LeagueRule();
 
 		public static ServerData Load(string path)
 		{

@@ -58,9 +58,11 @@ namespace Assets.Script
 			Engine.Engine.Instance.Network.Send(packet, true);
 		}
 
+		/// <summary>The ready (auto matching) button: the room opens to matching, and the game server starts the party's battle.</summary>
 		private void OnReady()
 		{
 			m_ready = true;
+			StartCoroutine(new PacketBoomerangForGameServer<MatchMakePublicRequestPacket, MatchMakePublicConfirmPacket>(new MatchMakePublicRequestPacket()).Go(this));
 		}
 
 		public bool IsReady
@@ -68,7 +70,7 @@ namespace Assets.Script
 			get { return m_ready; }
 		}
 
-		/// <summary>The tickets, money and party the server reports for the waiting room.</summary>
+		/// <summary>The tickets, money and party the server reports for the waiting room (the members not in it yet join it).</summary>
 		protected void SyncUIData(int ticketCount, int remainSec, Gem gem, Gold gold, CreatureInfo[] members, TicketType? ticketType)
 		{
 			Engine.Engine.Instance.InventoryManager.CurrentGem = gem;
@@ -86,7 +88,7 @@ namespace Assets.Script
 			var others = new List<CreatureInfo>();
 			foreach (CreatureInfo member in members)
 			{
-				if (member != null && member.NetID != Engine.Engine.Instance.PlayerInfo.NetID)
+				if (member != null && member.NetID != Engine.Engine.Instance.PlayerInfo.NetID && !Engine.Engine.Instance.PartyManager.IsPartyMember(member.NetID))
 					others.Add(member);
 			}
 			m_waitingUI.OnMemberJoin(others.ToArray());

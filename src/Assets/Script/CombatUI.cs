@@ -21,9 +21,11 @@ namespace Assets.Script
 		/// </summary>
 		public CombatUI(Action onEndGame, BattleLogicScript logic)
 		{
-			CombatHUDScene hud = CombatHUDScene;
+			// The HUD shows from here on (a party's or a match's once its waiting room is over).
+			CombatHUDScene hud = Engine.Engine.Instance.UIContainer.gameObject.GetComponentInChildren<CombatHUDScene>(true);
 			if (hud == null)
 				return;
+			hud.gameObject.SetActive(true);
 			hud.OnEndGame = onEndGame;
 			hud.OnGoToVillage = GiveUpAndGotoVillage;
 		}

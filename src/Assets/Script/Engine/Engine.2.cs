@@ -281,6 +281,10 @@ namespace Assets.Script.Engine
 				Debug.LogError("LoadCombatLevel: no map " + mapID.RawValue);
 				return;
 			}
+			// A party or match mode asks the game server for its room first (mapLevel: the number of the room to join).
+			if (m_roomGranted == false && RequestRoom(info, ticketType, UserID.Invalid, mapLevel, () => LoadCombatLevel(mapID, ticketType, showLoading, mapLevel)))
+				return;
+			m_roomGranted = false;
 
 			MapID = mapID;
 			CombatTicketType = ticketType;
@@ -295,10 +299,49 @@ namespace Assets.Script.Engine
 			LoadLevel(info.SceneName, showLoading);
 		}
 
-		/// <summary>Joins the room another player invited to: loads its map (the host and room are not kept).</summary>
+		/// <summary>Joins the room another player invited to: the game server is asked for that host's room, then its map loads.</summary>
 		public void LoadCombatLevel(MapID mapID, UserID hostUserID, int roomID, bool showLoading, CombatTicketType ticketType)
 		{
-			LoadCombatLevel(mapID, ticketType, showLoading);
+			MapTable.MapInfo info = MapTable.Get(mapID);
+			if (info == null || RequestRoom(info, ticketType, hostUserID, roomID, () => LoadCombatLevel(mapID, ticketType, showLoading)) == false)
+				LoadCombatLevel(mapID, ticketType, showLoading);
+		}
+
+		/// <summary>Set while the map of a room that the game server granted loads.</summary>
+		private bool m_roomGranted;
+
+		/// <summary>
+		/// The start request of a party or match mode: a room of that host, that room (0: a new one),
+		/// for the ticket chosen; once the game server grants it, load runs. False for the other modes.
+		/// </summary>
+		private bool RequestRoom(MapTable.MapInfo info, CombatTicketType ticketType, UserID hostUserID, int roomID, Action load)
+		{
+			bool useGem = ticketType == CombatTicketType.Gem;
+			switch (info.CombatType)
+			{
+				case CombatType.EliteRaid:
+					CoopEliteBattleInfoConfirmPacket elite = ChallengeModeDataManager.EliteRaidInfoData;
+					return RequestRoom<CoopEliteBattleStartRequestPacket, CoopEliteBattleStartConfirmPacket>(new CoopEliteBattleStartRequestPacket { MapID = info.ID, OpponentID = hostUserID, RoomID = roomID,
+						UsingBless = GetStageBlessArray(), UseNormalTicket = ticketType == CombatTicketType.NormalTicket, InfoTime = elite != null ? elite.InfoTime : 0 }, load);
+				case CombatType.Coop:
+					return RequestRoom<CoopBattleStartRequestPacket, CoopBattleStartConfirmPacket>(new CoopBattleStartRequestPacket { MapID = info.ID, OpponentID = hostUserID, RoomID = roomID,
+						UsingBless = GetStageBlessArray(), UseNormalTicket = ticketType == CombatTicketType.NormalTicket }, load);
+				case CombatType.PvPLeague:
+					return RequestRoom<RankingLeagueStartRequestPacket, RankingLeagueStartConfirmPacket>(new RankingLeagueStartRequestPacket { MapID = info.ID, UseGem = useGem }, load);
+				case CombatType.FreeForAll:
+					return RequestRoom<FreeForAllStartRequestPacket, FreeForAllStartConfirmPacket>(new FreeForAllStartRequestPacket { MapID = info.ID, UseGem = useGem }, load);
+			}
+			return false;
+		}
+
+		private bool RequestRoom<TSend, TReceive>(TSend request, Action load) where TSend : AbstractRequestPacket, IPacket where TReceive : IPacket
+		{
+			ServerConnector.StartCoroutine(new PacketBoomerangForGameServer<TSend, TReceive>(request).Go(ServerConnector, confirm =>
+			{
+				m_roomGranted = true;
+				load();
+			}, true, null, true));
+			return true;
 		}
 
 		/// <summary>

@@ -21,6 +21,19 @@ namespace Assets.Script.Logic.Stage
 				manager.ActivateAllForCheat();
 		}
 
+		/// <summary>Once the stage's monsters have all fallen, the stage is cleared.</summary>
+		private void Update()
+		{
+			if (!Started || Engine.Engine.Instance.StageClearScript.DecidedToBeCleard)
+				return;
+			foreach (MonsterSpawnManagerScript manager in GetComponentsInChildren<MonsterSpawnManagerScript>())
+			{
+				if (!manager.IsOver)
+					return;
+			}
+			Engine.Engine.Instance.StageClearScript.ForceStageClear(false);
+		}
+
 		public void StartStageManager()
 		{
 			if (Started)

@@ -1,0 +1,104 @@
+using System;
+using Assets.Script;
+using Assets.Script.Engine;
+using Assets.Script.Logic.Stage;
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// Unity's part of the multiplayer battles: the scenes of the party maps (elite raid, co-op)
+		/// with the party logic, its members' spawn places and the monsters under the stage manager,
+		/// and of the league's arena with the league logic and its two sides' spawn places; the
+		/// party room's dialog (its places and ready marks, the ready and exit buttons), the waiting
+		/// room's show window camera and the result screen.
+		/// </summary>
+		static void RegisterMulti()
+		{
+			foreach ((CombatType type, Type logic) in new[] { (CombatType.EliteRaid, typeof(EliteRaidLogicScript)), (CombatType.Coop, typeof(CoopLogicScript)) })
+			{
+				foreach (MapTable.MapInfo map in MapTable.GetCombatTypeToInfos(type))
+				{
+					MapTable.MapInfo stage = map;
+					StandInHost.RegisterScene(map.SceneName, () => BuildParty(logic, stage));
+				}
+			}
+			foreach (MapTable.MapInfo map in MapTable.GetCombatTypeToInfos(CombatType.PvPLeague))
+			{
+				MapTable.MapInfo arena = map;
+				StandInHost.RegisterScene(map.SceneName, () => BuildArena(arena));
+			}
+			StandInHost.RegisterPrefab("m_showWindowCameraPrefab", prefab => prefab.AddComponent<Camera>());
+			StandInHost.RegisterPrefab(nameof(MultiPlayDialog), prefab =>
+			{
+				MultiPlayDialog room = prefab.GetComponent<MultiPlayDialog>();
+				Items(room, "m_playerNameLabels", 4);
+				room.m_waitingMarks = new GameObject[4];
+				for (int i = 0; i < room.m_waitingMarks.Length; i++)
+					room.m_waitingMarks[i] = Child(room.m_playerNameLabels[i].transform, "m_waitingMark");
+				Wire(room.m_startButton, room, "OnButtonClick");
+				Wire(room.m_exitButton, room, "OnButtonClick");
+			});
+		}
+
+		/// <summary>A party's map: the battle's scene with the party logic, the members' places, the monsters under the stage.</summary>
+		static void BuildParty(Type logicType, MapTable.MapInfo map)
+		{
+			BuildBattle(logicType, map);
+			WaitingRoom();
+			GameObject stage = Root("Stage");
+			stage.tag = "Stage";
+			stage.AddComponent<StageManagerScript>();
+			GameObject.FindGameObjectWithTag("SpawnManager").transform.SetParent(stage.transform, false);
+			stage.SetActive(true);
+			CoopLogicScript logic = UnityEngine.Object.FindObjectOfType<CoopLogicScript>();
+			logic.m_spawnPositions = Places(logic.transform, "m_spawnPositions", 0f);
+			logic.m_bossEncounterPositions = Places(logic.transform, "m_bossEncounterPositions", 1f);
+		}
+
+		/// <summary>The league's arena: the league logic with the combat HUD, the two sides' places a few steps apart.</summary>
+		static void BuildArena(MapTable.MapInfo map)
+		{
+			BuildPeace<CombatHUDScene>(typeof(PvpLogicScript), CombatHud);
+			WaitingRoom();
+			GameObject sides = Root("Sides");
+			Child(sides.transform, "RespawnA").tag = "RespawnA";
+			GameObject b = Child(sides.transform, "RespawnB");
+			b.tag = "RespawnB";
+			b.transform.position = new Vector3(0f, 0f, 3f);
+			sides.SetActive(true);
+		}
+
+		/// <summary>Four places side by side, that far ahead.</summary>
+		static Transform[] Places(Transform parent, string name, float ahead)
+		{
+			Transform[] places = new Transform[4];
+			for (int i = 0; i < places.Length; i++)
+			{
+				places[i] = Child(parent, name + i).transform;
+				places[i].position = new Vector3(i, 0f, ahead);
+			}
+			return places;
+		}
+
+		/// <summary>
+		/// The combat HUD waits hidden until the battle's UI starts (after the waiting room); the
+		/// result screen of the party and league battles is a scene panel of the UI container, with its exit button.
+		/// </summary>
+		static void WaitingRoom()
+		{
+			CombatHUDScene hud = Engine.Instance.UIContainer.CombatHUDScene;
+			// Its virtual pad (which these battles show and hide).
+			Set(hud, "m_joyStick", Child(hud.transform, "m_joyStick").AddComponent<UISprite>());
+			hud.gameObject.SetActive(false);
+			Transform panel = Engine.Instance.UIContainer.transform.Find(UIContainer.SceneType.ScenePVPResult.ToString());
+			if (panel.GetComponent<PVPResultScene>() != null)
+				return;
+			PVPResultScene result = panel.gameObject.AddComponent<PVPResultScene>();
+			Fill(result, 0);
+			Wire(Child(panel, "m_exitButton").AddComponent<UIButton>(), result, "Exit");
+		}
+	}
+}

@@ -1,0 +1,239 @@
+// Stand-in for the game's game server: the multiplayer battles (elite raid and co-op rooms, the PvP
+// league). It plays the matchmaking and the other players plainly from the data file: a start asks
+// for a room (a new one, or one of the data file's Rooms that another account hosts, joined by its
+// number) and checks the tickets of the mode (the map's Stage); the room holds the player's own
+// character and the host's; when the player asks for matching the battle starts with them, the
+// tickets spent, the other characters as AI players that the player's client drives (it is the host).
+// A clear ends the party's battle with the stage's reward; a league match is against the nearest
+// ranked account, moved by the client's AI, and its end moves the score by the data file's League.
+using System;
+using System.Collections.Generic;
+using Assets.Script.Engine;
+using ServerLibrary;
+using ServerLibrary.Packets;
+
+namespace StandInServer
+{
+	public partial class GameServer
+	{
+		/// <summary>A room of a party battle: its number, map and the account that hosts it.</summary>
+		class Room
+		{
+			public int RoomID;
+			public int MapID;
+			public ServerData.Account Host;
+		}
+
+		/// <summary>The multiplayer battle a user is in: its mode, stage and room (null: the room asked for is not open).</summary>
+		class MultiBattle
+		{
+			public CombatType CombatType;
+			public ServerData.Stage Stage;
+			public string TicketType;
+			public bool UseGem;
+			public Room Room;
+			public ServerData.Account Opponent;
+		}
+
+		readonly Dictionary<long, MultiBattle> m_multiBattles = new Dictionary<long, MultiBattle>();
+		List<Room> m_rooms;
+
+		bool HandleMulti(Connection connection, ServerData.Account account, IPacket packet)
+		{
+			MultiBattle battle;
+			m_multiBattles.TryGetValue(account.UserID, out battle);
+			switch (packet.ID)
+			{
+				case PacketID.CoopEliteBattleStartRequest:
+					CoopEliteBattleStartRequestPacket elite = (CoopEliteBattleStartRequestPacket)packet;
+					connection.Send(new CoopEliteBattleStartConfirmPacket { Result = (CoopEliteBattleStartConfirmPacket.ResultType)StartMulti(account, CombatType.EliteRaid, elite.MapID, elite.UseNormalTicket ? "PVE" : "ELITE_RAID", false, elite.RoomID) });
+					return true;
+				case PacketID.RankingLeagueStartRequest:
+					RankingLeagueStartRequestPacket league = (RankingLeagueStartRequestPacket)packet;
+					connection.Send(new RankingLeagueStartConfirmPacket { Result = (RankingLeagueStartConfirmPacket.ResultType)StartMulti(account, CombatType.PvPLeague, league.MapID, "PVP", league.UseGem, 0) });
+					return true;
+				case PacketID.LoadingCompleteRequest:
+					LoadingCompleteConfirmPacket loaded = new LoadingCompleteConfirmPacket();
+					loaded.Success = battle != null && (battle.Room != null || battle.CombatType == CombatType.PvPLeague);
+					loaded.RoomID = loaded.Success && battle.Room != null ? battle.Room.RoomID : 0;
+					connection.Send(loaded);
+					if (!loaded.Success)
+						m_multiBattles.Remove(account.UserID);
+					else if (battle.CombatType == CombatType.PvPLeague)
+						MatchLeague(connection, account, battle);
+					else if (battle.Room.Host != account)
+						connection.Send(new MultiBattleMemberJoinPacket { OtherMember = ToCreatureInfo(battle.Room.Host, Played(battle.Room.Host)) });
+					return true;
+				case PacketID.MatchMakePublicRequest:
+					// The room opens to matching; nobody else is about, so the party's battle begins as it is.
+					connection.Send(new MatchMakePublicConfirmPacket());
+					connection.Send(new MatchMakePublicNotifyPacket { NetID = ToCreatureInfo(account, Played(account)).NetID });
+					if (battle != null && battle.Room != null)
+						connection.Send(CoopMembers(account, battle));
+					return true;
+				case PacketID.ReadyToStartRequest:
+					connection.Send(new ReadyToStartConfirmPacket { Result = battle != null ? ReadyToStartConfirmPacket.ResultType.Success : (ReadyToStartConfirmPacket.ResultType)1 });
+					if (battle != null)
+						connection.Send(new MultiBattleCoopStartPacket());
+					return true;
+				case PacketID.CoopLevelClear:
+				case PacketID.CoopTimeoutNotify:
+				case PacketID.MultiBattleGiveUp:
+					if (battle != null && battle.Room != null)
+						connection.Send(EndCoop(account, battle, packet.ID == PacketID.CoopLevelClear));
+					return true;
+				case PacketID.RankingLeagueEndRequest:
+					connection.Send(new RankingLeagueEndConfirmPacket { Result = battle != null ? RankingLeagueEndConfirmPacket.ResultType.Success : (RankingLeagueEndConfirmPacket.ResultType)1,
+						RankingBattleResult = EndLeague(account, battle, ((RankingLeagueEndRequestPacket)packet).IsWin) });
+					return true;
+				case PacketID.MultiBattleCancelRequest:
+					// The waiting room left: nothing was spent yet.
+					m_multiBattles.Remove(account.UserID);
+					connection.Send(new MultiBattleCancelConfirmtPacket { Success = true });
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// A start of a mode on a map: its Stage's tickets of that type (or as many gems) must be there;
+		/// the room asked for (0: a new one of the player's). The result, 0 for success.
+		/// </summary>
+		int StartMulti(ServerData.Account account, CombatType combatType, MapID mapID, string ticketType, bool useGem, int roomID)
+		{
+			ServerData.Stage stage = m_servers.Data.Stages.Find(s => s.MapID == mapID.RawValue);
+			if (stage == null || (useGem ? account.Gem : account.Tickets.GetValueOrDefault(ticketType)) < stage.Tickets)
+				return 1;
+			if (m_rooms == null)
+				m_rooms = m_servers.Data.Rooms.ConvertAll(r => new Room { RoomID = r.RoomID, MapID = r.MapID, Host = m_servers.Data.FindByUserID(r.UserID) });
+			MultiBattle battle = new MultiBattle { CombatType = combatType, Stage = stage, TicketType = ticketType, UseGem = useGem };
+			if (roomID > 0)
+				battle.Room = m_rooms.Find(r => r.RoomID == roomID && r.MapID == stage.MapID);
+			else if (combatType != CombatType.PvPLeague)
+			{
+				battle.Room = new Room { RoomID = 1, MapID = stage.MapID, Host = account };
+				m_rooms.ForEach(r => battle.Room.RoomID = Math.Max(battle.Room.RoomID, r.RoomID + 1));
+				m_rooms.Add(battle.Room);
+			}
+			m_multiBattles[account.UserID] = battle;
+			return 0;
+		}
+
+		/// <summary>Spends the battle's tickets (or gems).</summary>
+		void Spend(ServerData.Account account, MultiBattle battle)
+		{
+			if (battle.UseGem)
+				account.Gem -= battle.Stage.Tickets;
+			else
+				account.Tickets[battle.TicketType] = account.Tickets.GetValueOrDefault(battle.TicketType) - battle.Stage.Tickets;
+			account.PveTickets = account.Tickets.GetValueOrDefault("PVE", account.PveTickets);
+		}
+
+		/// <summary>The party as the battle begins: the player (the host, first) and the room's host as an AI player.</summary>
+		MultiBattleCoopMemberInfoPacket CoopMembers(ServerData.Account account, MultiBattle battle)
+		{
+			Spend(account, battle);
+			List<CreatureInfo> members = new List<CreatureInfo> { ToCreatureInfo(account, Played(account)) };
+			if (battle.Room.Host != account)
+			{
+				CreatureInfo host = ToCreatureInfo(battle.Room.Host, Played(battle.Room.Host));
+				host.UserID = UserID.Invalid;
+				members.Add(host);
+			}
+			MultiBattleCoopMemberInfoPacket info = new MultiBattleCoopMemberInfoPacket { IsHost = true, spawnIndex = 0, Members = members.ToArray() };
+			info.TicketCount = account.PveTickets;
+			info.Gold = new Gold(account.Gold);
+			info.Gem = new Gem(account.Gem);
+			info.TimeOptionInfos = new TimeOptionInfo[0];
+			return info;
+		}
+
+		/// <summary>The party's battle ends: a clear grants the stage's gold, exp and items and counts a win of the mode.</summary>
+		MultiBattleCoopEndPacket EndCoop(ServerData.Account account, MultiBattle battle, bool cleared)
+		{
+			m_multiBattles.Remove(account.UserID);
+			ServerData.Character character = Played(account);
+			MultiBattleCoopEndPacket end = new MultiBattleCoopEndPacket();
+			end.Result = cleared ? MultiBattleResult.Win : MultiBattleResult.Fail;
+			List<ServerData.Item> rewards = new List<ServerData.Item>();
+			if (cleared)
+			{
+				account.Gold += battle.Stage.Gold;
+				character.Exp += battle.Stage.Exp;
+				long nextID = 1;
+				foreach (ServerData.Character c in account.Characters)
+					c.Items.ForEach(i => nextID = Math.Max(nextID, i.ItemID + 1));
+				foreach (ServerData.Item item in battle.Stage.Items)
+					rewards.Add(new ServerData.Item { ItemID = nextID++, ItemTableID = item.ItemTableID, EquipIndex = item.EquipIndex, Level = item.Level });
+				character.Items.AddRange(rewards);
+				if (battle.CombatType == CombatType.EliteRaid)
+					account.Challenge.EliteRaidWins++;
+			}
+			end.VictoryCount = account.Challenge.EliteRaidWins;
+			end.CoopRewardItemPlayerInfos = new MultiBattleCoopEndPacket.CoopRewardItemPlayerInfo[0];
+			end.Level = new Level(character.Level);
+			end.Exp = new Exp(character.Exp);
+			end.TicketCount = account.PveTickets;
+			end.PotionStackItem = end.PotionStackItem2 = new StackInventoryItem(StackItemTableID.Invalid, 0);
+			end.TotalGold = new Gold(account.Gold);
+			end.TotalGem = new Gem(account.Gem);
+			end.TotalHonorPoint = account.HonorPoint;
+			end.RewardGachaResults = new GachaResult[0];
+			end.InventoryItems = rewards.ConvertAll(ToInventoryItem).ToArray();
+			end.StackInventoryItems = new StackInventoryItem[0];
+			end.MailBoxInfos = account.Mail.ConvertAll(ToMailBoxInfo).ToArray();
+			return end;
+		}
+
+		/// <summary>
+		/// The league's match: the ranked account nearest in score is the opponent, its played
+		/// character moved by the player's client (an AI match); the tickets are spent.
+		/// </summary>
+		void MatchLeague(Connection connection, ServerData.Account account, MultiBattle battle)
+		{
+			List<ServerData.Account> others = Ranked(r => r.LeagueScore).FindAll(a => a != account);
+			if (others.Count == 0)
+			{
+				connection.Send(new RankingLeagueCancelNotifyPacket());
+				return;
+			}
+			others.Sort((a, b) => Math.Abs(a.Challenge.LeagueScore - account.Challenge.LeagueScore).CompareTo(Math.Abs(b.Challenge.LeagueScore - account.Challenge.LeagueScore)));
+			battle.Opponent = others[0];
+			Spend(account, battle);
+			CreatureInfo enemy = ToCreatureInfo(battle.Opponent, Played(battle.Opponent));
+			int total;
+			connection.Send(new MultiBattleMemberJoinPacket { OtherMember = enemy, OtherLeagueClass = battle.Opponent.Challenge.LeagueClass,
+				OtherRanking = Ranking(battle.Opponent, r => r.LeagueScore, out total), OtherSuccessiveWin = battle.Opponent.Challenge.SuccessiveWin });
+			connection.Send(new MultiBattlePvpLeagueMemberInfoPacket { PvpSide = PvpSide.SideA, MyInfo = ToCreatureInfo(account, Played(account)), EnemyInfo = enemy,
+				TicketCount = account.Tickets.GetValueOrDefault("PVP"), Gem = new Gem(account.Gem), AIPlay = true });
+		}
+
+		/// <summary>The league match's end: the score and honor of a win or a loss (the data file's League), the record and the new rank.</summary>
+		RankingBattleResult EndLeague(ServerData.Account account, MultiBattle battle, bool win)
+		{
+			m_multiBattles.Remove(account.UserID);
+			ServerData.Challenge record = account.Challenge;
+			ServerData.LeagueRule rule = m_servers.Data.League;
+			RankingBattleResult result = new RankingBattleResult();
+			if (battle != null)
+			{
+				record.LeagueScore = Math.Max(0, record.LeagueScore + (win ? rule.WinScore : rule.LoseScore));
+				record.SuccessiveWin = win ? record.SuccessiveWin + 1 : 0;
+				record.TotalWin += win ? 1 : 0;
+				record.TotalLose += win ? 0 : 1;
+				result.RewardHonorPoint = win ? rule.WinHonor : rule.LoseHonor;
+				account.HonorPoint += result.RewardHonorPoint;
+			}
+			int total;
+			result.Ranking = Ranking(account, r => r.LeagueScore, out total);
+			result.RankScore = record.LeagueScore;
+			result.WinCount = record.TotalWin;
+			result.LoseCount = record.TotalLose;
+			result.Successive_win = record.SuccessiveWin;
+			result.AsyncRankerInfo = new AsyncRankerInfo[0];
+			result.HonorPoint = account.HonorPoint;
+			result.CurrentLeagueClass = record.LeagueClass;
+			return result;
+		}
+	}
+}
