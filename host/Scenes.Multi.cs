@@ -63,6 +63,8 @@ namespace Host
 		{
 			BuildPeace<CombatHUDScene>(typeof(PvpLogicScript), CombatHud);
 			WaitingRoom();
+			// The data manager's prefab: a match's common health is twice the fighters' mean offence.
+			Engine.Instance.DataManager.m_pvpHpOffenceFactor = 2f;
 			GameObject sides = Root("Sides");
 			Child(sides.transform, "RespawnA").tag = "RespawnA";
 			GameObject b = Child(sides.transform, "RespawnB");
@@ -92,6 +94,7 @@ namespace Host
 			CombatHUDScene hud = Engine.Instance.UIContainer.CombatHUDScene;
 			// Its virtual pad (which these battles show and hide).
 			Set(hud, "m_joyStick", Child(hud.transform, "m_joyStick").AddComponent<UISprite>());
+			Icons(hud.transform);
 			hud.gameObject.SetActive(false);
 			Transform panel = Engine.Instance.UIContainer.transform.Find(UIContainer.SceneType.ScenePVPResult.ToString());
 			if (panel.GetComponent<PVPResultScene>() != null)

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using Assets.Script.Engine;
 using ServerLibrary;
 using ServerLibrary.Packets;
+using ServerLibrary.Packets.GuildBattle;
 
 namespace StandInServer
 {
@@ -51,6 +52,14 @@ namespace StandInServer
 				case PacketID.RankingLeagueStartRequest:
 					RankingLeagueStartRequestPacket league = (RankingLeagueStartRequestPacket)packet;
 					connection.Send(new RankingLeagueStartConfirmPacket { Result = (RankingLeagueStartConfirmPacket.ResultType)StartMulti(account, CombatType.PvPLeague, league.MapID, "PVP", league.UseGem, 0) });
+					return true;
+				case PacketID.FreeForAllStartRequest:
+					FreeForAllStartRequestPacket freeForAll = (FreeForAllStartRequestPacket)packet;
+					connection.Send(new FreeForAllStartConfirmPacket { Result = (FreeForAllStartConfirmPacket.ResultType)StartMulti(account, CombatType.FreeForAll, freeForAll.MapID, "FREE_FOR_ALL", freeForAll.UseGem, 0) });
+					return true;
+				case PacketID.GuildBattleStartRequest:
+					GuildBattleStartRequestPacket guild = (GuildBattleStartRequestPacket)packet;
+					connection.Send(new GuildBattleStartConfirmPacket { Result = (GuildBattleStartConfirmPacket.ResultType)StartMulti(account, CombatType.GuildBattle, guild.MapID, "GUILD_BATTLE", guild.UseGem, guild.RoomID) });
 					return true;
 				case PacketID.LoadingCompleteRequest:
 					LoadingCompleteConfirmPacket loaded = new LoadingCompleteConfirmPacket();
@@ -96,14 +105,15 @@ namespace StandInServer
 		}
 
 		/// <summary>
-		/// A start of a mode on a map: its Stage's tickets of that type (or as many gems) must be there;
-		/// the room asked for (0: a new one of the player's). The result, 0 for success.
+		/// A start of a mode on a map: its Stage's tickets of that type (or as many gems) must be there
+		/// (else the client's ErrorTable row 1601); the room asked for (0: a new one of the player's).
+		/// The result, 0 for success.
 		/// </summary>
 		int StartMulti(ServerData.Account account, CombatType combatType, MapID mapID, string ticketType, bool useGem, int roomID)
 		{
 			ServerData.Stage stage = m_servers.Data.Stages.Find(s => s.MapID == mapID.RawValue);
-			if (stage == null || (useGem ? account.Gem : account.Tickets.GetValueOrDefault(ticketType)) < stage.Tickets)
-				return 1;
+			if (stage == null || (useGem ? account.Gem < stage.Gem : account.Tickets.GetValueOrDefault(ticketType) < stage.Tickets))
+				return 1601;
 			if (m_rooms == null)
 				m_rooms = m_servers.Data.Rooms.ConvertAll(r => new Room { RoomID = r.RoomID, MapID = r.MapID, Host = m_servers.Data.FindByUserID(r.UserID) });
 			MultiBattle battle = new MultiBattle { CombatType = combatType, Stage = stage, TicketType = ticketType, UseGem = useGem };
@@ -123,7 +133,7 @@ namespace StandInServer
 		void Spend(ServerData.Account account, MultiBattle battle)
 		{
 			if (battle.UseGem)
-				account.Gem -= battle.Stage.Tickets;
+				account.Gem -= battle.Stage.Gem;
 			else
 				account.Tickets[battle.TicketType] = account.Tickets.GetValueOrDefault(battle.TicketType) - battle.Stage.Tickets;
 			account.PveTickets = account.Tickets.GetValueOrDefault("PVE", account.PveTickets);

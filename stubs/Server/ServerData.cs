@@ -54,6 +54,8 @@ namespace StandInServer
 		{
 			public int MapID;
 			public int Tickets;
+			/// <summary>The gems an entry costs instead of its tickets (the free-for-all's).</summary>
+			public int Gem;
 			public long Gold;
 			public long Exp;
 			/// <summary>The items it gives (their table ID and place; the item ID is the account's next).</summary>

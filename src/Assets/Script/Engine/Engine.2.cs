@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ServerLibrary;
 using ServerLibrary.Packets;
+using ServerLibrary.Packets.GuildBattle;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -330,6 +331,10 @@ namespace Assets.Script.Engine
 					return RequestRoom<RankingLeagueStartRequestPacket, RankingLeagueStartConfirmPacket>(new RankingLeagueStartRequestPacket { MapID = info.ID, UseGem = useGem }, load);
 				case CombatType.FreeForAll:
 					return RequestRoom<FreeForAllStartRequestPacket, FreeForAllStartConfirmPacket>(new FreeForAllStartRequestPacket { MapID = info.ID, UseGem = useGem }, load);
+				case CombatType.GuildBattle:
+					ServerLibrary.Packets.Guild.GuildInfo guild;
+					GuildManager.GetMyGuildInfo(out guild);
+					return RequestRoom<GuildBattleStartRequestPacket, GuildBattleStartConfirmPacket>(new GuildBattleStartRequestPacket { MapID = info.ID, GuildID = guild.GuildID, OpponentID = hostUserID, RoomID = roomID, UseGem = useGem }, load);
 			}
 			return false;
 		}

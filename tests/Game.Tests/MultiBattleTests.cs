@@ -1,0 +1,140 @@
+using Assets.Script.Engine;
+using Host;
+using ServerLibrary.Packets;
+using StandInServer;
+using Xunit;
+using static Game.Tests.StartFlowTests;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The multiplayer battles as a player plays them through the host: a party's room (the elite
+	/// raid's own, or one joined by its number), its battle and result, and a league match, against
+	/// the stand-in game server, which plays the matchmaking and the other players from its data file.
+	/// </summary>
+	public class MultiBattleTests
+	{
+		const string Ui = "UI Root_Start/UIContainerStartScene/";
+		const string Room = Ui + "MultiPlayDialog(Clone)/";
+		const string Result = Ui + "ScenePVPResult/";
+
+		static ServerData.Account Account(GameHost host, string login)
+		{
+			return host.Servers.Data.FindByLoginName(login);
+		}
+
+		static void Open(GameHost host, string button, string dialog)
+		{
+			Assert.Null(host.Press(button));
+			Assert.True(host.StepUntil(() => host.Find(Ui + dialog) != null, MaxFrames), host.Screen());
+			host.Step(15);
+		}
+
+		static void EnterRoom(GameHost host, string roomID)
+		{
+			Open(host, VillageHud + "/m_challengeModeButton", "ChallengeDialog(Clone)");
+			Open(host, Ui + "ChallengeDialog(Clone)/m_challengeModeRenderers6", "NormalInputDialog(Clone)");
+			Assert.Null(host.Type(Ui + "NormalInputDialog(Clone)/input", roomID));
+			Assert.Null(host.Press(Ui + "NormalInputDialog(Clone)/m_confirmButton"));
+		}
+
+		/// <summary>Presses the button once its screen has shown (a dialog ignores clicks while it fades in), back to the village.</summary>
+		static void BackInTheVillage(GameHost host, string button)
+		{
+			host.Step(15);
+			Assert.Null(host.Press(button));
+			Assert.True(host.StepUntil(() => host.Find(VillageHud + "/m_challengeModeButton") != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
+			host.Step(30);
+		}
+
+		[Fact]
+		public void ARoomJoinedByItsNumberFightsItsRaidWithItsHostToTheResult()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// No room 43 is open: the battle's loading says so and leads back.
+				EnterRoom(host, "10000043");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Room id not exist"), MaxFrames), host.Screen());
+				BackInTheVillage(host, Ui + "NormalDialog(Clone)/ConfirmButton");
+
+				// Morgana hosts room 42 of the elite raid.
+				EnterRoom(host, "10000042");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_playerNameLabels1: Morgana") && host.Screen().Contains("m_roomIDLabel: 10000042"), MaxFrames), host.Screen());
+				Assert.Equal(CombatType.EliteRaid, Engine.Instance.CombatType);
+				Assert.Null(host.Press(Room + "m_startButton"));
+				// The countdown, then the battle starts (ReadyToStart): the HUD's buttons wake.
+				string attack = Ui + "CombatHUDScene/m_combatButtonScript/NormalAttack";
+				Assert.True(host.StepUntil(() => host.Find(Room) == null && host.Find(attack)?.GetComponent<UIButton>().isEnabled == true, MaxFrames), host.Screen());
+				Assert.Equal(1, Account(host, "knight").Tickets["ELITE_RAID"]);
+				for (int i = 0; i < 60 && host.Find(Result + "m_exitButton") == null; i++)
+				{
+					// (Once the last wolf falls, the buttons rest until the result.)
+					host.Press(attack);
+					host.Step(15);
+				}
+				Assert.True(host.StepUntil(() => host.Find(Result + "m_exitButton") != null, MaxFrames), host.Screen());
+				// A party of two won; the raid's 900 gold came to the knight's 12,500.
+				Assert.Contains("m_titleLabel: Result win", host.Screen());
+				Assert.Contains("m_rewardLabel: Lv.12 +0 EXP  13400 G\n  label  m_rankLabel: 2", host.Screen());
+				Assert.Equal(5, Account(host, "knight").Challenge.EliteRaidWins);
+				BackInTheVillage(host, Result + "m_exitButton");
+			}
+		}
+
+		[Fact]
+		public void TheEliteRaidOpensARoomOfItsOwnThatCanBeLeft()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Open(host, VillageHud + "/m_randomRaidButton", "EliteRaidDialog(Clone)");
+				Assert.Null(host.Press(Ui + "EliteRaidDialog(Clone)/m_startButton"));
+				// The next room after the data file's 42.
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_roomIDLabel: 10000043"), MaxFrames), host.Screen());
+				Assert.Contains("m_playerNameLabels0: Lionheart", host.Screen());
+				BackInTheVillage(host, Room + "m_exitButton");
+				Assert.Equal(2, Account(host, "knight").Tickets["ELITE_RAID"]);
+			}
+		}
+
+		[Fact]
+		public void ALeagueMatchAgainstTheNearestRankedKnightMovesTheScore()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Open(host, VillageHud + "/m_challengeModeButton", "ChallengeDialog(Clone)");
+				Open(host, Ui + "ChallengeDialog(Clone)/m_challengeModeRenderers1", "AsyncPVPDialog(Clone)");
+				Assert.Null(host.Press(Ui + "AsyncPVPDialog(Clone)/m_startButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("enemyNameLabel: Morgana"), MaxFrames), host.Screen());
+				Assert.Equal(4, Account(host, "knight").Tickets["PVP"]);
+				// Morgana's AI strikes the idle knight down: a loss costs 10 points and brings 5 honor.
+				Assert.True(host.StepUntil(() => host.Find(Result + "m_exitButton") != null, 3 * MaxFrames), host.Screen());
+				Assert.Contains("m_titleLabel: Result lose", host.Screen());
+				Assert.Contains("m_rewardLabel: 5\n  label  m_rankLabel: 2 -> 2 (-10)", host.Screen());
+				Assert.Equal(1240, Account(host, "knight").Challenge.LeagueScore);
+				Assert.Equal(45, Account(host, "knight").HonorPoint);
+				BackInTheVillage(host, Result + "m_exitButton");
+			}
+		}
+
+		[Fact]
+		public void AnAccountWithoutTicketsIsRefusedItsMatches()
+		{
+			using (GameHost host = InTheVillage("sorceress"))
+			{
+				Open(host, VillageHud + "/m_challengeModeButton", "ChallengeDialog(Clone)");
+				Open(host, Ui + "ChallengeDialog(Clone)/m_challengeModeRenderers1", "AsyncPVPDialog(Clone)");
+				Assert.Null(host.Press(Ui + "AsyncPVPDialog(Clone)/m_startButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough tickets to enter."), MaxFrames), host.Screen());
+				host.Step(15);
+				// (The game server's refusal: the client's ErrorTable text, in a notice over the UI root.)
+				Assert.Null(host.Press("UI Root_Start/NormalDialog(Clone)/ConfirmButton"));
+				Assert.True(host.StepUntil(() => !host.Screen().Contains("Not enough tickets to enter."), MaxFrames), host.Screen());
+
+				// The guild battle's start (GuildVersusDialog's) asks for a guild battle ticket the same way.
+				Engine.Instance.ContentsLogicManager.Get<SelectDungeonAction>().CreateGuildRoomStartEvent(new MapID(1000041), CombatTicketType.NormalTicket);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough tickets to enter."), MaxFrames), host.Screen());
+				Assert.Equal(MapID.Invalid, Engine.Instance.MapID);
+			}
+		}
+	}
+}
