@@ -9,7 +9,7 @@ namespace Host
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// Unity's part of the multiplayer battles: the scenes of the party maps (elite raid, co-op)
+		/// Unity's part of the multiplayer battles: the scenes of the party maps (the elite raid's)
 		/// with the party logic, its members' spawn places and the monsters under the stage manager,
 		/// and of the league's arena with the league logic and its two sides' spawn places; the
 		/// party room's dialog (its places and ready marks, the ready and exit buttons), the waiting
@@ -17,13 +17,10 @@ namespace Host
 		/// </summary>
 		static void RegisterMulti()
 		{
-			foreach ((CombatType type, Type logic) in new[] { (CombatType.EliteRaid, typeof(EliteRaidLogicScript)), (CombatType.Coop, typeof(CoopLogicScript)) })
+			foreach (MapTable.MapInfo map in MapTable.GetCombatTypeToInfos(CombatType.EliteRaid))
 			{
-				foreach (MapTable.MapInfo map in MapTable.GetCombatTypeToInfos(type))
-				{
-					MapTable.MapInfo stage = map;
-					StandInHost.RegisterScene(map.SceneName, () => BuildParty(logic, stage));
-				}
+				MapTable.MapInfo stage = map;
+				StandInHost.RegisterScene(map.SceneName, () => BuildParty(typeof(EliteRaidLogicScript), stage));
 			}
 			foreach (MapTable.MapInfo map in MapTable.GetCombatTypeToInfos(CombatType.PvPLeague))
 			{

@@ -1,5 +1,6 @@
 // Stand-in for the game's game server: the multiplayer battles (elite raid and co-op rooms, the PvP
-// league). It plays the matchmaking and the other players plainly from the data file: a start asks
+// league; the free-for-all's and guild battle's starts, which the client's code takes no further).
+// It plays the matchmaking and the other players plainly from the data file: a start asks
 // for a room (a new one, or one of the data file's Rooms that another account hosts, joined by its
 // number) and checks the tickets of the mode (the map's Stage); the room holds the player's own
 // character and the host's; when the player asks for matching the battle starts with them, the

@@ -73,6 +73,8 @@ namespace Game.Tests
 					host.Step(15);
 				}
 				Assert.True(host.StepUntil(() => host.Find(Result + "m_exitButton") != null, MaxFrames), host.Screen());
+				// Morgana, an AI player that the knight's client drives, fought beside him.
+				Assert.Contains(Engine.Instance.CreatureRepository.Targets, creature => creature.Name == "Morgana" && creature.AccDamageToMonsters > 0);
 				// A party of two won; the raid's 900 gold came to the knight's 12,500.
 				Assert.Contains("m_titleLabel: Result win", host.Screen());
 				Assert.Contains("m_rewardLabel: Lv.12 +0 EXP  13400 G\n  label  m_rankLabel: 2", host.Screen());

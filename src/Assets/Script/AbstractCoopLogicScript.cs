@@ -199,8 +199,8 @@ namespace Assets.Script
 			{
 				if (Util.IsNull(member) || member.IsMySelf)
 					continue;
-				bool aiPlayer = member.UserID == UserID.Invalid;
-				member.IsUnderMyControl = aiPlayer && Engine.Engine.Instance.IsHost;
+				// (A creature under this client's control keeps no user ID of its own: its info tells.)
+				member.IsUnderMyControl = IsAIPlayer(member.CreatureInfo) && Engine.Engine.Instance.IsHost;
 			}
 		}
 

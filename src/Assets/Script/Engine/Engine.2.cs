@@ -324,9 +324,6 @@ namespace Assets.Script.Engine
 					CoopEliteBattleInfoConfirmPacket elite = ChallengeModeDataManager.EliteRaidInfoData;
 					return RequestRoom<CoopEliteBattleStartRequestPacket, CoopEliteBattleStartConfirmPacket>(new CoopEliteBattleStartRequestPacket { MapID = info.ID, OpponentID = hostUserID, RoomID = roomID,
 						UsingBless = GetStageBlessArray(), UseNormalTicket = ticketType == CombatTicketType.NormalTicket, InfoTime = elite != null ? elite.InfoTime : 0 }, load);
-				case CombatType.Coop:
-					return RequestRoom<CoopBattleStartRequestPacket, CoopBattleStartConfirmPacket>(new CoopBattleStartRequestPacket { MapID = info.ID, OpponentID = hostUserID, RoomID = roomID,
-						UsingBless = GetStageBlessArray(), UseNormalTicket = ticketType == CombatTicketType.NormalTicket }, load);
 				case CombatType.PvPLeague:
 					return RequestRoom<RankingLeagueStartRequestPacket, RankingLeagueStartConfirmPacket>(new RankingLeagueStartRequestPacket { MapID = info.ID, UseGem = useGem }, load);
 				case CombatType.FreeForAll:
