@@ -69,8 +69,6 @@ namespace Host
 				dialog.m_scrollViewGrid.transform.SetParent(dialog.m_scrollViewPanel.transform, false);
 				dialog.m_scrollViewFriendGrid.transform.SetParent(dialog.m_scrollViewPanel.transform, false);
 			});
-			// The party battles' waiting room shows its members through a camera of its own.
-			StandInHost.RegisterPrefab("m_showWindowCameraPrefab", prefab => prefab.AddComponent<Camera>());
 			StandInHost.RegisterPrefab("AbyssDungeonPopupDialog", prefab => Child(prefab.transform, "m_closeButton").AddComponent<UIButton>());
 		}
 

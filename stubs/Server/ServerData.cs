@@ -98,6 +98,8 @@ namespace StandInServer
 			public int Tickets;
 			/// <summary>The kind of its tickets: a TicketType name of the account's (PVE: its battle tickets), or a day of its Challenge's WeekdayDungeons.</summary>
 			public string Ticket = "PVE";
+			/// <summary>The gems an entry costs instead of its tickets (the free-for-all's).</summary>
+			public int Gem;
 			public long Gold;
 			public long Exp;
 			/// <summary>The honor points of a clear (a tower's: of each floor cleared).</summary>
@@ -384,6 +386,23 @@ namespace StandInServer
 			public int Value;
 		}
 
+		/// <summary>A party room that an account hosts, open to be joined by its number.</summary>
+		public class OpenRoom
+		{
+			public int RoomID;
+			public int MapID;
+			public long UserID;
+		}
+
+		/// <summary>What a league match's win and loss move: the rank score and the honor earned.</summary>
+		public class LeagueRule
+		{
+			public int WinScore;
+			public int LoseScore;
+			public int WinHonor;
+			public int LoseHonor;
+		}
+
 		public string ClientVersion;
 		public string MarketUrl;
 		public int GamePort;
@@ -441,6 +460,9 @@ namespace StandInServer
 		public Mail CheerReward = new Mail();
 		/// <summary>The village's chat history as the data file starts it, the oldest first.</summary>
 		public List<ChatLine> VillageChat = new List<ChatLine>();
+		/// <summary>The party rooms open (a challenge map's Stage gives the tickets of its mode that it takes, and its clear's reward).</summary>
+		public List<OpenRoom> Rooms = new List<OpenRoom>();
+		public LeagueRule League = new LeagueRule();
 
 		public static ServerData Load(string path)
 		{

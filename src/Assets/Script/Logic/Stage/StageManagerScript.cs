@@ -5,8 +5,7 @@ namespace Assets.Script.Logic.Stage
 {
 	/// <summary>
 	/// The monster side of a stage (under the object tagged Stage): starting it begins the
-	/// stage's monster spawn managers and fires its start events; once all their waves have
-	/// fallen, the stage is cleared.
+	/// stage's monster spawn managers and fires its start events.
 	/// </summary>
 	public class StageManagerScript : MonoBehaviour
 	{
@@ -22,6 +21,19 @@ namespace Assets.Script.Logic.Stage
 				manager.ActivateAllForCheat();
 		}
 
+		/// <summary>Once the stage's monsters have all fallen, the stage is cleared.</summary>
+		private void Update()
+		{
+			if (!Started || Engine.Engine.Instance.StageClearScript.DecidedToBeCleard)
+				return;
+			foreach (MonsterSpawnManagerScript manager in GetComponentsInChildren<MonsterSpawnManagerScript>())
+			{
+				if (!manager.IsOver)
+					return;
+			}
+			Engine.Engine.Instance.StageClearScript.ForceStageClear(false);
+		}
+
 		public void StartStageManager()
 		{
 			if (Started)
@@ -34,18 +46,6 @@ namespace Assets.Script.Logic.Stage
 				if (socket != null)
 					socket.Activate(Engine.Engine.Instance.Player, gameObject);
 			}
-		}
-
-		private void Update()
-		{
-			if (!Started)
-				return;
-			foreach (MonsterSpawnManagerScript manager in GetComponentsInChildren<MonsterSpawnManagerScript>())
-			{
-				if (!manager.IsOver)
-					return;
-			}
-			Engine.Engine.Instance.StageClearScript.ForceStageClear(false);
 		}
 	}
 }

@@ -1,0 +1,73 @@
+using System;
+using Assets.Script;
+using Assets.Script.Engine;
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// Unity's part of the multiplayer battles: the scenes of the party maps (the elite raid's)
+		/// with the party logic, and of the league's arena with the league logic and its two sides'
+		/// spawn places; the party room's dialog (its places and ready marks, the ready and exit buttons).
+		/// </summary>
+		static void RegisterMulti()
+		{
+			foreach (MapTable.MapInfo map in MapTable.GetCombatTypeToInfos(CombatType.EliteRaid))
+			{
+				MapTable.MapInfo stage = map;
+				StandInHost.RegisterScene(map.SceneName, () => BuildParty(typeof(EliteRaidLogicScript), stage));
+			}
+			foreach (MapTable.MapInfo map in MapTable.GetCombatTypeToInfos(CombatType.PvPLeague))
+			{
+				MapTable.MapInfo arena = map;
+				StandInHost.RegisterScene(map.SceneName, () => BuildArena(arena));
+			}
+			StandInHost.RegisterPrefab(nameof(MultiPlayDialog), prefab =>
+			{
+				MultiPlayDialog room = prefab.GetComponent<MultiPlayDialog>();
+				Items(room, "m_playerNameLabels", 4);
+				room.m_waitingMarks = new GameObject[4];
+				for (int i = 0; i < room.m_waitingMarks.Length; i++)
+					room.m_waitingMarks[i] = Child(room.m_playerNameLabels[i].transform, "m_waitingMark");
+				Wire(room.m_startButton, room, "OnButtonClick");
+				Wire(room.m_exitButton, room, "OnButtonClick");
+			});
+		}
+
+		/// <summary>A party's map: the battle's scene with the party logic, its waiting room.</summary>
+		static void BuildParty(Type logicType, MapTable.MapInfo map)
+		{
+			BuildBattle(logicType, map);
+			WaitingRoom();
+		}
+
+		/// <summary>The league's arena: the league logic with the combat HUD, the two sides' places a few steps apart.</summary>
+		static void BuildArena(MapTable.MapInfo map)
+		{
+			BuildPeace<CombatHUDScene>(typeof(PvpLogicScript), CombatHud);
+			WaitingRoom();
+			// The data manager's prefab: a match's common health is twice the fighters' mean offence.
+			Engine.Instance.DataManager.m_pvpHpOffenceFactor = 2f;
+			GameObject sides = Root("Sides");
+			Child(sides.transform, "RespawnA").tag = "RespawnA";
+			GameObject b = Child(sides.transform, "RespawnB");
+			b.tag = "RespawnB";
+			b.transform.position = new Vector3(0f, 0f, 3f);
+			sides.SetActive(true);
+		}
+
+		/// <summary>
+		/// The combat HUD waits hidden until the battle's UI starts (after the waiting room).
+		/// </summary>
+		static void WaitingRoom()
+		{
+			CombatHUDScene hud = Engine.Instance.UIContainer.CombatHUDScene;
+			// Its virtual pad (which these battles show and hide).
+			Set(hud, "m_joyStick", Child(hud.transform, "m_joyStick").AddComponent<UISprite>());
+			Icons(hud.transform);
+			hud.gameObject.SetActive(false);
+		}
+	}
+}
