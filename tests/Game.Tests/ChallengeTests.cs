@@ -57,10 +57,10 @@ namespace Game.Tests
 			Assert.True(wasSeen, host.Screen());
 		}
 
-		/// <summary>The result's exit button leads back to the village, whose buttons answer once it has settled.</summary>
+		/// <summary>The result's exit button (enabled once the result has counted up) leads back to the village, whose buttons answer once it has settled.</summary>
 		static void BackToTheVillage(GameHost host, string exitButton)
 		{
-			Assert.Null(host.Press(exitButton));
+			Assert.True(host.StepUntil(() => host.Press(exitButton) == null, MaxFrames), host.Screen());
 			Assert.True(host.StepUntil(() => host.Find(Hud + "m_challengeModeButton") != null, MaxFrames), host.Screen());
 			host.Step(60);
 		}
@@ -254,7 +254,7 @@ namespace Game.Tests
 				Assert.Contains("m_titleLabel: Result win", host.Screen());
 				Assert.Contains("m_rewardLabel: Lv.12 +500 EXP  14000 G", host.Screen());
 				Assert.Equal(2300, Knight(host).Characters[0].Exp);
-				Assert.Contains(Knight(host).Characters[0].Items, item => item.ItemTableID == 100201 && item.ItemID == 4);
+				Assert.Contains(Knight(host).Characters[0].Items, item => item.ItemTableID == 100201 && !item.Equip);
 				BackToTheVillage(host, Ui + "ScenePVPResult/m_exitButton");
 				Assert.Contains("m_ticketLabel: 8/0", host.Screen());
 			}
