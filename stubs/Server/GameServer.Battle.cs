@@ -93,8 +93,19 @@ namespace StandInServer
 			return confirm;
 		}
 
-		/// <summary>A stage cleared: its items go to the character (as the account's next items), and its map counts as cleared at that level or better.</summary>
+		/// <summary>A stage cleared: its items go to the character, and its map counts as cleared at that level or better.</summary>
 		static List<ServerData.Item> GrantClear(ServerData.Account account, ServerData.Character character, ServerData.Stage stage, int level)
+		{
+			List<ServerData.Item> rewards = GrantItems(account, character, stage);
+			ServerData.MapClear clear = character.MapClears.Find(c => c.MapID == stage.MapID);
+			if (clear == null)
+				character.MapClears.Add(clear = new ServerData.MapClear { MapID = stage.MapID, Level = level });
+			clear.Level = System.Math.Max(clear.Level, level);
+			return rewards;
+		}
+
+		/// <summary>The stage's items, given to the character as the account's next items.</summary>
+		static List<ServerData.Item> GrantItems(ServerData.Account account, ServerData.Character character, ServerData.Stage stage)
 		{
 			List<ServerData.Item> rewards = new List<ServerData.Item>();
 			long nextID = 1;
@@ -103,10 +114,6 @@ namespace StandInServer
 			foreach (ServerData.Item item in stage.Items)
 				rewards.Add(new ServerData.Item { ItemID = nextID++, ItemTableID = item.ItemTableID, EquipIndex = item.EquipIndex, Level = item.Level });
 			character.Items.AddRange(rewards);
-			ServerData.MapClear clear = character.MapClears.Find(c => c.MapID == stage.MapID);
-			if (clear == null)
-				character.MapClears.Add(clear = new ServerData.MapClear { MapID = stage.MapID, Level = level });
-			clear.Level = System.Math.Max(clear.Level, level);
 			return rewards;
 		}
 	}

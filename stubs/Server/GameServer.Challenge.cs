@@ -201,20 +201,9 @@ namespace StandInServer
 		{
 			List<ServerData.Item> rewards = ClearParty(account);
 			ServerData.Character character = Played(account);
-			MultiBattleCoopEndPacket end = new MultiBattleCoopEndPacket();
+			MultiBattleCoopEndPacket end = CoopEnd(account, character, rewards);
 			end.Result = MultiBattleResult.Win;
 			end.CoopRewardItemPlayerInfos = new[] { new MultiBattleCoopEndPacket.CoopRewardItemPlayerInfo { NetID = ToCreatureInfo(account, character).NetID, GachaResult = new GachaResult { GachaType = GachaType.None } } };
-			end.Level = new Level(character.Level);
-			end.Exp = new Exp(character.Exp);
-			end.TicketCount = account.PveTickets;
-			end.PotionStackItem = end.PotionStackItem2 = new StackInventoryItem(StackItemTableID.Invalid, 0);
-			end.TotalGold = new Gold(account.Gold);
-			end.TotalGem = new Gem(account.Gem);
-			end.TotalHonorPoint = account.HonorPoint;
-			end.RewardGachaResults = new GachaResult[0];
-			end.InventoryItems = rewards.ConvertAll(ToInventoryItem).ToArray();
-			end.StackInventoryItems = new StackInventoryItem[0];
-			end.MailBoxInfos = account.Mail.ConvertAll(ToMailBoxInfo).ToArray();
 			end.Ranking = 1;
 			return end;
 		}

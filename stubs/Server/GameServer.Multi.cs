@@ -164,24 +164,26 @@ namespace StandInServer
 		{
 			m_multiBattles.Remove(account.UserID);
 			ServerData.Character character = Played(account);
-			MultiBattleCoopEndPacket end = new MultiBattleCoopEndPacket();
-			end.Result = cleared ? MultiBattleResult.Win : MultiBattleResult.Fail;
 			List<ServerData.Item> rewards = new List<ServerData.Item>();
 			if (cleared)
 			{
 				account.Gold += battle.Stage.Gold;
 				character.Exp += battle.Stage.Exp;
-				long nextID = 1;
-				foreach (ServerData.Character c in account.Characters)
-					c.Items.ForEach(i => nextID = Math.Max(nextID, i.ItemID + 1));
-				foreach (ServerData.Item item in battle.Stage.Items)
-					rewards.Add(new ServerData.Item { ItemID = nextID++, ItemTableID = item.ItemTableID, EquipIndex = item.EquipIndex, Level = item.Level });
-				character.Items.AddRange(rewards);
+				rewards = GrantItems(account, character, battle.Stage);
 				if (battle.CombatType == CombatType.EliteRaid)
 					account.Challenge.EliteRaidWins++;
 			}
+			MultiBattleCoopEndPacket end = CoopEnd(account, character, rewards);
+			end.Result = cleared ? MultiBattleResult.Win : MultiBattleResult.Fail;
 			end.VictoryCount = account.Challenge.EliteRaidWins;
 			end.CoopRewardItemPlayerInfos = new MultiBattleCoopEndPacket.CoopRewardItemPlayerInfo[0];
+			return end;
+		}
+
+		/// <summary>A party battle's end as the character and account stand after it, with the items it gave.</summary>
+		static MultiBattleCoopEndPacket CoopEnd(ServerData.Account account, ServerData.Character character, List<ServerData.Item> rewards)
+		{
+			MultiBattleCoopEndPacket end = new MultiBattleCoopEndPacket();
 			end.Level = new Level(character.Level);
 			end.Exp = new Exp(character.Exp);
 			end.TicketCount = account.PveTickets;
