@@ -1,5 +1,5 @@
 // Stand-in for the game's game server: the multiplayer battles (elite raid and co-op rooms, the PvP
-// league; the free-for-all's and guild battle's starts, which the client's code takes no further).
+// league, the free-for-all; the guild battle's start, which the client's code takes no further).
 // It plays the matchmaking and the other players plainly from the data file: a start asks
 // for a room (a new one, or one of the data file's Rooms that another account hosts, joined by its
 // number) and checks the tickets of the mode (the map's Stage); the room holds the player's own
@@ -7,8 +7,12 @@
 // tickets spent, the other characters as AI players that the player's client drives (it is the host).
 // A clear ends the party's battle with the stage's reward; a league match is against the nearest
 // ranked account, moved by the client's AI, and its end moves the score by the data file's League.
+// A free-for-all pits the player against the two ranked accounts nearest in its score, moved by the
+// client's AI; the client's reports of the fighters' falls count the kills, and the player's fall,
+// the last other's or the time's end moves the score and honor by the data file's FreeForAll.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Assets.Script.Engine;
 using ServerLibrary;
 using ServerLibrary.Packets;
@@ -35,6 +39,10 @@ namespace StandInServer
 			public bool UseGem;
 			public Room Room;
 			public ServerData.Account Opponent;
+			/// <summary>A free-for-all's fighters (the player first), their kills and who is down.</summary>
+			public List<ServerData.Account> Fighters;
+			public int[] Kills;
+			public bool[] Down;
 		}
 
 		readonly Dictionary<long, MultiBattle> m_multiBattles = new Dictionary<long, MultiBattle>();
@@ -71,6 +79,8 @@ namespace StandInServer
 						m_multiBattles.Remove(account.UserID);
 					else if (battle.CombatType == CombatType.PvPLeague)
 						MatchLeague(connection, account, battle);
+					else if (battle.CombatType == CombatType.FreeForAll)
+						MatchFreeForAll(connection, account, battle);
 					else if (battle.Room.Host != account)
 						connection.Send(new MultiBattleMemberJoinPacket { OtherMember = ToCreatureInfo(battle.Room.Host, Played(battle.Room.Host)) });
 					return true;
@@ -85,6 +95,13 @@ namespace StandInServer
 					connection.Send(new ReadyToStartConfirmPacket { Result = battle != null ? ReadyToStartConfirmPacket.ResultType.Success : (ReadyToStartConfirmPacket.ResultType)1 });
 					if (battle != null)
 						connection.Send(new MultiBattleCoopStartPacket());
+					return true;
+				case PacketID.Dead when battle != null && battle.Fighters != null:
+					FreeForAllDown(connection, account, battle, (DeadPacket)packet);
+					return true;
+				case PacketID.CoopTimeoutNotify when battle != null && battle.Fighters != null:
+				case PacketID.MultiBattleGiveUp when battle != null && battle.Fighters != null:
+					connection.Send(EndFreeForAll(account, battle));
 					return true;
 				case PacketID.CoopLevelClear when battle != null:
 				case PacketID.CoopTimeoutNotify when battle != null:
@@ -247,6 +264,70 @@ namespace StandInServer
 			result.HonorPoint = account.HonorPoint;
 			result.CurrentLeagueClass = record.LeagueClass;
 			return result;
+		}
+
+		/// <summary>
+		/// The free-for-all's match: the player and the two ranked accounts nearest in its score, their
+		/// played characters moved by the player's client; the tickets are spent and the match starts.
+		/// </summary>
+		void MatchFreeForAll(Connection connection, ServerData.Account account, MultiBattle battle)
+		{
+			long score = account.Challenge.FreeForAllScore;
+			battle.Fighters = Ranked(r => r.FreeForAllScore).FindAll(a => a != account).OrderBy(a => Math.Abs(a.Challenge.FreeForAllScore - score)).Take(2).ToList();
+			battle.Fighters.Insert(0, account);
+			battle.Kills = new int[battle.Fighters.Count];
+			battle.Down = new bool[battle.Fighters.Count];
+			Spend(account, battle);
+			connection.Send(new MultiBattleFreeForAllMemberInfoPacket { SpawnIndex = 0, Members = battle.Fighters.ConvertAll(a => ToCreatureInfo(a, Played(a))).ToArray(),
+				IsStart = true, TicketCount = account.Tickets.GetValueOrDefault(battle.TicketType), TotalGem = new Gem(account.Gem) });
+			connection.Send(new MultiBattleFreeForAllStartPacket { UserCount = battle.Fighters.Count });
+		}
+
+		/// <summary>
+		/// A fighter is down (the client's report): its striker scores a kill and the client gets the
+		/// fighters' scores; the player's fall or the last other's ends the match.
+		/// </summary>
+		void FreeForAllDown(Connection connection, ServerData.Account account, MultiBattle battle, DeadPacket dead)
+		{
+			Predicate<ServerData.Account> netID(NetID id) => a => ToCreatureInfo(a, Played(a)).NetID.RawValue == id.RawValue;
+			int down = battle.Fighters.FindIndex(netID(dead.NetID));
+			if (down < 0 || battle.Down[down])
+				return;
+			battle.Down[down] = true;
+			int striker = battle.Fighters.FindIndex(netID(dead.AttackerNetID));
+			if (striker >= 0 && striker != down)
+			{
+				battle.Kills[striker]++;
+				connection.Send(new MultiBattleFreeForAllScoreNotifyPacket { Scores = Array.ConvertAll(battle.Kills, k => (long)k * m_servers.Data.FreeForAll.KillScore) });
+			}
+			if (down == 0 || Array.IndexOf(battle.Down, false, 1) < 0)
+				connection.Send(EndFreeForAll(account, battle));
+		}
+
+		/// <summary>
+		/// The free-for-all's end: the player's kills (and its fall) move its score by the data file's
+		/// FreeForAll, with the match's honor and its streak's (the player's kills, the match ending
+		/// at its fall); the most kills win.
+		/// </summary>
+		MultiBattleFreeForAllEndPacket EndFreeForAll(ServerData.Account account, MultiBattle battle)
+		{
+			m_multiBattles.Remove(account.UserID);
+			ServerData.FreeForAllRule rule = m_servers.Data.FreeForAll;
+			ServerData.Challenge record = account.Challenge;
+			int kills = battle.Kills[0];
+			record.FreeForAllScore = Math.Max(0, record.FreeForAllScore + kills * rule.KillScore + (battle.Down[0] ? rule.DownScore : 0));
+			record.MaxSerialKill = Math.Max(record.MaxSerialKill, kills);
+			MultiBattleFreeForAllEndPacket end = new MultiBattleFreeForAllEndPacket();
+			end.Result = Array.FindIndex(battle.Kills, 1, k => k >= kills) < 0 ? MultiBattleResult.Win : MultiBattleResult.Lose;
+			end.KillCount = end.MaxSerialKillCount = kills;
+			end.BaseHonorPoint = rule.BaseHonor;
+			end.BonusHonorPoint = kills * rule.SerialKillHonor;
+			account.HonorPoint += end.BaseHonorPoint + end.BonusHonorPoint;
+			end.HonorPoint = account.HonorPoint;
+			end.RankScore = record.FreeForAllScore;
+			end.AllScores = battle.Fighters.Select((a, i) => new FreeForAllScore { NetID = ToCreatureInfo(a, Played(a)).NetID, KillCount = battle.Kills[i], RankScore = battle.Kills[i] * rule.KillScore }).ToArray();
+			end.TotalRanking = Ranking(account, r => r.FreeForAllScore, out end.TotalUser);
+			return end;
 		}
 	}
 }

@@ -403,6 +403,15 @@ namespace StandInServer
 			public int LoseHonor;
 		}
 
+		/// <summary>What a free-for-all moves: the rank score a kill earns and a fall costs, the honor of a match and of each kill of the longest streak.</summary>
+		public class FreeForAllRule
+		{
+			public int KillScore;
+			public int DownScore;
+			public int BaseHonor;
+			public int SerialKillHonor;
+		}
+
 		public string ClientVersion;
 		public string MarketUrl;
 		public int GamePort;
@@ -463,6 +472,7 @@ namespace StandInServer
 		/// <summary>The party rooms open (a challenge map's Stage gives the tickets of its mode that it takes, and its clear's reward).</summary>
 		public List<OpenRoom> Rooms = new List<OpenRoom>();
 		public LeagueRule League = new LeagueRule();
+		public FreeForAllRule FreeForAll = new FreeForAllRule();
 
 		public static ServerData Load(string path)
 		{
