@@ -9,8 +9,9 @@ namespace Host
 	{
 		/// <summary>
 		/// Unity's part of the multiplayer battles: the scenes of the party maps (the elite raid's)
-		/// with the party logic, and of the league's arena with the league logic and its two sides'
-		/// spawn places; the party room's dialog (its places and ready marks, the ready and exit buttons).
+		/// with the party logic, of the league's arena with the league logic and its two sides'
+		/// spawn places, and of the free-for-all's maps with its logic; the party room's dialog (its
+		/// places and ready marks, the ready and exit buttons).
 		/// </summary>
 		static void RegisterMulti()
 		{
@@ -24,6 +25,8 @@ namespace Host
 				MapTable.MapInfo arena = map;
 				StandInHost.RegisterScene(map.SceneName, () => BuildArena(arena));
 			}
+			foreach (MapTable.MapInfo map in MapTable.GetCombatTypeToInfos(CombatType.FreeForAll))
+				StandInHost.RegisterScene(map.SceneName, BuildFreeForAll);
 			StandInHost.RegisterPrefab(nameof(MultiPlayDialog), prefab =>
 			{
 				MultiPlayDialog room = prefab.GetComponent<MultiPlayDialog>();
@@ -56,6 +59,30 @@ namespace Host
 			b.tag = "RespawnB";
 			b.transform.position = new Vector3(0f, 0f, 3f);
 			sides.SetActive(true);
+		}
+
+		/// <summary>
+		/// The free-for-all's map: its logic with the combat HUD (whose score board's rows are a blank
+		/// score row), the fighters' places a few steps apart in a row, the match's minute and (as the league's) its common health.
+		/// </summary>
+		static void BuildFreeForAll()
+		{
+			BuildPeace<CombatHUDScene>(typeof(FreeForAllLogicScript), hud =>
+			{
+				CombatHud(hud);
+				PartyScoreContainer board = ((CombatHUDLeftBlockMultiBattle)((CombatHUDScene)hud)._CombatHudLeftBlocks[2]).m_partyScoreContainer;
+				board.itemObj = Add(typeof(PartyScoreItem), board.transform, "itemObj", 1).gameObject;
+				board.itemObj.SetActive(false);
+			});
+			WaitingRoom();
+			FreeForAllLogicScript logic = UnityEngine.Object.FindObjectOfType<FreeForAllLogicScript>();
+			PartySpawns(logic);
+			for (int i = 0; i < logic.m_spawnPositions.Length; i++)
+				logic.m_spawnPositions[i].position = new Vector3(0f, 0f, 2f * i);
+			CombatTimer timer = logic.GetComponent<CombatTimer>();
+			timer.m_gameTime = 60f;
+			timer.CheckTimerType();
+			Engine.Instance.DataManager.m_pvpHpOffenceFactor = 2f;
 		}
 
 		/// <summary>

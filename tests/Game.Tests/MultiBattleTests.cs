@@ -119,6 +119,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFreeForAllAgainstTheNearestRankedKnightsEndsWithTheirKills()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Open(host, VillageHud + "/m_challengeModeButton", "ChallengeDialog(Clone)");
+				Open(host, Ui + "ChallengeDialog(Clone)/m_challengeModeRenderers2", "FreeForAllDialog(Clone)");
+				Assert.Null(host.Press(Ui + "FreeForAllDialog(Clone)/m_confirmButton"));
+				// Morgana and Gawain (the nearest in score) fight the idle knight and each other, on the HUD's board.
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Gawain\n  label  m_killLabel"), MaxFrames), host.Screen());
+				Assert.Equal(4, Account(host, "knight").Tickets["FREE_FOR_ALL"]);
+				Assert.True(host.StepUntil(() => host.Find(Result + "m_exitButton") != null, 3 * MaxFrames), host.Screen());
+				// The board's first row: one or two kills (the knight's and perhaps the other AI's), 10 points each;
+				// the knight's fall costs 5 points and brings 5 honor.
+				Assert.Matches("m_rankLabel: 1\n.*\n  label  m_killLabel: (?<kills>[12])Kill notice\n  label  m_countLabel: \\k<kills>0Score notice", host.Screen());
+				Assert.Contains("m_titleLabel: Result lose - Free for all kill count 0", host.Screen());
+				Assert.Contains("m_rewardLabel: 5\n  label  m_rankLabel: 1 -> 1 (-5)", host.Screen());
+				Assert.Equal(415, Account(host, "knight").Challenge.FreeForAllScore);
+				Assert.Equal(45, Account(host, "knight").HonorPoint);
+				BackInTheVillage(host, Result + "m_exitButton");
+			}
+		}
+
+		[Fact]
 		public void AnAccountWithoutTicketsIsRefusedItsMatches()
 		{
 			using (GameHost host = InTheVillage("sorceress"))
