@@ -97,7 +97,7 @@ namespace Game.Tests
 				InTheStage(host, "Stage_1_1");
 				// The wolves bite while the knight waits.
 				CreatureScript player = Engine.Instance.Player;
-				host.Step(90);
+				Assert.True(host.StepUntil(() => player.Hp.RawValue < player.Stat.TotalMaxHp.Int, MaxFrames), host.Screen());
 				FightToTheResult(host);
 
 				// Three wolves down, each paying the map's monster gold; their bites took some health.
