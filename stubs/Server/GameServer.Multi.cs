@@ -1,5 +1,5 @@
 // Stand-in for the game's game server: the multiplayer battles (elite raid and co-op rooms, the PvP
-// league, the free-for-all; the guild battle's start, which the client's code takes no further).
+// league, the free-for-all, the guild battle).
 // It plays the matchmaking and the other players plainly from the data file: a start asks
 // for a room (a new one, or one of the data file's Rooms that another account hosts, joined by its
 // number) and checks the tickets of the mode (the map's Stage); the room holds the player's own
@@ -10,12 +10,17 @@
 // A free-for-all pits the player against the two ranked accounts nearest in its score, moved by the
 // client's AI; the client's reports of the fighters' falls count the kills, and the player's fall,
 // the last other's or the time's end moves the score and honor by the data file's FreeForAll.
+// A guild battle pits the player and a mate of its guild against the members of the guild nearest
+// in its battle score, the others moved by the client's AI; the client's reports of the falls score
+// the kills, and a side down or the time's end moves the guilds' and the members' battle scores by
+// the data file's GuildBattle.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Script.Engine;
 using ServerLibrary;
 using ServerLibrary.Packets;
+using ServerLibrary.Packets.Guild;
 using ServerLibrary.Packets.GuildBattle;
 
 namespace StandInServer
@@ -43,6 +48,9 @@ namespace StandInServer
 			public List<ServerData.Account> Fighters;
 			public int[] Kills;
 			public bool[] Down;
+			/// <summary>A guild battle's sides: the first Mates fighters are the player's guild's; the two guilds.</summary>
+			public int Mates;
+			public ServerData.Guild[] Guilds;
 		}
 
 		readonly Dictionary<long, MultiBattle> m_multiBattles = new Dictionary<long, MultiBattle>();
@@ -81,6 +89,8 @@ namespace StandInServer
 						MatchLeague(connection, account, battle);
 					else if (battle.CombatType == CombatType.FreeForAll)
 						MatchFreeForAll(connection, account, battle);
+					else if (battle.CombatType == CombatType.GuildBattle)
+						MatchGuild(connection, account, battle);
 					else if (battle.Room.Host != account)
 						connection.Send(new MultiBattleMemberJoinPacket { OtherMember = ToCreatureInfo(battle.Room.Host, Played(battle.Room.Host)) });
 					return true;
@@ -95,6 +105,13 @@ namespace StandInServer
 					connection.Send(new ReadyToStartConfirmPacket { Result = battle != null ? ReadyToStartConfirmPacket.ResultType.Success : (ReadyToStartConfirmPacket.ResultType)1 });
 					if (battle != null)
 						connection.Send(new MultiBattleCoopStartPacket());
+					return true;
+				case PacketID.Dead when battle != null && battle.Guilds != null:
+					GuildDown(connection, account, battle, (DeadPacket)packet);
+					return true;
+				case PacketID.CoopTimeoutNotify when battle != null && battle.Guilds != null:
+				case PacketID.MultiBattleGiveUp when battle != null && battle.Guilds != null:
+					connection.Send(EndGuildBattle(account, battle));
 					return true;
 				case PacketID.Dead when battle != null && battle.Fighters != null:
 					FreeForAllDown(connection, account, battle, (DeadPacket)packet);
@@ -329,5 +346,108 @@ namespace StandInServer
 			end.TotalRanking = Ranking(account, r => r.FreeForAllScore, out end.TotalUser);
 			return end;
 		}
-	}
+	
+		/// <summary>
+		/// The guild battle's match: the player and a mate of its guild against the members of the
+		/// guild nearest in battle score (at most two), all moved by the player's client but the
+		/// player; the tickets are spent and the match starts.
+		/// </summary>
+		void MatchGuild(Connection connection, ServerData.Account account, MultiBattle battle)
+		{
+			ServerData.Guild mine = FindGuild(account.GuildID);
+			ServerData.Guild rival = m_servers.Data.Guilds.FindAll(g => g != mine && g.Members.Count > 0).OrderBy(g => Math.Abs(g.BattleScore - mine.BattleScore)).First();
+			battle.Guilds = new[] { mine, rival };
+			battle.Fighters = mine.Members.FindAll(m => m.UserID != account.UserID).Take(1).Concat(rival.Members.Take(2)).Select(m => m_servers.Data.FindByUserID(m.UserID)).ToList();
+			battle.Fighters.Insert(0, account);
+			battle.Mates = battle.Fighters.Count - Math.Min(2, rival.Members.Count);
+			battle.Kills = new int[battle.Fighters.Count];
+			battle.Down = new bool[battle.Fighters.Count];
+			Spend(account, battle);
+			CreatureInfo[] fighters = battle.Fighters.Select((a, i) =>
+			{
+				ServerData.Guild guild = battle.Guilds[i < battle.Mates ? 0 : 1];
+				CreatureInfo info = ToCreatureInfo(a, Played(a));
+				info.GuildID = new GuildID(guild.GuildID);
+				info.GuildName = guild.Name;
+				info.GuildEmblemMiniInfo = new GuildEmblemMiniInfo();
+				return info;
+			}).ToArray();
+			List<ServerData.Guild> ranked = m_servers.Data.Guilds.OrderByDescending(g => g.BattleScore).ToList();
+			connection.Send(new GuildBattleJoinNotifyPacket { MyTeamRanking = ranked.IndexOf(mine) + 1, TargetTeamRanking = ranked.IndexOf(rival) + 1 });
+			GuildBattleMemberInfoPacket info = new GuildBattleMemberInfoPacket { IsHost = true, MyTeamType = TeamType.Blue, TargetTeamType = TeamType.Red };
+			info.MyCreatureInfos = fighters.Take(battle.Mates).ToArray();
+			info.TargetCreatureInfos = fighters.Skip(battle.Mates).ToArray();
+			info.MyTeamSpawnIndexs = Enumerable.Range(0, battle.Mates).ToArray();
+			info.TargetTeamSpawnIndexs = Enumerable.Range(battle.Mates, fighters.Length - battle.Mates).ToArray();
+			info.TicketCount = account.Tickets.GetValueOrDefault(battle.TicketType);
+			info.Gold = new Gold(account.Gold);
+			info.Gem = new Gem(account.Gem);
+			connection.Send(info);
+			connection.Send(new MultiGuildBattleStartPacket());
+		}
+
+		/// <summary>The guilds' scores in the match: their fighters' kills.</summary>
+		long[] GuildScores(MultiBattle battle)
+		{
+			long[] scores = new long[2];
+			for (int i = 0; i < battle.Kills.Length; i++)
+				scores[i < battle.Mates ? 0 : 1] += battle.Kills[i] * m_servers.Data.GuildBattle.KillScore;
+			return scores;
+		}
+
+		/// <summary>
+		/// A fighter of the guild battle is down (the client's report): its striker of the other side
+		/// scores a kill and the client gets the scores; a side all down ends the match.
+		/// </summary>
+		void GuildDown(Connection connection, ServerData.Account account, MultiBattle battle, DeadPacket dead)
+		{
+			Predicate<ServerData.Account> netID(NetID id) => a => ToCreatureInfo(a, Played(a)).NetID.RawValue == id.RawValue;
+			int down = battle.Fighters.FindIndex(netID(dead.NetID));
+			if (down < 0 || battle.Down[down])
+				return;
+			battle.Down[down] = true;
+			int striker = battle.Fighters.FindIndex(netID(dead.AttackerNetID));
+			if (striker >= 0 && (striker < battle.Mates) != (down < battle.Mates))
+			{
+				battle.Kills[striker]++;
+				long[] guilds = GuildScores(battle);
+				connection.Send(new MultiBattleGuildBattleScoreNotifyPacket { Scores = Array.ConvertAll(battle.Kills, k => (long)k * m_servers.Data.GuildBattle.KillScore),
+					GuildScores = battle.Guilds.Select((g, i) => new GuildScore { GuildID = new GuildID(g.GuildID), RankScore = guilds[i] }).ToArray() });
+			}
+			if (Array.IndexOf(battle.Down, false, 0, battle.Mates) < 0 || Array.IndexOf(battle.Down, false, battle.Mates) < 0)
+				connection.Send(EndGuildBattle(account, battle));
+		}
+
+		/// <summary>
+		/// The guild battle's end: the side with more kills wins (a draw if even); each guild's battle
+		/// score takes its kills' score (the winner's with the data file's GuildBattle WinScore), each
+		/// fighter's member record its own, and the player gets the win's gold.
+		/// </summary>
+		MultiGuildBattleEndPacket EndGuildBattle(ServerData.Account account, MultiBattle battle)
+		{
+			m_multiBattles.Remove(account.UserID);
+			ServerData.GuildBattleRule rule = m_servers.Data.GuildBattle;
+			long[] scores = GuildScores(battle);
+			MultiGuildBattleEndPacket end = new MultiGuildBattleEndPacket();
+			end.Result = scores[0] > scores[1] ? MultiBattleResult.Win : scores[0] < scores[1] ? MultiBattleResult.Lose : MultiBattleResult.Draw;
+			for (int side = 0; side < 2; side++)
+				battle.Guilds[side].BattleScore += scores[side] + (scores[side] > scores[1 - side] ? rule.WinScore : 0);
+			for (int i = 0; i < battle.Fighters.Count; i++)
+			{
+				ServerData.GuildMember member = battle.Guilds[i < battle.Mates ? 0 : 1].Members.Find(m => m.UserID == battle.Fighters[i].UserID);
+				member.BattleScore += battle.Kills[i] * rule.KillScore;
+			}
+			end.Gold = new Gold(end.Result == MultiBattleResult.Win ? rule.WinGold : 0);
+			account.Gold += end.Gold.RawValue;
+			end.Score = battle.Guilds[0].BattleScore;
+			end.Ranking = m_servers.Data.Guilds.Count(g => g.BattleScore > end.Score) + 1;
+			end.MyScore = battle.Kills[0] * rule.KillScore;
+			end.TotalMyScore = battle.Guilds[0].Members.Find(m => m.UserID == account.UserID).BattleScore;
+			end.AllScores = battle.Fighters.Select((a, i) => new GuildMemberScore { NetID = ToCreatureInfo(a, Played(a)).NetID, KillCount = battle.Kills[i], RankScore = battle.Kills[i] * rule.KillScore }).ToArray();
+			end.GuildScores = battle.Guilds.Select((g, i) => new GuildScore { GuildID = new GuildID(g.GuildID), RankScore = scores[i] }).ToArray();
+			end.UseTicket = !battle.UseGem;
+			end.TicketCount = account.Tickets.GetValueOrDefault(battle.TicketType);
+			return end;
+		}
+}
 }

@@ -412,6 +412,14 @@ namespace StandInServer
 			public int SerialKillHonor;
 		}
 
+		/// <summary>What a guild battle moves: the battle score a kill earns its fighter and guild, the winning guild's bonus and the player's gold of a win.</summary>
+		public class GuildBattleRule
+		{
+			public int KillScore;
+			public int WinScore;
+			public int WinGold;
+		}
+
 		public string ClientVersion;
 		public string MarketUrl;
 		public int GamePort;
@@ -473,6 +481,7 @@ namespace StandInServer
 		public List<OpenRoom> Rooms = new List<OpenRoom>();
 		public LeagueRule League = new LeagueRule();
 		public FreeForAllRule FreeForAll = new FreeForAllRule();
+		public GuildBattleRule GuildBattle = new GuildBattleRule();
 
 		public static ServerData Load(string path)
 		{
