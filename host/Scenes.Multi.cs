@@ -10,8 +10,9 @@ namespace Host
 		/// <summary>
 		/// Unity's part of the multiplayer battles: the scenes of the party maps (the elite raid's)
 		/// with the party logic, of the league's arena with the league logic and its two sides'
-		/// spawn places, and of the free-for-all's maps with its logic; the party room's dialog (its
-		/// places and ready marks, the ready and exit buttons).
+		/// spawn places, of the free-for-all's maps and of the guild battle's with their logic; the
+		/// party room's dialog (its places and ready marks, the ready and exit buttons) and the guild
+		/// battle's window (its two guilds' panels, a row each, and its exit button).
 		/// </summary>
 		static void RegisterMulti()
 		{
@@ -27,6 +28,29 @@ namespace Host
 			}
 			foreach (MapTable.MapInfo map in MapTable.GetCombatTypeToInfos(CombatType.FreeForAll))
 				StandInHost.RegisterScene(map.SceneName, BuildFreeForAll);
+			foreach (MapTable.MapInfo map in MapTable.GetCombatTypeToInfos(CombatType.GuildBattle))
+				StandInHost.RegisterScene(map.SceneName, () => BuildFreeForAll(typeof(GuildBattleLogicScript), 3));
+			StandInHost.RegisterPrefab(nameof(GuildBattleInGameDialog), prefab =>
+			{
+				GuildBattleInGameDialog window = prefab.GetComponent<GuildBattleInGameDialog>();
+				GuildBattleInGameDialog.GuildInfo[] guilds = { new GuildBattleInGameDialog.GuildInfo(), new GuildBattleInGameDialog.GuildInfo() };
+				for (int i = 0; i < guilds.Length; i++)
+				{
+					Transform panel = Child(prefab.transform, "Guild" + i).transform;
+					foreach (System.Reflection.FieldInfo field in typeof(GuildBattleInGameDialog.GuildInfo).GetFields())
+					{
+						if (typeof(Component).IsAssignableFrom(field.FieldType))
+							field.SetValue(guilds[i], Add(field.FieldType, panel, field.Name, 1));
+					}
+					guilds[i].FlagMark.gameObject.AddComponent<UITexture>();
+					guilds[i].BattleMemberList = new[] { (GuildBattlePlayerRanderer)Add(typeof(GuildBattlePlayerRanderer), panel, "Row0", 1) };
+				}
+				Set(window, "m_GuildInfos", guilds);
+				GameObject flags = (GameObject)Get(window, "m_flagObject");
+				Child(flags.transform, "Anchor1");
+				Child(flags.transform, "Anchor2");
+				Wire((UIButton)Get(window, "m_exitButton"), window, "onButtonClick");
+			});
 			StandInHost.RegisterPrefab(nameof(MultiPlayDialog), prefab =>
 			{
 				MultiPlayDialog room = prefab.GetComponent<MultiPlayDialog>();
@@ -62,23 +86,27 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The free-for-all's map: its logic with the combat HUD (whose score board's rows are a blank
-		/// score row), the fighters' places a few steps apart in a row, the match's minute and (as the league's) its common health.
+		/// The free-for-all's map (or the guild battle's, with its logic and its HUD's left block): its
+		/// logic with the combat HUD (whose score board's rows are a blank score row), the fighters'
+		/// places a few steps apart in a row, the match's minute and (as the league's) its common health.
 		/// </summary>
-		static void BuildFreeForAll()
+		static void BuildFreeForAll() => BuildFreeForAll(typeof(FreeForAllLogicScript), 2);
+
+		static void BuildFreeForAll(Type logicType, int leftBlock)
 		{
-			BuildPeace<CombatHUDScene>(typeof(FreeForAllLogicScript), hud =>
+			BuildPeace<CombatHUDScene>(logicType, hud =>
 			{
 				CombatHud(hud);
-				PartyScoreContainer board = ((CombatHUDLeftBlockMultiBattle)((CombatHUDScene)hud)._CombatHudLeftBlocks[2]).m_partyScoreContainer;
+				PartyScoreContainer board = ((CombatHUDLeftBlockMultiBattle)((CombatHUDScene)hud)._CombatHudLeftBlocks[leftBlock]).m_partyScoreContainer;
 				board.itemObj = Add(typeof(PartyScoreItem), board.transform, "itemObj", 1).gameObject;
 				board.itemObj.SetActive(false);
 			});
 			WaitingRoom();
-			FreeForAllLogicScript logic = UnityEngine.Object.FindObjectOfType<FreeForAllLogicScript>();
+			BattleLogicScript logic = (BattleLogicScript)UnityEngine.Object.FindObjectOfType(logicType);
 			PartySpawns(logic);
-			for (int i = 0; i < logic.m_spawnPositions.Length; i++)
-				logic.m_spawnPositions[i].position = new Vector3(0f, 0f, 2f * i);
+			Transform[] places = (Transform[])Get(logic, "m_spawnPositions");
+			for (int i = 0; i < places.Length; i++)
+				places[i].position = new Vector3(0f, 0f, 2f * i);
 			CombatTimer timer = logic.GetComponent<CombatTimer>();
 			timer.m_gameTime = 60f;
 			timer.CheckTimerType();

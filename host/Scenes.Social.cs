@@ -162,6 +162,7 @@ namespace Host
 			foreach (string button in new[] { "m_contributivenessViewButton", "m_contributivenessRewardButton", "m_confirmButton" })
 				Child(((Component)Get(versus, button)).transform, "Label").AddComponent<UILabel>();
 			((Component)Get(versus, "m_confirmButton")).gameObject.AddComponent<UISprite>();
+			Wire((UIButton)Get(versus, "m_confirmButton"), versus, "OnButtonClick");
 			Child(((Component)Get(versus, "m_disableButton")).transform, "Label_TextTime").AddComponent<UILabel>();
 			foreach (string list in new[] { "m_wrapContent", "m_wrapContentGuildMember" })
 			{

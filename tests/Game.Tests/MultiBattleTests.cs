@@ -142,6 +142,37 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AGuildBattleFromTheGuildMapIsWonByTheGuildsKills()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// In the battle's hours (the GuildBattleTimeTable's 20:00 to 22:00) by the game server's clock.
+				Util.SetServerTime(new System.DateTimeOffset(System.DateTime.Today.AddHours(21)).ToUnixTimeSeconds());
+				// RoundTable (the knight's once he joins, four members) against Avalon, from its map's versus window.
+				Open(host, VillageHud + "/m_guildButton", "GuildListDialog(Clone)");
+				foreach (string button in new[] { "GuildListDialog(Clone)/ScrollView/recommendGuildList/Row0/m_joinButton", "NormalDialog(Clone)/ConfirmButton", "NormalDialog(Clone)/ConfirmButton",
+					"GuildMapDialog(Clone)/GuildVersusButton", "GuildVersusDialog(Clone)/m_confirmButton" })
+				{
+					host.Step(20);
+					Assert.True(host.StepUntil(() => host.Press(Ui + button) == null, MaxFrames), button + "\n" + host.Screen());
+				}
+				// The knight and Morgana against Percival: Morgana's kill wins (10 points, and 30 for the win).
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Perciv...\n  label  m_killLabel: 0Kill notice"), MaxFrames), host.Screen());
+				Assert.Equal(2, Account(host, "knight").Tickets["GUILD_BATTLE"]);
+				const string Window = "UI Root_Start/GuildBattleInGameDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rankingLabel: "), 3 * MaxFrames), host.Screen());
+				Assert.Contains("m_rankingLabel: 1\n  label  m_scoreLabel: 500\n  label  m_myScoreLabel: 10\n  label  m_goldLabel: 500", host.Screen());
+				Assert.Contains("m_NameLabel: Morgana\n  label  m_ScoreLabel: [E22F10FF]1Free for all kill count[-] 10Point", host.Screen());
+				ServerData.Guild roundTable = host.Servers.Data.Guilds.Find(g => g.GuildID == 501);
+				Assert.Equal(500, roundTable.BattleScore);
+				Assert.Equal(350, roundTable.Members.Find(m => m.UserID == 1601).BattleScore);
+				Assert.Equal(210, host.Servers.Data.Guilds.Find(g => g.GuildID == 502).BattleScore);
+				Assert.Equal(13000, Account(host, "knight").Gold);
+				BackInTheVillage(host, Window + "m_exitButton");
+			}
+		}
+
+		[Fact]
 		public void AnAccountWithoutTicketsIsRefusedItsMatches()
 		{
 			using (GameHost host = InTheVillage("sorceress"))
