@@ -300,18 +300,28 @@ namespace StandInServer
 			connection.Send(new MultiBattleFreeForAllStartPacket { UserCount = battle.Fighters.Count });
 		}
 
+		/// <summary>A fighter's fall (the client's report) marked: its index and its striker's (-1: not a fighter, or down already).</summary>
+		int Fall(MultiBattle battle, DeadPacket dead, out int striker)
+		{
+			Predicate<ServerData.Account> netID(NetID id) => a => ToCreatureInfo(a, Played(a)).NetID.RawValue == id.RawValue;
+			int down = battle.Fighters.FindIndex(netID(dead.NetID));
+			striker = battle.Fighters.FindIndex(netID(dead.AttackerNetID));
+			if (down < 0 || battle.Down[down])
+				return -1;
+			battle.Down[down] = true;
+			return down;
+		}
+
 		/// <summary>
 		/// A fighter is down (the client's report): its striker scores a kill and the client gets the
 		/// fighters' scores; the player's fall or the last other's ends the match.
 		/// </summary>
 		void FreeForAllDown(Connection connection, ServerData.Account account, MultiBattle battle, DeadPacket dead)
 		{
-			Predicate<ServerData.Account> netID(NetID id) => a => ToCreatureInfo(a, Played(a)).NetID.RawValue == id.RawValue;
-			int down = battle.Fighters.FindIndex(netID(dead.NetID));
-			if (down < 0 || battle.Down[down])
+			int striker;
+			int down = Fall(battle, dead, out striker);
+			if (down < 0)
 				return;
-			battle.Down[down] = true;
-			int striker = battle.Fighters.FindIndex(netID(dead.AttackerNetID));
 			if (striker >= 0 && striker != down)
 			{
 				battle.Kills[striker]++;
@@ -401,12 +411,10 @@ namespace StandInServer
 		/// </summary>
 		void GuildDown(Connection connection, ServerData.Account account, MultiBattle battle, DeadPacket dead)
 		{
-			Predicate<ServerData.Account> netID(NetID id) => a => ToCreatureInfo(a, Played(a)).NetID.RawValue == id.RawValue;
-			int down = battle.Fighters.FindIndex(netID(dead.NetID));
-			if (down < 0 || battle.Down[down])
+			int striker;
+			int down = Fall(battle, dead, out striker);
+			if (down < 0)
 				return;
-			battle.Down[down] = true;
-			int striker = battle.Fighters.FindIndex(netID(dead.AttackerNetID));
 			if (striker >= 0 && (striker < battle.Mates) != (down < battle.Mates))
 			{
 				battle.Kills[striker]++;
