@@ -106,7 +106,7 @@ namespace Game.Tests
 				string screen = host.Screen();
 				Assert.Contains("m_ticketCountLabel: 2", screen);
 				// Morgana's 950 points rank before the knight's 800, the accounts without a record after them.
-				Assert.Contains("m_rankLabel: 2/9", screen);
+				Assert.Contains("m_rankLabel: 2/10", screen);
 				Assert.Contains("m_scoreLabel: 800", screen);
 				StartsOn(host, "EliteRaidDialog(Clone)/m_startButton", 160601, CombatType.EliteRaid);
 			}
