@@ -427,19 +427,21 @@ namespace StandInServer
 		}
 
 		/// <summary>
-		/// The guild battle's end: the side with more kills wins (a draw if even); each guild's battle
-		/// score takes its kills' score (the winner's with the data file's GuildBattle WinScore), each
-		/// fighter's member record its own, and the player gets the win's gold.
+		/// The guild battle's end: the side left standing wins, or at the time's end the side with more
+		/// kills (a draw if even); each guild's battle score takes its kills' score (the winner's with the
+		/// data file's GuildBattle WinScore), each fighter's member record its own, and the player gets the win's gold.
 		/// </summary>
 		MultiGuildBattleEndPacket EndGuildBattle(ServerData.Account account, MultiBattle battle)
 		{
 			m_multiBattles.Remove(account.UserID);
 			ServerData.GuildBattleRule rule = m_servers.Data.GuildBattle;
 			long[] scores = GuildScores(battle);
+			bool mineDown = Array.IndexOf(battle.Down, false, 0, battle.Mates) < 0, rivalDown = Array.IndexOf(battle.Down, false, battle.Mates) < 0;
+			int winner = mineDown != rivalDown ? (rivalDown ? 0 : 1) : scores[0] > scores[1] ? 0 : scores[0] < scores[1] ? 1 : -1;
 			MultiGuildBattleEndPacket end = new MultiGuildBattleEndPacket();
-			end.Result = scores[0] > scores[1] ? MultiBattleResult.Win : scores[0] < scores[1] ? MultiBattleResult.Lose : MultiBattleResult.Draw;
+			end.Result = winner == 0 ? MultiBattleResult.Win : winner == 1 ? MultiBattleResult.Lose : MultiBattleResult.Draw;
 			for (int side = 0; side < 2; side++)
-				battle.Guilds[side].BattleScore += scores[side] + (scores[side] > scores[1 - side] ? rule.WinScore : 0);
+				battle.Guilds[side].BattleScore += scores[side] + (side == winner ? rule.WinScore : 0);
 			for (int i = 0; i < battle.Fighters.Count; i++)
 			{
 				ServerData.GuildMember member = battle.Guilds[i < battle.Mates ? 0 : 1].Members.Find(m => m.UserID == battle.Fighters[i].UserID);
@@ -457,5 +459,5 @@ namespace StandInServer
 			end.TicketCount = account.Tickets.GetValueOrDefault(battle.TicketType);
 			return end;
 		}
-}
+	}
 }

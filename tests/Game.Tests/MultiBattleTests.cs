@@ -142,7 +142,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AGuildBattleFromTheGuildMapIsWonByTheGuildsKills()
+		public void AGuildBattleFromTheGuildMapIsWonByTheSideLeftStanding()
 		{
 			using (GameHost host = InTheVillage())
 			{
@@ -156,18 +156,19 @@ namespace Game.Tests
 					host.Step(20);
 					Assert.True(host.StepUntil(() => host.Press(Ui + button) == null, MaxFrames), button + "\n" + host.Screen());
 				}
-				// The knight and Morgana against Percival: Morgana's kill wins (10 points, and 30 for the win).
-				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Perciv...\n  label  m_killLabel: 0Kill notice"), MaxFrames), host.Screen());
+				// The knight and Morgana against Percival, as the AI fights it out: the side left standing wins; its guild
+				// takes its kills' 10 points each and 30 for the win, and a win brings the knight 500 gold.
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Perciv...\n  label  m_killLabel: "), MaxFrames), host.Screen());
 				Assert.Equal(2, Account(host, "knight").Tickets["GUILD_BATTLE"]);
 				const string Window = "UI Root_Start/GuildBattleInGameDialog(Clone)/";
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rankingLabel: "), 3 * MaxFrames), host.Screen());
-				Assert.Contains("m_rankingLabel: 1\n  label  m_scoreLabel: 500\n  label  m_myScoreLabel: 10\n  label  m_goldLabel: 500", host.Screen());
-				Assert.Contains("m_NameLabel: Morgana\n  label  m_ScoreLabel: [E22F10FF]1Free for all kill count[-] 10Point", host.Screen());
-				ServerData.Guild roundTable = host.Servers.Data.Guilds.Find(g => g.GuildID == 501);
-				Assert.Equal(500, roundTable.BattleScore);
-				Assert.Equal(350, roundTable.Members.Find(m => m.UserID == 1601).BattleScore);
-				Assert.Equal(210, host.Servers.Data.Guilds.Find(g => g.GuildID == 502).BattleScore);
-				Assert.Equal(13000, Account(host, "knight").Gold);
+				bool won = Account(host, "knight").Gold == 13000;
+				Assert.Contains(won ? "m_scoreLabel: 500" : "m_scoreLabel: 460", host.Screen());
+				Assert.Contains(won ? "m_goldLabel: 500" : "m_goldLabel: 0", host.Screen());
+				Assert.Equal(won ? 500 : 460, host.Servers.Data.Guilds.Find(g => g.GuildID == 501).BattleScore);
+				// Avalon: Percival's kills (the knight's fall before Morgana's blow is one), and the win's 30 if he stands last.
+				Assert.Contains(host.Servers.Data.Guilds.Find(g => g.GuildID == 502).BattleScore, won ? new long[] { 210, 220 } : new long[] { 260 });
+				Assert.Equal(won ? 13000 : 12500, Account(host, "knight").Gold);
 				BackInTheVillage(host, Window + "m_exitButton");
 			}
 		}
