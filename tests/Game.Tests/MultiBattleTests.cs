@@ -142,6 +142,38 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AGuildBattleFromTheGuildMapIsWonByTheSideLeftStanding()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// In the battle's hours (the GuildBattleTimeTable's 20:00 to 22:00) by the game server's clock.
+				Util.SetServerTime(new System.DateTimeOffset(System.DateTime.Today.AddHours(21)).ToUnixTimeSeconds());
+				// RoundTable (the knight's once he joins, four members) against Avalon, from its map's versus window.
+				Open(host, VillageHud + "/m_guildButton", "GuildListDialog(Clone)");
+				foreach (string button in new[] { "GuildListDialog(Clone)/ScrollView/recommendGuildList/Row0/m_joinButton", "NormalDialog(Clone)/ConfirmButton", "NormalDialog(Clone)/ConfirmButton",
+					"GuildMapDialog(Clone)/GuildVersusButton", "GuildVersusDialog(Clone)/m_confirmButton" })
+				{
+					host.Step(20);
+					Assert.True(host.StepUntil(() => host.Press(Ui + button) == null, MaxFrames), button + "\n" + host.Screen());
+				}
+				// The knight and Morgana against Percival, as the AI fights it out: the side left standing wins; its guild
+				// takes its kills' 10 points each and 30 for the win, and a win brings the knight 500 gold.
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Perciv...\n  label  m_killLabel: "), MaxFrames), host.Screen());
+				Assert.Equal(2, Account(host, "knight").Tickets["GUILD_BATTLE"]);
+				const string Window = "UI Root_Start/GuildBattleInGameDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rankingLabel: "), 3 * MaxFrames), host.Screen());
+				bool won = Account(host, "knight").Gold == 13000;
+				Assert.Contains(won ? "m_scoreLabel: 500" : "m_scoreLabel: 460", host.Screen());
+				Assert.Contains(won ? "m_goldLabel: 500" : "m_goldLabel: 0", host.Screen());
+				Assert.Equal(won ? 500 : 460, host.Servers.Data.Guilds.Find(g => g.GuildID == 501).BattleScore);
+				// Avalon: Percival's kills (the knight's fall before Morgana's blow is one), and the win's 30 if he stands last.
+				Assert.Contains(host.Servers.Data.Guilds.Find(g => g.GuildID == 502).BattleScore, won ? new long[] { 210, 220 } : new long[] { 260 });
+				Assert.Equal(won ? 13000 : 12500, Account(host, "knight").Gold);
+				BackInTheVillage(host, Window + "m_exitButton");
+			}
+		}
+
+		[Fact]
 		public void AnAccountWithoutTicketsIsRefusedItsMatches()
 		{
 			using (GameHost host = InTheVillage("sorceress"))
