@@ -80,7 +80,7 @@ namespace StandInServer
 					return true;
 				case PacketID.LoadingCompleteRequest when battle != null:
 					LoadingCompleteConfirmPacket loaded = new LoadingCompleteConfirmPacket();
-					loaded.Success = battle != null && (battle.Room != null || battle.CombatType == CombatType.PvPLeague);
+					loaded.Success = battle.Room != null || battle.CombatType == CombatType.PvPLeague;
 					loaded.RoomID = loaded.Success && battle.Room != null ? battle.Room.RoomID : 0;
 					connection.Send(loaded);
 					if (!loaded.Success)
@@ -102,9 +102,8 @@ namespace StandInServer
 						connection.Send(CoopMembers(account, battle));
 					return true;
 				case PacketID.ReadyToStartRequest when battle != null:
-					connection.Send(new ReadyToStartConfirmPacket { Result = battle != null ? ReadyToStartConfirmPacket.ResultType.Success : (ReadyToStartConfirmPacket.ResultType)1 });
-					if (battle != null)
-						connection.Send(new MultiBattleCoopStartPacket());
+					connection.Send(new ReadyToStartConfirmPacket());
+					connection.Send(new MultiBattleCoopStartPacket());
 					return true;
 				case PacketID.Dead when battle != null && battle.Guilds != null:
 					GuildDown(connection, account, battle, (DeadPacket)packet);
@@ -123,7 +122,7 @@ namespace StandInServer
 				case PacketID.CoopLevelClear when battle != null:
 				case PacketID.CoopTimeoutNotify when battle != null:
 				case PacketID.MultiBattleGiveUp when battle != null:
-					if (battle != null && battle.Room != null)
+					if (battle.Room != null)
 						connection.Send(EndCoop(account, battle, packet.ID == PacketID.CoopLevelClear));
 					return true;
 				case PacketID.RankingLeagueEndRequest:
