@@ -14,27 +14,13 @@ namespace Assets.Script
 	/// its score notices fill the HUD's score board, and its end packet (after the player or all the
 	/// others are down, or the time's out) shows the PVP result screen, whose exit goes to the village.
 	/// </summary>
-	public class FreeForAllLogicScript : MultiBattleLogicScript
+	public class FreeForAllLogicScript : FighterMatchLogicScript
 	{
-		private static class Engine { public static Assets.Script.Engine.Engine Instance { get { return Assets.Script.Engine.Engine.Instance; } } }
-
-		/// <summary>The fighters' places, by the member info's spawn order (the player's at its SpawnIndex).</summary>
-		public Transform[] m_spawnPositions;
-
 		private readonly List<CreatureScript> m_others = new List<CreatureScript>();
 		/// <summary>The score board, in the member info's order.</summary>
 		private FreeForAllScore[] m_scores;
-		private Handle m_userControlLockHandle;
 
 		protected override CombatType GetCombatType() { return CombatType.FreeForAll; }
-
-		protected override void InitInherit()
-		{
-			base.InitInherit();
-			WaitingState();
-			Engine.Instance.HasToSync = SyncTo.GameServer;
-			NotifyLoadingComplete();
-		}
 
 		protected override bool ProcessPacketInherit(IPacket packet)
 		{
@@ -46,7 +32,7 @@ namespace Assets.Script
 					OnMemberInfo((MultiBattleFreeForAllMemberInfoPacket)packet);
 					return true;
 				case PacketID.MultiBattleFreeForAllStart:
-					StartGame();
+					StartMatch();
 					return true;
 				case PacketID.MultiBattleFreeForAllScoreNotify:
 					OnScoreNotify((MultiBattleFreeForAllScoreNotifyPacket)packet);
@@ -57,18 +43,6 @@ namespace Assets.Script
 				default:
 					return false;
 			}
-		}
-
-		protected override void OnMemberJoin(MultiBattleMemberJoinPacket packet)
-		{
-		}
-
-		protected override void OnMemberLeave(MultiBattleMemberLeavePacket packet)
-		{
-		}
-
-		protected override void MakePublicRoom(MatchMakePublicNotifyPacket packet)
-		{
 		}
 
 		/// <summary>The fighters: the player at its place, the others at theirs with the PvP player's AI; the score board lists them all.</summary>
@@ -91,46 +65,13 @@ namespace Assets.Script
 				CreatureInfo info = packet.Members[i];
 				Transform place = m_spawnPositions[i];
 				if (i == packet.SpawnIndex)
-				{
-					Engine.Instance.BaseCampPosition = place.position;
-					InitPlayer(place.position, place.rotation.eulerAngles.y, info.NetID);
-					Engine.Instance.Player.Spawn(place.position, place.rotation.eulerAngles.y, null, null);
-				}
+					SpawnPlayer(info, place);
 				else
-				{
-					CreatureScript other = Engine.Instance.InstantiateCreature(info.ClassID, place.position, place.rotation.eulerAngles.y);
-					other.HasNameMark = true;
-					other.InitCreature(info, true, false, false, true, CreatureShaderUtil.LightQuality.OnePixelLight);
-					other.InitAI(SystemAIType.PvpPlayer, Vector3.zero, 0);
-					other.Spawn(other.Position, other.RotationY, null, null, false);
-					m_others.Add(other);
-				}
+					m_others.Add(SpawnFighter(info, place, false));
 				m_scores[i].NetID = info.NetID;
 			}
 
-			List<CreatureScript> fighters = new List<CreatureScript>(m_others) { Engine.Instance.Player };
-			EqualizeHp(fighters.ToArray(), Engine.Instance.DataManager.m_pvpHpOffenceFactor);
-
-			PartyScoreContainer board = CombatHUDScene.GetMultiBattlePartyScoreContainer();
-			foreach (CreatureInfo info in packet.Members)
-			{
-				CombatHUDScene.AddMultiBattleCreatureInfo(info);
-				board.OnStartItemSetting(info);
-			}
-			m_userControlLockHandle = Engine.Instance.UserControlHalt.LockHalt();
-		}
-
-		void StartGame()
-		{
-			CallMultiBattleStartEvents();
-			SetLevelStartTime();
-			Engine.Instance.UserControlHalt.UnlockHalt(m_userControlLockHandle);
-			if (m_combatTimer != null)
-			{
-				m_combatTimer.Begin();
-				m_combatTimer.OnTimeOver += OnTimeOver;
-			}
-			StartedState();
+			ShowFighters(new List<CreatureScript>(m_others) { Engine.Instance.Player }, packet.Members);
 		}
 
 		/// <summary>
@@ -155,15 +96,6 @@ namespace Assets.Script
 		{
 			if (m_combatTimer != null)
 				m_combatTimer.Stop();
-		}
-
-		/// <summary>The time is out: the game server is told and ends the match.</summary>
-		void OnTimeOver()
-		{
-			if (IsFinishedOrCompletedState())
-				return;
-			FinishState(true);
-			Engine.Instance.Network.Send(new CoopTimeoutNotifyPacket(), true);
 		}
 
 		protected override void ProcessFinishLevel()

@@ -15,28 +15,14 @@ namespace Assets.Script
 	/// notices fill the HUD's score board, and the end packet (after a side is down, or the time's
 	/// out) shows the window's result, whose exit goes to the village.
 	/// </summary>
-	public class GuildBattleLogicScript : MultiBattleLogicScript
+	public class GuildBattleLogicScript : FighterMatchLogicScript
 	{
-		private static class Engine { public static Assets.Script.Engine.Engine Instance { get { return Assets.Script.Engine.Engine.Instance; } } }
-
-		/// <summary>The fighters' places, by the member info's spawn indexes.</summary>
-		public Transform[] m_spawnPositions;
-
 		private readonly List<CreatureScript> m_mates = new List<CreatureScript>();
 		private readonly List<CreatureScript> m_enemies = new List<CreatureScript>();
 		/// <summary>The score board: both sides' fighters, the player's side first.</summary>
 		private GuildMemberScore[] m_scores;
-		private Handle m_userControlLockHandle;
 
 		protected override CombatType GetCombatType() { return CombatType.GuildBattle; }
-
-		protected override void InitInherit()
-		{
-			base.InitInherit();
-			WaitingState();
-			Engine.Instance.HasToSync = SyncTo.GameServer;
-			NotifyLoadingComplete();
-		}
 
 		protected override bool ProcessPacketInherit(IPacket packet)
 		{
@@ -66,18 +52,6 @@ namespace Assets.Script
 			}
 		}
 
-		protected override void OnMemberJoin(MultiBattleMemberJoinPacket packet)
-		{
-		}
-
-		protected override void OnMemberLeave(MultiBattleMemberLeavePacket packet)
-		{
-		}
-
-		protected override void MakePublicRoom(MatchMakePublicNotifyPacket packet)
-		{
-		}
-
 		/// <summary>
 		/// The sides: the player at its place, its guild's others and the other guild's at theirs
 		/// with the PvP player's AI on their team; the score board lists them all and the guild
@@ -104,34 +78,15 @@ namespace Assets.Script
 				bool mate = i < packet.MyCreatureInfos.Length;
 				Transform place = m_spawnPositions[mate ? packet.MyTeamSpawnIndexs[i] : packet.TargetTeamSpawnIndexs[i - packet.MyCreatureInfos.Length]];
 				if (i == 0)
-				{
-					Engine.Instance.BaseCampPosition = place.position;
-					InitPlayer(place.position, place.rotation.eulerAngles.y, members[i].NetID);
-					Engine.Instance.Player.Spawn(place.position, place.rotation.eulerAngles.y, null, null);
-				}
+					SpawnPlayer(members[i], place);
 				else
-				{
-					CreatureScript other = Engine.Instance.InstantiateCreature(members[i].ClassID, place.position, place.rotation.eulerAngles.y);
-					other.HasNameMark = true;
-					other.InitCreature(members[i], true, false, mate, true, CreatureShaderUtil.LightQuality.OnePixelLight);
-					other.InitAI(SystemAIType.PvpPlayer, Vector3.zero, 0);
-					other.Spawn(other.Position, other.RotationY, null, null, false);
-					(mate ? m_mates : m_enemies).Add(other);
-				}
+					(mate ? m_mates : m_enemies).Add(SpawnFighter(members[i], place, mate));
 				m_scores[i].NetID = members[i].NetID;
 			}
 
 			List<CreatureScript> fighters = new List<CreatureScript>(m_mates) { Engine.Instance.Player };
 			fighters.AddRange(m_enemies);
-			EqualizeHp(fighters.ToArray(), Engine.Instance.DataManager.m_pvpHpOffenceFactor);
-
-			PartyScoreContainer board = CombatHUDScene.GetMultiBattlePartyScoreContainer();
-			foreach (CreatureInfo info in members)
-			{
-				CombatHUDScene.AddMultiBattleCreatureInfo(info);
-				board.OnStartItemSetting(info);
-			}
-			m_userControlLockHandle = Engine.Instance.UserControlHalt.LockHalt();
+			ShowFighters(fighters, members);
 			Engine.Instance.UIContainer.GuildBattleInGameDialog.gameObject.SetActive(true);
 			Engine.Instance.UIContainer.GuildBattleInGameDialog.SetStartData(packet.MyCreatureInfos, packet.TargetCreatureInfos, packet.MyTeamType);
 		}
@@ -141,15 +96,7 @@ namespace Assets.Script
 		{
 			yield return new WaitForSeconds(GuildBattleInGameDialog.COUNT_DOWN);
 			Engine.Instance.UIContainer.GuildBattleInGameDialog.gameObject.SetActive(false);
-			CallMultiBattleStartEvents();
-			SetLevelStartTime();
-			Engine.Instance.UserControlHalt.UnlockHalt(m_userControlLockHandle);
-			if (m_combatTimer != null)
-			{
-				m_combatTimer.Begin();
-				m_combatTimer.OnTimeOver += OnTimeOver;
-			}
-			StartedState();
+			StartMatch();
 		}
 
 		/// <summary>The fighters' scores in the member info's order (a rise is a kill); the board shows them highest first.</summary>
@@ -169,15 +116,6 @@ namespace Assets.Script
 		/// <summary>The player down, its guild's others fight on; the game server ends the match when a side is down.</summary>
 		protected override void OnPlayerDead()
 		{
-		}
-
-		/// <summary>The time is out: the game server is told and ends the match.</summary>
-		void OnTimeOver()
-		{
-			if (IsFinishedOrCompletedState())
-				return;
-			FinishState(true);
-			Engine.Instance.Network.Send(new CoopTimeoutNotifyPacket(), true);
 		}
 
 		protected override void ProcessFinishLevel()
