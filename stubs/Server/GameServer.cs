@@ -1,9 +1,9 @@
 // Stand-in for the game's game server: lets in the client that the login stand-in sent (its user
 // id and key), then answers the requests of the way into the village from the data file:
 // the account and its characters, creating and selecting a character, the village server's
-// address with a key, and the village's dialogs (a mail received, an item worn, the shop opened
-// with the account's mileage; its sales are GameServer.Shops.cs's). It plays no game: other
-// requests are logged, not answered.
+// address with a key, and the village's dialogs (mail received one or a tab at a time, new mail
+// listed, an item worn, the shop opened with the account's mileage; its sales are
+// GameServer.Shops.cs's). It plays no game: other requests are logged, not answered.
 using System;
 using System.Collections.Generic;
 using Assets.Script.Engine;
@@ -59,6 +59,13 @@ namespace StandInServer
 				// The village's dialogs.
 				case PacketID.MailItemReciveRequest:
 					connection.Send(ReceiveMail(account, ((MailItemReceiveRequestPacket)packet).MailNO));
+					return true;
+				case PacketID.MailItemReciveAllRequest:
+					connection.Send(ReceiveAllMail(account, ((MailItemReceiveRequestAllPacket)packet).MailBoxCategory));
+					return true;
+				case PacketID.NewMailRequest:
+					// The account's mail that the client has not been sent yet.
+					connection.Send(new NewMailConfirmPacket { MailBoxInfos = account.Mail.FindAll(m => !m.Sent).ConvertAll(ToMailBoxInfo).ToArray(), PurchaseAttendInfos = account.PurchaseAttends.ToArray() });
 					return true;
 				case PacketID.ShopOpenRequest:
 					// No shop events; the account's mileage.
@@ -155,26 +162,49 @@ namespace StandInServer
 			confirm.Result = mail != null ? MailItemReceiveConfirmPacket.ResultType.Success : (MailItemReceiveConfirmPacket.ResultType)1;
 			confirm.MailNO = mailNO;
 			if (mail != null)
-			{
-				account.Mail.Remove(mail);
-				switch ((MailType)mail.MailType)
-				{
-					case MailType.Gold:
-						account.Gold += mail.Value;
-						break;
-					case MailType.Gem:
-						account.Gem += mail.Value;
-						break;
-					case MailType.HonorPoint:
-						account.HonorPoint += mail.Value;
-						break;
-				}
-			}
+				GiveMail(account, mail);
 			confirm.Gold = new Gold(account.Gold);
 			confirm.Gem = new Gem(account.Gem);
 			confirm.HonorPoint = account.HonorPoint;
+			confirm.Akkad = account.Akkad;
 			confirm.TicketCount = confirm.DefenceTicketCount = confirm.LeagueTicketCount = confirm.FfaTicketCount = confirm.RaidTicketCount = confirm.GuildBattleTicketCount = -1;
 			return confirm;
+		}
+
+		/// <summary>Takes every mail of the mailbox's tab out of the account with what it carries; the confirm gives the new totals and the tickets held.</summary>
+		MailItemReceiveAllConfirmPacket ReceiveAllMail(ServerData.Account account, MailBoxCategory category)
+		{
+			account.Mail.FindAll(m => MailBoxManager.MailTypeToMailBoxCategory((MailType)m.MailType) == category).ForEach(m => GiveMail(account, m));
+			MailItemReceiveAllConfirmPacket confirm = new MailItemReceiveAllConfirmPacket();
+			confirm.Gold = new Gold(account.Gold);
+			confirm.Gem = new Gem(account.Gem);
+			confirm.HonorPoint = account.HonorPoint;
+			confirm.Akkad = account.Akkad;
+			confirm.TicketCount = account.PveTickets;
+			confirm.DefenceTicketCount = account.Tickets.GetValueOrDefault("DEFENCE");
+			confirm.LeagueTicketCount = account.Tickets.GetValueOrDefault("PVP");
+			confirm.FfaTicketCount = account.Tickets.GetValueOrDefault("FREE_FOR_ALL");
+			confirm.RaidTicketCount = account.Tickets.GetValueOrDefault("ELITE_RAID");
+			confirm.GuildBattleTicketCount = account.Tickets.GetValueOrDefault("GUILD_BATTLE");
+			return confirm;
+		}
+
+		/// <summary>Takes the mail out of the account and adds what it carries to the account.</summary>
+		static void GiveMail(ServerData.Account account, ServerData.Mail mail)
+		{
+			account.Mail.Remove(mail);
+			switch ((MailType)mail.MailType)
+			{
+				case MailType.Gold:
+					account.Gold += mail.Value;
+					break;
+				case MailType.Gem:
+					account.Gem += mail.Value;
+					break;
+				case MailType.HonorPoint:
+					account.HonorPoint += mail.Value;
+					break;
+			}
 		}
 
 		/// <summary>Records the played character's item as worn in that place, and the one worn there before as not.</summary>
@@ -245,6 +275,8 @@ namespace StandInServer
 		static MailBoxInfo ToMailBoxInfo(ServerData.Mail mail)
 		{
 			MailBoxInfo info = new MailBoxInfo();
+			// The client has it from now on (NewMail lists the others).
+			mail.Sent = true;
 			info.MailNO = mail.MailNO;
 			info.SenderUserID = UserID.Invalid;
 			info.SenderName = mail.Sender;
@@ -252,6 +284,8 @@ namespace StandInServer
 			info.MailType = (MailType)mail.MailType;
 			info.MailTypeValue = mail.Value;
 			info.StackCount = 1;
+			// -1: the title is the mail's own text.
+			info.StringIndex = -1;
 			info.RemainSec = 7 * 24 * 3600;
 			info.Msg = mail.Message;
 			info.PeriodType = PeriodType.Peroid;

@@ -6,6 +6,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using ServerLibrary.Packets;
 
 namespace StandInServer
@@ -125,6 +126,9 @@ namespace StandInServer
 			/// <summary>What the mail carries, a ServerLibrary MailType (1: gold).</summary>
 			public int MailType = 1;
 			public int Value;
+			/// <summary>Whether the client has been sent the mail (NewMail answers those it has not).</summary>
+			[JsonIgnore]
+			public bool Sent;
 		}
 
 		public class Mission

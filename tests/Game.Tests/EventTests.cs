@@ -101,6 +101,7 @@ namespace Game.Tests
 				// The reward is received from the mailbox.
 				Assert.Null(host.Press(Hud + "m_mailBoxButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rewardTypeInfo: Gold 300"), MaxFrames), host.Screen());
+				Assert.Contains("m_mailInfoLabel: [D1D3D2]Day 3 of attendance.", host.Screen());
 				Assert.Null(host.Press(Ui + "MailBoxDialog(Clone)/ScrollView/scrollViewWrap/Row0/m_receiveButton"));
 				Assert.True(host.StepUntil(() => Herald(host).Gold == 3300, MaxFrames), host.Screen());
 			}
@@ -117,6 +118,7 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Find(mailBox + "tabContainer/m_grid/TabButton(Clone)#1") != null, MaxFrames), host.Screen());
 				Assert.Null(host.Press(mailBox + "tabContainer/m_grid/TabButton(Clone)#1"));
 				host.Step(10);
+				Assert.Contains("m_mailInfoLabel: [D1D3D2]A scroll to rename one of your knights.", host.Screen());
 				Assert.Null(host.Press(mailBox + "ScrollView/scrollViewWrap/Row0/m_receiveButton"));
 				string rename = Ui + "NameChangeDialog(Clone)/";
 				Assert.True(host.StepUntil(() => host.Find(rename + "m_ConfirmButton") != null, MaxFrames), host.Screen());

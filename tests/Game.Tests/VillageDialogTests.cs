@@ -31,6 +31,7 @@ namespace Game.Tests
 				Assert.Null(host.Press(Hud + "m_mailBoxButton"));
 				string receive = Ui + "MailBoxDialog(Clone)/ScrollView/scrollViewWrap/Row0/m_receiveButton";
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rewardTypeInfo: Gold 500"), MaxFrames), host.Screen());
+				Assert.Contains("m_mailInfoLabel: [D1D3D2]Welcome to the realm, knight.", host.Screen());
 
 				// MailItemReceive: the server takes the mail out and adds its gold to the account.
 				Assert.Null(host.Press(receive));
@@ -39,9 +40,32 @@ namespace Game.Tests
 				string screen = host.Screen();
 				Assert.Contains("m_emptyLabel", screen);
 				Assert.Contains("m_goldLabel: 13,000", screen);
+				Assert.Equal(2, Regex.Matches(screen, "m_akkadLabel: 100").Count);
 				Assert.DoesNotContain("m_mailBoxCount", screen);
 				Assert.Equal(13000, Engine.Instance.InventoryManager.CurrentGold.RawValue);
 				Assert.Equal(13000, Knight(host).Gold);
+				Assert.Empty(Knight(host).Mail);
+
+				// Two mails come to the account: the refresh (NewMail) lists them, the tab's receive-all takes both.
+				Knight(host).Mail.Add(new ServerData.Mail { MailNO = 2, Sender = "Castle", Message = "Gold for the road.", Value = 300 });
+				Knight(host).Mail.Add(new ServerData.Mail { MailNO = 3, Sender = "Castle", Message = "Gems for the road.", MailType = 2, Value = 20 });
+				Assert.Null(host.Press(Ui + "MailBoxDialog(Clone)/refreshButton"));
+				Assert.True(host.StepUntil(() => Engine.Instance.MailBoxManager.GetTotalMailCount() == 2, MaxFrames), host.Screen());
+				host.Step(5);
+				screen = host.Screen();
+				Assert.Contains("m_mailInfoLabel: [D1D3D2]Gems for the road.", screen);
+				Assert.Contains("m_mailInfoLabel: [D1D3D2]Gold for the road.", screen);
+				Assert.Null(host.Press(Ui + "MailBoxDialog(Clone)/receiveAllButton"));
+				Assert.True(host.StepUntil(() => Engine.Instance.MailBoxManager.GetTotalMailCount() == 0, MaxFrames), host.Screen());
+				host.Step(5);
+				screen = host.Screen();
+				Assert.Contains("m_emptyLabel", screen);
+				Assert.Contains("m_goldLabel: 13,300", screen);
+				Assert.Contains("m_gemLabel: 320", screen);
+				Assert.Contains("m_ticketLabel: 10/", screen);
+				Assert.Equal(2, Regex.Matches(screen, "m_akkadLabel: 100").Count);
+				Assert.Equal(13300, Knight(host).Gold);
+				Assert.Equal(320, Knight(host).Gem);
 				Assert.Empty(Knight(host).Mail);
 			}
 		}

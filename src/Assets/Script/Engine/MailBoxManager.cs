@@ -82,7 +82,7 @@ namespace Assets.Script.Engine
         /// <summary>
         /// Any mail type not listed here falls into Presents.
         /// </summary>
-        private MailBoxCategory MailTypeToMailBoxCategory(MailType type)
+        public static MailBoxCategory MailTypeToMailBoxCategory(MailType type)
         {
             switch (type)
             {
