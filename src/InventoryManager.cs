@@ -477,6 +477,7 @@ public class InventoryManager
 				if (item.ID == itemID || (isAll && item.Equip))
 				{
 					item.Equip = false;
+					item.EquipmentSlotGroup = EquipmentSlotGroups.NONE;
 				}
 			}
 			Refresh();
@@ -524,6 +525,18 @@ public class InventoryManager
 				EquipPotionItem = StackItemTableID.Invalid;
 			}
 			Refresh();
+		});
+	}
+
+	/// <summary>Sells the item: the server's update takes it out and pays its gold.</summary>
+	public void ReqSellItem(ItemID itemID)
+	{
+		Send<ItemSellRequestPacket, ItemSellConfirmPacket>(new ItemSellRequestPacket { ItemID = itemID }, confirm =>
+		{
+			if (confirm.IsSuccess)
+			{
+				ClientDataUpdater.ClientDataUpdate(confirm._ClientUpdater);
+			}
 		});
 	}
 

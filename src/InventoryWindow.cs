@@ -45,6 +45,14 @@ public class InventoryWindow : MonoBehaviour
 		m_itemInformationDialog.transform.parent = transform;
 		m_itemInformationDialog.transform.localScale = Vector3.one;
 		m_itemInformationDialog.SetData(item, Engine.Instance.InventoryManager.GetEquippedItem(item.EquipTargetIndex), false, true);
+		m_itemInformationDialog.CreateItemSellDialog = OnItemSell;
+	}
+
+	/// <summary>Asks whether to sell the item; a yes sells it.</summary>
+	void OnItemSell(ItemID id)
+	{
+		string sell = UIStringDatas.GetStringData(UIStringDatas.StringData.Sell);
+		Engine.Instance.UIContainer.CreateNoticeDialog((int)NoticeDialogFlag.NORMAL, sell, sell, Engine.Instance.InventoryManager.GetBagItem(id).Info.Name, () => Engine.Instance.InventoryManager.ReqSellItem(id));
 	}
 
 	void OnGradeSellButtonClick()

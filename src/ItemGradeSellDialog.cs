@@ -1,3 +1,4 @@
+using Assets.Script.Engine;
 using ServerLibrary.Packets;
 
 /// <summary>
@@ -8,12 +9,6 @@ public class ItemGradeSellDialog : ItemGradeSelectDialog
 {
 	protected override void Act(InventoryItem item)
 	{
-		Send<ItemSellRequestPacket, ItemSellConfirmPacket>(new ItemSellRequestPacket { ItemID = item.ID }, confirm =>
-		{
-			if (confirm.IsSuccess)
-			{
-				ClientDataUpdater.ClientDataUpdate(confirm._ClientUpdater);
-			}
-		});
+		Engine.Instance.InventoryManager.ReqSellItem(item.ID);
 	}
 }

@@ -2,7 +2,7 @@
 // id and key), then answers the requests of the way into the village from the data file:
 // the account and its characters, creating and selecting a character, the village server's
 // address with a key, and the village's dialogs (mail received one or a tab at a time, new mail
-// listed, an item worn, the shop opened with the account's mileage; its sales are
+// listed, an item worn or taken off, the shop opened with the account's mileage; its sales are
 // GameServer.Shops.cs's). It plays no game: other requests are logged, not answered.
 using System;
 using System.Collections.Generic;
@@ -73,6 +73,9 @@ namespace StandInServer
 					return true;
 				case PacketID.ItemEquipRequest:
 					connection.Send(EquipItem(account, (ItemEquipRequestPacket)packet));
+					return true;
+				case PacketID.ItemUnEquipRequest:
+					connection.Send(UnEquipItem(account, (ItemUnEquipRequestPacket)packet));
 					return true;
 				case PacketID.IamAlive:
 				case PacketID.MultiBattlePing:
@@ -221,6 +224,15 @@ namespace StandInServer
 			item.Equip = true;
 			item.EquipIndex = (int)request.EquipIndex;
 			return confirm;
+		}
+
+		/// <summary>Records the played character's item (IsAll: every item worn) as not worn.</summary>
+		ItemUnEquipConfirmPacket UnEquipItem(ServerData.Account account, ItemUnEquipRequestPacket request)
+		{
+			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
+			List<ServerData.Item> items = character != null ? character.Items.FindAll(i => i.Equip && (request.IsAll || i.ItemID == request.ItemID.RawValue)) : new List<ServerData.Item>();
+			items.ForEach(i => i.Equip = false);
+			return new ItemUnEquipConfirmPacket { Success = items.Count > 0 };
 		}
 
 		CreateCreatureConfirmPacket CreateCreature(ServerData.Account account, CreateCreatureRequestPacket request)

@@ -85,6 +85,7 @@ namespace Game.Tests
 				Assert.Null(host.Press(blade));
 				string equip = Ui + "InventoryDialog(Clone)/ItemInformationDialog(Clone)/m_equipButton";
 				Assert.True(host.StepUntil(() => host.Find(equip) != null, MaxFrames), host.Screen());
+				host.Step(10);
 				Assert.Null(host.Press(equip));
 				Assert.True(host.StepUntil(() => Engine.Instance.InventoryManager.GetEquippedItem(EquipIndex.Weapon).ID.RawValue == 3, MaxFrames), host.Screen());
 				host.Step(5);
@@ -95,6 +96,34 @@ namespace Game.Tests
 				Assert.DoesNotContain("Iron Sword\n  label  m_setTagLabel: A", screen);
 				Assert.True(Knight(host).Characters[0].Items.Find(item => item.ItemID == 3).Equip);
 				Assert.False(Knight(host).Characters[0].Items.Find(item => item.ItemID == 1).Equip);
+
+				// The worn blade's information offers unequip (ItemUnEquip): the weapon's slot is empty.
+				Assert.True(host.StepUntil(() => host.Find(equip) == null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(blade));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_titleLabel: Current equiped item"), MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Null(host.Press(equip));
+				Assert.True(host.StepUntil(() => Engine.Instance.InventoryManager.GetEquippedItem(EquipIndex.Weapon) == null, MaxFrames), host.Screen());
+				host.Step(5);
+				Assert.DoesNotContain("Knight's Blade\n  label  m_setTagLabel: A", host.Screen());
+				Assert.False(Knight(host).Characters[0].Items.Find(item => item.ItemID == 3).Equip);
+
+				// Its sell button asks, and the sale pays the blade's 400 gold.
+				Assert.True(host.StepUntil(() => host.Find(equip) == null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(blade));
+				string sell = Ui + "InventoryDialog(Clone)/ItemInformationDialog(Clone)/m_sellButton";
+				Assert.True(host.StepUntil(() => host.Find(sell) != null, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Null(host.Press(sell));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Knight's Blade"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.True(host.StepUntil(() => Engine.Instance.InventoryManager.GetBagItem(new ItemID(3)) == null, MaxFrames), host.Screen());
+				host.Step(5);
+				screen = host.Screen();
+				Assert.DoesNotContain("NameLabel: [4CB4FF]Knight's Blade", screen);
+				Assert.Contains("m_goldLabel: 12,900", screen);
+				Assert.Equal(12900, Knight(host).Gold);
+				Assert.DoesNotContain(Knight(host).Characters[0].Items, item => item.ItemID == 3);
 			}
 		}
 
