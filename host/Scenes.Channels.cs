@@ -22,9 +22,11 @@ namespace Host
 				}
 				Child(prefab.transform, "m_closeButton").AddComponent<UIButton>();
 			});
-			// The world map choice's download manager button is its label's.
+			// The world map choice is a panel of its own with its background's texture; its download manager button is its label's.
 			StandInHost.RegisterPrefab("WorldMapChoiceDialog", prefab =>
 			{
+				prefab.AddComponent<UIPanel>();
+				Icons(prefab.transform);
 				WorldMapChoiceDialog dialog = prefab.GetComponent<WorldMapChoiceDialog>();
 				Wire(((UILabel)Get(dialog, "m_downloadManagerLabel")).gameObject.AddComponent<UIButton>(), dialog, "DivisionDownload");
 			});

@@ -90,8 +90,15 @@ namespace Game.Tests
 		{
 			using (GameHost host = InTheVillage())
 			{
-				// The download manager, as the world map choice's button opens it.
-				Engine.Instance.UIContainer.CreateDivisionDownloadDialog(null);
+				// The download manager, from the world map's choice of maps.
+				Assert.Null(host.Press(VillageHud + "/m_combatButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "WorldMapDialog(Clone)/m_worldMapButton") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "WorldMapDialog(Clone)/m_worldMapButton"));
+				// Its panel set up and its background drawn from the bundles.
+				string choice = Ui + "WorldMapChoiceDialog(Clone)";
+				Assert.True(host.StepUntil(() => host.Find(choice)?.GetComponent<WorldMapChoiceDialog>().m_backGroundTexture.GetTexture().mainTexture != null, MaxFrames), host.Screen());
+				Assert.Contains("m_downloadManagerLabel: Download manager text", host.Screen());
+				Assert.Null(host.Press(choice + "/m_downloadManagerLabel"));
 				Assert.True(host.StepUntil(() => host.Find(Areas + "m_downloadButtons1") != null, MaxFrames), host.Screen());
 				Assert.DoesNotContain("m_installedMarks1", host.Screen());
 
