@@ -35,11 +35,7 @@ namespace StandInServer
 			ServerData.Character character = account.Characters.Find(c => c.ClassID == request.SelectedClassID.RawValue);
 			LoginConfirmPacket.ResultType result = LoginConfirmPacket.ResultType.UnregisteredUser;
 			if (mail != null && character != null)
-			{
-				result = m_servers.Login.CheckName(request.ChangedName);
-				if (result == LoginConfirmPacket.ResultType.OK && m_servers.Data.Accounts.Exists(a => a.Characters.Exists(c => c.Name == request.ChangedName)))
-					result = LoginConfirmPacket.ResultType.NameDuplicated;
-			}
+				result = CheckCharacterName(request.ChangedName);
 			if (result == LoginConfirmPacket.ResultType.OK)
 			{
 				character.Name = request.ChangedName;
@@ -48,6 +44,15 @@ namespace StandInServer
 			NameChangeConfirmPacket confirm = new NameChangeConfirmPacket();
 			confirm.Result = (NameChangeConfirmPacket.ResultType)result;
 			return confirm;
+		}
+
+		/// <summary>A character's name under the login's name rules, taken by no account nor character (the login's result code).</summary>
+		LoginConfirmPacket.ResultType CheckCharacterName(string name)
+		{
+			LoginConfirmPacket.ResultType result = m_servers.Login.CheckName(name);
+			if (result == LoginConfirmPacket.ResultType.OK && m_servers.Data.Accounts.Exists(a => a.Characters.Exists(c => c.Name == name)))
+				result = LoginConfirmPacket.ResultType.NameDuplicated;
+			return result;
 		}
 
 		/// <summary>The attendance of the login that the confirm answers.</summary>

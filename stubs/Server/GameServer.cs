@@ -199,13 +199,18 @@ namespace StandInServer
 			ServerData.Character character = account.Characters.Find(c => c.ClassID == request.ClassID.RawValue);
 			if (character == null)
 			{
+				// The typed name, refused as the name change's is (the result: an ErrorTable index).
+				LoginConfirmPacket.ResultType result = CheckCharacterName(request.CreatureName);
+				confirm.Result = (CreateCreatureConfirmPacket.ResultType)result;
+				if (result != LoginConfirmPacket.ResultType.OK)
+					return confirm;
 				character = new ServerData.Character();
 				character.ClassID = request.ClassID.RawValue;
+				character.Name = request.CreatureName;
 				character.TutorialSequence = -1;
 				account.Characters.Add(character);
 			}
 			account.ClassID = character.ClassID;
-			confirm.Result = CreateCreatureConfirmPacket.ResultType.Success;
 			confirm.CreatureInfo = ToCreatureInfo(account, character);
 			confirm.RemainGold = new Gold(account.Gold);
 			confirm.MailBoxInfos = account.Mail.ConvertAll(ToMailBoxInfo).ToArray();

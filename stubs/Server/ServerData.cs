@@ -46,7 +46,7 @@ namespace StandInServer
 		public class Character
 		{
 			public int ClassID;
-			/// <summary>The character's own name once renamed (else the account's).</summary>
+			/// <summary>The character's own name, typed at its creation or renamed (else the account's).</summary>
 			public string Name;
 			public int Level = 1;
 			public long Exp;

@@ -118,18 +118,26 @@ namespace Game.Tests
 				Assert.Null(host.Type(KnightageDialog + "m_inputLabel", "Ironhold"));
 				Assert.True(host.StepUntil(() => host.Press(KnightageDialog + "m_confirmButton") == null, MaxFrames), host.Screen());
 				Assert.True(host.StepUntil(() => host.Find(CharacterSelect + "_startButton")?.GetComponent<UIButton>().isEnabled == true, MaxFrames), host.Screen());
+				// The account is made: its name's dialog is gone.
+				Assert.Null(host.Find(KnightageDialog));
 
-				// The wizard's slot is empty: start asks the new character's name and creates it,
-				// then it is played in its camp.
+				// The wizard's slot is empty: start asks the new character's name (a taken one is
+				// refused) and creates it, then it is played in its camp.
 				Assert.Null(host.Press(CharacterSelect + "m_characterSlots1"));
 				Assert.Null(host.Press(CharacterSelect + "_startButton"));
 				Assert.True(host.StepUntil(() => host.Find(NameDialog + "m_inputLabel") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Type(NameDialog + "m_inputLabel", "Lionheart"));
+				Assert.True(host.StepUntil(() => host.Press(NameDialog + "m_confirmButton") == null, MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("That name is taken."), MaxFrames), host.Screen());
+				host.Step(60);
 				Assert.Null(host.Type(NameDialog + "m_inputLabel", "Merlin"));
 				Assert.True(host.StepUntil(() => host.Press(NameDialog + "m_confirmButton") == null, MaxFrames), host.Screen());
 				Assert.True(host.StepUntil(() => host.Find(TownButton) != null, MaxFrames), host.Screen());
 				Assert.Equal("Ironhold", Engine.Instance.KnightAgeName);
 				Assert.Equal(1, Engine.Instance.PCClassID);
 				Assert.Equal(1, Engine.Instance.PlayerInfo.Level.RawValue);
+				Assert.Equal("Merlin", Engine.Instance.PlayerInfo.CreatureName);
+				Assert.Equal("Merlin", host.Servers.Data.FindByLoginName("squire").Characters.Find(c => c.ClassID == 1).Name);
 			}
 		}
 	}

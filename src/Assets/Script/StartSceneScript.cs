@@ -563,6 +563,8 @@ namespace Assets.Script {
             }
 
             private void OnConnectToGameServerWithNewUserNameConfirmed() {
+                // The account is made: its name's dialog closes.
+                Destroy(this.m_startScene.GetComponentInChildren<KnightageCreateDialog>().gameObject);
                 SingletonMonoBehaviour<AnalyticsSingleton>.Instance.SendLogEventWithType(LogEventType.registration);
                 this.OnConnectToGameServerConfirmed();
             }
