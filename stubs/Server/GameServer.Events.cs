@@ -3,7 +3,7 @@
 // the account's attendance board (AttendRewards), whose reward comes as a mail; a rename scroll
 // from the mail renames a character under the login's name rules (the result is the login's
 // result code, an ErrorTable index of the client); a new character plays the tutorial, whose
-// guides cleared are recorded.
+// guides cleared are recorded; the settings' alarms are kept for the account.
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -19,6 +19,13 @@ namespace StandInServer
 			{
 				case PacketID.NameChangeRequest:
 					connection.Send(ChangeName(account, (NameChangeRequestPacket)packet));
+					return true;
+				case PacketID.AlarmSettingRequest:
+					// The settings' alarms, kept for the account.
+					AlarmSettingRequestPacket alarms = (AlarmSettingRequestPacket)packet;
+					account.SmsAlarm = alarms.SmsAlarmInfo;
+					account.PushAlarm = alarms.PushAlarmInfo;
+					connection.Send(new AlarmSettingConfirmPacket { Success = true });
 					return true;
 				case PacketID.TutorialSequenceNotify:
 					// The played character's last tutorial guide cleared; nothing is answered.

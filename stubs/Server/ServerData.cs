@@ -330,6 +330,9 @@ namespace StandInServer
 			public string BlessingMessage;
 			/// <summary>The guild joined (0: none).</summary>
 			public long GuildID;
+			/// <summary>The settings' SMS and push alarms.</summary>
+			public AlarmInfo SmsAlarm;
+			public AlarmInfo PushAlarm;
 		}
 
 		/// <summary>A guild: its members with their grades, the players asking to join, its board and who came today.</summary>

@@ -163,6 +163,15 @@ namespace Game.Tests
 				Assert.Null(host.Press(settings + "m_offToggles0"));
 				Assert.Equal(0f, Options.BgmVolume);
 
+				// The push alarm's choice is sent and kept for the account.
+				Assert.Null(host.Press(settings + "m_onToggles2"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: System setting agree"), MaxFrames), host.Screen());
+				Assert.Equal((ServerLibrary.Packets.AlarmInfo)Options.PushAlarm, host.Servers.Data.FindByLoginName("knight").PushAlarm);
+				Assert.NotEqual(ServerLibrary.Packets.AlarmInfo.Alway_Deny, host.Servers.Data.FindByLoginName("knight").PushAlarm);
+				host.Step(2);
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "NormalDialog(Clone)") == null, MaxFrames), host.Screen());
+
 				// The terms are the web server's page under the pop-up.
 				Assert.Null(host.Press(settings + "m_termsButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_titleLabel: Agreement info"), MaxFrames), host.Screen());
