@@ -996,7 +996,7 @@ public class SystemSettingDialog : DialogComponent
                 if (Engine.Engine.Instance.NetworkIsAlive)
                 {
                     Engine.Engine.Instance.Network.Send(new LogoutPacket(), true);
-                    Engine.Engine.Instance.Network.Close();
+                    Engine.Engine.Instance.DisconnectGameServer();
                 }
 
                 SocialPlatform.Instance.LogOut();

@@ -185,8 +185,30 @@ namespace Game.Tests
 				Assert.Equal("SceneVillage_R", UnityEngine.Application.loadedLevelName);
 				Assert.Null(host.Press(settings + "m_logOutButton"));
 				Assert.True(host.StepUntil(() => host.Find(Ui + "NormalDialog(Clone)/ConfirmButton") != null, MaxFrames), host.Screen());
-				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
-				Assert.True(host.StepUntil(() => host.Find(LoginButton) != null, MaxFrames), host.Screen());
+				StringWriter log = new StringWriter();
+				TextWriter output = Console.Out, error = Console.Error;
+				Console.SetOut(log);
+				Console.SetError(log);
+				try
+				{
+					Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+					Assert.True(host.StepUntil(() => host.Find(LoginButton) != null, MaxFrames), host.Screen());
+
+					// The session ended there: no reconnect; the next login enters the village with its link, and its chat goes out.
+					LogInToTheVillage(host, "knight", false);
+					Assert.Null(host.Press(Hud + "m_hideSpriteRight/VillageTypeTopGoodsBar(Clone)/m_chatButton"));
+					Assert.True(host.StepUntil(() => Engine.Instance.UIContainer.GetChatDialog.WindowActivate, MaxFrames), host.Screen());
+					Assert.Null(host.Type(Ui + "m_chatObjContainer/ChatDialog(Clone)/m_chatInputField", "Back again"));
+					Assert.True(host.StepUntil(() => host.Servers.Village.Chat[0].Msg == "Back again", MaxFrames), host.Screen());
+				}
+				finally
+				{
+					Console.SetOut(output);
+					Console.SetError(error);
+				}
+				Assert.DoesNotContain("Reconnect", log.ToString());
+				Assert.DoesNotContain("Exception", log.ToString());
+				Assert.Contains("receive packet : VillageChatHistoryConfirmPacket", log.ToString());
 				Assert.Empty(unanswered);
 			}
 		}

@@ -46,16 +46,19 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>From the boot to the start screen's touch: the patch, then the PC login with the typed name.</summary>
-		internal static void BootAndLogIn(GameHost host, string name)
+		/// <summary>From the boot to the start screen's touch: the patch (on a first start), then the PC login with the typed name.</summary>
+		internal static void BootAndLogIn(GameHost host, string name, bool firstStart = true)
 		{
 			// The version check passes; a first start has the bundles to download.
-			Assert.True(host.StepUntil(() => host.Find(PatchConfirm) != null, MaxFrames), host.Screen());
-			Assert.Contains("must be downloaded", host.Screen());
-			Assert.Null(host.Press(PatchConfirm));
+			if (firstStart)
+			{
+				Assert.True(host.StepUntil(() => host.Find(PatchConfirm) != null, MaxFrames), host.Screen());
+				Assert.Contains("must be downloaded", host.Screen());
+				Assert.Null(host.Press(PatchConfirm));
+			}
 
 			// The PC login: the button waits for a name.
-			Assert.True(host.StepUntil(() => host.Find(LoginButton) != null, MaxFrames), host.Screen());
+			Assert.True(host.StepUntil(() => host.Find(LoginButton)?.GetComponentInParent<BootingSceneUI>().CurrentState == BootingSceneUI.State.LoginPc, MaxFrames), host.Screen());
 			Assert.Equal("the button is disabled", host.Press(LoginButton));
 			Assert.Null(host.Type(LoginInput, name));
 			Assert.Null(host.Press(LoginButton));
@@ -72,11 +75,7 @@ namespace Game.Tests
 			GameHost host = StartWhenThePortsAreFree();
 			try
 			{
-				BootAndLogIn(host, login);
-				Assert.True(host.StepUntil(() => host.Find(TownButton) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
-				Assert.Null(host.Press(TownButton));
-				Assert.True(host.StepUntil(() => host.Find(VillageHud) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
-				host.Step(10);
+				LogInToTheVillage(host, login, true);
 				return host;
 			}
 			catch
@@ -84,6 +83,16 @@ namespace Game.Tests
 				host.Dispose();
 				throw;
 			}
+		}
+
+		/// <summary>Logs in (after the patch on a first start) and walks from the camp into the village.</summary>
+		internal static void LogInToTheVillage(GameHost host, string login, bool firstStart)
+		{
+			BootAndLogIn(host, login, firstStart);
+			Assert.True(host.StepUntil(() => host.Find(TownButton) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
+			Assert.Null(host.Press(TownButton));
+			Assert.True(host.StepUntil(() => host.Find(VillageHud) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
+			host.Step(10);
 		}
 
 		[Fact]

@@ -130,6 +130,7 @@ namespace Assets.Script
             }
 
             AssetBundleUtil.FlushAssetsHeap();
+            EngineInitializerScript.ClearAll();
             Engine.Engine.ReCreate();
         }
 
