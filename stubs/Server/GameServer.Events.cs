@@ -3,7 +3,7 @@
 // the account's attendance board (AttendRewards), whose reward comes as a mail; a rename scroll
 // from the mail renames a character under the login's name rules (the result is the login's
 // result code, an ErrorTable index of the client); a new character plays the tutorial, whose
-// guides cleared are recorded.
+// guides cleared are recorded; the settings' alarms are kept for the account.
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -20,6 +20,13 @@ namespace StandInServer
 				case PacketID.NameChangeRequest:
 					connection.Send(ChangeName(account, (NameChangeRequestPacket)packet));
 					return true;
+				case PacketID.AlarmSettingRequest:
+					// The settings' alarms, kept for the account.
+					AlarmSettingRequestPacket alarms = (AlarmSettingRequestPacket)packet;
+					account.SmsAlarm = alarms.SmsAlarmInfo;
+					account.PushAlarm = alarms.PushAlarmInfo;
+					connection.Send(new AlarmSettingConfirmPacket { Success = true });
+					return true;
 				case PacketID.TutorialSequenceNotify:
 					// The played character's last tutorial guide cleared; nothing is answered.
 					account.Characters.Find(c => c.ClassID == account.ClassID).TutorialSequence = ((TutorialSequenceNotifyPacket)packet).TutorialSequence;
@@ -35,11 +42,7 @@ namespace StandInServer
 			ServerData.Character character = account.Characters.Find(c => c.ClassID == request.SelectedClassID.RawValue);
 			LoginConfirmPacket.ResultType result = LoginConfirmPacket.ResultType.UnregisteredUser;
 			if (mail != null && character != null)
-			{
-				result = m_servers.Login.CheckName(request.ChangedName);
-				if (result == LoginConfirmPacket.ResultType.OK && m_servers.Data.Accounts.Exists(a => a.Characters.Exists(c => c.Name == request.ChangedName)))
-					result = LoginConfirmPacket.ResultType.NameDuplicated;
-			}
+				result = CheckCharacterName(request.ChangedName);
 			if (result == LoginConfirmPacket.ResultType.OK)
 			{
 				character.Name = request.ChangedName;
@@ -48,6 +51,15 @@ namespace StandInServer
 			NameChangeConfirmPacket confirm = new NameChangeConfirmPacket();
 			confirm.Result = (NameChangeConfirmPacket.ResultType)result;
 			return confirm;
+		}
+
+		/// <summary>A character's name under the login's name rules, taken by no account nor character (the login's result code).</summary>
+		LoginConfirmPacket.ResultType CheckCharacterName(string name)
+		{
+			LoginConfirmPacket.ResultType result = m_servers.Login.CheckName(name);
+			if (result == LoginConfirmPacket.ResultType.OK && m_servers.Data.Accounts.Exists(a => a.Characters.Exists(c => c.Name == name)))
+				result = LoginConfirmPacket.ResultType.NameDuplicated;
+			return result;
 		}
 
 		/// <summary>The attendance of the login that the confirm answers.</summary>

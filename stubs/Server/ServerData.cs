@@ -47,7 +47,7 @@ namespace StandInServer
 		public class Character
 		{
 			public int ClassID;
-			/// <summary>The character's own name once renamed (else the account's).</summary>
+			/// <summary>The character's own name, typed at its creation or renamed (else the account's).</summary>
 			public string Name;
 			public int Level = 1;
 			public long Exp;
@@ -334,6 +334,9 @@ namespace StandInServer
 			public string BlessingMessage;
 			/// <summary>The guild joined (0: none).</summary>
 			public long GuildID;
+			/// <summary>The settings' SMS and push alarms.</summary>
+			public AlarmInfo SmsAlarm;
+			public AlarmInfo PushAlarm;
 		}
 
 		/// <summary>A guild: its members with their grades, the players asking to join, its board and who came today.</summary>

@@ -46,16 +46,19 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>From the boot to the start screen's touch: the patch, then the PC login with the typed name.</summary>
-		internal static void BootAndLogIn(GameHost host, string name)
+		/// <summary>From the boot to the start screen's touch: the patch (on a first start), then the PC login with the typed name.</summary>
+		internal static void BootAndLogIn(GameHost host, string name, bool firstStart = true)
 		{
 			// The version check passes; a first start has the bundles to download.
-			Assert.True(host.StepUntil(() => host.Find(PatchConfirm) != null, MaxFrames), host.Screen());
-			Assert.Contains("must be downloaded", host.Screen());
-			Assert.Null(host.Press(PatchConfirm));
+			if (firstStart)
+			{
+				Assert.True(host.StepUntil(() => host.Find(PatchConfirm) != null, MaxFrames), host.Screen());
+				Assert.Contains("must be downloaded", host.Screen());
+				Assert.Null(host.Press(PatchConfirm));
+			}
 
 			// The PC login: the button waits for a name.
-			Assert.True(host.StepUntil(() => host.Find(LoginButton) != null, MaxFrames), host.Screen());
+			Assert.True(host.StepUntil(() => host.Find(LoginButton)?.GetComponentInParent<BootingSceneUI>().CurrentState == BootingSceneUI.State.LoginPc, MaxFrames), host.Screen());
 			Assert.Equal("the button is disabled", host.Press(LoginButton));
 			Assert.Null(host.Type(LoginInput, name));
 			Assert.Null(host.Press(LoginButton));
@@ -72,11 +75,7 @@ namespace Game.Tests
 			GameHost host = StartWhenThePortsAreFree();
 			try
 			{
-				BootAndLogIn(host, login);
-				Assert.True(host.StepUntil(() => host.Find(TownButton) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
-				Assert.Null(host.Press(TownButton));
-				Assert.True(host.StepUntil(() => host.Find(VillageHud) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
-				host.Step(10);
+				LogInToTheVillage(host, login, true);
 				return host;
 			}
 			catch
@@ -84,6 +83,16 @@ namespace Game.Tests
 				host.Dispose();
 				throw;
 			}
+		}
+
+		/// <summary>Logs in (after the patch on a first start) and walks from the camp into the village.</summary>
+		internal static void LogInToTheVillage(GameHost host, string login, bool firstStart)
+		{
+			BootAndLogIn(host, login, firstStart);
+			Assert.True(host.StepUntil(() => host.Find(TownButton) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
+			Assert.Null(host.Press(TownButton));
+			Assert.True(host.StepUntil(() => host.Find(VillageHud) != null && Engine.Instance.VillageNetworkIsAlive, MaxFrames), host.Screen());
+			host.Step(10);
 		}
 
 		[Fact]
@@ -118,18 +127,26 @@ namespace Game.Tests
 				Assert.Null(host.Type(KnightageDialog + "m_inputLabel", "Ironhold"));
 				Assert.True(host.StepUntil(() => host.Press(KnightageDialog + "m_confirmButton") == null, MaxFrames), host.Screen());
 				Assert.True(host.StepUntil(() => host.Find(CharacterSelect + "_startButton")?.GetComponent<UIButton>().isEnabled == true, MaxFrames), host.Screen());
+				// The account is made: its name's dialog is gone.
+				Assert.Null(host.Find(KnightageDialog));
 
-				// The wizard's slot is empty: start asks the new character's name and creates it,
-				// then it is played in its camp.
+				// The wizard's slot is empty: start asks the new character's name (a taken one is
+				// refused) and creates it, then it is played in its camp.
 				Assert.Null(host.Press(CharacterSelect + "m_characterSlots1"));
 				Assert.Null(host.Press(CharacterSelect + "_startButton"));
 				Assert.True(host.StepUntil(() => host.Find(NameDialog + "m_inputLabel") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Type(NameDialog + "m_inputLabel", "Lionheart"));
+				Assert.True(host.StepUntil(() => host.Press(NameDialog + "m_confirmButton") == null, MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("That name is taken."), MaxFrames), host.Screen());
+				host.Step(60);
 				Assert.Null(host.Type(NameDialog + "m_inputLabel", "Merlin"));
 				Assert.True(host.StepUntil(() => host.Press(NameDialog + "m_confirmButton") == null, MaxFrames), host.Screen());
 				Assert.True(host.StepUntil(() => host.Find(TownButton) != null, MaxFrames), host.Screen());
 				Assert.Equal("Ironhold", Engine.Instance.KnightAgeName);
 				Assert.Equal(1, Engine.Instance.PCClassID);
 				Assert.Equal(1, Engine.Instance.PlayerInfo.Level.RawValue);
+				Assert.Equal("Merlin", Engine.Instance.PlayerInfo.CreatureName);
+				Assert.Equal("Merlin", host.Servers.Data.FindByLoginName("squire").Characters.Find(c => c.ClassID == 1).Name);
 			}
 		}
 	}
