@@ -72,6 +72,17 @@ namespace Host
 				Items(dialog, "m_storageSortButtons", 6);
 				dialog.m_inventoryToStorageDialogPrefab = Resources.Load<StorageItemMoveDialog>("StorageItemMoveDialog");
 			});
+			// The count of a stack item to sell or move: its buttons tell the dialog; the plus and minus buttons take touches through their colliders.
+			StandInHost.RegisterPrefab("CountEventDialog", prefab =>
+			{
+				CountEventDialog dialog = prefab.GetComponent<CountEventDialog>();
+				foreach (UIButton button in new[] { dialog.m_allCountButton, dialog.m_confirmButton, dialog.m_cancelButton, dialog.m_sellButton, dialog.m_plusButton, dialog.m_minusButton })
+					Wire(button, dialog, "OnClickEvent");
+				dialog.m_plusButton.gameObject.AddComponent<BoxCollider>();
+				dialog.m_minusButton.gameObject.AddComponent<BoxCollider>();
+			});
+			// The notice before a first move to the storage (or of lacking tickets): its confirm closes it.
+			StandInHost.RegisterPrefab("PassTicketNoticeDialog", prefab => Wire(prefab.GetComponent<PassTicketNoticeDialog>().m_confirmButton, prefab.GetComponent<PassTicketNoticeDialog>(), "OnButtonClick"));
 			// An item's three sockets with their runes' descriptions.
 			StandInHost.RegisterPrefab("StorageItemMoveDialog", prefab =>
 			{
@@ -165,6 +176,30 @@ namespace Host
 				MaterialList(dialog.m_runeList);
 				Icons(prefab.transform);
 			});
+			// A rune's upgrade and compose: the list of the runes that can go in, the material places
+			// (two for an upgrade, one for a compose), the buttons, the upgrade's success animation
+			// (off until it plays) and the compose's effect.
+			StandInHost.RegisterPrefab("StackItemChangeDialog", prefab =>
+			{
+				StackItemChangeDialog dialog = prefab.GetComponent<StackItemChangeDialog>();
+				MaterialList(dialog);
+				dialog.m_upgradeMaterialgs = new[] { MaterialPlace(dialog.m_upgradeContainer.transform, "m_upgradeMaterialgs0"), MaterialPlace(dialog.m_upgradeContainer.transform, "m_upgradeMaterialgs1") };
+				dialog.m_changeMaterial = MaterialPlace(dialog.m_changeContainer.transform, "m_changeMaterial");
+				foreach (UIButton button in new[] { dialog.m_changeButton, dialog.m_exitButton, dialog.m_helpButton, dialog.m_shopminiButton })
+					Wire(button, dialog, "OnButtonClick");
+				dialog.m_upgradeSuccessEffect.gameObject.AddComponent<AnimationEvents>();
+				dialog.m_upgradeSuccessEffect.gameObject.SetActive(false);
+				dialog.m_changeEffectObject.AddComponent<UIParticleSystem>();
+				Icons(prefab.transform);
+			});
+			// The reward of a rune's upgrade: its confirm button (with its click sound) closes it.
+			StandInHost.RegisterPrefab("ItemRewardCompleteDialog", prefab =>
+			{
+				ItemRewardCompleteDialog dialog = prefab.GetComponent<ItemRewardCompleteDialog>();
+				dialog.m_confirmButton.gameObject.AddComponent<FactorialUIPlaySound>();
+				Wire(dialog.m_confirmButton, dialog, "OnButtonClick");
+				Icons(prefab.transform);
+			});
 			// The forge menu: five buttons with their labels and event marks.
 			StandInHost.RegisterPrefab("ForgeMenuBar", prefab =>
 			{
@@ -208,6 +243,36 @@ namespace Host
 			ClickMessage message = clicked.AddComponent<ClickMessage>();
 			message.target = target;
 			message.method = method;
+		}
+
+		/// <summary>A material place of the rune dialog: where the rune's slot goes, its minus mark and its grade line.</summary>
+		static StackItemChangeDialog.MaterialGameObject MaterialPlace(Transform parent, string name)
+		{
+			GameObject place = Child(parent, name);
+			return new StackItemChangeDialog.MaterialGameObject { pos = place.transform, minus = Child(place.transform, "minus"), hightGradeLine = Child(place.transform, "hightGradeLine").AddComponent<UISprite>() };
+		}
+
+		/// <summary>
+		/// The events of the animation that a prefab plays on the object when it is switched on: its
+		/// start at once, its end a second later.
+		/// </summary>
+		public class AnimationEvents : MonoBehaviour
+		{
+			int m_frame;
+
+			void OnEnable()
+			{
+				m_frame = 0;
+			}
+
+			void Update()
+			{
+				UIAnimationEventTrigger trigger = GetComponent<UIAnimationEventTrigger>();
+				if (m_frame == 0)
+					trigger.OnStarted();
+				if (++m_frame == 30)
+					trigger.OnFinished();
+			}
 		}
 
 		/// <summary>A list of material renderers (a prefab of their own); a bundle's dialog that is one is a dialog too.</summary>

@@ -77,6 +77,15 @@ namespace Host
 				prefab.AddComponent<UISprite>();
 				prefab.AddComponent<ClickMessage>();
 			});
+			// A stack item's information: its buttons (the unequip button's label on it) tell the dialog.
+			StandInHost.RegisterPrefab("StackItemInfomationDialog", prefab =>
+			{
+				StackItemInfomationDialog dialog = prefab.GetComponent<StackItemInfomationDialog>();
+				foreach (UIButton button in new[] { dialog.m_sellButton, dialog.m_useButton, dialog.m_equipPotionButton, dialog.m_unEquipPotionButton, dialog.m_runeUpgradeButton,
+					dialog.m_runeChangeButton, dialog.m_StorageMoveButton, dialog.m_makingButton, dialog.m_closeButton })
+					Wire(button, dialog, "OnButtonClick");
+				Child(dialog.m_unEquipPotionButton.transform, "label").AddComponent<UILabel>();
+			});
 			StandInHost.RegisterPrefab("ItemInformationDialog", prefab =>
 			{
 				ItemSlot(prefab.GetComponent<ItemInformationDialog>().m_itemRenderer);

@@ -27,8 +27,8 @@ public class InventoryManager
 	public int CurrentAkkad { get; set; }
 
 	/// <summary>The potion packs in the two potion slots.</summary>
-	public StackItemTableID EquipPotionItem { get; private set; }
-	public StackItemTableID EquipSpecialPotionItem { get; private set; }
+	public StackItemTableID EquipPotionItem { get; internal set; }
+	public StackItemTableID EquipSpecialPotionItem { get; internal set; }
 
 	public event Action OnRefreshInventory;
 	/// <summary>The bag (or pet bag) grew.</summary>
@@ -535,6 +535,20 @@ public class InventoryManager
 			if (confirm.IsSuccess)
 			{
 				RefreshStackItem(stackItem.StackItemTableID, stackItem.Count - confirm.StackCount, false);
+				ClientDataUpdater.ClientDataUpdate(confirm._ClientUpdater);
+			}
+		});
+	}
+
+	/// <summary>Uses one of a buff item: its timed options (the server's) start.</summary>
+	public void ReqUseBuffItem(StackInventoryItem stackItem)
+	{
+		Send<UseBuffItemRequestPacket, UseBuffItemConfirmPacket>(new UseBuffItemRequestPacket { StackItemTableID = stackItem.StackItemTableID }, confirm =>
+		{
+			if (confirm.IsSuccess)
+			{
+				Engine.Instance.TimeOptionManager.AddRange(confirm.TimeOptionInfos);
+				RefreshStackItem(stackItem.StackItemTableID, confirm.StackInventoryItem.Count, false);
 			}
 		});
 	}

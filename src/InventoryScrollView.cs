@@ -21,17 +21,22 @@ public class InventoryScrollView : MonoBehaviour
 	/// <summary>Shows the items; unless lockPosition the view scrolls back to the top.</summary>
 	public void setInventoryData(List<InventoryItem> items, bool lockPosition)
 	{
-		PrepareRenderers(items.Count);
-		for (int i = 0; i < items.Count; i++)
-			m_renderers[i].setData(items[i], OnItemClick);
-		Reposition(lockPosition);
+		setInventoryData(items, new List<StackInventoryItem>(), lockPosition);
 	}
 
 	public void setInventoryData(List<StackInventoryItem> items, bool lockPosition)
 	{
-		PrepareRenderers(items.Count);
+		setInventoryData(new List<InventoryItem>(), items, lockPosition);
+	}
+
+	/// <summary>Shows the items, then the stack items after them.</summary>
+	public void setInventoryData(List<InventoryItem> items, List<StackInventoryItem> stackItems, bool lockPosition)
+	{
+		PrepareRenderers(items.Count + stackItems.Count);
 		for (int i = 0; i < items.Count; i++)
-			m_renderers[i].setData(items[i], OnStackItemClick);
+			m_renderers[i].setData(items[i], OnItemClick);
+		for (int i = 0; i < stackItems.Count; i++)
+			m_renderers[items.Count + i].setData(stackItems[i], OnStackItemClick);
 		Reposition(lockPosition);
 	}
 

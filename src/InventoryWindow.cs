@@ -4,20 +4,23 @@ using Assets.Script.Engine;
 using ServerLibrary.Packets;
 
 /// <summary>
-/// The body of the inventory dialog: a scroll view of the bag's items that fills itself once the
-/// dialog opens and refreshes whenever the inventory changes; a click on an item opens its
-/// information.
+/// The body of the inventory dialog: a scroll view of the bag's items, then its stack items, that
+/// fills itself once the dialog opens and refreshes whenever the inventory changes; a click on an
+/// item or a stack item opens its information.
 /// </summary>
 public class InventoryWindow : MonoBehaviour
 {
 	public InventoryScrollView m_scrollView;
 	/// <summary>The information of an item of the bag (equip, sell, upgrade...), opened by a click on the item.</summary>
 	public ItemInformationDialog m_itemInformationDialogPrefab;
+	/// <summary>The information of a stack item of the bag (sell, use, potion, rune, storage, making), opened by a click on it.</summary>
+	public StackItemInfomationDialog m_stackItemInfomationDialogPrefab;
 	/// <summary>Sell or break down at once the bag's weapons of the grades picked.</summary>
 	public UIButton m_gradeSellButton;
 	public UIButton m_gradeDisassembleButton;
 
 	private ItemInformationDialog m_itemInformationDialog;
+	private StackItemInfomationDialog m_stackItemInfomationDialog;
 
 	/// <summary>False until the first fill is done; the dialog refuses to close before that.</summary>
 	public bool LoadComplete { get; private set; }
@@ -26,7 +29,10 @@ public class InventoryWindow : MonoBehaviour
 	{
 		Engine.Instance.InventoryManager.OnRefreshInventory += RefreshData;
 		if (m_scrollView != null)
+		{
 			m_scrollView.OnInventoryItemClick += OnItemClick;
+			m_scrollView.OnInventoryStackItemClick += OnStackItemClick;
+		}
 		if (m_gradeSellButton != null)
 			m_gradeSellButton.onClick.Add(new EventDelegate(OnGradeSellButtonClick));
 		if (m_gradeDisassembleButton != null)
@@ -47,6 +53,24 @@ public class InventoryWindow : MonoBehaviour
 		m_itemInformationDialog.SetData(item, Engine.Instance.InventoryManager.GetEquippedItem(item.EquipTargetIndex), false, true);
 	}
 
+	/// <summary>Shows the stack item's information, one at a time; its use button uses a buff item.</summary>
+	void OnStackItemClick(StackItemTableID id)
+	{
+		if (m_stackItemInfomationDialog != null)
+			return;
+		m_stackItemInfomationDialog = Instantiate(m_stackItemInfomationDialogPrefab);
+		m_stackItemInfomationDialog.transform.parent = transform;
+		m_stackItemInfomationDialog.transform.localScale = Vector3.one;
+		m_stackItemInfomationDialog.OnCreateMakingDialog = OnCreateMakingDialog;
+		m_stackItemInfomationDialog.SetData(Engine.Instance.InventoryManager.GetStackInventoryItem(id), Engine.Instance.InventoryManager.ReqUseBuffItem);
+	}
+
+	/// <summary>The crafting dialog on the tab of the making that produces the stack item, that making picked.</summary>
+	void OnCreateMakingDialog(int producedID)
+	{
+		Engine.Instance.UIContainer.CreateMakingDialog(ItemProducedTable.GetByProduceID(producedID).Tap - 1, producedID);
+	}
+
 	void OnGradeSellButtonClick()
 	{
 		Engine.Instance.UIContainer.CreateGradeSellDialog(ItemTab.Weapon);
@@ -62,13 +86,13 @@ public class InventoryWindow : MonoBehaviour
 		OnClose();
 	}
 
-	/// <summary>Fills the scroll view with the items in the bag, keeping the scroll position.</summary>
+	/// <summary>Fills the scroll view with the items in the bag, then its stack items, keeping the scroll position.</summary>
 	public void RefreshData()
 	{
 		if (m_scrollView == null)
 			return;
 		var items = new List<InventoryItem>(Engine.Instance.InventoryManager.ExtractItems(ItemCategory.Equip));
-		m_scrollView.setInventoryData(items, true);
+		m_scrollView.setInventoryData(items, Engine.Instance.InventoryManager.ExtractStackItems(StackItemCategory.All), true);
 	}
 
 	/// <summary>Stops following inventory changes.</summary>

@@ -75,7 +75,7 @@ namespace StandInServer
 					return true;
 			}
 			// The other areas' requests, a file each (GameServer.<Area>.cs).
-			return HandleBattle(connection, account, packet) || HandleItems(connection, account, packet) || HandleShops(connection, account, packet)
+			return HandleBattle(connection, account, packet) || HandleItems(connection, account, packet) || HandleStackItems(connection, account, packet) || HandleShops(connection, account, packet)
 				|| HandleSocial(connection, account, packet) || HandleMissions(connection, account, packet) || HandleEvents(connection, account, packet)
 				|| HandleChannels(connection, account, packet) || HandleMulti(connection, account, packet) || HandleChallenge(connection, account, packet);
 		}
@@ -130,12 +130,12 @@ namespace StandInServer
 			confirm.RegionID = 1;
 			confirm.TutorialEnabled = character.TutorialSequence != -3;
 			confirm.TutorialSequence = character.TutorialSequence;
-			confirm.EquipStackItem = StackItemTableID.Invalid;
+			confirm.EquipStackItem = new StackItemTableID(character.EquipPotion);
 			confirm.RoyalRankExp = account.RoyalRankExp;
 			confirm.StackInventoryItems = ToStackItems(character);
 			confirm.RoyalRankSkillIndex = account.RoyalRankSkillIndex;
 			SelectSkills(confirm, character);
-			confirm.EquipStackItem2 = StackItemTableID.Invalid;
+			confirm.EquipStackItem2 = new StackItemTableID(character.EquipSpecialPotion);
 			confirm.ActivatedEquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;
 			// One entry a mode: the client keeps them indexed by TicketType.
 			TicketType[] types = (TicketType[])Enum.GetValues(typeof(TicketType));

@@ -57,6 +57,9 @@ namespace StandInServer
 			public List<MapClear> MapClears = new List<MapClear>();
 			/// <summary>The stack items (stones, runes, materials, kingdom shards) held: their count by stack item table id.</summary>
 			public Dictionary<int, int> StackItems = new Dictionary<int, int>();
+			/// <summary>The potion worn in the HP slot and in the special slot (a stack item table id; -1: none).</summary>
+			public int EquipPotion = -1;
+			public int EquipSpecialPotion = -1;
 			/// <summary>The skill points held, and the masteries learned (in the mastery set A).</summary>
 			public int SP;
 			public List<SkillMastery> SkillMasteries = new List<SkillMastery>();
@@ -261,6 +264,25 @@ namespace StandInServer
 			public Dictionary<int, int> Disassemble = new Dictionary<int, int>();
 		}
 
+		/// <summary>
+		/// What the server knows of a stack item of the stack item table: the gold it sells for, the
+		/// timed option a buff item gives (an OptionType name, its value and seconds), and for a rune
+		/// the rune it upgrades to and the honor that costs, and its compose group (a compose turns
+		/// two runes of a group into one of the group at random) with the gold a compose costs.
+		/// </summary>
+		public class StackKind
+		{
+			public int StackItemTableID;
+			public int SellPrice;
+			public string BuffOption;
+			public int BuffValue;
+			public int BuffSeconds;
+			public int UpgradeStackItemTableID = -1;
+			public int UpgradeHonor;
+			public int ComposeGroup;
+			public int ComposeGold;
+		}
+
 		/// <summary>A making of an item from a seed item: what it gives, costs and can be made with.</summary>
 		public class Recipe
 		{
@@ -463,6 +485,7 @@ namespace StandInServer
 		public List<ItemLevel> ItemLevels = new List<ItemLevel>();
 		public List<Material> UpgradeMaterials = new List<Material>();
 		public List<ItemKind> ItemKinds = new List<ItemKind>();
+		public List<StackKind> StackKinds = new List<StackKind>();
 		/// <summary>The options an option change draws from (an id and its Positions).</summary>
 		public List<Option> OptionPool = new List<Option>();
 		public List<Recipe> Recipes = new List<Recipe>();

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Assets.Script.Engine;
+using Assets.Script.Engine.Option;
 using Host;
 using StandInServer;
 using Xunit;
@@ -265,7 +266,7 @@ namespace Game.Tests
 				Assert.Equal("the button is disabled", host.Press(dialog + "m_sockets0"));
 				Assert.Null(host.Press(dialog + "m_runeList/_scrollViewGrid/MaterialItemRenderer000"));
 				Assert.Null(host.Press(dialog + "m_sockets0"));
-				Assert.True(host.StepUntil(() => host.Screen().Contains("ItemLevelLabel: x1"), MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("ItemLevelLabel: x1\n  label  NameLabel: [4CB4FF][4CB4FF]Fire Rune"), MaxFrames), host.Screen());
 				Assert.Equal(new List<int> { 200512 }, Knight(host).Items.Find(item => item.ItemID == 10).Sockets);
 				Assert.Equal(1, Knight(host).StackItems[200512]);
 
@@ -276,6 +277,106 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_runeDescLabel0: Fire rune"), MaxFrames), host.Screen());
 				host.Step(10);
 				Assert.Contains("m_runeValueLabel0: +8", host.Screen());
+			}
+		}
+
+		const string Stack = Ui + "InventoryDialog(Clone)/StackItemInfomationDialog(Clone)/";
+
+		/// <summary>The information of the bag's stack item at that place (the gear's six come first), its button pressed.</summary>
+		static void PressOnStackItem(GameHost host, int place, string button)
+		{
+			Assert.True(host.StepUntil(() => host.Find(Stack + "m_closeButton") == null && host.Find(Bag + place) != null, MaxFrames), host.Screen());
+			Assert.Null(host.Press(Bag + place));
+			Assert.True(host.StepUntil(() => host.Find(Stack + button) != null, MaxFrames), host.Screen());
+			host.Step(10);
+			Assert.Null(host.Press(Stack + button));
+		}
+
+		[Fact]
+		public void TheBagsStackItemsAreSoldUsedWornMovedAndMadeFromTheirInformation()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				Assert.Null(host.Press(Hud + "m_inventoryButton"));
+				InventoryManager inventory = Engine.Instance.InventoryManager;
+
+				// Two of the five healing potions sold, 20 gold each (StackItemSell).
+				PressOnStackItem(host, 17, "m_sellButton");
+				string count = Ui + "CountEventDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(count + "m_plusButton") != null, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Null(host.Press(count + "m_plusButton"));
+				Assert.Contains("m_priceLabel: 40", host.Screen());
+				Assert.Null(host.Press(count + "m_sellButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_goldLabel: 12,540"), MaxFrames), host.Screen());
+				Assert.Equal(3, Knight(host).StackItems[200601]);
+				Assert.Contains("ItemLevelLabel: x3\n  label  NameLabel: [5EE35E][5EE35E]Healing Potion", host.Screen());
+
+				// The worn potion taken off, then worn again (StackItemEquip).
+				PressOnStackItem(host, 17, "m_unEquipPotionButton");
+				Assert.True(host.StepUntil(() => Knight(host).EquipPotion == -1 && inventory.EquipPotionItem == StackItemTableID.Invalid, MaxFrames), host.Screen());
+				PressOnStackItem(host, 17, "m_equipPotionButton");
+				Assert.True(host.StepUntil(() => Knight(host).EquipPotion == 200601 && inventory.EquipPotionItem.RawValue == 200601, MaxFrames), host.Screen());
+
+				// A might elixir used: its timed option starts (UseBuffItem).
+				int options = Engine.Instance.TimeOptionManager.TimeOptionCount;
+				PressOnStackItem(host, 18, "m_useButton");
+				Assert.True(host.StepUntil(() => Engine.Instance.TimeOptionManager.TimeOptionCount == options + 1, MaxFrames), host.Screen());
+				Assert.Equal(OptionType.IncOffence, Engine.Instance.TimeOptionManager.GetTimeOption(options).m_timeOptionInfo.OptionType);
+				Assert.Equal(1, Knight(host).StackItems[200602]);
+
+				// The other goes to the shared storage (after the notice of a first move).
+				PressOnStackItem(host, 18, "m_StorageMoveButton");
+				string notice = "UI Root_Start/PassTicketNoticeDialog(Clone)/m_confirmButton";
+				host.Step(10);
+				if (host.Find(notice) != null)
+				{
+					Assert.Null(host.Press(notice));
+					Assert.Null(host.Press(Stack + "m_StorageMoveButton"));
+				}
+				Assert.True(host.StepUntil(() => host.Find(count + "m_confirmButton") != null, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Null(host.Press(count + "m_confirmButton"));
+				Assert.True(host.StepUntil(() => inventory.GetStackInventoryItem(new StackItemTableID(200602)) == null, MaxFrames), host.Screen());
+				Assert.Equal(1, host.Servers.Data.FindByLoginName("knight").StorageStackItems[200602]);
+
+				// The weapon stone's making opens the crafting dialog on its tab, the making picked.
+				PressOnStackItem(host, 7, "m_makingButton");
+				Assert.True(host.StepUntil(() => host.Find(Ui + "MakingDialog(Clone)/MakingStackItemDialog(Clone)") != null, MaxFrames), host.Screen());
+				Assert.Contains("m_noticeLabel: Weapon Stone II", host.Screen());
+			}
+		}
+
+		[Fact]
+		public void ARuneIsUpgradedForHonorAndComposedForGoldFromItsInformation()
+		{
+			using (GameHost host = InTheVillage())
+			{
+				// The fire rune and two of the list (its other one, a frost rune) become a fire rune II for 20 honor (RuneUpgrade).
+				Assert.Null(host.Press(Hud + "m_inventoryButton"));
+				PressOnStackItem(host, 15, "m_runeUpgradeButton");
+				string dialog = Ui + "StackItemChangeDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(dialog + "_scrollViewGrid/MaterialItemRenderer001") != null, MaxFrames), host.Screen());
+				Assert.Contains("m_upgradeNextOptionDescLabel: Fire rune II / IncOffence +16", host.Screen());
+				Assert.Equal("the button is disabled", host.Press(dialog + "m_changeButton"));
+				Assert.Null(host.Press(dialog + "_scrollViewGrid/MaterialItemRenderer000"));
+				Assert.Null(host.Press(dialog + "_scrollViewGrid/MaterialItemRenderer001"));
+				Assert.Null(host.Press(dialog + "m_changeButton"));
+				string reward = Ui + "ItemRewardCompleteDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(reward + "m_confirmButton") != null, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Contains("m_itemRewardLabel: Fire Rune II", host.Screen());
+				Assert.Contains("m_honorLabel: 20", host.Screen());
+				Assert.Equal(new[] { 0, 2, 1 }, new[] { Knight(host).StackItems[200512], Knight(host).StackItems[200514], Knight(host).StackItems[200513] });
+				Assert.Null(host.Press(reward + "m_confirmButton"));
+
+				// Two frost runes (now the bag's #15) turn into a rune of their group for 300 gold (RuneChange).
+				PressOnStackItem(host, 15, "m_runeChangeButton");
+				Assert.True(host.StepUntil(() => host.Find(dialog + "_scrollViewGrid/MaterialItemRenderer000") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(dialog + "_scrollViewGrid/MaterialItemRenderer000"));
+				Assert.Null(host.Press(dialog + "m_changeButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_goldLabel: 12,200"), MaxFrames), host.Screen());
+				Assert.Equal(1, Knight(host).StackItems[200512] + Knight(host).StackItems[200514]);
 			}
 		}
 

@@ -56,6 +56,8 @@ namespace Game.Tests
 				string blade = Ui + "InventoryDialog(Clone)/m_scrollView/m_grid/InventoryRenderer(Clone)";
 				Assert.True(host.StepUntil(() => host.Find(blade) != null, MaxFrames), host.Screen());
 				Assert.Equal(1, Engine.Instance.InventoryManager.GetEquippedItem(EquipIndex.Weapon).ID.RawValue);
+				// After the gear, the stack items: stones, runes, the potions.
+				Assert.Contains("ItemLevelLabel: x5\n  label  NameLabel: [5EE35E][5EE35E]Healing Potion", host.Screen());
 
 				// Its information's equip button: ItemEquip request and confirm.
 				Assert.Null(host.Press(blade));

@@ -102,6 +102,8 @@ namespace Assets.Script.Engine
 				}
 			}
 			InventoryManager.SetItems(packet.InventoryItems, packet.StackInventoryItems, packet.ExpansionCount, packet.PetExpansionCount);
+			InventoryManager.EquipPotionItem = packet.EquipStackItem;
+			InventoryManager.EquipSpecialPotionItem = packet.EquipStackItem2;
 			InventoryManager.CurrentAkkad = packet.Akkad;
 			if (packet.TicketInfos != null)
 			{
