@@ -219,6 +219,8 @@ namespace Host
 				slot.lockObject.SetActive(false);
 				button.AddComponent<Tap>().buttons = buttons;
 			}
+			// The potion button uses the worn potion.
+			Wire(buttons.m_potionButton.AddComponent<UIButton>(), buttons, "OnPotionButtonClick");
 			// The pause button opens the pause menu.
 			Wire(Child(hud.transform, "m_pauseButton").AddComponent<UIButton>(), hud, "OnPauseButtonClick");
 			CombatHUDTopBlock top = (CombatHUDTopBlock)Get(hud, "m_combatTopBlock");

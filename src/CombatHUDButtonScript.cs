@@ -1,5 +1,6 @@
 using System;
 using Assets.Script.Engine;
+using ServerLibrary.Packets;
 using UnityEngine;
 
 /// <summary>
@@ -55,6 +56,8 @@ public class CombatHUDButtonScript : MonoBehaviour
 
 	public Action<CombatButtonType> OnPress;
 	public Action<CombatButtonType> OnRelease;
+	/// <summary>A press of the potion button.</summary>
+	public Action OnItem1;
 
 	public bool IsInteractable { get; set; }
 
@@ -91,6 +94,17 @@ public class CombatHUDButtonScript : MonoBehaviour
 			{
 				ForceButtonRelease(slot.type);
 			}
+		}
+	}
+
+	/// <summary>
+	/// NGUI click of the potion button: reported while interactable.
+	/// </summary>
+	public void OnPotionButtonClick()
+	{
+		if (IsInteractable && OnItem1 != null)
+		{
+			OnItem1();
 		}
 	}
 
@@ -242,11 +256,12 @@ public class CombatHUDButtonScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The potions carried (the potion stacks).
+	/// The potions left in the HP slot (the worn potion's stack).
 	/// </summary>
 	public void SetHpPotionData()
 	{
-		m_hpPotionCountLabel.text = CountStacks(StackItemCategory.Potion).ToString();
+		StackInventoryItem potion = Engine.Instance.InventoryManager.GetStackInventoryItem(Engine.Instance.InventoryManager.EquipPotionItem);
+		m_hpPotionCountLabel.text = (potion != null ? potion.Count : 0).ToString();
 	}
 
 	/// <summary>

@@ -793,6 +793,11 @@ public class CombatHUDScene : HUDScene
 		m_combatButtonScript.OnRelease += onRelease;
 	}
 
+	public void SetItem1ButtonAction(Action onItem1)
+	{
+		m_combatButtonScript.OnItem1 += onItem1;
+	}
+
 	public void ForceButtonPress(CombatButtonType buttonType)
 	{
 		m_combatButtonScript.ForceButtonPress(buttonType);

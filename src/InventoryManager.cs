@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Script.Engine;
+using Assets.Script.Engine.Option;
 using ServerLibrary;
 using ServerLibrary.Packets;
 using ServerLibrary.Packets.SharedStorage;
@@ -382,13 +383,24 @@ public class InventoryManager
 		return CanBuy(shopItemInfo.Price, shopItemInfo.PurchaseType, showDialog, onFail);
 	}
 
-	/// <summary>Spends one of the potions in the HP slot.</summary>
+	/// <summary>
+	/// Uses one of the potions in the HP slot: the player heals by the potion's option (its value
+	/// in the option table), the game server is told, and the combat HUD shows the count left.
+	/// With no potion worn or left nothing is used.
+	/// </summary>
 	public void UseHpPotion()
 	{
 		StackInventoryItem potion = GetStackInventoryItem(EquipPotionItem);
 		if (potion != null)
 		{
+			CreatureScript player = Engine.Instance.Player;
+			foreach (OptionValue value in potion.Info.UniqueOption.Values)
+			{
+				OptionApply.ApplyOption(player, value);
+			}
+			player.SendPacket(new UseHpPotionPacket { NetID = player.NetID, Value = 1 });
 			RefreshStackItem(EquipPotionItem, potion.Count - 1, true);
+			Engine.Instance.UIContainer.CombatHUDScene.SetHpPotionData();
 		}
 	}
 

@@ -98,6 +98,16 @@ namespace Game.Tests
 				// The wolves bite while the knight waits.
 				CreatureScript player = Engine.Instance.Player;
 				Assert.True(host.StepUntil(() => player.Hp.RawValue < player.Stat.TotalMaxHp.Int, MaxFrames), host.Screen());
+
+				// The potion button uses the worn healing potion: 50 health back (its option), one potion
+				// less on the HUD and on the server (UseHpPotion).
+				int hp = player.Hp.RawValue;
+				Assert.Contains("m_hpPotionCountLabel: 5", host.Screen());
+				Assert.Null(host.Press(Buttons + "m_potionButton"));
+				Assert.Equal(System.Math.Min(hp + 50, player.Stat.TotalMaxHp.Int), player.Hp.RawValue);
+				Assert.Contains("m_hpPotionCountLabel: 4", host.Screen());
+				Assert.True(host.StepUntil(() => Knight(host).Characters[0].StackItems[200601] == 4, MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => player.Hp.RawValue < player.Stat.TotalMaxHp.Int, MaxFrames), host.Screen());
 				FightToTheResult(host);
 
 				// Three wolves down, each paying the map's monster gold; their bites took some health.

@@ -14,6 +14,7 @@ namespace Assets.Script.Engine
             CreateButtons(uiCombatScene);
             uiCombatScene.SetPressButtonAction(OnPress);
             uiCombatScene.SetReleaseButtonAction(OnRelease);
+            uiCombatScene.SetItem1ButtonAction(OnItem1Clicked);
         }
 
         void CreateButtons(CombatHUDScene uiCombatScene)
