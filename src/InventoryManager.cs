@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Script.Engine;
+using Assets.Script.Engine.Option;
 using ServerLibrary;
 using ServerLibrary.Packets;
 using ServerLibrary.Packets.SharedStorage;
@@ -27,8 +28,8 @@ public class InventoryManager
 	public int CurrentAkkad { get; set; }
 
 	/// <summary>The potion packs in the two potion slots.</summary>
-	public StackItemTableID EquipPotionItem { get; private set; }
-	public StackItemTableID EquipSpecialPotionItem { get; private set; }
+	public StackItemTableID EquipPotionItem { get; internal set; }
+	public StackItemTableID EquipSpecialPotionItem { get; internal set; }
 
 	public event Action OnRefreshInventory;
 	/// <summary>The bag (or pet bag) grew.</summary>
@@ -382,13 +383,24 @@ public class InventoryManager
 		return CanBuy(shopItemInfo.Price, shopItemInfo.PurchaseType, showDialog, onFail);
 	}
 
-	/// <summary>Spends one of the potions in the HP slot.</summary>
+	/// <summary>
+	/// Uses one of the potions in the HP slot: the player heals by the potion's option (its value
+	/// in the option table), the game server is told, and the combat HUD shows the count left.
+	/// With no potion worn or left nothing is used.
+	/// </summary>
 	public void UseHpPotion()
 	{
 		StackInventoryItem potion = GetStackInventoryItem(EquipPotionItem);
 		if (potion != null)
 		{
+			CreatureScript player = Engine.Instance.Player;
+			foreach (OptionValue value in potion.Info.UniqueOption.Values)
+			{
+				OptionApply.ApplyOption(player, value);
+			}
+			player.SendPacket(new UseHpPotionPacket { NetID = player.NetID, Value = 1 });
 			RefreshStackItem(EquipPotionItem, potion.Count - 1, true);
+			Engine.Instance.UIContainer.CombatHUDScene.SetHpPotionData();
 		}
 	}
 
@@ -548,6 +560,20 @@ public class InventoryManager
 			if (confirm.IsSuccess)
 			{
 				RefreshStackItem(stackItem.StackItemTableID, stackItem.Count - confirm.StackCount, false);
+				ClientDataUpdater.ClientDataUpdate(confirm._ClientUpdater);
+			}
+		});
+	}
+
+	/// <summary>Uses one of a buff item: its timed options (the server's) start.</summary>
+	public void ReqUseBuffItem(StackInventoryItem stackItem)
+	{
+		Send<UseBuffItemRequestPacket, UseBuffItemConfirmPacket>(new UseBuffItemRequestPacket { StackItemTableID = stackItem.StackItemTableID }, confirm =>
+		{
+			if (confirm.IsSuccess)
+			{
+				Engine.Instance.TimeOptionManager.AddRange(confirm.TimeOptionInfos);
+				RefreshStackItem(stackItem.StackItemTableID, confirm.StackInventoryItem.Count, false);
 			}
 		});
 	}
