@@ -239,7 +239,7 @@ public static class UIUnitConverter
 
 	public static bool IsPossiblePurchase(PurchaseType purchaseType, int count)
 	{
-		return Engine.Instance.InventoryManager.CanBuy(count, purchaseType, true, null);
+		return Engine.Instance.InventoryManager.CanBuy(count, purchaseType, false, null);
 	}
 
 	/// <summary>Red when the player's value is below the recommended one, white otherwise.</summary>
