@@ -458,7 +458,8 @@ public class KingdomStoneCreateDialog : MonoBehaviour
 
     private void OnClickUpgradeMaterial(StackItemTableID ownedMaterialID)
     {
-        if (m_selectedUpgradeMaterialItem == null) return;
+        // The tap's press (OnPressOwnedMaterial) has picked the unit of the material it selected.
+        if (m_selectedUpgradeMaterialItem == null || m_selectedUpgradeMaterialItem.StackItemTableID == ownedMaterialID) return;
         if (m_isCanUpgrade == false) return;
 
         var renderer = GetOwnedMaterialRenderer(ownedMaterialID);
