@@ -23,6 +23,8 @@ public class RebornConfirmDialog : DialogComponent
 			UIContainer host = Engine.Instance.UIContainer;
 			host.StartCoroutine(boomerang.Go(host, confirm =>
 			{
+				// The level before, from which the level-up notice counts the levels gained.
+				Engine.Instance.PlayerOldLevel = Engine.Instance.PlayerInfo.Level;
 				ClientDataUpdater.ClientDataUpdate(confirm._ClientUpdater);
 				Engine.Instance.Player.Stat.DecideLevelAndExp(Engine.Instance.PlayerInfo.Level, Engine.Instance.PlayerInfo.Exp);
 				if (m_rebornComplete != null)
