@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using UnityEngine;
 
@@ -41,10 +42,12 @@ namespace Host
 				MaterialList(prefab.GetComponent<ItemUpgradeDialog>());
 				Items((Component)Get(prefab.GetComponent<ItemUpgradeDialog>(), "m_upgradeButton"), "labels", 1);
 			});
+			// The item before and after its upgrade; a tap closes it.
 			StandInHost.RegisterPrefab("ItemUpgradeSuccessDialog", prefab =>
 			{
 				ItemSlot(prefab.GetComponent<ItemUpgradeSuccessDialog>().m_oldRenderer);
 				ItemSlot(prefab.GetComponent<ItemUpgradeSuccessDialog>().m_newRenderer);
+				prefab.AddComponent<UIButton>();
 			});
 			StandInHost.RegisterPrefab("ValueChangeDialog", prefab =>
 			{
@@ -53,7 +56,7 @@ namespace Host
 				dialog.m_changeEffect.AddComponent<UIParticleSystem>();
 			});
 			StandInHost.RegisterPrefab("NeedMaterialSlot", prefab => Icons(prefab.transform));
-			// Four option rows: a toggle, its name and value labels and a "new" mark each.
+			// Four option rows: a toggle (a tap picks the option or leaves it), its name and value labels and a "new" mark each.
 			StandInHost.RegisterPrefab("ExistingOptionChagneDialog", prefab =>
 			{
 				ExistingOptionChagneDialog dialog = prefab.GetComponent<ExistingOptionChagneDialog>();
@@ -63,6 +66,8 @@ namespace Host
 				dialog.m_newLabelObject = Objects(prefab.transform, "m_newLabelObject", 4);
 				dialog.m_changeEffect.AddComponent<UIParticleSystem>();
 				dialog.m_toggleEffect.AddComponent<UIParticleSystem>();
+				foreach (UIToggle toggle in new[] { dialog.m_toggle0, dialog.m_toggle1, dialog.m_toggle2, dialog.m_toggle3 })
+					Click(toggle.gameObject, dialog, "OnToggleClick");
 			});
 			// The storage: six tabs a side, the bag's and the storage's lists.
 			StandInHost.RegisterPrefab("StorageDialog", prefab =>
@@ -154,6 +159,14 @@ namespace Host
 				Wire(dialog.m_syntheticButton, dialog, "OnClickSyntheic");
 				Icons(prefab.transform);
 			});
+			// An immortal item's reveal: its clip plays as it opens, its effects are particles.
+			StandInHost.RegisterPrefab("RewardImmortalItemDialog", prefab =>
+			{
+				RewardImmortalItemDialog dialog = prefab.GetComponent<RewardImmortalItemDialog>();
+				dialog.animationEventTrigger.gameObject.AddComponent<RevealClip>();
+				foreach (GameObject effect in new[] { dialog.rendererEffect, dialog.startRendererEffect, dialog.optionLabelEffect })
+					effect.AddComponent<UIParticleSystem>();
+			});
 			// Runes: four socket places, a button each, and the list of the bag's runes.
 			StandInHost.RegisterPrefab("ItemSocketDialog", prefab =>
 			{
@@ -179,6 +192,22 @@ namespace Host
 				}
 				field.SetValue(bar, items);
 			});
+		}
+
+		/// <summary>A reveal's clip: from its start it calls its trigger's events, the start, its two marks a moment apart and the end.</summary>
+		public class RevealClip : MonoBehaviour
+		{
+			IEnumerator Start()
+			{
+				UIAnimationEventTrigger trigger = GetComponent<UIAnimationEventTrigger>();
+				trigger.OnStarted();
+				for (int mark = 0; mark < 2; mark++)
+				{
+					yield return new WaitForSeconds(0.5f);
+					trigger.OnAdditionalEvent(mark);
+				}
+				trigger.OnFinished();
+			}
 		}
 
 		/// <summary>

@@ -101,13 +101,14 @@ namespace Host
 			});
 			// The rebirth's celebration closes at a tap.
 			StandInHost.RegisterPrefab("RebornDialog", prefab => prefab.AddComponent<UIButton>());
-			// A level-up's notice: two lines of what opens, three layouts by the number of lines; a tap closes it.
+			// A level-up's notice: two lines of what opens, three layouts by the number of lines; its close button closes it.
 			StandInHost.RegisterPrefab("LevelupNoticeDialog", prefab =>
 			{
 				LevelupNoticeDialog notice = prefab.GetComponent<LevelupNoticeDialog>();
 				Items(notice, "m_openDescLabel1s", 2);
 				Items(notice, "m_openDescLabel2s", 2);
 				notice.m_descObjects = new[] { Child(prefab.transform, "m_descObjects0"), Child(prefab.transform, "m_descObjects1"), Child(prefab.transform, "m_descObjects2") };
+				Wire(notice.m_closeButton, notice, "OnClickClose");
 			});
 			// A dispatch's return shows two rewards and closes at a tap.
 			StandInHost.RegisterPrefab("DispatchFinishDialog", prefab =>

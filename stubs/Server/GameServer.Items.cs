@@ -2,9 +2,10 @@
 // from the played character's items and stack items in the data file: an item's level-up (its
 // cost and chance are the data file's ItemLevels), upgrade (its UpgradeMaterials and the
 // ItemKinds' upgrade experience), value and option change (the ItemKinds' value range and gems,
-// the OptionPool), a rune put in a socket, synthesis (SynthesisGold and SynthesisItems), making
-// (the Recipes), the accessory picked for a choice mail, selling and disassembling (the ItemKinds'
-// price and parts), and the account's shared storage (its Storage and StorageStackItems).
+// the OptionPool), a rune put in a socket, synthesis (SynthesisGold and SynthesisItems, a unique
+// option of the OptionPool), making (the Recipes), the accessory picked for a choice mail, selling
+// and disassembling (the ItemKinds' price and parts), and the account's shared storage (its Storage
+// and StorageStackItems).
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -84,6 +85,13 @@ namespace StandInServer
 		static DynamicOption ToDynamicOption(ServerData.Option option)
 		{
 			return new DynamicOption { DynamicOptionValueID = new ItemDynamicOptionID(option.ValueID), OptionValuePosition = (byte)option.Position };
+		}
+
+		/// <summary>An option of the data file's pool at one of its values.</summary>
+		ServerData.Option DrawOption()
+		{
+			ServerData.Option drawn = m_servers.Data.OptionPool[s_random.Next(m_servers.Data.OptionPool.Count)];
+			return new ServerData.Option { ValueID = drawn.ValueID, Position = s_random.Next(drawn.Positions) };
 		}
 
 		ServerData.ItemKind Kind(ServerData.Item item)
@@ -216,8 +224,7 @@ namespace StandInServer
 				{
 					if (request.ChangeType != ItemOptionChangeRequestPacket.OptionChangeType.Select || Array.IndexOf(request.OptionPositions, (byte)i) >= 0)
 					{
-						ServerData.Option drawn = m_servers.Data.OptionPool[s_random.Next(m_servers.Data.OptionPool.Count)];
-						item.Options[i] = new ServerData.Option { ValueID = drawn.ValueID, Position = s_random.Next(drawn.Positions) };
+						item.Options[i] = DrawOption();
 					}
 				}
 			}
@@ -390,6 +397,7 @@ namespace StandInServer
 				made.ItemTableID = m_servers.Data.SynthesisItems[s_random.Next(m_servers.Data.SynthesisItems.Count)];
 				ServerData.ItemKind kind = Kind(made);
 				made.Value = kind != null ? s_random.Next(kind.MinValue, kind.MaxValue + 1) : items[0].Value;
+				made.LegendOptions.Add(DrawOption());
 				character.Items.Add(made);
 			}
 			confirm.InventoryItem = ToInventoryItem(made);

@@ -236,6 +236,7 @@ namespace StandInServer
 		static InventoryItem ToInventoryItem(ServerData.Item item)
 		{
 			InventoryItem inventoryItem = new InventoryItem(new ItemID(item.ItemID), new ItemTableID(item.ItemTableID), (EquipIndex)item.EquipIndex, item.Value, item.Level, item.Exp, item.Options.ConvertAll(ToDynamicOption).ToArray(), item.Sockets.ConvertAll(id => new StackItemTableID(id)).ToArray());
+			inventoryItem.LegendDynamicOptions = item.LegendOptions.ConvertAll(ToDynamicOption).ToArray();
 			inventoryItem.Equip = item.Equip;
 			inventoryItem.EquipCostumeGroup = CostumeEquipSlotGroup.COSTUME_EQUIP_SLOT_GROUP_UNEQUIP;
 			inventoryItem.EquipmentSlotGroup = item.Equip ? EquipmentSlotGroup.EQUIPMENT_SLOT_A : EquipmentSlotGroup.INVALID_EQUIPMENT_SLOT_GROUP;

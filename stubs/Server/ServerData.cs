@@ -31,6 +31,8 @@ namespace StandInServer
 			public int Exp;
 			/// <summary>Its random options: an ItemDynamicValueTable id and the position of its value there.</summary>
 			public List<Option> Options = new List<Option>();
+			/// <summary>Its unique options (legend options), the same way.</summary>
+			public List<Option> LegendOptions = new List<Option>();
 			/// <summary>The runes (stack item ids) in its sockets, by socket (-1: empty).</summary>
 			public List<int> Sockets = new List<int>();
 		}
