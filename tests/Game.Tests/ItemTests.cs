@@ -97,6 +97,11 @@ namespace Game.Tests
 				Assert.Equal(0, sword.Exp);
 				Assert.Equal(1, Knight(host).StackItems[200505]);
 				Assert.Equal(12300, Engine.Instance.InventoryManager.CurrentGold.RawValue);
+
+				// A tap closes the success dialog.
+				host.Step(10);
+				Assert.Null(host.Press(Ui + "ItemUpgradeSuccessDialog(Clone)"));
+				Assert.True(host.StepUntil(() => host.Find(success + "m_newRenderer") == null, MaxFrames), host.Screen());
 			}
 		}
 
@@ -148,12 +153,19 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough gem"), MaxFrames), host.Screen());
 				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/CancelButton"));
 
-				// The chosen options (both) for the option scroll: ItemOptionChange draws them from the pool.
+				// The first option's toggle leaves it out (each option kept costs 100 more).
+				host.Step(10);
+				Assert.Contains("m_costData: 400", host.Screen());
+				Assert.Null(host.Press(dialog + "m_toggle0"));
+				Assert.Contains("m_costData: 500", host.Screen());
+
+				// The chosen option (the second) for the option scroll: ItemOptionChange draws it from the pool.
 				Assert.Null(host.Press(dialog + "m_materialScrollView/_scrollViewGrid/MaterialItemRenderer000"));
 				Assert.Null(host.Press(dialog + "m_selectChangeConfirmButton"));
 				Assert.True(host.StepUntil(() => Knight(host).StackItems[200507] == 0 && Engine.Instance.InventoryManager.GetStackInventoryItem(new StackItemTableID(200507)) == null, MaxFrames), host.Screen());
 				string screen = host.Screen();
 				var options = Knight(host).Items.Find(item => item.ItemID == 10).Options;
+				Assert.Equal((200701, 0), (options[0].ValueID, options[0].Position));
 				for (int i = 0; i < options.Count; i++)
 				{
 					var value = ItemDynamicValueTable.GetOptionInfo(new ItemDynamicOptionID(options[i].ValueID), options[i].Position);
@@ -317,7 +329,10 @@ namespace Game.Tests
 				Assert.Null(host.Press(Making + "m_makingButton"));
 				Assert.Null(host.Press("UI Root_Start/MakingLegendItemResultPopup(Clone)/m_makingButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough gold"), MaxFrames), host.Screen());
+				host.Step(10);
 				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				// One notice: its confirm clears it.
+				Assert.True(host.StepUntil(() => host.Find(Ui + "NormalDialog(Clone)") == null, MaxFrames), host.Screen());
 
 				// The flame blade, with the critical option: ItemProduced takes the seed, a special stone and 1,000 gold.
 				Assert.Null(host.Press(recipe));
@@ -335,6 +350,11 @@ namespace Game.Tests
 				Assert.DoesNotContain(Knight(host).Items, item => item.ItemID == 12);
 				Assert.Equal(1, Knight(host).StackItems[200503]);
 				Assert.Equal(11500, Engine.Instance.InventoryManager.CurrentGold.RawValue);
+
+				// The SS blade's information (ItemGradeTable's SS row) goes on to its option tabs.
+				Inspect(host, 5);
+				Assert.Contains("NameLabel: [FF5A5A]Flame Blade", host.Screen());
+				Assert.Contains("m_itemLegendDescValueLabel: Unique option locked", host.Screen());
 			}
 		}
 
@@ -398,6 +418,11 @@ namespace Game.Tests
 				Assert.Contains("NameLabel: [FFFFFFFF]" + ItemTable.GetItemInfo(new ItemTableID(made.ItemTableID)).Name, host.Screen());
 				Assert.Single(Engine.Instance.InventoryManager.ExtractItems(ItemCategory.Equip));
 				Assert.Equal(200, Engine.Instance.InventoryManager.CurrentGold.RawValue);
+
+				// The reveal shows its value and its unique option, one of the pool's.
+				var unique = ItemDynamicValueTable.GetOptionInfo(new ItemDynamicOptionID(Assert.Single(made.LegendOptions).ValueID), made.LegendOptions[0].Position);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("uniqueOptionLabel: " + unique.GetDesc() + " " + unique.GetValue(false)), MaxFrames), host.Screen());
+				Assert.Matches("itemValueLabel: \\w+ power " + made.Value + "\n", host.Screen());
 			}
 		}
 	}

@@ -190,6 +190,12 @@ namespace Game.Tests
 				Assert.Null(host.Press(Ui + "RebornDialog(Clone)"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_titleLabel1: 31"), MaxFrames), host.Screen());
 				Assert.Equal(31, host.Servers.Data.FindByLoginName("paladin").Characters[0].Level);
+
+				// One level gained (30 to the guardian's first); the close button answers after its 2 seconds.
+				Assert.Contains("m_openDescLabel1s0: Get skill point desc: 1\n", host.Screen());
+				host.Step(61);
+				Assert.Null(host.Press(Ui + "LevelupNoticeDialog(Clone)/m_closeButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "LevelupNoticeDialog(Clone)") == null, MaxFrames), host.Screen());
 			}
 		}
 
@@ -252,9 +258,12 @@ namespace Game.Tests
 				host.Step(30);
 				Assert.Null(host.Find(Stone));
 
-				// A tap picks two shards (100 exp): with the stone's 30 it reaches level 1.
+				// A tap picks a shard (50 exp), two (100 exp) with the stone's 30 reach level 1.
 				Assert.Null(host.Press(Diary + "_scrollViewGridTitleKingdomStone/KingdomStoneRenderer000"));
 				Assert.True(host.StepUntil(() => host.Find(Stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(Stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)"));
+				host.Step(5);
+				Assert.Contains("m_changeCostLabel: 100", host.Screen());
 				Assert.Null(host.Press(Stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)"));
 				host.Step(5);
 				Assert.Contains("m_kingdomStoneLevelLabel: Kingdomstone level : Lv.1", host.Screen());
