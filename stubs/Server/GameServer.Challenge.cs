@@ -129,7 +129,7 @@ namespace StandInServer
 					return true;
 				case PacketID.CoopLevelClear:
 					if (Party(account) == PacketID.DefenceBattleStartRequest)
-						connection.Send(EndDefence(account));
+						SendWithGold(connection, account, EndDefence(account));
 					else if (Party(account) == PacketID.ExplorationStartRequest)
 						connection.Send(EndExploration(account));
 					return true;

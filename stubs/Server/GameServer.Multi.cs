@@ -110,7 +110,7 @@ namespace StandInServer
 					return true;
 				case PacketID.CoopTimeoutNotify when battle != null && battle.Guilds != null:
 				case PacketID.MultiBattleGiveUp when battle != null && battle.Guilds != null:
-					connection.Send(EndGuildBattle(account, battle));
+					SendWithGold(connection, account, EndGuildBattle(account, battle));
 					return true;
 				case PacketID.Dead when battle != null && battle.Fighters != null:
 					FreeForAllDown(connection, account, battle, (DeadPacket)packet);
@@ -123,7 +123,7 @@ namespace StandInServer
 				case PacketID.CoopTimeoutNotify when battle != null:
 				case PacketID.MultiBattleGiveUp when battle != null:
 					if (battle.Room != null)
-						connection.Send(EndCoop(account, battle, packet.ID == PacketID.CoopLevelClear));
+						SendWithGold(connection, account, EndCoop(account, battle, packet.ID == PacketID.CoopLevelClear));
 					return true;
 				case PacketID.RankingLeagueEndRequest:
 					connection.Send(new RankingLeagueEndConfirmPacket { Result = battle != null ? RankingLeagueEndConfirmPacket.ResultType.Success : (RankingLeagueEndConfirmPacket.ResultType)1,
@@ -190,6 +190,16 @@ namespace StandInServer
 			info.Gem = new Gem(account.Gem);
 			info.TimeOptionInfos = new TimeOptionInfo[0];
 			return info;
+		}
+
+		/// <summary>
+		/// A battle's end, after the update of the account's gold that its reward changed (the party's and
+		/// the guild battle's end packets leave the client's gold as it was).
+		/// </summary>
+		static void SendWithGold(Connection connection, ServerData.Account account, IPacket end)
+		{
+			connection.Send(new ClientUpdaterNotifyPacket { _Golds = new[] { new ClientUpdaterGold { _TotalGold = new Gold(account.Gold) } } });
+			connection.Send(end);
 		}
 
 		/// <summary>The party's battle ends: a clear grants the stage's gold, exp and items and counts a win of the mode.</summary>
@@ -422,7 +432,7 @@ namespace StandInServer
 					GuildScores = battle.Guilds.Select((g, i) => new GuildScore { GuildID = new GuildID(g.GuildID), RankScore = guilds[i] }).ToArray() });
 			}
 			if (Array.IndexOf(battle.Down, false, 0, battle.Mates) < 0 || Array.IndexOf(battle.Down, false, battle.Mates) < 0)
-				connection.Send(EndGuildBattle(account, battle));
+				SendWithGold(connection, account, EndGuildBattle(account, battle));
 		}
 
 		/// <summary>

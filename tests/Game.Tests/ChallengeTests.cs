@@ -233,10 +233,11 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Find(Ui + "MultiPlayDialog(Clone)") != null, MaxFrames), host.Screen());
 				FightToTheEnd(host, Ui + "ScenePVPResult/m_exitButton");
 				Assert.Contains("m_titleLabel: Result win", host.Screen());
-				Assert.Contains("m_rewardLabel: Lv.12 +0 EXP  14500 G", host.Screen());
+				Assert.Contains("m_rewardLabel: Lv.12 +600 EXP  14500 G", host.Screen());
 				Assert.Contains(Knight(host).Characters[0].MapClears, clear => clear.MapID == 160102);
 				Assert.Equal(14500, Knight(host).Gold);
 				BackToTheVillage(host, Ui + "ScenePVPResult/m_exitButton");
+				Assert.Contains("m_goldLabel: 14,500", host.Screen());
 			}
 		}
 

@@ -73,13 +73,15 @@ namespace Game.Tests
 					host.Step(15);
 				}
 				Assert.True(host.StepUntil(() => host.Find(Result + "m_exitButton") != null, MaxFrames), host.Screen());
-				// Morgana, an AI player that the knight's client drives, fought beside him.
+				// Morgana, an AI player that the knight's client drives, fought beside him, and his blows landed too.
 				Assert.Contains(Engine.Instance.CreatureRepository.Targets, creature => creature.Name == "Morgana" && creature.AccDamageToMonsters > 0);
-				// A party of two won; the raid's 900 gold came to the knight's 12,500.
+				Assert.True(Engine.Instance.Player.AccDamageToMonsters > 0);
+				// A party of two won; the raid's 400 exp and 900 gold came to the knight's 12,500.
 				Assert.Contains("m_titleLabel: Result win", host.Screen());
-				Assert.Contains("m_rewardLabel: Lv.12 +0 EXP  13400 G\n  label  m_rankLabel: 2", host.Screen());
+				Assert.Contains("m_rewardLabel: Lv.12 +400 EXP  13400 G\n  label  m_rankLabel: 2", host.Screen());
 				Assert.Equal(5, Account(host, "knight").Challenge.EliteRaidWins);
 				BackInTheVillage(host, Result + "m_exitButton");
+				Assert.Contains("m_goldLabel: 13,400", host.Screen());
 			}
 		}
 

@@ -476,9 +476,8 @@ namespace Assets.Script {
             result.OnExit = OnExit;
             // 10000000 ticks per second, so this is the elapsed time in seconds.
             var playTime = GetLevelElapsedTime(10000000);
-            // Exp gained is the packet's exp minus PlayerInfo.Exp; OnMultiBattleEnd has already
-            // set both to the packet values, so unless another path differs this is zero.
-            var levelUpExp = m_multibattleCoopEndPacket.Exp - Engine.Engine.Instance.PlayerInfo.Exp;
+            // Exp gained is the packet's exp minus the exp OnMultiBattleEnd kept before it set the packet's.
+            var levelUpExp = m_multibattleCoopEndPacket.Exp - Engine.Engine.Instance.PlayerOldExp;
             result.SetData(brt == BattleResultType.Win,
                 brt == BattleResultType.Win ? UIStringDatas.GetStringData(UIStringDatas.StringData.ResultWin) : UIStringDatas.GetStringData(UIStringDatas.StringData.ResultLose),
                 UIUnitConverter.SecondsToTime(playTime),
