@@ -88,7 +88,8 @@ namespace Host
 		/// <summary>
 		/// The free-for-all's map (or the guild battle's, with its logic and its HUD's left block): its
 		/// logic with the combat HUD (whose score board's rows are a blank score row), the fighters'
-		/// places a few steps apart in a row, the match's minute and (as the league's) its common health.
+		/// places a few steps apart in a row (the guild battle's two sides in two rows facing each other,
+		/// a blow's reach apart), the match's minute and (as the league's) its common health.
 		/// </summary>
 		static void BuildFreeForAll() => BuildFreeForAll(typeof(FreeForAllLogicScript), 2);
 
@@ -106,7 +107,7 @@ namespace Host
 			PartySpawns(logic);
 			Transform[] places = (Transform[])Get(logic, "m_spawnPositions");
 			for (int i = 0; i < places.Length; i++)
-				places[i].position = new Vector3(0f, 0f, 2f * i);
+				places[i].position = logicType == typeof(GuildBattleLogicScript) ? new Vector3(2f * (i % 2), 0f, 2f * (i / 2)) : new Vector3(0f, 0f, 2f * i);
 			CombatTimer timer = logic.GetComponent<CombatTimer>();
 			timer.m_gameTime = 60f;
 			timer.CheckTimerType();

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Assets.Script.Engine;
 using Host;
 using ServerLibrary.Packets;
@@ -162,7 +164,25 @@ namespace Game.Tests
 				// takes its kills' 10 points each and 30 for the win, and a win brings the knight 500 gold.
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Perciv...\n  label  m_killLabel: "), MaxFrames), host.Screen());
 				Assert.Equal(2, Account(host, "knight").Tickets["GUILD_BATTLE"]);
-				const string Window = "UI Root_Start/GuildBattleInGameDialog(Clone)/";
+				const string WindowRoot = "UI Root_Start/GuildBattleInGameDialog(Clone)", Window = WindowRoot + "/";
+				// The window's countdown over, the knight's blows reach Percival across the sides' rows.
+				Assert.True(host.StepUntil(() => host.Find(WindowRoot) == null, 3 * MaxFrames), host.Screen());
+				StringWriter log = new StringWriter();
+				TextWriter output = Console.Out;
+				Console.SetOut(log);
+				try
+				{
+					for (int i = 0; i < 40 && !log.ToString().Contains("damage Lionheart -> Percival") && host.Find(WindowRoot) == null; i++)
+					{
+						host.Press(Ui + "CombatHUDScene/m_combatButtonScript/NormalAttack");
+						host.Step(15);
+					}
+				}
+				finally
+				{
+					Console.SetOut(output);
+				}
+				Assert.Contains("damage Lionheart -> Percival", log.ToString());
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rankingLabel: "), 3 * MaxFrames), host.Screen());
 				bool won = Account(host, "knight").Gold == 13000;
 				Assert.Contains(won ? "m_scoreLabel: 500" : "m_scoreLabel: 460", host.Screen());
@@ -172,6 +192,9 @@ namespace Game.Tests
 				Assert.Contains(host.Servers.Data.Guilds.Find(g => g.GuildID == 502).BattleScore, won ? new long[] { 210, 220 } : new long[] { 260 });
 				Assert.Equal(won ? 13000 : 12500, Account(host, "knight").Gold);
 				BackInTheVillage(host, Window + "m_exitButton");
+				// The window closed as the village opened, which shows the gold the battle left.
+				Assert.Null(host.Find(WindowRoot));
+				Assert.Contains(won ? "m_goldLabel: 13,000" : "m_goldLabel: 12,500", host.Screen());
 			}
 		}
 

@@ -47,13 +47,14 @@ namespace Assets.Script
 			Engine.Instance.Player.Spawn(place.position, place.rotation.eulerAngles.y, null, null);
 		}
 
-		/// <summary>Another fighter at its place, on the player's team or not, moved by the PvP player's AI.</summary>
+		/// <summary>Another fighter at its place, on the player's team or not, moved by the PvP player's AI from the start on.</summary>
 		protected CreatureScript SpawnFighter(CreatureInfo info, Transform place, bool isMyTeam)
 		{
 			CreatureScript other = Engine.Instance.InstantiateCreature(info.ClassID, place.position, place.rotation.eulerAngles.y);
 			other.HasNameMark = true;
 			other.InitCreature(info, true, false, isMyTeam, true, CreatureShaderUtil.LightQuality.OnePixelLight);
 			other.InitAI(SystemAIType.PvpPlayer, Vector3.zero, 0);
+			other.PauseAI(true);
 			other.Spawn(other.Position, other.RotationY, null, null, false);
 			return other;
 		}
@@ -71,12 +72,14 @@ namespace Assets.Script
 			m_userControlLockHandle = Engine.Instance.UserControlHalt.LockHalt();
 		}
 
-		/// <summary>The fight begins: the player is let go and the match's time runs.</summary>
+		/// <summary>The fight begins: the player and the other fighters are let go and the match's time runs.</summary>
 		protected void StartMatch()
 		{
 			CallMultiBattleStartEvents();
 			SetLevelStartTime();
 			Engine.Instance.UserControlHalt.UnlockHalt(m_userControlLockHandle);
+			foreach (CreatureScript creature in Engine.Instance.CreatureRepository.Targets)
+				creature.PauseAI(false);
 			if (m_combatTimer != null)
 			{
 				m_combatTimer.Begin();

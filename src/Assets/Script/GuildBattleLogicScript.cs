@@ -21,6 +21,8 @@ namespace Assets.Script
 		private readonly List<CreatureScript> m_enemies = new List<CreatureScript>();
 		/// <summary>The score board: both sides' fighters, the player's side first.</summary>
 		private GuildMemberScore[] m_scores;
+		/// <summary>The guild battle window while it shows the result.</summary>
+		private GuildBattleInGameDialog m_resultWindow;
 
 		protected override CombatType GetCombatType() { return CombatType.GuildBattle; }
 
@@ -149,7 +151,19 @@ namespace Assets.Script
 			Engine.Instance.BattleHalt.LockHalt();
 			dialog.gameObject.SetActive(true);
 			dialog.OnExit += OnExit;
+			m_resultWindow = dialog;
 			dialog.SetEndData(packet);
+		}
+
+		/// <summary>The result window (which outlives the battle's scene) closes as the village opens.</summary>
+		protected override void OnDestoryInherit()
+		{
+			if (m_resultWindow != null)
+			{
+				m_resultWindow.OnExit -= OnExit;
+				m_resultWindow.gameObject.SetActive(false);
+			}
+			base.OnDestoryInherit();
 		}
 	}
 }
