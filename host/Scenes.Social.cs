@@ -25,11 +25,12 @@ namespace Host
 				menu.m_menuButtonRenderer = RowPrefab(menu.m_menuButtonRenderer);
 			});
 			StandInHost.RegisterPrefab("CommunityButtonRenderer", prefab => Wire(prefab.GetComponent<CommunityButtonRenderer>().m_button, prefab.GetComponent<CommunityButtonRenderer>(), "OnButtonClick"));
-			// A profile shows the class picture and the items worn, in four slots.
+			// A profile shows the class picture and the items worn, in four slots; its friend button asks the player.
 			StandInHost.RegisterPrefab("CharacterInfoDialog", prefab =>
 			{
 				CharacterInfoDialog profile = prefab.GetComponent<CharacterInfoDialog>();
 				Items(profile, "m_equipRenderers", 4);
+				Wire(profile.m_addFriendButton, profile, "OnAddFriendButtonClick");
 				foreach (InventoryRenderer slot in profile.m_equipRenderers)
 					ItemSlot(slot);
 				Icons(prefab.transform);

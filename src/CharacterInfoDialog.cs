@@ -55,6 +55,34 @@ public class CharacterInfoDialog : CloseOnClickDialog
 			&& friends.IndexToFriendInfo(FriendListType.InvitedFriendList, m_info.UserID) == null;
 	}
 
+	/// <summary>
+	/// The friend button closes the profile as its other buttons do, then asks and sends the player a
+	/// friend request as the friend list's invite does; a request sent makes the player an invited one.
+	/// </summary>
+	public void OnAddFriendButtonClick()
+	{
+		UserID userID = m_info.UserID;
+		UIContainer ui = Engine.Instance.UIContainer;
+		OnButtonClick(m_addFriendButton.gameObject);
+		ui.CreateDialog(DialogBase.Styles.AlertStyle, UIStringDatas.GetStringData(UIStringDatas.StringData.InviteFriendTitle),
+			UIStringDatas.GetStringData(UIStringDatas.StringData.Send), UIStringDatas.GetStringData(UIStringDatas.StringData.AskInvite), () =>
+			{
+				var boomerang = new PacketBoomerangForGameServer<FriendInviteRequestPacket, FriendInviteConfirmPacket>(new FriendInviteRequestPacket { InviteUserID = userID });
+				ui.StartCoroutine(boomerang.Go(ui, OnInviteConfirm, false, null, true));
+			});
+	}
+
+	static void OnInviteConfirm(FriendInviteConfirmPacket packet)
+	{
+		string notice = UIStringDatas.GetStringData(UIStringDatas.StringData.InviteFriendFailed);
+		if (packet.Result == ServerDefine.ResultCode.Success)
+		{
+			Engine.Instance.FriendsManager.Add(FriendListType.InvitedFriendList, new WarppedFriendInfo(packet.FriendInfo));
+			notice = packet.FriendInfo.CreatureName + UIStringDatas.GetStringData(UIStringDatas.StringData.FriendInvitationUser) + " " + UIStringDatas.GetStringData(UIStringDatas.StringData.InviteFriend);
+		}
+		Engine.Instance.UIContainer.CreateNotice(true, notice);
+	}
+
 	protected override void DisposeImplement()
 	{
 		if (showCharacterInfoEvent != null)

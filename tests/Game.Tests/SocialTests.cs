@@ -69,8 +69,17 @@ namespace Game.Tests
 		{
 			using (GameHost host = InTheVillage())
 			{
-				// The village's history comes from the data file; Percival said the newest line.
+				// The village's history comes from the data file; Percival said the newest line. His profile asks him as a friend.
 				OpenChat(host);
+				Click(host, Chat + "ScrollView/scrollViewWrap/Row0/LeftSide/m_iconSprite");
+				Click(host, Menu + "0/m_button");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Percival"), MaxFrames), host.Screen());
+				host.Step(15);
+				Click(host, "UI Root_Start/CharacterInfoDialog(Clone)/m_addFriendButton");
+				Confirm(host);
+				Assert.True(host.StepUntil(() => Account(host, 1004).FriendRequests.Contains(1001), MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_dataLabel: PercivalFriend invitation user Invite friend"), MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Find("UI Root_Start/CharacterInfoDialog(Clone)") == null && !host.Screen().Contains("PercivalFriend"), MaxFrames), host.Screen());
 				Click(host, Chat + "ScrollView/scrollViewWrap/Row0/LeftSide/m_iconSprite");
 				Click(host, Menu + "2/m_button");
 				Assert.True(BlockUsers.IsBlockUser(1004));
