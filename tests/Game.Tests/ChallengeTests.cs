@@ -80,8 +80,8 @@ namespace Game.Tests
 			{
 				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
 				string screen = host.Screen();
-				for (int i = 0; i < 8; i++)
-					Assert.Contains("m_titleLabel: Positon challenge btn " + (i + 1), screen);
+				foreach (string mode in new[] { "Abyss", "League", "Free for all", "Day dungeons", "Exploration", "Elite raid", "Co-op room", "Proof tower" })
+					Assert.Contains("m_titleLabel: " + mode + "\n", screen);
 				Assert.DoesNotContain("Map open condition", screen);
 				// Its elite raid info (CoopEliteBattleInfo) holds the raid tickets that a room needs.
 				Assert.True(host.StepUntil(() => Engine.Instance.ChallengeModeDataManager.EliteRaidInfoData != null, MaxFrames));
@@ -268,7 +268,7 @@ namespace Game.Tests
 			{
 				// The proof tower opens after the abyss gate, which Morgana has not cleared.
 				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
-				Assert.Contains("m_requireLevelLabel: Map open condition", host.Screen());
+				Assert.Contains("m_requireLevelLabel: Map open condition: Defence [2] Abyss Gate", host.Screen());
 
 				// Her gold dungeon has no entry left today: its start button stays off.
 				Open(host, Modes + "3", "DayModeSelectDialog(Clone)");

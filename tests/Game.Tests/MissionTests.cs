@@ -40,6 +40,7 @@ namespace Game.Tests
 				// MissionRewardRequest: the server pays the mission's gold and marks it rewarded.
 				Assert.Null(host.Press(TimeLimit + "MissionListRenderer000/m_receiveButton"));
 				Assert.True(host.StepUntil(() => Engine.Instance.InventoryManager.CurrentGold.RawValue == 12800, MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_dataLabel: Reward receive gold: 300"), MaxFrames), host.Screen());
 				host.Step(5);
 				Assert.Contains("m_limitTimeLabel: 3 / 3\n  label  m_receiveButtonLabel: Reward complete", host.Screen());
 				Assert.Equal(12800, Knight(host).Gold);
@@ -218,6 +219,7 @@ namespace Game.Tests
 				const string Popup = Ui + "TreasureChestOpenPopupDialog(Clone)/m_fullSlotTypeGO/m_immediatelyOpenButton";
 				Assert.Null(host.Press(Ui + "VillageHUDScene/m_treasureChestButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Bronze chest"), MaxFrames), host.Screen());
+				Assert.Contains("m_timeLabel: 5 min", host.Screen());
 
 				// The release slot is taken: the bronze chest opens at once for its 50 gems.
 				Assert.Null(host.Press(Chests + "m_ChestInvenSlots0/m_slotButton"));

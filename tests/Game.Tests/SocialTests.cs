@@ -255,6 +255,7 @@ namespace Game.Tests
 				// The guild window: today's attendance brings a mail; then the knight leaves, and may not join again at once.
 				host.Step(20);
 				Click(host, GuildMap + "GuildInfoButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("guildInfoMemberCountLabel: Guild dialog member count format: 4 20"), MaxFrames), host.Screen());
 				Click(host, GuildInfo + "guildMemberAttendRewardsButton");
 				Assert.True(host.StepUntil(() => Account(host, 1001).Mail.Count == 2, MaxFrames), host.Screen());
 				Confirm(host);
