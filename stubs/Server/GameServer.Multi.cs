@@ -186,6 +186,7 @@ namespace StandInServer
 			}
 			MultiBattleCoopMemberInfoPacket info = new MultiBattleCoopMemberInfoPacket { IsHost = true, spawnIndex = 0, Members = members.ToArray() };
 			info.TicketCount = account.PveTickets;
+			info.RemainSec = m_servers.Data.TicketRefillSec;
 			info.Gold = new Gold(account.Gold);
 			info.Gem = new Gem(account.Gem);
 			info.TimeOptionInfos = new TimeOptionInfo[0];
@@ -224,12 +225,13 @@ namespace StandInServer
 		}
 
 		/// <summary>A party battle's end as the character and account stand after it, with the items it gave.</summary>
-		static MultiBattleCoopEndPacket CoopEnd(ServerData.Account account, ServerData.Character character, List<ServerData.Item> rewards)
+		MultiBattleCoopEndPacket CoopEnd(ServerData.Account account, ServerData.Character character, List<ServerData.Item> rewards)
 		{
 			MultiBattleCoopEndPacket end = new MultiBattleCoopEndPacket();
 			end.Level = new Level(character.Level);
 			end.Exp = new Exp(character.Exp);
 			end.TicketCount = account.PveTickets;
+			end.RemainSec = m_servers.Data.TicketRefillSec;
 			end.PotionStackItem = end.PotionStackItem2 = new StackInventoryItem(StackItemTableID.Invalid, 0);
 			end.TotalGold = new Gold(account.Gold);
 			end.TotalGem = new Gem(account.Gem);

@@ -177,7 +177,7 @@ namespace StandInServer
 		}
 
 		/// <summary>The account's totals after a purchase, with the items it gave.</summary>
-		static ShopResultProduct ResultProduct(ServerData.Account account, List<ServerData.Item> items)
+		ShopResultProduct ResultProduct(ServerData.Account account, List<ServerData.Item> items)
 		{
 			ShopResultProduct result = new ShopResultProduct();
 			result.Gold = new Gold(account.Gold);
@@ -185,6 +185,7 @@ namespace StandInServer
 			result.HonorPoint = account.HonorPoint;
 			result.Akkad = account.Akkad;
 			result.TicketCount = account.PveTickets;
+			result.TicketRemainSec = m_servers.Data.TicketRefillSec;
 			result.DefenceTicketCount = account.Tickets.GetValueOrDefault("DEFENCE");
 			result.LeagueTicketCount = account.Tickets.GetValueOrDefault("PVP");
 			result.FfaTicketCount = account.Tickets.GetValueOrDefault("FREE_FOR_ALL");

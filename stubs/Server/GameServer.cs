@@ -108,6 +108,7 @@ namespace StandInServer
 			pve.TicketFormula = TicketFormula.TIME;
 			pve.UserTicketType = UserTicketType.PVE;
 			pve.TicketCount = account.PveTickets;
+			pve.RemainSec = m_servers.Data.TicketRefillSec;
 			pve.UpdateTime = confirm.ServerTime;
 			confirm.UserTicketInfos = new[] { pve };
 			confirm._DispatchMapInfos = account.Dispatches.ConvertAll(ToDispatchMapInfo).ToArray();
@@ -139,7 +140,7 @@ namespace StandInServer
 			confirm.ActivatedEquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;
 			// One entry a mode: the client keeps them indexed by TicketType.
 			TicketType[] types = (TicketType[])Enum.GetValues(typeof(TicketType));
-			confirm.TicketInfos = Array.ConvertAll(types, type => new TicketInfo { TicketType = type, TicketCount = account.Tickets.GetValueOrDefault(type.ToString()), UpdateTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
+			confirm.TicketInfos = Array.ConvertAll(types, type => new TicketInfo { TicketType = type, TicketCount = account.Tickets.GetValueOrDefault(type.ToString()), RemainSec = m_servers.Data.TicketRefillSec, UpdateTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
 			return confirm;
 		}
 

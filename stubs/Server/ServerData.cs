@@ -460,6 +460,8 @@ namespace StandInServer
 		public List<Stage> Stages = new List<Stage>();
 		/// <summary>The gems a revive in battle costs.</summary>
 		public int ReviveGem;
+		/// <summary>The seconds until the next battle ticket, as the server tells with the tickets (it gives none in a run).</summary>
+		public int TicketRefillSec;
 		public List<ItemLevel> ItemLevels = new List<ItemLevel>();
 		public List<Material> UpgradeMaterials = new List<Material>();
 		public List<ItemKind> ItemKinds = new List<ItemKind>();

@@ -257,7 +257,8 @@ namespace Game.Tests
 				Assert.Equal(2300, Knight(host).Characters[0].Exp);
 				Assert.Contains(Knight(host).Characters[0].Items, item => item.ItemTableID == 100201 && !item.Equip);
 				BackToTheVillage(host, Ui + "ScenePVPResult/m_exitButton");
-				Assert.Contains("m_ticketLabel: 8/0", host.Screen());
+				// (The level table's cap of the account's highest character, the knight at Lv.12.)
+				Assert.Contains("m_ticketLabel: 8/25", host.Screen());
 			}
 		}
 

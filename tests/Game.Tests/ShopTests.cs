@@ -139,7 +139,7 @@ namespace Game.Tests
 				Assert.Null(host.Press(GoodsBar + "m_ticketShopButton"));
 				Shows(host, "m_itemNameLabel: Battle tickets");
 				Buy(host, "ShopDialog(Clone)", 0);
-				Shows(host, "m_ticketLabel: 20/0");
+				Shows(host, "m_ticketLabel: 20/25");
 				Assert.Equal(20, Engine.Instance.TicketManager.GetUserTicketCount(UserTicketType.PVE));
 				Assert.Equal(20, Knight(host).PveTickets);
 				Assert.Equal(250, Knight(host).Gem);
