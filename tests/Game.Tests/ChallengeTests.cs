@@ -80,8 +80,8 @@ namespace Game.Tests
 			{
 				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
 				string screen = host.Screen();
-				for (int i = 0; i < 8; i++)
-					Assert.Contains("m_titleLabel: Positon challenge btn " + (i + 1), screen);
+				foreach (string mode in new[] { "Abyss", "League", "Free for all", "Day dungeons", "Exploration", "Elite raid", "Co-op room", "Proof tower" })
+					Assert.Contains("m_titleLabel: " + mode + "\n", screen);
 				Assert.DoesNotContain("Map open condition", screen);
 				// Its elite raid info (CoopEliteBattleInfo) holds the raid tickets that a room needs.
 				Assert.True(host.StepUntil(() => Engine.Instance.ChallengeModeDataManager.EliteRaidInfoData != null, MaxFrames));
@@ -233,10 +233,11 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Find(Ui + "MultiPlayDialog(Clone)") != null, MaxFrames), host.Screen());
 				FightToTheEnd(host, Ui + "ScenePVPResult/m_exitButton");
 				Assert.Contains("m_titleLabel: Result win", host.Screen());
-				Assert.Contains("m_rewardLabel: Lv.12 +0 EXP  14500 G", host.Screen());
+				Assert.Contains("m_rewardLabel: Lv.12 +600 EXP  14500 G", host.Screen());
 				Assert.Contains(Knight(host).Characters[0].MapClears, clear => clear.MapID == 160102);
 				Assert.Equal(14500, Knight(host).Gold);
 				BackToTheVillage(host, Ui + "ScenePVPResult/m_exitButton");
+				Assert.Contains("m_goldLabel: 14,500", host.Screen());
 			}
 		}
 
@@ -256,7 +257,8 @@ namespace Game.Tests
 				Assert.Equal(2300, Knight(host).Characters[0].Exp);
 				Assert.Contains(Knight(host).Characters[0].Items, item => item.ItemTableID == 100201 && !item.Equip);
 				BackToTheVillage(host, Ui + "ScenePVPResult/m_exitButton");
-				Assert.Contains("m_ticketLabel: 8/0", host.Screen());
+				// (The level table's cap of the account's highest character, the knight at Lv.12.)
+				Assert.Contains("m_ticketLabel: 8/25", host.Screen());
 			}
 		}
 
@@ -267,7 +269,7 @@ namespace Game.Tests
 			{
 				// The proof tower opens after the abyss gate, which Morgana has not cleared.
 				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
-				Assert.Contains("m_requireLevelLabel: Map open condition", host.Screen());
+				Assert.Contains("m_requireLevelLabel: Map open condition: Defence [2] Abyss Gate", host.Screen());
 
 				// Her gold dungeon has no entry left today: its start button stays off.
 				Open(host, Modes + "3", "DayModeSelectDialog(Clone)");
