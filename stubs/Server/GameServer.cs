@@ -185,6 +185,7 @@ namespace StandInServer
 			confirm.HonorPoint = account.HonorPoint;
 			confirm.Akkad = account.Akkad;
 			confirm.TicketCount = account.PveTickets;
+			confirm.RemainTime = confirm.DefenceTicketRemainTime = confirm.LeagueTicketRemainTime = confirm.FfaTicketRemainTime = m_servers.Data.TicketRefillSec;
 			confirm.DefenceTicketCount = account.Tickets.GetValueOrDefault("DEFENCE");
 			confirm.LeagueTicketCount = account.Tickets.GetValueOrDefault("PVP");
 			confirm.FfaTicketCount = account.Tickets.GetValueOrDefault("FREE_FOR_ALL");
