@@ -68,6 +68,9 @@ namespace Game.Tests
 				string attack = Ui + "CombatHUDScene/m_combatButtonScript/NormalAttack";
 				Assert.True(host.StepUntil(() => host.Find(Room) == null && host.Find(attack)?.GetComponent<UIButton>().isEnabled == true, MaxFrames), host.Screen());
 				Assert.Equal(1, Account(host, "knight").Tickets["ELITE_RAID"]);
+				// Morgana waited for the start as the knight did: no wolf is hit yet.
+				Assert.True(host.StepUntil(() => !Engine.Instance.UserControlHalt.Halt, MaxFrames), host.Screen());
+				Assert.DoesNotContain(Engine.Instance.CreatureRepository.Targets, creature => creature.AccDamageToMonsters > 0);
 				for (int i = 0; i < 60 && host.Find(Result + "m_exitButton") == null; i++)
 				{
 					// (Once the last wolf falls, the buttons rest until the result.)

@@ -156,7 +156,11 @@ namespace Assets.Script
 				bool aiPlayer = IsAIPlayer(members[i]);
 				creature.InitCreature(members[i], aiPlayer && Engine.Engine.Instance.IsHost, false, true);
 				if (aiPlayer)
+				{
 					creature.InitAI(SystemAIType.PvpPlayer, position, 0);
+					// Held, as the player is, until the start.
+					creature.PauseAI(true);
+				}
 				m_members[i] = creature;
 			}
 		}
@@ -164,6 +168,16 @@ namespace Assets.Script
 		private static bool IsAIPlayer(CreatureInfo member)
 		{
 			return member.UserID == UserID.Invalid;
+		}
+
+		/// <summary>The start: the AI members held until then fight.</summary>
+		protected void ReleaseAIMembers()
+		{
+			foreach (CreatureScript member in m_members)
+			{
+				if (!Util.IsNull(member) && !member.IsMySelf)
+					member.PauseAI(false);
+			}
 		}
 
 		/// <summary>Whether every other member is an AI player.</summary>

@@ -190,6 +190,7 @@ namespace Assets.Script {
                 Engine.Engine.Instance.UserControlHalt.UnlockHalt(m_userControlLockHandle);
                 m_userControlLockHandle = null;
             }
+            ReleaseAIMembers();
 
             Engine.Engine.Instance.UIContainer.KillNotice();
 

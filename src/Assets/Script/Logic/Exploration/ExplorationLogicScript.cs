@@ -85,6 +85,7 @@ namespace Assets.Script.Logic.Exploration
 				Assets.Script.Engine.Engine.Instance.UserControlHalt.UnlockHalt(m_userControlLockHandle);
 				m_userControlLockHandle = null;
 			}
+			ReleaseAIMembers();
 			m_monsterSpawnManagers.Begin();
 		}
 
