@@ -305,7 +305,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheBagsStackItemsAreSoldUsedWornMovedAndMadeFromTheirInformation()
+		public void TheBagsStackItemsAreSoldUsedWornMovedUpgradedComposedAndMadeFromTheirInformation()
 		{
 			using (GameHost host = InTheVillage())
 			{
@@ -352,20 +352,7 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => inventory.GetStackInventoryItem(new StackItemTableID(200602)) == null, MaxFrames), host.Screen());
 				Assert.Equal(1, host.Servers.Data.FindByLoginName("knight").StorageStackItems[200602]);
 
-				// The weapon stone's making opens the crafting dialog on its tab, the making picked.
-				PressOnStackItem(host, 7, "m_makingButton");
-				Assert.True(host.StepUntil(() => host.Find(Ui + "MakingDialog(Clone)/MakingStackItemDialog(Clone)") != null, MaxFrames), host.Screen());
-				Assert.Contains("m_noticeLabel: Weapon Stone II", host.Screen());
-			}
-		}
-
-		[Fact]
-		public void ARuneIsUpgradedForHonorAndComposedForGoldFromItsInformation()
-		{
-			using (GameHost host = InTheVillage())
-			{
 				// The fire rune and two of the list (its other one, a frost rune) become a fire rune II for 20 honor (RuneUpgrade).
-				Assert.Null(host.Press(Hud + "m_inventoryButton"));
 				PressOnStackItem(host, 15, "m_runeUpgradeButton");
 				string dialog = Ui + "StackItemChangeDialog(Clone)/";
 				Assert.True(host.StepUntil(() => host.Find(dialog + "_scrollViewGrid/MaterialItemRenderer001") != null, MaxFrames), host.Screen());
@@ -387,8 +374,13 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Find(dialog + "_scrollViewGrid/MaterialItemRenderer000") != null, MaxFrames), host.Screen());
 				Assert.Null(host.Press(dialog + "_scrollViewGrid/MaterialItemRenderer000"));
 				Assert.Null(host.Press(dialog + "m_changeButton"));
-				Assert.True(host.StepUntil(() => host.Screen().Contains("m_goldLabel: 12,200"), MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_goldLabel: 12,240"), MaxFrames), host.Screen());
 				Assert.Equal(1, Knight(host).StackItems[200512] + Knight(host).StackItems[200514]);
+
+				// The weapon stone's making opens the crafting dialog on its tab, the making picked.
+				PressOnStackItem(host, 7, "m_makingButton");
+				Assert.True(host.StepUntil(() => host.Find(Ui + "MakingDialog(Clone)/MakingStackItemDialog(Clone)") != null, MaxFrames), host.Screen());
+				Assert.Contains("m_noticeLabel: Weapon Stone II", host.Screen());
 			}
 		}
 
