@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Reflection;
 using UnityEngine;
 
@@ -174,7 +173,7 @@ namespace Host
 			StandInHost.RegisterPrefab("RewardImmortalItemDialog", prefab =>
 			{
 				RewardImmortalItemDialog dialog = prefab.GetComponent<RewardImmortalItemDialog>();
-				dialog.animationEventTrigger.gameObject.AddComponent<RevealClip>();
+				dialog.animationEventTrigger.gameObject.AddComponent<AnimationEvents>().m_marks = 2;
 				foreach (GameObject effect in new[] { dialog.rendererEffect, dialog.startRendererEffect, dialog.optionLabelEffect })
 					effect.AddComponent<UIParticleSystem>();
 			});
@@ -229,22 +228,6 @@ namespace Host
 			});
 		}
 
-		/// <summary>A reveal's clip: from its start it calls its trigger's events, the start, its two marks a moment apart and the end.</summary>
-		public class RevealClip : MonoBehaviour
-		{
-			IEnumerator Start()
-			{
-				UIAnimationEventTrigger trigger = GetComponent<UIAnimationEventTrigger>();
-				trigger.OnStarted();
-				for (int mark = 0; mark < 2; mark++)
-				{
-					yield return new WaitForSeconds(0.5f);
-					trigger.OnAdditionalEvent(mark);
-				}
-				trigger.OnFinished();
-			}
-		}
-
 		/// <summary>
 		/// A prefab's wiring of a click that ButtonMessage does not cover: the target's method runs,
 		/// given the clicked object if it takes one.
@@ -283,10 +266,11 @@ namespace Host
 
 		/// <summary>
 		/// The events of the animation that a prefab plays on the object when it is switched on: its
-		/// start at once, its end a second later.
+		/// start at once, its marks (if any) half a second apart, its end a second later.
 		/// </summary>
 		public class AnimationEvents : MonoBehaviour
 		{
+			public int m_marks;
 			int m_frame;
 
 			void OnEnable()
@@ -297,9 +281,12 @@ namespace Host
 			void Update()
 			{
 				UIAnimationEventTrigger trigger = GetComponent<UIAnimationEventTrigger>();
-				if (m_frame == 0)
+				int frame = m_frame++;
+				if (frame == 0)
 					trigger.OnStarted();
-				if (++m_frame == 30)
+				else if (frame % 15 == 0 && frame / 15 <= m_marks)
+					trigger.OnAdditionalEvent(frame / 15 - 1);
+				if (frame == 30)
 					trigger.OnFinished();
 			}
 		}
