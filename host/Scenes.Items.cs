@@ -107,6 +107,15 @@ namespace Host
 					Wire(Child(prefab.transform, "m_confirmButton").AddComponent<UIButton>(), dialog, "OnConfirmButtonClick");
 				});
 			}
+			// An item's disassembly: the item, a label a material, the confirm and the cancel.
+			StandInHost.RegisterPrefab("ItemDisassembleDialog", prefab =>
+			{
+				ItemDisassembleDialog dialog = prefab.GetComponent<ItemDisassembleDialog>();
+				ItemSlot(dialog.m_itemRenderer);
+				Items(dialog, "m_materialLabels", 4);
+				Wire(Child(prefab.transform, "m_confirmButton").AddComponent<UIButton>(), dialog, "OnConfirmButtonClick");
+				Wire(Child(prefab.transform, "m_cancelButton").AddComponent<UIButton>(), dialog, "OnButtonClick");
+			});
 			// Crafting: the legend page's list of items, its material places and buttons; a recipe is a
 			// toggle with six material places, an option a toggle.
 			StandInHost.RegisterPrefab("MakingLegendItemDialog", prefab =>

@@ -540,6 +540,19 @@ public class InventoryManager
 		});
 	}
 
+	/// <summary>Breaks the item down: it goes, and the materials the server gives (their new totals) come in.</summary>
+	public void ReqDisassembleItem(ItemID itemID)
+	{
+		Send<DisassembleRequestPacket, DisassembleConfirmPacket>(new DisassembleRequestPacket { ItemID = itemID }, confirm =>
+		{
+			if (confirm.IsSuccess)
+			{
+				RemoveItem(itemID);
+				RefreshStackItem(confirm.TotalStackItems);
+			}
+		});
+	}
+
 	/// <summary>Sells the item: the server's update takes it out and pays its gold.</summary>
 	public void ReqSellItem(ItemID itemID)
 	{

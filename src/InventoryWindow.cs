@@ -52,6 +52,7 @@ public class InventoryWindow : MonoBehaviour
 		m_itemInformationDialog.transform.localScale = Vector3.one;
 		m_itemInformationDialog.SetData(item, Engine.Instance.InventoryManager.GetEquippedItem(item.EquipTargetIndex), false, true);
 		m_itemInformationDialog.CreateItemSellDialog = OnItemSell;
+		m_itemInformationDialog.CreateItemDisassembleDialog = OnItemDisassemble;
 	}
 
 	/// <summary>Asks whether to sell the item; a yes sells it.</summary>
@@ -59,6 +60,12 @@ public class InventoryWindow : MonoBehaviour
 	{
 		string sell = UIStringDatas.GetStringData(UIStringDatas.StringData.Sell);
 		Engine.Instance.UIContainer.CreateNoticeDialog((int)NoticeDialogFlag.NORMAL, sell, sell, Engine.Instance.InventoryManager.GetBagItem(id).Info.Name, () => Engine.Instance.InventoryManager.ReqSellItem(id));
+	}
+
+	/// <summary>Asks whether to break the item down, showing the materials it gives; a yes breaks it down.</summary>
+	void OnItemDisassemble(ItemID id)
+	{
+		Engine.Instance.UIContainer.CreateItemDisassembleDialog(Engine.Instance.InventoryManager.GetBagItem(id));
 	}
 
 	/// <summary>Shows the stack item's information, one at a time; its use button uses a buff item.</summary>

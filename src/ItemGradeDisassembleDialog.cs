@@ -9,13 +9,6 @@ public class ItemGradeDisassembleDialog : ItemGradeSelectDialog
 {
 	protected override void Act(InventoryItem item)
 	{
-		Send<DisassembleRequestPacket, DisassembleConfirmPacket>(new DisassembleRequestPacket { ItemID = item.ID }, confirm =>
-		{
-			if (confirm.IsSuccess)
-			{
-				Engine.Instance.InventoryManager.RemoveItem(item.ID);
-				Engine.Instance.InventoryManager.RefreshStackItem(confirm.TotalStackItems);
-			}
-		});
+		Engine.Instance.InventoryManager.ReqDisassembleItem(item.ID);
 	}
 }

@@ -53,12 +53,4 @@ public class ItemGradeSelectDialog : CloseOnClickDialog
 	protected virtual void Act(InventoryItem item)
 	{
 	}
-
-	protected void Send<TSend, TReceive>(TSend packet, System.Action<TReceive> onReceive)
-		where TSend : AbstractRequestPacket, ServerLibrary.IPacket
-		where TReceive : ServerLibrary.IPacket
-	{
-		PacketBoomerangForGameServer<TSend, TReceive> boomerang = new PacketBoomerangForGameServer<TSend, TReceive>(packet);
-		StaticMonoBehaviour.Instance.StartCoroutine(boomerang.Go(StaticMonoBehaviour.Instance, onReceive, true, null, true));
-	}
 }

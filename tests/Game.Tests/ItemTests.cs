@@ -254,7 +254,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ARunePickedGoesIntoAnEmptySocketOfTheItem()
+		public void ARunePickedGoesIntoAnEmptySocketOfTheItemWhoseInformationBreaksItDown()
 		{
 			using (GameHost host = InTheVillage())
 			{
@@ -289,6 +289,17 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_runeDescLabel0: Fire rune"), MaxFrames), host.Screen());
 				host.Step(10);
 				Assert.Contains("m_runeValueLabel0: +8", host.Screen());
+
+				// Its disassemble button asks, showing DisassembleTable's three stones; the confirm breaks it down (Disassemble).
+				Assert.Null(host.Press(Information + "m_disassembleButton"));
+				string disassemble = Ui + "ItemDisassembleDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(disassemble + "m_confirmButton") != null, MaxFrames), host.Screen());
+				Assert.Contains("m_materialLabels0: Weapon Stone II x3", host.Screen());
+				Assert.Null(host.Press(disassemble + "m_confirmButton"));
+				Assert.True(host.StepUntil(() => Engine.Instance.InventoryManager.GetBagItem(new ItemID(10)) == null && host.Find(disassemble) == null, MaxFrames), host.Screen());
+				Assert.Contains("ItemLevelLabel: x8\n  label  NameLabel: [4CB4FF][4CB4FF]Weapon Stone II", host.Screen());
+				Assert.DoesNotContain(Knight(host).Items, item => item.ItemID == 10);
+				Assert.Equal(8, Knight(host).StackItems[200501]);
 			}
 		}
 
