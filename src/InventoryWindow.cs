@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Assets.Script.Engine;
 using ServerLibrary.Packets;
+using ServerLibrary.Packets.InfinityTower;
+using ServerLibrary.Packets.KingdomStone;
 
 /// <summary>
 /// The body of the inventory dialog: a scroll view of the bag's items, then its stack items, that
@@ -53,6 +55,7 @@ public class InventoryWindow : MonoBehaviour
 		m_itemInformationDialog.SetData(item, Engine.Instance.InventoryManager.GetEquippedItem(item.EquipTargetIndex), false, true);
 		m_itemInformationDialog.CreateItemSellDialog = OnItemSell;
 		m_itemInformationDialog.CreateItemDisassembleDialog = OnItemDisassemble;
+		m_itemInformationDialog.OnCreateKingdomstoneInfoDialog = OnCreateKingdomstoneInfoDialog;
 	}
 
 	/// <summary>Asks whether to sell the item; a yes sells it.</summary>
@@ -66,6 +69,21 @@ public class InventoryWindow : MonoBehaviour
 	void OnItemDisassemble(ItemID id)
 	{
 		Engine.Instance.UIContainer.CreateItemDisassembleDialog(Engine.Instance.InventoryManager.GetBagItem(id));
+	}
+
+	/// <summary>The kingdom stone dialog of the stone that the SS item belongs to, once the stones' levels are known.</summary>
+	void OnCreateKingdomstoneInfoDialog(InventoryItem item)
+	{
+		PacketBoomerangForGameServer<KingdomStoneInfoRequestPacket, KingdomStoneInfoConfirmPacket> boomerang =
+			new PacketBoomerangForGameServer<KingdomStoneInfoRequestPacket, KingdomStoneInfoConfirmPacket>(new KingdomStoneInfoRequestPacket());
+		StartCoroutine(boomerang.Go(this, confirm =>
+		{
+			if (confirm.IsSuccess)
+			{
+				Engine.Instance.KingdomStoneManager.UpdateStoneInfos(confirm.KingdomStoneInfos);
+				Engine.Instance.UIContainer.CreateKingdomStoneDialog(KingdomStoneTable.GetInfo(item.Info.KingdomStoneID), RefreshData, null);
+			}
+		}));
 	}
 
 	/// <summary>Shows the stack item's information, one at a time; its use button uses a buff item.</summary>

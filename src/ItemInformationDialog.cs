@@ -713,8 +713,8 @@ public class ItemInformationDialog : DialogComponent
 
         if (m_selectedItem.Info.Category == ItemCategory.DefenceGear || m_selectedItem.Info.Category == ItemCategory.WeaponGear)
         {
-            // Upgrade for gear needs max level, and SS grade is excluded.
-            m_itemUpgradeButton.isEnabled = m_selectedItem.Level == ItemMaxLevelHelper.GetMaxItemLevel(m_selectedItem.Info.Grade) && m_selectedItem.Info.Grade != GradeType.SS;
+            // Upgrade for gear needs max level; an SS item's button opens its kingdom stone at any level.
+            m_itemUpgradeButton.isEnabled = m_selectedItem.Level == ItemMaxLevelHelper.GetMaxItemLevel(m_selectedItem.Info.Grade) || m_selectedItem.Info.Grade == GradeType.SS;
         }
 
         bool socketContainerState = ItemTypeHelper.IsInCategory(m_selectedItem.Info.Category, ItemCategory.Gear) && m_selectedItem.Info.SocketCount > 0;
@@ -953,8 +953,7 @@ public class ItemInformationDialog : DialogComponent
             }
             else
             {
-                // The upgrade button opens the kingdom stone dialog for SS items; this handler
-                // must be set or the click throws.
+                // The upgrade button opens the kingdom stone dialog of the stone the SS item belongs to.
                 OnCreateKingdomstoneInfoDialog(m_selectedItem);
             }
 

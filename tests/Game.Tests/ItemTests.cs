@@ -459,6 +459,21 @@ namespace Game.Tests
 				Inspect(host, 5);
 				Assert.Contains("NameLabel: [FF5A5A]Flame Blade", host.Screen());
 				Assert.Contains("m_itemLegendDescValueLabel: Unique option locked", host.Screen());
+
+				// Its upgrade button opens the kingdom stone it belongs to (Valor), whose two shards raise it to level 1.
+				Assert.Null(host.Press(Information + "m_itemUpgradeButton"));
+				string stone = Ui + "KingdomStoneCreateDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)") != null, MaxFrames), host.Screen());
+				Assert.Contains("m_kingdomStoneTitleLabel: Stone of Valor", host.Screen());
+				Assert.Null(host.Press(stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)"));
+				Assert.Null(host.Press(stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)"));
+				host.Step(5);
+				Assert.Contains("m_kingdomStoneLevelLabel: Kingdomstone level : Lv.1", host.Screen());
+				Assert.Null(host.Press(stone + "m_changeConfirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Stone of Valor"), MaxFrames), host.Screen());
+				Assert.Equal(1, host.Servers.Data.FindByLoginName("knight").KingdomStones[0].Level);
+				Assert.Equal(3, Knight(host).StackItems[2001]);
+				Assert.Equal(11300, Engine.Instance.InventoryManager.CurrentGold.RawValue);
 			}
 		}
 
