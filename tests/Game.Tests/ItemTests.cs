@@ -254,7 +254,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ARunePickedGoesIntoAnEmptySocketOfTheItem()
+		public void ARunePickedGoesIntoAnEmptySocketOfTheItemWhoseInformationBreaksItDown()
 		{
 			using (GameHost host = InTheVillage())
 			{
@@ -289,6 +289,17 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_runeDescLabel0: Fire rune"), MaxFrames), host.Screen());
 				host.Step(10);
 				Assert.Contains("m_runeValueLabel0: +8", host.Screen());
+
+				// Its disassemble button asks, showing DisassembleTable's three stones; the confirm breaks it down (Disassemble).
+				Assert.Null(host.Press(Information + "m_disassembleButton"));
+				string disassemble = Ui + "ItemDisassembleDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(disassemble + "m_confirmButton") != null, MaxFrames), host.Screen());
+				Assert.Contains("m_materialLabels0: Weapon Stone II x3", host.Screen());
+				Assert.Null(host.Press(disassemble + "m_confirmButton"));
+				Assert.True(host.StepUntil(() => Engine.Instance.InventoryManager.GetBagItem(new ItemID(10)) == null && host.Find(disassemble) == null, MaxFrames), host.Screen());
+				Assert.Contains("ItemLevelLabel: x8\n  label  NameLabel: [4CB4FF][4CB4FF]Weapon Stone II", host.Screen());
+				Assert.DoesNotContain(Knight(host).Items, item => item.ItemID == 10);
+				Assert.Equal(8, Knight(host).StackItems[200501]);
 			}
 		}
 
@@ -448,6 +459,21 @@ namespace Game.Tests
 				Inspect(host, 5);
 				Assert.Contains("NameLabel: [FF5A5A]Flame Blade", host.Screen());
 				Assert.Contains("m_itemLegendDescValueLabel: Unique option locked", host.Screen());
+
+				// Its upgrade button opens the kingdom stone it belongs to (Valor), whose two shards raise it to level 1.
+				Assert.Null(host.Press(Information + "m_itemUpgradeButton"));
+				string stone = Ui + "KingdomStoneCreateDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)") != null, MaxFrames), host.Screen());
+				Assert.Contains("m_kingdomStoneTitleLabel: Stone of Valor", host.Screen());
+				Assert.Null(host.Press(stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)"));
+				Assert.Null(host.Press(stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)"));
+				host.Step(5);
+				Assert.Contains("m_kingdomStoneLevelLabel: Kingdomstone level : Lv.1", host.Screen());
+				Assert.Null(host.Press(stone + "m_changeConfirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Stone of Valor"), MaxFrames), host.Screen());
+				Assert.Equal(1, host.Servers.Data.FindByLoginName("knight").KingdomStones[0].Level);
+				Assert.Equal(3, Knight(host).StackItems[2001]);
+				Assert.Equal(11300, Engine.Instance.InventoryManager.CurrentGold.RawValue);
 			}
 		}
 
