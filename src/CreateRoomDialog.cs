@@ -1262,10 +1262,9 @@ public class CreateRoomDialog : DialogComponent
 			}
 
 			InventoryEquipSlot slot = RendererInstantiate(i);
-			// An Item entry with a group index is drawn with the original data, not the resolved
-			// newData; non-item entries are drawn with an empty newData whose gachaType is the
-			// default value.
-			slot.SetData(newData.gachaType == GachaType.Item ? data : newData, UIStringDatas.StringData.EOF, CreateToolTip);
+			// An Item entry is drawn as the item its group gives the player's class; other entries
+			// as they are.
+			slot.SetData(newData.gachaType == GachaType.Item ? newData : data, UIStringDatas.StringData.EOF, CreateToolTip);
 
 			listRenderers.Add(slot);
 		}

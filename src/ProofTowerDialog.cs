@@ -550,7 +550,7 @@ public class ProofTowerDialog : DialogComponent
             GachaData data = _arguments[i];
             GachaData gachaTypeData = new GachaData();
 
-            if (data.gachaType == GachaType.ItemGroup)
+            if (data.gachaType == GachaType.Item)
 			{
                 // An item group index of -1 marks an empty group and gets no slot.
                 if (data.itemGroupIndex == -1)
