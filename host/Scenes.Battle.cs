@@ -68,6 +68,8 @@ namespace Host
 				Icons(prefab.transform);
 			});
 			StandInHost.RegisterPrefab(nameof(InventoryEquipSlot), prefab => Icons(prefab.transform));
+			// The sweep's results: a tap closes them.
+			StandInHost.RegisterPrefab(nameof(PassRewardDialog), prefab => prefab.AddComponent<UIButton>());
 			// The classes' creatures are hit as creatures and carry their name mark (name, title and royal rank over their head).
 			for (int classID = 0; classID < 6; classID++)
 				StandInHost.RegisterPrefab("pc0" + classID, prefab => { prefab.tag = "Creature"; prefab.AddComponent<CreatureMarkScript>(); });

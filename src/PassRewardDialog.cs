@@ -22,8 +22,8 @@ public class PassRewardDialog : CloseOnClickDialog
 		long gold = 0;
 		foreach (ExtinctStageConfirmPacket data in datas)
 		{
-			exp += data.Exp.RawValue;
-			gold += data.Gold.RawValue;
+			exp += data.WinExp.RawValue;
+			gold += data.RewardGold.RawValue;
 		}
 		m_expLabel.text = exp.ToString();
 		m_goldLabel.text = gold.ToString();

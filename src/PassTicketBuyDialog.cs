@@ -2,7 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Buys battle tickets: a count up to nowMaxCount, which the buy button hands on.
+/// Raises the sweep tickets' maximum (nowMaxCount now): a count up to ExpandExtinctTicketTable's
+/// highest, which the buy button hands on.
 /// </summary>
 public class PassTicketBuyDialog : PlusMinusBuyDialog
 {
@@ -11,8 +12,8 @@ public class PassTicketBuyDialog : PlusMinusBuyDialog
 
 	public void SetData(int nowMaxCount, Action<int> onConfirm)
 	{
-		m_maxCount = nowMaxCount;
-		m_count = Math.Min(1, nowMaxCount);
+		m_maxCount = ExpandExtinctTicketTable.GetMaxCount() - nowMaxCount;
+		m_count = Math.Min(1, m_maxCount);
 		m_onConfirm = onConfirm;
 		m_countLabel.text = m_count.ToString();
 	}

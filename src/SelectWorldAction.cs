@@ -15,6 +15,8 @@ public class SelectWorldAction : IContentsLogic
 
 	/// <summary>
 	/// In the village the room dialog also offers the inventory and the world map it came from.
+	/// The room shows the sweep tickets (left, their maximum and the paid sweeps so far), asked of
+	/// the server first.
 	/// </summary>
 	public void OnSelect(MapID mapID)
 	{
@@ -23,6 +25,9 @@ public class SelectWorldAction : IContentsLogic
 		Action<Action> onInventory = null;
 		if (onVillage)
 			onInventory = onDispose => ui.CreateInventoryDialog(null, onDispose);
-		ui.CreateRoomDialog(onVillage, mapID, null, onInventory, ui.GetWorldMapDialog());
+		WorldMapDialog worldMap = ui.GetWorldMapDialog();
+		var boomerang = new PacketBoomerangForGameServer<ExtinctStageCheckRequestPacket, ExtinctStageCheckConfirmPacket>(new ExtinctStageCheckRequestPacket());
+		ui.StartCoroutine(boomerang.Go(ui, received => ui.CreateRoomDialog(onVillage, mapID, null, onInventory, worldMap,
+			received.RemainTicketCount, received.MaxTicketCount, received.AccumulatedGemUseCount)));
 	}
 }

@@ -150,6 +150,9 @@ namespace StandInServer
 			public string RewardType;
 			public int Reward;
 			public int RoyalRankExp;
+			/// <summary>A story mode mission's: the stages (maps) whose clears it counts, and the clears that finish it.</summary>
+			public List<int> ClearMaps = new List<int>();
+			public int ClearCount;
 		}
 
 		/// <summary>A kingdom stone material: the exp it gives a stone and the gold it costs to use.</summary>
@@ -320,6 +323,10 @@ namespace StandInServer
 			public List<AuthorizeConfirmPacket.AttendInfo> PurchaseAttends = new List<AuthorizeConfirmPacket.AttendInfo>();
 			/// <summary>The battle (PVE) tickets held.</summary>
 			public int PveTickets;
+			/// <summary>The sweep tickets held (a sweep clears a stage cleared with three stars at once) and their maximum, and the sweeps paid for without one (the step of ExtinctPrices).</summary>
+			public int ExtinctTickets;
+			public int ExtinctMaxTickets;
+			public int ExtinctPaidCount;
 			/// <summary>The tickets held of each mode, by TicketType name (PVE, COOP, DEFENCE, PVP, FREE_FOR_ALL, GUILD_BATTLE; ELITE_RAID and INFINITY_TOWER come with their modes' info); a mode not named holds none.</summary>
 			public Dictionary<string, int> Tickets = new Dictionary<string, int>();
 			/// <summary>The class played last.</summary>
@@ -489,6 +496,10 @@ namespace StandInServer
 		public Dictionary<string, string> Pages = new Dictionary<string, string>();
 		public List<AttendReward> AttendRewards = new List<AttendReward>();
 		public List<Stage> Stages = new List<Stage>();
+		/// <summary>What a sweep without a sweep ticket costs: the first paid sweep's price, the second's... (the last one's after them).</summary>
+		public List<Reward> ExtinctPrices = new List<Reward>();
+		/// <summary>The gems that raising the sweep tickets' maximum to each count costs (by that count).</summary>
+		public Dictionary<int, int> ExtinctTicketGems = new Dictionary<int, int>();
 		/// <summary>The gems a revive in battle costs.</summary>
 		public int ReviveGem;
 		/// <summary>The seconds until the next battle ticket, as the server tells with the tickets (it gives none in a run).</summary>
