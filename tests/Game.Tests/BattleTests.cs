@@ -25,14 +25,20 @@ namespace Game.Tests
 			return host.Servers.Data.FindByLoginName("knight");
 		}
 
-		/// <summary>From the village, the world map's first stage's room (or the room's next stage), started: its scene loads.</summary>
-		static void StartStage(GameHost host, bool next = false)
+		/// <summary>From the village, the world map's first stage's room.</summary>
+		static void OpenRoom(GameHost host)
 		{
 			Assert.Null(host.Press(VillageHud + "/m_combatButton"));
 			string stage = Ui + "WorldMapDialog(Clone)/_WorldMapRenderer(Clone)/m_button";
 			Assert.True(host.StepUntil(() => host.Find(stage) != null, MaxFrames), host.Screen());
 			Assert.Null(host.Press(stage));
 			Assert.True(host.StepUntil(() => host.Screen().Contains("m_subTitleLabel: Stage Forest Road"), MaxFrames), host.Screen());
+		}
+
+		/// <summary>From the village, the world map's first stage's room (or the room's next stage), started: its scene loads.</summary>
+		static void StartStage(GameHost host, bool next = false)
+		{
+			OpenRoom(host);
 			if (next)
 				Assert.Null(host.Press(Room + "nextStageButton"));
 			Assert.Null(host.Press(Room + "startButton"));
@@ -115,6 +121,48 @@ namespace Game.Tests
 				Assert.Equal(60, Engine.Instance.CombatRecorder.GetTotalWinGold().RawValue);
 				Assert.Contains("goldLabel: 60", host.Screen());
 				Assert.InRange(player.Hp.RawValue, 1, player.Stat.TotalMaxHp.Int - 1);
+
+				// Cleared with three stars: the room shows its reward list (the knight's blade), the sweep
+				// tickets (ExtinctStageCheck) and the chapter's clear reward at one clear of two.
+				Assert.True(host.StepUntil(() => host.Press(Result + "m_exitButton") == null, MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Find(VillageHud + "/m_combatButton") != null, MaxFrames), host.Screen());
+				OpenRoom(host);
+				string screen = host.Screen();
+				Assert.Contains("m_gradeLabel: [4CB4FF]B\n  label  _rewardTitleLabel", screen);
+				Assert.Contains("m_extinctOwnTicketCountLabel: 3/5", screen);
+				Assert.Contains("m_stageClearRewardProgressbarLabel: Stage clear reward progressbar format: 1 2", screen);
+				Assert.Contains(Room + "m_clearRewardPanel/m_stageClearRewardGetButton (disabled)", screen);
+
+				// The sweep: a sweep ticket and 4 battle tickets for the stage's gold, exp and blade; its
+				// clear is the second, so the clear reward's button takes its 20 gems.
+				Assert.Null(host.Press(Room + "m_extinct1StageButton"));
+				string rewards = "UI Root_Start/PassRewardDialog(Clone)";
+				Assert.True(host.StepUntil(() => host.Find(rewards) != null, MaxFrames), host.Screen());
+				Assert.Contains("m_expLabel: 120\n  label  m_goldLabel: 300", host.Screen());
+				Assert.Contains("m_extinctOwnTicketCountLabel: 2/5", host.Screen());
+				Assert.Equal(2, Knight(host).PveTickets);
+				Assert.Equal(13160, Knight(host).Gold);
+				Assert.Equal(8, Knight(host).Characters[0].Items.Count);
+				Assert.Null(host.Press(rewards));
+				Assert.True(host.StepUntil(() => host.Press(Room + "m_clearRewardPanel/m_stageClearRewardGetButton") == null, MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => Knight(host).Gem == 320, MaxFrames), host.Screen());
+
+				// The extension: two places more for 20 and 30 gems (ExpandExtinctTicketTable's steps).
+				Assert.Null(host.Press(Room + "m_extinctTicketExtentionButton"));
+				Assert.Null(host.Press("UI Root_Start/PassTicketBuyDialog(Clone)/m_plusButton"));
+				Assert.Null(host.Press("UI Root_Start/PassTicketBuyDialog(Clone)/m_buyButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_extinctOwnTicketCountLabel: 4/7"), MaxFrames), host.Screen());
+				Assert.Equal(270, Knight(host).Gem);
+
+				// Two battle tickets left: auto play finds no run to play, and a sweep says so.
+				Assert.Null(host.Press(Room + "m_autoPlayStage"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Linked auto play recommends check"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Linked auto play possible count not have"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.Null(host.Press(Room + "m_extinct1StageButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough ticket"), MaxFrames), host.Screen());
+				Assert.Equal(4, Knight(host).ExtinctTickets);
 			}
 		}
 

@@ -144,6 +144,8 @@ namespace Game.Tests
 				Assert.Contains("m_descLabel: The third trial.", screen);
 				Assert.Contains("m_labelFloor: 1階層", screen);
 				Assert.Contains("m_recommendOffenceDataLabel: 100", screen);
+				// The floor's reward (EliteStageTable's group): the knight's blade.
+				Assert.Contains("m_labelFloor: 1階層\n  label  m_gradeLabel: [4CB4FF]B", screen);
 				// The second floor waits for the first's clear.
 				Assert.Null(host.Press(Ui + "ProofTowerDialog(Clone)/m_scrollView/ProofTowerRenderer(Clone)#1"));
 				Assert.Contains("m_labelFloor: 1階層", host.Screen());
