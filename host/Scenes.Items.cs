@@ -68,12 +68,17 @@ namespace Host
 				foreach (UIToggle toggle in new[] { dialog.m_toggle0, dialog.m_toggle1, dialog.m_toggle2, dialog.m_toggle3 })
 					Click(toggle.gameObject, dialog, "OnToggleClick");
 			});
-			// The storage: six tabs a side, the bag's and the storage's lists.
+			// The storage: six tabs a side (each side's own), the bag's and the storage's lists, the bag's expansion button.
 			StandInHost.RegisterPrefab("StorageDialog", prefab =>
 			{
 				StorageDialog dialog = prefab.GetComponent<StorageDialog>();
 				Items(dialog, "m_mainSortButtons", 6);
 				Items(dialog, "m_storageSortButtons", 6);
+				foreach (UIButton tab in dialog.m_mainSortButtons)
+					Wire(tab, dialog, "inventoryMainTabButtonClick");
+				foreach (UIButton tab in dialog.m_storageSortButtons)
+					Wire(tab, dialog, "StorageTabButtonClick");
+				Wire(dialog.m_inventoryExtentionButton, dialog, "ExtendsInventorySize");
 				dialog.m_inventoryToStorageDialogPrefab = Resources.Load<StorageItemMoveDialog>("StorageItemMoveDialog");
 			});
 			// The count of a stack item to sell or move: its buttons tell the dialog; the plus and minus buttons take touches through their colliders.

@@ -4,8 +4,8 @@
 // ItemKinds' upgrade experience), value and option change (the ItemKinds' value range and gems,
 // the OptionPool), a rune put in a socket, synthesis (SynthesisGold and SynthesisItems, a unique
 // option of the OptionPool), making (the Recipes), the accessory picked for a choice mail, selling
-// and disassembling (the ItemKinds' price and parts), and the account's shared storage (its Storage
-// and StorageStackItems).
+// and disassembling (the ItemKinds' price and parts), the account's shared storage (its Storage
+// and StorageStackItems) and the bag's expansion (for the data file's InventoryExpansionGem).
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -63,6 +63,9 @@ namespace StandInServer
 					return true;
 				case PacketID.SharedStorageStackItemRequest:
 					connection.Send(MoveToStorage(account, character, (SharedStorageStackItemRequestPacket)packet));
+					return true;
+				case PacketID.InventoryExpansionRequest:
+					connection.Send(ExpandBag(account, character, (InventoryExpansionRequestPacket)packet));
 					return true;
 			}
 			return false;
@@ -272,6 +275,22 @@ namespace StandInServer
 			confirm.StackItemTableID = request.StackItemTableID;
 			confirm.StackCount = character.StackItems.GetValueOrDefault(id);
 			confirm.StorageStackCount = account.StorageStackItems.GetValueOrDefault(id);
+			return confirm;
+		}
+
+		/// <summary>Grows the character's bag by one expansion for the data file's gems; the confirm gives the expansions and the gems left.</summary>
+		InventoryExpansionConfirmPacket ExpandBag(ServerData.Account account, ServerData.Character character, InventoryExpansionRequestPacket request)
+		{
+			InventoryExpansionConfirmPacket confirm = new InventoryExpansionConfirmPacket();
+			bool paid = request.ExpansionType == ExpansionType.EXPANSION_TYPE_ITEM && account.Gem >= m_servers.Data.InventoryExpansionGem;
+			confirm.Result = paid ? InventoryExpansionConfirmPacket.ResultType.Success : (InventoryExpansionConfirmPacket.ResultType)1;
+			if (paid)
+			{
+				account.Gem -= m_servers.Data.InventoryExpansionGem;
+				character.ExpansionCount++;
+			}
+			confirm.ExpansionCount = (byte)character.ExpansionCount;
+			confirm.Gem = new Gem(account.Gem);
 			return confirm;
 		}
 

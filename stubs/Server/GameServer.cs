@@ -136,6 +136,7 @@ namespace StandInServer
 				return confirm;
 			account.ClassID = classID;
 			confirm.InventoryItems = character.Items.ConvertAll(ToInventoryItem).ToArray();
+			confirm.ExpansionCount = (byte)character.ExpansionCount;
 			confirm.MapClearInfos = character.MapClears.ConvertAll(c => new MapClearInfo { MapID = new MapID(c.MapID), Level = new MapClearLevel((sbyte)c.Level) }).ToArray();
 			confirm.Akkad = account.Akkad;
 			confirm.RegionID = 1;

@@ -54,6 +54,8 @@ namespace StandInServer
 			public int Level = 1;
 			public long Exp;
 			public List<Item> Items = new List<Item>();
+			/// <summary>The bag's expansions bought (each adds the client's Inventory_Add_Count places).</summary>
+			public int ExpansionCount;
 			/// <summary>The last tutorial guide cleared: -1 none yet (a new character's), -3 no tutorial.</summary>
 			public int TutorialSequence = -3;
 			/// <summary>The maps cleared, with the clear level reached (0 to 2: one star to three).</summary>
@@ -489,8 +491,9 @@ namespace StandInServer
 		public Dictionary<string, string> Pages = new Dictionary<string, string>();
 		public List<AttendReward> AttendRewards = new List<AttendReward>();
 		public List<Stage> Stages = new List<Stage>();
-		/// <summary>The gems a revive in battle costs.</summary>
+		/// <summary>The gems a revive in battle costs, and an expansion of the bag.</summary>
 		public int ReviveGem;
+		public int InventoryExpansionGem;
 		/// <summary>The seconds until the next battle ticket, as the server tells with the tickets (it gives none in a run).</summary>
 		public int TicketRefillSec;
 		public List<ItemLevel> ItemLevels = new List<ItemLevel>();
