@@ -157,6 +157,15 @@ namespace Host
 					kind.gameObject.SetActive(false);
 				}
 			});
+			// The equipment kind picked for a selected item mail: a button (with its kind's name) a kind of the table's five.
+			StandInHost.RegisterPrefab("EquipItemTypeSelectDialog", prefab =>
+			{
+				EquipItemTypeSelectDialog dialog = prefab.GetComponent<EquipItemTypeSelectDialog>();
+				dialog.m_itemTypes = new[] { ItemType.Weapon, ItemType.Helmet, ItemType.Armor, ItemType.Glove, ItemType.Boots };
+				Items(dialog, "m_typeButtons", dialog.m_itemTypes.Length);
+				for (int i = 0; i < dialog.m_itemTypes.Length; i++)
+					Child(dialog.m_typeButtons[i].transform, "label").AddComponent<UILabel>().text = dialog.m_itemTypes[i].ToString();
+			});
 			StandInHost.RegisterPrefab("ItemSelectDialog", prefab =>
 			{
 				ItemSelectDialog dialog = prefab.GetComponent<ItemSelectDialog>();

@@ -3,9 +3,10 @@
 // cost and chance are the data file's ItemLevels), upgrade (its UpgradeMaterials and the
 // ItemKinds' upgrade experience), value and option change (the ItemKinds' value range and gems,
 // the OptionPool), a rune put in a socket, synthesis (SynthesisGold and SynthesisItems, a unique
-// option of the OptionPool), making (the Recipes), the accessory picked for a choice mail, selling
-// and disassembling (the ItemKinds' price and parts), the account's shared storage (its Storage
-// and StorageStackItems) and the bag's expansion (for the data file's InventoryExpansionGem).
+// option of the OptionPool), making (the Recipes), the accessory picked for a choice mail, the
+// item of the kind picked for a selected item mail (the SelectedItems), selling and disassembling
+// (the ItemKinds' price and parts), the account's shared storage (its Storage and
+// StorageStackItems) and the bag's expansion (for the data file's InventoryExpansionGem).
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -44,6 +45,9 @@ namespace StandInServer
 					return true;
 				case PacketID.AccessoriesSelectRequest:
 					connection.Send(PickAccessory(account, character, (AccessoriesSelectRequestPacket)packet));
+					return true;
+				case PacketID.ItemSelectedRequest:
+					connection.Send(PickSelectedItem(account, character, (ItemSelectedRequestPacket)packet));
 					return true;
 				case PacketID.ItemSellRequest:
 					connection.Send(SellItem(account, character, (ItemSellRequestPacket)packet));
@@ -435,6 +439,25 @@ namespace StandInServer
 			{
 				account.Mail.Remove(mail);
 				item.ItemID = NewItemID(account);
+				character.Items.Add(item);
+			}
+			confirm.InventoryItem = ToInventoryItem(item);
+			return confirm;
+		}
+
+		/// <summary>Gives the item of the kind picked for the account's selected item mail (the data file's SelectedItems of the mail's value); the mail goes.</summary>
+		ItemSelectedConfirmPacket PickSelectedItem(ServerData.Account account, ServerData.Character character, ItemSelectedRequestPacket request)
+		{
+			ItemSelectedConfirmPacket confirm = new ItemSelectedConfirmPacket();
+			ServerData.Mail mail = account.Mail.Find(m => m.MailNO == request.MailNO && (MailType)m.MailType == MailType.SelectedItem);
+			ServerData.SelectedItem choice = mail != null ? m_servers.Data.SelectedItems.Find(s => s.SelectedItemID == mail.Value) : null;
+			ServerData.Item picked = choice != null ? choice.Items.GetValueOrDefault(request.ItemType.ToString()) : null;
+			confirm.Result = picked != null ? ItemSelectedConfirmPacket.ResultType.Success : (ItemSelectedConfirmPacket.ResultType)1;
+			ServerData.Item item = new ServerData.Item();
+			if (picked != null)
+			{
+				account.Mail.Remove(mail);
+				item = new ServerData.Item { ItemID = NewItemID(account), ItemTableID = picked.ItemTableID, EquipIndex = picked.EquipIndex, Level = 1, Value = picked.Value };
 				character.Items.Add(item);
 			}
 			confirm.InventoryItem = ToInventoryItem(item);

@@ -291,6 +291,13 @@ namespace StandInServer
 			public int ComposeGold;
 		}
 
+		/// <summary>The choice of a selected item mail (its value: the client's SelectedItemTable id): the item each kind (an ItemType name) gives.</summary>
+		public class SelectedItem
+		{
+			public int SelectedItemID;
+			public Dictionary<string, Item> Items = new Dictionary<string, Item>();
+		}
+
 		/// <summary>A making of an item from a seed item: what it gives, costs and can be made with.</summary>
 		public class Recipe
 		{
@@ -506,6 +513,7 @@ namespace StandInServer
 		/// <summary>What a synthesis of items costs, and the items it may give (one at random).</summary>
 		public int SynthesisGold;
 		public List<int> SynthesisItems = new List<int>();
+		public List<SelectedItem> SelectedItems = new List<SelectedItem>();
 		public List<Guild> Guilds = new List<Guild>();
 		/// <summary>The gold a new guild costs, and the mail that a member's attendance brings.</summary>
 		public int GuildCreateGold;

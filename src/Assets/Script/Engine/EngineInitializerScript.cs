@@ -153,7 +153,8 @@ namespace Assets.Script.Engine
 			yield return Table("RewardDescTable", RewardDescTable.Load);
 			yield return Table("LeagueRankingRewardTable", RewardDescTable.LoadLeagueRankingReward);
 			yield return Table("SceneToABTable", SceneToABTable.Load);
-			yield return Table("SelectedItemTable", SelectedItemTable.Load);
+			// Its Load adds to what the table holds: a new start reads it afresh.
+			yield return Table("SelectedItemTable", stream => { SelectedItemTable.Clear(); SelectedItemTable.Load(stream); });
 			yield return Table("SequentialShopProductTable", SequentialShopProductTable.Load);
 			yield return Table("ShopInformationTable", ShopInformationTable.Load);
 			yield return Table("ShopTable", ShopTable.Load);
