@@ -2,8 +2,9 @@
 // coupon, tutorial, settings and the system menu. The first login of a day takes the next day of
 // the account's attendance board (AttendRewards), whose reward comes as a mail; a rename scroll
 // from the mail renames a character under the login's name rules (the result is the login's
-// result code, an ErrorTable index of the client); a new character plays the tutorial, whose
-// guides cleared are recorded; the settings' alarms are kept for the account.
+// result code, an ErrorTable index of the client), as a knightage ticket renames the account; a new
+// character plays the tutorial, whose guides cleared are recorded; the settings' alarms are kept for
+// the account.
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -19,6 +20,9 @@ namespace StandInServer
 			{
 				case PacketID.NameChangeRequest:
 					connection.Send(ChangeName(account, (NameChangeRequestPacket)packet));
+					return true;
+				case PacketID.UserNameChangeRequest:
+					connection.Send(ChangeUserName(account, (UserNameChangeRequestPacket)packet));
 					return true;
 				case PacketID.AlarmSettingRequest:
 					// The settings' alarms, kept for the account.
@@ -51,6 +55,19 @@ namespace StandInServer
 			NameChangeConfirmPacket confirm = new NameChangeConfirmPacket();
 			confirm.Result = (NameChangeConfirmPacket.ResultType)result;
 			return confirm;
+		}
+
+		/// <summary>Renames the account (knightage) under the login's name rules with the ticket of that mail, which is used up.</summary>
+		UserNameChangeConfirmPacket ChangeUserName(ServerData.Account account, UserNameChangeRequestPacket request)
+		{
+			ServerData.Mail mail = account.Mail.Find(m => m.MailNO == request.MailNO && m.MailType == (int)MailType.UserNameChange);
+			LoginConfirmPacket.ResultType result = mail != null ? m_servers.Login.CheckName(request.ChangedName) : LoginConfirmPacket.ResultType.UnregisteredUser;
+			if (result == LoginConfirmPacket.ResultType.OK)
+			{
+				account.Name = request.ChangedName;
+				account.Mail.Remove(mail);
+			}
+			return new UserNameChangeConfirmPacket { Result = (UserNameChangeConfirmPacket.ResultType)result };
 		}
 
 		/// <summary>A character's name under the login's name rules, taken by no account nor character (the login's result code).</summary>
