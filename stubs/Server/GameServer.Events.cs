@@ -4,7 +4,7 @@
 // from the mail renames a character under the login's name rules (the result is the login's
 // result code, an ErrorTable index of the client), as a knightage ticket renames the account; a new
 // character plays the tutorial, whose guides cleared are recorded; the settings' alarms are kept for
-// the account.
+// the account, and they tell the gems it bought.
 using System;
 using System.Collections.Generic;
 using ServerLibrary;
@@ -23,6 +23,9 @@ namespace StandInServer
 					return true;
 				case PacketID.UserNameChangeRequest:
 					connection.Send(ChangeUserName(account, (UserNameChangeRequestPacket)packet));
+					return true;
+				case PacketID.PurchasedGemAmountRequestPacket:
+					connection.Send(new PurchasedGemAmountConfirmPacket { Gem = new Gem(account.PurchasedGem) });
 					return true;
 				case PacketID.AlarmSettingRequest:
 					// The settings' alarms, kept for the account.

@@ -320,6 +320,8 @@ namespace StandInServer
 			public long Gold;
 			public int Gem;
 			public int HonorPoint;
+			/// <summary>The gems bought with money (the store never pays here).</summary>
+			public int PurchasedGem;
 			/// <summary>The explorers' coin, the black market's money.</summary>
 			public int Akkad;
 			/// <summary>The shop's mileage points and the last of its reward steps taken.</summary>
@@ -494,7 +496,7 @@ namespace StandInServer
 		public List<MileageStep> Mileage = new List<MileageStep>();
 		/// <summary>The products offered one after another (the flat-rate package's among them).</summary>
 		public List<SequentialShopProduct> SequentialShopProducts = new List<SequentialShopProduct>();
-		/// <summary>The web server's pages (the notice board, the event page) by path under its address.</summary>
+		/// <summary>The web server's pages (the notice board, the event page, the customer centre) by path under its address.</summary>
 		public Dictionary<string, string> Pages = new Dictionary<string, string>();
 		public List<AttendReward> AttendRewards = new List<AttendReward>();
 		public List<Stage> Stages = new List<Stage>();

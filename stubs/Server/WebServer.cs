@@ -3,8 +3,8 @@
 //   {web}udw?server=&patch=&version=   the version check: Code 0 when the version is the data's
 //                                      ClientVersion, else Code 2 with the market's Url
 //   {web}terms, {web}notice            the terms pages' addresses; no start-up notice list
-//   {web}board/..., {web}terms/...     the data's Pages (the notice board, the event page); any
-//                                      other terms page is a plain one
+//   {web}board/..., {web}terms/...     the data's Pages (the notice board, the event page, the
+//                                      customer centre); any other terms page is a plain one
 //   {patch}/AssetBundles/{platform}/{platform}      the manifest ("name hash" lines)
 //   {patch}/AssetBundles/{platform}/FileInfo.dat    "name|size|crc|area" lines
 //   {patch}/AssetBundles/{platform}/{bundle}        a placeholder bundle: an LZMA file of the word
