@@ -22,7 +22,7 @@ namespace Game.Tests
 		const string NoticePopUp = Ui + "EventNoticeDialog(Clone)/";
 		const string Attend = Ui + "AttendDialog(Clone)";
 
-		/// <summary>The data file's account of these jobs: on an attendance board, with a rename scroll in its mail.</summary>
+		/// <summary>The data file's account of these jobs: on an attendance board, with a rename scroll and a knightage rename ticket in its mail.</summary>
 		static ServerData.Account Herald(GameHost host)
 		{
 			return host.Servers.Data.FindByLoginName("herald");
@@ -88,7 +88,7 @@ namespace Game.Tests
 				string screen = host.Screen();
 				Assert.Contains("m_infoLabel: Reward send mail box", screen);
 				Assert.Contains("m_dayLabel: 3\n  label  m_countLabel: x300", screen);
-				Assert.Contains("m_mailBoxCount: 2", screen);
+				Assert.Contains("m_mailBoxCount: 3", screen);
 				Assert.Equal(3, Engine.Instance.AttendCount);
 				Assert.Equal(3, Herald(host).AttendCount);
 
@@ -108,18 +108,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ARenameScrollFromTheMailRenamesTheCharacterUnderTheNameRules()
+		public void ARenameScrollAndAKnightageTicketFromTheMailRenameTheCharacterAndTheAccountUnderTheNameRules()
 		{
 			using (GameHost host = HeraldInTheVillage())
 			{
 				// The scroll waits in the mailbox's second tab; receiving it opens the rename dialog on the played character.
-				string mailBox = Ui + "MailBoxDialog(Clone)/";
-				Assert.Null(host.Press(Hud + "m_mailBoxButton"));
-				Assert.True(host.StepUntil(() => host.Find(mailBox + "tabContainer/m_grid/TabButton(Clone)#1") != null, MaxFrames), host.Screen());
-				Assert.Null(host.Press(mailBox + "tabContainer/m_grid/TabButton(Clone)#1"));
-				host.Step(10);
+				OpenTheSecondMailTab(host);
 				Assert.Contains("m_mailInfoLabel: [D1D3D2]A scroll to rename one of your knights.", host.Screen());
-				Assert.Null(host.Press(mailBox + "ScrollView/scrollViewWrap/Row0/m_receiveButton"));
+				Assert.Null(host.Press(Ui + "MailBoxDialog(Clone)/ScrollView/scrollViewWrap/Row0/m_receiveButton"));
 				string rename = Ui + "NameChangeDialog(Clone)/";
 				Assert.True(host.StepUntil(() => host.Find(rename + "m_ConfirmButton") != null, MaxFrames), host.Screen());
 				Assert.Contains("Name:   [4CDAFFFF]Aldric[-]\n  label  Level: Lv.5", host.Screen());
@@ -143,7 +139,35 @@ namespace Game.Tests
 				Assert.DoesNotContain(Herald(host).Mail, mail => mail.MailType == 8);
 				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
 				Assert.True(host.StepUntil(() => UnityEngine.Application.loadedLevelName == "SceneBooting", MaxFrames), host.Screen());
+
+				// Back in the village, the knightage ticket renames the account under the account name's check (UserNameChange).
+				LogInToTheVillage(host, "herald", false);
+				OpenTheSecondMailTab(host);
+				Assert.Contains("m_mailInfoLabel: [D1D3D2]A ticket to rename your knightage.", host.Screen());
+				Assert.Null(host.Press(Ui + "MailBoxDialog(Clone)/ScrollView/scrollViewWrap/Row0/m_receiveButton"));
+				string ticket = Ui + "UserNameChangeDialog(Clone)/";
+				Assert.True(host.StepUntil(() => host.Find(ticket + "m_confirmButton") != null, MaxFrames), host.Screen());
+				Assert.Null(host.Type(ticket + "m_nameInput", "Lionheart"));
+				Assert.Null(host.Press(ticket + "m_confirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("That name is taken."), MaxFrames), host.Screen());
+				Assert.Equal("Aldric", Herald(host).Name);
+				host.Step(60);
+				Assert.Null(host.Type(ticket + "m_nameInput", "Oakshield"));
+				Assert.Null(host.Press(ticket + "m_confirmButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Change character name success"), MaxFrames), host.Screen());
+				Assert.Equal("Oakshield", Herald(host).Name);
+				Assert.DoesNotContain(Herald(host).Mail, mail => mail.MailType == 20);
 			}
+		}
+
+		/// <summary>Opens the mailbox on its second tab (the name tickets').</summary>
+		static void OpenTheSecondMailTab(GameHost host)
+		{
+			string mailBox = Ui + "MailBoxDialog(Clone)/";
+			Assert.Null(host.Press(Hud + "m_mailBoxButton"));
+			Assert.True(host.StepUntil(() => host.Find(mailBox + "tabContainer/m_grid/TabButton(Clone)#1") != null, MaxFrames), host.Screen());
+			Assert.Null(host.Press(mailBox + "tabContainer/m_grid/TabButton(Clone)#1"));
+			host.Step(10);
 		}
 
 		[Fact]
@@ -177,6 +201,16 @@ namespace Game.Tests
 				// The terms are the web server's page under the pop-up.
 				Assert.Null(host.Press(settings + "m_termsButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_titleLabel: Agreement info"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(NoticePopUp + "m_closeButton"));
+
+				// The gems bought (none: nothing is paid here), and the customer centre's page under the pop-up.
+				Assert.Null(host.Press(settings + "m_purchasedGemButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Purchased gem amount: 0"), MaxFrames), host.Screen());
+				host.Step(2);
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "NormalDialog(Clone)") == null, MaxFrames), host.Screen());
+				Assert.Null(host.Press(settings + "m_customerCenterButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_titleLabel: Customer center"), MaxFrames), host.Screen());
 				Assert.Null(host.Press(NoticePopUp + "m_closeButton"));
 
 				// Logging out asks first: cancel keeps the game, confirm goes back to the login.

@@ -177,11 +177,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheSharedStorageTakesAnItemOutUntilTheBagIsFullAndKeepsOnePutIn()
+		public void TheSharedStorageTakesAnItemOutUntilTheBagIsFullWhichGrowsForGemsAndKeepsAnItemAndAPetPutIn()
 		{
 			using (GameHost host = InTheVillage("keeper"))
 			{
-				// The data file's keeper holds 29 items, the bag (Default_Inventory_Count) 30. The menu's storage
+				// The data file's keeper holds 29 items and a pet, the bag (Default_Inventory_Count) 30. The menu's storage
 				// button: SharedStorageInfo, then the bag and the storage side by side.
 				Assert.Null(host.Press(Hud + "m_hideSpriteRight/CommonMenuBar(Clone)/commonButtonsGrid/menuRenderer7/m_button"));
 				string dialog = Ui + "StorageDialog(Clone)/";
@@ -206,6 +206,11 @@ namespace Game.Tests
 				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
 				Assert.True(host.StepUntil(() => host.Find(move) == null, MaxFrames), host.Screen());
 
+				// InventoryExpansion: the bag grows by Inventory_Add_Count for the data file's 100 gems.
+				Assert.Null(host.Press(dialog + "m_inventoryExtentionButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_inventorySizeLabel: 30 / 40") && host.Screen().Contains("m_gemLabel: 200"), MaxFrames), host.Screen());
+				Assert.Equal(200, host.Servers.Data.FindByLoginName("keeper").Gem);
+
 				// SharedStorageItem PUT: the steel sword (the bag's second) goes to the storage.
 				Assert.Null(host.Press(dialog + "m_inventoryScrollView/m_grid/InventoryRenderer(Clone)#1"));
 				host.Step(10);
@@ -213,6 +218,20 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_storageSizeLabel: 2/30"), MaxFrames), host.Screen());
 				Assert.Contains("m_storageScrollView/m_grid/InventoryRenderer(Clone)\n  label  GradeLabel: [4CB4FF]B+1\n  label  NameLabel: [4CB4FF]Steel Sword", host.Screen());
 				Assert.Equal(new long[] { 21, 10 }, host.Servers.Data.FindByLoginName("keeper").Storage.ConvertAll(item => item.ItemID));
+
+				// The bag's pet tab: the pet goes to the storage's pet tab (Default_Pet_Inventory_Count 5); its weapon tab lists the two swords.
+				Assert.Null(host.Press(dialog + "m_mainSortButtons5"));
+				host.Step(10);
+				Assert.Null(host.Press(dialog + "m_inventoryScrollView/m_grid/InventoryRenderer(Clone)"));
+				host.Step(10);
+				Assert.Null(host.Press(move));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_storageSizeLabel: 1/5"), MaxFrames), host.Screen());
+				Assert.Contains("m_storageScrollView/m_grid/InventoryRenderer(Clone)\n  label  GradeLabel: [5EE35E]C\n  label  NameLabel: [5EE35E]Ember fox", host.Screen());
+				Assert.Null(host.Press(dialog + "m_storageSortButtons0"));
+				host.Step(10);
+				Assert.Contains("m_storageSizeLabel: 2/30", host.Screen());
+				Assert.Contains("NameLabel: [4CB4FF]Steel Sword", host.Screen());
+				Assert.DoesNotContain("Ember fox", host.Screen());
 			}
 		}
 
@@ -377,6 +396,14 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_goldLabel: 12,240"), MaxFrames), host.Screen());
 				Assert.Equal(1, Knight(host).StackItems[200512] + Knight(host).StackItems[200514]);
 
+				// A valor shard (the bag's #6) sells at its table price, 10 gold.
+				PressOnStackItem(host, 6, "m_sellButton");
+				Assert.True(host.StepUntil(() => host.Find(count + "m_sellButton") != null, MaxFrames), host.Screen());
+				host.Step(10);
+				Assert.Null(host.Press(count + "m_sellButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_goldLabel: 12,250"), MaxFrames), host.Screen());
+				Assert.Equal(4, Knight(host).StackItems[2001]);
+
 				// The weapon stone's making opens the crafting dialog on its tab, the making picked.
 				PressOnStackItem(host, 7, "m_makingButton");
 				Assert.True(host.StepUntil(() => host.Find(Ui + "MakingDialog(Clone)/MakingStackItemDialog(Clone)") != null, MaxFrames), host.Screen());
@@ -452,11 +479,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnAccessoryChoiceMailGivesTheAccessoryPicked()
+		public void AnAccessoryChoiceMailAndASelectedItemMailGiveTheItemPicked()
 		{
 			using (GameHost host = InTheVillage("jeweler"))
 			{
-				// The data file's jeweler (immortal gear) has a ticket for a C grade necklace or ring.
+				// The data file's jeweler (immortal gear) has a ticket for a C grade necklace or ring, and one for a piece of immortal gear.
 				Assert.Null(host.Press(Hud + "m_mailBoxButton"));
 				string receive = Ui + "MailBoxDialog(Clone)/ScrollView/scrollViewWrap/Row0/m_receiveButton";
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rewardTypeInfo: Accessory choice info"), MaxFrames), host.Screen());
@@ -476,11 +503,22 @@ namespace Game.Tests
 				// AccessoriesSelect: the ruby ring comes, the mail goes.
 				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: [EA9841FF]Ruby Ring[-] / Accessory choice finished"), MaxFrames), host.Screen());
 				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
-				Assert.True(host.StepUntil(() => host.Screen().Contains("m_emptyLabel: Mail box empty str"), MaxFrames), host.Screen());
 				ServerData.Account jeweler = host.Servers.Data.FindByLoginName("jeweler");
-				Assert.Empty(jeweler.Mail);
 				Assert.Contains(jeweler.Characters[0].Items, item => item.ItemTableID == 200112);
 				Assert.Contains(Engine.Instance.InventoryManager.ExtractItems(ItemCategory.Accessory), item => item.ItemTableID.RawValue == 200112);
+
+				// The selected item mail (SelectedItemTable) asks the kind; ItemSelected: the boots of its gear come, the mail goes.
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rewardTypeInfo: Immortal gear of your choice"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(receive));
+				string boots = Ui + "EquipItemTypeSelectDialog(Clone)/m_typeButtons4";
+				Assert.True(host.StepUntil(() => host.Find(boots) != null, MaxFrames), host.Screen());
+				Assert.Contains("m_typeButtons4\n  label  label: Boots", host.Screen());
+				Assert.Null(host.Press(boots));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("NameLabel: [FFFFFFFF]Immortal Boots"), MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_emptyLabel: Mail box empty str"), MaxFrames), host.Screen());
+				Assert.Empty(jeweler.Mail);
+				Assert.Contains(jeweler.Characters[0].Items, item => item.ItemTableID == 200125);
+				Assert.Contains(Engine.Instance.InventoryManager.ExtractItems(ItemCategory.DefenceGear), item => item.ItemTableID.RawValue == 200125);
 			}
 		}
 
