@@ -54,6 +54,8 @@ namespace StandInServer
 			public int Level = 1;
 			public long Exp;
 			public List<Item> Items = new List<Item>();
+			/// <summary>The bag's expansions bought (each adds the client's Inventory_Add_Count places).</summary>
+			public int ExpansionCount;
 			/// <summary>The last tutorial guide cleared: -1 none yet (a new character's), -3 no tutorial.</summary>
 			public int TutorialSequence = -3;
 			/// <summary>The maps cleared, with the clear level reached (0 to 2: one star to three).</summary>
@@ -292,6 +294,13 @@ namespace StandInServer
 			public int ComposeGold;
 		}
 
+		/// <summary>The choice of a selected item mail (its value: the client's SelectedItemTable id): the item each kind (an ItemType name) gives.</summary>
+		public class SelectedItem
+		{
+			public int SelectedItemID;
+			public Dictionary<string, Item> Items = new Dictionary<string, Item>();
+		}
+
 		/// <summary>A making of an item from a seed item: what it gives, costs and can be made with.</summary>
 		public class Recipe
 		{
@@ -314,6 +323,8 @@ namespace StandInServer
 			public long Gold;
 			public int Gem;
 			public int HonorPoint;
+			/// <summary>The gems bought with money (the store never pays here).</summary>
+			public int PurchasedGem;
 			/// <summary>The explorers' coin, the black market's money.</summary>
 			public int Akkad;
 			/// <summary>The shop's mileage points and the last of its reward steps taken.</summary>
@@ -492,7 +503,7 @@ namespace StandInServer
 		public List<MileageStep> Mileage = new List<MileageStep>();
 		/// <summary>The products offered one after another (the flat-rate package's among them).</summary>
 		public List<SequentialShopProduct> SequentialShopProducts = new List<SequentialShopProduct>();
-		/// <summary>The web server's pages (the notice board, the event page) by path under its address.</summary>
+		/// <summary>The web server's pages (the notice board, the event page, the customer centre) by path under its address.</summary>
 		public Dictionary<string, string> Pages = new Dictionary<string, string>();
 		public List<AttendReward> AttendRewards = new List<AttendReward>();
 		public List<Stage> Stages = new List<Stage>();
@@ -500,8 +511,9 @@ namespace StandInServer
 		public List<Reward> ExtinctPrices = new List<Reward>();
 		/// <summary>The gems that raising the sweep tickets' maximum to each count costs (by that count).</summary>
 		public Dictionary<int, int> ExtinctTicketGems = new Dictionary<int, int>();
-		/// <summary>The gems a revive in battle costs.</summary>
+		/// <summary>The gems a revive in battle costs, and an expansion of the bag.</summary>
 		public int ReviveGem;
+		public int InventoryExpansionGem;
 		/// <summary>The seconds until the next battle ticket, as the server tells with the tickets (it gives none in a run).</summary>
 		public int TicketRefillSec;
 		public List<ItemLevel> ItemLevels = new List<ItemLevel>();
@@ -514,6 +526,7 @@ namespace StandInServer
 		/// <summary>What a synthesis of items costs, and the items it may give (one at random).</summary>
 		public int SynthesisGold;
 		public List<int> SynthesisItems = new List<int>();
+		public List<SelectedItem> SelectedItems = new List<SelectedItem>();
 		public List<Guild> Guilds = new List<Guild>();
 		/// <summary>The gold a new guild costs, and the mail that a member's attendance brings.</summary>
 		public int GuildCreateGold;
