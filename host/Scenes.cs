@@ -238,8 +238,9 @@ namespace Host
 			UIContainer container = Engine.Instance.UIContainer;
 			if (container != null)
 			{
+				// The scene before's HUD goes at once, so that the new scene's scripts find only the new one.
 				foreach (HUDScene old in container.GetComponentsInChildren<HUDScene>(true))
-					UnityEngine.Object.Destroy(old.gameObject);
+					UnityEngine.Object.DestroyImmediate(old.gameObject);
 				foreach (CharacterCreateScene scene in container.GetComponentsInChildren<CharacterCreateScene>(true))
 					UnityEngine.Object.Destroy(scene.gameObject);
 				hud = (THud)Add(typeof(THud), container.transform, typeof(THud).Name, 0, prepare);

@@ -384,6 +384,8 @@ namespace Assets.Script.Engine
 			if (UIContainer != null)
 			{
 				UIContainer.LoadingWaitingDialogDestroy(string.Empty);
+				// A battle's result closes with its scene (for the next stage, a retry or the village).
+				UIContainer.ResultDialogDestroy();
 			}
 			if (OnLoadLevelSuccessd != null)
 			{
