@@ -96,6 +96,12 @@ namespace Assets.Script
 				rewards.Add(new GachaResult { GachaType = GachaType.Item, Value = item.RawValue, StackCount = 1 });
 			foreach (StackInventoryItem stack in rewardStackItems ?? new StackInventoryItem[0])
 				rewards.Add(new GachaResult { GachaType = GachaType.Stack_Item, Value = stack.StackItemTableID.RawValue, StackCount = stack.Count });
+			// Its world map button goes back to the village, which opens the world map (at the category the result set).
+			Engine.Engine.Instance.UIContainer.CombatHUDScene.OnOpenWorldMap = _ =>
+			{
+				Engine.Engine.Instance.villageDialogOpener = new DialogOpener.DialogOpenerReserveInfo(DialogOpener.DialogOpenerType.WorldMap);
+				onExit();
+			};
 			Engine.Engine.Instance.UIContainer.CreateResultDialog(result, resultStageNumber, playTime, deaths.ToString(), kills.ToString(), exp, gold,
 				showResetButton && battleResultType == BattleResultType.Dead, onRevival, onExit, rewards.ToArray(), gachaResults, showNewNoticePopup);
 			if (onGiveUpTransactionUnLock != null)

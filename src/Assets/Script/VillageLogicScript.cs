@@ -53,6 +53,8 @@ namespace Assets.Script
 						Engine.Engine.Instance.StorageManager.ReqStorageInfo(open);
 				};
 				hud.OnCreateFriendListDialog = tab => Engine.Engine.Instance.UIContainer.CreateFriendsListDialog(tab, dialog => new FriendsListActions(hud, dialog));
+				// The dialog that another scene reserved (a result's world map...) opens once the HUD is up.
+				hud.dialogOpener.enabled = true;
 				hud.InitializeDialogs();
 			}
 			return hud;
