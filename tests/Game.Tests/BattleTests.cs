@@ -25,11 +25,12 @@ namespace Game.Tests
 			return host.Servers.Data.FindByLoginName("knight");
 		}
 
-		/// <summary>From the village, the world map's first stage's room (or the room's next stage), started: its scene loads.</summary>
+		/// <summary>From the village (or its world map), the world map's first stage's room (or the room's next stage), started: its scene loads.</summary>
 		static void StartStage(GameHost host, bool next = false)
 		{
-			Assert.Null(host.Press(VillageHud + "/m_combatButton"));
 			string stage = Ui + "WorldMapDialog(Clone)/_WorldMapRenderer(Clone)/m_button";
+			if (host.Find(stage) == null)
+				Assert.Null(host.Press(VillageHud + "/m_combatButton"));
 			Assert.True(host.StepUntil(() => host.Find(stage) != null, MaxFrames), host.Screen());
 			Assert.Null(host.Press(stage));
 			Assert.True(host.StepUntil(() => host.Screen().Contains("m_subTitleLabel: Stage Forest Road"), MaxFrames), host.Screen());
@@ -40,8 +41,7 @@ namespace Game.Tests
 
 		static void InTheStage(GameHost host, string scene)
 		{
-			Assert.True(host.StepUntil(() => host.Find(Buttons + "NormalAttack") != null && Engine.Instance.Player != null, MaxFrames), host.Screen());
-			Assert.Contains("-- scene " + scene, host.Screen());
+			Assert.True(host.StepUntil(() => host.Find(Buttons + "NormalAttack") != null && Engine.Instance.Player != null && host.Screen().Contains("-- scene " + scene), MaxFrames), host.Screen());
 		}
 
 		/// <summary>Strikes with the attack button (a skill now and then) until the stage's result shows.</summary>
@@ -135,14 +135,17 @@ namespace Game.Tests
 				Assert.Equal(12860, Knight(host).Gold);
 				Assert.Equal(1920, Knight(host).Characters[0].Exp);
 				Assert.Equal(7, Knight(host).Characters[0].Items.Count);
-				// The buttons unlock once the exp bar has filled (about 2 s).
-				Assert.True(host.StepUntil(() => host.Press(Result + "m_exitButton") == null, MaxFrames), host.Screen());
-				Assert.True(host.StepUntil(() => host.Screen().Contains("m_goldLabel: 12,860"), MaxFrames), host.Screen());
 				Assert.True(Engine.Instance.IsClearedMap(new MapID(1001)));
 
-				// The next stage's boss fells an idle knight: a revive costs 50 gems (BattleRevive).
-				StartStage(host, true);
+				// The result's next stage opens its room; the result closes as that stage loads.
+				// The buttons unlock once the exp bar has filled (about 2 s).
+				Assert.True(host.StepUntil(() => host.Press(Result + "m_nextStageButton") == null, MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_subTitleLabel: Stage Wolf Den"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Room + "startButton"));
 				InTheStage(host, "Stage_1_2");
+				Assert.True(host.StepUntil(() => host.Find(Result + "m_exitButton") == null, MaxFrames), host.Screen());
+
+				// The next stage's boss fells an idle knight: a revive costs 50 gems (BattleRevive).
 				for (int i = 0; i < 40 && host.Find(Ui + "RespawnDialog(Clone)") == null; i++)
 				{
 					Assert.Null(host.Press(Buttons + "NormalAttack"));
@@ -166,6 +169,17 @@ namespace Game.Tests
 				Assert.Null(host.Press(Room + "startButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough ticket"), MaxFrames), host.Screen());
 				Assert.Equal(2, Knight(host).PveTickets);
+
+				// The result's world map goes back to the village (the first stage's gold shown), whose world
+				// map opens at the stages' category; a stage is chosen from it (its room refuses now).
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				Assert.Null(host.Press(Room + "m_container/TopGoodsBar(Clone)/m_exitButton"));
+				Assert.Null(host.Press(Result + "m_worldMapButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "WorldMapDialog(Clone)") != null && host.Screen().Contains("m_titleLabel: 1-1"), MaxFrames), host.Screen());
+				Assert.Contains("m_goldLabel: 12,860", host.Screen());
+				Assert.True(host.StepUntil(() => host.Find(Result + "m_exitButton") == null, MaxFrames), host.Screen());
+				StartStage(host, true);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough ticket"), MaxFrames), host.Screen());
 			}
 		}
 	}
