@@ -135,6 +135,9 @@ namespace Game.Tests
 				Assert.Equal(12860, Knight(host).Gold);
 				Assert.Equal(1920, Knight(host).Characters[0].Exp);
 				Assert.Equal(7, Knight(host).Characters[0].Items.Count);
+				// The gauge rises from the Lv.12's 1,800 exp to 1,920 of the level table's 3,600.
+				Assert.Contains("_expLabel: 50.00%", screen);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("_expLabel: 53.33%"), MaxFrames), host.Screen());
 				// The buttons unlock once the exp bar has filled (about 2 s).
 				Assert.True(host.StepUntil(() => host.Press(Result + "m_exitButton") == null, MaxFrames), host.Screen());
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_goldLabel: 12,860"), MaxFrames), host.Screen());
