@@ -284,7 +284,9 @@ namespace Game.Tests
 				host.Step(15);
 				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
 
+				// None of the free-for-all's 5 tickets left: the next comes in the ten minutes told at the selection.
 				Open(host, Modes + "2", "FreeForAllDialog(Clone)");
+				Assert.Matches("m_ticketCountLabel: 0/5\n  label  m_ticketTimerLabel: 00:09:[0-5][0-9]\n", host.Screen());
 				Assert.Null(host.Press(Ui + "FreeForAllDialog(Clone)/m_confirmButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("Not enough challange mode ticket / Enter using gam"), MaxFrames), host.Screen());
 
