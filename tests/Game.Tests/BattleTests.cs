@@ -26,7 +26,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>From the village, the world map's first stage's room (or the room's next stage), started: its scene loads.</summary>
-		static void StartStage(GameHost host, bool next = false)
+		internal static void StartStage(GameHost host, bool next = false)
 		{
 			Assert.Null(host.Press(VillageHud + "/m_combatButton"));
 			string stage = Ui + "WorldMapDialog(Clone)/_WorldMapRenderer(Clone)/m_button";
@@ -38,14 +38,14 @@ namespace Game.Tests
 			Assert.Null(host.Press(Room + "startButton"));
 		}
 
-		static void InTheStage(GameHost host, string scene)
+		internal static void InTheStage(GameHost host, string scene)
 		{
 			Assert.True(host.StepUntil(() => host.Find(Buttons + "NormalAttack") != null && Engine.Instance.Player != null, MaxFrames), host.Screen());
 			Assert.Contains("-- scene " + scene, host.Screen());
 		}
 
 		/// <summary>Strikes with the attack button (a skill now and then) until the stage's result shows.</summary>
-		static void FightToTheResult(GameHost host)
+		internal static void FightToTheResult(GameHost host)
 		{
 			for (int i = 0; i < 60 && host.Find(Result + "m_exitButton") == null; i++)
 			{

@@ -197,6 +197,14 @@ namespace Game.Tests
 				host.Step(61);
 				Assert.Null(host.Press(Ui + "LevelupNoticeDialog(Clone)/m_closeButton"));
 				Assert.True(host.StepUntil(() => host.Find(Ui + "LevelupNoticeDialog(Clone)") == null, MaxFrames), host.Screen());
+
+				// Below the top guardian level (the formula table's G.Lv.10) a stage's 120 exp fill a little of the 24,025 his level needs.
+				BattleTests.StartStage(host);
+				BattleTests.InTheStage(host, "Stage_1_1");
+				BattleTests.FightToTheResult(host);
+				Assert.Contains("_rewardEXPValueLabel: Result reward exp: 120", host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("_expLabel: 0.50%"), MaxFrames), host.Screen());
+				Assert.Equal(120, host.Servers.Data.FindByLoginName("paladin").Characters[0].Exp);
 			}
 		}
 
