@@ -20,7 +20,9 @@ public class TreasureChestReleaseSlot : MonoBehaviour
 		if (item != null)
 		{
 			m_chestSprite.spriteName = TreasureBox_RewardTable.GetTreasureBoxRewardInfo(item._ItemTableID).Icon_Name;
-			m_remainTimeLabel.text = System.TimeSpan.FromSeconds(item._RemainTime).ToString();
+			// The time left, as the chests' list shows their opening times: whole hours, or minutes below one.
+			m_remainTimeLabel.text = item._RemainTime >= 3600 ? item._RemainTime / 3600 + UIStringDatas.GetStringData(UIStringDatas.StringData.TxtLabelHour)
+				: item._RemainTime / 60 + UIStringDatas.GetStringData(UIStringDatas.StringData.TxtLabelMin);
 		}
 	}
 }

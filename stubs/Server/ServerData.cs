@@ -167,6 +167,8 @@ namespace StandInServer
 			public int ItemTableID;
 			public int OpenSlotIndex = -1;
 			public long OpenEnd;
+			/// <summary>In the data file: the seconds its opening has left when the servers start (its OpenEnd from then).</summary>
+			public long OpenLeft { set { OpenEnd = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + value; } }
 		}
 
 		/// <summary>What a chest (TreasureBox_RewardTable's id) holds, the seconds it takes to open and the gems that open it at once.</summary>

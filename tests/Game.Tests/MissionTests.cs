@@ -234,6 +234,8 @@ namespace Game.Tests
 				Assert.Null(host.Press(Ui + "VillageHUDScene/m_treasureChestButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Bronze chest"), MaxFrames), host.Screen());
 				Assert.Contains("m_timeLabel: 5 min", host.Screen());
+				// The silver chest in the release slot: some 30 minutes left when the servers started.
+				Assert.Matches("m_remainTimeLabel: 2[0-9] min", host.Screen());
 
 				// The release slot is taken: the bronze chest opens at once for its 50 gems.
 				Assert.Null(host.Press(Chests + "m_ChestInvenSlots0/m_slotButton"));
