@@ -47,7 +47,7 @@ namespace StandInServer
 				m_playing[account.UserID] = stage;
 			confirm.BossDropItemIDs = confirm.SemiBossDropItemIDs = new ItemTableID[0];
 			confirm.TicketCount = account.PveTickets;
-			confirm.RemainSec = m_servers.Data.TicketRefillSec;
+			confirm.RemainSec = RefillPveTickets(account);
 			confirm.Gold = new Gold(account.Gold);
 			confirm.Gem = new Gem(account.Gem);
 			confirm.TimeOptionInfos = new TimeOptionInfo[0];
@@ -88,7 +88,7 @@ namespace StandInServer
 			confirm.Gem = new Gem(account.Gem);
 			confirm.HonorPoint = account.HonorPoint;
 			confirm.NormalTicketCount = account.PveTickets;
-			confirm.NormalTicketRemainSec = m_servers.Data.TicketRefillSec;
+			confirm.NormalTicketRemainSec = RefillPveTickets(account);
 			confirm.PotionStackItem = new StackInventoryItem(StackItemTableID.Invalid, 0);
 			confirm.PotionStackItem2 = new StackInventoryItem(StackItemTableID.Invalid, 0);
 			confirm.MailBoxInfos = account.Mail.ConvertAll(ToMailBoxInfo).ToArray();

@@ -115,10 +115,10 @@ namespace StandInServer
 					// A party of the account's own character: its members, then the start once it is ready.
 					CreatureInfo[] members = { ToCreatureInfo(account, Played(account)) };
 					if (Party(account) == PacketID.DefenceBattleStartRequest)
-						connection.Send(new MultiBattleCoopMemberInfoPacket { IsHost = true, Members = members, TicketCount = account.PveTickets, RemainSec = m_servers.Data.TicketRefillSec, Gold = new Gold(account.Gold), Gem = new Gem(account.Gem), TimeOptionInfos = new TimeOptionInfo[0] });
+						connection.Send(new MultiBattleCoopMemberInfoPacket { IsHost = true, Members = members, TicketCount = account.PveTickets, RemainSec = RefillPveTickets(account), Gold = new Gold(account.Gold), Gem = new Gem(account.Gem), TimeOptionInfos = new TimeOptionInfo[0] });
 					else if (Party(account) == PacketID.ExplorationStartRequest)
 						connection.Send(new MultiBattleExplorationMemberInfoPacket { IsHost = true, MyNetID = members[0].NetID, Members = members, MemberSpawnIndexs = new[] { 0 }, Positions = new UnityEngine.Vector3[1],
-							TriggerEventIDs = new int[0], TicketCount = account.PveTickets, TicketRemainTime = m_servers.Data.TicketRefillSec, Gold = new Gold(account.Gold), Gem = new Gem(account.Gem), TimeOptionInfos = new TimeOptionInfo[0] });
+							TriggerEventIDs = new int[0], TicketCount = account.PveTickets, TicketRemainTime = RefillPveTickets(account), Gold = new Gold(account.Gold), Gem = new Gem(account.Gem), TimeOptionInfos = new TimeOptionInfo[0] });
 					return true;
 				case PacketID.ReadyToStartRequest:
 					connection.Send(new ReadyToStartConfirmPacket());

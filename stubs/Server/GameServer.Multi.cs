@@ -186,7 +186,7 @@ namespace StandInServer
 			}
 			MultiBattleCoopMemberInfoPacket info = new MultiBattleCoopMemberInfoPacket { IsHost = true, spawnIndex = 0, Members = members.ToArray() };
 			info.TicketCount = account.PveTickets;
-			info.RemainSec = m_servers.Data.TicketRefillSec;
+			info.RemainSec = RefillPveTickets(account);
 			info.Gold = new Gold(account.Gold);
 			info.Gem = new Gem(account.Gem);
 			info.TimeOptionInfos = new TimeOptionInfo[0];
@@ -231,7 +231,7 @@ namespace StandInServer
 			end.Level = new Level(character.Level);
 			end.Exp = new Exp(character.Exp);
 			end.TicketCount = account.PveTickets;
-			end.RemainSec = m_servers.Data.TicketRefillSec;
+			end.RemainSec = RefillPveTickets(account);
 			end.PotionStackItem = end.PotionStackItem2 = new StackInventoryItem(StackItemTableID.Invalid, 0);
 			end.TotalGold = new Gold(account.Gold);
 			end.TotalGem = new Gem(account.Gem);

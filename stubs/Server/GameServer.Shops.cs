@@ -185,7 +185,7 @@ namespace StandInServer
 			result.HonorPoint = account.HonorPoint;
 			result.Akkad = account.Akkad;
 			result.TicketCount = account.PveTickets;
-			result.TicketRemainSec = m_servers.Data.TicketRefillSec;
+			result.TicketRemainSec = RefillPveTickets(account);
 			result.DefenceTicketCount = account.Tickets.GetValueOrDefault("DEFENCE");
 			result.LeagueTicketCount = account.Tickets.GetValueOrDefault("PVP");
 			result.FfaTicketCount = account.Tickets.GetValueOrDefault("FREE_FOR_ALL");

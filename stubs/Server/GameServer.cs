@@ -6,6 +6,7 @@
 // GameServer.Shops.cs's). It plays no game: other requests are logged, not answered.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Assets.Script.Engine;
 using ServerLibrary;
 using ServerLibrary.Packets;
@@ -39,6 +40,8 @@ namespace StandInServer
 				connection.Close();
 				return true;
 			}
+			// The battle tickets that time brought since the last request count in its answer.
+			RefillPveTickets(account);
 			switch (packet.ID)
 			{
 				case PacketID.SelectCreatureRequest:
@@ -117,13 +120,34 @@ namespace StandInServer
 			UserTicketInfo pve = new UserTicketInfo();
 			pve.TicketFormula = TicketFormula.TIME;
 			pve.UserTicketType = UserTicketType.PVE;
+			pve.RemainSec = RefillPveTickets(account);
 			pve.TicketCount = account.PveTickets;
-			pve.RemainSec = m_servers.Data.TicketRefillSec;
 			pve.UpdateTime = confirm.ServerTime;
 			confirm.UserTicketInfos = new[] { pve };
 			confirm._DispatchMapInfos = account.Dispatches.ConvertAll(ToDispatchMapInfo).ToArray();
 			AuthorizeSocial(account, confirm);
 			connection.Send(confirm);
+		}
+
+		/// <summary>
+		/// Fills the account's battle tickets as the client counts them: one each TicketRefillSec while
+		/// under the cap of its highest character's level, the time counted from its first tell or from
+		/// when it fell under the cap. Gives the seconds to the next ticket.
+		/// </summary>
+		int RefillPveTickets(ServerData.Account account)
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			int level = account.Characters.Count > 0 ? account.Characters.Max(c => c.Level) : 0;
+			// (The caps rise with the level.)
+			int cap = m_servers.Data.PveTicketCaps.Where(step => step.Key <= level).Select(step => step.Value).DefaultIfEmpty(0).Max();
+			while (account.PveTicketEnd > 0 && account.PveTicketEnd <= now && account.PveTickets < cap)
+			{
+				account.Tickets["PVE"] = ++account.PveTickets;
+				account.PveTicketEnd += m_servers.Data.TicketRefillSec;
+			}
+			if (account.PveTicketEnd == 0 || account.PveTickets >= cap)
+				account.PveTicketEnd = now + m_servers.Data.TicketRefillSec;
+			return (int)(account.PveTicketEnd - now);
 		}
 
 		SelectCreatureConfirmPacket SelectCreature(ServerData.Account account, int classID)
@@ -185,7 +209,8 @@ namespace StandInServer
 			confirm.HonorPoint = account.HonorPoint;
 			confirm.Akkad = account.Akkad;
 			confirm.TicketCount = account.PveTickets;
-			confirm.RemainTime = confirm.DefenceTicketRemainTime = confirm.LeagueTicketRemainTime = confirm.FfaTicketRemainTime = m_servers.Data.TicketRefillSec;
+			confirm.RemainTime = RefillPveTickets(account);
+			confirm.DefenceTicketRemainTime = confirm.LeagueTicketRemainTime = confirm.FfaTicketRemainTime = m_servers.Data.TicketRefillSec;
 			confirm.DefenceTicketCount = account.Tickets.GetValueOrDefault("DEFENCE");
 			confirm.LeagueTicketCount = account.Tickets.GetValueOrDefault("PVP");
 			confirm.FfaTicketCount = account.Tickets.GetValueOrDefault("FREE_FOR_ALL");

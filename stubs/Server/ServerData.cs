@@ -320,8 +320,9 @@ namespace StandInServer
 			public int MileageRewardStep;
 			/// <summary>The purchase events whose attendance runs (AttendCount days attended of EventRewardTableID's rewards).</summary>
 			public List<AuthorizeConfirmPacket.AttendInfo> PurchaseAttends = new List<AuthorizeConfirmPacket.AttendInfo>();
-			/// <summary>The battle (PVE) tickets held.</summary>
+			/// <summary>The battle (PVE) tickets held, and when the next comes by time (unix seconds; 0: not counted yet).</summary>
 			public int PveTickets;
+			public long PveTicketEnd;
 			/// <summary>The tickets held of each mode, by TicketType name (PVE, COOP, DEFENCE, PVP, FREE_FOR_ALL, GUILD_BATTLE; ELITE_RAID and INFINITY_TOWER come with their modes' info); a mode not named holds none.</summary>
 			public Dictionary<string, int> Tickets = new Dictionary<string, int>();
 			/// <summary>The class played last.</summary>
@@ -493,8 +494,12 @@ namespace StandInServer
 		public List<Stage> Stages = new List<Stage>();
 		/// <summary>The gems a revive in battle costs.</summary>
 		public int ReviveGem;
-		/// <summary>The seconds until the next battle ticket, as the server tells with the tickets (it gives none in a run).</summary>
+		/// <summary>
+		/// The seconds that bring a battle ticket, and the tickets that time fills up to, by the level from
+		/// which each cap holds of the account's highest character (the client's LevelTable MaxStoryTicket).
+		/// </summary>
 		public int TicketRefillSec;
+		public Dictionary<int, int> PveTicketCaps = new Dictionary<int, int>();
 		public List<ItemLevel> ItemLevels = new List<ItemLevel>();
 		public List<Material> UpgradeMaterials = new List<Material>();
 		public List<ItemKind> ItemKinds = new List<ItemKind>();

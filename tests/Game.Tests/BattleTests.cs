@@ -85,6 +85,18 @@ namespace Game.Tests
 				Assert.Contains("InfoLabel: Not enough ticket", host.Screen());
 				Assert.Equal(2, Knight(host).PveTickets);
 				Assert.Equal(12500, Knight(host).Gold);
+
+				// Twenty minutes on, the client and the game server have each counted a ticket every ten minutes
+				// (the formula table's Normal_Refresh_Sec, the data file's TicketRefillSec): the start takes the four.
+				Knight(host).PveTicketEnd -= 1200;
+				UnityEngine.StandInHost.Step(600f);
+				UnityEngine.StandInHost.Step(600f);
+				Assert.Equal(4, Engine.Instance.TicketManager.GetUserTicketCount(UserTicketType.PVE));
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				host.Step(15);
+				Assert.Null(host.Press(Room + "startButton"));
+				InTheStage(host, "Stage_1_1");
+				Assert.Equal(0, Knight(host).PveTickets);
 			}
 		}
 
