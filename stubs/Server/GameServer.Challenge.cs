@@ -5,7 +5,8 @@
 // tickets of the data file's stage (a day dungeon's entries, the battle, defence or tower
 // tickets); the infinity tower's end rewards each floor cleared and keeps the best run; the
 // abyss and exploration are party battles of the account's character alone, started once it is
-// ready and won when the client reports the map cleared (the stage's reward, the map cleared).
+// ready, won when the client reports the map cleared (the stage's reward, the map cleared) and
+// lost when it reports its member down.
 // The battles themselves are the client's.
 using System;
 using System.Collections.Generic;
@@ -128,10 +129,13 @@ namespace StandInServer
 						connection.Send(new MultiBattleExplorationModeStartPacket());
 					return true;
 				case PacketID.CoopLevelClear:
+				// The party's one member down (the client's report) loses its battle.
+				case PacketID.Dead when Party(account) != default && ((DeadPacket)packet).NetID.RawValue == ToCreatureInfo(account, Played(account)).NetID.RawValue:
+					bool cleared = packet.ID == PacketID.CoopLevelClear;
 					if (Party(account) == PacketID.DefenceBattleStartRequest)
-						SendWithGold(connection, account, EndDefence(account));
+						SendWithGold(connection, account, EndDefence(account, cleared));
 					else if (Party(account) == PacketID.ExplorationStartRequest)
-						connection.Send(EndExploration(account));
+						connection.Send(EndExploration(account, cleared));
 					return true;
 				case PacketID.InfinityTowerEnd_2_Request:
 					connection.Send(EndTower(account, (InfinityTowerEnd_2_RequestPacket)packet));
@@ -184,36 +188,38 @@ namespace StandInServer
 		}
 
 		/// <summary>
-		/// A party battle won: the stage's gold, exp and items go to the party's one member, and its
-		/// map counts as cleared.
+		/// A party battle's end: won, the stage's gold, exp and items go to the party's one member, and
+		/// its map counts as cleared; lost, it gives nothing.
 		/// </summary>
-		List<ServerData.Item> ClearParty(ServerData.Account account)
+		List<ServerData.Item> EndParty(ServerData.Account account, bool cleared)
 		{
 			ServerData.Stage stage;
 			m_playing.Remove(account.UserID, out stage);
 			m_parties.Remove(account.UserID);
+			if (!cleared)
+				return new List<ServerData.Item>();
 			account.Gold += stage.Gold;
 			Played(account).Exp += stage.Exp;
 			return GrantClear(account, Played(account), stage, 2);
 		}
 
-		MultiBattleCoopEndPacket EndDefence(ServerData.Account account)
+		MultiBattleCoopEndPacket EndDefence(ServerData.Account account, bool cleared)
 		{
-			List<ServerData.Item> rewards = ClearParty(account);
+			List<ServerData.Item> rewards = EndParty(account, cleared);
 			ServerData.Character character = Played(account);
 			MultiBattleCoopEndPacket end = CoopEnd(account, character, rewards);
-			end.Result = MultiBattleResult.Win;
+			end.Result = cleared ? MultiBattleResult.Win : MultiBattleResult.Lose;
 			end.CoopRewardItemPlayerInfos = new[] { new MultiBattleCoopEndPacket.CoopRewardItemPlayerInfo { NetID = ToCreatureInfo(account, character).NetID, GachaResult = new GachaResult { GachaType = GachaType.None } } };
 			end.Ranking = 1;
 			return end;
 		}
 
-		MultiBattleExplorationModeEndPacket EndExploration(ServerData.Account account)
+		MultiBattleExplorationModeEndPacket EndExploration(ServerData.Account account, bool cleared)
 		{
-			List<ServerData.Item> rewards = ClearParty(account);
+			List<ServerData.Item> rewards = EndParty(account, cleared);
 			ServerData.Character character = Played(account);
 			MultiBattleExplorationModeEndPacket end = new MultiBattleExplorationModeEndPacket();
-			end.Result = MultiBattleResult.Win;
+			end.Result = cleared ? MultiBattleResult.Win : MultiBattleResult.Lose;
 			end.Level = new Level(character.Level);
 			end.Exp = new Exp(character.Exp);
 			end.PotionStackItem = end.PotionStackItem2 = new StackInventoryItem(StackItemTableID.Invalid, 0);

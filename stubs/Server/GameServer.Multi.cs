@@ -5,7 +5,8 @@
 // number) and checks the tickets of the mode (the map's Stage); the room holds the player's own
 // character and the host's; when the player asks for matching the battle starts with them, the
 // tickets spent, the other characters as AI players that the player's client drives (it is the host).
-// A clear ends the party's battle with the stage's reward; a league match is against the nearest
+// A clear ends the party's battle with the stage's reward, the fall of its last member standing (the
+// client's reports) with none; a league match is against the nearest
 // ranked account, moved by the client's AI, and its end moves the score by the data file's League.
 // A free-for-all pits the player against the two ranked accounts nearest in its score, moved by the
 // client's AI; the client's reports of the fighters' falls count the kills, and the player's fall,
@@ -43,6 +44,8 @@ namespace StandInServer
 			public string TicketType;
 			public bool UseGem;
 			public Room Room;
+			/// <summary>A party's members still standing, by net id.</summary>
+			public List<int> Standing;
 			public ServerData.Account Opponent;
 			/// <summary>A free-for-all's fighters (the player first), their kills and who is down.</summary>
 			public List<ServerData.Account> Fighters;
@@ -119,6 +122,11 @@ namespace StandInServer
 				case PacketID.MultiBattleGiveUp when battle != null && battle.Fighters != null:
 					connection.Send(EndFreeForAll(account, battle));
 					return true;
+				case PacketID.Dead when battle != null && battle.Standing != null:
+					// The party's last member down (the client's reports) loses its battle.
+					if (battle.Standing.Remove(((DeadPacket)packet).NetID.RawValue) && battle.Standing.Count == 0)
+						SendWithGold(connection, account, EndCoop(account, battle, false));
+					return true;
 				case PacketID.CoopLevelClear when battle != null:
 				case PacketID.CoopTimeoutNotify when battle != null:
 				case PacketID.MultiBattleGiveUp when battle != null:
@@ -185,6 +193,7 @@ namespace StandInServer
 				members.Add(host);
 			}
 			MultiBattleCoopMemberInfoPacket info = new MultiBattleCoopMemberInfoPacket { IsHost = true, spawnIndex = 0, Members = members.ToArray() };
+			battle.Standing = members.ConvertAll(member => member.NetID.RawValue);
 			info.TicketCount = account.PveTickets;
 			info.RemainSec = RefillPveTickets(account);
 			info.Gold = new Gold(account.Gold);

@@ -222,15 +222,19 @@ namespace Game.Tests
 		{
 			using (GameHost host = InTheVillage())
 			{
-				Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
-				Open(host, Modes + "0", "AbyssDungeonChoiceDialog(Clone)");
-				Assert.Null(host.Press(Ui + "AbyssDungeonPopupDialog(Clone)/m_closeButton"));
-				Open(host, Ui + "AbyssDungeonChoiceDialog(Clone)/m_levelButtons1", "AbyssDungeonDialog(Clone)");
-				Assert.Contains("m_strategyPointLabel: 75\n  label  m_strategyRewardCountLabel: 2", host.Screen());
-				StartsOn(host, "AbyssDungeonDialog(Clone)/m_startButton", 160102, CombatType.Defence);
-				Assert.Equal(4, Knight(host).Tickets["DEFENCE"]);
-				// The waiting room, then the battle once the party of one is counted down.
-				Assert.True(host.StepUntil(() => host.Find(Ui + "MultiPlayDialog(Clone)") != null, MaxFrames), host.Screen());
+				void Start(int ticketsLeft)
+				{
+					Open(host, Hud + "m_challengeModeButton", "ChallengeDialog(Clone)");
+					Open(host, Modes + "0", "AbyssDungeonChoiceDialog(Clone)");
+					Assert.Null(host.Press(Ui + "AbyssDungeonPopupDialog(Clone)/m_closeButton"));
+					Open(host, Ui + "AbyssDungeonChoiceDialog(Clone)/m_levelButtons1", "AbyssDungeonDialog(Clone)");
+					Assert.Contains("m_strategyPointLabel: 75\n  label  m_strategyRewardCountLabel: 2", host.Screen());
+					StartsOn(host, "AbyssDungeonDialog(Clone)/m_startButton", 160102, CombatType.Defence);
+					Assert.Equal(ticketsLeft, Knight(host).Tickets["DEFENCE"]);
+					// The waiting room, then the battle once the party of one is counted down.
+					Assert.True(host.StepUntil(() => host.Find(Ui + "MultiPlayDialog(Clone)") != null, MaxFrames), host.Screen());
+				}
+				Start(4);
 				FightToTheEnd(host, Ui + "ScenePVPResult/m_exitButton");
 				Assert.Contains("m_titleLabel: Result win", host.Screen());
 				Assert.Contains("m_rewardLabel: Lv.12 +600 EXP  14500 G", host.Screen());
@@ -238,6 +242,16 @@ namespace Game.Tests
 				Assert.Equal(14500, Knight(host).Gold);
 				BackToTheVillage(host, Ui + "ScenePVPResult/m_exitButton");
 				Assert.Contains("m_goldLabel: 14,500", host.Screen());
+
+				// The abyss has no revive: the knight's fall, told to the game server, ends the party's battle lost.
+				Start(3);
+				Assert.True(host.StepUntil(() => host.Find(Ui + "MultiPlayDialog(Clone)") == null && !Engine.Instance.UserControlHalt.Halt, MaxFrames), host.Screen());
+				Engine.Instance.Player.Die();
+				Assert.True(host.StepUntil(() => host.Find(Ui + "ScenePVPResult/m_exitButton") != null, MaxFrames), host.Screen());
+				Assert.Contains("m_titleLabel: Result lose", host.Screen());
+				Assert.Contains("m_rewardLabel: Lv.12 +0 EXP  14500 G", host.Screen());
+				Assert.Equal(14500, Knight(host).Gold);
+				BackToTheVillage(host, Ui + "ScenePVPResult/m_exitButton");
 			}
 		}
 

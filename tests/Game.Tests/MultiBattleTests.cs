@@ -87,6 +87,19 @@ namespace Game.Tests
 				Assert.Equal(5, Account(host, "knight").Challenge.EliteRaidWins);
 				BackInTheVillage(host, Result + "m_exitButton");
 				Assert.Contains("m_goldLabel: 13,400", host.Screen());
+
+				// The raid has no revive: once the knight and Morgana have fallen, the game server, told by the client, ends it lost.
+				EnterRoom(host, "10000042");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_playerNameLabels1: Morgana"), MaxFrames), host.Screen());
+				Assert.Null(host.Press(Room + "m_startButton"));
+				Assert.True(host.StepUntil(() => host.Find(Room) == null && host.Find(attack)?.GetComponent<UIButton>().isEnabled == true && !Engine.Instance.UserControlHalt.Halt, MaxFrames), host.Screen());
+				Engine.Instance.Player.Die();
+				host.Step(15);
+				System.Linq.Enumerable.First(Engine.Instance.CreatureRepository.Targets, creature => creature.Name == "Morgana").Die();
+				Assert.True(host.StepUntil(() => host.Find(Result + "m_exitButton") != null, MaxFrames), host.Screen());
+				Assert.Contains("m_titleLabel: Result lose", host.Screen());
+				Assert.Contains("m_rewardLabel: Lv.12 +0 EXP  13400 G", host.Screen());
+				Assert.Equal(5, Account(host, "knight").Challenge.EliteRaidWins);
 			}
 		}
 
