@@ -172,6 +172,8 @@ namespace StandInServer
 			public int ItemTableID;
 			public int OpenSlotIndex = -1;
 			public long OpenEnd;
+			/// <summary>In the data file: the seconds its opening has left when the servers start (its OpenEnd from then).</summary>
+			public long OpenLeft { set { OpenEnd = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + value; } }
 		}
 
 		/// <summary>What a chest (TreasureBox_RewardTable's id) holds, the seconds it takes to open and the gems that open it at once.</summary>
@@ -332,8 +334,9 @@ namespace StandInServer
 			public int MileageRewardStep;
 			/// <summary>The purchase events whose attendance runs (AttendCount days attended of EventRewardTableID's rewards).</summary>
 			public List<AuthorizeConfirmPacket.AttendInfo> PurchaseAttends = new List<AuthorizeConfirmPacket.AttendInfo>();
-			/// <summary>The battle (PVE) tickets held.</summary>
+			/// <summary>The battle (PVE) tickets held, and when the next comes by time (unix seconds; 0: not counted yet).</summary>
 			public int PveTickets;
+			public long PveTicketEnd;
 			/// <summary>The sweep tickets held (a sweep clears a stage cleared with three stars at once) and their maximum, and the sweeps paid for without one (the step of ExtinctPrices).</summary>
 			public int ExtinctTickets;
 			public int ExtinctMaxTickets;
@@ -514,8 +517,12 @@ namespace StandInServer
 		/// <summary>The gems a revive in battle costs, and an expansion of the bag.</summary>
 		public int ReviveGem;
 		public int InventoryExpansionGem;
-		/// <summary>The seconds until the next battle ticket, as the server tells with the tickets (it gives none in a run).</summary>
+		/// <summary>
+		/// The seconds that bring a battle ticket, and the tickets that time fills up to, by the level from
+		/// which each cap holds of the account's highest character (the client's LevelTable MaxStoryTicket).
+		/// </summary>
 		public int TicketRefillSec;
+		public Dictionary<int, int> PveTicketCaps = new Dictionary<int, int>();
 		public List<ItemLevel> ItemLevels = new List<ItemLevel>();
 		public List<Material> UpgradeMaterials = new List<Material>();
 		public List<ItemKind> ItemKinds = new List<ItemKind>();

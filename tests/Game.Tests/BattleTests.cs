@@ -37,7 +37,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>From the village, the world map's first stage's room (or the room's next stage), started: its scene loads.</summary>
-		static void StartStage(GameHost host, bool next = false)
+		internal static void StartStage(GameHost host, bool next = false)
 		{
 			OpenRoom(host);
 			if (next)
@@ -45,13 +45,13 @@ namespace Game.Tests
 			Assert.Null(host.Press(Room + "startButton"));
 		}
 
-		static void InTheStage(GameHost host, string scene)
+		internal static void InTheStage(GameHost host, string scene)
 		{
 			Assert.True(host.StepUntil(() => host.Find(Buttons + "NormalAttack") != null && Engine.Instance.Player != null && host.Screen().Contains("-- scene " + scene), MaxFrames), host.Screen());
 		}
 
 		/// <summary>Strikes with the attack button (a skill now and then) until the stage's result shows.</summary>
-		static void FightToTheResult(GameHost host)
+		internal static void FightToTheResult(GameHost host)
 		{
 			for (int i = 0; i < 60 && host.Find(Result + "m_exitButton") == null; i++)
 			{
@@ -91,6 +91,18 @@ namespace Game.Tests
 				Assert.Contains("InfoLabel: Not enough ticket", host.Screen());
 				Assert.Equal(2, Knight(host).PveTickets);
 				Assert.Equal(12500, Knight(host).Gold);
+
+				// Twenty minutes on, the client and the game server have each counted a ticket every ten minutes
+				// (the formula table's Normal_Refresh_Sec, the data file's TicketRefillSec): the start takes the four.
+				Knight(host).PveTicketEnd -= 1200;
+				UnityEngine.StandInHost.Step(600f);
+				UnityEngine.StandInHost.Step(600f);
+				Assert.Equal(4, Engine.Instance.TicketManager.GetUserTicketCount(UserTicketType.PVE));
+				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
+				host.Step(15);
+				Assert.Null(host.Press(Room + "startButton"));
+				InTheStage(host, "Stage_1_1");
+				Assert.Equal(0, Knight(host).PveTickets);
 			}
 		}
 
@@ -183,6 +195,9 @@ namespace Game.Tests
 				Assert.Equal(12860, Knight(host).Gold);
 				Assert.Equal(1920, Knight(host).Characters[0].Exp);
 				Assert.Equal(7, Knight(host).Characters[0].Items.Count);
+				// The gauge rises from the Lv.12's 1,800 exp to 1,920 of the level table's 3,600.
+				Assert.Contains("_expLabel: 50.00%", screen);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("_expLabel: 53.33%"), MaxFrames), host.Screen());
 				Assert.True(Engine.Instance.IsClearedMap(new MapID(1001)));
 
 				// The result's next stage opens its room; the result closes as that stage loads.

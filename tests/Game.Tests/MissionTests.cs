@@ -197,6 +197,14 @@ namespace Game.Tests
 				host.Step(61);
 				Assert.Null(host.Press(Ui + "LevelupNoticeDialog(Clone)/m_closeButton"));
 				Assert.True(host.StepUntil(() => host.Find(Ui + "LevelupNoticeDialog(Clone)") == null, MaxFrames), host.Screen());
+
+				// Below the top guardian level (the formula table's G.Lv.10) a stage's 120 exp fill a little of the 24,025 his level needs.
+				BattleTests.StartStage(host);
+				BattleTests.InTheStage(host, "Stage_1_1");
+				BattleTests.FightToTheResult(host);
+				Assert.Contains("_rewardEXPValueLabel: Result reward exp: 120", host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("_expLabel: 0.50%"), MaxFrames), host.Screen());
+				Assert.Equal(120, host.Servers.Data.FindByLoginName("paladin").Characters[0].Exp);
 			}
 		}
 
@@ -226,6 +234,8 @@ namespace Game.Tests
 				Assert.Null(host.Press(Ui + "VillageHUDScene/m_treasureChestButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Bronze chest"), MaxFrames), host.Screen());
 				Assert.Contains("m_timeLabel: 5 min", host.Screen());
+				// The silver chest in the release slot: some 30 minutes left when the servers started.
+				Assert.Matches("m_remainTimeLabel: 2[0-9] min", host.Screen());
 
 				// The release slot is taken: the bronze chest opens at once for its 50 gems.
 				Assert.Null(host.Press(Chests + "m_ChestInvenSlots0/m_slotButton"));
