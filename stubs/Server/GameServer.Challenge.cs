@@ -1,7 +1,8 @@
 // Stand-in for the game's game server: the entry requests of the challenge modes (elite raid,
 // PvP league, free-for-all, abyss, day dungeons, infinity tower). Each mode's info is the
 // account's record in the data file, its ranking the account's place among all the data file's
-// accounts by that record; tickets are the account's. The solo modes' battles: a start takes the
+// accounts by that record (the free-for-all's friends' scores too, and last week's rewards that the
+// record holds, taken once); tickets are the account's. The solo modes' battles: a start takes the
 // tickets of the data file's stage (a day dungeon's entries, the battle, defence or tower
 // tickets); the infinity tower's end rewards each floor cleared and keeps the best run; the
 // abyss and exploration are party battles of the account's character alone, started once it is
@@ -46,8 +47,24 @@ namespace StandInServer
 					freeForAll.RankScore = record.FreeForAllScore;
 					freeForAll.MaxSerialKill = record.MaxSerialKill;
 					freeForAll.Ranking = Ranking(account, r => r.FreeForAllScore, out freeForAll.TotalUserCount);
-					freeForAll.Rankers = Rankers(r => r.FreeForAllScore, (a, c, rank) => new FreeForAllRankerInfo { UserId = new UserID(a.UserID), ClassID = new ClassID(c.ClassID), Level = new Level(c.Level), Name = a.Name, CreatureName = a.Name, Ranking = rank, RankScore = a.Challenge.FreeForAllScore });
+					freeForAll.Rankers = Rankers(r => r.FreeForAllScore, FreeForAllRanker);
+					freeForAll.IsReward = record.FreeForAllWeekRewards.Count > 0;
 					connection.Send(freeForAll);
+					return true;
+				// The friends' free-for-all scores (the client ranks them).
+				case PacketID.FreeForAllFriendScoreRequest:
+					List<ServerData.Account> friends = Ranked(r => r.FreeForAllScore).FindAll(a => account.Friends.Contains(a.UserID));
+					connection.Send(new FreeForAllFriendScoreConfirmPacket { Success = true, Rankers = friends.ConvertAll(a => FreeForAllRanker(a, Played(a), 0)).ToArray() });
+					return true;
+				// Last week's free-for-all rewards, taken once.
+				case PacketID.WeekRewardRequest:
+					bool rewarded = ((WeekRewardRequestPacket)packet).RankType == RankType.FREE_FOR_ALL && record.FreeForAllWeekRewards.Count > 0;
+					if (rewarded)
+					{
+						record.FreeForAllWeekRewards.ForEach(reward => Grant(account, reward, new List<ServerData.Item>()));
+						record.FreeForAllWeekRewards.Clear();
+					}
+					connection.Send(new WeekRewardConfirmPacket { Result = (WeekRewardConfirmPacket.ResultType)(rewarded ? 0 : 1), Gem = new Gem(account.Gem), Gold = new Gold(account.Gold), HonorPoint = account.HonorPoint, MailBoxInfos = new MailBoxInfo[0] });
 					return true;
 				case PacketID.RankingLeagueInfoRequest:
 					RankingLeagueInfo league = new RankingLeagueInfo();
@@ -249,6 +266,11 @@ namespace StandInServer
 		static int RoomID(ServerData.Account account)
 		{
 			return (int)(account.UserID % 1000);
+		}
+
+		static FreeForAllRankerInfo FreeForAllRanker(ServerData.Account a, ServerData.Character c, int rank)
+		{
+			return new FreeForAllRankerInfo { UserId = new UserID(a.UserID), ClassID = new ClassID(c.ClassID), Level = new Level(c.Level), Name = a.Name, CreatureName = a.Name, Ranking = rank, RankScore = a.Challenge.FreeForAllScore };
 		}
 
 		RankerInfo[] TowerRankers()

@@ -206,6 +206,8 @@ namespace StandInServer
 			public int TowerPlayTime;
 			/// <summary>Last week's score in the hall of fame.</summary>
 			public long HallOfFameScore;
+			/// <summary>Last week's free-for-all rewards not yet taken (WeekReward).</summary>
+			public List<Reward> FreeForAllWeekRewards = new List<Reward>();
 			/// <summary>The day dungeons' entries left, by ServerLibrary WeekdayType name (Everyday: the gold dungeon).</summary>
 			public Dictionary<string, int> WeekdayDungeons = new Dictionary<string, int>();
 		}
