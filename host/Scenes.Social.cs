@@ -67,6 +67,18 @@ namespace Host
 			StandInHost.RegisterPrefab("BlockUserDialog", prefab => Wire(prefab.GetComponent<BlockUserDialog>().m_closeButton, prefab.GetComponent<BlockUserDialog>(), "OnButtonClick"));
 		}
 
+		/// <summary>The camp's spots around the fire where a visited player's characters stand, one a character.</summary>
+		static void VisitorSpots(Component logic)
+		{
+			Assets.Script.CampFireLogicScript camp = (Assets.Script.CampFireLogicScript)logic;
+			camp.m_visitorPositions = new Transform[3];
+			for (int i = 0; i < camp.m_visitorPositions.Length; i++)
+			{
+				camp.m_visitorPositions[i] = Child(camp.transform, "VisitorSpot" + i).transform;
+				camp.m_visitorPositions[i].localPosition = new Vector3(2f * i - 2f, 0f, 3f);
+			}
+		}
+
 		/// <summary>
 		/// A chat row has a side for others' lines and one for the player's own, each with its
 		/// labels; the speaker's icon is a button that opens the menu on the speaker.

@@ -29,7 +29,7 @@ namespace Host
 			StandInHost.RegisterScene("SceneBooting", BuildBooting);
 			StandInHost.RegisterScene("SceneStart", BuildStart);
 			StandInHost.RegisterScene("Character_Select_Stage", BuildCharacterSelect);
-			StandInHost.RegisterScene("Campfire_Map_R", () => BuildPeace<CampFireHUDScene>(typeof(CampFireLogicScript)));
+			StandInHost.RegisterScene("Campfire_Map_R", () => BuildPeace<CampFireHUDScene>(typeof(CampFireLogicScript), null, VisitorSpots));
 			StandInHost.RegisterScene("SceneVillage_R", () => VillageShops(BuildPeace<VillageHUDScene>(typeof(VillageLogicScript))));
 			RegisterBattles();
 			RegisterMulti();
@@ -229,9 +229,9 @@ namespace Host
 
 		/// <summary>
 		/// A peaceful scene: the entry, a main camera, the logic script and its HUD under the kept UI
-		/// container; prepare gives the HUD what the scene holds beyond its blank fields, before it wakes.
+		/// container; prepare gives the HUD (prepareLogic the logic) what the scene holds beyond its blank fields, before it wakes.
 		/// </summary>
-		static THud BuildPeace<THud>(Type logicType, Action<Component> prepare = null) where THud : Component
+		static THud BuildPeace<THud>(Type logicType, Action<Component> prepare = null, Action<Component> prepareLogic = null) where THud : Component
 		{
 			Entry();
 			THud hud = null;
@@ -255,7 +255,7 @@ namespace Host
 			GameObject respawn = Child(sceneRoot.transform, "Respawn");
 			respawn.tag = "Respawn";
 			if (logicType != null)
-				Add(logicType, sceneRoot.transform, logicType.Name, 0);
+				Add(logicType, sceneRoot.transform, logicType.Name, 0, prepareLogic);
 			sceneRoot.SetActive(true);
 			return hud;
 		}

@@ -137,6 +137,8 @@ public class FriendsListDialog : DialogComponent
 			if (target == m_listWrap.transform.GetChild(i).gameObject && i < m_shownList.Length)
 			{
 				m_selected = m_shownList[i];
+				// A friend sent a ticket today is not sent another.
+				m_sendTicketButton.isEnabled = !m_selected.m_info.IsSend;
 				return;
 			}
 		}

@@ -1,7 +1,8 @@
 // Stand-in for the game's game server: the requests of friends, profiles, guild and guild battle,
 // ranking, hall of fame, blessings. Other players are the data file's accounts: a friend request
 // asked, accepted, refused or withdrawn and a friend removed change both accounts' lists; a
-// profile is the account's character as the data file holds it; last week's boards rank the
+// battle ticket sent to a friend (once a day) is the friend's; a profile is the account's
+// character as the data file holds it, a camp visited shows its characters; last week's boards rank the
 // accounts by their scores of the data file; a cheer, a ranker's speech bubble and blessing are
 // recorded on the accounts.
 using System;
@@ -72,6 +73,22 @@ namespace StandInServer
 					FriendDeleteConfirmPacket delete = new FriendDeleteConfirmPacket();
 					delete.Result = (FriendDeleteConfirmPacket.ResultType)Unfriend(account, ((FriendDeleteRequestPacket)packet).DeleteUserID, a => a.Friends, a => a.Friends);
 					connection.Send(delete);
+					return true;
+				// A battle ticket to a friend, once a day each.
+				case PacketID.FriendSendTicketRequest:
+					ServerData.Account friend = m_servers.Data.FindByUserID(((FriendSendTicketRequestPacket)packet).FriendUserID.RawValue);
+					bool sends = friend != null && account.Friends.Contains(friend.UserID) && !account.TicketsSent.Contains(friend.UserID);
+					if (sends)
+					{
+						account.TicketsSent.Add(friend.UserID);
+						friend.PveTickets++;
+					}
+					connection.Send(new FriendSendTicketConfirmPacket { Result = (FriendSendTicketConfirmPacket.ResultType)(sends ? 0 : 1) });
+					return true;
+				// A visit of a player's camp: the characters standing there.
+				case PacketID.UserCampMoveRequest:
+					ServerData.Account visited = m_servers.Data.FindByUserID(((UserCampMoveRequestPacket)packet).UserID.RawValue);
+					connection.Send(new UserCampMoveConfirmPacket { Success = visited != null, CreatureInfos = visited?.Characters.ConvertAll(c => ToCreatureInfo(visited, c)).ToArray() ?? new CreatureInfo[0] });
 					return true;
 				case PacketID.UserCreatureInfoRequest:
 					UserCreatureInfoRequestPacket profile = (UserCreatureInfoRequestPacket)packet;
@@ -203,6 +220,8 @@ namespace StandInServer
 		void AuthorizeSocial(ServerData.Account account, AuthorizeConfirmPacket confirm)
 		{
 			confirm.ToFriendInfos = FriendInfos(account.Friends);
+			for (int i = 0; i < confirm.ToFriendInfos.Length; i++)
+				confirm.ToFriendInfos[i].IsSend = account.TicketsSent.Contains(confirm.ToFriendInfos[i].UserID.RawValue);
 			confirm.RequestFriendInfos = FriendInfos(account.FriendRequests);
 			confirm.InvitedFriendInfos = FriendInfos(account.FriendInvites);
 			confirm.GuildID = account.GuildID != 0 ? new GuildID(account.GuildID) : GuildID.Invalid;

@@ -351,6 +351,8 @@ namespace StandInServer
 			public List<long> Friends = new List<long>();
 			public List<long> FriendRequests = new List<long>();
 			public List<long> FriendInvites = new List<long>();
+			/// <summary>The friends sent a battle ticket today.</summary>
+			public List<long> TicketsSent = new List<long>();
 			/// <summary>The cheers the account got in the hall of fame, and whether it cheered somebody this week.</summary>
 			public int CheerCount;
 			public bool Cheered;
