@@ -63,6 +63,14 @@ namespace Host
 				missions.m_missionRenderer = RowPrefab(missions.m_missionRenderer);
 			});
 			StandInHost.RegisterPrefab("GuildVersusDialog", GuildVersus);
+			// A member's grade change: a button a grade, in their order (0: master).
+			StandInHost.RegisterPrefab("GuildChangeMemberGradeDialog", prefab =>
+			{
+				GuildChangeMemberGradeDialog grades = prefab.GetComponent<GuildChangeMemberGradeDialog>();
+				Items(grades, "m_gradeButtons", (int)ServerLibrary.Packets.Guild.GuildMemberGrade.Count);
+				foreach (UIButton button in grades.m_gradeButtons)
+					Wire(button, grades, "OnButtonClick");
+			});
 			StandInHost.RegisterPrefab("BlockUserRenderer", prefab => Wire(prefab.GetComponent<BlockUserRenderer>().m_button, prefab.GetComponent<BlockUserRenderer>(), "OnButtonClick"));
 			StandInHost.RegisterPrefab("BlockUserDialog", prefab => Wire(prefab.GetComponent<BlockUserDialog>().m_closeButton, prefab.GetComponent<BlockUserDialog>(), "OnButtonClick"));
 		}
@@ -138,7 +146,7 @@ namespace Host
 
 		/// <summary>
 		/// The guild window: its flag pictures and the flag's place, the member list's rows, and the admin part on the
-		/// same prefab (its member list, the two ways of joining); a proxy of several controls is a
+		/// same prefab (its member list and rows, the two ways of joining); a proxy of several controls is a
 		/// button with its label.
 		/// </summary>
 		static void GuildInfo(GameObject prefab)
@@ -150,6 +158,7 @@ namespace Host
 			ScrollList(info.guildMemberList, typeof(GuildMemberItemRenderer), null);
 			GuildInfoAdminDialog admin = prefab.AddComponent<GuildInfoAdminDialog>();
 			Fill(admin, 0);
+			ScrollList((UIWrapContentEx)Get(admin, "m_MemberList"), typeof(GuildMemberItemRenderer), null);
 			Items(admin, "m_JoiningMethodToggles", 2);
 			foreach (UIContainerProxy proxy in prefab.GetComponentsInChildren<UIContainerProxy>(true))
 			{

@@ -390,6 +390,27 @@ namespace StandInServer
 						graded.Grade = grade.GuildMemberGrade.ToString();
 					connection.Send(new GuildGradeChangeConfirmPacket { Result = (GuildGradeChangeConfirmPacket.ResultType)(graded != null ? 0 : 1) });
 					return true;
+				// The master hands the guild over to a member and becomes a member.
+				case PacketID.GuildLeaderChangeRequest:
+					ServerData.GuildMember leader = me?.Grade == "Master" ? guild.Members.Find(m => m.UserID == ((GuildLeaderChangeRequestPacket)packet).UserID.RawValue && m != me) : null;
+					if (leader != null)
+					{
+						leader.Grade = "Master";
+						me.Grade = "Member";
+					}
+					connection.Send(new GuildLeaderChangeConfirmPacket { Result = (GuildLeaderChangeConfirmPacket.ResultType)(leader != null ? 0 : 1) });
+					return true;
+				// A new name, as a new guild's, for the data file's gems.
+				case PacketID.GuildNameChangeRequest:
+					string name = ((GuildNameChangeRequestPacket)packet).GuildName;
+					bool renames = me?.Grade == "Master" && FreeGuildName(name) && account.Gem >= m_servers.Data.GuildNameChangeGem;
+					if (renames)
+					{
+						guild.Name = name;
+						account.Gem -= m_servers.Data.GuildNameChangeGem;
+					}
+					connection.Send(new GuildNameChangeConfirmPacket { Result = (GuildNameChangeConfirmPacket.ResultType)(renames ? 0 : 1), Gem = new Gem(account.Gem) });
+					return true;
 				case PacketID.GuildForceLeaveRequest:
 					ServerData.GuildMember kicked = Admin(me) ? guild.Members.Find(m => m.UserID == ((GuildForceLeaveRequestPacket)packet).UserID.RawValue && m != me) : null;
 					if (kicked != null)
@@ -434,13 +455,19 @@ namespace StandInServer
 			account.GuildID = guild.GuildID;
 		}
 
-		/// <summary>A guild with a name that is given, 2 to 9 letters or digits and no other guild's, for the gold it costs; the account is its master.</summary>
+		/// <summary>Whether a guild may take the name: 2 to 9 letters or digits, and no other guild's.</summary>
+		bool FreeGuildName(string name)
+		{
+			name = name ?? string.Empty;
+			return name.Length >= 2 && name.Length <= 9 && Array.TrueForAll(name.ToCharArray(), char.IsLetterOrDigit) && !m_servers.Data.Guilds.Exists(g => g.Name == name);
+		}
+
+		/// <summary>A guild with a free name (FreeGuildName), for the gold it costs; the account is its master.</summary>
 		GuildCreateConfirmPacket CreateGuild(ServerData.Account account, GuildCreateRequestPacket request)
 		{
 			GuildCreateConfirmPacket confirm = new GuildCreateConfirmPacket();
-			string name = request.GuildName ?? string.Empty;
-			bool created = account.GuildID == 0 && name.Length >= 2 && name.Length <= 9 && Array.TrueForAll(name.ToCharArray(), char.IsLetterOrDigit)
-				&& !m_servers.Data.Guilds.Exists(g => g.Name == name) && account.Gold >= m_servers.Data.GuildCreateGold;
+			string name = request.GuildName;
+			bool created = account.GuildID == 0 && FreeGuildName(name) && account.Gold >= m_servers.Data.GuildCreateGold;
 			confirm.Result = (GuildCreateConfirmPacket.ResultType)(created ? 0 : 1);
 			if (created)
 			{

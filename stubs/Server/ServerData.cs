@@ -508,8 +508,9 @@ namespace StandInServer
 		public int SynthesisGold;
 		public List<int> SynthesisItems = new List<int>();
 		public List<Guild> Guilds = new List<Guild>();
-		/// <summary>The gold a new guild costs, and the mail that a member's attendance brings.</summary>
+		/// <summary>The gold a new guild costs, the gems a new name costs (the client's GuildFormulaTable UsingGuildNameChange), and the mail that a member's attendance brings.</summary>
 		public int GuildCreateGold;
+		public int GuildNameChangeGem;
 		public Mail GuildAttendReward = new Mail();
 		/// <summary>The mail that cheering a hall of fame ranker brings.</summary>
 		public Mail CheerReward = new Mail();
