@@ -129,6 +129,15 @@ namespace Game.Tests
 				screen = host.Screen();
 				Assert.Contains("m_recordDatasLabel: 6Free for all kill count / 420Point", screen);
 				Assert.Contains("m_rankingLabel: 1\n  label  m_nameLabel: Lionheart\n  label  m_scoreLabel: 420", screen);
+				// The friends' ranking: Morgana alone; last week's reward (20 gems, 10 honor) is taken once.
+				Assert.Null(host.Press(Ui + "FreeForAllDialog(Clone)/m_tabContainer/m_grid/TabButton(Clone)#1"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rankingLabel: 1\n  label  m_nameLabel: Morgana\n  label  m_scoreLabel: 380"), MaxFrames), host.Screen());
+				Assert.DoesNotContain("m_nameLabel: Lionheart\n  label  m_scoreLabel: 420", host.Screen());
+				Assert.Null(host.Press(Ui + "FreeForAllDialog(Clone)/m_rewardRecieveButton"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_dataLabel: Reward receive gem: 20"), MaxFrames), host.Screen());
+				Assert.Equal(320, Knight(host).Gem);
+				Assert.Equal(50, Knight(host).HonorPoint);
+				Assert.Contains("m_rewardRecieveButton (disabled)", host.Screen());
 				StartsOn(host, "FreeForAllDialog(Clone)/m_confirmButton", 160301, CombatType.FreeForAll);
 			}
 		}

@@ -8,8 +8,8 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// The social jobs as a player does them through the host, as the data file's knight in the
-	/// village: chat extras, friends and profiles, guild, ranking. Other players are the data
-	/// file's accounts.
+	/// village (Morgana, a guild's master, for its admin): chat extras, friends and profiles, guild,
+	/// ranking. Other players are the data file's accounts.
 	/// </summary>
 	public class SocialTests
 	{
@@ -21,12 +21,12 @@ namespace Game.Tests
 		const string Dialog = Ui + "NormalDialog(Clone)";
 
 		/// <summary>Into the village once the camp is signed in on the village server, which the chat history is asked of.</summary>
-		static GameHost InTheVillage()
+		static GameHost InTheVillage(string login = "knight")
 		{
 			GameHost host = StartWhenThePortsAreFree();
 			try
 			{
-				BootAndLogIn(host, "knight");
+				BootAndLogIn(host, login);
 				Assert.True(host.StepUntil(() => host.Find(TownButton) != null && Engine.Instance.VillageNetID.RawValue > 0, MaxFrames), host.Screen());
 				Assert.Null(host.Press(TownButton));
 				Assert.True(host.StepUntil(() => host.Find(VillageHud) != null, MaxFrames), host.Screen());
@@ -128,6 +128,15 @@ namespace Game.Tests
 				// The friend list: Gawain's request is accepted, Morgana removed.
 				Assert.Null(host.Press(Hud + "m_hideSpriteRight/CommonMenuBar(Clone)/commonButtonsGrid/menuRenderer0/m_button"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("Row0: Morgana"), MaxFrames), host.Screen());
+
+				// A battle ticket for Morgana, once today.
+				Click(host, Friends + "ScrollView/m_listWrap/Row0");
+				Click(host, Friends + "m_sendTicketButton");
+				Confirm(host);
+				Assert.True(host.StepUntil(() => Account(host, 1601).PveTickets == 1, MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_dataLabel: Send ticket complete"), MaxFrames), host.Screen());
+				Click(host, Friends + "ScrollView/m_listWrap/Row0");
+				Assert.Contains("m_sendTicketButton (disabled)", host.Screen());
 				Click(host, Friends + "tabContainer/m_grid/TabButton(Clone)#1");
 				Click(host, Friends + "ScrollView/m_listWrap/Row0");
 				Click(host, Friends + "m_acceptButton");
@@ -135,6 +144,11 @@ namespace Game.Tests
 				Assert.Contains(1001, Account(host, 1003).Friends);
 				Click(host, Friends + "tabContainer/m_grid/TabButton(Clone)#0");
 				Assert.True(host.StepUntil(() => host.Screen().Contains("Row1: Gawain"), MaxFrames), host.Screen());
+				// A ticket for every friend not yet sent one: Gawain.
+				Click(host, Friends + "m_sendAllTicketButton");
+				Confirm(host);
+				Assert.True(host.StepUntil(() => Account(host, 1003).PveTickets == 1, MaxFrames), host.Screen());
+				Assert.Equal(1, Account(host, 1601).PveTickets);
 				Click(host, Friends + "ScrollView/m_listWrap/Row0");
 				Click(host, Friends + "m_deleteButton");
 				Confirm(host);
@@ -271,6 +285,23 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>From the guild map, the guild window's admin tab, where the master asks a new name (Camelot) for the 100 gems of GuildFormulaTable.</summary>
+		static void AskANewName(GameHost host)
+		{
+			host.Step(20);
+			Click(host, GuildMap + "GuildInfoButton");
+			// A tab is chosen once the window has its guild: the answers to its info requests build the
+			// tabs and choose the first.
+			Assert.True(host.StepUntil(() => host.Screen().Contains("m_gradeLabel: Master"), MaxFrames), host.Screen());
+			host.Step(20);
+			Click(host, GuildInfo + "tabContainer/m_grid/TabButton(Clone)#1");
+			Click(host, GuildInfo + "m_ChangeNameButton");
+			Assert.True(host.StepUntil(() => host.Screen().Contains("m_costLabel: 100"), MaxFrames), host.Screen());
+			host.Step(10);
+			Assert.Null(host.Type(Ui + "NormalInputDialog(Clone)/input", "Camelot"));
+			Click(host, Ui + "NormalInputDialog(Clone)/m_confirmButton");
+		}
+
 		[Fact]
 		public void AGuildIsCreatedRunByItsMasterAndBrokenUp()
 		{
@@ -286,14 +317,14 @@ namespace Game.Tests
 				Assert.Equal("Master", guild.Members.Find(m => m.UserID == 1001).Grade);
 				Assert.Equal(7500, Account(host, 1001).Gold);
 
-				// Its admin tab: the notice changed; then the guild is broken up.
-				host.Step(20);
-				Click(host, GuildMap + "GuildInfoButton");
-				// A tab is chosen once the window has its guild: the answers to its info requests build the
-				// tabs and choose the first.
-				Assert.True(host.StepUntil(() => host.Screen().Contains("m_gradeLabel: Master"), MaxFrames), host.Screen());
-				host.Step(20);
-				Click(host, GuildInfo + "tabContainer/m_grid/TabButton(Clone)#1");
+				// Its admin tab: a new name, the notice changed; then the guild is broken up.
+				AskANewName(host);
+				Confirm(host);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Guild changed guild name alert"), MaxFrames), host.Screen());
+				Assert.Equal("Camelot", guild.Name);
+				Assert.Equal(200, Account(host, 1001).Gem);
+				Assert.Contains("m_GuildNameNabel: Camelot", host.Screen());
+				Confirm(host);
 				Click(host, GuildInfo + "m_ChangeNotificationButton");
 				Assert.Null(host.Type(Ui + "NormalInputDialog(Clone)/input", "Train daily"));
 				Click(host, Ui + "NormalInputDialog(Clone)/m_confirmButton");
@@ -303,6 +334,52 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Guild broken up guild alert"), MaxFrames), host.Screen());
 				Assert.DoesNotContain(guild, host.Servers.Data.Guilds);
 				Assert.Equal(0, Account(host, 1001).GuildID);
+			}
+		}
+
+		[Fact]
+		public void AGuildsMasterGradesItsMembersHandsOverTheLeadAndVisitsAMembersCamp()
+		{
+			using (GameHost host = InTheVillage("sorceress"))
+			{
+				// Morgana leads RoundTable; its admin tab lists the members.
+				const string Admin = GuildInfo + "ScrollView#1/m_MemberList/";
+				const string Grades = Ui + "GuildChangeMemberGradeDialog(Clone)/";
+				ServerData.Guild guild = host.Servers.Data.Guilds.Find(g => g.Name == "RoundTable");
+				Click(host, Hud + "m_guildButton");
+
+				// A new name costs gems she lacks.
+				AskANewName(host);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough gem"), MaxFrames), host.Screen());
+				host.Step(10);
+				Click(host, Dialog + "/CancelButton");
+				Assert.True(host.StepUntil(() => host.Find(Dialog) == null, MaxFrames), host.Screen());
+
+				// Gawain becomes a part master; Lancelot takes the lead, and she is a member.
+				Click(host, Admin + "Row1/button1");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Gawain\n  button " + Grades), MaxFrames), host.Screen());
+				Click(host, Grades + "m_gradeButtons1");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Gawain\n  label  m_gradeLabel: Part_Master"), MaxFrames), host.Screen());
+				Assert.Equal("Part_Master", guild.Members.Find(m => m.UserID == 1003).Grade);
+				Click(host, Admin + "Row2/button1");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Lancelot\n  button " + Grades), MaxFrames), host.Screen());
+				Click(host, Grades + "m_gradeButtons0");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Guild ask change member position alert: Lancelot Member Master Member"), MaxFrames), host.Screen());
+				Confirm(host);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Guild changed master alert: Lancelot"), MaxFrames), host.Screen());
+				Assert.Equal("Master", guild.Members.Find(m => m.UserID == 1005).Grade);
+				Assert.Equal("Member", guild.Members.Find(m => m.UserID == 1601).Grade);
+				Confirm(host);
+
+				// Gawain's camp, where his knight stands; its town button leads back.
+				host.Step(20);
+				Click(host, GuildMap + "GuildInfoButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Gawain"), MaxFrames), host.Screen());
+				Click(host, GuildInfo + "ScrollView/guildMemberList/Row1/button0");
+				Assert.True(host.StepUntil(() => UnityEngine.Application.loadedLevelName == "Campfire_Map_R" && host.Find(TownButton) != null, MaxFrames), host.Screen());
+				Assert.Contains(UnityEngine.Object.FindObjectsOfType<CreatureScript>(), c => c.CreatureInfo != null && c.CreatureInfo.UserName == "Gawain");
+				Click(host, TownButton);
+				Assert.True(host.StepUntil(() => host.Find(VillageHud) != null, MaxFrames), host.Screen());
 			}
 		}
 	}
