@@ -63,8 +63,28 @@ namespace Host
 				missions.m_missionRenderer = RowPrefab(missions.m_missionRenderer);
 			});
 			StandInHost.RegisterPrefab("GuildVersusDialog", GuildVersus);
+			// A member's grade change: a button a grade, in their order (0: master).
+			StandInHost.RegisterPrefab("GuildChangeMemberGradeDialog", prefab =>
+			{
+				GuildChangeMemberGradeDialog grades = prefab.GetComponent<GuildChangeMemberGradeDialog>();
+				Items(grades, "m_gradeButtons", (int)ServerLibrary.Packets.Guild.GuildMemberGrade.Count);
+				foreach (UIButton button in grades.m_gradeButtons)
+					Wire(button, grades, "OnButtonClick");
+			});
 			StandInHost.RegisterPrefab("BlockUserRenderer", prefab => Wire(prefab.GetComponent<BlockUserRenderer>().m_button, prefab.GetComponent<BlockUserRenderer>(), "OnButtonClick"));
 			StandInHost.RegisterPrefab("BlockUserDialog", prefab => Wire(prefab.GetComponent<BlockUserDialog>().m_closeButton, prefab.GetComponent<BlockUserDialog>(), "OnButtonClick"));
+		}
+
+		/// <summary>The camp's spots around the fire where a visited player's characters stand, one a character.</summary>
+		static void VisitorSpots(Component logic)
+		{
+			Assets.Script.CampFireLogicScript camp = (Assets.Script.CampFireLogicScript)logic;
+			camp.m_visitorPositions = new Transform[3];
+			for (int i = 0; i < camp.m_visitorPositions.Length; i++)
+			{
+				camp.m_visitorPositions[i] = Child(camp.transform, "VisitorSpot" + i).transform;
+				camp.m_visitorPositions[i].localPosition = new Vector3(2f * i - 2f, 0f, 3f);
+			}
 		}
 
 		/// <summary>
@@ -126,7 +146,7 @@ namespace Host
 
 		/// <summary>
 		/// The guild window: its flag pictures and the flag's place, the member list's rows, and the admin part on the
-		/// same prefab (its member list, the two ways of joining); a proxy of several controls is a
+		/// same prefab (its member list and rows, the two ways of joining); a proxy of several controls is a
 		/// button with its label.
 		/// </summary>
 		static void GuildInfo(GameObject prefab)
@@ -138,6 +158,7 @@ namespace Host
 			ScrollList(info.guildMemberList, typeof(GuildMemberItemRenderer), null);
 			GuildInfoAdminDialog admin = prefab.AddComponent<GuildInfoAdminDialog>();
 			Fill(admin, 0);
+			ScrollList((UIWrapContentEx)Get(admin, "m_MemberList"), typeof(GuildMemberItemRenderer), null);
 			Items(admin, "m_JoiningMethodToggles", 2);
 			foreach (UIContainerProxy proxy in prefab.GetComponentsInChildren<UIContainerProxy>(true))
 			{

@@ -213,6 +213,8 @@ namespace StandInServer
 			public int TowerPlayTime;
 			/// <summary>Last week's score in the hall of fame.</summary>
 			public long HallOfFameScore;
+			/// <summary>Last week's free-for-all rewards not yet taken (WeekReward).</summary>
+			public List<Reward> FreeForAllWeekRewards = new List<Reward>();
 			/// <summary>The day dungeons' entries left, by ServerLibrary WeekdayType name (Everyday: the gold dungeon).</summary>
 			public Dictionary<string, int> WeekdayDungeons = new Dictionary<string, int>();
 		}
@@ -370,6 +372,8 @@ namespace StandInServer
 			public List<long> Friends = new List<long>();
 			public List<long> FriendRequests = new List<long>();
 			public List<long> FriendInvites = new List<long>();
+			/// <summary>The friends sent a battle ticket today.</summary>
+			public List<long> TicketsSent = new List<long>();
 			/// <summary>The cheers the account got in the hall of fame, and whether it cheered somebody this week.</summary>
 			public int CheerCount;
 			public bool Cheered;
@@ -535,8 +539,9 @@ namespace StandInServer
 		public List<int> SynthesisItems = new List<int>();
 		public List<SelectedItem> SelectedItems = new List<SelectedItem>();
 		public List<Guild> Guilds = new List<Guild>();
-		/// <summary>The gold a new guild costs, and the mail that a member's attendance brings.</summary>
+		/// <summary>The gold a new guild costs, the gems a new name costs (the client's GuildFormulaTable UsingGuildNameChange), and the mail that a member's attendance brings.</summary>
 		public int GuildCreateGold;
+		public int GuildNameChangeGem;
 		public Mail GuildAttendReward = new Mail();
 		/// <summary>The mail that cheering a hall of fame ranker brings.</summary>
 		public Mail CheerReward = new Mail();
