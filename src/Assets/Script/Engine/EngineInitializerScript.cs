@@ -106,7 +106,7 @@ namespace Assets.Script.Engine
 			yield return Table("CostumeLevelTable", CostumeLevelTable.Load);
 			yield return Table("DayOfWeekTable", DayOfWeekTable.Load);
 			yield return Table("DialogTable", DialogTable.Load);
-			yield return Table("DisassembleTable", DisassembleTable.Load);
+			yield return Table("DisassembleTable", stream => { DisassembleTable.Clear(); DisassembleTable.Load(stream); });
 			yield return Table("DynamicOptionGroupTable", DynamicOptionGroupTable.Load);
 			yield return Table("EliteCoopMatchingTable", EliteCoopMatchingTable.Load);
 			yield return Table("EliteStageTable", EliteStageTable.Load);
