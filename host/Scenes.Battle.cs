@@ -196,6 +196,12 @@ namespace Host
 			PartySpawns(logic);
 		}
 
+		/// <summary>A buff list's count of the icons it has no room for sits on a badge of its own, shown only then.</summary>
+		static void Buffs(BuffContainer buffs)
+		{
+			((Component)Get(buffs, "m_buffCountLabel")).transform.SetParent(Child(buffs.transform, "m_buffCountBadge").transform, false);
+		}
+
 		/// <summary>The combat HUD's blocks: the left one of each kind of battle, the target gauges of the top one.</summary>
 		static void CombatHud(Component component)
 		{
@@ -225,6 +231,9 @@ namespace Host
 			Wire(Child(hud.transform, "m_pauseButton").AddComponent<UIButton>(), hud, "OnPauseButtonClick");
 			CombatHUDTopBlock top = (CombatHUDTopBlock)Get(hud, "m_combatTopBlock");
 			top.gameObject.AddComponent<UISprite>();
+			// The buffs' icons sit on a background that fades with the HUD.
+			hud.BuffContainer.gameObject.AddComponent<UISprite>();
+			Buffs(hud.BuffContainer);
 			top.combatGauges = new CombatHUDTopBlock.CombatGauge[4];
 			for (int i = 0; i < top.combatGauges.Length; i++)
 			{

@@ -139,13 +139,14 @@ namespace Host
 			});
 		}
 
-		/// <summary>The village HUD's rebirth button glows with a particle effect; its goods bar shows the character's picture.</summary>
+		/// <summary>The village HUD's rebirth button glows with a particle effect; its goods bar shows the character's picture and the buffs.</summary>
 		static void VillageHud(Component hud)
 		{
 			if (!(hud is VillageHUDScene))
 				return;
 			((GameObject)Get(hud, "m_rebornButtonEffect")).AddComponent<UIParticleSystem>();
 			Icons(((Component)Get(hud, "m_TopGoodsBarPrefab")).transform);
+			Buffs((BuffContainer)Get(Get(hud, "m_TopGoodsBarPrefab"), "m_buffContainer"));
 		}
 
 		/// <summary>A list's row is a prefab of its own, not a child of the dialog: the blank child goes.</summary>

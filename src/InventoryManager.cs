@@ -565,14 +565,17 @@ public class InventoryManager
 		});
 	}
 
-	/// <summary>Uses one of a buff item: its timed options (the server's) start.</summary>
+	/// <summary>Uses one of a buff item: its timed options (the server's) start on the player, with their icons.</summary>
 	public void ReqUseBuffItem(StackInventoryItem stackItem)
 	{
 		Send<UseBuffItemRequestPacket, UseBuffItemConfirmPacket>(new UseBuffItemRequestPacket { StackItemTableID = stackItem.StackItemTableID }, confirm =>
 		{
 			if (confirm.IsSuccess)
 			{
-				Engine.Instance.TimeOptionManager.AddRange(confirm.TimeOptionInfos);
+				// The scene's logic holds the options applied, as it does an event's.
+				TimeOptionManagerWrap timeOptions = UnityEngine.Object.FindObjectOfType<Assets.Script.BaseLogicScript>().TimeOptionManagerWrap;
+				timeOptions.AddRange(confirm.TimeOptionInfos);
+				timeOptions.ApplyAll(Engine.Instance.Player);
 				RefreshStackItem(stackItem.StackItemTableID, confirm.StackInventoryItem.Count, false);
 			}
 		});

@@ -335,6 +335,8 @@ namespace Game.Tests
 				PressOnStackItem(host, 18, "m_useButton");
 				Assert.True(host.StepUntil(() => Engine.Instance.TimeOptionManager.TimeOptionCount == options + 1, MaxFrames), host.Screen());
 				Assert.Equal(OptionType.IncOffence, Engine.Instance.TimeOptionManager.GetTimeOption(options).m_timeOptionInfo.OptionType);
+				// Its icon (TimeOptionIconTable) joins the goods bar's buffs.
+				Assert.Contains(Engine.Instance.UIContainer.HudScene.villageTypeTopGoodsBar.GetComponentsInChildren<BuffComponent>(), buff => buff.m_sprite.spriteName == "buff_offence");
 				Assert.Equal(1, Knight(host).StackItems[200602]);
 
 				// The other goes to the shared storage (after the notice of a first move).
