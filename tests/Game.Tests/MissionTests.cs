@@ -210,6 +210,8 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("NameLabel: [4CB4FF]Frost owl\n  label  ClassLockLabel: Limit level Lv.40"), MaxFrames), host.Screen());
 				Assert.Null(host.Press(Inventory + "m_scrollView/m_grid/InventoryRenderer(Clone)"));
 				Assert.True(host.StepUntil(() => host.Find(Inventory + "ItemInformationDialog(Clone)/m_equipButton") != null, MaxFrames), host.Screen());
+				// Its 200 experience of the 500 its grade needs (PetGradeTable).
+				Assert.Contains("m_expPercentLabel: 40.0", host.Screen());
 				Assert.Null(host.Press(Inventory + "ItemInformationDialog(Clone)/m_equipButton"));
 				Assert.True(host.StepUntil(() => host.Servers.Data.FindByLoginName("paladin").Characters[0].Items[0].Equip, MaxFrames), host.Screen());
 				Assert.True(host.StepUntil(() => host.Screen().Contains("NameLabel: [5EE35E]Ember fox\n  label  m_setTagLabel: A"), MaxFrames), host.Screen());
