@@ -252,6 +252,12 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: RoundTable\n  label  m_scoreLabel: 460"), MaxFrames), host.Screen());
 				Assert.Contains("m_nameLabel: Avalon\n  label  m_scoreLabel: 210", host.Screen());
 
+				// The guild shop: its goods (GuildShopTable) for guild points.
+				host.Step(20);
+				Click(host, GuildMap + "GuildShopButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_itemNameLabel: Guild tickets"), MaxFrames), host.Screen());
+				Click(host, Ui + "ShopDialog(Clone)/TopGoodsBar(Clone)/m_exitButton");
+
 				// The guild window: today's attendance brings a mail; then the knight leaves, and may not join again at once.
 				host.Step(20);
 				Click(host, GuildMap + "GuildInfoButton");
