@@ -70,6 +70,17 @@ namespace Host
 				dialog.m_scrollViewFriendGrid.transform.SetParent(dialog.m_scrollViewPanel.transform, false);
 			});
 			StandInHost.RegisterPrefab("AbyssDungeonPopupDialog", prefab => Child(prefab.transform, "m_closeButton").AddComponent<UIButton>());
+			// A ranking reward's row: its title's colour, the three grade badges with their labels, and five rewards (an icon or a picture, a count).
+			StandInHost.RegisterPrefab(nameof(RewardDescRenderer), prefab =>
+			{
+				RewardDescRenderer row = prefab.GetComponent<RewardDescRenderer>();
+				row.gradeTypeColor = Color.white;
+				row.gradeGameOjects = Array.ConvertAll(new int[3], i => Child(prefab.transform, "gradeGameOjects"));
+				row.gradeLabels = Array.ConvertAll(row.gradeGameOjects, badge => Child(badge.transform, "gradeLabel").AddComponent<UILabel>());
+				for (int i = 0; i < row.rewardInfo.Length; i++)
+					row.rewardInfo[i] = new RewardDescRenderer.RewardIcon { iconSprite = Add<UISprite>(prefab.transform, "iconSprite" + i),
+						iconTexture = Picture(prefab.transform, "iconTexture" + i), descLabel = Add<UILabel>(prefab.transform, "descLabel" + i) };
+			});
 		}
 
 		/// <summary>The UI container's result screen of the tower and party battles, shown by its logic; its exit button leaves.</summary>

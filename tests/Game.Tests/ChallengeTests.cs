@@ -129,6 +129,11 @@ namespace Game.Tests
 				screen = host.Screen();
 				Assert.Contains("m_recordDatasLabel: 6Free for all kill count / 420Point", screen);
 				Assert.Contains("m_rankingLabel: 1\n  label  m_nameLabel: Lionheart\n  label  m_scoreLabel: 420", screen);
+				// The weekly rewards by ranking (RewardDescTable): first of ten is the top 10%.
+				Open(host, Ui + "FreeForAllDialog(Clone)/m_rewardShowButton", "RewardsListDialog(Clone)");
+				Assert.Contains("titleLabel: Top rank text 10%\n  label  descLabel0: x100\n  label  descLabel1: x50", host.Screen());
+				Assert.Null(host.Press(Ui + "RewardsListDialog(Clone)/closeButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "RewardsListDialog(Clone)") == null, MaxFrames), host.Screen());
 				StartsOn(host, "FreeForAllDialog(Clone)/m_confirmButton", 160301, CombatType.FreeForAll);
 			}
 		}

@@ -150,7 +150,7 @@ namespace Assets.Script.Engine
 			yield return Table("PackageItemTable", PackageItemTable.Load);
 			yield return Table("PetGradeTable", PetGradeTable.Load);
 			yield return Table("QuestionTable", QuestionTable.Load);
-			yield return Table("RewardDescTable", RewardDescTable.Load);
+			yield return Table("RewardDescTable", stream => { RewardDescTable.Clear(); RewardDescTable.Load(stream); });
 			yield return Table("LeagueRankingRewardTable", RewardDescTable.LoadLeagueRankingReward);
 			yield return Table("SceneToABTable", SceneToABTable.Load);
 			yield return Table("SelectedItemTable", SelectedItemTable.Load);
