@@ -139,12 +139,13 @@ namespace Host
 			});
 		}
 
-		/// <summary>The village HUD's rebirth button glows with a particle effect; its goods bar shows the character's picture and the buffs.</summary>
+		/// <summary>The village HUD's rebirth and elite raid buttons glow with particle effects; its goods bar shows the character's picture and the buffs.</summary>
 		static void VillageHud(Component hud)
 		{
 			if (!(hud is VillageHUDScene))
 				return;
 			((GameObject)Get(hud, "m_rebornButtonEffect")).AddComponent<UIParticleSystem>();
+			((GameObject)Get(hud, "m_EliteRaidEffectObj")).AddComponent<UIParticleSystem>();
 			Icons(((Component)Get(hud, "m_TopGoodsBarPrefab")).transform);
 			Buffs((BuffContainer)Get(Get(hud, "m_TopGoodsBarPrefab"), "m_buffContainer"));
 		}

@@ -102,6 +102,8 @@ namespace Game.Tests
 		{
 			using (GameHost host = InTheVillage())
 			{
+				// The raid matches at any hour (EliteCoopMatchingTable): its button sparkles.
+				Assert.True(host.StepUntil(() => host.Find(Hud + "m_EliteRaidEffectSprite") != null, MaxFrames), host.Screen());
 				Open(host, Hud + "m_randomRaidButton", "EliteRaidDialog(Clone)");
 				string screen = host.Screen();
 				Assert.Contains("m_ticketCountLabel: 2", screen);
