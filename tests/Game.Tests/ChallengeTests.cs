@@ -102,6 +102,8 @@ namespace Game.Tests
 		{
 			using (GameHost host = InTheVillage())
 			{
+				// The raid matches at any hour (EliteCoopMatchingTable): its button sparkles.
+				Assert.True(host.StepUntil(() => host.Find(Hud + "m_EliteRaidEffectSprite") != null, MaxFrames), host.Screen());
 				Open(host, Hud + "m_randomRaidButton", "EliteRaidDialog(Clone)");
 				string screen = host.Screen();
 				Assert.Contains("m_ticketCountLabel: 2", screen);
@@ -129,6 +131,11 @@ namespace Game.Tests
 				screen = host.Screen();
 				Assert.Contains("m_recordDatasLabel: 6Free for all kill count / 420Point", screen);
 				Assert.Contains("m_rankingLabel: 1\n  label  m_nameLabel: Lionheart\n  label  m_scoreLabel: 420", screen);
+				// The weekly rewards by ranking (RewardDescTable): first of ten is the top 10%.
+				Open(host, Ui + "FreeForAllDialog(Clone)/m_rewardShowButton", "RewardsListDialog(Clone)");
+				Assert.Contains("titleLabel: Top rank text 10%\n  label  descLabel0: x100\n  label  descLabel1: x50", host.Screen());
+				Assert.Null(host.Press(Ui + "RewardsListDialog(Clone)/closeButton"));
+				Assert.True(host.StepUntil(() => host.Find(Ui + "RewardsListDialog(Clone)") == null, MaxFrames), host.Screen());
 				// The friends' ranking: Morgana alone; last week's reward (20 gems, 10 honor) is taken once.
 				Assert.Null(host.Press(Ui + "FreeForAllDialog(Clone)/m_tabContainer/m_grid/TabButton(Clone)#1"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_rankingLabel: 1\n  label  m_nameLabel: Morgana\n  label  m_scoreLabel: 380"), MaxFrames), host.Screen());
