@@ -1,7 +1,7 @@
 // Stand-in for the game's game server: the requests of friends, profiles, guild and guild battle,
 // ranking, hall of fame, blessings. Other players are the data file's accounts: a friend request
 // asked, accepted, refused or withdrawn and a friend removed change both accounts' lists; a
-// battle ticket sent to a friend (once a day) is the friend's; a profile is the account's
+// battle ticket sent to a friend (once each) is the friend's; a profile is the account's
 // character as the data file holds it, a camp visited shows its characters; last week's boards rank the
 // accounts by their scores of the data file; a cheer, a ranker's speech bubble and blessing are
 // recorded on the accounts.
@@ -74,7 +74,7 @@ namespace StandInServer
 					delete.Result = (FriendDeleteConfirmPacket.ResultType)Unfriend(account, ((FriendDeleteRequestPacket)packet).DeleteUserID, a => a.Friends, a => a.Friends);
 					connection.Send(delete);
 					return true;
-				// A battle ticket to a friend, once a day each.
+				// A battle ticket to a friend, once each.
 				case PacketID.FriendSendTicketRequest:
 					ServerData.Account friend = m_servers.Data.FindByUserID(((FriendSendTicketRequestPacket)packet).FriendUserID.RawValue);
 					bool sends = friend != null && account.Friends.Contains(friend.UserID) && !account.TicketsSent.Contains(friend.UserID);
