@@ -29,6 +29,15 @@ namespace Host
 		public Servers Servers { get; private set; }
 
 		/// <summary>
+		/// A frame's time is the real time it took, at most 30 frames a second, as in Unity, so that what
+		/// the client counts by time keeps pace with the servers' clock (the program's run); else each
+		/// frame is FrameSeconds (the tests').
+		/// </summary>
+		public bool RealTime;
+		readonly System.Diagnostics.Stopwatch m_clock = System.Diagnostics.Stopwatch.StartNew();
+		TimeSpan m_frameStart;
+
+		/// <summary>
 		/// Starts the stand-in servers at the addresses of the Config file and loads "SceneBooting".
 		/// fresh: the saved data of an earlier run (settings, downloaded bundles) goes first.
 		/// </summary>
@@ -53,8 +62,17 @@ namespace Host
 		{
 			for (int i = 0; i < frames && !StandInHost.QuitRequested; i++)
 			{
-				StandInHost.Step(FrameSeconds);
-				Thread.Sleep(FrameMilliseconds);
+				if (!RealTime)
+				{
+					StandInHost.Step(FrameSeconds);
+					Thread.Sleep(FrameMilliseconds);
+					continue;
+				}
+				while (m_clock.Elapsed - m_frameStart < TimeSpan.FromSeconds(FrameSeconds))
+					Thread.Sleep(1);
+				TimeSpan frameStart = m_frameStart;
+				m_frameStart = m_clock.Elapsed;
+				StandInHost.Step((float)(m_frameStart - frameStart).TotalSeconds);
 			}
 		}
 
@@ -265,10 +283,15 @@ namespace Host
 			UIButton button = t.GetComponent<UIButton>();
 			if (button != null)
 				text.AppendFormat("  button {0}{1}\n", path, button.isEnabled ? string.Empty : " (disabled)");
+			// The n-th (from 0) of active children that share a name is "name#n", as Find reads it.
+			Dictionary<string, int> named = new Dictionary<string, int>();
 			foreach (Transform child in t)
 			{
-				if (child.gameObject.activeSelf)
-					Describe(child, path + "/" + child.name, screen, order, screens);
+				if (!child.gameObject.activeSelf)
+					continue;
+				int n = named.GetValueOrDefault(child.name);
+				named[child.name] = n + 1;
+				Describe(child, path + "/" + child.name + (n > 0 ? "#" + n : string.Empty), screen, order, screens);
 			}
 		}
 

@@ -15,7 +15,7 @@ namespace Host
 	{
 		const string Help =
 			"Commands: screen | press <path> | type <path> <text> | key <KeyCode> | wait <frames> | help | quit\n" +
-			"(a frame is 1/30 s of game time; 'screen' lists the dialogs, their labels, buttons and inputs)";
+			"(a frame is the real time it took, at most 30 a second; 'screen' lists the dialogs, their labels, buttons and inputs)";
 
 		public static int Main(string[] args)
 		{
@@ -37,6 +37,7 @@ namespace Host
 
 			using (GameHost host = GameHost.Start(Array.IndexOf(args, "--fresh") >= 0))
 			{
+				host.RealTime = true;
 				output.WriteLine(Help);
 				while (!StandInHost.QuitRequested)
 				{

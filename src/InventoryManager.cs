@@ -361,6 +361,7 @@ public class InventoryManager
 			case PurchaseType.Gem: have = (int)CurrentGem.RawValue; break;
 			case PurchaseType.HonorPoint: have = CurrentHonor; break;
 			case PurchaseType.Akkad: have = CurrentAkkad; break;
+			case PurchaseType.GuildPoint: have = Engine.Instance.GuildManager.MyGuildPoint; break;
 			default: return true;
 		}
 		if (have >= cost)

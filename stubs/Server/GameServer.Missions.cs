@@ -94,6 +94,12 @@ namespace StandInServer
 				return confirm;
 			}
 			mission.Status = MissionStatusType.MISSION_STATUS_TYPE_REWARD_COMPLETE.ToString();
+			// A story mode mission starts over: its clears count again from 0 to its Repeat_Count.
+			if (key.MissionType == MissionType.MISSION_TYPE_STORY_MODE)
+			{
+				mission.RepeatCount = 0;
+				mission.Status = MissionStatusType.MISSION_STATUS_TYPE_IN_PROGRESS.ToString();
+			}
 			ServerData.Character character = account.Characters.Find(c => c.ClassID == account.ClassID);
 			switch (mission.RewardType)
 			{

@@ -272,7 +272,7 @@ namespace StandInServer
 			connection.Send(new MultiBattleMemberJoinPacket { OtherMember = enemy, OtherLeagueClass = battle.Opponent.Challenge.LeagueClass,
 				OtherRanking = Ranking(battle.Opponent, r => r.LeagueScore, out total), OtherSuccessiveWin = battle.Opponent.Challenge.SuccessiveWin });
 			connection.Send(new MultiBattlePvpLeagueMemberInfoPacket { PvpSide = PvpSide.SideA, MyInfo = ToCreatureInfo(account, Played(account)), EnemyInfo = enemy,
-				TicketCount = account.Tickets.GetValueOrDefault("PVP"), Gem = new Gem(account.Gem), AIPlay = true });
+				TicketCount = account.Tickets.GetValueOrDefault("PVP"), RemainSec = RefillTickets(account, "PVP"), Gem = new Gem(account.Gem), AIPlay = true });
 		}
 
 		/// <summary>The league match's end: the score and honor of a win or a loss (the data file's League), the record and the new rank.</summary>
@@ -316,7 +316,7 @@ namespace StandInServer
 			battle.Down = new bool[battle.Fighters.Count];
 			Spend(account, battle);
 			connection.Send(new MultiBattleFreeForAllMemberInfoPacket { SpawnIndex = 0, Members = battle.Fighters.ConvertAll(a => ToCreatureInfo(a, Played(a))).ToArray(),
-				IsStart = true, TicketCount = account.Tickets.GetValueOrDefault(battle.TicketType), TotalGem = new Gem(account.Gem) });
+				IsStart = true, TicketCount = account.Tickets.GetValueOrDefault(battle.TicketType), RemainSec = RefillTickets(account, battle.TicketType), TotalGem = new Gem(account.Gem) });
 			connection.Send(new MultiBattleFreeForAllStartPacket { UserCount = battle.Fighters.Count });
 		}
 

@@ -127,7 +127,7 @@ namespace StandInServer
 					account.HonorPoint += reward.Value;
 					break;
 				case "Ticket":
-					account.PveTickets += reward.Value;
+					account.Tickets["PVE"] = account.PveTickets += reward.Value;
 					break;
 				case "Gacha":
 					for (int i = 0; i < reward.Value; i++)
@@ -136,11 +136,17 @@ namespace StandInServer
 			}
 		}
 
-		/// <summary>Takes the price from the account: false when it holds too little or the price is not in gold, gems, honor or akkad.</summary>
-		static bool Pay(ServerData.Account account, string purchaseType, int price)
+		/// <summary>Takes the price from the account (guild points from its guild membership): false when it holds too little or the price is not in gold, gems, honor, akkad or guild points.</summary>
+		bool Pay(ServerData.Account account, string purchaseType, int price)
 		{
 			switch (purchaseType)
 			{
+				case "GuildPoint":
+					ServerData.GuildMember member = FindGuild(account.GuildID)?.Members.Find(m => m.UserID == account.UserID);
+					if (member == null || member.GuildPoint < price)
+						return false;
+					member.GuildPoint -= price;
+					return true;
 				case "Gold":
 					if (account.Gold < price)
 						return false;
@@ -184,11 +190,15 @@ namespace StandInServer
 			result.Gem = new Gem(account.Gem);
 			result.HonorPoint = account.HonorPoint;
 			result.Akkad = account.Akkad;
+			result.GuildPoint = FindGuild(account.GuildID)?.Members.Find(m => m.UserID == account.UserID)?.GuildPoint ?? -1;
 			result.TicketCount = account.PveTickets;
 			result.TicketRemainSec = RefillPveTickets(account);
 			result.DefenceTicketCount = account.Tickets.GetValueOrDefault("DEFENCE");
+			result.DefenceTicketRemainTime = RefillTickets(account, "DEFENCE");
 			result.LeagueTicketCount = account.Tickets.GetValueOrDefault("PVP");
+			result.LeagueTicketRemainTime = RefillTickets(account, "PVP");
 			result.FfaTicketCount = account.Tickets.GetValueOrDefault("FREE_FOR_ALL");
+			result.FfaTicketRemainTime = RefillTickets(account, "FREE_FOR_ALL");
 			result.GuildBattleTicketCount = account.Tickets.GetValueOrDefault("GUILD_BATTLE");
 			result.InventoryItems = items.ConvertAll(ToInventoryItem).ToArray();
 			result.StackInventoryItems = new StackInventoryItem[0];

@@ -520,6 +520,7 @@ namespace StandInServer
 				info.LastWeekContribution = member.LastWeekContribution;
 				info.IsAttendReward = guild.Attended.Contains(account.UserID) && !member.AttendRewarded;
 				info.GuildBattleScore = member.BattleScore;
+				info.GuildPoint = member.GuildPoint;
 				return info;
 			}).ToArray();
 		}

@@ -40,8 +40,10 @@ namespace StandInServer
 				connection.Close();
 				return true;
 			}
-			// The battle tickets that time brought since the last request count in its answer.
+			// The tickets that time brought since the last request count in its answer.
 			RefillPveTickets(account);
+			foreach (string type in m_servers.Data.TicketRefills.Keys)
+				RefillTickets(account, type);
 			switch (packet.ID)
 			{
 				case PacketID.SelectCreatureRequest:
@@ -131,23 +133,55 @@ namespace StandInServer
 
 		/// <summary>
 		/// Fills the account's battle tickets as the client counts them: one each TicketRefillSec while
-		/// under the cap of its highest character's level, the time counted from its first tell or from
-		/// when it fell under the cap. Gives the seconds to the next ticket.
+		/// under the cap of its highest character's level. Gives the seconds to the next ticket.
 		/// </summary>
 		int RefillPveTickets(ServerData.Account account)
 		{
-			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			int level = account.Characters.Count > 0 ? account.Characters.Max(c => c.Level) : 0;
 			// (The caps rise with the level.)
 			int cap = m_servers.Data.PveTicketCaps.Where(step => step.Key <= level).Select(step => step.Value).DefaultIfEmpty(0).Max();
-			while (account.PveTicketEnd > 0 && account.PveTicketEnd <= now && account.PveTickets < cap)
+			int held = account.PveTickets;
+			int remain = Refill(ref account.PveTickets, ref account.PveTicketEnd, cap, m_servers.Data.TicketRefillSec);
+			if (account.PveTickets != held)
+				account.Tickets["PVE"] = account.PveTickets;
+			return remain;
+		}
+
+		/// <summary>
+		/// Fills a mode's tickets as the client counts them, the battle tickets' as RefillPveTickets and
+		/// another's by its TicketRefills. Gives the seconds to the next ticket (a mode that time does not
+		/// fill: TicketRefillSec, which the client does not count).
+		/// </summary>
+		int RefillTickets(ServerData.Account account, string type)
+		{
+			ServerData.TicketRefill refill;
+			if (type == "PVE")
+				return RefillPveTickets(account);
+			if (!m_servers.Data.TicketRefills.TryGetValue(type, out refill))
+				return m_servers.Data.TicketRefillSec;
+			int held = account.Tickets.GetValueOrDefault(type);
+			long end = account.TicketEnds.GetValueOrDefault(type);
+			int remain = Refill(ref held, ref end, refill.Cap, refill.Sec);
+			account.Tickets[type] = held;
+			account.TicketEnds[type] = end;
+			return remain;
+		}
+
+		/// <summary>
+		/// One ticket each sec while under the cap, the time counted from its first tell (end 0) or from
+		/// when the count fell under the cap; gives the seconds to the next.
+		/// </summary>
+		static int Refill(ref int held, ref long end, int cap, int sec)
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			while (end > 0 && end <= now && held < cap)
 			{
-				account.Tickets["PVE"] = ++account.PveTickets;
-				account.PveTicketEnd += m_servers.Data.TicketRefillSec;
+				held++;
+				end += sec;
 			}
-			if (account.PveTicketEnd == 0 || account.PveTickets >= cap)
-				account.PveTicketEnd = now + m_servers.Data.TicketRefillSec;
-			return (int)(account.PveTicketEnd - now);
+			if (end == 0 || held >= cap)
+				end = now + sec;
+			return (int)(end - now);
 		}
 
 		SelectCreatureConfirmPacket SelectCreature(ServerData.Account account, int classID)
@@ -175,7 +209,7 @@ namespace StandInServer
 			confirm.ActivatedEquipmentSlotGroup = EquipmentSlotGroup.EQUIPMENT_SLOT_A;
 			// One entry a mode: the client keeps them indexed by TicketType.
 			TicketType[] types = (TicketType[])Enum.GetValues(typeof(TicketType));
-			confirm.TicketInfos = Array.ConvertAll(types, type => new TicketInfo { TicketType = type, TicketCount = account.Tickets.GetValueOrDefault(type.ToString()), RemainSec = m_servers.Data.TicketRefillSec, UpdateTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
+			confirm.TicketInfos = Array.ConvertAll(types, type => new TicketInfo { TicketType = type, TicketCount = account.Tickets.GetValueOrDefault(type.ToString()), RemainSec = RefillTickets(account, type.ToString()), UpdateTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
 			return confirm;
 		}
 
@@ -211,7 +245,9 @@ namespace StandInServer
 			confirm.Akkad = account.Akkad;
 			confirm.TicketCount = account.PveTickets;
 			confirm.RemainTime = RefillPveTickets(account);
-			confirm.DefenceTicketRemainTime = confirm.LeagueTicketRemainTime = confirm.FfaTicketRemainTime = m_servers.Data.TicketRefillSec;
+			confirm.DefenceTicketRemainTime = RefillTickets(account, "DEFENCE");
+			confirm.LeagueTicketRemainTime = RefillTickets(account, "PVP");
+			confirm.FfaTicketRemainTime = RefillTickets(account, "FREE_FOR_ALL");
 			confirm.DefenceTicketCount = account.Tickets.GetValueOrDefault("DEFENCE");
 			confirm.LeagueTicketCount = account.Tickets.GetValueOrDefault("PVP");
 			confirm.FfaTicketCount = account.Tickets.GetValueOrDefault("FREE_FOR_ALL");

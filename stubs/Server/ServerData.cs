@@ -345,6 +345,8 @@ namespace StandInServer
 			public int ExtinctPaidCount;
 			/// <summary>The tickets held of each mode, by TicketType name (PVE, COOP, DEFENCE, PVP, FREE_FOR_ALL, GUILD_BATTLE; ELITE_RAID and INFINITY_TOWER come with their modes' info); a mode not named holds none.</summary>
 			public Dictionary<string, int> Tickets = new Dictionary<string, int>();
+			/// <summary>When the next ticket of each mode of TicketRefills comes by time (unix seconds; none: not counted yet).</summary>
+			public Dictionary<string, long> TicketEnds = new Dictionary<string, long>();
 			/// <summary>The class played last.</summary>
 			public int ClassID = -1;
 			public List<Character> Characters = new List<Character>();
@@ -417,6 +419,8 @@ namespace StandInServer
 			public int LastWeekContribution;
 			public bool AttendRewarded;
 			public long BattleScore;
+			/// <summary>The member's guild points, the guild shop's money.</summary>
+			public int GuildPoint;
 		}
 
 		public class GuildPost
@@ -527,6 +531,14 @@ namespace StandInServer
 		/// </summary>
 		public int TicketRefillSec;
 		public Dictionary<int, int> PveTicketCaps = new Dictionary<int, int>();
+		/// <summary>The modes whose tickets time fills besides the battle tickets, by TicketType name: the seconds that bring one and the cap (the client's FormulaTable ..._Refresh_Sec and Max_..._Count).</summary>
+		public Dictionary<string, TicketRefill> TicketRefills = new Dictionary<string, TicketRefill>();
+
+		public class TicketRefill
+		{
+			public int Sec;
+			public int Cap;
+		}
 		public List<ItemLevel> ItemLevels = new List<ItemLevel>();
 		public List<Material> UpgradeMaterials = new List<Material>();
 		public List<ItemKind> ItemKinds = new List<ItemKind>();

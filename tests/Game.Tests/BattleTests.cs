@@ -72,7 +72,7 @@ namespace Game.Tests
 					StartStage(host);
 					// The map's first stage is open, the second waits for its clear.
 					Assert.Contains("m_nameLabel: Forest Road\n  button " + Ui + "WorldMapDialog(Clone)/_WorldMapRenderer(Clone)/m_button\n", host.Screen());
-					Assert.Contains("m_nameLabel: Wolf Den\n  button " + Ui + "WorldMapDialog(Clone)/_WorldMapRenderer(Clone)/m_button (disabled)", host.Screen());
+					Assert.Contains("m_nameLabel: Wolf Den\n  button " + Ui + "WorldMapDialog(Clone)/_WorldMapRenderer(Clone)#1/m_button (disabled)", host.Screen());
 					InTheStage(host, "Stage_1_1");
 					Assert.Equal(tickets, Knight(host).PveTickets);
 					Assert.Equal(tickets, Engine.Instance.TicketManager.GetUserTicketCount(UserTicketType.PVE));
@@ -158,6 +158,9 @@ namespace Game.Tests
 				Assert.Null(host.Press(rewards));
 				Assert.True(host.StepUntil(() => host.Press(Room + "m_clearRewardPanel/m_stageClearRewardGetButton") == null, MaxFrames), host.Screen());
 				Assert.True(host.StepUntil(() => Knight(host).Gem == 320, MaxFrames), host.Screen());
+				// Taken, the story mission starts over: the count from 0 and the button off.
+				Assert.True(host.StepUntil(() => host.Screen().Contains("progressbar format: 0 2"), MaxFrames), host.Screen());
+				Assert.Contains(Room + "m_clearRewardPanel/m_stageClearRewardGetButton (disabled)", host.Screen());
 
 				// The extension: two places more for 20 and 30 gems (ExpandExtinctTicketTable's steps).
 				Assert.Null(host.Press(Room + "m_extinctTicketExtentionButton"));

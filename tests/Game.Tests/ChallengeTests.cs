@@ -316,9 +316,12 @@ namespace Game.Tests
 				host.Step(15);
 				Assert.Null(host.Press(Ui + "NormalDialog(Clone)/ConfirmButton"));
 
-				// None of the free-for-all's 5 tickets left: the next comes in the ten minutes told at the selection.
+				// None of the free-for-all's 5 tickets left: the next comes in the half hour told at the
+				// selection (the formula table's), on the game server as on the client.
 				Open(host, Modes + "2", "FreeForAllDialog(Clone)");
-				Assert.Matches("m_ticketCountLabel: 0/5\n  label  m_ticketTimerLabel: 00:09:[0-5][0-9]\n", host.Screen());
+				Assert.Matches("m_ticketCountLabel: 0/5\n  label  m_ticketTimerLabel: 00:29:[0-5][0-9]\n", host.Screen());
+				ServerData.Account sorceress = host.Servers.Data.FindByLoginName("sorceress");
+				sorceress.TicketEnds["FREE_FOR_ALL"] -= 1800;
 				Assert.Null(host.Press(Ui + "FreeForAllDialog(Clone)/m_confirmButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("Not enough challange mode ticket / Enter using gam"), MaxFrames), host.Screen());
 
@@ -327,6 +330,7 @@ namespace Game.Tests
 				Assert.Null(host.Press(Ui + "ExplorationChoiceDialog(Clone)/m_levelButtons0"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("Not enough tickets for this mode."), MaxFrames), host.Screen());
 				Assert.Equal(MapID.Invalid, Engine.Instance.MapID);
+				Assert.Equal(1, sorceress.Tickets["FREE_FOR_ALL"]);
 			}
 		}
 	}

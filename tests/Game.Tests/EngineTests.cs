@@ -151,6 +151,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheProgramsFramesTakeTheRealTimeThatPassesAsTheServersClockDoes()
+		{
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			new Host.GameHost { RealTime = true }.Step(15);
+			Assert.InRange(Time.time, clock.Elapsed.TotalSeconds - 0.05, clock.Elapsed.TotalSeconds);
+		}
+
+		[Fact]
 		public void StageTicketsRechargeEachFrameUpToTheHighestCharactersCap()
 		{
 			Load(FormulaTable.Load, "Title,Value\nNormal_Refresh_Sec,600\n");

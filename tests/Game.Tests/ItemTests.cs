@@ -216,7 +216,7 @@ namespace Game.Tests
 				host.Step(10);
 				Assert.Null(host.Press(move));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_storageSizeLabel: 2/30"), MaxFrames), host.Screen());
-				Assert.Contains("m_storageScrollView/m_grid/InventoryRenderer(Clone)\n  label  GradeLabel: [4CB4FF]B+1\n  label  NameLabel: [4CB4FF]Steel Sword", host.Screen());
+				Assert.Contains("m_storageScrollView/m_grid/InventoryRenderer(Clone)#1\n  label  GradeLabel: [4CB4FF]B+1\n  label  NameLabel: [4CB4FF]Steel Sword", host.Screen());
 				Assert.Equal(new long[] { 21, 10 }, host.Servers.Data.FindByLoginName("keeper").Storage.ConvertAll(item => item.ItemID));
 
 				// The bag's pet tab: the pet goes to the storage's pet tab (Default_Pet_Inventory_Count 5); its weapon tab lists the two swords.

@@ -71,7 +71,7 @@ namespace Game.Tests
 				Assert.Contains("m_skillNameLabels0: Lance charge\n  label  m_skillNameLabels1: Shield wall", host.Screen());
 				Assert.Null(host.Press(Ui + "RoyalRankSkillSelectDialog(Clone)/m_skillButtons0"));
 				Assert.True(host.StepUntil(() => Knight(host).RoyalRankSkillIndex == 2, MaxFrames), host.Screen());
-				Assert.True(host.StepUntil(() => host.Screen().Contains("m_skillNameLabel: Lance charge\n  button " + Diary + "_royalRankContainer/RoyalRankRenderer(Clone)/m_skillButton (disabled)"), MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_skillNameLabel: Lance charge\n  button " + Diary + "_royalRankContainer/RoyalRankRenderer(Clone)#1/m_skillButton (disabled)"), MaxFrames), host.Screen());
 
 				// The title of a rewarded diary mission is worn: the name mark shows it.
 				Assert.Null(host.Press(Diary + "m_titleTopRenderer/m_button"));

@@ -266,12 +266,6 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: RoundTable\n  label  m_scoreLabel: 460"), MaxFrames), host.Screen());
 				Assert.Contains("m_nameLabel: Avalon\n  label  m_scoreLabel: 210", host.Screen());
 
-				// The guild shop: its goods (GuildShopTable) for guild points.
-				host.Step(20);
-				Click(host, GuildMap + "GuildShopButton");
-				Assert.True(host.StepUntil(() => host.Screen().Contains("m_itemNameLabel: Guild tickets"), MaxFrames), host.Screen());
-				Click(host, Ui + "ShopDialog(Clone)/TopGoodsBar(Clone)/m_exitButton");
-
 				// The guild window: today's attendance brings a mail; then the knight leaves, and may not join again at once.
 				host.Step(20);
 				Click(host, GuildMap + "GuildInfoButton");
@@ -353,6 +347,20 @@ namespace Game.Tests
 				const string Grades = Ui + "GuildChangeMemberGradeDialog(Clone)/";
 				ServerData.Guild guild = host.Servers.Data.Guilds.Find(g => g.Name == "RoundTable");
 				Click(host, Hud + "m_guildButton");
+
+				// The guild shop's goods (GuildShopTable) for her guild points: 5 battle tickets for 100 of
+				// her 120; the medal's 150 are too many.
+				host.Step(20);
+				Click(host, GuildMap + "GuildShopButton");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_guildPointLabel: 120"), MaxFrames), host.Screen());
+				Click(host, Ui + "ShopDialog(Clone)/ScrollView/m_wrappedContentEx/Row0/buyButton/button");
+				Confirm(host);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_guildPointLabel: 20"), MaxFrames), host.Screen());
+				Assert.Equal(5, Account(host, 1601).PveTickets);
+				Click(host, Ui + "ShopDialog(Clone)/ScrollView/m_wrappedContentEx/Row1/buyButton/button");
+				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: Not enough guild point"), MaxFrames), host.Screen());
+				Confirm(host);
+				Click(host, Ui + "ShopDialog(Clone)/TopGoodsBar(Clone)/m_exitButton");
 
 				// A new name costs gems she lacks.
 				AskANewName(host);
