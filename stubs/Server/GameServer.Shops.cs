@@ -142,7 +142,7 @@ namespace StandInServer
 			switch (purchaseType)
 			{
 				case "GuildPoint":
-					ServerData.GuildMember member = FindGuild(account.GuildID)?.Members.Find(m => m.UserID == account.UserID);
+					ServerData.GuildMember member = FindMember(account);
 					if (member == null || member.GuildPoint < price)
 						return false;
 					member.GuildPoint -= price;
@@ -190,7 +190,7 @@ namespace StandInServer
 			result.Gem = new Gem(account.Gem);
 			result.HonorPoint = account.HonorPoint;
 			result.Akkad = account.Akkad;
-			result.GuildPoint = FindGuild(account.GuildID)?.Members.Find(m => m.UserID == account.UserID)?.GuildPoint ?? -1;
+			result.GuildPoint = FindMember(account)?.GuildPoint ?? -1;
 			result.TicketCount = account.PveTickets;
 			result.TicketRemainSec = RefillPveTickets(account);
 			result.DefenceTicketCount = account.Tickets.GetValueOrDefault("DEFENCE");

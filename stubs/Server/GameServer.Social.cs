@@ -444,6 +444,12 @@ namespace StandInServer
 			return m_servers.Data.Guilds.Find(g => g.GuildID == guildID);
 		}
 
+		/// <summary>The account's membership of its guild, or null outside a guild.</summary>
+		ServerData.GuildMember FindMember(ServerData.Account account)
+		{
+			return FindGuild(account.GuildID)?.Members.Find(m => m.UserID == account.UserID);
+		}
+
 		static bool Admin(ServerData.GuildMember member)
 		{
 			return member != null && (member.Grade == "Master" || member.Grade == "Part_Master");
