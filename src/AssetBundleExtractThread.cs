@@ -85,10 +85,15 @@ public class AssetBundleExtractThread {
                 if ( element.IsEnd ) {
                     break;
                 }
-                ExtractOnce( element );
-                // Counted after the hash file is written and the source is deleted, so the count
-                // includes only finished files.
-                Interlocked.Increment( ref m_completeExtractCounter.m_count );
+                try {
+                    ExtractOnce( element );
+                    // Counted after the hash file is written and the source is deleted, so the count
+                    // includes only finished files.
+                    Interlocked.Increment( ref m_completeExtractCounter.m_count );
+                }
+                catch ( System.Exception e ) {
+                    Util.DevLogFormat( "Extract failed {0}: {1}", element.TargetPath, e );
+                }
             }
             else {
                 // With an empty queue the worker checks again every 500 ms, so a new request can
@@ -103,8 +108,8 @@ public class AssetBundleExtractThread {
         AssetBundleUtil.CreateFileDirectory( element.TargetPath );
         Util.DevLogFormat( "Extract {0}", element.TargetPath );
         lzma.LzmaUtilDecode( element.SourcePath, element.TargetPath );
-        // The hash file is written only after decoding succeeds; an exception in decoding ends the
-        // thread with no hash, and m_alive stays true.
+        // The hash file is written only after decoding succeeds; an exception in decoding skips
+        // this file with no hash, and the thread goes on with the next request.
         CreateHashFile( element.TargetPath, element.HashCode );
         // The compressed source is deleted last, so a failure earlier leaves it in place for a
         // retry.
