@@ -424,7 +424,12 @@ public class AssetBundleManagerCore : SingletonMonoBehaviour<AssetBundleManagerC
 		foreach (string text in array)
 		{
 			m_assetBundleRefs.TryGetValue(text, out AssetBundleRef value3);
-			value3 = GetLoadedAssetBundleIfNoError(value3, ref error);
+			string depError = null;
+			value3 = GetLoadedAssetBundleIfNoError(value3, ref depError);
+			if (depError != null)
+			{
+				error = depError;
+			}
 			if (value3 == null)
 			{
 				flag = true;
@@ -435,11 +440,7 @@ public class AssetBundleManagerCore : SingletonMonoBehaviour<AssetBundleManagerC
 		{
 			return null;
 		}
-		if (!value.Loaded)
-		{
-			return null;
-		}
-		return value;
+		return GetLoadedAssetBundleIfNoError(value, ref error);
 	}
 
 	private AssetBundleRef GetLoadedAssetBundleIfNoError(AssetBundleRef bundleRef, ref string error)
