@@ -160,9 +160,15 @@ public class AssetBundlePatchCheckOperationFull : AssetBundlePatchCheckOperation
 			{
 				Hash128 assetBundleHash = m_assetBundleManifest.GetAssetBundleHash(text);
 				string text2 = AssetBundleUtil.AssetBundleFullPath(text);
-				// Get here is assumed to return a non-null value for every manifest bundle. A
-				// missing entry would fail at .Area before the null check in the bytes step.
+				// A manifest bundle with no file-list entry ends the check with an error.
 				AssetBundleFileInfo assetBundleFileInfo = m_core.AssetBundleFileInfos.Get(text);
+				if (assetBundleFileInfo == null)
+				{
+					m_error = $"AssetBundle FileInfo NotExist. File:{text}";
+					Debug.LogError(m_error);
+					StartDone();
+					return;
+				}
 				if (CheckDownloadableArea(assetBundleFileInfo.Area) && !IsVersionCached(text2, assetBundleHash, assetBundleFileInfo.FileSize))
 				{
 					m_needDownloadAssetBundles.Add(text);
