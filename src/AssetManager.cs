@@ -114,6 +114,7 @@ public class AssetManager
         {
             Util.EditorDebugModeLogFormat("[Destroy AssetRef] {0}", m_assetNameSet);
             m_asset = null;
+            m_loaded = true;
             if (m_loadOp != null)
             {
                 Util.EditorDebugModeLogFormat("[ReleaseAssetOperation From Destroy] {0}", m_assetNameSet);
@@ -422,6 +423,7 @@ public class AssetManager
         m_assetHandles.Clear();
         m_loadingAssetRefs.Clear();
         m_deleteRequests.Clear();
+        m_holdAssetHandles.Clear();
     }
 
     /// <summary>
