@@ -105,7 +105,7 @@ namespace Assets.Script.Engine {
 			ClassID cid, 
 			ItemMessageType itemGetType, 
 			InventoryItem item) {
-				string user = string.Format ("{0}({1})", creaturename, username);
+				string user = string.Format ("{0}({1})", Util.EscapeBBCode(creaturename), Util.EscapeBBCode(username));
 				// An empty id is returned when either id is Invalid. The link then reads "USER."
 				// followed by nothing.
 				string idParam = ChatLog.ConcatUserIDClassID (uid, cid);
