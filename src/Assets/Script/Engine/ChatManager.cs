@@ -33,6 +33,8 @@ namespace Assets.Script.Engine
             {ChatType.Party, 100 },
             {ChatType.Adventure, 100 },
             {ChatType.Combat, 100 },
+            {ChatType.MultiField, MAX_CAPACITY },
+            {ChatType.MultiDungeon, MAX_CAPACITY },
         };
 
         public event Action<ChatLog> OnAddedChat;
@@ -150,12 +152,11 @@ namespace Assets.Script.Engine
         }
 
         /// <summary>
-        /// Only searches the ServerNotice channel, but item notifications are added to Village, so
-        /// those items are not found here.
+        /// Searches the Village channel, where item notifications are added.
         /// </summary>
         public InventoryItem FindAcquiredNotifyItem(long globalIndex)
         {
-            foreach(var a in m_dicAllLogs[ChatType.ServerNotice])
+            foreach(var a in m_dicAllLogs[ChatType.Village])
             {
                 if (a.globalIndex == globalIndex) return a.item;
             }
@@ -164,7 +165,7 @@ namespace Assets.Script.Engine
 
         #region AddChat
         /// <summary>
-        /// With no arguments, rebuilds all eight channel lists from scratch. Otherwise it empties
+        /// With no arguments, rebuilds every channel list from scratch. Otherwise it empties
         /// every existing channel not named in keepChatTypes and leaves the named ones intact.
         /// </summary>
         public void ClearLogs(params ChatType[] keepChatTypes)
@@ -180,6 +181,8 @@ namespace Assets.Script.Engine
                 m_dicAllLogs.Add(ChatType.Party, new List<ChatLog>());
                 m_dicAllLogs.Add(ChatType.Adventure, new List<ChatLog>());
                 m_dicAllLogs.Add(ChatType.Combat, new List<ChatLog>());
+                m_dicAllLogs.Add(ChatType.MultiField, new List<ChatLog>());
+                m_dicAllLogs.Add(ChatType.MultiDungeon, new List<ChatLog>());
             }
             else
             {
@@ -487,8 +490,7 @@ namespace Assets.Script.Engine
                 return;
             }
 
-            // MultiField and MultiDungeon do not appear in logMaxCount, so AddChat throws for
-            // these channels.
+            // Exploration uses the MultiField channel; other combat types use MultiDungeon.
             var chatType = Engine.Instance.CombatType == CombatType.Exploration ? ChatType.MultiField : ChatType.MultiDungeon;
             ChatLog tempChat = AddPublicChat(chatType, packet.Message, user.Name, user.UserID, new ClassID(user.ClassID), Util.GetUnixTimeNow(), false);
 
