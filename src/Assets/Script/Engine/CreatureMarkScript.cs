@@ -374,6 +374,18 @@ namespace Assets.Script.Engine
         private void OnDestroy()
         {
             DestroyCharacterMark();
+
+            if (m_lockMark != null)
+            {
+                GameObjectPool.Destroy(m_lockMark);
+                m_lockMark = null;
+            }
+
+            if (m_dispatchMark != null)
+            {
+                GameObjectPool.Destroy(m_dispatchMark, true);
+                m_dispatchMark = null;
+            }
         }
 
         public void DestroyCharacterMark()
