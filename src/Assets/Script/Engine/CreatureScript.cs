@@ -54,7 +54,7 @@ namespace Assets.Script.Engine
 			{
 				// The death count rises only on the change from alive to dead for the local
 				// player, so setting dead twice does not count twice.
-				if (IsMySelf && !m_isDead)
+				if (IsMySelf && !m_isDead && value)
 				{
 					Engine.Instance.CombatRecorder.IncPlayerDeadCount();
 				}
@@ -485,6 +485,9 @@ namespace Assets.Script.Engine
 			// 반사 데미지
 			// 지속시간이 설정된 buff는 피격 시점에 시전되면 지속시간이 '0' 이므로, 버프가 적용되지 않는다. 
 			// 수락버프 따로 정의해서 처리하지 말고 그냥 적용시켜서 내가 버프 시작전까지만 상대가 때리면 꼼짝 못하게 지뢰버프로 ..
+			if (Util.IsNull(attacker))
+				return;
+
 			int reflectDamage = Judge.GetReflectDamage(attacker, this, damage, isLongRange);
 			// Reflect from a child attacker goes to its parent, and is dropped if the parent is no
 			// longer in the repository.
