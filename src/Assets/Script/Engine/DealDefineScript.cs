@@ -459,8 +459,9 @@ namespace Assets.Script.Engine
                     Util.EditorDebugModeLog("original explosion offence point : " + m_offence);
                     // Splits the deal's offence evenly across every creature gathered this physics
                     // step, using integer division. For example, offence 100 with 3 targets gives
-                    // 33 per target and drops the remainder. The field itself is overwritten, so a
-                    // later batch in the same deal divides the already reduced value again.
+                    // 33 per target and drops the remainder. The field is restored after the batch,
+                    // so a later batch in the same deal divides the original value again.
+                    int originalOffence = m_offence;
                     m_offence = m_offence / count;
                     Util.EditorDebugModeLog("splited explosion offence point : " + m_offence);
 
@@ -468,6 +469,7 @@ namespace Assets.Script.Engine
                     {
                         ProcessHit(target);
                     }
+                    m_offence = originalOffence;
 
                     // Clearing the list after processing stops the same targets from being hit
                     // again on the next step.
@@ -1497,7 +1499,7 @@ namespace Assets.Script.Engine
             // A non-empty HitPossibleTargets list limits which hits the target takes.
             if (target.HitPossibleTargets.Count > 0)
             {
-                if (!target.HitPossibleTargets.Exists(it => it == target))
+                if (!target.HitPossibleTargets.Exists(it => it == Attacker))
                 {
                     return null;
                 }
