@@ -195,7 +195,7 @@ namespace Assets.Script.Engine
         private bool GetRentalStatus(GameObject instance, out RentalStatus status)
         {
             // Objects not created by this pool are destroyed outright, so callers can pass any
-            // GameObject to Destroy and the Get*InChildren helpers.
+            // GameObject to Destroy.
             if (!m_rentalStatusTable.TryGetValue(instance.GetInstanceID(), out status))
             {
                 Util.EditorDebugModeLog(string.Format("[{0}] is not in pool. Destroy immidiate", instance.name));
@@ -266,7 +266,7 @@ namespace Assets.Script.Engine
         public static ParticleSystem[] GetParticlesInChildren(GameObject gameObject)
         {
             RentalStatus status;
-            if (Pool == null || !Pool.GetRentalStatus(gameObject, out status))
+            if (Pool == null || !Pool.m_rentalStatusTable.TryGetValue(gameObject.GetInstanceID(), out status))
                 return gameObject.GetComponentsInChildren<ParticleSystem>(true);
             // Pooled instances serve component arrays cached on first use instead of searching the
             // hierarchy on every call. Components added later are not seen.
@@ -276,7 +276,7 @@ namespace Assets.Script.Engine
         public static Renderer[] GetRenderersInChildren(GameObject gameObject)
         {
             RentalStatus status;
-            if (Pool == null || !Pool.GetRentalStatus(gameObject, out status))
+            if (Pool == null || !Pool.m_rentalStatusTable.TryGetValue(gameObject.GetInstanceID(), out status))
                 return gameObject.GetComponentsInChildren<Renderer>(true);
             return status.Renderers;
         }
@@ -284,7 +284,7 @@ namespace Assets.Script.Engine
         public static TimerDestruct[] GetTimerDestructsInChildren(GameObject gameObject)
         {
             RentalStatus status;
-            if (Pool == null || !Pool.GetRentalStatus(gameObject, out status))
+            if (Pool == null || !Pool.m_rentalStatusTable.TryGetValue(gameObject.GetInstanceID(), out status))
                 return gameObject.GetComponentsInChildren<TimerDestruct>(true);
             return status.TimeDestructs;
         }
@@ -292,7 +292,7 @@ namespace Assets.Script.Engine
         public static EffectAnimatorSpeedControl[] GetEffectAnimatorsInChildren(GameObject gameObject)
         {
             RentalStatus status;
-            if (Pool == null || !Pool.GetRentalStatus(gameObject, out status))
+            if (Pool == null || !Pool.m_rentalStatusTable.TryGetValue(gameObject.GetInstanceID(), out status))
                 return gameObject.GetComponentsInChildren<EffectAnimatorSpeedControl>(true);
             return status.EffectAnimators;
         }
