@@ -76,12 +76,13 @@ namespace Assets.Script.Engine.Option
         }
 
         /// <summary>
-        /// Options added to the running phase's group or to None start right away. Any other group
-        /// waits until Start is called for its phase.
+        /// Options added to the running phase's group, its general group or None start right away.
+        /// Any other group waits until Start is called for its phase.
         /// </summary>
         private bool StartWhenCreate(OptionGroup optionGroup)
         {
             return (optionGroup == m_startedOptionGroup)
+                || (optionGroup == GetGeneralOptionGroup(m_startedOptionGroup))
                 || (optionGroup == OptionGroup.None);
         }
 
