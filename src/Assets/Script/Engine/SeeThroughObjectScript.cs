@@ -23,10 +23,9 @@ namespace Assets.Script.Engine
         public ShaderTarget m_shaderTarget;
 
         /// <summary>
-        /// Static and loaded only once, so every instance uses the shader type picked by the first
-        /// one to start.
+        /// Loaded once per instance, for the shader type picked by that instance's m_shaderTarget.
         /// </summary>
-        private static Shader m_seeThroughShader;
+        private Shader m_seeThroughShader;
         private Renderer[] m_renderers;
         private List<Shader> m_originalShaders;
 
