@@ -132,7 +132,7 @@ namespace Assets.Script
         protected void ReviseMoveSpeed(CreatureScript creature, float factor)
         {
             var originalMoveSpeed = creature.Stat.MoveSpeed.Float;
-            var revisedMoveSpeed = (int)(originalMoveSpeed * factor);
+            var revisedMoveSpeed = originalMoveSpeed * factor;
             creature.Stat.MoveSpeed.Clear();
             creature.Stat.MoveSpeed.StackFloatBase(revisedMoveSpeed);
             Util.DevLog(string.Format("MoveSpeed {0} : {1} -> {2}", creature.Name, originalMoveSpeed, creature.Stat.MoveSpeed.Float));
