@@ -167,7 +167,10 @@ namespace Assets.Script
         {
             if (State == ProgressState.Waiting)
             {
-                m_waitingUI.OnOtherPlayerLeave();
+                if (m_waitingUI != null)
+                {
+                    m_waitingUI.OnOtherPlayerLeave();
+                }
             }
             else if (this.State == ProgressState.Started)
             {
