@@ -107,15 +107,16 @@ namespace Assets.Script.SocialPlatform
 
         /// <summary>
         /// Rebuilds every reminder. It first cancels every type except None, Setting and
-        /// TreasureBoxes, then schedules again from the current ticket and chest state. Calling it
-        /// twice gives the same result.
+        /// TreasureBoxes, and RestExp while its option is on, then schedules again from the
+        /// current ticket and chest state. Calling it twice gives the same result.
         /// </summary>
         public void UpdateLocalPush()
         {
             //HOTFIX: If AddLocalPush I always cancel pushmessages.
             foreach (LocalPushType _value in Enum.GetValues(typeof(LocalPushType)))
             {
-                if (_value == LocalPushType.None || _value == LocalPushType.Setting || _value == LocalPushType.TreasureBoxes)
+                if (_value == LocalPushType.None || _value == LocalPushType.Setting || _value == LocalPushType.TreasureBoxes
+                    || (_value == LocalPushType.RestExp && IsEnableLocalPushOption(_value)))
                 {
                     continue;
                 }
