@@ -190,11 +190,12 @@ namespace Assets.Script.SocialPlatform
             }
 
             this.authenticating = false;
-            if (this.authCallback != null)
-            {
-                this.authCallback(success);
-            }
+            var callback = this.authCallback;
             this.authCallback = null;
+            if (callback != null)
+            {
+                callback(success);
+            }
 
             Util.DevLogFormat("authcallback success: {0} authenticating: {1}", success, authenticating); 
         }
