@@ -49,14 +49,29 @@ namespace Assets.Script
         {
             if (m_weather != null)
             {            
-                GameObject.Destroy(m_weather);
+                if (Util.IsEditMode)
+                    GameObject.DestroyImmediate(m_weather);
+                else
+                    GameObject.Destroy(m_weather);
                 m_weather = null;
+            }
+        }
+
+        void OnDestroy()
+        {
+            if (m_skyBox != null)
+            {
+                if (Util.IsEditMode)
+                    GameObject.DestroyImmediate(m_skyBox);
+                else
+                    GameObject.Destroy(m_skyBox);
+                m_skyBox = null;
             }
         }
 
         void LateUpdate()
         {
-            if (Util.IsNull(Engine.Engine.Instance.Camera))
+            if (Engine.Engine.Instance == null || Util.IsNull(Engine.Engine.Instance.Camera))
                 return;
 
             if (m_weather != null)
