@@ -189,7 +189,7 @@ namespace Assets.Script {
                 if (UDW.Result.UdwData.VersionStatus.Review == Config.UdwData.versionStatus || Config.IOSReviewSetting) {
                     return new WaitScreenTouchState();
                 }
-                return new ShowNoticeBoardState();
+                return new WaitNoticeState();
             }
         }
 
@@ -502,7 +502,7 @@ namespace Assets.Script {
 
             public void End(StartSceneScript owner) {
                 this.CloseWebView();
-                owner.m_attachComponent.CloseEventNoticePopUp();
+                owner.m_attachComponent.CloseEventPopUp();
                 this.m_isDone = true;
             }
 
