@@ -809,22 +809,23 @@ public partial class AttachComponent : MonoBehaviour
 
     #region NarrativeContents
     /// <summary>
-    /// Builds a fresh dialog for every entry instead of reusing one, and does not store it in
+    /// Builds a fresh dialog for every entry instead of reusing one, and stores it in
     /// m_narrativeDialog. contents.onEnd is passed separately from the chain callback, so per-entry
     /// end handlers run alongside chaining.
     /// </summary>
     void createNarrativeDialog(NarrativeContents contents)
     {
         var narrative = NarrativeDialog.Instantiate(_narrativeDialog);
+        m_narrativeDialog = narrative;
         narrative.transform.parent = gameObject.transform;
         narrative.transform.localScale = Vector3.one;
         narrative.setData(contents, contents.onEnd, DequeueNextNarrativeDialog);
     }
 
     /// <summary>
-    /// Does nothing unless m_narrativeDialog is set. That field is not assigned by
-    /// createNarrativeDialog here. Clearing the queue means any later dequeue goes straight to the
-    /// cleanup branch, which unlocks the handles and unpauses.
+    /// Does nothing unless m_narrativeDialog is set. That field is assigned by
+    /// createNarrativeDialog for each entry. Clearing the queue means any later dequeue goes
+    /// straight to the cleanup branch, which unlocks the handles and unpauses.
     /// </summary>
     public void ForceCloseNarativeDialog()
     {
@@ -843,11 +844,21 @@ public partial class AttachComponent : MonoBehaviour
 
     /// <summary>
     /// Replaces any chain already queued and stores both battle handles, so a second call drops the
-    /// earlier chain's unplayed entries and overwrites its handles without releasing them here. The
-    /// handles are released only when the queue later runs empty in DequeueNextNarrativeDialog.
+    /// earlier chain's unplayed entries and releases its handles before storing the new ones. The
+    /// new handles are released when the queue later runs empty in DequeueNextNarrativeDialog.
     /// </summary>
     public void createNarrativeDialog(IEnumerable<NarrativeContents> narrativeContentsChaining, bool pause, Handle haltBattleHandle, Handle noDamageHandle)
     {
+        if (m_haltBattleHandle != null && m_haltBattleHandle != haltBattleHandle)
+        {
+            Assets.Script.Engine.Engine.Instance.BattleHalt.UnlockHalt(m_haltBattleHandle);
+        }
+
+        if (m_noDamageHandle != null && m_noDamageHandle != noDamageHandle)
+        {
+            Assets.Script.Engine.Engine.Instance.NoDamage.UnlockHalt(m_noDamageHandle);
+        }
+
         m_haltBattleHandle = haltBattleHandle;
         m_noDamageHandle = noDamageHandle; 
 
