@@ -278,7 +278,7 @@ public class CharacterInfoDetail : MonoBehaviour
             }
             string text = string.Empty;
             UIContainer uiContainer = Engine.Instance.UIContainer;
-            if (this.EquippedTitleid != -1)
+            if (this.EquippedTitleid != -1 && MissionTable.GetTitle(this.EquippedTitleid) != null)
             {
                 // An OptionID of -1 means the title has no bonus option, and a fixed text is shown
                 // instead.
