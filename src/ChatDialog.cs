@@ -509,14 +509,15 @@ public class ChatDialog : DialogComponent
 
 	private void ChangeChatTab(ChatType chatType, string whisperName = null)
 	{
-		// oldIndex stays -1, so the comparison below is true only when nothing is selected.
-		// Otherwise selectedTabbuttonIndex is set to -1 and not to i.
+		// oldIndex takes the matched tab index, so the comparison below is true when that tab
+		// is already selected. Otherwise selectedTabbuttonIndex is set to the matched index.
 		int oldIndex = -1;
 		for (int i = 0; i < m_tabList.Length; i++)
 		{
 			m_chatTabContainer.tabbuttons[i].toggle.Set(m_tabList[i] == chatType);
 			if (m_tabList[i] == chatType)
 			{
+				oldIndex = i;
                 // i번째 탭 선택
 				if (string.IsNullOrEmpty(whisperName) == false)
 				{

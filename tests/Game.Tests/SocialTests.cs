@@ -108,6 +108,16 @@ namespace Game.Tests
 				host.Step(5);
 				Assert.Contains("m_mesasgeLabel_r: [To:Morgana] Meet me at the gate", host.Screen());
 				Assert.DoesNotContain("Percival", host.Screen());
+
+				// Morgana's menu in the village tab opens her whisper: her name in the input, and what follows goes to her.
+				Assert.Null(host.Press(Chat + "m_chatTabContainer/m_grid/TabButton(Clone)"));
+				host.Step(5);
+				Click(host, Chat + "ScrollView/scrollViewWrap/Row2/LeftSide/m_iconSprite");
+				Click(host, Menu + "1/m_button");
+				host.Step(5);
+				Assert.Contains("m_chatInputField = \"Morgana \"", host.Screen());
+				Assert.Null(host.Type(Chat + "m_chatInputField", "Morgana See you there"));
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_mesasgeLabel_r: [To:Morgana]See you there"), MaxFrames), host.Screen());
 			}
 		}
 
