@@ -114,6 +114,7 @@ public class CostumePrevShowDialog : DialogComponent
                 m_equipSlotContainer[i].SetActive(false);
                 continue;
             }
+            m_equipSlotContainer[i].SetActive(true);
             m_equipSlots[i].SetTextureName(itemList[i].Info.IconID);
 
             var boxCollider = m_equipSlots[i].GetComponent<BoxCollider>();
