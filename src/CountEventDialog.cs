@@ -106,7 +106,7 @@ public class CountEventDialog : DialogComponent
             m_inputLabel.defaultText = UIStringDatas.GetStringData(UIStringDatas.StringData.ChooseMovedCount);
             m_allConfirmButtonLabel.text = UIStringDatas.GetStringData(UIStringDatas.StringData.AllMove);
             m_confirmButtonLabel.text = isKeep ? UIStringDatas.GetStringData(UIStringDatas.StringData.MoveToStorage) : UIStringDatas.GetStringData(UIStringDatas.StringData.MoveToInventory);
-            m_allConfirmButtonLabel.text = isKeep ? UIStringDatas.GetStringData(UIStringDatas.StringData.AllMoveStorageToInventory) : UIStringDatas.GetStringData(UIStringDatas.StringData.AllMoveInventoryToStorage);
+            m_allConfirmButtonLabel.text = isKeep ? UIStringDatas.GetStringData(UIStringDatas.StringData.AllMoveInventoryToStorage) : UIStringDatas.GetStringData(UIStringDatas.StringData.AllMoveStorageToInventory);
         }
 
         CreateRenderer(item);
