@@ -598,7 +598,7 @@ public class CrashScript : AbstractTriggerEventReceiver, ITransform, ITarget, IE
 			for(int i=0; i<m_hitEvents.Length; i++)
 			{
 				var curEvent = m_hitEvents[i];
-				EventReceiverSocketsCleaner.Cleaning(curEvent.m_eventSockets);
+				curEvent.m_eventSockets = EventReceiverSocketsCleaner.Cleaning(curEvent.m_eventSockets);
 			}
 		}
 	}
