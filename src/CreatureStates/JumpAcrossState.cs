@@ -39,8 +39,8 @@ namespace CreatureStates
                 if (time > 0f)
                 {
                     // time/animTime reaches 1 at the end of the animation, so the creature lands
-                    // on the destination; animation speed scales only playback, since the length
-                    // is unscaled.
+                    // on the destination; m_jumpTime is the clip length divided by the animation
+                    // speed, so it matches the actual playback time.
                     m_creature.Position = Vector3.Lerp(m_startPosition, m_destination, time / animTime);
                 }
             }
@@ -65,7 +65,7 @@ namespace CreatureStates
             m_creature.RotationY = CommonMath.GetRotationY(m_startPosition, m_destination);
             m_creature.PlayAnimation("jump", true, 0, true, 0);
             // Must be read right after PlayAnimation so it gives the jump clip's length.
-            m_jumpTime = m_creature.CurrentUnscaledAnimationLength;
+            m_jumpTime = m_creature.CurrentUnscaledAnimationLength / m_creature.Stat.EtcSpeed.Float;
         }
 
         public void End()
