@@ -75,9 +75,9 @@ namespace CreatureStates
 
                 if (m_attacker != null)
                 {
-                    // The attacker's stat replaces the given ground time and is capped at 10
-                    // seconds.
-                    m_groundTime = Mathf.Min(m_attacker.Stat.IncKnockdownTime.Float, 10.0f);
+                    // The attacker's stat, capped at 10 seconds, is added to the given ground
+                    // time.
+                    m_groundTime += Mathf.Min(m_attacker.Stat.IncKnockdownTime.Float, 10.0f);
                 }
 
                 if (CreatureTypeHelper.IsEnemyType(m_creature.CreatureType))

@@ -227,8 +227,8 @@ namespace Game.Tests
 			Run(1.5f);
 			Assert.True(monster.IsLayDown);
 
-			// Start (1 s), the ground time (under 1 s for a monster hit by a player), the end (1 s).
-			Run(1.75f);
+			// Start (1 s), the ground time (the given 1 s, and under 1 s more for a monster hit by a player), the end (1 s).
+			Run(2.75f);
 			Assert.Equal(CreatureStateType.Stand, monster.CurrentStateType);
 			Assert.False(monster.IsLayDown);
 		}
