@@ -197,8 +197,10 @@ public class ExistingOptionChagneDialog : DialogComponent,ForgeLinker
 
         //호로,티켓 자원 슬롯 세팅, 클릭 함수 전달
         OnToggleClick(); //초기 활성화된 옵션 개수에 따른 금액 계산
-        // These handlers are added again on every SetData call, and refresh calls it after every
-        // reroll, so each click can reach the handler more than once.
+        // These handlers are removed and added again on every SetData call, and refresh calls it
+        // after every reroll, so each click reaches the handler once.
+        m_materialScrollView.OnInventoryStackItemClick -= OnMaterialItemClick;
+        m_materialScrollView.OnInventoryStackMinusItemClick -= OnMinusMaterialItemClick;
         m_materialScrollView.OnInventoryStackItemClick += OnMaterialItemClick;
         m_materialScrollView.OnInventoryStackMinusItemClick += OnMinusMaterialItemClick;
 
