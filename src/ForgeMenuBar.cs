@@ -55,7 +55,7 @@ public class ForgeMenuBar : MonoBehaviour {
 		m_menuList.Clear();
 		// Pets take priority over the dialog type, so a pet never reaches the rune branch that
 		// reads m_stackItem.
-		if(m_targetItem != null && m_targetItem.Info.Type == ItemType.Pet)
+		if(!m_isStackItem && m_targetItem != null && m_targetItem.Info.Type == ItemType.Pet)
 		{
 			m_menuList.Add(ForgeMenuDialogType.PetUpgrade);
 			m_menuList.Add(ForgeMenuDialogType.PetEvolution);		
