@@ -195,15 +195,15 @@ public class FreeForAllDialog : DialogComponent
 		
 		yield return StartCoroutine( boomerang.Go(this) );
 		
-		// On failure the dialog is faded out, but execution still falls through: the data manager
-		// stores whatever packet came back, which may be null or unsuccessful, and onSetRecordData
-		// then reads from it.
+		// On failure the dialog is faded out and the rest is skipped, so the data manager only
+		// stores a successful packet, which onSetRecordData then reads from.
 		if( boomerang.Result != PacketBoomerangResult.Success
 		    || boomerang.receivedPacket == null
 		    || boomerang.receivedPacket.IsSuccess == false )
 		{
 			Util.EditorLogWarning( boomerang.GetMessage() );
 			fadeOutEffect(0.0f);
+			yield break;
 		}
 
         Engine.Instance.ChallengeModeDataManager.SetFreeForAllInfoConfirmPacket(boomerang.receivedPacket);
