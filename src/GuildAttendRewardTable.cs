@@ -138,13 +138,12 @@ public class GuildAttendRewardTable
     {
         var MaxRewardCount = new List<GuildAttendRewardInfo>();
 
-        // m_elements[i] looks up by key i, not by position, so this visits the IDs 0 through
-        // Count-1.
-        for(int i = 0; i < m_elements.Count; i++)
+        // Visits every loaded entry, whatever its ID.
+        foreach(var info in m_elements.Values)
         {
-            if(key == m_elements[i].Id)
+            if(key == info.Id)
             {
-                MaxRewardCount.Add(m_elements[i]);
+                MaxRewardCount.Add(info);
             }
         }
 
@@ -173,11 +172,11 @@ public class GuildAttendRewardTable
     {
         var result = new List<GuildAttendRewardInfo>();
 
-        for(int i = 0; i < m_elements.Count; i++)
+        foreach(var info in m_elements.Values)
         {
-            if(key == m_elements[i].Id)
+            if(key == info.Id)
             {
-                result.Add(m_elements[i]);
+                result.Add(info);
             }
         }
 
@@ -192,11 +191,11 @@ public class GuildAttendRewardTable
         var infos = new List<GuildAttendRewardInfo>();
         var guildRewards = new List<GuildAttendRewardList>();
 
-        for(int i = 0; i < m_elements.Count; i++)
+        foreach(var info in m_elements.Values)
         {
-            if(key == m_elements[i].Id)
+            if(key == info.Id)
             {
-                infos.Add(m_elements[i]);
+                infos.Add(info);
             }
         }
 
