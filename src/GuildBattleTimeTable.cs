@@ -80,7 +80,7 @@ public class GuildBattleTimeTable
             // Dictionary.Add.
             var key = row.GetEnum<GuildBattleTimeName>(_CombatType);
 
-            var newInfo = new GuildBattleTimeInfo(_CombatType, startTimeList.ToArray(), endTimeList.ToArray(), row.GetInt(_CheckTimeCount));
+            var newInfo = new GuildBattleTimeInfo(row.GetString(_CombatType), startTimeList.ToArray(), endTimeList.ToArray(), row.GetInt(_CheckTimeCount));
             m_elements.Add(key, newInfo);
         }
     }
