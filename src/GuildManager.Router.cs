@@ -51,6 +51,8 @@ public partial class GuildManager
 	/// </summary>
 	private void ProcessBoomerangPacket(bool networkSuccess, IPacket sent, IPacket received)
 	{
+		if (received == null) return;
+
 		// A reply ID with no case here changes nothing locally, and the caller's callback still
 		// runs.
 		switch (received.ID) {
