@@ -134,6 +134,7 @@ public class KingdomStoneCreateDialog : MonoBehaviour
 
         m_selectedKingdomStone = tableInfo;
         m_kingdomStoneInfo = Engine.Instance.KingdomStoneManager.GetInfo(tableInfo.KingdomStoneID);
+        m_isCreateNew = IsCreateNewKingdomstone(tableInfo.KingdomStoneID);
 
         // m_isCreateNew picks which pair of panels is shown: creation from gear or upgrade from
         // stacked materials.

@@ -489,7 +489,7 @@ namespace Game.Tests
 				Assert.Contains("NameLabel: [FF5A5A]Flame Blade", host.Screen());
 				Assert.Contains("m_itemLegendDescValueLabel: Unique option locked", host.Screen());
 
-				// Its upgrade button opens the kingdom stone it belongs to (Valor), whose two shards raise it to level 1.
+				// Its upgrade button opens the kingdom stone it belongs to (Valor), whose two shards raise it to level 2.
 				Assert.Null(host.Press(Information + "m_itemUpgradeButton"));
 				string stone = Ui + "KingdomStoneCreateDialog(Clone)/";
 				Assert.True(host.StepUntil(() => host.Find(stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)") != null, MaxFrames), host.Screen());
@@ -497,10 +497,10 @@ namespace Game.Tests
 				Assert.Null(host.Press(stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)"));
 				Assert.Null(host.Press(stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)"));
 				host.Step(5);
-				Assert.Contains("m_kingdomStoneLevelLabel: Kingdomstone level : Lv.1", host.Screen());
+				Assert.Contains("m_kingdomStoneLevelLabel: Kingdomstone level : Lv.2", host.Screen());
 				Assert.Null(host.Press(stone + "m_changeConfirmButton"));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_nameLabel: Stone of Valor"), MaxFrames), host.Screen());
-				Assert.Equal(1, host.Servers.Data.FindByLoginName("knight").KingdomStones[0].Level);
+				Assert.Equal(2, host.Servers.Data.FindByLoginName("knight").KingdomStones[0].Level);
 				Assert.Equal(3, Knight(host).StackItems[2001]);
 				Assert.Equal(11300, Engine.Instance.InventoryManager.CurrentGold.RawValue);
 			}

@@ -272,7 +272,7 @@ namespace Game.Tests
 				host.Step(30);
 				Assert.Null(host.Find(Stone));
 
-				// A tap picks a shard (50 exp), two (100 exp) with the stone's 30 reach level 1.
+				// A tap picks a shard (50 exp), two (100 exp) with the stone's 130 reach level 2.
 				Assert.Null(host.Press(Diary + "_scrollViewGridTitleKingdomStone/KingdomStoneRenderer000"));
 				Assert.True(host.StepUntil(() => host.Find(Stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)") != null, MaxFrames), host.Screen());
 				Assert.Null(host.Press(Stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)"));
@@ -280,16 +280,16 @@ namespace Game.Tests
 				Assert.Contains("m_changeCostLabel: 100", host.Screen());
 				Assert.Null(host.Press(Stone + "m_uiGridForOwnMaterial/MaterialItemRenderer(Clone)"));
 				host.Step(5);
-				Assert.Contains("m_kingdomStoneLevelLabel: Kingdomstone level : Lv.1", host.Screen());
+				Assert.Contains("m_kingdomStoneLevelLabel: Kingdomstone level : Lv.2", host.Screen());
 				Assert.Contains("m_changeCostLabel: 200", host.Screen());
 
 				// KingdomStoneLevelupRequest2: the server spends the shards and the gold.
 				Assert.Null(host.Press(Stone + "m_changeConfirmButton"));
 				Assert.True(host.StepUntil(() => host.Find(Ui + "GrownSuccessDialog(Clone)") != null, MaxFrames), host.Screen());
-				Assert.True(host.StepUntil(() => host.Screen().Contains("m_levelLabel: Lv.1"), MaxFrames), host.Screen());
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_levelLabel: Lv.2"), MaxFrames), host.Screen());
 				Assert.Equal(12300, Knight(host).Gold);
 				Assert.Equal(3, Knight(host).Characters[0].StackItems[2001]);
-				Assert.Equal(1, Knight(host).KingdomStones[0].Level);
+				Assert.Equal(2, Knight(host).KingdomStones[0].Level);
 				Assert.Equal(30, Knight(host).KingdomStones[0].Exp);
 			}
 		}
