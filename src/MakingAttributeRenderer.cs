@@ -51,6 +51,10 @@ public class MakingAttributeRenderer : MonoBehaviour
     private void SetMaterailRenderer()
     {
         var materialDatas = m_itemProducedInfo.StackMaterials;
+        for (int i = 0; i < m_materialRenderers.Count; ++i)
+        {
+            m_materialRenderers[i].gameObject.SetActive(false);
+        }
         for (int i = 0; i < materialDatas.Length; ++i)
         {
             // Only six material positions exist (indices 0 to 5); anything past that is logged and
@@ -84,6 +88,7 @@ public class MakingAttributeRenderer : MonoBehaviour
             m_materialRenderers.Add(slot);
         }
 
+        m_materialRenderers[index].gameObject.SetActive(true);
         m_materialRenderers[index].SetData(data.StackItemId, true, data.NeedCount);
     }
 
