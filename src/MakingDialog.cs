@@ -79,12 +79,18 @@ public class MakingDialog : DialogComponent
             if (pair.Key == ProducedType.Legend)
             {
                 m_makingLegendDialogPos = tabPosition;
-                m_makingLegendDialog = CreateMakingLegendItemDialog();
+                if (m_makingLegendDialog == null)
+                {
+                    m_makingLegendDialog = CreateMakingLegendItemDialog();
+                }
             }
             else
             {
-                var mailDialogComponent = CreateMakingStackItemDialog(pair.Key);
-                m_makingItemDialogs.Add(tabPosition, mailDialogComponent);
+                if (!m_makingItemDialogs.ContainsKey(tabPosition))
+                {
+                    var mailDialogComponent = CreateMakingStackItemDialog(pair.Key);
+                    m_makingItemDialogs.Add(tabPosition, mailDialogComponent);
+                }
             }
         }
 
@@ -92,12 +98,13 @@ public class MakingDialog : DialogComponent
     }
 
 		/// <summary>
-		/// Each call adds another OnTabSelected handler; setting selectedTabbuttonIndex afterwards
+		/// Each call keeps a single OnTabSelected handler; setting selectedTabbuttonIndex afterwards
 		/// triggers the first OnClickTabButton.
 		/// </summary>
 		private void SetTabButton(int selectedIndex, params string[] tabNameStrings )
 		{
 			m_tabContainer.SetTabbuttonText(tabNameStrings, false, true);
+			m_tabContainer.OnTabSelected -= OnClickTabButton;
 			m_tabContainer.OnTabSelected += OnClickTabButton;
 			m_tabContainer.selectedTabbuttonIndex = selectedIndex;
 		}
