@@ -293,6 +293,7 @@ public class MakingLegendItemDialog : MonoBehaviour
         attributeRenderer.transform.parent = m_attributeUiGrid.transform;
         attributeRenderer.transform.localPosition = Vector3.zero;
         attributeRenderer.transform.localScale = Vector3.one;
+        attributeRenderer.gameObject.SetActive(false);
         m_attrubuteRenderers.Add(attributeRenderer);
     }
 
@@ -314,7 +315,7 @@ public class MakingLegendItemDialog : MonoBehaviour
                 continue;
             // Renderers are created only on demand; the index used is the slot index, so skipped
             // -1 slots still count toward the list size.
-            if (m_attrubuteRenderers.Count <= i)
+            while (m_attrubuteRenderers.Count <= i)
                 CreateAttributeRenderer();
             
             var producedInfo = ItemProducedTable.GetByProduceID(m_selectedGroupInfo.ItemProducedIDs[i]);
