@@ -54,6 +54,11 @@ public class MakingLegendItemResultPopup : DialogComponent
     {
         var topIndex = m_selectedOptionLabels.Length - 1;
 
+        for (var i = 0; i < m_selectedOptionLabels.Length; i++)
+        {
+            m_selectedOptionLabels[i].gameObject.SetActive(false);
+        }
+
         for (var i = 0; i < m_selectedOptionIDs.Length; i++)
         {
             var labelIndex = topIndex - i;
