@@ -161,6 +161,9 @@ public class NoticeWindow : MonoBehaviour
 		// still makes one the first time.
 		if (!CloseBySkipButton(closeType) && m_skipButton != null) return;
 
+		if (m_skipButton != null)
+			m_skipButton.Dispose();
+
 		m_skipButton = GameObject.Instantiate(skipButton) as ButtonRenderer;
 
 		m_skipButton.transform.parent = backgroundSprite.transform;
@@ -182,6 +185,7 @@ public class NoticeWindow : MonoBehaviour
 	void closeEvent(int index)
 	{
 		m_skipButton.Dispose();
+		m_skipButton = null;
 		fadeOut();
 	}
 
