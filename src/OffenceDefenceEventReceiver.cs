@@ -30,8 +30,13 @@ public class OffenceDefenceEventReceiver : AbstractTriggerEventReceiver
 		switch (eventIndex)
 		{
 			case 0:	// OffenceとDefenceを加算する
-				// A second "Adjust value" before nullify overwrites the handles, so the earlier
-				// bonuses can no longer be removed here.
+				// A second "Adjust value" before nullify replaces the earlier bonuses.
+				if(m_addtionalOffenceHandle != null ) {
+					m_addtionalOffenceHandle.Dispose();
+				}
+				if(m_addtionalDefenceHandle != null ) {
+					m_addtionalDefenceHandle.Dispose();
+				}
 				m_addtionalOffenceHandle = Engine.Instance.Player.Stat.TotalOffence.AddIntAppend(m_addtionalOffence);
 				m_addtionalDefenceHandle = Engine.Instance.Player.Stat.TotalDefence.AddIntAppend(m_addtionalDefence);
 				break;
