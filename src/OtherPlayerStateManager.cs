@@ -27,6 +27,7 @@ public class OtherPlayerStateManager : CreatureStateManager
             else
             {
                 ForceSetNextState(m_normalMovePriorityState);
+                m_normalMovePriorityState = null;
             }
         }
         else
