@@ -27,6 +27,7 @@ public class PacketBoomerangForGameServer<TSend, TReceive>
     private string m_message = null;
     private PacketBoomerangResult m_result;
     private bool m_errorMessageShowDialog;
+    private bool m_timedOut;
 
     public const float CONFIRM_WAIT_TIME = 10.0f;
 
@@ -67,9 +68,8 @@ public class PacketBoomerangForGameServer<TSend, TReceive>
     /// <summary>
     /// Drives the state chain one state per coroutine step until a state leaves NextState null.
     /// Flow: alive check, then send and wait, then receive. On loss or timeout it goes through
-    /// reconnect, and after a timeout it first forces a disconnect. Only a failed reconnect ends
-    /// with ConnectionFail. NoResponse is never produced here, because a timeout always leads to a
-    /// reconnect.
+    /// reconnect, and after a timeout it first forces a disconnect. A failed reconnect ends with
+    /// ConnectionFail, and a second timeout, after the request was sent again, with NoResponse.
     /// </summary>
     public IEnumerator Go(UnityEngine.MonoBehaviour mono, Action<TReceive> onReceive = null, bool isDisplayModal = true, Action<PacketBoomerangResult> onFail = null, bool errorMessageShowDialog = false)
     {
@@ -345,9 +345,15 @@ public class PacketBoomerangForGameServer<TSend, TReceive>
                     Util.EditorLogWarning(string.Format("Expected {0}. but never received", t.Name));
                     receiveHandle.Abort();
 
-                    // After a timeout the connection is torn down and rebuilt, and the request is
-                    // sent again rather than failing. This can repeat without limit while the
-                    // server stays silent but reachable.
+                    // After a first timeout the connection is torn down and rebuilt, and the
+                    // request is sent again; a second timeout ends with NoResponse.
+                    if (m_owner.m_timedOut)
+                    {
+                        m_owner.End(PacketBoomerangResult.NoResponse, m_owner.m_noResponseMessage, m_onFail);
+                        m_nextState = null;
+                        yield break;
+                    }
+                    m_owner.m_timedOut = true;
                     m_nextState = new ForceDisconnectGameServerState(m_owner, this.m_onReceive, m_onFail);
                     yield break;
                 }
