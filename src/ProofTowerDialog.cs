@@ -571,9 +571,8 @@ public class ProofTowerDialog : DialogComponent
 			}
 
             InventoryEquipSlot renderer = RendererInstantiate(i);
-            // Item groups show the resolved item and other types show their own data.
-            // gachaTypeData.gachaType is never ItemGroup, so the test always picks gachaTypeData.
-            renderer.SetData(gachaTypeData.gachaType == GachaType.ItemGroup ? data : gachaTypeData, UIStringDatas.StringData.EOF, CreateToolTip);
+            // Items show the item their group resolved to and other types show their own data.
+            renderer.SetData(data.gachaType == GachaType.Item ? gachaTypeData : data, UIStringDatas.StringData.EOF, CreateToolTip);
 
             listRenderers.Add(renderer);
         }
@@ -797,10 +796,10 @@ public class ProofTowerDialog : DialogComponent
             return false;
         }
 
-        // A floor with no previous map can never start.
+        // A floor with no previous map can always start.
         if (mapInfo.PreviousMap == MapID.Invalid.RawValue)
         {
-            return false;
+            return true;
         }
 
         // A floor can start only once the map before it has been cleared.
