@@ -566,8 +566,12 @@ public class ResultDialog : MonoBehaviour
             return;
         }
 
-        // m_rewardCount has no bound check here. It relies on the caller staying within the slot
-        // count.
+        // Rewards beyond the number of slots are dropped.
+        if (m_rewardCount >= m_rendererList.Count)
+        {
+            return;
+        }
+
         m_rendererList[m_rewardCount].SetData(data, UIStringDatas.StringData.EOF, null);
         // The glows are staggered 0.3 seconds apart, so slot 2 glows at 0.6 seconds.
         StartCoroutine(AttachGlow(m_rewardCount * 0.3f, m_rewardCount));
