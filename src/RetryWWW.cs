@@ -80,7 +80,11 @@ public class RetryWWW : IDisposable
             {
                 return 1f;
             }
-            // In WaitAllowCarrierData before any attempt, m_www is still null here.
+            // In WaitAllowCarrierData before any attempt, m_www is still null, so report 0.
+            if( m_state == State.WaitAllowCarrierData )
+            {
+                return 0f;
+            }
             return m_www.progress;
         }
     }
@@ -205,7 +209,7 @@ public class RetryWWW : IDisposable
 
     private void StartWaitOrQueryRetry()
     {
-        if (m_tryCountWithoutQuery < TryCountLimitWithoutQuery)
+        if (m_tryCountWithoutQuery < TryCountLimitWithoutQuery || m_wwwQuery == null)
         {
             StartWaitRetry();
         }
