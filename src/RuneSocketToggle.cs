@@ -82,6 +82,7 @@ public class RuneSocketToggle : MonoBehaviour
 		m_isEmptySlot = true;
 		m_isPossibleToEquip.alpha = 0f;
 		m_runeIcon.SetTextureName(string.Empty);
+		m_equippedRuneIcon.SetTextureName(string.Empty);
 		m_effect.SetActive(false);
 	}
 
