@@ -85,6 +85,8 @@ public class ServerConnectorScript : MonoBehaviour
 		}
 
 		yield return StartCoroutine(WaitCipherReady(network));
+		if (network.Cipher.IsReady() == false)
+			yield break;
 
 		ServerLibrary.Packets.LoginServer.NewUserNameCheckRequestPacket packet = new ServerLibrary.Packets.LoginServer.NewUserNameCheckRequestPacket(name);
 
@@ -199,6 +201,8 @@ public class ServerConnectorScript : MonoBehaviour
 		}
 
         yield return StartCoroutine(WaitCipherReady(network));
+        if (network.Cipher.IsReady() == false)
+            yield break;
 
         bool IsGuestMode = Engine.GuestLoginMode;
         OSID osID = GetOsID();
@@ -311,6 +315,8 @@ public class ServerConnectorScript : MonoBehaviour
 		}
 
         yield return StartCoroutine(WaitCipherReady(network));
+        if (network.Cipher.IsReady() == false)
+            yield break;
 
         AuthorizeRequestPacket sendPacket = new AuthorizeRequestPacket();
         sendPacket.UserID = m_loginConfirmPacket.UserID;
@@ -636,6 +642,7 @@ public class ServerConnectorScript : MonoBehaviour
         // Stopping all coroutines here also ends any pending connect or reconnect coroutine,
         // including the endless wait in QueryAndGotoBootingScene.
         StopAllCoroutines();
+        m_reconnectLock = false;
 		SocialPlatform.Instance.OnlyPluginLogout(LoginType.GOOGLE);
         AssetBundleUtil.LoadBootingScene();
     }
