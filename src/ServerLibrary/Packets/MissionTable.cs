@@ -684,15 +684,17 @@ namespace ServerLibrary.Packets
                                                              groupId,
                                                              royalrankexp);
 
-                // When the group changes, the current row is added and the batch closed, but
-                // groupid is left as it was. Example: rows with group 0,0,1,1 give [0,0,1] then
-                // [1]. Rows still in the open batch at the end are never stored.
+                // When the group changes, the open batch is stored and a new batch starts with the
+                // current row. Example: rows with group 0,0,1,1 give [0,0] then [1,1]. The last
+                // batch is stored after the loop.
                 if (groupid != groupId)
                 {
-                    diaryMission.Add(info);
-                    m_diaryMission.Add(diaryMission.ToArray());
+                    if (diaryMission.Count > 0)
+                        m_diaryMission.Add(diaryMission.ToArray());
                     diaryMission.Clear();
                     diaryMission = new List<MissionDiaryInfo>();
+                    diaryMission.Add(info);
+                    groupid = groupId;
                 }
                 else
                 {
@@ -700,6 +702,9 @@ namespace ServerLibrary.Packets
                     groupid = groupId;
                 }
             }
+
+            if (diaryMission.Count > 0)
+                m_diaryMission.Add(diaryMission.ToArray());
         }
 
 		#endregion Mission Diary
@@ -868,9 +873,10 @@ namespace ServerLibrary.Packets
 
         public static MissionExplorationInfo GetMissionExplorationQuickInfo(MapID id)
         {
-            // Ignores id and returns the first Final_Step entry of any map that isn't Exploration
-            // or Explore_Weekly.
-            return m_explorationInfos.Find(x => x.ExplorationCategoryType == Exploration_CategoryType.Final_Step
+            // Returns the first Final_Step entry of the given map that isn't Exploration or
+            // Explore_Weekly.
+            return m_explorationInfos.Find(x => x.MapID == id.RawValue
+                                            && x.ExplorationCategoryType == Exploration_CategoryType.Final_Step
                                             && x.ExplorationSubType != Exploration_SubType.Explore_Daily 
                                             && x.ExplorationSubType != Exploration_SubType.Explore_Weekly);
         }
