@@ -188,7 +188,7 @@ public class ShopDataManager
 
 	public void AddShopItemInfos(ShopType type, WrapShopItemInfo info)
 	{
-		List<WrapShopItemInfo> currentShopTypeList = GetCurrentShopTypeList(type);
+		List<WrapShopItemInfo> currentShopTypeList = (type == ShopType.Guild || type == ShopType.BlackMarket || type == ShopType.Gacha) ? GetCurrentShopTypeList(type) : m_shopItemInfos;
 		currentShopTypeList.Add(info);
 	}
 
@@ -216,7 +216,7 @@ public class ShopDataManager
 			{
 				WrapShopItemInfo shopItem2 = GetShopItem(shopItem.Info.LinkTableID);
 				ShopProductStateInfo info2;
-				if (shopItem2.Info.GetShopProductStateInfo(out info2))
+				if (shopItem2 != null && shopItem2.Info.GetShopProductStateInfo(out info2))
 				{
 					info2.OpenState = ShopProductOpenState.SHOP_PRODUCT_OPEN_STATE_CLOSED;
 					SetShopProductStateInfo(info2);
