@@ -214,6 +214,7 @@ public class ShopDialog : ShopBaseDialog
     public void SetData(ShopType shopType, int tabIndex)
     {
         m_currentShopType = shopType;
+        m_tabType = -1;
         SetTopGoodsBar();
         CreateTabButtons(m_currentShopType);
         // The clamp keeps a stale or out-of-range index within the tab buttons that exist. With no
