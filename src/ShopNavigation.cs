@@ -157,6 +157,7 @@ public class ShopNavigation : MonoBehaviour
 			case ShopType.Guild:
 				buttonImage = "GuildShopIcon";
 				break;
+			case ShopType.Gacha:
 			case ShopType.BlackMarket:
 				buttonImage = "Partyicon_raid";
 				break;
