@@ -234,8 +234,8 @@ public class StackItemChangeDialog : MaterialScrollView, ForgeLinker
 
     /// <summary>
     /// Rune and special rune upgrades cost honor; everything else costs gold. The event-adjusted
-    /// cost is used only when the selected item's own type is Normal, and inside the rune branch
-    /// that never happens, so the raw table price is used there.
+    /// cost is used whenever the selected item's own type is not Normal, which covers every item
+    /// in the rune branch.
     /// </summary>
     private void SetPrice(StackItemType type)
     {
@@ -246,14 +246,14 @@ public class StackItemChangeDialog : MaterialScrollView, ForgeLinker
                 if (m_isUpgrade)
                 {
                     m_changeButtonIconSprite.spriteName = "HonorIcon";
-                    m_price = (m_selectedItem.Info.StackItemType == StackItemType.Normal)
+                    m_price = (m_selectedItem.Info.StackItemType != StackItemType.Normal)
                         ? UIUnitConverter.GetCostWithCheckEvent(ServerEventType.Rune_Upgrade, m_selectedItem.Info.UpgradeHonorPoint)
                         : m_selectedItem.Info.UpgradeHonorPoint;
                 }
                 else
                 {
                     m_changeButtonIconSprite.spriteName = "GoldIcon";
-                    m_price = (m_selectedItem.Info.StackItemType == StackItemType.Normal)
+                    m_price = (m_selectedItem.Info.StackItemType != StackItemType.Normal)
                         ? UIUnitConverter.GetCostWithCheckEvent(ServerEventType.Rune_Change, m_selectedItem.Info.ItemChangeGold)
                         : m_selectedItem.Info.ItemChangeGold;
                 }
