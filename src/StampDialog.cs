@@ -27,6 +27,7 @@ public class StampDialog : MonoBehaviour
 		stampHistoryNode.AddLast(LocalDataContainer.BackupStampHistoryData3);
 		stampHistoryNode.AddLast(LocalDataContainer.BackupStampHistoryData4);
 		SetStampHistory();
+		SetButtonSprite();
 	}
 	
 	public void SetStampHistory()
