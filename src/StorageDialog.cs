@@ -117,6 +117,7 @@ public class StorageDialog : DialogComponent
         base.Dispose();
         Engine.Instance.InventoryManager.OnSharedItemToStorage -= OnSharedStorageItem;
         Engine.Instance.InventoryManager.OnSharedStackItemToStorage -= OnSharedStorageStackItem;
+        Engine.Instance.InventoryManager.OnRefreshInventorySize -= SetInventorySize;
     }
 
     void InitializeComponents()
@@ -220,13 +221,13 @@ public class StorageDialog : DialogComponent
 
     void SetStorageItemClick(ItemID id)
     {
-        m_storageSelectedItemID = id;
-        // Only one move dialog exists at a time. While it is open, a click only changes which item
-        // is selected, and the open dialog keeps the item it was given.
+        // Only one move dialog exists at a time. While it is open, a click is ignored, and the
+        // open dialog keeps the item it was given.
         if (m_inventoryToStorageDialog != null)
         {
             return;
         }
+        m_storageSelectedItemID = id;
         m_inventoryToStorageDialog = Instantiate<StorageItemMoveDialog>(m_inventoryToStorageDialogPrefab);
         m_inventoryToStorageDialog.transform.parent = transform;
         m_inventoryToStorageDialog.transform.localScale = Vector3.one;
@@ -240,11 +241,11 @@ public class StorageDialog : DialogComponent
 
     void SetInventoryItemClick(ItemID id)
     {
-        m_inventorySelectedItemID = id;
         if (m_inventoryToStorageDialog != null)
         {
             return;
         }
+        m_inventorySelectedItemID = id;
         m_inventoryToStorageDialog = Instantiate<StorageItemMoveDialog>(m_inventoryToStorageDialogPrefab);
         m_inventoryToStorageDialog.transform.parent = transform;
         m_inventoryToStorageDialog.transform.localScale = Vector3.one;
@@ -259,11 +260,11 @@ public class StorageDialog : DialogComponent
     // 스텍 아이템
     void SetStorageStackItemClick(StackItemTableID id)
     {
-        m_storageSelectedStackItemID = id;
         if (m_inventoryToStorageDialog != null)
         {
             return;
         }
+        m_storageSelectedStackItemID = id;
         m_inventoryToStorageDialog = Instantiate<StorageItemMoveDialog>(m_inventoryToStorageDialogPrefab);
         m_inventoryToStorageDialog.transform.parent = transform;
         m_inventoryToStorageDialog.transform.localScale = Vector3.one;
@@ -280,11 +281,11 @@ public class StorageDialog : DialogComponent
 
     void SetInventoryItemClick(StackItemTableID id)
     {
-        m_inventorySelectedStackItemID = id;
         if (m_inventoryToStorageDialog != null)
         {
             return;
         }
+        m_inventorySelectedStackItemID = id;
         m_inventoryToStorageDialog = Instantiate<StorageItemMoveDialog>(m_inventoryToStorageDialogPrefab);
         m_inventoryToStorageDialog.transform.parent = transform;
         m_inventoryToStorageDialog.transform.localScale = Vector3.one;

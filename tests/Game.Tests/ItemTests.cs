@@ -211,8 +211,11 @@ namespace Game.Tests
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_inventorySizeLabel: 30 / 40") && host.Screen().Contains("m_gemLabel: 200"), MaxFrames), host.Screen());
 				Assert.Equal(200, host.Servers.Data.FindByLoginName("keeper").Gem);
 
-				// SharedStorageItem PUT: the steel sword (the bag's second) goes to the storage.
+				// SharedStorageItem PUT: the steel sword (the bag's second) goes to the storage; a click on the third while
+				// its move dialog is open changes nothing.
 				Assert.Null(host.Press(dialog + "m_inventoryScrollView/m_grid/InventoryRenderer(Clone)#1"));
+				host.Step(10);
+				Assert.Null(host.Press(dialog + "m_inventoryScrollView/m_grid/InventoryRenderer(Clone)#2"));
 				host.Step(10);
 				Assert.Null(host.Press(move));
 				Assert.True(host.StepUntil(() => host.Screen().Contains("m_storageSizeLabel: 2/30"), MaxFrames), host.Screen());
