@@ -61,7 +61,7 @@ public class SystemDialog : DialogComponent
 			// DisposeDialog.
 			Engine.Instance.UIContainer.SwitchTutorialPanel(false);
 			Engine.Instance.UIContainer.SwitchNoticeDialog(false);
-			((UIButtonIdentifier)_Button2.GetComponent<UIButtonIdentifier>()).enabled = false;
+			((UIButtonIdentifier)_Button3.GetComponent<UIButtonIdentifier>()).enabled = false;
 		}
 		
 		m_returnToVillage = toVillage;
