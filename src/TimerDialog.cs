@@ -28,6 +28,7 @@ public class TimerDialog : NormalDialog
 
         if (m_lifeTime <= 0f)
         {
+            m_lifeTime = -1;
             // Runs OnCancel before the fade, so a timeout behaves like pressing cancel.
             ForceDestroyDialog();
         }
