@@ -90,9 +90,9 @@ public class TooltipRenderer : DialogComponent
         // An x of exactly 0 counts as the left side (-1).
         int xMinusValue = m_container.transform.localPosition.x > 0 ? 1 : -1;
         float currentPosition = Math.Abs(m_container.transform.localPosition.x);
-        float currentXPosition = currentPosition > 0 ? halfWidth + currentPosition : -halfWidth + currentPosition;
+        float currentXPosition = currentPosition >= 0 ? halfWidth + currentPosition : -halfWidth + currentPosition;
         // Compares against half the UIRoot manual width, the screen edge in the same local units.
-        int maxXPosition = currentPosition > 0 ? Engine.Instance.UIRoot.GetComponent<UIRoot>().manualWidth / 2 : -Engine.Instance.UIRoot.GetComponent<UIRoot>().manualWidth / 2;
+        int maxXPosition = currentPosition >= 0 ? Engine.Instance.UIRoot.GetComponent<UIRoot>().manualWidth / 2 : -Engine.Instance.UIRoot.GetComponent<UIRoot>().manualWidth / 2;
 
         // When the box's far edge would pass the screen edge, the container is pulled back inward
         // and a side arrow is used instead of the center arrow.
