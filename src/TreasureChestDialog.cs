@@ -92,11 +92,11 @@ public class TreasureChestDialog : DialogComponent
     private void InitReleaseSlots()
     {
         // Always walks three release slots, so m_ReleaseSlots needs at least three entries. A slot
-        // counts as unlocked when its index is at most ReleaseSlotMaxCount; with a max of 1,
-        // indices 0 and 1 are unlocked.
+        // counts as unlocked when its index is below ReleaseSlotMaxCount; with a max of 1,
+        // only index 0 is unlocked.
         for (int i = 0; i < 3; ++i)
         {
-            m_ReleaseSlots[i].Init(this, i, TreasureChestManager.GetTreasureItem(i) ,i <= TreasureChestManager.ReleaseSlotMaxCount);
+            m_ReleaseSlots[i].Init(this, i, TreasureChestManager.GetTreasureItem(i) ,i < TreasureChestManager.ReleaseSlotMaxCount);
         }
     }
 
