@@ -5,14 +5,17 @@ public class UniClipboard {
 	private static IBoard _board;
 
 	/// <summary>
-	/// Created on first use and then reused, so every call goes to the Android clipboard even in
-	/// the editor, where EditorBoard goes unused.
+	/// Created on first use and then reused; the Android clipboard on Android, EditorBoard elsewhere.
 	/// </summary>
 	private static IBoard board
 	{
 		get{
 			if( _board == null ){
-				_board = new AndroidBoard();
+				if( Application.platform == RuntimePlatform.Android ){
+					_board = new AndroidBoard();
+				} else {
+					_board = new EditorBoard();
+				}
 			}
 			return _board;
 		}
