@@ -95,6 +95,8 @@ public class ValueChangeDialog : DialogComponent, ForgeLinker
         m_itemLevelLimitLabel.text = UIUnitConverter.RequireLvCheck(item.Info.RequireLv, Engine.Instance.PlayerInfo.Level.RawValue, out isGreaterLv, ItemCategory.Equip);
         m_levelArrowObject.SetActive(isGreaterLv);
         m_oldValue = item.GetValue();
+        m_isMaxValue = false;
+        m_confirmUseGemButton.isEnabled = true;
         // Must run after m_oldValue is set, since the max check compares it with Info.MaxValue.
         CheckMaxLevel();
         m_itemOptionData.text = m_oldValue.ToString();
@@ -124,8 +126,10 @@ public class ValueChangeDialog : DialogComponent, ForgeLinker
         // against the unadjusted m_changeCost.
         m_costInfoLabel.text = UIUnitConverter.GetCostWithCheckEvent(ServerEventType.Item_Value_Change, m_changeCost).ToString("##,###");
 
-        // These handlers are added on every SetData call, so calling it twice on one dialog
-        // registers them twice.
+        // These handlers are removed and added again on every SetData call, so calling it twice on
+        // one dialog registers them once.
+        m_materialScrollView.OnInventoryStackItemClick -= OnMaterialItemClick;
+        m_materialScrollView.OnInventoryStackMinusItemClick -= UnSelectButton;
         m_materialScrollView.OnInventoryStackItemClick += OnMaterialItemClick;
         m_materialScrollView.OnInventoryStackMinusItemClick += UnSelectButton;
         SetMaterialStackItemRenderer(item.Info.NativeCategory);
@@ -314,7 +318,8 @@ public class ValueChangeDialog : DialogComponent, ForgeLinker
     }
 
     /// <summary>
-    /// Only ever locks; nothing here clears m_isMaxValue, so the lock lasts for the dialog's life.
+    /// Only ever locks; nothing here clears m_isMaxValue, so the lock lasts until SetData loads
+    /// another item.
     /// </summary>
     private void CheckMaxLevel()
     {
@@ -380,7 +385,7 @@ public class ValueChangeDialog : DialogComponent, ForgeLinker
             m_materialSlot.DataClear();
             m_confirmButton.isEnabled = false;
 
-            m_confirmUseGemButton.isEnabled = true;
+            m_confirmUseGemButton.isEnabled = !m_isMaxValue;
             ShowButtonState(false);
         }
     }
