@@ -236,6 +236,7 @@ public class VillageHUDScene : HUDScene
     [HideInInspector]
     public bool m_isNeedCheckEliteRaidBossTime;
     private MapID EliteRaidMapID = MapID.Invalid;
+    private Coroutine m_eliteRaidGoTimeCoroutine;
 
     private InnerState m_innerState;    
     bool m_prevSceneIsBattleZone = false;
@@ -925,13 +926,15 @@ public class VillageHUDScene : HUDScene
 
     /// <summary>
     /// Both challenge-mode infos are requested in Awake and are stored only on success. Until both
-    /// have arrived, these dereferences find null.
+    /// have arrived, a missing info counts as no reward.
     /// </summary>
     private void InvalidateChallengeButton()
     {
         m_challengeButtonNewBadge.SetActive(
-            Engine.Instance.ChallengeModeDataManager.FreeForAllInfoConfirmPacketInfo.IsReward == true
-            || Engine.Instance.ChallengeModeDataManager.AsyncPVPLeagueInfo.IsReward == true);
+            (Engine.Instance.ChallengeModeDataManager.FreeForAllInfoConfirmPacketInfo != null
+             && Engine.Instance.ChallengeModeDataManager.FreeForAllInfoConfirmPacketInfo.IsReward == true)
+            || (Engine.Instance.ChallengeModeDataManager.AsyncPVPLeagueInfo != null
+             && Engine.Instance.ChallengeModeDataManager.AsyncPVPLeagueInfo.IsReward == true));
     }
 
     private void InvalidateDispatchButton()
@@ -1783,7 +1786,11 @@ public class VillageHUDScene : HUDScene
             if (EliteRaidMapID != MapID.Invalid)
             {
                 m_isNeedCheckEliteRaidBossTime = true;
-                StartCoroutine(onEliteRaidGoTime());
+                if (m_eliteRaidGoTimeCoroutine != null)
+                {
+                    StopCoroutine(m_eliteRaidGoTimeCoroutine);
+                }
+                m_eliteRaidGoTimeCoroutine = StartCoroutine(onEliteRaidGoTime());
             }
             else
             {
@@ -1826,14 +1833,18 @@ public class VillageHUDScene : HUDScene
             m_eliteRaidMapIDs = packet.MapIDs;
             m_isNeedCheckEliteRaidBossTime = true;
 
-            StartCoroutine(onEliteRaidGoTime());
+            if (m_eliteRaidGoTimeCoroutine != null)
+            {
+                StopCoroutine(m_eliteRaidGoTimeCoroutine);
+            }
+            m_eliteRaidGoTimeCoroutine = StartCoroutine(onEliteRaidGoTime());
         }
     }
 
     /// <summary>
     /// Runs once a second while m_isNeedCheckEliteRaidBossTime stays true. While a window is open
     /// the effect and sprite are shown; outside every window they are removed. A second start of
-    /// this coroutine runs alongside the first, because nothing stops an earlier one.
+    /// this coroutine stops the earlier one first.
     /// </summary>
     private IEnumerator onEliteRaidGoTime()
     {
