@@ -295,7 +295,7 @@ public class WorldMapCategorySelector
                 int category = mapInfo.Category;
                 int level = mapInfo.Key.MapLevel;
                 // Moves to the category the clear unlocks; if that map is missing, the error is
-                // logged but nextMapInfo is still read.
+                // logged and the cleared category is kept.
                 if (mapInfo.NextUnLockMapIds[0] != MapID.Invalid)
                 {
                     MapTable.MapInfo nextMapInfo = MapTable.Get(mapInfo.NextUnLockMapIds[0]);
@@ -303,7 +303,10 @@ public class WorldMapCategorySelector
                     {
                         Debug.LogError(string.Format("MapID : {0}, NextUnLockMapIds : {1}", mapInfo.ID, mapInfo.NextUnLockMapIds[0]));
                     }
-                    category = nextMapInfo.Category;
+                    else
+                    {
+                        category = nextMapInfo.Category;
+                    }
                 }
                 if (category > MaxCategorys[level])
                 {
