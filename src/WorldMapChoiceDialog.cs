@@ -213,9 +213,9 @@ public class WorldMapChoiceDialog : DialogComponent
         int startIndex = data.StartIndex[levelIdx];
         MapInfoKey mapKey = new MapInfoKey(startIndex, data.MapInfoKey.MapLevel);
         string notClearStr = MapTable.GetNotClearStageString(mapKey);        
-        // The title array is indexed by the enum value minus one, so a mode's title sits one slot
-        // below its WorldMapDisplayType value here.
-        string msg = string.Format(UIStringDatas.GetStringData(UIStringDatas.StringData.NotEnougClearStage), WorldMapChoiceTitles[mapType - 1], notClearStr);
+        // The title array is indexed by the enum value, so a mode's title sits at its
+        // WorldMapDisplayType value here.
+        string msg = string.Format(UIStringDatas.GetStringData(UIStringDatas.StringData.NotEnougClearStage), WorldMapChoiceTitles[mapType], notClearStr);
 
         engine.UIContainer.CreateNoticeDialog(
             0,
