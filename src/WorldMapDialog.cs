@@ -515,16 +515,15 @@ public class WorldMapDialog : DialogComponent
 
 		int sIndex = m_worldmapData.MapInfoKey.MapLevel;
 
-		// The stored category is clamped to the level's last index, but if it is at or above the
-		// start index the unclamped stored category is restored.
+		// The stored category is clamped to the level's last index and raised to its start index.
 		if (mIndex > m_worldmapData.EndIndex[sIndex])
 		{
 			mIndex = m_worldmapData.EndIndex[sIndex];
 		}
 
-		if (mIndex >= m_worldmapData.StartIndex[sIndex])
+		if (mIndex < m_worldmapData.StartIndex[sIndex])
 		{
-			mIndex = m_worldmapData.MapInfoKey.Category;
+			mIndex = m_worldmapData.StartIndex[sIndex];
 		}
 
 		setWorldMapNumber(mIndex);
