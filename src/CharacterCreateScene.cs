@@ -444,7 +444,7 @@ public class CharacterCreateScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Only a false state changes anything: slots 3 to 5 get their creation limit cleared. A true
+    /// Only a false state changes anything: slots 3 to 5 get their creation limit set. A true
     /// state leaves them as they are.
     /// </summary>
     void OnCreateLimitState(bool state)
