@@ -1786,11 +1786,7 @@ public class VillageHUDScene : HUDScene
             if (EliteRaidMapID != MapID.Invalid)
             {
                 m_isNeedCheckEliteRaidBossTime = true;
-                if (m_eliteRaidGoTimeCoroutine != null)
-                {
-                    StopCoroutine(m_eliteRaidGoTimeCoroutine);
-                }
-                m_eliteRaidGoTimeCoroutine = StartCoroutine(onEliteRaidGoTime());
+                StartEliteRaidGoTime();
             }
             else
             {
@@ -1833,12 +1829,20 @@ public class VillageHUDScene : HUDScene
             m_eliteRaidMapIDs = packet.MapIDs;
             m_isNeedCheckEliteRaidBossTime = true;
 
-            if (m_eliteRaidGoTimeCoroutine != null)
-            {
-                StopCoroutine(m_eliteRaidGoTimeCoroutine);
-            }
-            m_eliteRaidGoTimeCoroutine = StartCoroutine(onEliteRaidGoTime());
+            StartEliteRaidGoTime();
         }
+    }
+
+    /// <summary>
+    /// Starts onEliteRaidGoTime, stopping the one an earlier call started.
+    /// </summary>
+    private void StartEliteRaidGoTime()
+    {
+        if (m_eliteRaidGoTimeCoroutine != null)
+        {
+            StopCoroutine(m_eliteRaidGoTimeCoroutine);
+        }
+        m_eliteRaidGoTimeCoroutine = StartCoroutine(onEliteRaidGoTime());
     }
 
     /// <summary>
