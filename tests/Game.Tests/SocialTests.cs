@@ -180,6 +180,17 @@ namespace Game.Tests
 				Assert.Null(host.Type(Friends + "m_searchInput", "Mordred"));
 				Click(host, Friends + "m_searchButton");
 				Assert.True(host.StepUntil(() => host.Screen().Contains("InfoLabel: [00AA33]Mordred[-] Invite failed"), MaxFrames), host.Screen());
+				Confirm(host);
+
+				// With Gawain removed too, a ticket for every friend finds nobody and says it is done.
+				Click(host, Friends + "tabContainer/m_grid/TabButton(Clone)#0");
+				Click(host, Friends + "ScrollView/m_listWrap/Row0");
+				Click(host, Friends + "m_deleteButton");
+				Confirm(host);
+				Assert.True(host.StepUntil(() => Account(host, 1001).Friends.Count == 0, MaxFrames), host.Screen());
+				Click(host, Friends + "m_sendAllTicketButton");
+				Confirm(host);
+				Assert.True(host.StepUntil(() => host.Screen().Contains("m_dataLabel: Send ticket complete"), MaxFrames), host.Screen());
 			}
 		}
 

@@ -55,7 +55,7 @@ namespace Assets.Script
 			m_friendListDialog.OnRandomFriendRefreshRequest += OnRandomFriendsRequestPacket;
 			m_friendListDialog.OnMoveFriendsVillageRequest += OnMoveFriendsVillageBoomerang;
 			m_friendListDialog.OnAsyncBattleRequest += OnAsyncBattleRequestBoomerang;
-			m_friendListDialog.OnCharacterInfoRequest += OnVisitCampfireRequestBoomerang;
+			m_friendListDialog.OnCharacterInfoRequest += OnCharacterInfoRequestBoomerang;
 			m_friendListDialog.OnInvitedFriendCacnelRequest += OnInvitedFirendCancelNotice;
 			m_friendListDialog.OnSearchFriend += SendSearchUserPacket;
 			m_friendListDialog.OnSendAllTicketRequest += OnSendAllTicketRequestNotice;
@@ -375,12 +375,12 @@ namespace Assets.Script
 		/// <summary>
 		/// Sends to one friend, then continues from the reply. Friends who already received a
 		/// ticket are skipped through recursion, so a long run of already-sent friends deepens the
-		/// stack. An empty friend list would make the index lookup throw.
+		/// stack. An empty friend list goes straight to the end notice.
 		/// </summary>
 		void OnSendAllTicketRequestPacket()
 		{
 			Engine.Engine.Instance.UIContainer.BlockScreen(dim:false, durationSec:2f);
-			if(CheckFriendInfoSendStatus() == false)
+			if(m_friendsList.Length > 0 && CheckFriendInfoSendStatus() == false)
 			{
 				// Reuses the single lock slot. The reply handler reads which friend the ticket
 				// went to from this lock.
@@ -507,6 +507,12 @@ namespace Assets.Script
 		{
 			if(RequestAsyncBattle != null)
 				RequestAsyncBattle(id.m_info.UserID,id.m_info.ClassID);
+		}
+		
+		void OnCharacterInfoRequestBoomerang(WarppedFriendInfo id)
+		{
+			if(RequestCharacterInfo != null)
+				RequestCharacterInfo(id.m_info.UserID,id.m_info.ClassID);
 		}
 		
 		void OnVisitCampfireRequestBoomerang(WarppedFriendInfo id)
