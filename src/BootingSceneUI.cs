@@ -497,6 +497,7 @@ public class BootingSceneUI : MonoBehaviour
 		m_eventPopUp.transform.parent = base.transform;
 		m_eventPopUp.transform.localScale = Vector3.one;
 		m_eventPopUp.transform.localPosition = Vector3.zero;
+		m_eventPopUp.SetData(webViewEvent, m_eventPopUp.m_clickArea.height, closeButtonEvent);
 	}
 
 	public void CreateCartoonCutScene()
