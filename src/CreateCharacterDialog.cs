@@ -59,10 +59,8 @@ public class CreateCharacterDialog : DialogComponent
             {
                 knightAgeName = knightAgeName.Substring(0, 8);
             }
-            // In rename mode m_classID is set only when KnightAgeName is non-empty, otherwise the
-            // confirm callback gets -1.
-            m_classID = classID;
         }
+        m_classID = classID;
         OnCharacterCreateAction = onCharacterCreateAction;
         m_infoLabel.text = txt;
     }
