@@ -72,19 +72,18 @@ public class CreateCharacterRenderer : MonoBehaviour
                 _LevelName.text = (string.Empty);
                 _leveIcon.gameObject.SetActive(false);
             }
+        }
 
-            // The dispatch overlay is only handled in the above-max branch.
-            if (_isDispatch)
+        if (_isDispatch)
+        {
+            _dispatchLockObj.SetActive(true);
+            if (Assets.Script.Engine.Engine.Instance.DispatchManager.CheckDispatchNewBad())
             {
-                _dispatchLockObj.SetActive(true);
-                if (Assets.Script.Engine.Engine.Instance.DispatchManager.CheckDispatchNewBad())
-                {
-                    _dispatchLcokLabel.text = UIStringDatas.GetStringData(UIStringDatas.StringData.DispatchFinish);
-                }
-                else
-                {
-                    _dispatchLcokLabel.text = UIStringDatas.GetStringData(UIStringDatas.StringData.DispatchProgress);
-                }
+                _dispatchLcokLabel.text = UIStringDatas.GetStringData(UIStringDatas.StringData.DispatchFinish);
+            }
+            else
+            {
+                _dispatchLcokLabel.text = UIStringDatas.GetStringData(UIStringDatas.StringData.DispatchProgress);
             }
         }
     }
