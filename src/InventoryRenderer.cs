@@ -177,22 +177,20 @@ public class InventoryRenderer : MonoBehaviour
          gameObject.GetComponent<UIButton>().isEnabled = false;
       }
 
+      ItemInfo info = ItemTable.GetItemInfo(item.ItemTableID);
+
+      if (info == null)
+         return;
+
       m_grade = (int)(item.Info.Grade);
       m_stackItemType = false;
-
-      ItemInfo info = ItemTable.GetItemInfo(item.ItemTableID);
 
       // Pets take their socket ceiling from a separate helper; both helpers are keyed only by
       // grade.
       int maxSocketCount = info.Type == ItemType.Pet ? ItemMaxSocketHelper.GetMaxPetSocketCount(item.Info.Grade)
                                                      : ItemMaxSocketHelper.GetMaxSocketCount(item.Info.Grade);
 
-      // Runs before the null check below and reads info.Grade, so a missing table entry fails here
-      // rather than returning.
       OnImmortalEffect(info);
-
-      if (info == null)
-         return;
 
       m_itemLock.SetActive(item.ItemLock);
 
