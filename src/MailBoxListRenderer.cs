@@ -106,9 +106,7 @@ public class MailBoxListRenderer : MonoBehaviour
         m_iconSprite.gameObject.SetActive(isStackItem == false);
         m_iconTexture.gameObject.SetActive(isStackItem);
 
-        // The cast to int truncates MailNO before it is widened back to long, so mail numbers
-        // beyond the int range are not kept intact.
-        m_rendererIndex = (int)data.MailNO;
+        m_rendererIndex = data.MailNO;
         m_rewardTypeInfo.text = isRewardableType ? GetPackageItemInfo(data.MailType, packageItemId, data.StackCount) : UIUnitConverter.MailTypeToString(data.MailType, data.MailTypeValue);
         string mailTitle = GetMailTitle(data);
 
