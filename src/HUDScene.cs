@@ -64,9 +64,12 @@ public class HUDScene : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// True hides the HUD (as the village's UIVisibleMode does), false shows it again.
+	/// </summary>
 	public virtual void SetVisibleUI(bool val)
 	{
-		TweenAlpha.Begin(gameObject, 0.2f, val ? 1f : 0f);
+		TweenAlpha.Begin(gameObject, 0.2f, val ? 0f : 1f);
 	}
 
 	/// <summary>
