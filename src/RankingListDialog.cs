@@ -180,8 +180,7 @@ public class RankingListDialog : DialogComponent
         // 말풍선
         m_speechInfos = speechInfoList;
 
-        // SetMyRankInfo below reads the Total entry without a check, so it relies on this entry
-        // having been added.
+        // Without this entry SetMyRankInfo below hides the player's own bar.
         if (myRankInfo.UserID != UserID.Invalid)
         {
             // 내 정보
@@ -295,10 +294,15 @@ public class RankingListDialog : DialogComponent
     }
 
     /// <summary>
-    /// Requires an m_myRankingInfo entry for the current tab.
+    /// Hides the bar when the player has no m_myRankingInfo entry for the current tab.
     /// </summary>
     private void SetMyRankInfo()
     {
+        bool hasMyRank = m_myRankingInfo.ContainsKey((UIRankingType)m_tabIndex);
+        m_ownRankingBar.gameObject.SetActive(hasMyRank);
+        if (!hasMyRank)
+            return;
+
         m_ownRankingBar.rankType = GetRankType(m_tabIndex);
         m_ownRankingBar.SetData(m_myRankingInfo[(UIRankingType)m_tabIndex].charData, null, RankingRenderer.DisplayType.UnitedRanking, true);
 
