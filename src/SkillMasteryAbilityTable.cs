@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using Assets.Script.Engine;
 
-/// <summary>
-/// BuffType_ID is never filled by LoadTable and keeps its default of 0.
-/// </summary>
 public class SkillMasteryAbilityInfo
 {
     public int Class_ID;
@@ -94,6 +91,7 @@ public static class SkillMasteryAbilityTable
             {
                 Class_ID = rows.GetInt(_ClassID),
                 Mastery_ID = rows.GetInt(_MasteryID),
+                BuffType_ID = rows.GetInt(_BuffTypeID),
                 BuffLevel_PerTT = rows.SafeGetInt(_BuffLevelPerTT, 0),
                 BuffProbablity_PerTT = rows.SafeGetInt(_BuffProbabilityPerTT, 0),
                 Buff_Target = rows.SafeGetEnum<BuffTarget>(_BuffTarget, BuffTarget.From),
