@@ -117,6 +117,9 @@ public class AssetBundleRef
 
         if (m_request != null)
         {
+            // Reading assetBundle waits for a load still in progress, so that bundle is unloaded
+            // below.
+            m_AssetBundle = m_request.assetBundle;
             m_request = null;
         }
 
