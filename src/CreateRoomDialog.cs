@@ -379,13 +379,10 @@ public class CreateRoomDialog : DialogComponent
 
 			if (m_haveReward)
 				m_tabContainer.AddTabbutton(UIStringDatas.GetStringData(UIStringDatas.StringData.DetailInfo));
-			else
-			{
-				m_mapClearStar[0].transform.parent.gameObject.SetActive(false);
-				m_skipToggleLockIcon.transform.parent.gameObject.SetActive(false);
-				m_stageClearRewardGetButton.transform.parent.gameObject.SetActive(false);
-				m_autoPlayStage.gameObject.SetActive(false);
-			}
+			m_mapClearStar[0].transform.parent.gameObject.SetActive(m_haveReward);
+			m_skipToggleLockIcon.transform.parent.gameObject.SetActive(m_haveReward);
+			m_stageClearRewardGetButton.transform.parent.gameObject.SetActive(m_haveReward);
+			m_autoPlayStage.gameObject.SetActive(m_haveReward);
 
 			m_tabContainer.AddTabbutton(UIStringDatas.GetStringData(UIStringDatas.StringData.ShowStoryBtn));
 			m_roomType = RoomType.NormalStage;
@@ -528,6 +525,10 @@ public class CreateRoomDialog : DialogComponent
 		scrollViewpositionReset(true);
 
 		_rewardTitleLabel.text = UIStringDatas.GetStringData(UIStringDatas.StringData.CompensationListInfo);
+
+		// A pending repeat countdown keeps the buttons it disabled off.
+		if (m_countDown > 0)
+			AllButtonEnabled(false);
 	}
 
 	private static bool DivisionDownPlayPossible(MapTable.MapInfo mapInfo)
@@ -806,8 +807,7 @@ public class CreateRoomDialog : DialogComponent
 		m_extinctTicketExtentionButton.isEnabled = !(m_maxExtinctTicket >= ExpandExtinctTicketTable.GetMaxCount());
 		ShopButton.isEnabled = state;
 		InventoryButton.isEnabled = state;
-		// clearStoryInfo is used without a null check here, unlike InvalidateStageClearReward.
-		m_stageClearRewardGetButton.isEnabled = state && !(clearStoryInfo.NowCount < clearStoryInfo.Repeat_Count);
+		m_stageClearRewardGetButton.isEnabled = state && clearStoryInfo != null && !(clearStoryInfo.NowCount < clearStoryInfo.Repeat_Count);
 		m_helpExtinctStage.isEnabled = state;
 
 		// Exactly four bless buttons are expected, matching the four flags in StartStage and the
@@ -1053,6 +1053,7 @@ public class CreateRoomDialog : DialogComponent
 		if (packet.IsSuccess == false)
 		{
 			Util.DevLogFormat("Result : {0}", packet.Result);
+			Engine.Instance.UIContainer.DisableDimmer();
 			return;
 		}
 
