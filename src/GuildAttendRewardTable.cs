@@ -184,7 +184,8 @@ public class GuildAttendRewardTable
     }
 
     /// <summary>
-    /// Turns the first matching row into a list of its non-empty slots, in slot order 1, 2, 3.
+    /// Turns the first matching row into a list of its non-empty slots, in slot order 1, 2, 3; a
+    /// key without a row gives an empty list.
     /// </summary>
     public static List<GuildAttendRewardList> GetGuildAttendRewardsListinfo(int key)
     {
@@ -197,6 +198,11 @@ public class GuildAttendRewardTable
             {
                 infos.Add(info);
             }
+        }
+
+        if(infos.Count == 0)
+        {
+            return guildRewards;
         }
 
         // Reward 1
